@@ -1,0 +1,30 @@
+using Dalvevio.ChatAndFriends.Client.Api.Collections;
+using Dalvevio.ChatAndFriends.Client.Api.SessionRelated;
+using Dalvevio.ChatAndFriends.Client.Collections;
+
+namespace Dalvevio.ChatAndFriends.Client.Api
+{
+    internal sealed class ChannelManager : IChannelManager
+    {
+        private readonly SessionContext mSessionContext;
+
+        public ChannelManager(SessionContext sessionContext)
+        {
+            mSessionContext = sessionContext;
+        }
+
+        /// <summary>
+        /// Channel description and channel come from the factory's get-or-create calls, and the
+        /// description is added to the session's channel cache before the channel is returned.
+        /// </summary>
+        public IChannel CreateLocalObject(string name)
+        {
+            var iChannelDescription = mSessionContext.Factory.GetOrCreateChannelDescription(name);
+            var iChannel = mSessionContext.Factory.GetOrCreateChannel(iChannelDescription);
+
+            mSessionContext.ChannelsCache.Add(iChannelDescription);
+
+            return iChannel;
+        }
+    }
+}

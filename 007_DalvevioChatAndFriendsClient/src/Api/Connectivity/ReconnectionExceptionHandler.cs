@@ -1,0 +1,105 @@
+using System;
+
+using Dalvevio.ChatAndFriends.Client.Api.Interfaces;
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.Core.Compatibility.Diagnostic;
+using Dalvevio.Core.Compatibility.Networking;
+using Dalvevio.Core.Compatibility.Promises;
+
+namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
+{
+    /// <summary>
+    /// Decides, for a failed request, whether to rethrow it or repeat it after reconnecting. The
+    /// two flags stay set once raised, so the handler tracks one disconnect episode.
+    /// </summary>
+    internal sealed class ReconnectionExceptionHandler : IExceptionHandler
+    {
+        public Dalvevio.ChatAndFriends.Client.Api.SessionRelated.SessionContext SessionContext { get; private set; }
+
+        private ILogger Logger { get { return SessionContext.Services.Logger; } }
+        private bool mIsDisconnected = false;
+        private bool mIsConnectSucceeded = false;
+
+        public ReconnectionExceptionHandler(SessionRelated.SessionContext sessionContext)
+        {
+            SessionContext = sessionContext;
+        }
+
+        public IPromise<ProcessingOption> OnExceptionAsync(Uri uri, [NotNull] Exception exception)
+        {
+            if (exception == null)
+                throw new ArgumentNullException("exception");
+
+            var promise = new Promise<ProcessingOption>();
+
+            Logger.Debug("ReconnectionExceptionHandler received exception: {0} \"{1}\"", exception.GetType().Name, exception.Message);
+            // Only connectivity failures are recovered. Any other exception goes back to the
+            // caller unchanged.
+            if (!SessionContext.ReconnectionManager.IsConnectivityException(exception))
+            {
+                Logger.Debug("Exception is NO connectivity exception. Rethrowing exception.");
+                return promise.Set(ProcessingOption.RethrowException);
+            }
+            // A failing Connect request is repeated directly. Reconnecting from here would call
+            // Connect again from inside a Connect failure.
+            if (SessionContext.ReconnectionManager.IsConnectRequest(uri))
+            {
+                Logger.Debug("Repeating Connect request.");
+                return promise.Set(ProcessingOption.RepeatRequest);
+            }
+
+            // The disconnect is reported to the manager only on the first connectivity failure,
+            // even when many requests fail together.
+            if (!mIsDisconnected)
+            {
+                Logger.Warning("Disconnect detected.");
+                SessionContext.ReconnectionManager.OnDisconnected();
+                mIsDisconnected = true;
+            }
+
+            Logger.Debug("Trying to reconnect.");
+            // The original request is repeated only after Connect resolves, and
+            // ReactToConnectResult maps the result to the option.
+            return SessionContext.Connector.Connect().ForwardTo(promise, ReactToConnectResult);
+        }
+
+        /// <summary>
+        /// Error rethrows the original exception. Every other result, including any value not
+        /// listed, repeats the request.
+        /// </summary>
+        private ProcessingOption ReactToConnectResult(ConnectResult connect)
+        {
+            switch (connect)
+            {
+                case ConnectResult.Error:
+                    Logger.Error("Connect() failed");
+                    return ProcessingOption.RethrowException;
+                // A new session has no channel memberships, so the channels must be joined again
+                // before the repeated request runs.
+                case ConnectResult.NewSession:
+                    mIsConnectSucceeded = true;
+                    Logger.Info("Connect() returns 'NewSession'. Rejoining channels");
+                    SessionContext.ReconnectionManager.RejoinChannels();
+                    break;
+                case ConnectResult.ExistingSession:
+                    mIsConnectSucceeded = true;
+                    Logger.Info("Connect() returns 'ExistingSession'");
+                    break;
+            }
+            return ProcessingOption.RepeatRequest;
+        }
+
+        /// <summary>
+        /// OnReconnected fires only after a disconnect was seen and a Connect succeeded. Because
+        /// neither flag is reset, it fires on every later successful request.
+        /// </summary>
+        public void RequestSucceeded(Uri uri)
+        {
+            if (!mIsDisconnected)
+                return;
+            if (!mIsConnectSucceeded)
+                return;
+            SessionContext.ReconnectionManager.OnReconnected();
+        }
+    }
+}

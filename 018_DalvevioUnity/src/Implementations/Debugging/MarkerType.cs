@@ -1,0 +1,11 @@
+namespace Dalvevio.Unity.Implementations.Debugging
+{
+	/// <summary>
+	/// Selects the marker drawing style.
+	/// </summary>
+	public enum MarkerType
+	{
+		Round,
+		Field
+	}
+}

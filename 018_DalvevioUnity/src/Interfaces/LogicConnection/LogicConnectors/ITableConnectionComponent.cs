@@ -1,0 +1,31 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
+
+namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors
+{
+    /// <summary>
+    /// Table of panels laid out in order; AddFirst and MoveElementToEnd change that order.
+    /// </summary>
+    public interface ITableConnectionComponent : ILogicConnectorComponent
+    {
+        void Reposition();
+
+        void AddSpacing();
+
+        void Add(IUserInterfaceBase panel);
+
+        void Remove(IUserInterfaceBase panel);
+
+        void ClearAllContent();
+
+        void Add(IUserInterfaceBase[] panels);
+
+        void SetElementVisibility(IUserInterfaceBase panel, bool isVisible);
+
+        void AddFirst(IUserInterfaceBase panel);
+
+        bool AdjustDepth { get; set; }
+
+        void MoveElementToEnd(IUserInterfaceBase panel);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dalvevio.Unity.Interfaces.Profiles
+{
+  /// <summary>
+  /// Names a stored profile.
+  /// </summary>
+  public interface IProfile
+  {
+    string ProfileName { get; set; }
+  }
+}

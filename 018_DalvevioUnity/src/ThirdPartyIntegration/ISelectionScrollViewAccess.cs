@@ -1,0 +1,10 @@
+namespace Dalvevio.Unity.ThirdPartyIntegration
+{
+    public interface ISelectionScrollViewAccess
+    {
+        /// <summary>
+        /// Prepares the scroll view for selection.
+        /// </summary>
+        void Init();
+    }
+}

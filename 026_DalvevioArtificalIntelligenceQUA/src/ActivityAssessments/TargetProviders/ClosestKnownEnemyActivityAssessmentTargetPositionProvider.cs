@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using RENSAREN.Core.Compatibility.Math;
+using System.Linq;
+using RENSAREN.Core.Compatibility;
+
+namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.TargetProviders
+{
+    /// <summary>
+    /// Narrows the known-enemy list to its single nearest entry.
+    /// </summary>
+    public class ClosestKnownEnemyActivityAssessmentTargetPositionProvider : KnownEnemiesActivityAssessmentTargetPositionProvider
+    {
+        public override List<IntVector2D> GetTargetPositions(AnActivityAssessment activityAssessment, IActivityAssessmentContext context, AIAgentActivity activity, Entity target, IntVector2D position)
+        {
+            List<IntVector2D> result = new List<IntVector2D>();
+            // The base list is cached per assessment; First() throws when no known enemy has an
+            // investigatable last known position.
+            result.Add(base.GetTargetPositions(activityAssessment, context, activity, target, position).First());
+            return result;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dalvevio.ArtificalIntelligence.QUATAZA.Components
+{
+    /// <summary>
+    /// Share of the squad assigned to flanking.
+    /// </summary>
+    public class AttackAISquadCommandRuntimeData : AnAISquadCommandRuntimeData
+    {
+        public float FlankerRatio { get; set; }
+    }
+}

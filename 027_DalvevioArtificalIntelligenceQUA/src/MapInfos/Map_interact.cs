@@ -1,0 +1,26 @@
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
+
+namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.MapInfos
+{
+    /// <summary>
+    /// Names for the interact map, which has only the Default squad.
+    /// </summary>
+    public class Map_interact
+	{
+        public Map_interact() { }
+
+		public class Goalomat
+		{
+			public const string EVENT_DEFEAT = @"Event:Defeat";
+			public const string EVENT_VICTORY = @"Event:Victory";
+
+			public Goalomat() { }
+		}
+
+		public class SquadIds
+		{
+			public const string DEFAULT = @"Default";
+			public SquadIds() { }
+		}
+	}
+}

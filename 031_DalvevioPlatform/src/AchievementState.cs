@@ -1,0 +1,12 @@
+namespace Dalvevio.Platform
+{
+    /// <summary>
+    /// Unavailable is the default value, 0.
+    /// </summary>
+    public enum AchievementState
+    {
+        Unavailable,
+        InProgress,
+        Achieved
+    }
+}

@@ -1,0 +1,5 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.Events {
+    using Dalvevio.Events;
+
+    public class BattleObjectivesCompletedEvent : IEvent {}
+}

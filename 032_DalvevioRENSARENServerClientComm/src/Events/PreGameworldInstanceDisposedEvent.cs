@@ -1,0 +1,12 @@
+using Dalvevio.Events;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.Events {
+    /// <summary>
+    /// Published before the GameworldInstance is disposed, cleared or reloaded.
+    /// The reason might be: A new level is laoded in a multiplayer environment 
+    /// or a battle just ended
+    /// </summary>
+    public class PreGameworldInstanceDisposedEvent: IEvent
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
+using RENSAREN.Core.Compatibility.Coverage;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts
+{
+    /// <summary>
+    /// Always returns Value; the generator is ignored.
+    /// </summary>
+    public class FloatStaticCalculationValue : ICalculationValue<float>
+    {
+        public float Value { get; set; }
+
+        [UsedImplicitly]
+        public FloatStaticCalculationValue()
+        {
+            
+        }
+
+        public float CalculateValue(IRandomNumberGenerator random)
+        {
+            return Value;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
+{
+    public enum AnimatorLayerOperation
+    {
+        Disable,
+        Restore,
+    }
+}

@@ -1,0 +1,41 @@
+using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons.Base;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Status.Container.Definitions;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
+{
+	/// <summary>
+	/// Removes Amount of the first carried item whose template reference equals Item, searching the
+	/// source's slots in order.
+	/// </summary>
+	public class DestroyItemFromEntityCalculation : ASourceCalculation
+    {
+        public bool FullStack;
+        public int Item;
+		public int Amount = 1;
+
+		public override void ApplyTo(ActivityParameters activityContext)
+		{
+            Entity itemToRemove = null;
+            if (activityContext.Source.TryGetComponent(out SlotsComponent slotsComponent))
+            {
+                // Picks the first slot holding a matching item, then the first matching item
+                // inside that slot.
+                itemToRemove = slotsComponent
+                    .Slots.FirstOrDefault(s => s.Value.Items.Where(i => i.HasComponent<TemplateReferenceComponent>()).Any(i => i.GetComponent<TemplateReferenceComponent>().Reference == Item))
+                    .Value.Items.Where(i => i.HasComponent<TemplateReferenceComponent>() && i.GetComponent<TemplateReferenceComponent>().Reference == Item).FirstOrDefault();
+            }
+            // FullStack overwrites Amount with the item's own stack count, and that value stays on
+            // this instance for later runs.
+            if (FullStack)
+            {
+			    Amount = (int)itemToRemove.GetStatusValueOrDefault(262145, 0f);
+            }
+			activityContext.ResultBuilder.AddEntityResult(activityContext.Source, new DestroyItemCalculationResult(activityContext.Source, itemToRemove, Amount));
+		}
+	}
+}

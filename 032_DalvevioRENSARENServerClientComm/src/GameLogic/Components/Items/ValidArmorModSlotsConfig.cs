@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
+{
+    /// <summary>
+    /// Armor mod slot maps from slot ID to the same value form used by the valid-slot configs.
+    /// </summary>
+    public class ValidArmorModSlotsConfig
+    {
+        /// <summary>
+        /// Each call returns a new dictionary, so callers may change it.
+        /// </summary>
+        public static Dictionary<int, int> Bag()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293970, 1},
+            };
+        }
+
+        public static Dictionary<int, int> Adhesive()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293971, 1},
+            };
+        }
+
+        public ValidArmorModSlotsConfig()
+        {
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
+{
+    /// <summary>
+    /// Slot maps by item category. Each call returns a new dictionary, so callers may change it.
+    /// </summary>
+    public static class ValidSlotsConfigs
+    {
+        public static Dictionary<int, int> BodyArmor()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293764, 3},
+                {2293860, 2},
+                {2293761, 1},
+            };
+        }
+
+        public static Dictionary<int, int> HeadArmor()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293763, 3},
+                {2293860, 2},
+                {2293761, 1},
+            };
+        }
+
+        public static Dictionary<int, int> LegArmor()
+        {
+            return new Dictionary<int, int>()
+                   {
+                       {2293765, 3},
+                       {2293860, 2},
+                       {2293761, 1},
+                   };
+        }
+
+        public static Dictionary<int, int> Backpacks()
+        {
+            return new Dictionary<int, int>()
+                   {
+                       {2293766, 3},
+                       {2293860, 2},
+                       {2293761, 1}
+                   };
+        }
+
+        public static Dictionary<int, int> UniqueItems()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293767, 3},
+            };
+        }
+
+        /// <summary>
+        /// Weapons give 2293761 the value 3 and 2293860 the value 1, while the armor and backpack
+        /// maps give those IDs 1 and 2.
+        /// </summary>
+        public static Dictionary<int, int> Weapons()
+        {
+            return new Dictionary<int, int>()
+            {
+                {2293761, 3},
+                {2293860, 1},
+            };
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
+using RENSAREN.Core.Compatibility.Components;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
+{
+    /// <summary>
+    /// Marker with no data; the copy is a new empty instance.
+    /// </summary>
+    public class KitchenUtensilComponent : IInstantiableComponent
+    {
+        public object Instantiate()
+        {
+            return new KitchenUtensilComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
+{
+    public enum MovementVisibilityState
+    {
+        NormalMove,
+        InstantMove
+    }
+}

@@ -1,0 +1,18 @@
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
+{
+	public class SourceIsUnconsciousCondition : ASourceCondition
+	{
+		public SourceIsUnconsciousCondition()
+			: base()
+		{
+		}
+
+		public override bool IsFulfilledBy(ActivityParameters context)
+		{
+			return context.Source.IsAgentUnconscious();
+		}
+	}
+}

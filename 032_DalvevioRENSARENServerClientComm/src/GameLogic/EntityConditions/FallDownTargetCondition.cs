@@ -1,0 +1,30 @@
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.Core.Compatibility.Extensions;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.StatusEffects;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
+{
+    /// <summary>
+    /// Random check: passes when a random double is below the target's FallDownChance status value.
+    /// </summary>
+    public class FallDownTargetCondition : AnEntityCondition
+    {
+        public FallDownTargetCondition()
+        {
+        }
+
+        public override bool IsFulfilledBy(EntityCalculationParameters context)
+        {
+            var fallDownChanceMod = context.Target.GetStatusValueOrDefault((int) EntityStatusEffectType.FallDownChance);
+            // The status value acts as a probability, so 0 never passes and 1 or more always
+            // passes.
+            if (context.RandomNumberGenerator.GetRandomDouble() < fallDownChanceMod)
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityConditions;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Roster;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
+using Dalvevio.RENSAREN.ServerClientCommons.Campaign;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
+{
+    public class IsHardDifficultyCondition : AnEntityCondition
+    {
+        public override bool IsFulfilledBy(EntityCalculationParameters entityCalculationParameters)
+        {
+            // The float status value is truncated to int before it is compared with the difficulty
+            // enum.
+            int difficultyLevel = (int)entityCalculationParameters.GameworldInstance.CampaignEntity.GetStatusValueOrDefault((int)CampaignStatusValueTypeId.FinalDifficultyLevel);
+            return difficultyLevel == (int)DifficultyLevel.Hard;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization
+{
+    public interface IVisualizationItem
+    {
+        void Start();
+        bool IsFinished();
+        bool IsAllowedToTimeout();
+    }
+}

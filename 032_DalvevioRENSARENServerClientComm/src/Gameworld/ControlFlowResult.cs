@@ -1,0 +1,8 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
+{
+    public enum ControlFlowResult
+    {
+        Continue,
+        Break,
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Enumerations;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
+{
+    public class Stance
+    {
+        public int ChangeCost;
+
+        public int Id;
+    }
+}

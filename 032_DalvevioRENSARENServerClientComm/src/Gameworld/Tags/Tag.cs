@@ -1,0 +1,56 @@
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using System;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags
+{
+    /// <summary>
+    /// Equality compares only Name, ignoring case; Type plays no part in Equals.
+    /// </summary>
+    public class Tag
+    {
+        private const string NO_NAME = "<NOTAG>";
+        private const string NO_TYPE = "<NOTYPE>";
+
+        public string Name { get; }
+        public string Type { get; }
+
+        /// <summary>
+        /// The parameterless constructor leaves Name and Type null, so GetHashCode then throws.
+        /// </summary>
+        [UsedImplicitly]
+        public Tag()
+        {}
+
+        public Tag(string name, string type = NO_TYPE)
+        {
+            Type = type;
+            // A null name is replaced by the NO_NAME marker; type is kept as given, including
+            // null.
+            Name = name ?? NO_NAME;
+        }
+
+        public override bool Equals(object obj)
+        {
+            var tag = obj as Tag;
+            if (tag == null)
+            {
+                return false;
+            }
+            return string.Equals(Name, tag.Name, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Mixes in Type although Equals ignores it, so two equal tags with different types, or
+        /// names differing only in case, hash differently and break dictionary lookups.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Name.GetHashCode() ^ Type.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0}Tag [{1}]", Type, Name);
+        }
+    }
+}

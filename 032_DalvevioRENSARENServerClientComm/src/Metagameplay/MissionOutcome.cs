@@ -1,0 +1,12 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay
+{
+	/// <summary>
+	/// Final result of a mission.
+	/// </summary>
+	public enum MissionOutcome
+	{
+		Victory,
+		Defeat,
+		Abort
+	}
+}

@@ -1,0 +1,7 @@
+namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger.Event
+{
+    public class EventTrigger
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENSAREN.Core.Compatibility
+{
+    public enum ColorChannel
+    {
+        Red,
+        Green,
+        Blue,
+        Alpha
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENSAREN.Core.Compatibility.Timing
+{
+    using Time;
+
+    public interface IUpdatableSystem
+    {
+        void Update(IDeltaTime delta);
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
+using RENSAREN.Core.Compatibility.Math;
+
+namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
+{
+    /// <summary>
+    /// Lists all eight tiles around a position, diagonals included, so movement or search over this
+    /// neighbourhood can step diagonally.
+    /// </summary>
+    public class OmniNeighborhood : ANeighborhood
+    {
+        /// <summary>
+        /// Yields clockwise from west, one step at a time. No bounds check is done here, so edge
+        /// tiles get positions outside the grid.
+        /// </summary>
+        protected override IEnumerable<NeighbourRelation> GenerateNeighborPositions(IntVector2D position)
+        {
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y), DirectionType.W);
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y - 1), DirectionType.NW);
+            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y - 1), DirectionType.N);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y - 1), DirectionType.NE);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y), DirectionType.E);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y + 1), DirectionType.SE);
+            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y + 1), DirectionType.S);
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y + 1), DirectionType.SW);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.UnityCommons.Input.Keyboard;
+using RENSAREN.UnityCommons.Input.Mouse;
+using RENSAREN.UnityCommons.Input.Utility;
+using UnityEngine;
+
+namespace RENSAREN.UnityCommons.Input
+{
+	/// <summary>
+	/// Routes per-frame input to the mouse and keyboard controllers, but only while the application
+	/// has focus.
+	/// </summary>
+	public class InputController : IInputController, IUpdatableSystem
+	{
+	    /// <summary>
+	    /// Starts false, so no input is processed until SetApplicationFocus(true) is called.
+	    /// </summary>
+	    private bool mApplicationHasFocus;
+
+	    public InputController(IInputUnityFunctionWrapper inputUnityFunctionWrapper, IMouseInputController mouseInputController, IKeyboardInputController keyboardInputController)
+        {
+            InputUnityFunctionWrapper = inputUnityFunctionWrapper;
+            Mouse = mouseInputController;
+            Keyboard = keyboardInputController;
+        }
+
+        public IInputUnityFunctionWrapper InputUnityFunctionWrapper { get; }
+        public IMouseInputController Mouse { get; set; }
+        public IKeyboardInputController Keyboard { get; }
+
+        public void Dispose()
+        {
+            Mouse.Dispose();
+            Keyboard.Dispose();
+        }
+
+        public void Update(IDeltaTime delta)
+        {
+            // Skipping the update keeps held keys and clicks from firing while another window has
+            // focus.
+            if (!mApplicationHasFocus)
+                return;
+
+            // Mouse clicks are processed before keys, and both get scaled delta time, so time
+            // scale affects hold timing.
+            Mouse.ProcessMouseClicks(delta.ScaledDeltaTime);
+            Keyboard.ProcessKeyDowns(delta.ScaledDeltaTime, InputUnityFunctionWrapper.MousePosition);
+        }
+
+        public void SetApplicationFocus(bool focus)
+        {
+            mApplicationHasFocus = focus;
+        }
+
+        public CameraDragger CameraDragger { get; set; }
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+namespace RENSAREN.UnityCommons.Inspectors
+{
+    /// <summary>
+    /// Field marker for the inspector; Category stores the type given where it is applied.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class GameLogicIdFieldAttribute : PropertyAttribute
+    {
+        public readonly Type Category;
+
+        public GameLogicIdFieldAttribute(Type category)
+        {
+            Category = category;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENSAREN.UnityCommons.Utilities.ComponentSystem
+{
+    public interface IUnityComponent
+    {
+        IComponentController Controller { get; set; } 
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENSAREN.UnityCommons.Utilities.ComponentSystem
+{
+    public interface IUnityLogic
+    {
+        IUnityConnector Connector { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENSAREN.UnityCommons.Visualization.FloatingTexts
+{
+    /// <summary>
+    /// Displays one floating text effect.
+    /// </summary>
+    public interface IVisualEffectFloatingTexts
+    {
+        void ShowFloatingText(VisualEffectFloatingText floatingText);
+    }
+}

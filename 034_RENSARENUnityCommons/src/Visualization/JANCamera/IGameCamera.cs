@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace RENSAREN.UnityCommons.Visualization.JANCamera
+{
+    /// <summary>
+    /// Holds the world and UI cameras and can shake the view.
+    /// </summary>
+    public interface IGameCamera
+    {
+        Camera Camera { get; set; }
+        Camera UiCamera { get; set; }
+
+        void ShakeCamera(CameraShakeParameters parameters);
+    }
+}

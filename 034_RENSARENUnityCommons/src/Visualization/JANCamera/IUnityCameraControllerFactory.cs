@@ -1,0 +1,10 @@
+namespace RENSAREN.UnityCommons.Visualization.JANCamera
+{
+    /// <summary>
+    /// Creates camera controllers.
+    /// </summary>
+    public interface IUnityCameraControllerFactory
+    {
+        IUnityCameraController Create();
+    }
+}

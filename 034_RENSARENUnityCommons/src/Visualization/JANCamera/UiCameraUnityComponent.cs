@@ -1,0 +1,28 @@
+using RENSAREN.Core.Compatibility.Coverage;
+using UnityEngine;
+
+namespace RENSAREN.UnityCommons.Visualization.JANCamera
+{
+    [IgnoreForCoverage]
+    public class UiCameraUnityComponent : MonoBehaviour
+    {
+        /// <summary>
+        /// Needs a Camera component on this object and a main camera present at Awake. The FOV is
+        /// copied once only, so later FOV changes are not mirrored.
+        /// </summary>
+        private void Awake()
+        {
+            this.transform.parent = Camera.main.transform.parent;
+            this.GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView;
+        }
+
+        /// <summary>
+        /// Copies local values, which match only because Awake gave both cameras the same parent.
+        /// </summary>
+        private void Update()
+        {
+            this.transform.localPosition = Camera.main.transform.localPosition;
+            this.transform.localEulerAngles = Camera.main.transform.localEulerAngles;
+        }
+    }
+}

@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using FENREREN.Lib.MiniJSON;
+using FENREREN.Core.Utils;
+
+namespace FENREREN.Core.Network
+{
+	/*
+	 * Rest Client to allow HTTP request for Unity platform.
+	 * PreRequisites:
+	 * 1) The 'FENREREN.Lib.MiniJSON' ready to use.
+	 */
+	internal class RestClient
+	{
+		internal HttpAsyncClient httpClient;
+		internal HttpEventHandler getRestResponseHandler;
+		internal HttpEventHandler postRestResponseHandler;
+		internal HttpEventHandler putRestResponseHandler;
+		internal HttpEventHandler deleteRestResponseHandler;
+
+		public RestClient(string baseUrl)
+		{
+			httpClient = new HttpAsyncClient(baseUrl);
+		}  
+		
+		internal RestClient(string baseUrl, ITokenProvider tokenProvider)
+		{
+			httpClient = new HttpAsyncClient(baseUrl, tokenProvider);	
+		}
+
+		public IEnumerator getMethod(string path, ContentType contentType, Dictionary<string, string> header, 
+			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
+		{
+			getRestResponseHandler = eventHandler;
+
+			// The inner coroutine is driven by hand so that its yields pass through to the
+			// caller's coroutine. A token restart in the inner send continues on a separate
+			// coroutine that this loop does not wait for.
+			IEnumerator enumeratorGet = httpClient.getMethod(path, contentType, header, requestParams, getResponseHandler);
+			while (enumeratorGet.MoveNext())
+			{
+				yield return enumeratorGet.Current;
+			} 
+		}
+
+		public IEnumerator postMethod(string path, ContentType contentType, Dictionary<string, string> header,
+			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
+		{
+			postRestResponseHandler = eventHandler;
+
+			IEnumerator enumeratorPost = httpClient.postMethod(path, contentType, header, requestParams, postResponseHandler);
+			while (enumeratorPost.MoveNext())
+			{
+				yield return enumeratorPost.Current;
+			}
+		}
+
+		public IEnumerator putMethod(string path, ContentType contentType, Dictionary<string, string> header,
+			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
+		{
+			putRestResponseHandler = eventHandler;
+
+			IEnumerator enumeratorPut = httpClient.putMethod(path, contentType, header, requestParams, putResponseHandler);
+			while (enumeratorPut.MoveNext())
+			{
+				yield return enumeratorPut.Current;
+			}
+		}
+
+		public IEnumerator deleteMethod(string path, ContentType contentType, Dictionary<string, string> header, 
+			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
+		{
+			deleteRestResponseHandler = eventHandler;
+
+			IEnumerator enumeratorDelete = httpClient.deleteMethod(path, contentType, header, requestParams, deleteResponseHandler);
+			while (enumeratorDelete.MoveNext())
+			{
+				yield return enumeratorDelete.Current;
+			}
+		}
+		
+		internal void getResponseHandler(HttpResponse responseData)
+		{
+			// This throws a NullReferenceException if no GET handler was ever stored.
+			getRestResponseHandler(responseData);
+		}
+
+		internal void postResponseHandler(HttpResponse responseData)
+		{
+			postRestResponseHandler(responseData);
+		}
+
+		internal void putResponseHandler(HttpResponse responseData)
+		{
+			putRestResponseHandler(responseData);
+		}
+
+		internal void deleteResponseHandler(HttpResponse responseData)
+		{
+			deleteRestResponseHandler(responseData);
+		}
+	}
+
+	/// <summary>
+	/// On failure Exception is set and Status stays 0. Otherwise Text and Status come from the
+	/// server.
+	/// </summary>
+	internal class HttpResponse
+	{
+		public HttpResponse ()
+		{
+		}
+		public int Status 
+		{ 
+			get;
+			set;
+		}
+		public string Path 
+		{ 
+			get;
+			set;
+		}
+		public string Text 
+		{ 
+			get;
+			set;
+		}
+		public string Method 
+		{ 
+			get;
+			set;
+		}
+		public string Exception 
+		{ 
+			get;
+			set;
+		}
+		public string Content_type
+		{
+			get;
+			set;
+		}
+	}
+}

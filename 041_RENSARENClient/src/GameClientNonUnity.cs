@@ -1,0 +1,261 @@
+using System;
+using RENSAREN.Client.ClientConnectionState;
+using RENSAREN.Client.Commands;
+using RENSAREN.Client.Constants;
+using RENSAREN.Client.Debugging;
+using RENSAREN.Client.Debugging.Modules;
+using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
+using RENSAREN.Client.Interfaces.Configuration;
+using RENSAREN.Client.Interfaces.GameWorld;
+using RENSAREN.Client.Interfaces.LevelLoader;
+using RENSAREN.Client.Interfaces.Metagameplay;
+using RENSAREN.Client.Interfaces.Mission;
+using RENSAREN.Client.Interfaces.Mission.ResourceLoading;
+using RENSAREN.Client.Interfaces.RuntimePlatforms;
+using RENSAREN.Client.Interfaces.Tutorial;
+using RENSAREN.Client.Interfaces.UserInterface;
+using RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene;
+using RENSAREN.Client.Interfaces.UserInterface.LoginAndRegisterErrorWindow;
+using RENSAREN.Client.Interfaces.UserInterface.LoginAndRegisterLoadingWindow;
+using RENSAREN.Client.Interfaces.UserInterface.LoginForm;
+using RENSAREN.Client.Interfaces.UserInterface.RegisterForm;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.Client.Services;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.LoginAndRegistrationScene;
+using RENSAREN.Client.UserInterface.LoginAndRegisterErrorWindow;
+using RENSAREN.Client.UserInterface.LoginForm;
+using RENSAREN.Client.UserInterface.LoginAndRegisterLoadingWindow;
+using RENSAREN.Client.UserInterface.MessageWindowPanel;
+using RENSAREN.Client.UserInterface.RegisterForm;
+using RENSAREN.Core.Compability;
+using RENSAREN.Core.Compability.CommandProcessing;
+using RENSAREN.Core.Compability.Instrumentations;
+using RENSAREN.Core.Compability.Logging;
+using RENSAREN.Core.Compability.Timing;
+using RENSAREN.Core.Compability.Interfaces.Timing;
+using RENSAREN.Client.Interfaces.Timelines;
+using RENSAREN.Client.Interfaces.APlayIntegration;
+using RENSAREN.Client.Timeline;
+using Dalvevio.AccountSystem.Client;
+using Dalvevio.AccountSystem.Utilities.Connectivity;
+using Dalvevio.ChatAndFriends.Client;
+using Dalvevio.Core.Compatibility.Messages;
+using Dalvevio.DataMining.Interfaces;
+using Dalvevio.Unity.LocalizationManagment;
+using Dalvevio.Unity.NGUI.DataBinding;
+using Dalvevio.UnityWeb;
+using GameLogic;
+using Lang = Dalvevio.DataMining.Interfaces.Lang;
+using Dalvevio.Core.Compatibility.Diagnostic;
+using RENSAREN.ServerClientCommons.DynamicWindows;
+using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
+using RENSAREN.Client.Interfaces.Instrumentations;
+using RENSAREN.Client.Interfaces.Shop;
+using RENSAREN.Client.Interfaces.Gameworld.TutorialStateSync;
+
+namespace RENSAREN.Client
+{
+    /// <summary>
+    /// Wires the non-Unity parts of the client: logging, account service, UI factory, mission and
+    /// game controllers, and heartbeat pausing.
+    /// </summary>
+    public class GameClientNonUnity : IGameClientNonUnity, IDisposable, IApplicationPauseObserver
+    {
+        private readonly IAccountSystemCommunication mAccountSystemCommunication;
+        private readonly GameClientController mGameClientController;
+        private readonly IRuntimePlatform mRuntimePlatform;
+        private readonly IUpdateDispatcher mUpdateDispatcher;
+        private readonly BaseConfiguration mBaseConfiguration;
+        private readonly ErrorView mErrorView;
+        private readonly ISteamController mSteamController;
+        private ILoginAndRegistrationScene mLoginAndRegisterScene;
+        private readonly IInfoStorage mInfoStorage;
+        private readonly ClientConnectionStateOwner mClientConnectionStateDispatcher;
+        private readonly IApplicationPauseRegistry mApplicationPauseRegistry;
+        private readonly IApplicationFocusRegistry mApplicationFocusRegistry;
+        private readonly IInstrumentation mInstrumentation;
+        private readonly IAPlayContainment mAPlayContainment;
+
+        public UniWebRequestFactory WebRequestFactory { get; private set; }
+
+        public void OnApplicationPause(bool paused)
+        {
+            UpdateHeartBeatState(paused);
+        }
+
+        /// <summary>
+        /// While paused the heartbeat is stopped; on resume it is reset before resuming, so the
+        /// paused time is not counted against the connection.
+        /// </summary>
+        private void UpdateHeartBeatState(bool paused)
+        {
+            if(paused)
+            {
+                this.mClientConnectionStateDispatcher.PauseHeartBeat();
+            }
+            else
+            {
+                this.mClientConnectionStateDispatcher.ResetAndResumeHeartBeat();
+            }
+        }
+
+        /// <summary>
+        /// Must run before anything logs through Logger, since it replaces both the normal and the
+        /// null logger instances.
+        /// </summary>
+        private void SetupConsole(BaseConfiguration baseConfiguration, IUserInterfaceElementFactory uiFactory, UnityClientCommandContextFactory commandContextFactory)
+        {
+            if(baseConfiguration.DebugMode)
+            {
+                // Commands are discovered by reflection over this assembly only, so console
+                // commands in other assemblies are not found.
+                var commandFinder = new CommandFinder(System.Reflection.Assembly.GetExecutingAssembly());
+                commandContextFactory.CommandFinder = commandFinder;
+                var commandProcessor = new CommandProcessor(commandContextFactory, commandFinder);
+
+                var consoleWindow = new DebugConsoleModule(commandProcessor, GameClientUnityLauncher.DebugMenu, commandFinder);
+                // The context factory needs its presentation layer before RefreshContext builds a
+                // context from it.
+                commandContextFactory.PresentationLayer = consoleWindow;
+
+                commandProcessor.RefreshContext();
+                uiFactory.CreateConsoleInputMapping().OnToggleConsole += (sender, args) => consoleWindow.Toggle();
+
+                Logger.LoggerInstance = new CompositeLogger(consoleWindow, new UnityCommons.Logging.UnityLogger(true) { IsEnabled = true });
+                // In debug mode the null logger also writes to the console and Unity log, so
+                // output meant to be discarded stays visible.
+                Logger.NullLoggerInstance = Logger.LoggerInstance;
+                GameClientUnityLauncher.DebugMenu.AddTab("Console", consoleWindow);
+            }
+            else
+            {
+                Logger.LoggerInstance = new UnityCommons.Logging.UnityLogger(false) { IsEnabled = true };
+                // Outside debug mode null-logger output is discarded.
+                Logger.NullLoggerInstance = new NullLogger();
+            }
+        }
+
+
+
+        /// <summary>
+        /// The maintenance text in configuration is a localization key, not display text.
+        /// </summary>
+        private void ShowMaintenanceScreen(ErrorView errorView)
+        {
+            errorView.ShowErrorMessageAndCloseApplication(
+                LocalizationManager.Instance.TranslateText(mBaseConfiguration.MaintenanceText),
+                LocalizationManager.Instance.TranslateText("MaintenanceScreen_DefaultTitle")
+            );
+        }
+
+        private void OnRejectedLogin()
+        {
+            mErrorView.ShowErrorMessageAndCloseApplication(
+                LocalizationManager.Instance.TranslateText("OkDialogue_RejectedLoginMessage"),
+                LocalizationManager.Instance.TranslateText("OkDialogue_RejectedLoginTitle")
+            );
+        }
+
+        public IInfoStorage InfoStorage
+        {
+            get { return mInfoStorage; }
+        }
+
+        private IAccountSystemService CreateAccountSystemService(BaseConfiguration baseConfiguration, Dalvevio.Core.Compatibility.Networking.IWebRequestFactory uniWebRequestFactory, Dalvevio.Core.Compatibility.Threading.ISynchronizationContext synchronizationContext)
+        {
+
+            Logger.Info("GameClientNonUnity: Creating account System Service");
+            var urlProvider = new ConfigUrlProvider(baseConfiguration);
+
+            // new Guid throws FormatException or ArgumentNullException if the configured app key
+            // is missing or not a GUID, aborting creation.
+            var config = new AccountSystemConfiguration()
+            {
+                Url = urlProvider.AccountServiceUrl,
+                AppKey = new Guid(baseConfiguration.AccountServiceAppKey),
+                HeartbeatRate = TimeSpan.FromMinutes(5)
+            };
+            var factory = new AccountSystemServiceFactory();
+            // The logger adapter uses the given synchronization context and prefixes each account
+            // system line with "[AccountSystem]".
+            return factory.Create(config, uniWebRequestFactory, "AErena", new SynchronizingLoggerAdapter(Logger.LoggerInstance, synchronizationContext) { PrefixFormat = "[AccountSystem] {0}" });
+        }
+
+        private ISteamController CreateSteamProvider(BaseConfiguration config, IObservableValue<IAPlayGameClient> jalroRix)
+        {
+            // Always returns a null controller; the configuration and client arguments are not
+            // used.
+            return new NullSteamController();
+        }
+
+        private IMissionController CreateMissionController(BaseConfiguration baseConfiguration, IUserInterfaceElementFactory uiFactory, RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.IStaticData staticData, ITutorialSystem tutorialSystem, LoadingScreenManager loadingScreenManager, MissionMetaDataContainer metaData, IServiceFactory serviceFactory)
+        {
+            var missionFactory = new MissionInstanceFactory(uiFactory, mRuntimePlatform.CreateLevelLoader(baseConfiguration), new UnityCommons.Utilities.LogicConnection.ComponentManager(), baseConfiguration, staticData, mUpdateDispatcher, tutorialSystem, metaData, serviceFactory);
+            // The mission controller is bound to the league current in static data at creation
+            // time.
+            IMissionController missionController = MissionController.Create(missionFactory, loadingScreenManager, serviceFactory, staticData.StaticMetagameplayData.CurrentLeague);
+            return missionController;
+        }
+
+        private GameClientController CreateGameClientController(IUserInterfaceElementFactory uiFactory, IObservableVariable<IAPlayGameClient> jalroRix, IMetaController metaController, IErrorView errorView, IAPlayGameClientFactory aplayGameClientFactory)
+        {
+
+            MessageWindowPanelLogic messageWindowPanelLogic = new MessageWindowPanelLogic(uiFactory.LogicRoot);
+            // Messages are routed to mErrorView, not to the errorView parameter; the parameter
+            // only reaches the login scene.
+            GameClientController controller = new GameClientController(jalroRix, mErrorView, messageWindowPanelLogic, metaController, mBaseConfiguration.FallbackPorts, aplayGameClientFactory, mInstrumentation);
+
+				// The login scene exists only after CreateGui has run; before that it gets no
+				// error window.
+				if(mLoginAndRegisterScene != null){mLoginAndRegisterScene.SetErrorWindow(errorView);}
+				
+
+            return controller;
+        }
+
+        private void CreateGui(UserInterfaceElementFactory uiFactory)
+        {
+            // Subwindow logics get a null logic root; only the scene itself receives the UI
+            // factory's root.
+            ILoginAndRegistrationScene loginAndRegister = new LoginAndRegistrationSceneLogic(uiFactory.LogicRoot,
+                new LoginAndRegisterErrorWindowLogic(null),
+                new LoginAndRegisterLoadingWindowLogic(null),
+                new LoginFormLogic(null),
+                new RegisterFormLogic(null));
+
+            mLoginAndRegisterScene = loginAndRegister;
+        }
+
+        /// <summary>
+        /// Unsubscribes and unregisters first so no rejected login or pause event reaches a half
+        /// torn down client, then logs out before stopping the game connection.
+        /// </summary>
+        public void Dispose()
+        {
+            mAPlayContainment.RejectedLogin -= OnRejectedLogin;
+            mApplicationPauseRegistry.Unregister(this);
+            mAccountSystemCommunication.Logout();
+            mGameClientController.Stop();
+			
+			mSteamController.Dispose();
+            ((IDisposable)mUpdateDispatcher).Dispose();
+        }
+
+        private UserInterfaceElementFactory CreateUiFactory(BaseConfiguration baseConfiguration, IDynamicWindowDataCollection dynamicWindowData, IUserInterfaceRootHolder userInterfaceRootHolder, IUserInputHistory userInputHistory, RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.IStaticData staticData)
+        {
+            var factory = new UserInterfaceElementFactory(
+                mRuntimePlatform, baseConfiguration, mUpdateDispatcher, new DynamicWindowLookup(), new DynamicContentLookup(dynamicWindowData), userInterfaceRootHolder, userInputHistory, staticData
+            );
+            return factory;
+        }
+
+        private void ConnectToGameServer(string adress)
+        {
+            // The mass testing flag from configuration is passed along with every connect.
+            mGameClientController.Start(adress, mBaseConfiguration.MassTestingEnabled);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENSAREN.Client.Interfaces.APlayLibraries
+{
+    /// <summary>
+    /// Creates account communication objects.
+    /// </summary>
+    public interface IAccountCommunicationObjectFactory
+    {
+        IAccountCommunicationObject CreateAccountCommunicationObject();
+    }
+}

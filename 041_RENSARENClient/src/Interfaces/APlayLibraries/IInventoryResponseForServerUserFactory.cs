@@ -1,0 +1,10 @@
+namespace RENSAREN.Client.Interfaces.APlayLibraries
+{
+    /// <summary>
+    /// Creates the facade for inventory responses.
+    /// </summary>
+    public interface IInventoryResponseForServerUserFactory
+    {
+        IInventoryResponseForServerImpl CreateInventoryResponseForServer();
+    }
+}

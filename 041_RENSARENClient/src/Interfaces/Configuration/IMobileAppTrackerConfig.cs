@@ -1,0 +1,8 @@
+namespace RENSAREN.Client.Interfaces.Configuration
+{
+    public interface IMobileAppTrackerConfig
+    {
+        string AdvertiserId { get; set; }
+        string ConversationKey { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using RENSAREN.Client.Interfaces.Visualization.Spawning;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.AgentSpawnSelectionUI
+{
+    /// <summary>
+    /// Scene that hosts spawn selection for one view model.
+    /// </summary>
+    public interface IAgentSpawnSelectionUI : IUserInterfaceScene, IDisposable
+    {
+        void Bind(SpawnSelectionViewModel viewModel);
+    }
+}

@@ -1,0 +1,3 @@
+namespace RENSAREN.Client.Interfaces.UserInterface
+{
+}

@@ -1,0 +1,7 @@
+using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
+
+namespace RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content {
+    public interface ISkinContentViewModel : IContentViewModel {
+        ISkinData SkinPresentationData { get; }
+    }
+}

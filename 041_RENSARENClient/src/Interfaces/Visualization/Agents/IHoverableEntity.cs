@@ -1,0 +1,10 @@
+using System;
+
+namespace RENSAREN.Client.Interfaces.Visualization.Agents
+{
+    public interface IHoverableEntity {
+        event Action OnHoverEnter;
+        event Action OnHoverLeave;
+        bool Hovered { get; } 
+    }
+}

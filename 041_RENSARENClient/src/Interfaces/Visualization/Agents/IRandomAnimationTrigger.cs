@@ -1,0 +1,7 @@
+namespace RENSAREN.Client.Interfaces.Visualization.Agents
+{
+    public interface IRandomAnimationTrigger
+    {
+        void Update(float deltaTime);
+    }
+}

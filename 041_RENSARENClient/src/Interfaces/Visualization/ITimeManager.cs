@@ -1,0 +1,8 @@
+namespace RENSAREN.Client.Interfaces.Visualization
+{
+    public interface ITimeManager
+    {
+        void StopTime();
+        void RestartTime();
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace RENSAREN.Client.Interfaces.Visualization.Picker
+{
+    public interface IAttackRangeVisualizationPart : IDisposable
+    {
+        void Visualize(SkillSelectionVisualizationParameters visualizationParameters);
+        void Clear();
+    }
+}

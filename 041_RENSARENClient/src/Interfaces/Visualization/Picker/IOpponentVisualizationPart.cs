@@ -1,0 +1,10 @@
+using System;
+
+namespace RENSAREN.Client.Interfaces.Visualization.Picker
+{
+    public interface IOpponentVisualizationPart : IDisposable
+    {
+        void Visualize(OpponentVisualizationParameters visualizationParameters);
+        void Clear();
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace RENSAREN.Client.Interfaces.Visualization.Picker.MarchingSquares
+{
+    /// <summary>
+    /// Draws contour cells with the default painter or with a named one.
+    /// </summary>
+    public interface IContouringGridVisualizer
+    {
+        void VisualizeDefault(IEnumerable<ContouringCell> cells);
+        void Visualize(IEnumerable<ContouringCell> cells, string contourName);
+        void Clear();
+    }
+}

@@ -1,0 +1,397 @@
+using Dalvevio.Multiplayer;
+using Dalvevio.RENSAREN.ServerClientCommons;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
+using FullSerializer;
+using ProtoBuf;
+using RENSAREN.Client.Utilities;
+using RENSAREN.Core.Compatibility.Logging;
+using RENSAREN.Core.Compatibility.Math;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
+namespace RENSAREN.Client.Multiplayer
+{
+  /// <summary>
+  /// Compares per-skill entity fingerprints taken on this peer with the ones the host sends, and
+  /// logs or displays every mismatch.
+  /// </summary>
+  public class SynchronizationValidator
+  {
+    private readonly Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.EntitySystem mSystem;
+    private readonly IMultiplayerManager mMultiplayerManager;
+    private readonly bool mEnable;
+    private const string LogTag = "Synchronization";
+    private MultiplayerDebugDisplay mDebugDisplay;
+    private string mLastSuccessfullSkill;
+    private readonly Queue<SynchronizationValidator.Snapshot> mServerSnapshots = new Queue<SynchronizationValidator.Snapshot>();
+    private readonly Queue<SynchronizationValidator.Snapshot> mClientSnapshots = new Queue<SynchronizationValidator.Snapshot>();
+    /// <summary>
+    /// Returns the digest as lowercase hex, two characters per byte, so MD5's 16 bytes give a
+    /// 32-character string.
+    /// </summary>
+    private static string GetMd5Hash(MD5 md5Hash, string input)
+    {
+      
+            byte[] hash = md5Hash.ComputeHash(Encoding.UTF8.GetBytes(input));
+      StringBuilder sBuilder = new StringBuilder();
+      for (int index = 0; index < hash.Length; ++index)
+        sBuilder.Append(hash[index].ToString("x2"));
+      return ((object) sBuilder).ToString();
+    }
+
+    private static string GetMd5Hash(MD5 md5Hash, byte[] input)
+    {
+      
+            byte[] hash = md5Hash.ComputeHash(input);
+      StringBuilder sBuilder = new StringBuilder();
+      for (int index = 0; index < hash.Length; ++index)
+        sBuilder.Append(hash[index].ToString("x2"));
+      return ((object) sBuilder).ToString();
+    }
+
+    /// <summary>
+    /// The comparison ignores case, so an uppercase hex digest of the same input also matches.
+    /// </summary>
+    private static bool VerifyMd5Hash(MD5 md5Hash, string input, string hash)
+    {
+      if (StringComparer.OrdinalIgnoreCase.Compare(SynchronizationValidator.GetMd5Hash(md5Hash, input), hash) == 0)
+        return true;
+      return false;
+    }
+
+    public SynchronizationValidator(Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.EntitySystem system, IMultiplayerManager multiplayerManager, bool enable)
+    {
+      this.mSystem = system;
+      this.mMultiplayerManager = multiplayerManager;
+      this.mEnable = enable;
+      // The debug panel is optional. Every use below is null-guarded, so without one, mismatches
+      // are only logged.
+      this.mDebugDisplay = UnityEngine.Object.FindObjectOfType<MultiplayerDebugDisplay>();
+      MultiplayerDebugDisplay debugDisplay = this.mDebugDisplay;
+      if (debugDisplay == null)
+        return;
+      debugDisplay.SetMultiplayerManager(multiplayerManager);
+    }
+
+    public void Start()
+    {
+      // When disabled, no handler is registered and ActivateSkill records nothing, so Validate
+      // never runs.
+      if (!this.mEnable)
+        return;
+      // Message id 16 must match the id ActivateSkill sends with. Clearing drops snapshots from an
+      // earlier session so they are not paired with new ones.
+      this.mMultiplayerManager.RegisterHandler((short) 16, new MultiplayerMessageDelegate(this.OnEntitySnapshot));
+      this.mServerSnapshots.Clear();
+      this.mClientSnapshots.Clear();
+    }
+
+    public void Stop()
+    {
+      if (!this.mEnable)
+        return;
+      this.mMultiplayerManager.UnregisterHandler((short) 16);
+      this.mServerSnapshots.Clear();
+      this.mClientSnapshots.Clear();
+    }
+
+    public string GetCheckSum()
+    {
+      
+            using (MemoryStream memoryStream = new MemoryStream())
+      {
+        Serializer.Serialize<List<SynchronizationValidator.EntityInfo>>((Stream) memoryStream, this.GetEntityInfos());
+        using (MD5 md5 = MD5.Create())
+          return SynchronizationValidator.GetMd5Hash(md5, memoryStream.GetBuffer());
+      }
+    }
+
+    public void ActivateSkill(SkillData skillData)
+    {
+      if (!this.mEnable)
+        return;
+      // The counter and skill id tag the snapshot so that pairing can detect peers that ran
+      // different skills.
+      SynchronizationValidator.Snapshot snapshot = new SynchronizationValidator.Snapshot()
+      {
+        Counter = skillData.SkillCounter,
+        SkillId = skillData.SkillId,
+        Entities = this.GetEntityInfos()
+      };
+      // Only the host broadcasts. Every peer, the host included, keeps its own snapshot to pair
+      // with the host's copy.
+      if (this.mMultiplayerManager.IsHost)
+      {
+        using (MemoryStream memoryStream = new MemoryStream())
+        {
+                    Serializer.Serialize<SynchronizationValidator.Snapshot>((Stream) memoryStream, snapshot);
+                    this.mMultiplayerManager.NetworkTransmitter.SendToAll((short)16, memoryStream.ToArray());
+        }
+      }
+      this.mClientSnapshots.Enqueue(snapshot);
+      // Pairs this snapshot at once with any host snapshot that arrived before the skill ran
+      // locally.
+      this.Validate();
+    }
+
+    private void OnEntitySnapshot(MultiplayerMessage msg)
+    {
+            using (MemoryStream memoryStream = new MemoryStream(msg.Data))
+      {
+        SynchronizationValidator.Snapshot snapshot = Serializer.Deserialize<SynchronizationValidator.Snapshot>((Stream) memoryStream);
+        this.mServerSnapshots.Enqueue(snapshot);
+        this.Validate();
+      }
+    }
+
+    private bool ValidateSnapshot(SynchronizationValidator.Snapshot clientSnapshot, SynchronizationValidator.Snapshot serverSnapshot)
+    {
+      Logger.Default.Info(string.Format("[{0}] Validate Snapshot: {1} {2}", (object) "Synchronization", (object) clientSnapshot.Counter, (object) GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId)));
+      // Checked first, because a differing counter means the queues are out of step and the entity
+      // lists would describe different moments.
+      if (clientSnapshot.Counter != serverSnapshot.Counter)
+      {
+        string str = string.Format("[{0}] client server snapshot counter mismatch {1} / {2}!", (object) "Synchronization", (object) clientSnapshot.Counter, (object) serverSnapshot.Counter);
+        Logger.Default.Error(str);
+        MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
+        if (mDebugDisplay != null)
+          mDebugDisplay.UpdateStatistics(str, (List<SynchronizationValidator.EntityInfo>) null, (List<SynchronizationValidator.EntityInfo>) null);
+        return false;
+      }
+      if (clientSnapshot.SkillId != serverSnapshot.SkillId)
+      {
+        string str = string.Format("[{0}] client server snapshot skillid mismatch {1} / {2}!", (object) "Synchronization", (object) clientSnapshot.SkillId, (object) serverSnapshot.SkillId);
+        Logger.Default.Error(str);
+        MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
+        if (mDebugDisplay != null)
+          mDebugDisplay.UpdateStatistics(str, (List<SynchronizationValidator.EntityInfo>) null, (List<SynchronizationValidator.EntityInfo>) null);
+        return false;
+            }
+            if (!this.CompareList(clientSnapshot.Entities, serverSnapshot.Entities))
+            {
+                string msg = string.Format("[{0}] Out of synch between {1} -  {2}", (object)"Synchronization", (object)this.mLastSuccessfullSkill, (object)GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId));
+                Logger.Default.Error(msg);
+                this.AnalyzeChange(clientSnapshot.Entities, serverSnapshot.Entities);
+                this.mDebugDisplay?.UpdateStatistics(msg, clientSnapshot.Entities, serverSnapshot.Entities);
+                return false;
+            }
+      // Only a fully matching snapshot updates this. The out-of-synch message therefore names the
+      // range from the last skill known to match up to the failing one.
+      this.mLastSuccessfullSkill = GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId);
+      return true;
+    }
+
+    private void Validate()
+    {
+      // Snapshots are paired strictly in arrival order, one local with one from the host.
+      // Whichever side runs ahead waits in its queue until the other catches up. A skipped or
+      // extra skill on either side shifts every later pair, and this shows up as a counter
+      // mismatch.
+      while (this.mClientSnapshots.Any<SynchronizationValidator.Snapshot>() && this.mServerSnapshots.Any<SynchronizationValidator.Snapshot>())
+        this.ValidateSnapshot(this.mClientSnapshots.Dequeue(), this.mServerSnapshots.Dequeue());
+    }
+
+    private List<SynchronizationValidator.EntityInfo> GetEntityInfos()
+    {
+      
+            // One builder is reused for all entities and cleared for each one by the Length reset
+            // below. The fingerprint covers status values, slot contents, each status effect's id
+            // and tick and duration counts, and affliction ids. Grid position and template
+            // reference are compared as separate fields.
+            StringBuilder sb = new StringBuilder();
+            List<SynchronizationValidator.EntityInfo> entityInfoList = new List<SynchronizationValidator.EntityInfo>();
+      foreach (Entity allEntity in (IEnumerable<Entity>) this.mSystem.GetAllEntities())
+      {
+        // Every entity must carry a TemplateReferenceComponent, because the result is dereferenced
+        // without a null check.
+        int reference = allEntity.GetComponent<TemplateReferenceComponent>().Reference;
+        // Entities without a position all get InvalidPosition, so they still compare equal on
+        // position between peers.
+        IntVector2D gridPosition = allEntity.GetComponent<IPositionComponent>()?.GridPosition ?? SynchronizationValidator.EntityInfo.InvalidPosition;
+        sb.Length = 0;
+        StatusValueContainer component1 = allEntity.GetComponent<StatusValueContainer>();
+        StatusValue[] statusValueArray;
+        if (component1 == null)
+        {
+          statusValueArray = (StatusValue[]) null;
+        }
+        else
+        {
+          statusValueArray = component1.ToArray<StatusValue>();
+        }
+        StatusValue[] statusValues = statusValueArray;
+                sb.Append(fsDefaultSerializer.Serialize(typeof (Dictionary<int, StatusValue>), (object) statusValues));
+        Dictionary<int, Slot> slots = allEntity.GetComponent<SlotsComponent>()?.Slots;
+        if (slots != null)
+        {
+          foreach (KeyValuePair<int, Slot> keyValuePair in slots)
+                        sb.Append(fsDefaultSerializer.Serialize(typeof(string), (object)keyValuePair.ToString()));
+        }
+        foreach (StatusEffectComponent component2 in allEntity.GetComponents<StatusEffectComponent>())
+        {
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.Id));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.CurrentTickCount));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.CurrentDurationCount));
+        }
+        foreach (AfflictionStateComponent component2 in allEntity.GetComponents<AfflictionStateComponent>())
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.AfflictionId));
+        using (MD5 md5 = MD5.Create())
+          entityInfoList.Add(new SynchronizationValidator.EntityInfo(allEntity.Id, reference, allEntity.GetName(), gridPosition, SynchronizationValidator.GetMd5Hash(md5, ((object) sb).ToString())));
+      }
+      return entityInfoList;
+    }
+
+    private bool CompareList(List<SynchronizationValidator.EntityInfo> lhList, List<SynchronizationValidator.EntityInfo> rhList)
+    {
+      if (lhList.Count != rhList.Count)
+        return false;
+      // Except compares with EntityInfo.Equals and GetHashCode and yields distinct elements.
+      // Entity order is therefore ignored and a repeated entry counts once; only the count check
+      // above guards list size.
+      List<SynchronizationValidator.EntityInfo> list1 = lhList.Except<SynchronizationValidator.EntityInfo>((IEnumerable<SynchronizationValidator.EntityInfo>) rhList).ToList<SynchronizationValidator.EntityInfo>();
+      List<SynchronizationValidator.EntityInfo> list2 = rhList.Except<SynchronizationValidator.EntityInfo>((IEnumerable<SynchronizationValidator.EntityInfo>) lhList).ToList<SynchronizationValidator.EntityInfo>();
+      if (!list1.Any<SynchronizationValidator.EntityInfo>())
+        return !list2.Any<SynchronizationValidator.EntityInfo>();
+      return false;
+    }
+
+    private void AnalyzeChange(List<SynchronizationValidator.EntityInfo> lhList, List<SynchronizationValidator.EntityInfo> rhList)
+    {
+      if (lhList.Count != rhList.Count)
+        Logger.Default.Warning(string.Format("[{0}] List mismatch: {1} / {2}", (object) "Synchronization", (object) lhList.Count, (object) rhList.Count));
+      // Rows are compared by index, not by Id. One entity inserted at position 2 makes every later
+      // row log as "!=" even when the rest agree.
+      for (int index = 0; index < Math.Max(lhList.Count, rhList.Count); ++index)
+      {
+        
+                SynchronizationValidator.EntityInfo? nullable1 = index >= lhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(lhList[index]);
+        SynchronizationValidator.EntityInfo? nullable2 = index >= rhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(rhList[index]);
+        SynchronizationValidator.EntityInfo? nullable3 = nullable1;
+        SynchronizationValidator.EntityInfo? nullable4 = nullable2;
+        // A row differs when only one side has an entry, or when both have one and they are not
+        // equal.
+        if ((nullable3.HasValue == nullable4.HasValue ? (!nullable3.HasValue ? 0 : (!nullable3.GetValueOrDefault().Equals(nullable4.GetValueOrDefault()) ? 1 : 0)) : 1) != 0)
+        {
+          string str1 = nullable1.HasValue ? nullable1.GetValueOrDefault().ToString() : (string) null;
+          if (str1 == null)
+            str1 = "[missing]";
+          string str2 = str1;
+          string str3 = nullable2.HasValue ? nullable2.GetValueOrDefault().ToString() : (string) null;
+          if (str3 == null)
+            str3 = "[missing]";
+          string str4 = str3;
+          Logger.Default.Warning(string.Format("[{0}] [{1}]: {2} != {3}", (object) "Synchronization", (object) index, (object) str2, (object) str4));
+        }
+        else
+        {
+          object[] objArray1 = new object[4]{ (object) "Synchronization", null, null, null};
+                    int num1 = index;
+                    objArray1[1] = (object) num1;
+                    SynchronizationValidator.EntityInfo? nullable5;
+                    object obj1;
+                    object obj2;
+                    if (nullable1.HasValue)
+                    {
+                        nullable5 = nullable1;
+            obj1 = (object) nullable5.Value;
+          }
+          else
+            obj1 = (object) "[missing]";
+          objArray1[2] = obj1;
+          if (nullable2.HasValue)
+          {
+                        nullable5 = nullable2;
+            obj2 = (object) nullable5.Value;
+          }
+          else
+            obj2 = (object) "[missing]";
+          objArray1[3] = obj2;
+          Logger.Default.Info(string.Format("[{0}] [{1}]: {2} == {3}", objArray1));
+        }
+      }
+    }
+
+    [ProtoContract(ImplicitFields = ImplicitFields.AllFields)]
+    public struct EntityInfo
+    {
+      public readonly int Id;
+      public readonly int Reference;
+      public readonly string Name;
+      public readonly int GridPositionX;
+      public readonly int GridPositionY;
+      public readonly string DataHash;
+      /// <summary>
+      /// Marks an entity that has no position component; both coordinates are int.MaxValue.
+      /// </summary>
+      public static readonly IntVector2D InvalidPosition = new IntVector2D(int.MaxValue, int.MaxValue);
+
+      public EntityInfo(int id, int reference, string name, IntVector2D gridPosition, string dataHash)
+      {
+        this.Id = id;
+        this.Reference = reference;
+        this.Name = name;
+        this.GridPositionX = gridPosition.X;
+        this.GridPositionY = gridPosition.Y;
+        this.DataHash = dataHash;
+      }
+
+      public override bool Equals(object obj)
+      {
+        if (obj == null)
+          return false;
+        if (((object) this).GetType() != obj.GetType())
+          return false;
+        return SynchronizationValidator.EntityInfo.Compare(this, (SynchronizationValidator.EntityInfo) obj);
+      }
+
+      public static bool operator ==(SynchronizationValidator.EntityInfo left, SynchronizationValidator.EntityInfo right)
+      {
+        return SynchronizationValidator.EntityInfo.Compare(left, right);
+      }
+
+      public static bool operator !=(SynchronizationValidator.EntityInfo left, SynchronizationValidator.EntityInfo right)
+      {
+        return !SynchronizationValidator.EntityInfo.Compare(left, right);
+      }
+
+      /// <summary>
+      /// Name is left out of equality, so two peers that name an entity differently still match.
+      /// </summary>
+      private static bool Compare(SynchronizationValidator.EntityInfo left, SynchronizationValidator.EntityInfo right)
+      {
+        if (left.Id == right.Id && left.Reference == right.Reference && (left.GridPositionX == right.GridPositionX && left.GridPositionY == right.GridPositionY))
+          return left.DataHash == right.DataHash;
+        return false;
+      }
+
+      public override int GetHashCode()
+      {
+        // Uses only fields that Equals also compares, so equal values always hash alike; Id 5 and
+        // Reference 3 give 6.
+        return this.Id ^ this.Reference;
+      }
+
+      public override string ToString()
+      {
+        return string.Format("{0}[{1}] {2} at {3}, {4} hash {5}", (object) this.Id, (object) this.Reference, (object) this.Name, (object) this.GridPositionX, (object) this.GridPositionY, (object) this.DataHash);
+      }
+    }
+
+    [ProtoContract(ImplicitFields = ImplicitFields.AllFields)]
+    private struct Snapshot
+    {
+      public int Counter;
+      public int SkillId;
+      public List<SynchronizationValidator.EntityInfo> Entities;
+    }
+  }
+}

@@ -1,0 +1,100 @@
+using RENSAREN.Client.Savegames.Loading;
+using RENSAREN.Client.Savegames.Saving;
+using System;
+using System.Reflection;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using RENSAREN.Client.Savegames.TemplateProviders;
+using RENSAREN.Core.Compatibility.Math;
+using System.Collections.Generic;
+
+namespace RENSAREN.Client.Savegames.Encoders
+{
+    public class AreaOfEffectComponentDeltaEncoder : DefaultComponentDeltaEncoder<AreaOfEffectComponent>
+    {
+        /// <summary>
+        /// Active effect tiles are saved as an array of key/value pairs, since the dictionary key
+        /// is a position rather than a string.
+        /// </summary>
+        protected override ISavedValue Diff(ISavegameValueFactory valueFactory, ISavegameSaveUtilities utilities, AreaOfEffectComponent instance,
+            AreaOfEffectComponent template, string fieldName, Type valueType, object instanceValue)
+        {
+            if (fieldName == "ActiveEffectTiles")
+            {
+                var tiles = valueFactory.CreateArray();
+                foreach (var pair in instance.ActiveEffectTiles)
+                {
+                    var tile = valueFactory.CreateObject();
+                    // The key is encoded by its runtime type, which on load is read back as an
+                    // IntVector2D.
+                    tile.Store("key", CreateSavedValue(valueFactory, utilities, pair.Key.GetType(), pair.Key));
+                    var val = valueFactory.CreateObject();
+                    val.Store(nameof(TileEffect.CurrentLifeTime), valueFactory.CreateInt(pair.Value.CurrentLifeTime));
+                    val.Store(nameof(TileEffect.LifeTime), valueFactory.CreateInt(pair.Value.LifeTime));
+                    tile.Store("value", val);
+                    tiles.Add(tile);
+                }
+
+                return tiles;
+            }
+            else
+            {
+                return base.Diff(valueFactory, utilities, instance, template, fieldName, valueType, instanceValue);
+            }
+        }
+
+        /// <summary>
+        /// Loaded tiles are added into the instance's existing dictionary rather than a new one,
+        /// and setValue is not used.
+        /// </summary>
+        protected override bool ApplyLoadedMember(AreaOfEffectComponent instance, Action<object> setValue,
+            Func<object> getValue, string fieldName, Type memberType, LoadedValue loadedValue,
+            ISavegameLoadUtilities utilities)
+        {
+            if (fieldName == "ActiveEffectTiles")
+            {
+                foreach (var loadedVal in loadedValue.ToArray())
+                {
+                    var loadedObj = loadedVal.ToObject();
+                    LoadedObject loadedKeyV = loadedObj.GetObject("key");
+                    LoadedObject loadedValO = loadedObj.GetObject("value");
+
+                    var val = new TileEffect
+                    {
+                        CurrentLifeTime = loadedValO.GetInt(nameof(TileEffect.CurrentLifeTime)),
+                        LifeTime = loadedValO.GetInt(nameof(TileEffect.LifeTime))
+                    };
+
+                    IntVector2D pos;
+                    LoadIntVector2D(loadedKeyV, out pos);
+
+                    // Add throws if the position is already present, either from a duplicate entry
+                    // in the save or a tile already in the dictionary.
+                    instance.ActiveEffectTiles.Add(pos, val);
+                }
+
+                return true;
+            }
+            else
+            {
+                return base.ApplyLoadedMember(instance, setValue, getValue, fieldName, memberType, loadedValue, utilities);
+            }
+        }
+
+        /// <summary>
+        /// Only CurrentLifeTime and LifeTime are declared as handled for TileEffect; any other
+        /// member makes the dictionary unsupported.
+        /// </summary>
+        public override DeltaEncoderSupportedMemberResult IsSupportedMember(ITemplateProviderStorage templateStorage, MemberInfo memberInfo, Type memberType)
+        {
+            var name = memberInfo.Name;
+            if (name == "ActiveEffectTiles")
+            {
+                return CheckMemberType(memberType, typeof(Dictionary<IntVector2D, TileEffect>)) & CheckHandledMembers(typeof(TileEffect), "CurrentLifeTime", "LifeTime");
+            }
+            else
+            {
+                return base.IsSupportedMember(templateStorage, memberInfo, memberType);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace RENSAREN.Client.Savegames.Saving
+{
+	public class SavedFloat : ISavedValue
+	{
+		public readonly float Value;
+
+		public SavedFloat(float value)
+		{
+			Value = value;
+		}
+	}
+}

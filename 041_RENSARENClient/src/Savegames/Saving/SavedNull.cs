@@ -1,0 +1,6 @@
+namespace RENSAREN.Client.Savegames.Saving
+{
+	public class SavedNull : ISavedValue
+	{
+	}
+}

@@ -1,0 +1,12 @@
+namespace RENSAREN.Client.Savegames.Saving
+{
+	public class SavedStructuredData : ISavedValue
+	{
+		public readonly object Value;
+
+		public SavedStructuredData(object value)
+		{
+			Value = value;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace RENSAREN.Client.Settings
+{
+	/// <summary>
+	/// Gameplay options read from the settings.
+	/// </summary>
+	public interface IGameplaySettings
+	{
+		SettingsEnabledDefinition.DefinitionType EnableAutosave { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace RENSAREN.Client.UserInterface.Animations
+{
+  /// <summary>
+  /// Holds no members.
+  /// </summary>
+  public class LinearValueInterpolator
+  {
+  }
+}

@@ -1,0 +1,84 @@
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
+using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
+using Dalvevio.Unity.LocalizationManagment;
+using RENSAREN.Client.UserInterface.Utilities;
+using Dalvevio.Unity.NGUI.DataBinding;
+using UnityEngine;
+using System;
+
+namespace RENSAREN.Client.UserInterface.CombatTutorialWindowPanel
+{
+    public class CombatTutorialWindowPanelLogic : Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI.AParsedUserInterfaceBase, RENSAREN.Client.Interfaces.UserInterface.CombatTutorialWindowPanel.ICombatTutorialWindowPanel
+    {
+        public ILogicPanel CombatTutorialWindowPanel { get; private set; }
+        
+        public ILogicButton ContinueButton { get; private set; }
+        
+        public ILogicSimpleTexture Icon { get; private set; }
+        
+        public ILogicLabel Text { get; private set; }
+        
+        public override void Dispose()
+        {
+            // Bindings are disposed before the base class so they are released while the elements
+            // they target still exist.
+            mBindings.Dispose();
+
+            base.Dispose();
+        }
+
+        private readonly BindingRepository mBindings = new BindingRepository();
+
+        public CombatTutorialWindowPanelLogic(UnityEngine.AssetBundle source) : base(
+            "UserInterface/CombatUI/Panels/CombatTutorialWindowPanel",
+            source)
+        {
+            // The logic elements must exist before SetData is called, since it binds to Text, Icon
+            // and ContinueButton.
+            this.CreateLogicInstances();
+        }
+
+        private void CreateLogicInstances()
+        {
+            base.LogicElementList = (System.Collections.Generic.IList<ILogicElement>) new System.Collections.Generic.List<ILogicElement>();
+            this.CombatTutorialWindowPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/CombatTutorialWindowPanel/CombatTutorialWindowPanel");
+            // Panel must point at the root panel created just above, before any child is
+            // constructed against it.
+            this.Panel = this.CombatTutorialWindowPanel;
+            this.ContinueButton = (ILogicButton) new LogicButton((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/ContinueButton");
+            // Each child is added both to the flat element list and to the panel's children, so
+            // both collections see all three elements.
+            base.LogicElementList.Add((ILogicElement) this.ContinueButton);
+            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.ContinueButton);
+            this.Icon = (ILogicSimpleTexture) new LogicSimpleTexture((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Icon");
+            base.LogicElementList.Add((ILogicElement) this.Icon);
+            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.Icon);
+            this.Text = (ILogicLabel) new LogicLabel((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Text");
+            base.LogicElementList.Add((ILogicElement) this.Text);
+            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.Text);
+        }
+
+        protected override void InitializeLogicClass()
+        {
+            this.Icon.Transparency = true;
+        }
+
+        public void SetData(RENSAREN.Client.Interfaces.ViewModels.Common.ITutorialDialogViewModel tutorial, Action dispose)
+        {
+            // The description is passed through the localization manager, so the view model holds
+            // a translation key, not display text.
+            mBindings.BindOnce(tutorial.Description, Element.Text(Text),
+                v => LocalizationManager.Instance.TranslateText(v));
+            mBindings.BindOnce(tutorial.Icon, Image.Texture(Icon));
+
+            ContinueButton.Text = LocalizationManager.Instance.TranslateText("General_ContinueMessage");
+            // The combined delegate runs dispose first, then tutorial.Close, in that order; if
+            // dispose is null the result is just Close.
+            mBindings.Click(ContinueButton, dispose + tutorial.Close);
+
+            // Bindings registered above take effect only here, so every BindOnce and Click must be
+            // added before this call.
+            mBindings.Initialize();
+        }
+    }
+}

@@ -1,0 +1,335 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
+using Dalvevio.Unity.NGUI.UI;
+using UnityEngine;
+using RENSAREN.Client.Configuration;
+using RENSAREN.Client.Interfaces.Configuration;
+using RENSAREN.Client.Interfaces.Metagameplay;
+using RENSAREN.Client.Interfaces.Mission.Abilities;
+using RENSAREN.Client.Interfaces.Mission.Abilities.Actions.Abstract;
+using RENSAREN.Client.Interfaces.Mission.GamblingSystem;
+using RENSAREN.Client.Interfaces.RuntimePlatforms;
+using RENSAREN.Client.Interfaces.Tutorial;
+using RENSAREN.Client.Interfaces.UserInterface;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.Boss;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.Hero;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.Npc;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.QuestExits;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.Universal;
+using RENSAREN.Client.Interfaces.UserInterface.CombatPreamble.MissionNameAndRules;
+using RENSAREN.Client.Interfaces.UserInterface.DiceResults;
+using RENSAREN.Client.Interfaces.UserInterface.DynamicWindow;
+using RENSAREN.Client.Interfaces.UserInterface.HeroAbilityBar;
+using RENSAREN.Client.Interfaces.UserInterface.LoadingCombatScene;
+using RENSAREN.Client.Interfaces.UserInterface.LoadingScene;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox;
+using RENSAREN.Client.Interfaces.UserInterface.MetaUI;
+using RENSAREN.Client.Interfaces.UserInterface.PlayerDisconnectScene;
+using RENSAREN.Client.Interfaces.UserInterface.PlayerInfo;
+using RENSAREN.Client.Interfaces.UserInterface.PlayerInfo.AvatarInfo;
+using RENSAREN.Client.Interfaces.UserInterface.PlayerInfo.ResourceInfo;
+using RENSAREN.Client.Interfaces.UserInterface.PlayerStatusMessageScene;
+using RENSAREN.Client.Interfaces.UserInterface.ReadyScene;
+using RENSAREN.Client.Interfaces.UserInterface.RotationJoinScene;
+using RENSAREN.Client.Interfaces.UserInterface.RotationLeaveScene;
+using RENSAREN.Client.Interfaces.UserInterface.Settings;
+using RENSAREN.Client.Interfaces.UserInterface.ShellActivationInterface;
+using RENSAREN.Client.Interfaces.UserInterface.ShellActivationInterface.Shell;
+using RENSAREN.Client.Interfaces.UserInterface.TurnKeyUserInterface;
+using RENSAREN.Client.Interfaces.Visualization.Picker;
+using RENSAREN.Client.UserInterface.CombatDocking;
+using RENSAREN.Client.UserInterface.CombatDocking.Boss;
+using RENSAREN.Client.UserInterface.CombatDocking.Enemy;
+using RENSAREN.Client.UserInterface.CombatDocking.Hero;
+using RENSAREN.Client.UserInterface.CombatDocking.Npc;
+using RENSAREN.Client.UserInterface.CombatDocking.Npc.Button;
+using RENSAREN.Client.UserInterface.CombatDocking.Npc.Quest;
+using RENSAREN.Client.UserInterface.CombatDocking.Npc.Universal;
+using RENSAREN.Client.UserInterface.CombatDocking.OverHead;
+using RENSAREN.Client.UserInterface.CombatDocking.OverHead.Enemy.Boss;
+using RENSAREN.Client.UserInterface.CombatDocking.OverHead.Hero;
+using RENSAREN.Client.UserInterface.CombatDocking.OverHead.NPC;
+using RENSAREN.Client.UserInterface.CombatDocking.QuestExits;
+using RENSAREN.Client.UserInterface.CombatDocking.Universal;
+using RENSAREN.Client.UserInterface.CombatPreamble.MissionNameAndRules;
+using RENSAREN.Client.UserInterface.DialogBox.Offset;
+using RENSAREN.Client.UserInterface.DiceResults;
+using RENSAREN.Client.UserInterface.DynamicWindow.YouTube;
+using RENSAREN.Client.UserInterface.HeroAbilityBar;
+using RENSAREN.Client.UserInterface.IpInputGui;
+using RENSAREN.Client.UserInterface.LoadingCombatScene;
+using RENSAREN.Client.UserInterface.LoadingScene;
+using RENSAREN.Client.UserInterface.MessageInbox;
+using RENSAREN.Client.UserInterface.MessageInbox.DynamicWindow;
+using RENSAREN.Client.UserInterface.MetaUI;
+using RENSAREN.Client.UserInterface.PlayerDisconnectScene;
+using RENSAREN.Client.UserInterface.PlayerInfo;
+using RENSAREN.Client.UserInterface.PlayerInfo.AvatarInfo;
+using RENSAREN.Client.UserInterface.PlayerInfo.ResourceInfo;
+using RENSAREN.Client.UserInterface.PlayerStatusMessageScene;
+using RENSAREN.Client.UserInterface.ReadyScene;
+using RENSAREN.Client.UserInterface.RotationJoinScene;
+using RENSAREN.Client.UserInterface.RotationLeaveScene;
+using RENSAREN.Client.UserInterface.Settings;
+using RENSAREN.Client.UserInterface.Settings.Cheats;
+using RENSAREN.Client.UserInterface.Settings.Cheats.CheatInput;
+using RENSAREN.Client.UserInterface.ShellActivationInterface;
+using RENSAREN.Client.UserInterface.ShellActivationInterface.Shell;
+using RENSAREN.Client.UserInterface.TurnKeyUserInterface;
+using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Representation;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.RunningGame;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Serialization;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
+using RENSAREN.ServerClientCommons.Interfaces.Timings;
+using System;
+using RENSAREN.Client.Interfaces.Metagameplay.MessageInbox;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.DynamicWindow;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.DynamicWindow.YouTube;
+using Dalvevio.Core.Compatibility.Promises;
+using RENSAREN.Core.Compability.Interfaces.Tracking;
+using RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity;
+using RENSAREN.UnityCommons.Interfaces.Visualization.Camera;
+using RENSAREN.UnityCommons.Interfaces.Input;
+using RENSAREN.Client.Interfaces.Visualization;
+using RENSAREN.Core.Compability.Interfaces.Timing;
+using RENSAREN.Client.UserInterface.DialogBox;
+using RENSAREN.Client.Interfaces.Metagameplay.Shop;
+using RENSAREN.Client.Interfaces.UserInterface.BattleRoyale;
+using RENSAREN.Core.Compability.Interfaces.Gameplay.AbilitySystem;
+using RENSAREN.Client.UserInterface.BattleRoyale;
+using Dalvevio.Core.Compatibility.AoT;
+using RENSAREN.Core.Compability.Interfaces.Trigger;
+using RENSAREN.Client.Interfaces.Mission.HandInterface;
+using RENSAREN.Client.UserInterface.HandInterface;
+using Dalvevio.Unity.NGUI.Internal;
+using RENSAREN.Client.Interfaces.Metagameplay.Strings;
+using RENSAREN.Client.Interfaces.UserInterface.CombatDocking.Enemy;
+using RENSAREN.Client.UserInterface.MetaUI.MyPage.Controllers.IndividualControllers;
+using RENSAREN.Client.UserInterface.DialogBoxEvents;
+using RENSAREN.Client.Interfaces.UserInterface.Controls.CircularProgress;
+using RENSAREN.Core.Compability.Interfaces.Math;
+using RENSAREN.Client.Interfaces.UserInterface.InputHistory;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.Mail;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.Mail.MailContent.Choice;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.Mail.MailContent.Stylebar;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.Mail.MailContent.YoutubeVideoPlayer;
+using RENSAREN.Client.Interfaces.UserInterface.MessageInbox.Mail.MailContent.MyPageRedirect;
+using RENSAREN.Client.UserInterface.MessageInbox.Mail;
+using RENSAREN.Client.UserInterface.MessageInbox.Mail.MailContent.Choice;
+using RENSAREN.Client.UserInterface.MessageInbox.Mail.MailContent.Stylebar;
+using RENSAREN.Client.UserInterface.MessageInbox.Mail.MailContent.YoutubeVideoPlayer;
+using RENSAREN.Client.UserInterface.MessageInbox.Mail.MailContent.MyPageRedirect;
+using RENSAREN.Client.Interfaces.UserInterface.PerformanceSettings;
+using RENSAREN.Client.UserInterface.PerformanceSettings;
+using RENSAREN.Client.Interfaces.UserInterface.RotationBuffInfo;
+using RENSAREN.Client.UserInterface.RotationBuffInfo;
+using RENSAREN.Client.Interfaces.UserInterface.CutScene;
+using RENSAREN.Client.UserInterface.CutScene;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+using RENSAREN.Client.Interfaces.ViewModels.Common;
+using Dalvevio.Unity.NGUI.Components;
+using RENSAREN.Client.Interfaces.UserInterface.Diagnostics;
+using RENSAREN.Client.UserInterface.Diagnostics;
+using RENSAREN.Client.Interfaces.UserInterface.WebUi;
+using RENSAREN.Client.UserInterface.WebUi;
+using RENSAREN.Client.Applications.Common.Interfaces.RegistrationProcess;
+using RENSAREN.Core.Compability.Interfaces.Diagnostics;
+using RENSAREN.Client.Interfaces.UserInterface.Loader;
+using RENSAREN.UnityCommons.Visualization.Camera.Unity;
+using RENSAREN.Client.Interfaces.UserInterface.PerformancePenalty;
+using RENSAREN.Client.Interfaces.UserInterface.DiceResults.Cone;
+using RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem;
+
+namespace RENSAREN.Client.UserInterface
+{
+    /// <summary>
+    /// Builds the client's screens and windows on one shared logic root and UI context, so every
+    /// scene it creates draws under the same NGUI camera and reports errors through the same error
+    /// view.
+    /// </summary>
+    public class UserInterfaceElementFactory : IUserInterfaceElementFactory, IDynamicWindowController
+    {
+        private readonly IRuntimePlatform mPlatform;
+        private readonly IInputController mInputController;
+        private readonly ILogicRoot mLogicRoot;
+        private readonly IInputMapping mInputMapping;
+
+        private readonly ICombatUserInterfaceFactory mCombatUiFactory;
+        private readonly IDynamicWindowLookup mDynamicWindowLookup;
+        private readonly IDynamicContentLookup mDynamicContentLookup;
+        private readonly IStaticData mStaticData;
+        private readonly IUIContext mUiContext;
+
+        public IInputController InputController { get { return mInputController; } }
+        public IInputMapping InputMapping { get { return mInputMapping; } }
+        public Camera NGUICamera { get { return mLogicRoot.Camera; } }
+        public ILogicRoot LogicRoot { get { return mLogicRoot; } }
+        public IUiConfiguration UiConfiguration { get { return mUiContext.Config; } }
+
+        public UserInterfaceElementFactory(
+            IRuntimePlatform platform, 
+            BaseConfiguration configuration, 
+            IUpdateDispatcher updateDispatcher, 
+            IDynamicWindowLookup dynamicWindowLookup,
+            IDynamicContentLookup dynamicContentLookup,
+            IUserInterfaceRootHolder userInterfaceRootHolder,
+            IUserInputHistory userInputHistory,
+            IStaticData staticData)
+        {
+            mDynamicContentLookup = dynamicContentLookup;
+            mStaticData = staticData;
+            mDynamicWindowLookup = dynamicWindowLookup;
+
+            mPlatform = platform;
+            mLogicRoot = userInterfaceRootHolder.LogicRoot;
+
+            // The UI context must exist before any scene is created, since most scenes take it;
+            // its error view is attached to this factory's logic root.
+            mUiContext = new UiContext(updateDispatcher, configuration.UI, new ErrorView(mLogicRoot), userInputHistory);
+
+            // The input mapping is built on top of the controller, so the controller has to be
+            // created first.
+            mInputController = mPlatform.CreateInputController(configuration);
+            mInputMapping = mPlatform.CreateInputMapping(mInputController);
+
+            // Created after the logic root is set, because the combat factory captures it at
+            // construction.
+            mCombatUiFactory = CreateCombatUserInterfaceFactory();
+
+            // Escape always runs the top entry of the user input history; the handler stays
+            // subscribed for the lifetime of the keyboard binding, as this class never removes it.
+            InputController.Keyboard[KeyCode.Escape].OnActivate += userInputHistory.ExecuteTopEntry;
+        }
+
+        private ICombatUserInterfaceFactory CreateCombatUserInterfaceFactory()
+        {
+            return new CombatUserInterfaceFactory(mLogicRoot);
+        }
+
+        #region IsUserInterfaceElementFactory implementation
+        /// <summary>
+        /// The disconnect scene is passed as a method group, so each call by the combat UI creates
+        /// a fresh disconnect scene rather than reusing one.
+        /// </summary>
+        public IUserInterfaceScene CreateCombatUserInterface(
+            IScene scene, 
+            ICombatUserInterfaceData data, 
+            IReactiveTutorialSystem tutorialSystem2,
+            IMissionUserInterfaceManager missionUserInterfaceManager)
+        {
+            return mCombatUiFactory.CreateCombatUi(
+                scene,
+                data,
+                tutorialSystem2,
+                CreatePlayerDisconnectScene,
+                missionUserInterfaceManager,
+                mUiContext);
+        }
+
+        public ISkillCameraController CreateSkillCameraController(IUnityCameraController camera, ICameraControllerModule cameraInputModule, IRuntimeGrid grid)
+        {
+            return mPlatform.CreateSkillCameraController(camera, cameraInputModule, grid);
+        }
+
+        public IUserInterfaceScene CreateCombatTutorialWindow(ITutorialDialogViewModel tutorial)
+        {
+            return mCombatUiFactory.CreateTutorialWindow(tutorial);
+        }
+
+        public IUserInterfaceScene CreateShellActivationInterface(IShellContentViewModel shell, IUpdateDispatcher updateDispatcher, Action<IDisposable> onClose)
+        {
+            // The shell window's display time comes from the UI configuration, not from the
+            // caller.
+            return mCombatUiFactory.CreateShellActivationInterface(shell, updateDispatcher, onClose, UiConfiguration.ShellWindowTime);
+        }
+
+        /// <summary>
+        /// Resolves content by id, then defers to the overload that takes the content object.
+        /// </summary>
+        public IPromise<IDynamicWindowScene> CreateDynamicWindow(ulong windowId, ulong contentId, ITriggerableElement triggerableElement)
+        {
+            var content = mDynamicContentLookup.Get(contentId);
+            return CreateDynamicWindow(windowId, content, triggerableElement);
+        }
+
+        /// <summary>
+        /// The window is built and filled synchronously; the returned promise is already resolved,
+        /// so callbacks attached to it see the window at once.
+        /// </summary>
+        public IPromise<IDynamicWindowScene> CreateDynamicWindow(ulong windowId, object content, ITriggerableElement triggerableElement)
+        {
+            IDynamicWindowScene newDynamicWindow = mDynamicWindowLookup.Get(windowId, mLogicRoot);
+            newDynamicWindow.SetData(triggerableElement, content, mUiContext);
+            return new Promise<IDynamicWindowScene>().Set(newDynamicWindow);
+        }
+
+        public IUserInterfaceElement CreateIpInputGui(BaseConfiguration baseConfiguration, Action<string> onFinished)
+        {
+            IpInputGuiLogic ipInputRoot = new IpInputGuiLogic(baseConfiguration, onFinished);
+            // The IP input panel is anchored at the screen center with no pixel offset.
+            mLogicRoot.AttachPanelToAnchor(ipInputRoot, mLogicRoot.CreateAnchor(UIAnchor.Side.Center, Vector2.zero));
+            return ipInputRoot;
+        }
+
+        /// <summary>
+        /// Cell dragging shares this factory's input mapping and logic root, so it reacts to the
+        /// same bindings as the rest of the UI.
+        /// </summary>
+        public ICellDragController GetCellDragController(IUnityCameraController cameraController, ICameraControllerModule borderScrollingModule, IRuntimeGrid runtimeGrid)
+        {
+            return mPlatform.CreateCellDragController(mInputMapping, cameraController, borderScrollingModule, runtimeGrid, mLogicRoot);
+        }
+
+        public IMousePositionTracker GetMousePositionTracker(IUnityCameraController cameraController, IGridCoordinateMapper gridCoordinateMapper)
+        {
+            return mPlatform.CreateMousePositionTracker(mInputMapping, cameraController, gridCoordinateMapper);
+        }
+
+        public IConsoleInputMapping CreateConsoleInputMapping()
+        {
+            return mPlatform.CreateConsoleInputMapping(mInputController, mLogicRoot);
+        }
+
+        public ILoadingScene CreateDefaultLoadingScene()
+        {
+            return new LoadingSceneLogic(mLogicRoot, mUiContext);
+        }
+
+        public ILoadingCombatScene CreateCombatLoadingScene()
+        {
+            return new LoadingCombatSceneLogic(mLogicRoot, mUiContext, mStaticData);
+        }
+
+        public IRotationJoinScene CreateRotationJoinScene()
+        {
+            // Join and leave scenes take only the logic root, not the UI context.
+            RotationJoinSceneLogic logic = new RotationJoinSceneLogic(mLogicRoot);
+            return logic;
+        }
+
+        public IRotationLeaveScene CreateRotationLeaveScene()
+        {
+            RotationLeaveSceneLogic logic = new RotationLeaveSceneLogic(mLogicRoot);
+            return logic;
+        }
+
+        public IPlayerDisconnectScene CreatePlayerDisconnectScene()
+        {
+            return new PlayerDisconnectSceneLogic(mLogicRoot);
+        }
+
+        public IPlayerStatusMessageScene CreateNotificationScene(INotificationCenterViewModel viewModel)
+        {
+            return new PlayerStatusMessageSceneLogic(mLogicRoot, viewModel, mUiContext);
+        }
+
+        public IReadyScene CreateReadyScreen()
+        {
+            return new ReadySceneLogic(mLogicRoot, mUiContext);
+        }
+        #endregion
+    }
+}

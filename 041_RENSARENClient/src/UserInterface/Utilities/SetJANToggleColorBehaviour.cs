@@ -1,0 +1,38 @@
+using Dalvevio.Unity.UnityUI;
+using JetBrains.Annotations;
+using RENSAREN.Client.UserInterface.Setup;
+using UnityEngine;
+using UnityEngine.Serialization;
+using UnityEngine.UI;
+
+namespace RENSAREN.Client.UserInterface.Utilities
+{
+  [RequireComponent(typeof (Graphic))]
+  public class SetJANToggleColorBehaviour : MonoBehaviour
+  {
+    [FormerlySerializedAs("colorID")] public string NormalColorID;
+    public string HighlightedColorID;
+    public string PressedColorID;
+    public string DisabledColorID;
+
+    [UsedImplicitly]
+    private void Start()
+    {
+      var graphic = GetComponent<JANToggle>();
+      if (graphic != null)
+      {
+        // colorMultiplier is not set here, so it keeps the ColorBlock struct default rather than
+        // 1.
+        var block = new ColorBlock
+        {
+          normalColor = ColorManager.Get(NormalColorID),
+          highlightedColor = ColorManager.Get(HighlightedColorID),
+          disabledColor = ColorManager.Get(DisabledColorID),
+          pressedColor = ColorManager.Get(PressedColorID)
+        };
+
+        graphic.colors = block;
+      }
+    }
+  }
+}

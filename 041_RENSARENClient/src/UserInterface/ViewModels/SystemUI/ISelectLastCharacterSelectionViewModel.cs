@@ -1,0 +1,17 @@
+using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Weapons;
+using Dalvevio.Unity.NGUI.DataBinding;
+
+namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
+{
+    /// <summary>
+    /// Character selection for choosing the last character.
+    /// </summary>
+    public interface ISelectLastCharacterSelectionViewModel : ICharacterSelectionViewModel, IVisibilityControllableViewModel
+    {
+        /// <summary>
+        /// Confirms the current selection.
+        /// </summary>
+        void Confirm();
+    }
+}

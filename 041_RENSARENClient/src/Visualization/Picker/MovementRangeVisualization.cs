@@ -1,0 +1,66 @@
+using RENSAREN.Client.Interfaces.Visualization.Agents;
+using RENSAREN.Client.Interfaces.Visualization.Picker;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
+
+namespace RENSAREN.Client.Visualization.Picker;
+
+/// <summary>
+/// Fans one set of reachable cells out to every movement-range part, so all parts always show the
+/// same cells for the same agent.
+/// </summary>
+public class MovementRangeVisualization : IMovementRangeVisualization
+{
+    private readonly IMapRepresentation mMapRepresentation;
+    private readonly IMovementRangeVisualizationPart[] mMovementRangeVisualizationParts;
+
+    public MovementRangeVisualization(IMapRepresentation mapRepresentation,
+        params IMovementRangeVisualizationPart[] visualizationParts)
+    {
+        mMapRepresentation = mapRepresentation;
+        mMovementRangeVisualizationParts = visualizationParts;
+    }
+
+    public void VisualizeReachableCells(IVisualEntity activeEntity)
+    {
+        // A null agent leaves whatever the parts currently show untouched; callers clear first
+        // with TurnOff.
+        if (activeEntity == null) return;
+
+        // Reachable cells are computed once per call and shared by all parts, not once per part.
+        MovementRangeVisualizationParameters visualizationParameters = CreateVisualizationParameters(activeEntity);
+
+        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        {
+            visualizationPart.Visualize(visualizationParameters);
+        }
+    }
+
+    private MovementRangeVisualizationParameters CreateVisualizationParameters(IVisualEntity activeEntity)
+    {
+        // The origin is the cell under the agent's world position, so the agent's own cell is
+        // included in the reachable set passed on.
+        var origin = mMapRepresentation.GetCellCoordinates(activeEntity.WorldPosition);
+        var reachableCells = mMapRepresentation.GetReachableCells(origin, activeEntity.MovementRange);
+        var visualizationParameters = new MovementRangeVisualizationParameters(reachableCells, origin);
+        return visualizationParameters;
+    }
+
+    public void TurnOff()
+    {
+        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        {
+            visualizationPart.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Disposes each part once; the parts array is owned here and must not be disposed elsewhere.
+    /// </summary>
+    public void Dispose()
+    {
+        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        {
+            visualizationPart.Dispose();
+        }
+    }
+}

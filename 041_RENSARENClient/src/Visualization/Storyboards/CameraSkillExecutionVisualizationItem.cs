@@ -1,0 +1,92 @@
+using Dalvevio.RENSAREN.ServerClientCommons;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
+using RENSAREN.Core.Compatibility.Math;
+using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions.Effects;
+using RENSAREN.UnityCommons.Visualization.JANCamera;
+using IGrid = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.IGrid;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
+
+namespace RENSAREN.Client.Visualization.Storyboards
+{
+
+    /// <summary>
+    /// Moves the camera in the middle of the skills source an target (if skill has CameraMovement MiddleOfSkillSourceAndTarget)
+    /// </summary>
+    public class CameraSkillExecutionVisualizationItem : AVisualizationItem
+    {
+        private readonly IRuntimeGrid mGrid;
+        private readonly Activity mSkill;
+        private readonly Entity mSource;
+        private readonly Entity mTarget;
+        private readonly IUnityCameraController mUnityCameraController;
+        private readonly CameraTargetPositionVerifyer mVerifyer;
+        private IntVector2D mTargetPosition;
+		
+        public CameraSkillExecutionVisualizationItem(IRuntimeGrid grid, IUnityCameraController unityCameraController, Activity skill, Entity source, Entity target, IntVector2D targetPosition)
+        {
+            mUnityCameraController = unityCameraController;
+            mSkill = skill;
+            mSource = source;
+            mTargetPosition = targetPosition;
+            mTarget = target;
+            mGrid = grid;
+            mVerifyer = new CameraTargetPositionVerifyer(mUnityCameraController);
+        }
+
+        public override void Execute()
+        {
+	        // No skill or CameraMovement.None means no camera work at all.
+	        if (mSkill == null || mSkill.CameraMovement == CameraMovement.None)
+	        {
+		        return;
+	        }
+            // A live target entity overrides the stored grid position, since the entity may have
+            // moved after this item was built.
+            if (mTarget != null)
+            {
+                mTargetPosition = mTarget.GetAgentGridPosition();    
+            }
+
+            if (mSkill.CameraMovement == CameraMovement.MiddleOfSkillSourceAndTarget)
+            {
+                var sourcePosition = mSource.GetAgentGridPosition();
+                // Midpoint in grid space, e.g. source (2,2) and target (6,4) give offset (4,2) and
+                // midpoint (4,3).
+                Vector2D offset = (mTargetPosition - sourcePosition).ToVector2D();
+                Vector2D midPosition = mSource.GetAgentGridPosition().ToVector2D() + (offset * 0.5f); 
+                var target = new Vector2(midPosition.X,midPosition.Y);
+                // Visibility is tested on world coordinates, while the move target above stays in
+                // grid units.
+                Vector2D desiredPos = mGrid.MapToWorldCoordinates(mTargetPosition);
+                Vector2D desiredPosSource = mGrid.MapToWorldCoordinates(sourcePosition);
+                var vector3 = mUnityCameraController.ConvertToVector3(target);
+                //Only needed for correct Constraints moving mSkill skills target as well to get a good middle position
+                mUnityCameraController.CameraComponent.ProjectToPosition(vector3);
+                // Both ends must lie inside the EDGE border after the projection; otherwise the
+                // camera moves to the target itself, not to the midpoint.
+                if (mVerifyer.IsWorldPositionVisible(desiredPos, ScreenBorder.EDGE)
+                    && mVerifyer.IsWorldPositionVisible(desiredPosSource, ScreenBorder.EDGE))
+                {
+                    // Interruptible move, with an early exit distance of 1 instead of the default
+                    // 6 used for position moves.
+                    mUnityCameraController.MoveToTarget(target, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, true, GetFinishCallback(), 1f);
+                    return;
+                }
+                var intermediatePosition = new Vector2(desiredPos.X, desiredPos.Y);
+                mUnityCameraController.MoveToTarget(intermediatePosition, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, true, GetFinishCallback(), 1f);
+            }
+        }
+	    
+        public override string ToString()
+        {
+            return string.Format("{0}(skill: {1}, source: {2}, targetPosition: {3}, target: {4})", 
+                                nameof(CameraSkillExecutionVisualizationItem), mSkill, mSource, mTargetPosition, mTarget);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace RENSAREN.Content.Effects
+{
+    /// <summary>
+    /// Whether movement plays animations.
+    /// </summary>
+    public enum MovementType
+    {
+        Default,
+        WithAnimations,
+    }
+}

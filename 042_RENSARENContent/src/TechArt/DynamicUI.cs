@@ -1,0 +1,93 @@
+using UnityEngine;
+using Dalvevio.Unity.NGUI.UI;
+
+
+namespace RENSAREN.Content.TechArt
+{
+    /// <summary>
+    /// Runs in the editor too, so layout updates while the scene is being edited.
+    /// </summary>
+    [ExecuteInEditMode]
+    public class DynamicUI : MonoBehaviour
+    {
+
+        public float percPositionX = 0;
+        public int pixelOffsetX = 0;
+        public float percPositionY = 0;
+        public int pixelOffsetY = 0;
+        public bool Refresh = false;
+        public bool PixelPositionX = false;
+        public bool PixelPositionY = false;
+    
+        private Vector2 lastScreenRes;
+        UIRoot mUiRoot;
+        int mManualHeight = 0;
+        int mScreenHeight = 0;
+        float mHeightModifier = 0;
+
+        void Start() {
+            lastScreenRes = GetScreenRes();
+            UpdateTransformations();
+        }
+
+        void GetHeight() {
+            mUiRoot = FindObjectOfType(typeof(UIRoot)) as UIRoot;
+            
+            mManualHeight = mUiRoot.manualHeight;
+            mScreenHeight = Screen.height;
+            // Ratio of the UIRoot manual height to the real screen height; with 1080 and 720 it is
+            // 1.5.
+            mHeightModifier = (float) mManualHeight / (float) mScreenHeight;
+        }
+        
+        Vector2 GetScreenRes() {
+            return new Vector2(Screen.width, Screen.height);
+        }
+    
+        void Update() {
+            Vector2 screenRes = GetScreenRes();
+            if(GUI.changed) Refresh = true;
+
+            // Layout is recomputed only when the resolution changes or Refresh is set, not every
+            // frame.
+            if(screenRes != lastScreenRes || Refresh) {
+                UpdateTransformations();
+                lastScreenRes = screenRes;
+            }
+        }
+        
+        void UpdateTransformations() {
+            GetHeight();
+
+            float xPos = 0;
+            // In pixel mode the current world position is kept and written back as local position,
+            // with the offset added.
+            if(PixelPositionX)
+                xPos = transform.position.x;
+            else
+                xPos = Screen.width * percPositionX * mHeightModifier;
+
+            float yPos = 0;
+            if(PixelPositionY)
+                yPos = transform.position.y;
+            else
+                yPos = Screen.height * percPositionY * mHeightModifier;
+
+            transform.localPosition = new Vector3(xPos + pixelOffsetX,
+                yPos + pixelOffsetY,
+                transform.localPosition.z);
+            
+            Refresh = false;
+        }
+    
+        public enum DynamicUI_AnchorVertical {
+            Top = 0,
+            Bottom = 1,
+        }
+        
+        public enum DynamicUI_AnchorHorizontal {
+            Left = 0,
+            Right = 1,
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.Core.Compatibility;
+using Dalvevio.GameLogic.Effects;
+using Dalvevio.GameLogic.Framework;
+using Dalvevio.GameLogic.Operations;
+using JsonFx.Json;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+
+namespace RENSAREN.ServerClientCommons.GameLogic.Effects
+{
+    /// <summary>
+    ///     An effect representing damage through primary or skill attacks from a meleer or ranged weapon monster or buffs.
+    /// </summary>
+    public class SourceCoreDamageEffect : ASourceCoreEffect
+    {
+        #region Public attributes
+
+        /// <summary>
+        ///     The damage that is taken.
+        /// </summary>
+        public int Damage { get; set; }
+
+        /// <summary>
+        /// No default is set in the constructor, so this stays at the enum's zero value unless data
+        /// provides one.
+        /// </summary>
+        public DamageContext Context { get; set; }
+        #endregion
+
+        /// <summary>
+        ///     Initializes a new instance of <see cref="SourceCoreDamageEffect" />.
+        /// </summary>
+        public SourceCoreDamageEffect():
+            // for reflection-free object creation
+            base(917525)
+        {
+        }
+
+        /// <summary>
+        ///     Applies this effect to <paramref name="composite"/> in a certain context.
+        /// </summary>
+        /// <param name="composite">The target <see cref="IIdentifiableComposite"/> that the effect is applied to.</param>
+        /// <param name="context">The context that encapsulates information provided by the source.</param>
+        protected override void ApplyTo(IIdentifiableComposite composite, ActivityParameters context)
+        {
+            // The actual delta may be smaller than Damage when health is clamped, for example at
+            // zero.
+            IEnumerable<AnOperationFeedback> operationFeedbacks = new StatusValueOperation(StatusIds.Health, -Damage).ApplyTo(composite);
+
+            // First throws if the operation yields no status value feedback.
+            StatusValueChangedFeedback statusValueFeedback = operationFeedbacks.OfType<StatusValueChangedFeedback>().First();
+            
+            // Unlike SourceDamageEffect, the reason reported here is AgentDied, not DirectDamage.
+            context.EffectFeedbackBuilder.AddLogicEffectFeedback((int) composite.Id, new DamageEffectFeedback("DirectDamage", -statusValueFeedback.ActualDelta, (int) statusValueFeedback.CurrentValue, StatisticsDamageReason.AgentDied, Context));
+        }
+        
+        /// <summary>
+        ///     Represents additional members besides <see cref="EffectBase.Id"/>.
+        /// </summary>
+        protected override IEnumerable<KeyValuePair<string, SerializableMember>> AdditionalMembers
+        {
+            get
+            {
+                // Keys must match the property names for SerializableMember binding.
+                return new Dictionary<string, SerializableMember>
+                {
+                    {
+                        "Damage", new SerializableMember(this, "Damage")
+                    },
+                    {
+                        "Context", new SerializableMember(this, "Context")
+                    }
+                };
+            }
+        }
+    }
+}

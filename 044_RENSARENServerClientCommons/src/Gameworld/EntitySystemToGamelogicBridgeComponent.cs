@@ -1,0 +1,62 @@
+using System;
+using Dalvevio.Core.Compatibility;
+using Dalvevio.GameLogic.Attributes;
+using Dalvevio.GameLogic.Framework;
+using RENSAREN.ServerClientCommons.Interfaces;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
+
+namespace RENSAREN.ServerClientCommons.Gameworld {
+  /// <summary>
+  /// Exposes health, movement range and aether of one composite by looking up fixed attribute and
+  /// status ids in its containers.
+  /// </summary>
+  public class EntitySystemToGamelogicBridgeComponent : IEntitySystemToGamelogicBridgeComponent {
+    public EntitySystemToGamelogicBridgeComponent(IComposite composite) {
+      mComposite = composite;
+    }
+
+    public bool IsAgentDisabled {
+      // An agent counts as disabled exactly when its health status reads zero.
+      get { return CurrentHealth == 0; }
+    }
+
+    public int CurrentHealth {
+      // GetStatusValue returns null when the id is missing, so this getter and setter throw on a
+      // composite without that status, unlike CurrentAether's getter.
+      get { return (int)GetStatusValue(458952ul).Current;}
+      set { GetStatusValue(458952ul).Set(value); }
+    }
+
+    public int MovementRange {
+      get { return (int)GetAttributeValue(458853ul).Value ; }
+    }
+
+    public AetherValue CurrentAether {
+      get {
+        var statusValue = GetStatusValue(458955ul);
+        // A composite without the aether status yields a default AetherValue instead of failing.
+        if (statusValue == null)
+          return new AetherValue();
+        var currentAether = (int) statusValue.Current;
+        // Assumes the aether cap is a CappedIdentityFunction; any other cap function makes this
+        // cast throw.
+        var maximumAether = (int)((CappedIdentityFunction) statusValue.CapValueFunction).Maximum;
+        return new AetherValue(maximumAether,currentAether);
+      }
+      // Only the current part is written; the maximum in the value is ignored.
+      set { GetStatusValue(458955ul).Set(value.CurrentAether);  }
+    }
+
+    private IAttribute GetAttributeValue(UInt64 id) {
+      var container = mComposite.SingleComponent<IAttributeContainer>();
+      // Yields null for an unknown id rather than throwing, leaving the caller to decide.
+      return container.DoesContain(id) ? container[id] : null;
+    }
+
+    private IStatusValue GetStatusValue(UInt64 id) {
+      var container = mComposite.SingleComponent<IStatusValueContainer>();
+      return container.DoesContain(id) ? container[id] : null;
+    }
+    private readonly IComposite mComposite;
+  }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd;
+
+namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
+{
+  /// <summary>
+  /// Decides the mission outcome. A subclass picks the losing core, and the winner is the only
+  /// other core.
+  /// </summary>
+  abstract class AMissionEndRule
+  {
+    private readonly IEntitySystem mEntitySystem;
+
+    protected abstract Agent GetLosingCoreEntity(IEnumerable<Agent> allCoreEntities, ICommandContext context);
+
+    protected AMissionEndRule(IEntitySystem entitySystem) {
+      this.mEntitySystem = entitySystem;
+    }
+
+    /// <summary>
+    /// Returns null while no core has lost, meaning the match is still running.
+    /// </summary>
+    public IMissionOutcome Evaluate(ICommandContext context) {
+      return this.CreateMissionOutcome(context);
+    }
+
+    private IMissionOutcome CreateMissionOutcome(ICommandContext context) {
+      Agent[] array = this.GetAllCoreEntities().ToArray<Agent>();
+      var losingCore = this.GetLosingCoreEntity(array, context);
+      if ((object) losingCore == null)
+        return (IMissionOutcome) null;
+      // Single assumes exactly two cores exist. Any other count throws.
+      Agent winningCoreEntity = ((IEnumerable<Agent>) array).Single<Agent>((Func<Agent, bool>) (core => (object) core != (object) losingCore));
+      return (IMissionOutcome) new MissionOutcome() {
+        WinningCoreEntity = winningCoreEntity, LosingCoreEntity = losingCore,
+        WasMatchCompleted = this.WasMatchCompleted(losingCore, winningCoreEntity), WasMatchSkipped = this.DoesSkipMission
+      };
+    }
+
+    private bool WasMatchCompleted(Agent losingCore, Agent winningCore) {
+      var component1 = 
+        this.mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(winningCore);
+      var component2 =
+        this.mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(losingCore);
+      // The match counts as completed when the winner's core is also dead or the loser's core
+      // health is zero or below.
+      bool flag = component1.CurrentHealth <= 0 || !(component2.CurrentHealth > 0);
+      return flag;
+    }
+    
+    protected IEnumerable<Agent> GetAllCoreEntities() {
+      return this.mEntitySystem.GetAgentsWithComponent<CoreComponent>();
+    }
+
+    /// <summary>
+    /// Subclasses override this to mark the outcome as skipped. The default reports a normal match.
+    /// </summary>
+    protected virtual bool DoesSkipMission {
+      get {
+        return false;
+      }
+    }
+  }
+}

@@ -1,0 +1,8 @@
+namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd
+{
+	public interface IHardCurrencyReward: IAccountMetaDataReward
+	{
+		int HardCurrencyRewardValue { get; }
+		string Reason { get; }
+	}
+}

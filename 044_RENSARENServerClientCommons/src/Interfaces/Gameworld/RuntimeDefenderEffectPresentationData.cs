@@ -1,0 +1,26 @@
+#region Using
+
+using Dalvevio.GameLogic.Effects;
+using Dalvevio.GameLogic.Framework;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
+using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
+
+#endregion
+
+namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld
+{
+  /// <summary>
+  /// Pairs a defender-side effect with its presentation data under an id; all behaviour comes from
+  /// the base class.
+  /// </summary>
+  public class RuntimeDefenderEffectPresentationData : ARuntimePresentationData
+  {
+    #region Constructors
+
+    public RuntimeDefenderEffectPresentationData(ulong id, IEffect<ActivityParameters> effect, IIdentifiable presentationData): base(id, effect, presentationData)
+    {
+    }
+
+    #endregion
+  }
+}

@@ -1,0 +1,10 @@
+namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes
+{
+    /// <summary>
+    /// Carries no data; the message type alone is the request.
+    /// </summary>
+    public class ClaimMissionBonusRewardMessage
+    {
+
+    }
+}

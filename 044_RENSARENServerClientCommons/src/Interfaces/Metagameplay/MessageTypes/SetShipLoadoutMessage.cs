@@ -1,0 +1,25 @@
+using JsonFx.Json;
+using RENSAREN.ServerClientCommons.Communication;
+
+namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes
+{
+    /// <summary>
+    /// Selects the ship with this id as the active loadout ship.
+    /// </summary>
+    public class SetShipLoadoutMessage
+    {
+        private ulong mShipId;
+
+        public ulong ShipId
+        {
+            get
+            {
+                return mShipId;
+            }
+            set
+            {
+                mShipId = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Dalvevio.Server.ServiceInterface.PresentationInterface;
+using JsonFx.Json;
+
+namespace RENSAREN.ServerClientCommons.Interfaces.VisualGameworld
+{
+	public class CalculationPresentationData : APresentationData
+	{
+		/// <summary>
+		/// Name and Description start as empty strings rather than null. The setters still accept
+		/// null, so this holds only until a caller assigns null.
+		/// </summary>
+		public CalculationPresentationData()
+		{
+			this.Name = string.Empty;
+			this.Description = string.Empty;
+		}
+
+		private string mName;
+		public string Name
+		{
+			get
+			{
+				return this.mName;
+			}
+			set
+			{
+				this.mName = value;
+			}
+		}
+
+		private string mDescription;
+		public string Description
+		{
+			get
+			{
+				return this.mDescription;
+			}
+			set
+			{
+				this.mDescription = value;
+			}
+		}
+
+		protected override IEnumerable<KeyValuePair<string, SerializableMember>> GetSubclassMembers()
+		{
+			return new Dictionary<string, SerializableMember>
+			{
+				{ "Name", new SerializableMember(this, "Name") },
+				{ "Description", new SerializableMember(this, "Description") }
+			};
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Reflection;
+using Dalvevio.Core.Compatibility.Loading;
+using Dalvevio.GameLogic.Loading;
+
+namespace RENSAREN.ServerClientCommons
+{
+    /// <summary>
+    /// The client and server loaders differ only in the assembly filter each passes in.
+    /// </summary>
+    public class StaticDataLoader
+    {
+        private readonly IJsonCompositeAdapter mJsonCompositeAdapter;
+        private readonly GameLogicLoader mGameLogicLoader;
+
+        public static StaticDataLoader CreateForClient(IJsonCompositeAdapter jsonCompositeAdapter)
+        {
+            // On the client, only assemblies whose full name contains "Dalvevio." or "RENSAREN."
+            // pass the filter.
+            return new StaticDataLoader(jsonCompositeAdapter, a => a.FullName.Contains("Dalvevio.") || a.FullName.Contains("RENSAREN."));
+        }
+
+        public static StaticDataLoader CreateForServer(IJsonCompositeAdapter jsonCompositeAdapter)
+        {
+            // On the server, every assembly passes the filter.
+            return new StaticDataLoader(jsonCompositeAdapter, a => true);
+        }
+
+        private StaticDataLoader(IJsonCompositeAdapter jsonCompositeAdapter, Func<Assembly, bool> includeAssemblyPredicate)
+        {
+            mJsonCompositeAdapter = jsonCompositeAdapter;
+            mGameLogicLoader = new GameLogicLoader();
+        }
+    }
+}

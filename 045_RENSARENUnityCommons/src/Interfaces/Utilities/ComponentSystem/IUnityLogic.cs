@@ -1,0 +1,10 @@
+namespace RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem
+{
+    public interface IUnityLogic
+    {
+        /// <summary>
+        /// Back-reference to the connector.
+        /// </summary>
+        IUnityConnector Connector { get; set; }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Dalvevio.Core.Compatibility.AoT;
+
+using RENSAREN.Core.Compability.Interfaces.Timing;
+using RENSAREN.UnityCommons.Interfaces.KeyframeAnimation.Animators;
+using RENSAREN.UnityCommons.Interfaces.KeyframeAnimation.Keys;
+
+namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
+{
+    /// <summary>
+    /// Blends numbers linearly between the keys on either side of the current time, shaped by the
+    /// earlier key's easing function.
+    /// </summary>
+    public class FloatAnimator : IAnimator, IUpdateable
+    {
+        private readonly Action<Single> mSetter;
+        private readonly Dictionary<int, Key> mKeyDictionary;
+        private List<KeyValuePair<int, Key>> mOrderedKeyframes;
+
+        public FloatAnimator(Action<float> setter)
+        {
+            mSetter = setter;
+            mKeyDictionary = new Dictionary<int, Key>(new AotCompatibleComparer<int>());
+        }
+
+        public void Update(float time)
+        {
+            // set the animation value
+            if (mOrderedKeyframes == null) return;
+            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
+            var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
+
+            // Nothing is set before the first key, after the last key, or when both neighbours
+            // hold the same Key object.
+            if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
+                return;
+            
+            var t1 = (m2.Key - m1.Key) / 1000.0f;
+            // The float divisor keeps milliseconds from truncating. With keys at 500 and 1500 ms
+            // and time 1.0 s, t1 = 1.0 and t2 = 0.5.
+            var t2 = ((time) - m1.Key / 1000.0f) / t1;
+
+            // The final key's easing is never read, because m2 must lie after m1.
+            var easingFunction = m1.Value.EasingFunction;
+            mSetter(Interpolate(m1.Value.Value, m2.Value.Value, easingFunction.Ease(t2)));
+        }
+
+        private float Interpolate(float from, float to, float t)
+        {
+            // t is not clamped, so easings that leave 0..1 overshoot the key values.
+            return from + (to - from) * t;
+        }
+
+        public void AddKey(int time, IKey key)
+        {
+            mKeyDictionary[time] = key as Key;
+            mOrderedKeyframes = mKeyDictionary.OrderByAotCompatible(m => m.Key).ToList();
+        }
+
+        public static IKey GenerateKey(Single value, Interfaces.KeyframeAnimation.Easing.IEasingFunction easingFunction)
+        {
+            return new Key(value, easingFunction);
+        }
+        private class Key : IKey
+        {
+            public float Value { get; private set; }
+            public Interfaces.KeyframeAnimation.Easing.IEasingFunction EasingFunction { get; private set; }
+
+            public Key(float value, Interfaces.KeyframeAnimation.Easing.IEasingFunction easingFunction)
+            {
+                Value = value;
+                EasingFunction = easingFunction;
+            }
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace RENSAREN.UnityCommons.SkinViewer
+{
+    public class SkinViewer : MonoBehaviour
+    {
+        public SkinViewer()
+        {
+        }
+    }
+}
