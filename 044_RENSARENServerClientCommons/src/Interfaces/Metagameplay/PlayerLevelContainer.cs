@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Levels;
-using RENSAREN.ServerClientCommons.Communication;
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
 using Dalvevio.Core.Compatibility.Serialization;
