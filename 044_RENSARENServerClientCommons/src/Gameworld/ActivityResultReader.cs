@@ -7,7 +7,6 @@ using RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.TargetPattern;
 
 namespace RENSAREN.ServerClientCommons.Gameworld
 {

@@ -4,7 +4,6 @@ using Dalvevio.GameLogic.Framework;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Gameworld.Utilities;
 using RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
-using RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback.EffectEvents;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Skills;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AI;
 
 namespace RENSAREN.ServerClientCommons.Gameworld
 {

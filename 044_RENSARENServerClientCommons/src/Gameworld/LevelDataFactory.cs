@@ -1,6 +1,5 @@
 using RENSAREN.Core.Compability.Interfaces.Gameworld;
 using RENSAREN.Core.Compability.Interfaces.Gameworld.Map;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Configuration;
 
 namespace RENSAREN.ServerClientCommons.Gameworld {
   /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.DataMining.Interfaces;
 using Dalvevio.Shop.Shared;
-using RENSAREN.ServerClientCommons.Interfaces.Clientside;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
-using RENSAREN.ServerClientCommons.Interfaces.Users;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.ServerClientCommons.Metagameplay

@@ -1,7 +1,5 @@
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Calculation;
-using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Calculations;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using RENSAREN.ServerClientCommons.Serialization;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
 {

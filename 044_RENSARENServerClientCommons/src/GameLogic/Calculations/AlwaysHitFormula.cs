@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Calculations;
-using Dalvevio.GameLogic.Time;
 using Dalvevio.GameLogic.Attributes;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 

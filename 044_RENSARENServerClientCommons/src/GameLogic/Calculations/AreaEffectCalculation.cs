@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Calculation;
-using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Calculations;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
-using RENSAREN.ServerClientCommons.Serialization;
+using Dalvevio.GameLogic.Framework;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
 {

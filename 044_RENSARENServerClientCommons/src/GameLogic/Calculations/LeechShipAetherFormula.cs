@@ -5,7 +5,6 @@ using RENSAREN.ServerClientCommons.Gameworld.EntitySystem;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using JsonFx.Json;
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.GameLogic.Framework.Shared;
 using Dalvevio.GameLogic.Parameters;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.GameLogic.Calculations;
-using Dalvevio.GameLogic.Time;
 using Dalvevio.GameLogic.Attributes;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 

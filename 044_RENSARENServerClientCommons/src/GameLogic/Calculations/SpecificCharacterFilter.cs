@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.GameLogic.GameworldDataMining.Shared;
 using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Calculation;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.EntitySystem;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Conditions;
 

@@ -1,12 +1,10 @@
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map.LineOfSight;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.EntitySystem;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Conditions;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.GameLogic.Framework.Shared;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using System.Linq;
 using RENSAREN.ServerClientCommons.Gameworld;

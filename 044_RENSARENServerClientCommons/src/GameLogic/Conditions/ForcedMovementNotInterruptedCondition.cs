@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Parameters;
-using RENSAREN.Core.Dataprovider.ClientObjects;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Conditions {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RENSAREN.Core.Compability.Interfaces.Math;
-using RENSAREN.ServerClientCommons.Framework;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Conditions;

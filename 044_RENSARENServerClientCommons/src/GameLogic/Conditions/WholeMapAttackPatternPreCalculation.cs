@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map.Pathfinding;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.GameLogic.Voting;
 using JsonFx.Json;
 using Dalvevio.GameLogic.Effects;
 using Dalvevio.GameLogic.Conditions;

@@ -9,7 +9,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Players;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents;
 using RENSAREN.ServerClientCommons.Interfaces.Matchmaking;
 using RENSAREN.ServerClientCommons.Pathfinding;
-using RENSAREN.ServerClientCommons.Settings;
 
 namespace RENSAREN.ServerClientCommons.Gameworld.Commands
 {

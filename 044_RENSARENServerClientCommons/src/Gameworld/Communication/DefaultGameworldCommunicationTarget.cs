@@ -1,7 +1,6 @@
 using RENSAREN.Core.Compability.Interfaces.Logging;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Gameworld.Commands;
-using RENSAREN.ServerClientCommons.Gameworld.Feedback.MetaGameEvents;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Communication;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;

@@ -1,4 +1,3 @@
-using Dalvevio.DataMining.Constants;
 using RENSAREN.Core.Compability.Interfaces.Logging;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Gameworld.Commands;

@@ -3,7 +3,6 @@ using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Interfaces.Statistics;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd;
-using RENSAREN.ServerClientCommons.Metagameplay.Items;
 
 namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
 {

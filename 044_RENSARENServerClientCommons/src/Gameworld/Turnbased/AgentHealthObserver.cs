@@ -1,4 +1,3 @@
-using Dalvevio.GameLogic.Stats;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.Trigger;

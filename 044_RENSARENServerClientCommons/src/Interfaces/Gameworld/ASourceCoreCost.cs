@@ -1,6 +1,4 @@
 using Dalvevio.GameLogic.Framework;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.CoreTarget;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.SourceTarget;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld
 {

@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Framework;
-using RENSAREN.ServerClientCommons.Framework;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld
 {

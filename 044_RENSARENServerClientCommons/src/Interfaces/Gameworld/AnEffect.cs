@@ -1,4 +1,3 @@
-using RENSAREN.ServerClientCommons.Framework;
 using Dalvevio.GameLogic.Effects;
 
 

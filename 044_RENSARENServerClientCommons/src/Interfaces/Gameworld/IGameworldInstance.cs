@@ -9,7 +9,6 @@ using Dalvevio.Core.Compatibility;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd;
 using RENSAREN.Core.Compability.Interfaces.Math;
-using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Builder.Loadout;
 using RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation;
 
 

@@ -1,13 +1,8 @@
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.AoT;
-using Dalvevio.GameLogic.ConfigurationData;
-using Dalvevio.GameLogic.ConfigurationData.VisualGameWorld;
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
-using Dalvevio.GameLogic.ConfigurationData.GearRackItemSlot;
-using Dalvevio.GameLogic.LoadoutManagement;
-using RENSAREN.Core.Shop.ShopItems;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Matchmaking
 {

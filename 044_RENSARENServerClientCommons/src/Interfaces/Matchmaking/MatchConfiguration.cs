@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility;
-using Dalvevio.GameLogic.ConfigurationData;
 using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using System;

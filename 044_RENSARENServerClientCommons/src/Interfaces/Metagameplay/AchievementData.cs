@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
-using RENSAREN.Core.Json.Converter;
 using Dalvevio.Core.Compatibility.Serialization;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using JsonFx.Json;
-using Dalvevio.Core.Shop;
-using Dalvevio.GameLogic.ConfigurationData;
-using RENSAREN.Core.Shop.ShopItems.Tokens;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay
 {

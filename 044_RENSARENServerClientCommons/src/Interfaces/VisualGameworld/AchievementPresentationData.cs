@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using Dalvevio.Core.Compatibility.Serialization;
-using Dalvevio.GameLogic.Interfaces.AchievementInterface;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.VisualGameworld
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.GameLogic.Interfaces.GameworldDataObjects;
 using JsonFx.Json;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Dalvevio.GameLogic.Interfaces.GameworldDataObjects;
 using JsonFx.Json;
-using Dalvevio.Tools.Common.Serialization;
 using UnityEngine;
 using Dalvevio.Core.Compatibility.Serialization;
 

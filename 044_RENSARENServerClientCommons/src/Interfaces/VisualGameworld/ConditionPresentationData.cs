@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.Server.ServiceInterface.PresentationInterface;
 using JsonFx.Json;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.VisualGameworld

@@ -1,8 +1,6 @@
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
-using RENSAREN.ServerClientCommons.Gameworld.MissionEnd.SerializableData;
-using RENSAREN.ServerClientCommons.Implementations.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;

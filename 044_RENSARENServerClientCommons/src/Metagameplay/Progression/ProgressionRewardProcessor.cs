@@ -5,7 +5,6 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
 	using Dalvevio.Core.Compatibility.Functional;
 
 	using RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
-	using RENSAREN.ServerClientCommons.Gameworld.MissionEnd.SerializableData;
 	using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd;
 	using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd.SerializableData;
 	using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;

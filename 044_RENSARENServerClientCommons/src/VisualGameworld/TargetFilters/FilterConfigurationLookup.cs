@@ -4,7 +4,6 @@ using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.GameLogic;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
-using RENSAREN.ServerClientCommons.Utility;
 
 namespace RENSAREN.ServerClientCommons.VisualGameworld.TargetFilters
 {

@@ -1,5 +1,4 @@
 using RENSAREN.Core.Compability.Interfaces.Math;
-using RENSAREN.ServerClientCommons.Interfaces.GameLogic.Builder.Loadout;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.Communication
 {

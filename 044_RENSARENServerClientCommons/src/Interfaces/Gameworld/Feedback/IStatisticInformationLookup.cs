@@ -1,4 +1,3 @@
-using Dalvevio.DataMining.Interfaces.Mission.HandleData.Metagame;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Core.Compability.Interfaces.Math;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Spawning.Command;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 

@@ -2,7 +2,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Communication;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.GameLogic.RandomNumbers;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.RandomNumbers
 {

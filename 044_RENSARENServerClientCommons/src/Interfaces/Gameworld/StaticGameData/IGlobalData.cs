@@ -4,7 +4,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Testing;
 using System;
 using System.Collections.Generic;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
-using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Badges;
 using RENSAREN.ServerClientCommons.Interfaces.Tutorial;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData

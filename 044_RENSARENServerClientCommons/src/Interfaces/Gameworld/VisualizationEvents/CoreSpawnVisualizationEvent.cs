@@ -9,9 +9,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents
 
     using global::RENSAREN.ServerClientCommons.Interfaces.GameLogic;
     using global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.Players;
-    using global::RENSAREN.ServerClientCommons.Interfaces.VisualizationFeedback;
     using global::RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
-    using global::RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Math;
 
     /// <summary>
     /// Describes a character spawning for display. Positions, loadout and core data are fixed at

@@ -1,5 +1,4 @@
 using JsonFx.Json;
-using RENSAREN.ServerClientCommons.Communication;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes
 {

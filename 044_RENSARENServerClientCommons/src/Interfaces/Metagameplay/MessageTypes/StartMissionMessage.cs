@@ -1,4 +1,3 @@
-using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Levels;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes
 {
