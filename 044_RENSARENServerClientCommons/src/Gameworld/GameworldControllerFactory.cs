@@ -214,7 +214,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         }
 
         private static MissionEndSystem CreateMissionEndSystem(
-            IEnumerable<IPlayer> players,
+            IEnumerable<Interfaces.Gameworld.Players.IPlayer> players,
             GameworldController gameworldController,
             EntitySystem entitySystem)
         {

@@ -63,7 +63,7 @@ namespace RENSAREN.ServerClientCommons.Trigger {
             InvokeSpawnAgentVisualization(player, agent, mGameworldController.Gameworld.GameworldPresentationSystem, mGameworldController.Gameworld.MapRepresentation, mGameworldController.FeedbackFactory, mSpawnInfo);
         }
 
-        public abstract void InvokeSpawnAgentVisualization(IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo);
+        public abstract void InvokeSpawnAgentVisualization(Interfaces.Gameworld.Players.IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo);
 
         public abstract void AddAgentToSimulation(ITurnbasedSimulation simulation, Agent agent, IEntitySystem entitySystem, SpawnInfo spawnInfo);
         public abstract IEnumerable<ITrigger> GetTriggers(ITriggerFactory triggerFactory, Agent agent);

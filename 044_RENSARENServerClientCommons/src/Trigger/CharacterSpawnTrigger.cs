@@ -29,7 +29,7 @@ namespace RENSAREN.ServerClientCommons.Trigger {
             mPredefinedSlot = predefinedSlot;
         }
 
-        public override void InvokeSpawnAgentVisualization(IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo) {
+        public override void InvokeSpawnAgentVisualization(Interfaces.Gameworld.Players.IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo) {
             // Looks the character up on the player by template ID for its data and skin in the
             // spawn event.
             var character = player[spawnInfo.TemplateID];

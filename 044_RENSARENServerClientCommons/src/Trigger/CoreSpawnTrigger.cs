@@ -28,7 +28,7 @@ namespace RENSAREN.ServerClientCommons.Trigger {
             return effectFeedback.Build();
         }
 
-        public override void InvokeSpawnAgentVisualization(IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo) {
+        public override void InvokeSpawnAgentVisualization(Interfaces.Gameworld.Players.IPlayer player, Agent agent, IGameworldPresentationSystem gameworldPresentationSystem, IMapRepresentation mapRepresentation, IFeedbackFactory feedbackFactory, SpawnInfo spawnInfo) {
             CoreSpawnVisualizationEvent spawnVisualizationEvent = feedbackFactory.CoreSpawnVisualizationEventBuilder.WithAgent(agent).WithPlayer(player)
             .WithWorldPosition(mapRepresentation.GetWorldPosition(spawnInfo.SpawnPoint)).WithViewDirection(spawnInfo.ViewDirection.ToVector2D())
             .WithEffectFeedback(GetEffectFeedback()).Build();

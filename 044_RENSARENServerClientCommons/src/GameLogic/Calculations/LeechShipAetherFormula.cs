@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.ServerClientCommons.Gameworld;
-using RENSAREN.ServerClientCommons.Gameworld.EntitySystem;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using JsonFx.Json;
 using Dalvevio.GameLogic.Framework;

@@ -1,5 +1,4 @@
 using System;using System.Collections.Generic;
-using RENSAREN.ServerClientCommons.Gameworld.EntitySystem;
 using RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using JsonFx.Json;

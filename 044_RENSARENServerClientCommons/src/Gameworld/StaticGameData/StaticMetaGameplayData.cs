@@ -92,9 +92,9 @@ namespace RENSAREN.ServerClientCommons.Gameworld.StaticGameData
             get { return mComposite.SingleComponent<IList<IDailyQuestSlotData>>(); }
 	    }
 
-        public MissionBonusReward.IMissionBonusReward MissionBonusReward
+        public Interfaces.Metagameplay.MissionBonusReward.IMissionBonusReward MissionBonusReward
 	    {
-	        get { return mComposite.SingleComponent<MissionBonusReward.IMissionBonusReward>(); }
+	        get { return mComposite.SingleComponent<Interfaces.Metagameplay.MissionBonusReward.IMissionBonusReward>(); }
 	    }
 
         /// <summary>

@@ -9,6 +9,6 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld
     /// </summary>
     public interface IAgentFactory
     {
-        Agent CreateAgent(IPlayer player, SpawnInfo spawnInfo, IEnumerable<IAgentSpawnModifier> spawnModifiers, IGameworldInstance gameworld);
+        Agent CreateAgent(Players.IPlayer player, SpawnInfo spawnInfo, IEnumerable<IAgentSpawnModifier> spawnModifiers, IGameworldInstance gameworld);
     }
 }
