@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Core.Compatibility.Exceptions;
 
 namespace Dalvevio.Core.Compatibility.NewPromises
 {
