@@ -67,7 +67,7 @@ namespace Dalvevio.Core.Compatibility.Diagnostic {
 		private void CheckValue(T value, Dictionary<FieldInfo, T> fields) {
 			List<FieldInfo> fieldsForValue = fields.Where(f => f.Value.Equals(value)).Select(f => f.Key).ToList();
 			if (fieldsForValue.Count() > 1)
-				throw new StaticDataLoader.CorruptDataException(
+				throw new Loading.StaticDataLoader.CorruptDataException(
 					string.Format("The value {0} is used by the following fields: {1}", value,
 					              string.Join(", ", fieldsForValue.Select(FieldToName).ToArray())));
 		}

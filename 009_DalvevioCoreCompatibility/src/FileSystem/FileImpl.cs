@@ -34,6 +34,11 @@ namespace Dalvevio.Core.Compatibility.FileSystem
 			return System.IO.File.OpenText(mPath);
 		}
 
+		public Stream OpenRead()
+		{
+			return System.IO.File.OpenRead(mPath);
+		}
+
 		public StreamWriter AppendText()
 		{
 			return System.IO.File.AppendText(mPath);

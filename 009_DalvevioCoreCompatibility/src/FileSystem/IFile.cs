@@ -14,6 +14,10 @@ namespace Dalvevio.Core.Compatibility.FileSystem {
         /// </summary>
         StreamReader OpenText();
         /// <summary>
+        /// Opens the existing file for reading bytes.
+        /// </summary>
+        Stream OpenRead();
+        /// <summary>
         /// Opens the file for appending UTF-8 text, creating it when missing.
         /// </summary>
         StreamWriter AppendText();

@@ -11,7 +11,7 @@ namespace Dalvevio.Core.Compatibility.Networking
         [Conditional("DEBUG")]
         public static void PrintResponseBody(Uri requestUri, string responseBody)
         {
-            Console.WriteLine("Request to {0} yielded response:\n{1}", requestUri, responseBody);
+            System.Console.WriteLine("Request to {0} yielded response:\n{1}", requestUri, responseBody);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Dalvevio.Core.Compatibility.Loading.StaticDataLoader
     /// Keeps one table per exact runtime type; records of a subclass go in a separate table from
     /// their base type.
     /// </summary>
-    public class DataStorage : IDataStorage, IEnumerable<KeyValuePair<Type, IDataTable>>
+    public class DataStorage : IDataStorage, IDataAccess
     {
         private readonly Dictionary<Type, DataTable> mTables = new Dictionary<Type, DataTable>();
 
