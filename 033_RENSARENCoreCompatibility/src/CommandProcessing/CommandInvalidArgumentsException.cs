@@ -1,3 +1,5 @@
+using RENSAREN.Core.Compability.CommandProcessing;
+
 namespace RENSAREN.Core.Compatibility.CommandProcessing
 {
     /// <summary>

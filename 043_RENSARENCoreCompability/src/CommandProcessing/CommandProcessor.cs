@@ -1,5 +1,6 @@
 using System;
 using RENSAREN.Core.Compability.Interfaces.CommandProcessing;
+using CommandString = RENSAREN.Core.Compatibility.CommandProcessing.CommandString;
 
 namespace RENSAREN.Core.Compability.CommandProcessing
 {

@@ -6,6 +6,8 @@ namespace RENSAREN.Core.Compability.TextureCombinationConfig
     using Dalvevio.Core.Compatibility.Functional;
     using Core.Compability.Interfaces.TextureCombinationConfig;
     using Core.Compability.Utilities;
+    using LayerReference = Core.Compatibility.TextureCombinationConfig.LayerReference;
+    using RegionReference = Core.Compatibility.TextureCombinationConfig.RegionReference;
 
     public class TextureItemType : ITextureItemType
     {

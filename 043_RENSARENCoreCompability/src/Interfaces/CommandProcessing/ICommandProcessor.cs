@@ -1,3 +1,5 @@
+using CommandString = RENSAREN.Core.Compatibility.CommandProcessing.CommandString;
+
 namespace RENSAREN.Core.Compability.Interfaces.CommandProcessing
 {
     /// <summary>

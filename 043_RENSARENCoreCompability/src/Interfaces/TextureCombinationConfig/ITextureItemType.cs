@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
+using RENSAREN.Core.Compatibility.TextureCombinationConfig;
 
 namespace RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig
 {

@@ -25,7 +25,7 @@ namespace RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation
         /// </summary>
         /// <returns>The cell to world.</returns>
         /// <param name="coordinates">Coordinates.</param>
-        Math.Vector2D MapCellToWorldCoordinates(IntVector2D coordinates);
+        Vector2D MapCellToWorldCoordinates(IntVector2D coordinates);
 
         /// <summary>
         /// Converts world coordinates back to cell coordinates, the reverse of
