@@ -42,7 +42,7 @@ namespace PrilaVik.Generated.Intern.Client
             // Otherwise the client keeps its defaults and no addon is registered.
             if(JalroRix.APClient.NetworkingEnabled)
             {
-                client.RegisterAddon(new JalroRix.Addons.Unity.BelleRo());
+                client.RegisterAddon(new PrilaVik.Client.Addons.Unity.BelleRo());
                 // With queueing on, FireEvent is how the game drives event dispatch.
                 // EnableEventQueue can turn queueing off again later.
                 client.SetQueued(true);

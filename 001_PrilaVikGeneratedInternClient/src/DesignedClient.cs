@@ -1,6 +1,6 @@
 namespace PrilaVik.Generated.Intern.Client { 
     public class __AnClientConnection : __IAnClientConnectionAPImpl, APInitOb, JalroRix.Designed.ISharedEntityEvents, TormeTo.Designed.IActiveComplexTypeOwner  {
-        override public ulong APlayEntityId { 
+        virtual public ulong APlayEntityId { 
             get {
                 // With networking off there is no entity, so an id from the test counter, assigned
                 // in the constructor, is used instead.
@@ -32,7 +32,7 @@ namespace PrilaVik.Generated.Intern.Client {
         }
         internal static __AnClientConnection __firstObject__;
         private PrilaVik.Generated.Intern.Client.__IAnClientConnectionAPEvents handler_ = null;
-        override public __IAnClientConnectionAPEvents AnClientConnectionHandler { 
+        virtual public __IAnClientConnectionAPEvents AnClientConnectionHandler { 
             get {
                 return handler_;
             }
@@ -44,7 +44,7 @@ namespace PrilaVik.Generated.Intern.Client {
         internal ulong entityIdForTest;
         private bool loadingFinished_ = false;
         protected  bool IsAdmin_ ;
-        override public bool IsAdmin { 
+        virtual public bool IsAdmin { 
             get {
                 return IsAdmin_;
             }
@@ -65,7 +65,7 @@ namespace PrilaVik.Generated.Intern.Client {
             }
         }
         protected string RemoteAddress_ ;
-        override public string RemoteAddress { 
+        virtual public string RemoteAddress { 
             get {
                 return RemoteAddress_;
             }
@@ -85,7 +85,7 @@ namespace PrilaVik.Generated.Intern.Client {
             }
         }
         protected ulong JalroRixId_ ;
-        override public ulong JalroRixId { 
+        virtual public ulong JalroRixId { 
             get {
                 return JalroRixId_;
             }
@@ -118,7 +118,7 @@ namespace PrilaVik.Generated.Intern.Client {
             RemoteAddress_ = null;
             JalroRixId_ = 0;
         }
-        override public bool RequiresInit() {
+        virtual public bool RequiresInit() {
             return (TormeTo.APlayInitializer.GetInitializer() == null);
         }
         public static  __AnClientConnection Create() {
@@ -185,11 +185,11 @@ namespace PrilaVik.Generated.Intern.Client {
 
             return result_;
         }
-        override public void loadingFinished(byte reason) {
+        virtual public void loadingFinished(byte reason) {
             loadingFinished_ = true;
             entity.LoadingFinished(reason);
         }
-        override public void writeReferenceToStream(TormeTo.Protocol.MessageWriter writer_) {
+        virtual public void writeReferenceToStream(TormeTo.Protocol.MessageWriter writer_) {
             // The tag must be 6 so readReferenceFromStream takes the AnClientConnection branch;
             // the id follows, or 0 when no entity exists.
             writer_.write_uint16(6);
@@ -200,13 +200,13 @@ namespace PrilaVik.Generated.Intern.Client {
                 writer_.write_Reference(0);
             }
         }
-        override public ulong getReferenceId() {
+        virtual public ulong getReferenceId() {
             return entity.getId();
         }
         virtual internal void __activateHandler() {
             entity.setDesignedHandler((JalroRix.Designed.ISharedEntityEvents) this);
         }
-        override public TormeTo.Protocol.MessageWriter getFullDataState() {
+        virtual public TormeTo.Protocol.MessageWriter getFullDataState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             writer_.write_boolean( IsAdmin_ );
@@ -215,11 +215,11 @@ namespace PrilaVik.Generated.Intern.Client {
 
             return writer_;
         }
-        override public string getPKValue() {
+        virtual public string getPKValue() {
             // This type has no primary key value and returns an empty string.
             return "";
         }
-        override public TormeTo.Protocol.MessageWriter getDataState() {
+        virtual public TormeTo.Protocol.MessageWriter getDataState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             writeToStream(writer_);
@@ -228,14 +228,14 @@ namespace PrilaVik.Generated.Intern.Client {
         /// <summary>
         /// No reference fields exist here, so the reference state is an empty writer.
         /// </summary>
-        override public TormeTo.Protocol.MessageWriter getReferenceState() {
+        virtual public TormeTo.Protocol.MessageWriter getReferenceState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             return writer_;
         }
-        override public void onRoundMove(int round) {
+        virtual public void onRoundMove(int round) {
         }
-        override public void onActiveFieldSet(int fieldId, TormeTo.Protocol.MessageWriter data, bool intern) {
+        virtual public void onActiveFieldSet(int fieldId, TormeTo.Protocol.MessageWriter data, bool intern) {
         }
         virtual internal void __setEntity(JalroRix.Entities.SharedEntity entity_) {
             entity = entity_;
@@ -248,25 +248,25 @@ namespace PrilaVik.Generated.Intern.Client {
         /// <summary>
         /// Without networking nothing is owned by this client, so false is returned.
         /// </summary>
-        override public bool isOwned() {
+        virtual public bool isOwned() {
             if (JalroRix.APClient.NetworkingEnabled) {
                 return entity.isOwned();
             } else {
                 return false;
             }
         }
-        override public void Subscribe() {
+        virtual public void Subscribe() {
             entity.subscribe();
         }
-        override public void unSubscribe() {
+        virtual public void unSubscribe() {
             entity.unSubscribe();
         }
-        override public void isSubscribed() {
+        virtual public void isSubscribed() {
             entity.isSubscribed();
         }
         virtual public void __spreadSubEntitySetup() {
         }
-        override public void onCallField(ushort field, TormeTo.Protocol.MessageReader reader_) {
+        virtual public void onCallField(ushort field, TormeTo.Protocol.MessageReader reader_) {
             // Field numbers must match those used by the setters: 0 is IsAdmin, 1 is
             // RemoteAddress, 2 is JalroRixId. Unknown field numbers are ignored and their
             // payload is not read.
@@ -301,7 +301,7 @@ namespace PrilaVik.Generated.Intern.Client {
                     break;
             }
         }
-        override public PrilaVik.Generated.Intern.Client.__IAnClientConnectionAPEvents __GetExternAnClientConnection() {
+        virtual public PrilaVik.Generated.Intern.Client.__IAnClientConnectionAPEvents __GetExternAnClientConnection() {
             return handler_;
         }
         public static  PrilaVik.Generated.Intern.Client.__AnClientConnection readFromStream(ulong id, TormeTo.Protocol.MessageReader reader_) {
@@ -347,7 +347,7 @@ namespace PrilaVik.Generated.Intern.Client {
 
             return result_;
         }
-        override public void writeToStream(TormeTo.Protocol.MessageWriter writer_) {
+        virtual public void writeToStream(TormeTo.Protocol.MessageWriter writer_) {
             writer_.write_boolean( IsAdmin_ );
             writer_.write_String( RemoteAddress_ );
             writer_.write_uint64( JalroRixId_ );
@@ -400,7 +400,7 @@ namespace PrilaVik.Generated.Intern.Client {
 
 namespace PrilaVik.Generated.Intern.Client { 
     public class __ServerCommunicationObject : __IServerCommunicationObjectAPImpl, APInitOb, JalroRix.Designed.ISharedEntityEvents, TormeTo.Designed.IActiveComplexTypeOwner  {
-        override public ulong APlayEntityId { 
+        virtual public ulong APlayEntityId { 
             get {
                 if (JalroRix.APClient.NetworkingEnabled) {
                     return entity.getId();
@@ -425,7 +425,7 @@ namespace PrilaVik.Generated.Intern.Client {
             }
         }
         private PrilaVik.Generated.Intern.Client.__IServerCommunicationObjectAPEvents handler_ = null;
-        override public __IServerCommunicationObjectAPEvents ServerCommunicationObjectHandler { 
+        virtual public __IServerCommunicationObjectAPEvents ServerCommunicationObjectHandler { 
             get {
                 return handler_;
             }
@@ -453,7 +453,7 @@ namespace PrilaVik.Generated.Intern.Client {
             IsMaster_ = false;
             WebApiAddress_ = null;
         }
-        override public bool RequiresInit() {
+        virtual public bool RequiresInit() {
             return (TormeTo.APlayInitializer.GetInitializer() == null);
         }
         public static  __ServerCommunicationObject Create() {
@@ -495,21 +495,21 @@ namespace PrilaVik.Generated.Intern.Client {
 
             return result_;
         }
-        override public void loadingFinished(byte reason) {
+        virtual public void loadingFinished(byte reason) {
             loadingFinished_ = true;
             entity.LoadingFinished(reason);
         }
         /// <summary>
         /// No type tag is written, matching readReferenceFromStream, which reads the id alone.
         /// </summary>
-        override public void writeReferenceToStream(TormeTo.Protocol.MessageWriter writer_) {
+        virtual public void writeReferenceToStream(TormeTo.Protocol.MessageWriter writer_) {
             if (entity != null) {
                 writer_.write_Reference(entity.getId());
             } else {
                 writer_.write_Reference(0);
             }
         }
-        override public ulong getReferenceId() {
+        virtual public ulong getReferenceId() {
             return entity.getId();
         }
         virtual internal void __activateHandler() {
@@ -519,7 +519,7 @@ namespace PrilaVik.Generated.Intern.Client {
         /// The full state lists Load, APlayServerId, IsMaster and WebApiAddress in this order; the
         /// address is written as a WString.
         /// </summary>
-        override public TormeTo.Protocol.MessageWriter getFullDataState() {
+        virtual public TormeTo.Protocol.MessageWriter getFullDataState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             writer_.write_float32( Load_ );
@@ -529,23 +529,23 @@ namespace PrilaVik.Generated.Intern.Client {
 
             return writer_;
         }
-        override public string getPKValue() {
+        virtual public string getPKValue() {
             return "";
         }
-        override public TormeTo.Protocol.MessageWriter getDataState() {
+        virtual public TormeTo.Protocol.MessageWriter getDataState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             writeToStream(writer_);
             return writer_;
         }
-        override public TormeTo.Protocol.MessageWriter getReferenceState() {
+        virtual public TormeTo.Protocol.MessageWriter getReferenceState() {
             TormeTo.Protocol.MessageWriter writer_ = new TormeTo.Protocol.MessageWriter();
 
             return writer_;
         }
-        override public void onRoundMove(int round) {
+        virtual public void onRoundMove(int round) {
         }
-        override public void onActiveFieldSet(int fieldId, TormeTo.Protocol.MessageWriter data, bool intern) {
+        virtual public void onActiveFieldSet(int fieldId, TormeTo.Protocol.MessageWriter data, bool intern) {
         }
         virtual internal void __setEntity(JalroRix.Entities.SharedEntity entity_) {
             entity = entity_;
@@ -555,20 +555,20 @@ namespace PrilaVik.Generated.Intern.Client {
         virtual public JalroRix.Entities.SharedEntity __getEntity() {
             return entity;
         }
-        override public bool isOwned() {
+        virtual public bool isOwned() {
             if (JalroRix.APClient.NetworkingEnabled) {
                 return entity.isOwned();
             } else {
                 return false;
             }
         }
-        override public void Subscribe() {
+        virtual public void Subscribe() {
             entity.subscribe();
         }
-        override public void unSubscribe() {
+        virtual public void unSubscribe() {
             entity.unSubscribe();
         }
-        override public void isSubscribed() {
+        virtual public void isSubscribed() {
             entity.isSubscribed();
         }
         virtual public void __spreadSubEntitySetup() {
@@ -576,11 +576,11 @@ namespace PrilaVik.Generated.Intern.Client {
         /// <summary>
         /// No field events are handled for this type, so any field update is ignored.
         /// </summary>
-        override public void onCallField(ushort field, TormeTo.Protocol.MessageReader reader_) {
+        virtual public void onCallField(ushort field, TormeTo.Protocol.MessageReader reader_) {
             switch (field) {
             }
         }
-        override public PrilaVik.Generated.Intern.Client.__IServerCommunicationObjectAPEvents __GetExternServerCommunicationObject() {
+        virtual public PrilaVik.Generated.Intern.Client.__IServerCommunicationObjectAPEvents __GetExternServerCommunicationObject() {
             return handler_;
         }
         public static  PrilaVik.Generated.Intern.Client.__ServerCommunicationObject readFromStream(ulong id, TormeTo.Protocol.MessageReader reader_) {
@@ -613,7 +613,7 @@ namespace PrilaVik.Generated.Intern.Client {
         /// <summary>
         /// No data is written, so getDataState returns an empty writer.
         /// </summary>
-        override public void writeToStream(TormeTo.Protocol.MessageWriter writer_) {
+        virtual public void writeToStream(TormeTo.Protocol.MessageWriter writer_) {
         }
     }
 }

@@ -7,7 +7,6 @@ using TormeTo.Entities;
 using JalroRix.Entities;
 using TormeTo.Designed;
 using TormeTo.Protocol;
-using JalroRix.Protocol;
 namespace PrilaVik.Generated.Intern.Client {
     /// <summary>
     /// Client-side wrapper for a shared entity that carries no data fields. With networking on it

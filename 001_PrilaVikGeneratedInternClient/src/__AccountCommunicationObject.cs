@@ -13,11 +13,8 @@ namespace PrilaVik.Generated.Intern.Client
 {
     using TormeTo;
     using TormeTo.Logging;
-    using TormeTo.Statistics;
-    using TormeTo.Exceptions;
     using System.Linq.Expressions;
     using TormeTo.Protocol;
-    using TormeTo.Entities.StateMachine;
     using TormeTo.Collections;
     using TormeTo.Entities;
   using JalroRix;
@@ -381,7 +378,7 @@ namespace PrilaVik.Generated.Intern.Client
         private static WeakThreadSafeMap<string, PrilaVik.Generated.Intern.Client.__AccountCommunicationObject> searchableObs = new WeakThreadSafeMap<string, PrilaVik.Generated.Intern.Client.__AccountCommunicationObject>();
     
     
-    public virtual JalroRix.Designed.__IAccountCommunicationObjectAPEvents __GetExternAccountCommunicationObject() {
+    public virtual PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents __GetExternAccountCommunicationObject() {
       return handler_;
     }
     #endregion

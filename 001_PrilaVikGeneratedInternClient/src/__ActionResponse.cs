@@ -7,7 +7,6 @@ using TormeTo.Logging;
 using TormeTo.Designed;
 
 using JalroRix;
-using JalroRix.Communication;
 using JalroRix.Entities;
 using JalroRix.Designed;
 

@@ -1,11 +1,8 @@
 using System;
 using JalroRix.Entities;
-using JalroRix.Protocol;
 using JalroRix;
 using TormeTo.Protocol;
 using TormeTo.Entities;
-using TormeTo.Filesystem;
-using TormeTo.MathX;
 using JalroRix.Designed;
 using TormeTo.Designed;
 using TormeTo;

@@ -6,6 +6,7 @@ using JalroRix.Designed;
 using TormeTo.Designed;
 using TormeTo.Protocol;
 using TormeTo.Logging;
+using LogLevel = TormeTo.Logging.APLogLevel;
 
 
 namespace PrilaVik.Generated.Intern.Client

@@ -1,7 +1,7 @@
 namespace PrilaVik.Generated.Intern.Client
 {
 	public class __MissionCommandCommunicationObject : PrilaVik.Generated.Intern.Client.__IMissionCommandCommunicationObjectAPImpl, APInitOb, JalroRix.Designed.ISharedEntityEvents, TormeTo.Designed.IActiveComplexTypeOwner {
-		private PrilaVik.Generated.__IMissionCommandCommunicationObjectAPEvents handler_;
+		private PrilaVik.Generated.Intern.Client.__IMissionCommandCommunicationObjectAPEvents handler_;
 		internal JalroRix.Entities.SharedEntity entity;
 		internal System.UInt64 entityIdForTest;
 		private System.Boolean loadingFinished_;
@@ -44,7 +44,7 @@ namespace PrilaVik.Generated.Intern.Client
 				}
 			}
 		}
-		public virtual PrilaVik.Generated.__IMissionCommandCommunicationObjectAPEvents MissionCommandCommunicationObjectHandler {
+		public virtual PrilaVik.Generated.Intern.Client.__IMissionCommandCommunicationObjectAPEvents MissionCommandCommunicationObjectHandler {
 			get {
 				return handler_;
 			}
@@ -186,7 +186,7 @@ namespace PrilaVik.Generated.Intern.Client
 		/// 9. Recording and sending are independent, so with both enabled a command is recorded and
 		/// also sent.
 		/// </summary>
-		public virtual void MissionReady(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__) {
+		public virtual void MissionReady(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				// The record layout is: uint16 13, a byte 1, an int32 order id from the entity,
 				// the uint16 command index, a byte that is 1 only when the connection object is
@@ -240,7 +240,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(0, eventMsgBuilder_);
 			}
 		}
-		public virtual void LeaveMission(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__) {
+		public virtual void LeaveMission(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -280,7 +280,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(1, eventMsgBuilder_);
 			}
 		}
-		public virtual void SurrenderMission(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__) {
+		public virtual void SurrenderMission(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -320,7 +320,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(2, eventMsgBuilder_);
 			}
 		}
-		public virtual void SkipTutorialMission(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__) {
+		public virtual void SkipTutorialMission(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -360,7 +360,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(3, eventMsgBuilder_);
 			}
 		}
-		public virtual void FollowPath(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
+		public virtual void FollowPath(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -412,7 +412,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(4, eventMsgBuilder_);
 			}
 		}
-		public virtual void ActivateAgentTargetedActiveSkill(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetAgentId__, System.Int32 turnTimeUsed__) {
+		public virtual void ActivateAgentTargetedActiveSkill(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetAgentId__, System.Int32 turnTimeUsed__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -462,7 +462,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(5, eventMsgBuilder_);
 			}
 		}
-		public virtual void ActivatePositionTargetedActiveSkill(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
+		public virtual void ActivatePositionTargetedActiveSkill(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -514,7 +514,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(6, eventMsgBuilder_);
 			}
 		}
-		public virtual void ActivateAreaActiveSkill(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
+		public virtual void ActivateAreaActiveSkill(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -566,7 +566,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(7, eventMsgBuilder_);
 			}
 		}
-		public virtual void SpawnAgent(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Int32 templateID__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__, System.UInt64 skinID__) {
+		public virtual void SpawnAgent(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Int32 templateID__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__, System.UInt64 skinID__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -620,7 +620,7 @@ namespace PrilaVik.Generated.Intern.Client
 				entity.callField(8, eventMsgBuilder_);
 			}
 		}
-		public virtual void EndTurn(PrilaVik.Generated.__IGameClientConnectionAPEvents gameClient__, System.Boolean forcedByTurnTimer__, System.Int32 turnTimeUsed__) {
+		public virtual void EndTurn(PrilaVik.Generated.Intern.Client.__IGameClientConnectionAPEvents gameClient__, System.Boolean forcedByTurnTimer__, System.Int32 turnTimeUsed__) {
 			if (JalroRix.APClient.RecordingEnabled) {
 				TormeTo.Protocol.MessageWriter lRecordEventMsg_ = new TormeTo.Protocol.MessageWriter();
 				lRecordEventMsg_.write_uint16((System.UInt16)13);
@@ -834,7 +834,7 @@ namespace PrilaVik.Generated.Intern.Client
 				break;
 			}
 		}
-		public virtual PrilaVik.Generated.__IMissionCommandCommunicationObjectAPEvents __GetExternMissionCommandCommunicationObject() {
+		public virtual PrilaVik.Generated.Intern.Client.__IMissionCommandCommunicationObjectAPEvents __GetExternMissionCommandCommunicationObject() {
 			return handler_;
 		}
 		/// <summary>

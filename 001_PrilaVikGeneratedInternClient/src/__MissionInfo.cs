@@ -1,4 +1,3 @@
-using JalroRix.Faces;
 using System;
 
 namespace PrilaVik.Generated.Intern.Client

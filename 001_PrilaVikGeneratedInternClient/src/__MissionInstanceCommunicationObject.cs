@@ -13,11 +13,8 @@ namespace PrilaVik.Generated.Intern.Client
 {
     using TormeTo;
     using TormeTo.Logging;
-    using TormeTo.Statistics;
-    using TormeTo.Exceptions;
     using System.Linq.Expressions;
     using TormeTo.Protocol;
-    using TormeTo.Entities.StateMachine;
     using TormeTo.Collections;
     using TormeTo.Entities;
   using JalroRix;
@@ -310,7 +307,7 @@ namespace PrilaVik.Generated.Intern.Client
     
     
     
-    public virtual JalroRix.Designed.__IMissionInstanceCommunicationObjectAPEvents __GetExternMissionInstanceCommunicationObject() {
+    public virtual PrilaVik.Generated.Intern.Client.__IMissionInstanceCommunicationObjectAPEvents __GetExternMissionInstanceCommunicationObject() {
       return handler_;
     }
     #endregion

@@ -1,10 +1,7 @@
 using JalroRix.Entities;
-using JalroRix.Protocol;
 using JalroRix;
 using TormeTo.Protocol;
 using TormeTo.Entities;
-using TormeTo.Filesystem;
-using TormeTo.MathX;
 using JalroRix.Designed;
 using TormeTo.Designed;
 using TormeTo;

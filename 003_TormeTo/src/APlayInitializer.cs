@@ -1,5 +1,6 @@
 using System.Threading;
 using TormeTo.Collections;
+using PrilaVik.Generated.Intern.Client;
 namespace TormeTo
 {
     /// <summary>

@@ -1,6 +1,6 @@
 namespace PrilaVik.Client.Addons.Unity
 {
-    using PrilaVik.Common.Logging;
+    using TormeTo.Logging;
     
     using UnityEngine;
     

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
-using PrilaVik.Common.Delegates;
-using PrilaVik.Common.Entities;
-using PrilaVik.Common.Logging;
-using PrilaVik.Common.Protocol;
-using PrilaVik.Common.Collections;
-using PrilaVik.Common.Designed;
-using PrilaVik.Common.Utils;
+using static TormeTo.Delegates;
+using TormeTo.Entities;
+using TormeTo.Logging;
+using TormeTo.Protocol;
+using TormeTo.Collections;
+using TormeTo.Designed;
+using TormeTo.Utils;
 
 using JalroRix.Addons;
 using JalroRix.Core;
@@ -18,9 +18,10 @@ using JalroRix.Networking;
 using JalroRix.Networking.XmlSocket;
 using JalroRix.Designed;
 
-using PrilaVik.Common.DataTypes;
+using TormeTo.DataTypes;
 
-using PrilaVik.Common.Protocol.PrilaVikLevel;
+using TormeTo.Protocol.PrilaVikLevel;
+using TormeTo.Protocol.APlayLevel;
 
 namespace JalroRix
 {

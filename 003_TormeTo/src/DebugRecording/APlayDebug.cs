@@ -484,7 +484,7 @@ namespace TormeTo.DebugRecording
                         handler.onClientConnectEvent(this, clientId, entityId, eventId);
                         // Here the name is set after the handler runs, unlike the cloud-ready
                         // case.
-                        this.filename = APlayUtils.IdToString(clientId);
+                        this.filename = PrilaVikUtils.IdToString(clientId);
                         break;
                     }
                     case RecordEventType.ClientDisconnectEvent:

@@ -5,7 +5,6 @@ using System.IO;
 using TormeTo.DataTypes;
 using TormeTo.Networking.LowLevel;
 using TormeTo.Utils;
-using TormeTo.County.Sim;
 
 namespace TormeTo.Protocol {
     /// <summary>

@@ -20,7 +20,7 @@ namespace TormeTo.Protocol
             this.mMaximumSize = maximumSize;
         }
 
-        public void AddMessage(ulong msgNo, Common.Networking.LowLevel.ByteData msg)
+        public void AddMessage(ulong msgNo, Networking.LowLevel.ByteData msg)
         {
             lock (mLocker)
             {

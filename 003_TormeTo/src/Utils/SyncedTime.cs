@@ -1,5 +1,5 @@
 using System;
-using TormeTo.Protocol.PrilaVikLevel;
+using TormeTo.Protocol.APlayLevel;
 
 namespace TormeTo.Utils
 {

@@ -9,7 +9,6 @@ using TormeTo.Protocol.APlayLevel;
 using TormeTo.Protocol.Core.ServerToClientProtocol;
 using TormeTo.Utils;
 using JalroRix.Networking;
-using TormeTo.Loops;
 
 namespace JalroRix.Core
 {
@@ -159,7 +158,7 @@ namespace JalroRix.Core
         /// <param name="messageWriter">mesage to send</param>
         internal void sendToOwnerServer(ulong id, MessageWriter messageWriter)
         {
-            sendToServer(APlayUtils.getLowUInt(id), messageWriter);
+            sendToServer(PrilaVikUtils.getLowUInt(id), messageWriter);
         }
 
         public void sendToSystem(MessageWriter msg)

@@ -1,4 +1,4 @@
-using PrilaVik.Common.Protocol;
+using TormeTo.Protocol;
 
 namespace JalroRix.Core {
     public interface ICoreClientEventHandler

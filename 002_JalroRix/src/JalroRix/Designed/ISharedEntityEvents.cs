@@ -1,5 +1,5 @@
 using System;
-using PrilaVik.Common.Protocol;
+using TormeTo.Protocol;
 
 namespace JalroRix.Designed {
     /// <summary>

@@ -6,7 +6,7 @@ using TormeTo.Protocol;
 using TormeTo.Protocol.APlayLevel;
 using TormeTo.Entities;
 using TormeTo.Logging;
-using TormeTo.Delegates;
+using static TormeTo.Delegates;
 
 
 namespace JalroRix.Entities

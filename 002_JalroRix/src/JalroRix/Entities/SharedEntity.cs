@@ -3,8 +3,6 @@ using TormeTo.Protocol;
 using TormeTo.Designed;
 using TormeTo.Logging;
 using JalroRix.Designed;
-using TormeTo.Loops;
-using TormeTo.Messages;
 using TormeTo.Entities;
 using TormeTo.Collections;
 using TormeTo.DataTypes;

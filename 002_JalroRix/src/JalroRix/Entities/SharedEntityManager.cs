@@ -67,7 +67,7 @@ namespace JalroRix.Entities
 	    /// </summary>
 	    internal ulong getNextLocalId ()
 	    {
-            return APlayUtils.getUint64 (0, nextId++);
+            return PrilaVikUtils.getUint64 (0, nextId++);
 	    }
 
 	    internal Entity getLocalEntity (ulong p)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.IO;
 using System.Net.Sockets;
-using PrilaVik.Common.Protocol;
+using TormeTo.Protocol;
 
 
 namespace PrilaVik.TestClient

@@ -108,7 +108,7 @@ namespace TormeTo.Networking.LowLevel
 
             // The endpoint is stored before connecting, so getRemoteAddress works even when
             // Connect fails.
-            remoteEndPoint = APlayUtils.CreateIPEndPointWithHostname(peerEp);
+            remoteEndPoint = PrilaVikUtils.CreateIPEndPointWithHostname(peerEp);
             // Clears a previous disconnect request so that initConnection does not return early
             // for this new connection.
             disconnecting = false;

@@ -78,7 +78,7 @@ namespace TormeTo.Networking.LowLevel
             try
             {
                 socket_ = new TcpClient();
-                socket_.Connect(Utils.APlayUtils.CreateIPEndPointWithHostname(peerEp));
+                socket_.Connect(Utils.PrilaVikUtils.CreateIPEndPointWithHostname(peerEp));
                 // startConnection returns false if already opened or disconnecting. In that case
                 // neither onConnect nor receive happens.
                 if (startConnection())

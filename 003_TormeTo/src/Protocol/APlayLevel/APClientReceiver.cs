@@ -3,6 +3,7 @@ using TormeTo.Logging;
 using TormeTo.DataTypes;
 using TormeTo.Protocol;
 using TormeTo.Protocol.APlayLevel;
+using TormeTo.Protocol.PrilaVikLevel;
 
 
 namespace TormeTo.Protocol.APlayLevel

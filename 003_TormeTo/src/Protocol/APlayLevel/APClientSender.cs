@@ -24,7 +24,7 @@ namespace TormeTo.Protocol.APlayLevel
 			// Without reset, the new message would be appended after whatever the writer already
 			// held.
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.Hello);
+			writer_.writeMessageType((byte)E_ClientToServer.Hello);
 			writer_.write_String(APVersion__);
 			writer_.write_String(ProtocolHash__);
 			writer_.write_uint8(Role__);
@@ -34,7 +34,7 @@ namespace TormeTo.Protocol.APlayLevel
 		{
 			// A new writer needs no reset.
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.Hello);
+			messageWriter.writeMessageType((byte)E_ClientToServer.Hello);
 			messageWriter.write_String(APVersion__);
 			messageWriter.write_String(ProtocolHash__);
 			messageWriter.write_uint8(Role__);
@@ -44,7 +44,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareSharedFieldEvent(ulong Entity__, ushort Field__, RawData Data__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.SharedFieldEvent);
+			writer_.writeMessageType((byte)E_ClientToServer.SharedFieldEvent);
 			writer_.write_uint64(Entity__);
 			writer_.write_uint16(Field__);
 			writer_.write_RawData(Data__);
@@ -53,7 +53,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareSharedFieldEvent(ulong Entity__, ushort Field__, RawData Data__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.SharedFieldEvent);
+			messageWriter.writeMessageType((byte)E_ClientToServer.SharedFieldEvent);
 			messageWriter.write_uint64(Entity__);
 			messageWriter.write_uint16(Field__);
 			messageWriter.write_RawData(Data__);
@@ -63,7 +63,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareReturnMessage(uint ReturnId__, uint ServerTarget__, ulong ClientTarget__, RawData Data__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.ReturnMessage);
+			writer_.writeMessageType((byte)E_ClientToServer.ReturnMessage);
 			writer_.write_uint32(ReturnId__);
 			writer_.write_uint32(ServerTarget__);
 			writer_.write_uint64(ClientTarget__);
@@ -73,7 +73,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareReturnMessage(uint ReturnId__, uint ServerTarget__, ulong ClientTarget__, RawData Data__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.ReturnMessage);
+			messageWriter.writeMessageType((byte)E_ClientToServer.ReturnMessage);
 			messageWriter.write_uint32(ReturnId__);
 			messageWriter.write_uint32(ServerTarget__);
 			messageWriter.write_uint64(ClientTarget__);
@@ -84,7 +84,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareStaticSharedFieldEvent(ushort TypeId__, ushort Field__, RawData Data__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.StaticSharedFieldEvent);
+			writer_.writeMessageType((byte)E_ClientToServer.StaticSharedFieldEvent);
 			writer_.write_uint16(TypeId__);
 			writer_.write_uint16(Field__);
 			writer_.write_RawData(Data__);
@@ -93,7 +93,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareStaticSharedFieldEvent(ushort TypeId__, ushort Field__, RawData Data__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.StaticSharedFieldEvent);
+			messageWriter.writeMessageType((byte)E_ClientToServer.StaticSharedFieldEvent);
 			messageWriter.write_uint16(TypeId__);
 			messageWriter.write_uint16(Field__);
 			messageWriter.write_RawData(Data__);
@@ -103,14 +103,14 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareSharedEntitySubscribe(ulong Entity__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.SharedEntitySubscribe);
+			writer_.writeMessageType((byte)E_ClientToServer.SharedEntitySubscribe);
 			writer_.write_uint64(Entity__);
 		}
 		
 		public static MessageWriter simplePrepareSharedEntitySubscribe(ulong Entity__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.SharedEntitySubscribe);
+			messageWriter.writeMessageType((byte)E_ClientToServer.SharedEntitySubscribe);
 			messageWriter.write_uint64(Entity__);
 			return messageWriter;
 		}
@@ -118,14 +118,14 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareSharedEntityUnsubscribe(ulong Entity__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.SharedEntityUnsubscribe);
+			writer_.writeMessageType((byte)E_ClientToServer.SharedEntityUnsubscribe);
 			writer_.write_uint64(Entity__);
 		}
 		
 		public static MessageWriter simplePrepareSharedEntityUnsubscribe(ulong Entity__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.SharedEntityUnsubscribe);
+			messageWriter.writeMessageType((byte)E_ClientToServer.SharedEntityUnsubscribe);
 			messageWriter.write_uint64(Entity__);
 			return messageWriter;
 		}
@@ -133,7 +133,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareSharedEntityUnsubscribeAll(ulong Entity__, EntityList SkippedEntities__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.SharedEntityUnsubscribeAll);
+			writer_.writeMessageType((byte)E_ClientToServer.SharedEntityUnsubscribeAll);
 			writer_.write_uint64(Entity__);
 			// SkippedEntities__ must not be null, because its writeToStream is called directly.
 			SkippedEntities__.writeToStream(writer_);
@@ -142,7 +142,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareSharedEntityUnsubscribeAll(ulong Entity__, EntityList SkippedEntities__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.SharedEntityUnsubscribeAll);
+			messageWriter.writeMessageType((byte)E_ClientToServer.SharedEntityUnsubscribeAll);
 			messageWriter.write_uint64(Entity__);
 			SkippedEntities__.writeToStream(messageWriter);
 			return messageWriter;
@@ -151,14 +151,14 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareRequestLazyEntity(ulong Entity__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.RequestLazyEntity);
+			writer_.writeMessageType((byte)E_ClientToServer.RequestLazyEntity);
 			writer_.write_uint64(Entity__);
 		}
 		
 		public static MessageWriter simplePrepareRequestLazyEntity(ulong Entity__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.RequestLazyEntity);
+			messageWriter.writeMessageType((byte)E_ClientToServer.RequestLazyEntity);
 			messageWriter.write_uint64(Entity__);
 			return messageWriter;
 		}
@@ -166,7 +166,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareRequestSearchable(ushort Type__, string Key__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.RequestSearchable);
+			writer_.writeMessageType((byte)E_ClientToServer.RequestSearchable);
 			writer_.write_uint16(Type__);
 			writer_.write_String(Key__);
 		}
@@ -174,7 +174,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareRequestSearchable(ushort Type__, string Key__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.RequestSearchable);
+			messageWriter.writeMessageType((byte)E_ClientToServer.RequestSearchable);
 			messageWriter.write_uint16(Type__);
 			messageWriter.write_String(Key__);
 			return messageWriter;
@@ -183,7 +183,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareRequestCreateSharedEntity(ulong Entity__, ushort Type__, RawData Data__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.RequestCreateSharedEntity);
+			writer_.writeMessageType((byte)E_ClientToServer.RequestCreateSharedEntity);
 			writer_.write_uint64(Entity__);
 			writer_.write_uint16(Type__);
 			writer_.write_RawData(Data__);
@@ -192,7 +192,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareRequestCreateSharedEntity(ulong Entity__, ushort Type__, RawData Data__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.RequestCreateSharedEntity);
+			messageWriter.writeMessageType((byte)E_ClientToServer.RequestCreateSharedEntity);
 			messageWriter.write_uint64(Entity__);
 			messageWriter.write_uint16(Type__);
 			messageWriter.write_RawData(Data__);
@@ -205,20 +205,20 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void prepareRequestIdRange(MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.RequestIdRange);
+			writer_.writeMessageType((byte)E_ClientToServer.RequestIdRange);
 		}
 		
 		public static MessageWriter simplePrepareRequestIdRange()
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.RequestIdRange);
+			messageWriter.writeMessageType((byte)E_ClientToServer.RequestIdRange);
 			return messageWriter;
 		}
 
 		public static void prepareNTPRequest(APDateTime T0__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.NTPRequest);
+			writer_.writeMessageType((byte)E_ClientToServer.NTPRequest);
 			// T0__ writes itself, so the receiver must read it with APDateTime.readFromStream in
 			// the same position.
 			T0__.writeToStream(writer_);
@@ -227,7 +227,7 @@ namespace TormeTo.Protocol.APlayLevel
 		public static MessageWriter simplePrepareNTPRequest(APDateTime T0__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.NTPRequest);
+			messageWriter.writeMessageType((byte)E_ClientToServer.NTPRequest);
 			T0__.writeToStream(messageWriter);
 			return messageWriter;
 		}
@@ -238,27 +238,27 @@ namespace TormeTo.Protocol.APlayLevel
 		public static void preparePing(MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.Ping);
+			writer_.writeMessageType((byte)E_ClientToServer.Ping);
 		}
 		
 		public static MessageWriter simplePreparePing()
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.Ping);
+			messageWriter.writeMessageType((byte)E_ClientToServer.Ping);
 			return messageWriter;
 		}
 
 		public static void prepareRecordEvent(RawData Data__, MessageWriter writer_)
 		{
 			writer_.reset();
-			writer_.writeMessageType((ushort)E_ClientToServer.RecordEvent);
+			writer_.writeMessageType((byte)E_ClientToServer.RecordEvent);
 			writer_.write_RawData(Data__);
 		}
 		
 		public static MessageWriter simplePrepareRecordEvent(RawData Data__)
 		{
 			var messageWriter = new MessageWriter();
-			messageWriter.writeMessageType((ushort)E_ClientToServer.RecordEvent);
+			messageWriter.writeMessageType((byte)E_ClientToServer.RecordEvent);
 			messageWriter.write_RawData(Data__);
 			return messageWriter;
 		}

@@ -25,11 +25,11 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for initialized (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareInitialized(TormeTo.Protocol.APlayLevel.APDateTime SyncedTime__, UInt32 ServerId__, UInt64 YourEntityId__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareInitialized(TormeTo.Protocol.APlayLevel.APDateTime SyncedTime__, UInt32 ServerId__, UInt64 YourEntityId__)
         {
             // The simple variants build a new writer, so no reset is needed. They must write the
             // same bytes as the matching prepare method.
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(0);
             SyncedTime__.writeToStream(writer_);
             writer_.write_uint32(ServerId__);
@@ -50,9 +50,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for replacedEntityId (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareReplacedEntityId(UInt64 oldId__, UInt64 newId__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareReplacedEntityId(UInt64 oldId__, UInt64 newId__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(1);
             writer_.write_uint64(oldId__);
             writer_.write_uint64(newId__);
@@ -71,9 +71,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for unsubscribeRecursive (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareUnsubscribeRecursive(UInt64 Entity__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareUnsubscribeRecursive(UInt64 Entity__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(2);
             writer_.write_uint64(Entity__);
             return writer_;
@@ -94,9 +94,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for introduceSharedEntity (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareIntroduceSharedEntity(UInt64 Entity__, UInt16 Type__, TormeTo.DataTypes.RawData Data__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareIntroduceSharedEntity(UInt64 Entity__, UInt16 Type__, TormeTo.DataTypes.RawData Data__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(3);
             writer_.write_uint64(Entity__);
             writer_.write_uint16(Type__);
@@ -119,9 +119,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for roundFinished (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareRoundFinished(UInt64 Entity__, int round__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareRoundFinished(UInt64 Entity__, int round__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(4);
             writer_.write_uint64(Entity__);
             writer_.write_int32(round__);
@@ -142,9 +142,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for sharedFieldEvent (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareSharedFieldEvent(UInt64 Entity__, UInt16 Field__, TormeTo.DataTypes.RawData Data__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareSharedFieldEvent(UInt64 Entity__, UInt16 Field__, TormeTo.DataTypes.RawData Data__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(5);
             writer_.write_uint64(Entity__);
             writer_.write_uint16(Field__);
@@ -165,9 +165,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for returnMessage (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareReturnMessage(UInt32 ReturnId__, TormeTo.DataTypes.RawData Data__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareReturnMessage(UInt32 ReturnId__, TormeTo.DataTypes.RawData Data__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(6);
             writer_.write_uint32(ReturnId__);
             writer_.write_RawData(Data__);
@@ -187,9 +187,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for sharedEntitySetOwner (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareSharedEntitySetOwner(UInt64 Entity__, UInt16 Type__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareSharedEntitySetOwner(UInt64 Entity__, UInt16 Type__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(7);
             writer_.write_uint64(Entity__);
             writer_.write_uint16(Type__);
@@ -208,9 +208,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for sharedEntityRemoveOwner (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareSharedEntityRemoveOwner(UInt64 Entity__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareSharedEntityRemoveOwner(UInt64 Entity__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(8);
             writer_.write_uint64(Entity__);
             return writer_;
@@ -232,9 +232,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for requestSearchableAnswer (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareRequestSearchableAnswer(UInt16 Type__, string Key__, UInt64 Result__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareRequestSearchableAnswer(UInt16 Type__, string Key__, UInt64 Result__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(9);
             writer_.write_uint16(Type__);
             writer_.write_String(Key__);
@@ -256,9 +256,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for introduceIdRange (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareIntroduceIdRange(TormeTo.Protocol.APlayLevel.EntityIdRange Range__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareIntroduceIdRange(TormeTo.Protocol.APlayLevel.EntityIdRange Range__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(10);
             Range__.writeToStream(writer_);
             return writer_;
@@ -278,9 +278,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for NTPAnswer (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePrepareNTPAnswer(TormeTo.Protocol.APlayLevel.APDateTime T1__, TormeTo.Protocol.APlayLevel.APDateTime T2__)
+        public static TormeTo.Protocol.MessageWriter simplePrepareNTPAnswer(TormeTo.Protocol.APlayLevel.APDateTime T1__, TormeTo.Protocol.APlayLevel.APDateTime T2__)
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(11);
             T1__.writeToStream(writer_);
             T2__.writeToStream(writer_);
@@ -299,9 +299,9 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for pong (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePreparePong()
+        public static TormeTo.Protocol.MessageWriter simplePreparePong()
         {
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.writeMessageType(12);
             return writer_;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using TormeTo.Logging;
+using TormeTo.Protocol.PrilaVikLevel;
 
 namespace TormeTo.Protocol.APlayLevel
 {

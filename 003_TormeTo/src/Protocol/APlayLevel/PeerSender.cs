@@ -24,11 +24,11 @@ namespace TormeTo.Protocol.APlayLevel
         /// <summary>
         /// Prepare a message for peerObjectDataUpdate (Context: APClient)
         /// </summary>
-        public static TormeTo.Protocol.APlayLevel.MessageWriter simplePreparePeerObjectDataUpdate(UInt32 Object__, UInt16 Field__, TormeTo.DataTypes.RawData Data__)
+        public static TormeTo.Protocol.MessageWriter simplePreparePeerObjectDataUpdate(UInt32 Object__, UInt16 Field__, TormeTo.DataTypes.RawData Data__)
         {
             // A new writer needs no reset. It must produce the same bytes as
             // preparePeerObjectDataUpdate.
-            var writer_ = new TormeTo.Protocol.APlayLevel.MessageWriter();
+            var writer_ = new TormeTo.Protocol.MessageWriter();
             writer_.write_uint32(Object__);
             writer_.write_uint16(Field__);
             writer_.write_RawData(Data__);

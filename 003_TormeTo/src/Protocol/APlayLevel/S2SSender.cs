@@ -1,7 +1,6 @@
 using System;
 using TormeTo.Logging;
 using TormeTo.DataTypes;
-using TormeTo.Protocol.Core.ClientToServerProtocol;
 using TormeTo.Protocol.Core.ServerToServerProtocol;
 using TormeTo.Protocol.APlayLevel.intern;
 

@@ -1,4 +1,5 @@
 using TormeTo.DataTypes;
+using TormeTo.Protocol.APlayLevel;
 namespace TormeTo.Protocol.PrilaVikLevel
 {
 	/// <summary>

@@ -1,3 +1,4 @@
+using TormeTo.Protocol.APlayLevel;
 using TormeTo.Collections;
 using TormeTo.Logging;
 using TormeTo.DataTypes;
@@ -288,7 +289,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.receive(holdBackReader);
 
                                 // This is logged once per replayed message, not once per entity.
-                                Logger.LogDesigned(Logger.LogLevel.INFO, "Releasing holdback data", null);
+                                Logger.LogDesigned(Logger.Severity.INFO, "Releasing holdback data", null);
                             }
                         }
                     }
@@ -335,7 +336,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                             // Any per-case change to the fields must keep the rewind point at the
                             // start of the message.
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back TakeOverEntity", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back TakeOverEntity", null);
                         }
                     }
 
@@ -368,7 +369,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedFieldEvent", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedFieldEvent", null);
                         }
                     }
                     break;
@@ -396,7 +397,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityAddOwner", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityAddOwner", null);
                         }
                     }
                     break;
@@ -424,7 +425,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityRemoveOwner", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityRemoveOwner", null);
                         }
                     }
                     break;
@@ -453,7 +454,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityMemberAdd", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityMemberAdd", null);
                         }
                     }
                     break;
@@ -479,7 +480,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityMemberRemove", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityMemberRemove", null);
                         }
                     }
                     break;
@@ -508,7 +509,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityJoinGroup", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityJoinGroup", null);
                         }
                     }
                     break;
@@ -534,7 +535,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back SharedEntityLeaveGroup", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back SharedEntityLeaveGroup", null);
                         }
                     }
                     break;
@@ -562,7 +563,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back IIntroducedEntityForClient", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back IIntroducedEntityForClient", null);
                         }
                     }
                     break;
@@ -590,7 +591,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back IIntroducedEntityForServer", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back IIntroducedEntityForServer", null);
                         }
                     }
                     break;
@@ -616,7 +617,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back IsIntroducedEntityForClient", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back IsIntroducedEntityForClient", null);
                         }
                     }
                     break;
@@ -642,7 +643,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back NoLongerIntroducedEntityForClient", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back NoLongerIntroducedEntityForClient", null);
                         }
                     }
                     break;
@@ -670,7 +671,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back IsIntroducedEntityForServer", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back IsIntroducedEntityForServer", null);
                         }
                     }
                     break;
@@ -696,7 +697,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back NoLongerIntroducedEntityForServer", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back NoLongerIntroducedEntityForServer", null);
                         }
                     }
                     break;
@@ -723,7 +724,7 @@ namespace TormeTo.Protocol.PrilaVikLevel
                                 this.holdsBackEntity.add(entityId, holdBackList);
                             }
                             holdBackList.add(reader_);
-                            Logger.LogDesigned(Logger.LogLevel.INFO, "Holding Back ILostInterestInEntity", null);
+                            Logger.LogDesigned(Logger.Severity.INFO, "Holding Back ILostInterestInEntity", null);
                         }
                     }
                     break;

@@ -182,7 +182,7 @@ namespace JalroRix.Networking.Polling
             {
                 Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.NoDelay = true;
-                socket.Connect(APlayUtils.CreateIPEndPointWithHostname(address + ":" + port));
+                socket.Connect(PrilaVikUtils.CreateIPEndPointWithHostname(address + ":" + port));
 
                 StringBuilder request_ = new StringBuilder();
                 request_.Append("GET /" + request);

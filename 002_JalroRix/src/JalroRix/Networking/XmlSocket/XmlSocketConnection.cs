@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TormeTo.Logging;
 using System.Net.Sockets;
 using TormeTo.Networking.LowLevel;
-using TormeTo.Loops;
 
 namespace JalroRix.Networking.XmlSocket
 {

@@ -9,16 +9,16 @@ namespace TormeTo.Protocol.APlayLevel.intern
     /// </summary>
     public class ServerIdRange_List
     {
-        private TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.intern.ServerIdRange> list_;
+        private TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.ServerIdRange> list_;
 
         public ServerIdRange_List()
         {
-            list_ = new TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.intern.ServerIdRange>();
+            list_ = new TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.ServerIdRange>();
         }
 
         public ServerIdRange_List(MessageReader reader_)
         {
-            list_ = new TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.intern.ServerIdRange>();
+            list_ = new TormeTo.Collections.ThreadSafeList<TormeTo.Protocol.APlayLevel.ServerIdRange>();
             readFromStream(reader_);
         }
 
@@ -31,12 +31,12 @@ namespace TormeTo.Protocol.APlayLevel.intern
             list_.clear();
         }
 
-        public bool contains(TormeTo.Protocol.APlayLevel.intern.ServerIdRange ele)
+        public bool contains(TormeTo.Protocol.APlayLevel.ServerIdRange ele)
         {
             return list_.contains(ele);
         }
 
-        public TormeTo.Protocol.APlayLevel.intern.ServerIdRange get(int pos)
+        public TormeTo.Protocol.APlayLevel.ServerIdRange get(int pos)
         {
             return list_.get(pos);
         }
@@ -46,7 +46,7 @@ namespace TormeTo.Protocol.APlayLevel.intern
             return (UInt16)list_.size();
         }
 
-        public void add(TormeTo.Protocol.APlayLevel.intern.ServerIdRange newElement)
+        public void add(TormeTo.Protocol.APlayLevel.ServerIdRange newElement)
         {
             list_.add(newElement);
         }
@@ -61,7 +61,7 @@ namespace TormeTo.Protocol.APlayLevel.intern
             UInt16 length = reader_.readListLength();
             for (UInt16 i = 0; i < length; i++)
             {
-                var element = new TormeTo.Protocol.APlayLevel.intern.ServerIdRange();
+                var element = new TormeTo.Protocol.APlayLevel.ServerIdRange();
                 element.readFromStream(reader_);
                 list_.add(element);
             }

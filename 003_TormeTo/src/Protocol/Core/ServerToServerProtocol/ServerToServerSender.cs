@@ -1,6 +1,5 @@
 using TormeTo.Networking.LowLevel;
 using TormeTo.Protocol;
-using TormeTo.Protocol.Exceptions;
 using TormeTo.Logging;
 
 using TormeTo;
