@@ -1,6 +1,7 @@
 namespace PrilaVik.Client.Addons.Unity
 {
     using TormeTo.Logging;
+    using JalroRix.Addons;
     
     using UnityEngine;
     
@@ -92,11 +93,11 @@ namespace PrilaVik.Client.Addons.Unity
             txt = txt + namespaceName;
             // Error and higher levels go to the error log and Warning goes to the warning log.
             // Other levels are dropped.
-            if (level >= LogLevel.Error)
+            if (level >= LogLevel.LEVEL_ERROR)
             {
                 Debug.LogError(level + " " + txt);
             }
-            else if (level == LogLevel.Warning)
+            else if (level == LogLevel.LEVEL_WARNING)
             {
                 Debug.LogWarning(level + " " + txt);
             }
