@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Contents;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons {
     public static class ComponentExtensions {

@@ -15,7 +15,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Noise;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Overwatch;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.TBSPerception;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
@@ -34,7 +33,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityStateChange;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
-    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills.Status;
 
     /// <summary>
     /// Holds every system of one running level. Most systems are settable properties wired up from

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SpawnGroup;
 using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
 using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation;

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SpawnGroup;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 {

@@ -16,8 +16,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Model;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Players;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationEvents;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.TriggerBuilding;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger

@@ -1,7 +1,6 @@
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.TriggerBuilding;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger.ScriptConditions;
 using RENSAREN.Core.Compatibility.Logging;
 

@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Effects;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation
 {

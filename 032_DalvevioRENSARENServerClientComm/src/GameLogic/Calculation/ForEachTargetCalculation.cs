@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.TypeCache;
 using FullSerializer;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation

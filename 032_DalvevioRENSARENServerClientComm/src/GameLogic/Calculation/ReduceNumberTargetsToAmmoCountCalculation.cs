@@ -1,5 +1,4 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using System.Linq;

@@ -1,8 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.LevelInformations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using RENSAREN.Core.Compatibility.Math;

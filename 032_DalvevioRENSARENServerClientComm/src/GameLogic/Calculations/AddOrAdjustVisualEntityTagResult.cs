@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MetaSystems.StatusValues;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Localization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;

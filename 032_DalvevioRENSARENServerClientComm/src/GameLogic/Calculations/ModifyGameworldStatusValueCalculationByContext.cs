@@ -3,7 +3,6 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StatusValues;
 using FullSerializer;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Tooltips.TooltipCollector;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using FullSerializer;
 

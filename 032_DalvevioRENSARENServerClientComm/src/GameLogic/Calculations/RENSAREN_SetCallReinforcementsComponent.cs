@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Core.Compatibility.Logging;
-using Dalvevio.RENSAREN.ServerClientCommons.GCL;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 {

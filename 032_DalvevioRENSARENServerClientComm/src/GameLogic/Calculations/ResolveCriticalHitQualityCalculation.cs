@@ -3,7 +3,6 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GCL;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations

@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
-using Dalvevio.RENSAREN.ServerClientCommons.GCL;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations {
 	/// <summary>

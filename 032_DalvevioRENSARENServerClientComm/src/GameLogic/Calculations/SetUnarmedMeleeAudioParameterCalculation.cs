@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.Audio;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Audio;
-using Dalvevio.RENSAREN.ServerClientCommons.GCL;
 using WeaponType = Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.WeaponType;
 using WeaponUpgrade = Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.WeaponUpgrade;
 

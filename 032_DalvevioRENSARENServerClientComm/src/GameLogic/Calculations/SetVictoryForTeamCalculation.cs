@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Tooltips.TooltipCollector;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using FullSerializer;

@@ -1,10 +1,8 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Tooltips.TooltipCollector;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.HexBoard;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations

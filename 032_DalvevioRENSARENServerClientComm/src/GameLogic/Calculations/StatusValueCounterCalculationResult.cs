@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;

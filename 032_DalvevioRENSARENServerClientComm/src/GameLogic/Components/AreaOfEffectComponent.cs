@@ -1,11 +1,7 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Interactions;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Pathfinding;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Pathfinding.Grids;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;

@@ -1,6 +1,5 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using System.Linq;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.States;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components

@@ -1,6 +1,5 @@
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;

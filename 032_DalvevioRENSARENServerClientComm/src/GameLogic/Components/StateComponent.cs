@@ -3,10 +3,7 @@ using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Character;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Statusbar;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
-using Dalvevio.RENSAREN.ServerClientCommons.Statusbar;
 using ProtoBuf;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components

@@ -4,7 +4,6 @@ using System.Linq;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Matchmaking;

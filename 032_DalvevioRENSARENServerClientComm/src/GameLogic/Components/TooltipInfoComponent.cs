@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using RENSAREN.Core.Compatibility.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 

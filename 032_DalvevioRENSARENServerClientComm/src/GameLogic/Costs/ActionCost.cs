@@ -2,9 +2,7 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.CalculationParameters;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions.StatusValues;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 {

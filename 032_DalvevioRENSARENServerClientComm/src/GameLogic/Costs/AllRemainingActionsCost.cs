@@ -1,8 +1,5 @@
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activities;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Player;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills.Dependencies;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

@@ -1,7 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions.StatusValues;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs

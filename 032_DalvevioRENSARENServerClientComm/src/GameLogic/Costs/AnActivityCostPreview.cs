@@ -1,5 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activities;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills.Dependencies;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 

@@ -1,12 +1,8 @@
 using System;
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activities;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Movement;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills.Dependencies;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.GameWorld.Pathfinding;
 using UnityEngine;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs

@@ -1,6 +1,4 @@
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activities;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Skills.Dependencies;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 

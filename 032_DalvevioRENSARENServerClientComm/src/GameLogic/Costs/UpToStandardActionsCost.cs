@@ -1,8 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Progress;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions.StatusValues;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 {

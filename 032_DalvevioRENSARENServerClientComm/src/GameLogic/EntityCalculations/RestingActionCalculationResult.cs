@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Common;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 

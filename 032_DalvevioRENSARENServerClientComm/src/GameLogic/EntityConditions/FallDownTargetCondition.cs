@@ -1,7 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Core.Compatibility.Extensions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.StatusEffects;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
 {

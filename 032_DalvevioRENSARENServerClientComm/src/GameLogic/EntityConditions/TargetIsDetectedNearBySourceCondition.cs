@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Common.Localizations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Core.Compatibility.Math;

@@ -1,5 +1,4 @@
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.StatusEffects;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions

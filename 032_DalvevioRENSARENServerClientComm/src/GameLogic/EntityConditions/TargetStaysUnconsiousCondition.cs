@@ -3,7 +3,6 @@ using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.StatusEffects;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions

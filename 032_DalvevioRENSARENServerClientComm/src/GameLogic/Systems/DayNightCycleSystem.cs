@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Waiting;
 using Dalvevio.Events;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Logging;

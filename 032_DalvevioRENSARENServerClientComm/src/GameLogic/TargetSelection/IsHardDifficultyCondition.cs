@@ -1,8 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityConditions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Roster;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
-using Dalvevio.RENSAREN.ServerClientCommons.Campaign;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
 {

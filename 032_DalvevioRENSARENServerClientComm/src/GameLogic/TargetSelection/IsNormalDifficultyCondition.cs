@@ -1,9 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityConditions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Roster;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
 
-using Dalvevio.RENSAREN.ServerClientCommons.Campaign;
 
 
 

@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions.Meta;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;

@@ -1,7 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.Actions;
-using Dalvevio.RENSAREN.ServerClientCommons.StatusValues;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 {

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Commands;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Time;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using PixelCrushers.DialogueSystem;

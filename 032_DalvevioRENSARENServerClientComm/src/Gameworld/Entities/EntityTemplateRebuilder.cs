@@ -1,6 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.EntityLoadout;
-using Dalvevio.RENSAREN.ServerClientCommons.Extensions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;

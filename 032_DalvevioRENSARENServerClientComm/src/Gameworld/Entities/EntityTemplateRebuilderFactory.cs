@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
-using Dalvevio.RENSAREN.ServerClientCommons.Mapping;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities

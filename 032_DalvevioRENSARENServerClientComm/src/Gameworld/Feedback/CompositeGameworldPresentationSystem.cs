@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Core.Command;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Commands;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;

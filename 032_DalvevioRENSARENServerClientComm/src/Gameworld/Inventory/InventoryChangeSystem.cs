@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Activities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.Core.Compatibility.Zel.Common;
 using RENSAREN.Core.Compatibility.Logging;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Services;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;

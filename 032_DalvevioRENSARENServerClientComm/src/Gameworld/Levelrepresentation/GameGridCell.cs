@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,9 +7,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
-    using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Enumerations;
     using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
-    using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding.Costs;
 
     using RENSAREN.Core.Compatibility.Math;
 

@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Math;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityStateChange;

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Enumerations;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
 {

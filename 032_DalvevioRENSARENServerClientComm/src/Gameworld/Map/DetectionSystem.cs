@@ -10,7 +10,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Visualization.VisualizationPlayUnits;
 using Enumerable = System.Linq.Enumerable;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Client.Visualization.Picker;
 

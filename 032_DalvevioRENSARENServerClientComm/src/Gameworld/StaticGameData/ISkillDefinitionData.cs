@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData.Json;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData

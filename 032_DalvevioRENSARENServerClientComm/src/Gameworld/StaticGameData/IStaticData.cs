@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData.Json;
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData.Json;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData

@@ -5,7 +5,6 @@ using Dalvevio.Core.Compatibility;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.FX;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using ComponentSystem = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Framework.Component.ComponentSystem;
 

@@ -1,8 +1,6 @@
 using Dalvevio.Core.Compatibility.AoT;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Spawning;
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Helper;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Spawning;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger

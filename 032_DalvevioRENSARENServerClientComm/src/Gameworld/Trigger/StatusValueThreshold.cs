@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Spawning;
 using ProtoBuf;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger

@@ -1,5 +1,4 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Spawning;
 using ProtoBuf;
 using System;
 

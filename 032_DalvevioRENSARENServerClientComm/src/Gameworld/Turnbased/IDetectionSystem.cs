@@ -3,7 +3,6 @@ using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.DetectionSystem;
 using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased

@@ -1,16 +1,11 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Commands;
-using Dalvevio.RENSAREN.ServerClientCommons.Commands.CommandTemplates;
-using Dalvevio.RENSAREN.ServerClientCommons.Commands.WorldMapCommands;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Animations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Pathing;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;

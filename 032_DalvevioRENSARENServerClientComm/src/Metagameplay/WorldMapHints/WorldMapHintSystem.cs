@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attack;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Messages;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

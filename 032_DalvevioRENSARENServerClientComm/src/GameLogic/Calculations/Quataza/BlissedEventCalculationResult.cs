@@ -1,11 +1,8 @@
 using Dalvevio.Audio.Parameters;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityResult.RadioCall;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MessageHandling;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.AreaMessages.Trigger;
 using Dalvevio.RENSAREN.Shared.Text;
 using RENSAREN.Core.Compatibility.Math;
 

@@ -1,9 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Magazine;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Messages;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Messages.UiOnly;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Messages.VisualGameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;

@@ -6,8 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tactical;
-using Dalvevio.RENSAREN.ServerClientCommons.GameworldInstances;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;

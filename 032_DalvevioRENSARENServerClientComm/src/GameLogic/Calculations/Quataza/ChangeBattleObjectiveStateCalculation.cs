@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.ObjectiveSystem.Mission;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Services;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Messages;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StateMachine;
 using FullSerializer;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Historization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

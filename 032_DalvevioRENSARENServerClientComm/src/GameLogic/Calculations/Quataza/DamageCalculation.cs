@@ -2,22 +2,12 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.Audio.Parameters;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Decorators;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.AgentClass;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Attributes;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Creature;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Status;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Status.Container.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
 using FullSerializer;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

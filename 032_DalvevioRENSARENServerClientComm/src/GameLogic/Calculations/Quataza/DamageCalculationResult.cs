@@ -11,7 +11,6 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Core.Library;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions.LootConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.MCISocket;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;

@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Logging;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Calculation;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Activity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

@@ -1,8 +1,5 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Status.Container.Definitions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -1,14 +1,10 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
-using Dalvevio.RENSAREN.ServerClientCommons.Items;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -1,17 +1,11 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attack;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Targeting;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.InstanceSystem;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Team;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Calculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.WorldEvents;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
     /// <summary>

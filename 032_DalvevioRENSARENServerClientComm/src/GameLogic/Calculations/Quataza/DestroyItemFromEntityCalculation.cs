@@ -1,9 +1,6 @@
 using System.Linq;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Status.Container.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.MCISocket;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -2,16 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.AgentClass;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Factions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Factions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

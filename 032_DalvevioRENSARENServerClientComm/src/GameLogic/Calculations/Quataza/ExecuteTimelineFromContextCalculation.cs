@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Activity;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Math;
 

@@ -6,15 +6,11 @@ using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Tools;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Controller;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Areas;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.Activities;
-using Dalvevio.RENSAREN.ServerClientCommons.Protobuf.Activity;
 
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {

@@ -1,7 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using JetBrains.Annotations;
 

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SimpleReactions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using JetBrains.Annotations;
 using RENSAREN.Core.Compatibility.Math;

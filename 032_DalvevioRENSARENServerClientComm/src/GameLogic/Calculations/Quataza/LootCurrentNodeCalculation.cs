@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.Timeline;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 

@@ -1,10 +1,7 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

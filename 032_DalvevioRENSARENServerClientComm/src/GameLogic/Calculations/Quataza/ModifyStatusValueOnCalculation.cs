@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Context;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using JetBrains.Annotations;

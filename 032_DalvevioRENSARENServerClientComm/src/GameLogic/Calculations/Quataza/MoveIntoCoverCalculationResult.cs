@@ -2,7 +2,6 @@ using System.Linq;
 using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Detection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.BaseGameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using UnityEngine;
 using RENSAREN.Core.Compatibility.Logging;

@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Controller;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using ProtoBuf;

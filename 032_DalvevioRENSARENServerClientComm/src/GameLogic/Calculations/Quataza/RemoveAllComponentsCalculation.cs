@@ -1,9 +1,6 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Logging;
 

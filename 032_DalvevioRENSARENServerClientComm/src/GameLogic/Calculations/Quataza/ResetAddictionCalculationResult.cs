@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Logging;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -1,21 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attack;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Targeting;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.WorldEvents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.InstanceSystem;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Pathing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Player;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skill;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Team;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {

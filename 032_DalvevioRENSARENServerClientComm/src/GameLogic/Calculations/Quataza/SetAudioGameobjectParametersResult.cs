@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.Activities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using FullSerializer;
 using Dalvevio.Audio.Parameters;

@@ -1,12 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Targeting;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.InstanceSystem;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Pathing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Player;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skill;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Team;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 

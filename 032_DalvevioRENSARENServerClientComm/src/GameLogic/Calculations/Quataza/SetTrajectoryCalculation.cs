@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.MapGeneration;
 using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 

@@ -1,18 +1,10 @@
 using ProtoBuf;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attack;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.Movement;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.Turn;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.Visualization;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.WorldEvent;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Targeting;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Calculations;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Utilities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
     /// <summary>

@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations.TimelineContext;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills.Requests;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Extensions;
 using RENSAREN.Core.Compatibility.Math;

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.AI.Dialogue;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.GameLogic.Calculations;
-using Dalvevio.RENSAREN.ServerClientCommons.Base;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Attributes;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Decorators;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ResultQueues;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.StealthKill;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;

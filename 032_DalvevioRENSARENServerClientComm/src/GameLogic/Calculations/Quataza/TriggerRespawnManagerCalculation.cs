@@ -1,7 +1,6 @@
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.LevelInformations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

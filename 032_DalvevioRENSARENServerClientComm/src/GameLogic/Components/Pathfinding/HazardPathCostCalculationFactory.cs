@@ -3,7 +3,6 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;

@@ -1,5 +1,4 @@
 using RENSAREN.Core.Compatibility.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Annotations;
 
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using ProtoBuf;
 

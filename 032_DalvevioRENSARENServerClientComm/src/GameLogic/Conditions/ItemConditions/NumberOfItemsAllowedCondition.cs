@@ -1,7 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.ItemConditions

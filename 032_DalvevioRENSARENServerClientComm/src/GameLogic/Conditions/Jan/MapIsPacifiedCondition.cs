@@ -1,7 +1,6 @@
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Capabilities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan

@@ -1,6 +1,5 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Shared;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza
 {

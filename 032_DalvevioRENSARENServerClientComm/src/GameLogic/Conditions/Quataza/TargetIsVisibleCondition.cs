@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza

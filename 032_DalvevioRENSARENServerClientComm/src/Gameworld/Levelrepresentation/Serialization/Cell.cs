@@ -2,7 +2,6 @@
 
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using FullSerializer;
 using ProtoBuf;
 using RENSAREN.Core.Compatibility.Serialization;

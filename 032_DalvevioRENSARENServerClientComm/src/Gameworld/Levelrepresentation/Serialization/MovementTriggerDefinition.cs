@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Trigger;
 using ProtoBuf;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Serialization;

@@ -1,5 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.FileSystem;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Gameplay;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Parameters
 {

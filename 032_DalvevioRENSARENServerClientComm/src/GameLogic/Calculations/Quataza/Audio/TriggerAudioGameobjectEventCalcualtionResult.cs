@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AudioParameters;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using System.Collections;

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Visualization.Items;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MetaGameplay

@@ -1,9 +1,7 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.CodeAs;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Visualization.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MetaGameplay

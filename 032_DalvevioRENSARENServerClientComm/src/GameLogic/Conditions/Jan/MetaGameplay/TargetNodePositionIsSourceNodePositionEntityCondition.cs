@@ -2,9 +2,7 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Systems;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan.MetaGameplay
 {
