@@ -154,9 +154,9 @@ namespace Dalvevio.AccountSystem.Client
 
         public IPromise<bool> HasForbiddenWords(string displayName)
         {
-            // Only the ForbiddenWordFound code maps to true; any other result code, including
+            // Only the HasForbiddenWords code maps to true; any other result code, including
             // other failures, reads as false.
-            return StaticContext.AccountSystemWebCommunication.HasForbiddenWords(displayName).ForwardTo(x => x.Code == ResultCode.ForbiddenWordFound);
+            return StaticContext.AccountSystemWebCommunication.HasForbiddenWords(displayName).ForwardTo(x => x.Code == ResultCode.HasForbiddenWords);
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Dalvevio.AccountSystem.Client
             return SessionContext.Static.AccountSystemWebCommunication.FinalizeSteamPurchase(SessionHash, orderId, authorized);
         }
 
-        public IPromise<List<ProductResult>> GetProducts(Platform platform)
+        public IPromise<List<ProductResult>> GetProducts(Interfaces.Platform platform)
         {
             return SessionContext.Static.AccountSystemWebCommunication.GetProducts(SessionHash, SessionContext.Static.GameName, platform);
         }

@@ -139,7 +139,7 @@ namespace Dalvevio.AccountSystem.Client
                 SessionContext.Static.AccountSystemWebCommunication.LogCanceledPurchase(
                         SessionContext.SessionHash,
                         product.GoogleProductId, googleAppId, product.Currency, product.Price)
-                    .Then(p => result.Set(new PurchaseResult { Code = PurchaseResultCode.Failure })) //For the end-user this part is complete.
+                    .Then(p => result.Set(new PurchaseResult { Code = PurchaseResultCode.Failed })) //For the end-user this part is complete.
                     .OnError(p => result.Set(p.Error));
             }
         }

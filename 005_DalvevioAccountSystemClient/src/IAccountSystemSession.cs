@@ -71,7 +71,7 @@ namespace Dalvevio.AccountSystem.Client
         IPromise<Nothing> RegisterDeviceForPush(string deviceIdentifier, string deviceToken);
 
         [Obsolete("Use PurchaseService.GetProductList instead. Will be removed after July 1st, 2014")]
-        IPromise<List<ProductResult>> GetProducts(Platform platform);
+        IPromise<List<ProductResult>> GetProducts(Interfaces.Platform platform);
 
         [Obsolete("Don't use this methods directly. Use AssociateWithSteam and PurchaseService.Purchase instead. Will be removed after July 1st, 2014")]
         IPromise<Nothing> InitializeSteamPurchase(string steamId, int productId);

@@ -129,7 +129,7 @@ namespace Dalvevio.AccountSystem.Client {
 		/// <param name="gameName">Name of the game.</param>
 		/// <param name="platform">The paltform.</param>
 		/// <returns>IPromise&lt;System.Collections.Generic.List&lt;ProductResult&gt;&gt;.</returns>
-		IPromise<List<ProductResult>> GetProducts( Guid sessionHash, string gameName, Platform platform );
+		IPromise<List<ProductResult>> GetProducts( Guid sessionHash, string gameName, Interfaces.Platform platform );
 
 		/// <summary>
 		/// Gets the transactions.

@@ -2,7 +2,6 @@
 
 using System;
 using System.Net;
-using Dalvevio.AccountSystem.Client.ServerResultFactory;
 using Dalvevio.Core.Compatibility.Interfaces;
 using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.Core.Compatibility.Promises;

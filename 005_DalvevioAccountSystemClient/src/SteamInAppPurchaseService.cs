@@ -31,7 +31,7 @@ namespace Dalvevio.AccountSystem.Client
         public IPromise<ReadOnlyCollection<IInAppProduct>> GetProductList()
         {
             return SessionContext.Static.AccountSystemWebCommunication
-                .GetProducts(SessionContext.SessionHash, SessionContext.Static.GameName, Platform.Steam)
+                .GetProducts(SessionContext.SessionHash, SessionContext.Static.GameName, Interfaces.Platform.Steam)
                 .ForwardTo(l =>
                     new ReadOnlyCollection<IInAppProduct>(
                         l.Select(x => new InAppProduct

@@ -86,7 +86,7 @@ namespace Dalvevio.AccountSystem.Client
             return SessionContext.Static.AccountSystemWebCommunication.GetProducts(
                 SessionContext.SessionHash,
                 SessionContext.Static.GameName,
-                Platform.TStore);
+                Interfaces.Platform.TStore);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Dalvevio.AccountSystem.Client
                         ProcessPurchase(t, r)
                             .Then(p => w.Set(CreatePurchaseResult(p, PurchaseResultCode.Success))))
                             .OnError(t => CancelPurchase(t.Error, r)
-                                .Then(p => w.Set(CreatePurchaseResult(p, PurchaseResultCode.Fail)))));
+                                .Then(p => w.Set(CreatePurchaseResult(p, PurchaseResultCode.Failed)))));
             return parentResponse;
         }
 
@@ -121,8 +121,8 @@ namespace Dalvevio.AccountSystem.Client
         private static PurchaseResult CreatePurchaseResult(IPromise<TStorePurchaseResult> p, PurchaseResultCode purchaseResultCode)
         {
             // A server call that did not succeed reports Exception, overriding the requested
-            // Success or Fail code.
-            if (p.Value.Code != TStorePurchaseCode.Success)
+            // Success or Failed code.
+            if (p.Value.Code != TStorePurchaseCode.Ok)
             {
                 return new PurchaseResult
                 {

@@ -1,3 +1,6 @@
+using Dalvevio.Core.Compatibility.Annotations;
+using Dalvevio.Core.Compatibility.Interfaces;
+
 namespace Dalvevio.AccountSystem.Interfaces.DTOs {
 
 	/// <summary>
@@ -26,6 +29,15 @@ namespace Dalvevio.AccountSystem.Interfaces.DTOs {
 		UnknownCurrency,
 		NotAuthorized
 
+	}
+
+	/// <summary>
+	/// The back end's answer to each Steam purchase stage.
+	/// </summary>
+	[DataOnlyObject]
+	public sealed class SteamPurchaseResult : IServerResult {
+		public SteamPurchaseCode Code { get; set; }
+		public string Message { get; set; }
 	}
 
 }
