@@ -6,11 +6,6 @@ using ProtoBuf.Meta;
 public sealed partial class ClientSerializer : TypeModel
 {
     /// <summary>
-    /// This maps each handled type to the key used by the Serialize switch. The numbers must stay
-    /// in step with its case labels, or a type is written with the wrong writer.
-    /// </summary>
-    private static readonly Dictionary<Type, int> knownTypes = new Dictionary<Type, int>();
-    /// <summary>
     /// This reads a ListGroupsResponse, merging into obj when one is given. Field 1 holds repeated
     /// nested Group messages.
     /// </summary>
@@ -144,7 +139,7 @@ public sealed partial class ClientSerializer : TypeModel
         // WriteInt32 on a varint sends negative values sign-extended, so -1 costs ten bytes
         // against one byte for 1.
         int writeValue = obj.GroupId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(writeValue, writer);
     }
     private static global::TeltaTro.ChatAndFriends.Client.DTOs.GetGroupDataRequest Read(global::TeltaTro.ChatAndFriends.Client.DTOs.GetGroupDataRequest obj, ProtoReader reader){
@@ -265,7 +260,7 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.SetGroupDataRequest obj, ProtoWriter writer){
         int writeValue = obj.GroupId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(writeValue, writer);
         // This early return skips every write placed after it. Any field added below field 2 would
         // be missing from the output whenever Data is null.
@@ -364,7 +359,7 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.DeleteGroupDataRequest obj, ProtoWriter writer){
         int writeValue = obj.GroupId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(writeValue, writer);
         // A null Datakey ends the message after GroupId. An empty string is not null and is still
         // written as a zero-length field 2.
@@ -451,7 +446,7 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.BroadcastToGroupRequest obj, ProtoWriter writer){
         int writeValue = obj.GroupId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(writeValue, writer);
         // A null Data ends the message after GroupId. An empty string is still sent as a
         // zero-length field.
@@ -617,7 +612,7 @@ public sealed partial class ClientSerializer : TypeModel
     /// This dispatches on the key from GetKeyImpl. A key outside 0 to 51 matches no case and writes
     /// nothing. A value whose type differs from its key's cast throws InvalidCastException.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoWriter dest)
+    protected override void Serialize(int key, object value, ProtoWriter dest)
     {
         switch (key)
         {

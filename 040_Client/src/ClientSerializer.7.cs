@@ -75,7 +75,7 @@ public sealed partial class ClientSerializer : TypeModel
     /// non-null value of a different type throws InvalidCastException before anything is read from
     /// the source.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoReader source)
+    protected override object Deserialize(int key, object value, ProtoReader source)
     {
         // Keys run from 0 to 51 with exactly one type each. Moving a type to another case makes
         // payloads read under that key come back as the new type, so keys must stay fixed once

@@ -5,8 +5,6 @@ using ProtoBuf.Meta;
 using TeltaTro.ChatAndFriends.Client.DTOs;
 using TeltaTro.Common.ServiceCommunication;
 
-namespace TeltaTro.Serializer.Client
-{
     public sealed partial class ClientSerializer : TypeModel
     {
         // CreateGroupRequest
@@ -507,4 +505,3 @@ namespace TeltaTro.Serializer.Client
             }
         }
     }
-}
