@@ -1,4 +1,3 @@
-using Dalvevio.ChatAndFriends.Client.Api.Collections;
 using Dalvevio.ChatAndFriends.Client.Api.SessionRelated;
 using Dalvevio.ChatAndFriends.Client.Collections;
 

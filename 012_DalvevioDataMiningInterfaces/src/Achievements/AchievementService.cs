@@ -10,6 +10,7 @@ using Dalvevio.Core.Compatibility.Threading;
 using Dalvevio.Core.Compatibility.Timers;
 using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using NotNullAttribute = Dalvevio.Core.Compatibility.Annotations.ReSharper.NotNullAttribute;
 
 namespace Dalvevio.DataMining.Interfaces.Achievements
 {

@@ -1,5 +1,7 @@
 namespace Dalvevio.DataMining.Interfaces.Achievements
 {
+    using System;
+    using System.Collections.Generic;
     using Dalvevio.Core.Compatibility.Collections;
 
     /// <summary>
@@ -7,5 +9,9 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
     /// </summary>
     internal sealed class CutOffAchievementsFilterById : CachingDictionary<string, ICutOffAchievementsFilter>, ICutOffAchievementsFilterById
     {
+        public CutOffAchievementsFilterById(Func<string, IEnumerable<FakeAchievement>> timeline)
+            : base(id => new CutOffAchievementsFilter(timeline(id)))
+        {
+        }
     }
 }

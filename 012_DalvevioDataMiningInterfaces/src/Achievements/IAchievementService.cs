@@ -4,6 +4,7 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+    using NotNullAttribute = Dalvevio.Core.Compatibility.Annotations.ReSharper.NotNullAttribute;
     using Dalvevio.Core.Compatibility.Promises;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Dalvevio.ChatAndFriends.Client.Api.Interfaces;
 using Dalvevio.ChatAndFriends.Client.Api.SessionRelated;
-using Dalvevio.ChatAndFriends.Client.WebServices;
 using Dalvevio.ChatAndFriends.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility.Promises;
 

@@ -3,7 +3,6 @@ using Dalvevio.ChatAndFriends.Client.Api.SessionRelated;
 using Dalvevio.ChatAndFriends.Client.Messaging.DTOs;
 using Dalvevio.ChatAndFriends.Interfaces;
 using Dalvevio.ChatAndFriends.Interfaces.DTOs;
-using Dalvevio.Core.Compatibility.Annotations.ReSharper.Interfaces;
 using Dalvevio.Core.Compatibility.Promises;
 
 namespace Dalvevio.ChatAndFriends.Client.Api.Implementations

@@ -5,6 +5,7 @@ using Dalvevio.ChatAndFriends.Client.Api.Interfaces;
 using Dalvevio.ChatAndFriends.Client.Messaging;
 using Dalvevio.ChatAndFriends.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using NotNullAttribute = Dalvevio.Core.Compatibility.Annotations.ReSharper.NotNullAttribute;
 using Dalvevio.Core.Compatibility.Collections;
 using Dalvevio.Core.Compatibility.Functional;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Dalvevio.ChatAndFriends.Client.Services.Interfaces;
 using Dalvevio.ChatAndFriends.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility.Interfaces;
 using Dalvevio.Core.Compatibility.Networking;

@@ -61,5 +61,14 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations.Messaging
                           };
             return mPromiseErrorWrapper.WrapSafe(() => mCommunication.RemoveFriend(request));
         }
+
+        /// <summary>
+        /// The messaging service has no operation for a Facebook import, so nothing is sent and the
+        /// answer is the Error code at once.
+        /// </summary>
+        public IPromise<ImportFriendsFromFacebookResult> ImportFromFacebook()
+        {
+            return new Promise<ImportFriendsFromFacebookResult>().Set(new ImportFriendsFromFacebookResult { Code = ImportFriendsFromFacebookCode.Error });
+        }
     }
 }

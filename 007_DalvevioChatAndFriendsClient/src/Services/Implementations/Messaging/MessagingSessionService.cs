@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Dalvevio.ChatAndFriends.Client.Messaging;
 using Dalvevio.ChatAndFriends.Client.Services;
 using Dalvevio.ChatAndFriends.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility;
@@ -54,6 +56,15 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations.Messaging
             // The disconnect request carries no data, so it acts on whatever session the
             // communication object holds.
             return mPromiseErrorWrapper.WrapSafe(() => mChatAndFriendsCommunication.Disconnect(new DisconnectRequest()));
+        }
+
+        /// <summary>
+        /// The messaging service pushes its messages to the PushedMessageDispatcher, so there is
+        /// never a queue to pull: the answer is an empty batch at once.
+        /// </summary>
+        public IPromise<IEnumerable<Message>> LoadMessages()
+        {
+            return new Promise<IEnumerable<Message>>().Set(new Message[0]);
         }
     }
 }
