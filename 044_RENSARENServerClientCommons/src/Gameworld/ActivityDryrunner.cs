@@ -37,7 +37,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         /// <summary>
         /// Area preview aimed at a grid position; the source agent itself stands in as the target.
         /// </summary>
-        public ActivityResult DryrunActivity(ulong activityId, int sourceAgentId, Core.Compability.Interfaces.Math.IntVector2D targetPosition)
+        public ActivityResult DryrunActivity(ulong activityId, int sourceAgentId, Core.Compatibility.Math.IntVector2D targetPosition)
         {
             // Fails both when the agent is gone and when its core is missing or already removed
             // from the entity system.
@@ -152,7 +152,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         /// Source and target cores are resolved here without the null checks the public entry
         /// points perform, so callers must check core availability first.
         /// </summary>
-        private ActivityResult CreateDryRunnerResult(bool isAreaOfEffect, ulong activityId, IIdentifiableComposite target, IComposite workspace, Agent sourceAgent, Core.Compability.Interfaces.Math.IntVector2D targetPosition, ICalculationCache calculationCache)
+        private ActivityResult CreateDryRunnerResult(bool isAreaOfEffect, ulong activityId, IIdentifiableComposite target, IComposite workspace, Agent sourceAgent, Core.Compatibility.Math.IntVector2D targetPosition, ICalculationCache calculationCache)
         {
             var source = mEntitySystem.GetComponent<IIdentifiableComposite>(sourceAgent);
             Agent coreAgent = mGameworldInstance.CoreAgentPowersController.GetCoreForAgentId(sourceAgent.Id);

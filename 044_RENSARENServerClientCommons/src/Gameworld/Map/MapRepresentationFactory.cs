@@ -30,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Map
             return new MapRepresentation(mGrid, new ReachabilityCalculator(mGrid), new Pathfinder(mGrid), losDetectionSytem);
         }
 
-        private static CellCompositeContainer CreateCellCompositeContainer(System.Collections.Generic.IEnumerable<Core.Compability.Interfaces.Math.IntVector2D> gridPositions, Dalvevio.GameLogic.StatusEffects.IStatusEffectDispatcherFactory statusEffectDispatcher)
+        private static CellCompositeContainer CreateCellCompositeContainer(System.Collections.Generic.IEnumerable<Core.Compatibility.Math.IntVector2D> gridPositions, Dalvevio.GameLogic.StatusEffects.IStatusEffectDispatcherFactory statusEffectDispatcher)
         {
             return new CellCompositeContainer(gridPositions, statusEffectDispatcher);
         }

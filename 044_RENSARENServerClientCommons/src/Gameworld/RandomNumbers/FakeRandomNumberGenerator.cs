@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Shop.Shared.Platforms;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Communication;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.RandomNumbers;
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Core.Compability.Interfaces.Utilities;
+using Void = RENSAREN.Core.Compability.Interfaces.Utilities.Void;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using RENSAREN.Core.Compability.Logging;
 using Dalvevio.Core.Compatibility.AoT;

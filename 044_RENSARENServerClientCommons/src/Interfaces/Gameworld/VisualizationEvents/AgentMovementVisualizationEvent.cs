@@ -1,6 +1,5 @@
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Locomotion;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
-using IntVector2D = RENSAREN.Core.Compability.Interfaces.Math.IntVector2D;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents
 {

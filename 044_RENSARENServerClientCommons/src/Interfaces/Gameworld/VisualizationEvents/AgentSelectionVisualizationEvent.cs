@@ -1,5 +1,4 @@
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
-using IntVector2D = RENSAREN.Core.Compability.Interfaces.Math.IntVector2D;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents
 {
