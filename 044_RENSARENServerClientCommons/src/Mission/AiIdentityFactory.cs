@@ -32,7 +32,7 @@ namespace RENSAREN.ServerClientCommons.Mission
         public string GetAiName(MatchType matchType, ulong challengeId, int aiRank)
         {
             return matchType == MatchType.Scripted
-                       ? mCoreData.Single(d => d.Id == mScriptedMissions.Single(c => c.Identifier == challengeId).SecondTeamLoadoutPreset.Ship.AgentId).
+                       ? mCoreData.Single(d => d.Id == mScriptedMissions.Single(c => (ulong)c.Identifier == challengeId).SecondTeamLoadoutPreset.Ship.AgentId).
                              AICaptainName
                        : mAiLevelSelector.GetAILevel(aiRank).GetAIName(StaticGameData.Instance);
         }
@@ -44,7 +44,7 @@ namespace RENSAREN.ServerClientCommons.Mission
         public string GetAiAvatar(MatchType matchType, ulong challengeId, int aiRank)
         {
             return matchType == MatchType.Scripted
-                       ? mCoreData.Single(d => d.Id == mScriptedMissions.Single(c => c.Identifier == challengeId).SecondTeamLoadoutPreset.Ship.AgentId).
+                       ? mCoreData.Single(d => d.Id == mScriptedMissions.Single(c => (ulong)c.Identifier == challengeId).SecondTeamLoadoutPreset.Ship.AgentId).
                              AICaptainAvatar
                        : mAiLevelSelector.GetAILevel(aiRank).GetAIAvatar(StaticGameData.Instance);
         }

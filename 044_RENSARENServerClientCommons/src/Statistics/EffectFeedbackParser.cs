@@ -233,9 +233,9 @@ namespace RENSAREN.ServerClientCommons.Statistics
                     result[kvp.Key] = new DamageStatistics();
                 }
 
-                // Damage is split by reason: Normal counts as direct damage, AgentDied as damage
+                // Damage is split by reason: DirectDamage counts as direct damage, AgentDied as damage
                 // through agent death.
-                result[kvp.Key].DirectDamage += feedback.Reason == StatisticsDamageReason.Normal ? feedback.DamageDone : 0;
+                result[kvp.Key].DirectDamage += feedback.Reason == StatisticsDamageReason.DirectDamage ? feedback.DamageDone : 0;
                 // Feedback with any other reason adds zero to both totals but still creates the
                 // entry above.
                 result[kvp.Key].DamageThroughAgentDeath += feedback.Reason == StatisticsDamageReason.AgentDied ? feedback.DamageDone : 0;

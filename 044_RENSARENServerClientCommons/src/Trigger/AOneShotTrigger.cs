@@ -85,7 +85,7 @@ namespace RENSAREN.ServerClientCommons.Trigger
         {
             // Only an inactive trigger can be activated; an active or spent one ignores further
             // events, which keeps it firing once.
-            if (TriggerState == TriggerState.UnActive)
+            if (TriggerState == TriggerState.Ready)
             {
                 // Matching uses the event's Equals, so event types must override equality for
                 // distinct but equal events to fire; a null stored event throws here.

@@ -25,7 +25,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
         /// null AcceptedCharacters array is not guarded here.
         /// </summary>
         public bool IsAffected(IEntitySystem entitySystem, Agent source, Agent target) {
-            return this.AcceptedCharacters.ContainsAotCompatible(target.AgentTemplateId);
+            return this.AcceptedCharacters.ContainsAotCompatible((ulong)target.AgentTemplateId);
         }
     }
 }

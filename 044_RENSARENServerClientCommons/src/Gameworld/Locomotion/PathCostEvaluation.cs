@@ -13,7 +13,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
         }
 
         /// <summary>
-        /// Maps a path to Move when it needs one movement action and to Dash when it needs two.
+        /// Maps a path to a movement action when it needs one movement action and to a full action
+        /// (a dash) when it needs two.
         /// </summary>
         public GameworldActionType GetCost(IPathResult path, int movementRange)
         {
@@ -25,7 +26,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
                 throw new InvalidOperationException(
                     $"Movement Range {movementRange} exceeded path length {path.Count()}");
 
-            return requiredMovementActions > 1 ? GameworldActionType.Dash : GameworldActionType.Move;
+            return requiredMovementActions > 1 ? GameworldActionType.FullAction : GameworldActionType.MovementAction;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.AoT;
+using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using System;
 

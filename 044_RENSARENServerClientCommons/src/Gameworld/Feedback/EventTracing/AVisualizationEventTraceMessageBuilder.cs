@@ -39,9 +39,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Feedback.EventTracing
             // The subclass appends its details after the header, so its lines always come below
             // the description.
             AppendInfoTo(stringBuilder);
-            // The string converts to LogMessage through a conversion that the return statement
-            // relies on.
-            return stringBuilder.ToString();
+            // The string converts to LogMessage through LogMessage's explicit conversion.
+            return (LogMessage)stringBuilder.ToString();
         }
 
         /// <summary>
