@@ -58,6 +58,23 @@ namespace Dalvevio.Core.Compatibility.Functional
             }
         }
 
+        /// <summary>
+        /// All items but the first; empty for an empty sequence.
+        /// </summary>
+        public static IEnumerable<T> ButFirst<T>(this IEnumerable<T> self)
+        {
+            var first = true;
+            foreach (var item in self)
+            {
+                if (first)
+                {
+                    first = false;
+                    continue;
+                }
+                yield return item;
+            }
+        }
+
         public static IEnumerable<TKey> SelectKeys<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> self)
         {
             foreach (var pair in self)

@@ -9,7 +9,7 @@ using Dalvevio.Core.Compatibility.Networking;
 namespace Dalvevio.Core.Compatibility.Serialization
 {
 	[CLSCompliant(false)]
-	public class JsonFxSerializer : IJsonFxSerializer {
+	public class JsonFxSerializer : IJsonFxSerializer, IWebSerializer {
 
 		public JsonWriterSettings WriterSettings { get; set; }
 		public JsonReaderSettings ReaderSettings { get; set; }
