@@ -233,7 +233,7 @@ namespace JsonFx.Json
             if (value is BigInteger big) value = (decimal)big;
             if (type == typeof(object)) return Natural(value);
             if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            if (type.IsInstanceOfType(value) && !(value is long && type != typeof(long))) return value;
+            if (type.IsInstanceOfType(value)) return value;
 
             if (type == typeof(string)) return Convert.ToString(value, CultureInfo.InvariantCulture);
             if (type.IsEnum)
@@ -257,7 +257,7 @@ namespace JsonFx.Json
             if (fromValue != null)
             {
                 Type source = fromValue.GetParameters()[0].ParameterType;
-                return fromValue.Invoke(null, new[] { ReadScalar(json is JValue ? new JValue(value) : json, source) });
+                return fromValue.Invoke(null, new[] { ReadScalar(new JValue(value), source) });
             }
             TypeConverter converter = TypeDescriptor.GetConverter(type);
             if (converter.CanConvertFrom(typeof(string)))

@@ -125,9 +125,9 @@ namespace JsonFx.Json
             private bool BeginObject(JsonWriter writer, object value)
             {
                 writer.WriteStartObject();
+                string id = null;
                 if (UsesReferences && !value.GetType().IsValueType)
                 {
-                    string id;
                     if (mReferenceIds.TryGetValue(value, out id))
                     {
                         writer.WritePropertyName(mSettings.ReferenceHintName);
@@ -137,19 +137,16 @@ namespace JsonFx.Json
                     }
                     id = (mReferenceIds.Count + 1).ToString(CultureInfo.InvariantCulture);
                     mReferenceIds.Add(value, id);
-                    if (!string.IsNullOrEmpty(mSettings.TypeHintName))
-                    {
-                        writer.WritePropertyName(mSettings.TypeHintName);
-                        writer.WriteValue(JsonTypeSupport.TypeHint(value.GetType()));
-                    }
-                    writer.WritePropertyName(mSettings.ReferenceHintName);
-                    writer.WriteValue(id);
-                    return true;
                 }
                 if (!string.IsNullOrEmpty(mSettings.TypeHintName))
                 {
                     writer.WritePropertyName(mSettings.TypeHintName);
                     writer.WriteValue(JsonTypeSupport.TypeHint(value.GetType()));
+                }
+                if (id != null)
+                {
+                    writer.WritePropertyName(mSettings.ReferenceHintName);
+                    writer.WriteValue(id);
                 }
                 return true;
             }
