@@ -30,11 +30,19 @@ namespace RENSAREN.Core.Compatibility
         }
 
         /// <summary>
+        /// Channels from 0 to 255, as in (255, 108, 18); the colour is opaque.
+        /// </summary>
+        public static Color CreateFromBytes(byte r, byte g, byte b)
+        {
+            return CreateFromFloat(r / 255.0f, g / 255.0f, b / 255.0f, 1);
+        }
+
+        /// <summary>
         /// Reads 0xRRGGBB, as in 0xFFAC26; the colour is opaque.
         /// </summary>
         public static Color CreateFromHex(int rgb)
         {
-            return CreateFromFloat(((rgb >> 16) & 0xFF) / 255.0f, ((rgb >> 8) & 0xFF) / 255.0f, (rgb & 0xFF) / 255.0f, 1);
+            return CreateFromBytes((byte)(rgb >> 16), (byte)(rgb >> 8), (byte)rgb);
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     public enum Loglevel
     {
         All,
+        Debug,
         Info,
         Warning,
         Error,

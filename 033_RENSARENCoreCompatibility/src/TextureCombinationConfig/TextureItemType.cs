@@ -1,5 +1,4 @@
 using System.Linq;
-using Dalvevio.Core.Compatibility.AoT;
 
 namespace RENSAREN.Core.Compatibility.TextureCombinationConfig
 {

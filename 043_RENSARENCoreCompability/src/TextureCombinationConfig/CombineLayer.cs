@@ -3,6 +3,7 @@ namespace RENSAREN.Core.Compability.TextureCombinationConfig
     using System.Xml.Linq;
     using Core.Compability.Interfaces.TextureCombinationConfig;
     using Core.Compability.Utilities;
+    using InvalidStaticDataException = Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
     public class CombineLayer : ICombineLayer
     {

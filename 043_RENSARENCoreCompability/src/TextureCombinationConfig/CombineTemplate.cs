@@ -4,6 +4,7 @@ using RENSAREN.Core.Compability.Utilities;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
 namespace RENSAREN.Core.Compability.TextureCombinationConfig
 {

@@ -8,6 +8,7 @@ namespace RENSAREN.Core.Compability.TextureCombinationConfig
     using Core.Compability.Utilities;
     using LayerReference = Core.Compatibility.TextureCombinationConfig.LayerReference;
     using RegionReference = Core.Compatibility.TextureCombinationConfig.RegionReference;
+    using InvalidStaticDataException = Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
     public class TextureItemType : ITextureItemType
     {

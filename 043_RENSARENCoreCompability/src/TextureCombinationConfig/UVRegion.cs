@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Utilities;
+using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
 namespace RENSAREN.Core.Compability.TextureCombinationConfig
 {

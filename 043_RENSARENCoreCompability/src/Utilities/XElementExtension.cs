@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Linq;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
+using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
 namespace RENSAREN.Core.Compability.Utilities
 {

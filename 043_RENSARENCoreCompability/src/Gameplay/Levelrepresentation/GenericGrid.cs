@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using PositionNotOnGridException = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.PositionNotOnGridException;
 
 namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
 {

@@ -15,7 +15,7 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
             var child = element.Element(childName);
 
             if (child == null)
-                throw new global::RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
+                throw new global::RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
 
             return child;
         }
@@ -27,7 +27,7 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
             // Invariant culture keeps parsing the same whatever the machine's locale, so "1.5" is
             // never read with a comma separator.
             if (!Int32.TryParse(element.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result))
-                throw new global::RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
+                throw new global::RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
 
             return result;
         }
@@ -37,7 +37,7 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
             float result;
 
             if (!Single.TryParse(element.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
-                throw new global::RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
+                throw new global::RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
 
             return result;
         }
@@ -54,7 +54,7 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
             {
                 // Only ArgumentException is mapped; an over-large number string raises
                 // OverflowException, which passes through unchanged.
-                throw new global::RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
+                throw new global::RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException("Not a valid grid xml file");
             }
         }
     }

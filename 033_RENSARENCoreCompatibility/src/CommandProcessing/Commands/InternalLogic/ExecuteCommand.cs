@@ -4,6 +4,7 @@ namespace RENSAREN.Core.Compatibility.CommandProcessing.Commands.InternalLogic
     using System.IO;
     using System.Security;
     using RENSAREN.Core.Compatibility.CommandProcessing.InternalLogic;
+    using CommandException = RENSAREN.Core.Compability.CommandProcessing.CommandException;
 
     /// <summary>
     /// Runs each line of a text file as a separate command, in file order, through the context's
