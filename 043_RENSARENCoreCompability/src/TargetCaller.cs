@@ -1,6 +1,6 @@
 using RENSAREN.Core.Compability.Interfaces.Logging;
 using RENSAREN.Core.Compability.Logging;
-using RENSAREN.ServerClientCommons.Gameworld.Commands;
+using InvalidTargetAgentException = RENSAREN.Core.Compatibility.InvalidTargetAgentException;
 using System;
 
 namespace RENSAREN.Core.Compability
