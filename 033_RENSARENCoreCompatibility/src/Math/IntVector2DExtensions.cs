@@ -50,7 +50,7 @@ namespace RENSAREN.Core.Compatibility.Math
     /// Chessboard-style estimate in which each diagonal step costs one and a half: for a delta of
     /// (4, 2) it returns 4 + 0.5*2 = 5.
     /// </summary>
-    public static float CalculateCustomDistance(IntVector2D self, IntVector2D other)
+    public static float CalculateCustomDistance(this IntVector2D self, IntVector2D other)
     {
       IntVector2D intVector2D = other - self;
       int num1 = System.Math.Abs(intVector2D.X);
