@@ -1,7 +1,7 @@
 namespace Dalvevio.RENSAREN.ServerClientCommons.Events {
     using Dalvevio.Events;
     using Gameworld.Entities;
-    using Gameworld.Entities.EntitySystem;
+    using static Gameworld.Entities.EntitySystem;
 
     public class EntityStageChangedEvent : IEvent {
         public Entity Entity;

@@ -6,6 +6,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         /// <summary>
         /// Receives the serialized data of the spawn group that died.
         /// </summary>
-        void OnSpawnGroupDied( SerializableData spawnGroup );
+        void OnSpawnGroupDied( SpawnGroup.SerializableData spawnGroup );
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Core.Compatibility.Math;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Pathfinding
 {

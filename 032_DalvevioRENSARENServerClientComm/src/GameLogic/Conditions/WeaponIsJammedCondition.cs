@@ -9,7 +9,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
     ///<summary>
     /// Returns true if the weapon with which the attacker is equipped is considered jammed
     ///</summary>
-    public class WeaponIsJammedCondition : ICondition<ActivityParameters>, ISceneTypeCondition, IBaseCondition
+    public class WeaponIsJammedCondition : ICondition<ActivityParameters>, ISourceCondition, IBaseCondition
     {
         private static WeaponIsJammedCondition sInstance;
         public static WeaponIsJammedCondition Instance => sInstance ?? (sInstance = new WeaponIsJammedCondition());

@@ -1,4 +1,3 @@
-using Dalvevio.Events.Framework;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 

@@ -4,7 +4,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
     using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
 
-    using RENSAREN.Core.Compatibility.Math;
+    using global::RENSAREN.Core.Compatibility.Math;
 
     /// <summary>
     /// Decorator that memoizes GetMovementPath on (entity, target, parameters,

@@ -9,7 +9,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
     using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
 
-    using RENSAREN.Core.Compatibility.Math;
+    using global::RENSAREN.Core.Compatibility.Math;
 
     /// <summary>
     /// Per-movement-mode settings. The defaults (multipliers of 1, concealable) mean unmodified

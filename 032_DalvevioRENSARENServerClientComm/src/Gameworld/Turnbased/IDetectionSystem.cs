@@ -18,7 +18,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
 		/// <summary>
 		/// Call after an entity changes position so detection state follows the move.
 		/// </summary>
-		DetectionEntityMovedResult OnEntityMoved(Entity entity);
+		DetectionSystem.DetectionEntityMovedResult OnEntityMoved(Entity entity);
 
 		bool IsInActiveDetectionAngle(Entity sourceEntity, ILineOfSightResult lineOfSightResult);
 

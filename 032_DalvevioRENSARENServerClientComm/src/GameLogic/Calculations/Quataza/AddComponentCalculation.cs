@@ -2,6 +2,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -8,7 +8,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
-using JetBrains.Annotations;
 using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
-using JetBrains.Annotations;
 using RENSAREN.Core.Compatibility.Math;
 using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 

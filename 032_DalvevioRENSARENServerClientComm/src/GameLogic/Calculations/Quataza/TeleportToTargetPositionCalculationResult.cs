@@ -7,6 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using RENSAREN.Core.Compatibility.Math;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza

@@ -8,6 +8,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza
 {
