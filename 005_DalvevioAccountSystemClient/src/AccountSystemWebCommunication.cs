@@ -5,7 +5,6 @@ using Dalvevio.AccountSystem.Interfaces;
 using Dalvevio.AccountSystem.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility.Annotations;
 using Dalvevio.Core.Compatibility.Networking;
-using Dalvevio.Core.Compatibility.Parsing;
 using Dalvevio.Core.Compatibility.Promises;
 using JsonFx.Json;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Networking;
-using Dalvevio.Core.Compatibility.Networking.Serialization;
 using Dalvevio.Core.Unity.Interfaces;
 using Dalvevio.Core.Compatibility.Promises;
-using Dalvevio.Core.Unity.Serialization;
 using Dalvevio.AccountSystem.Interfaces.DTOs;
 
 namespace Dalvevio.AccountSystem.Client

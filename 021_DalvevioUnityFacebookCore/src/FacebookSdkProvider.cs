@@ -114,9 +114,9 @@ namespace Dalvevio.Unity.Facebook.Core
         private sealed class LoginFlow
         {
             private readonly AFacebookSdkFacade mSdkFacade;
-            private readonly Promise<string> mTokenPromise;
+            private readonly Dalvevio.Core.Compatibility.Promises.Promise<string> mTokenPromise;
 
-            public LoginFlow(AFacebookSdkFacade sdkFacade, Promise<string> tokenPromise)
+            public LoginFlow(AFacebookSdkFacade sdkFacade, Dalvevio.Core.Compatibility.Promises.Promise<string> tokenPromise)
             {
                 mSdkFacade = sdkFacade;
                 mTokenPromise = tokenPromise;

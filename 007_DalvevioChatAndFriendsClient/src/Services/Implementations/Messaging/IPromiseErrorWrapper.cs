@@ -11,12 +11,12 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations.Messaging
         /// Calls the factory and maps its response through the transformer into the wrapper's
         /// promise.
         /// </summary>
-        IPromise<TResult> WrapSafe<TResponse, TResult>(Func<Promise<TResponse>> promiseFactory,
+        IPromise<TResult> WrapSafe<TResponse, TResult>(Func<Dalvevio.Core.Compatibility.NewPromises.Promise<TResponse>> promiseFactory,
             Func<TResponse, TResult> transformer);
 
         /// <summary>
         /// Same as the other overload, but discards the response.
         /// </summary>
-        IPromise<Nothing> WrapSafe<TResponse>(Func<Promise<TResponse>> promiseFactory);
+        IPromise<Nothing> WrapSafe<TResponse>(Func<Dalvevio.Core.Compatibility.NewPromises.Promise<TResponse>> promiseFactory);
     }
 }
