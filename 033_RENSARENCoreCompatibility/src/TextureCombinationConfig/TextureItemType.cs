@@ -1,4 +1,5 @@
 using System.Linq;
+using Dalvevio.Core.Compatibility.AoT;
 
 namespace RENSAREN.Core.Compatibility.TextureCombinationConfig
 {

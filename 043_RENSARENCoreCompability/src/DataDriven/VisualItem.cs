@@ -8,6 +8,7 @@ using RENSAREN.Core.Compability.Interfaces.DataDriven;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Utilities;
+using Enumerable = Dalvevio.Core.Compatibility.Functional.Enumerable;
 using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
 namespace RENSAREN.Core.Compability.DataDriven

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Utilities;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Promises;
 using System.Linq;
 using RENSAREN.Core.Compability.Logging;
