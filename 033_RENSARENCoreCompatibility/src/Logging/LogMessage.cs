@@ -58,6 +58,14 @@ namespace RENSAREN.Core.Compatibility.Logging
       return new LogMessage(logContext, "{0}\n{1}", new object[2] { (object) message, (object) exception });
     }
 
+    /// <summary>
+    /// The exception alone, rendered through its ToString with type, message and stack trace.
+    /// </summary>
+    public static LogMessage CreateFromException(Exception exception)
+    {
+      return new LogMessage((object) null, "{0}", new object[1] { (object) exception });
+    }
+
     public static LogMessage Create(string message, params object[] parameters)
     {
       return new LogMessage((object) null, message, parameters);

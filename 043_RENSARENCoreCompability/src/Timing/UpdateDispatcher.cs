@@ -13,7 +13,7 @@ namespace RENSAREN.Core.Compability.Timing
 	/// Runs scheduled tasks and registered systems on each update. A child dispatcher is registered
 	/// as a system of its parent.
 	/// </summary>
-	public class UpdateDispatcher : IUpdateDispatcher
+	public class UpdateDispatcher : IUpdateDispatcher, IUpdatableSystem
 	{
 		private readonly IUpdateDispatcher mParent;
 		private readonly List<IUpdatableTask> mNewTasks;
