@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SpawnGroup;
 using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
 using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation;

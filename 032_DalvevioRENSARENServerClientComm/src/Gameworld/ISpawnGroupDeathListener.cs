@@ -1,3 +1,4 @@
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SpawnGroup;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 {
@@ -6,6 +7,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         /// <summary>
         /// Receives the serialized data of the spawn group that died.
         /// </summary>
-        void OnSpawnGroupDied( SpawnGroup.SerializableData spawnGroup );
+        void OnSpawnGroupDied( SerializableData spawnGroup );
     }
 }

@@ -1,4 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation

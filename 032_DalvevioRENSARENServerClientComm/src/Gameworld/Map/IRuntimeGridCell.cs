@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Client.Visualization.Picker;
 

@@ -7,6 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Representation;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;

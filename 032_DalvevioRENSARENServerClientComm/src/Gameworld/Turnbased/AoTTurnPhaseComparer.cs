@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
 {

@@ -3,6 +3,7 @@ using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.DetectionSystem;
 using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
@@ -18,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
 		/// <summary>
 		/// Call after an entity changes position so detection state follows the move.
 		/// </summary>
-		DetectionSystem.DetectionEntityMovedResult OnEntityMoved(Entity entity);
+		DetectionEntityMovedResult OnEntityMoved(Entity entity);
 
 		bool IsInActiveDetectionAngle(Entity sourceEntity, ILineOfSightResult lineOfSightResult);
 

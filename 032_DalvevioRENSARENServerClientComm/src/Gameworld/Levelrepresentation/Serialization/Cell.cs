@@ -2,6 +2,7 @@
 
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using FullSerializer;
 using ProtoBuf;
 using RENSAREN.Core.Compatibility.Serialization;
