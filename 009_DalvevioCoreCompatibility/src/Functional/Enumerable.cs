@@ -92,6 +92,24 @@ namespace Dalvevio.Core.Compatibility.Functional
         }
 
         /// <summary>
+        /// The largest item, or the given value for an empty sequence.
+        /// </summary>
+        public static T MaxOr<T>(this IEnumerable<T> self, T valueIfEmpty) where T : IComparable<T>
+        {
+            var found = false;
+            var max = valueIfEmpty;
+            foreach (var item in self)
+            {
+                if (!found || item.CompareTo(max) > 0)
+                {
+                    found = true;
+                    max = item;
+                }
+            }
+            return max;
+        }
+
+        /// <summary>
         /// The item whose key is smallest, the first of them on a tie; default(T) (null) for an
         /// empty sequence.
         /// </summary>
