@@ -1,0 +1,31 @@
+using System;
+using RENSAREN.Core.Compatibility.Math;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    public class MathTests
+    {
+        [Fact]
+        public void GridDistanceCostsOneAndAHalfPerDiagonalStep()
+        {
+            Assert.Equal(5f, new IntVector2D(0, 0).CalculateCustomDistance(new IntVector2D(4, 2)));
+            Assert.Equal(5f, new IntVector2D(4, 2).CalculateCustomDistance(new IntVector2D(0, 0)));
+            Assert.True(new IntVector2D(3, 3).IsAdjacent(new IntVector2D(4, 4)));
+            Assert.False(new IntVector2D(3, 3).IsAdjacent(new IntVector2D(5, 3)));
+        }
+
+        [Fact]
+        public void RotationAndAnglesFollowTheRotationType()
+        {
+            Vector2D rotated = Matrix2D.RotationMatrix((float)(Math.PI / 2)) * Vector2D.Right;
+            Assert.Equal(0f, rotated.X, 4);
+            Assert.Equal(1f, rotated.Y, 4);
+
+            Assert.Equal(1f, Vector2D.CrossProduct(Vector2D.Right, Vector2D.Up));
+            Assert.Equal(Math.PI / 2, Vector2D.CalculateAngle(Vector2D.Right, Vector2D.Up, RotationType.ClockWise), 4);
+            Assert.Equal(3 * Math.PI / 2, Vector2D.CalculateAngle(Vector2D.Right, Vector2D.Up, RotationType.CounterClockwise), 4);
+            Assert.Equal(Vector2D.Zero, Vector2D.Normalized(Vector2D.Zero));
+        }
+    }
+}
