@@ -85,7 +85,7 @@ namespace UnityEngine
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return ToString("F1", CultureInfo.InvariantCulture); }
         public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-        public string ToString(string format, IFormatProvider p) { return "(" + x.ToString(format, p) + ", " + y.ToString(format, p) + ")"; }
+        public string ToString(string format, IFormatProvider p) { if (string.IsNullOrEmpty(format)) format = "F1"; p = p ?? CultureInfo.InvariantCulture; return "(" + x.ToString(format, p) + ", " + y.ToString(format, p) + ")"; }
     }
 
     [Serializable]
@@ -207,7 +207,7 @@ namespace UnityEngine
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString() { return ToString("F1", CultureInfo.InvariantCulture); }
         public string ToString(string format) { return ToString(format, CultureInfo.InvariantCulture); }
-        public string ToString(string format, IFormatProvider p) { return "(" + x.ToString(format, p) + ", " + y.ToString(format, p) + ", " + z.ToString(format, p) + ")"; }
+        public string ToString(string format, IFormatProvider p) { if (string.IsNullOrEmpty(format)) format = "F1"; p = p ?? CultureInfo.InvariantCulture; return "(" + x.ToString(format, p) + ", " + y.ToString(format, p) + ", " + z.ToString(format, p) + ")"; }
     }
 
     [Serializable]
