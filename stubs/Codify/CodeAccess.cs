@@ -1,0 +1,82 @@
+// Stand-in for Codify's CodeAccess: the component that the generated *View classes read their
+// parts through. A part is named by the child object that holds it ("Button", or a path
+// "Panel/Button"); the search walks the objects below this one but does not enter an object that
+// carries a CodeAccess of its own, whose parts belong to that nested access (GetSubAccess).
+// Found objects are cached by name until Clear().
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Codify
+{
+    public class CodeAccess : MonoBehaviour
+    {
+        private readonly Dictionary<string, GameObject> mFound = new Dictionary<string, GameObject>();
+
+        /// <summary>The component of type T on the part of that name, or null.</summary>
+        public T GetComponent<T>(string name)
+        {
+            GameObject part = FindPart(name);
+            if (part == null)
+                return default(T);
+            if (typeof(T) == typeof(GameObject))
+                return (T)(object)part;
+            return part.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type, string name)
+        {
+            GameObject part = FindPart(name);
+            return part != null ? part.GetComponent(type) : null;
+        }
+
+        /// <summary>The nested CodeAccess on the part of that name, or null.</summary>
+        public CodeAccess GetSubAccess(string name)
+        {
+            GameObject part = FindPart(name);
+            return part != null ? part.GetComponent<CodeAccess>() : null;
+        }
+
+        /// <summary>Forgets the parts found so far; the next reads search again.</summary>
+        public void Clear()
+        {
+            mFound.Clear();
+        }
+
+        private GameObject FindPart(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            GameObject part;
+            if (mFound.TryGetValue(name, out part) && part != null && part.transform.IsChildOf(transform))
+                return part;
+            Transform found = name.IndexOf('/') >= 0 ? transform.Find(name) : Search(transform, name);
+            part = found != null ? found.gameObject : null;
+            if (part != null)
+                mFound[name] = part;
+            else
+                mFound.Remove(name);
+            return part;
+        }
+
+        // Breadth first, so the nearest part of a name wins over a deeper one.
+        private static Transform Search(Transform root, string name)
+        {
+            var queue = new Queue<Transform>();
+            queue.Enqueue(root);
+            while (queue.Count > 0)
+            {
+                Transform t = queue.Dequeue();
+                for (int i = 0; i < t.childCount; i++)
+                {
+                    Transform child = t.GetChild(i);
+                    if (child.name == name)
+                        return child;
+                    if (child.GetComponent<CodeAccess>() == null)
+                        queue.Enqueue(child);
+                }
+            }
+            return null;
+        }
+    }
+}
