@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Dalvevio.Platform.Commons;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace Dalvevio.Multiplayer

@@ -176,12 +176,12 @@ namespace Dalvevio.Multiplayer
     {
       // Dropping the reset promise here means a Reset in progress never resolves.
       mResetPromise = null;
-      UnregisterHandler(MEvent.InitiateGame);
-      UnregisterHandler(MEvent.ConfirmInitiateGame);
-      UnregisterHandler(MEvent.GameStart);
-      UnregisterHandler(MEvent.PlayerReady);
-      UnregisterHandler(MEvent.AllPlayerReady);
-      UnregisterHandler(MEvent.UserId);
+      UnregisterHandler(MultiplayerMsgType.INITIATE_GAME);
+      UnregisterHandler(MultiplayerMsgType.CONFIRM_INITIATE_GAME);
+      UnregisterHandler(MultiplayerMsgType.START_GAME);
+      UnregisterHandler(MultiplayerMsgType.PLAYER_READY);
+      UnregisterHandler(MultiplayerMsgType.ALL_PLAYER_READY);
+      UnregisterHandler(MultiplayerMsgType.SEND_MULTIPLAYER_USER_ID);
 
       NetworkTransmitter?.Dispose();
       NetworkTransmitter = null;
@@ -428,7 +428,7 @@ namespace Dalvevio.Multiplayer
       if (CurrentLobby.Host != null && IsConnected(CurrentLobby.Host))
       {
         mWaitingForReady = true;
-        SendToHost(MEvent.PlayerReady);
+        SendToHost(MultiplayerMsgType.PLAYER_READY);
         ResetUnresponsiveTimer();
       }
       else
@@ -530,7 +530,7 @@ namespace Dalvevio.Multiplayer
       if (CurrentState == MultiplayerState.InitiatingGame)
       {
         mInitiatedCount = 0;
-        SendToAll(MEvent.InitiateGame);
+        SendToAll(MultiplayerMsgType.INITIATE_GAME);
       }
     }
 
@@ -543,13 +543,13 @@ namespace Dalvevio.Multiplayer
       {
         if (success)
         {
-          RegisterHandler(MEvent.InitiateGame, OnInitiateGame);
-          RegisterHandler(MEvent.ConfirmInitiateGame, OnConfirmInitiateGame);
-          RegisterHandler(MEvent.GameStart, OnGameStart);
-          RegisterHandler(MEvent.PlayerReady, OnPlayerReady);
-          RegisterHandler(MEvent.AllPlayerReady, OnAllPlayerReady);
+          RegisterHandler(MultiplayerMsgType.INITIATE_GAME, OnInitiateGame);
+          RegisterHandler(MultiplayerMsgType.CONFIRM_INITIATE_GAME, OnConfirmInitiateGame);
+          RegisterHandler(MultiplayerMsgType.START_GAME, OnGameStart);
+          RegisterHandler(MultiplayerMsgType.PLAYER_READY, OnPlayerReady);
+          RegisterHandler(MultiplayerMsgType.ALL_PLAYER_READY, OnAllPlayerReady);
           CurrentState = MultiplayerState.Initialized;
-          RegisterHandler(MEvent.UserId, OnMultiplayerUserIdReceived);
+          RegisterHandler(MultiplayerMsgType.SEND_MULTIPLAYER_USER_ID, OnMultiplayerUserIdReceived);
           Logger.Default.Info($"[{LOG_TAG}] MultiplayerManager initialized");
         }
         else
@@ -758,7 +758,7 @@ namespace Dalvevio.Multiplayer
 
       if (CurrentState == MultiplayerState.InitiatingGame)
       {
-        SendToHost(MEvent.ConfirmInitiateGame);
+        SendToHost(MultiplayerMsgType.CONFIRM_INITIATE_GAME);
       }
     }
 
@@ -774,7 +774,7 @@ namespace Dalvevio.Multiplayer
         // SendInitiateGame.
         if (mInitiatedCount == NumberOfPlayers)
         {
-          SendToAll(MEvent.GameStart);
+          SendToAll(MultiplayerMsgType.START_GAME);
         }
       }
     }
@@ -797,7 +797,7 @@ namespace Dalvevio.Multiplayer
       if (mPlayerReadyCounter >= NumberOfPlayers)
       {
         mPlayerReadyCounter = 0;
-        SendToAll(MEvent.AllPlayerReady);
+        SendToAll(MultiplayerMsgType.ALL_PLAYER_READY);
       }
     }
 

@@ -2,9 +2,7 @@ namespace Dalvevio.Multiplayer.Steam
 {
     using System.Collections.Generic;
 
-    using Dalvevio.Platform.Steam;
-
-    using RENSAREN.Core.Compatibility.Logging;
+    using global::RENSAREN.Core.Compatibility.Logging;
 
     using Steamworks;
 

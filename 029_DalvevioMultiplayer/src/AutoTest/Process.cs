@@ -16,7 +16,7 @@ namespace Dalvevio.Multiplayer.AutoTest
         public static IMultiplayerManager MultiplayerManager;
 
         /// <summary>
-        /// Starts as New, the enum default, so the first Update activates the process.
+        /// Starts as Uninitialized, the enum default, so the first Update activates the process.
         /// </summary>
         private ProcessState State { get; set; }
         #endregion
@@ -24,11 +24,11 @@ namespace Dalvevio.Multiplayer.AutoTest
         #region public
 
         /// <summary>
-        /// OnActivated runs once only, because OnUpdate always replaces New with another state.
+        /// OnActivated runs once only, because OnUpdate always replaces Uninitialized with another state.
         /// </summary>
         public ProcessState Update(IDeltaTime delta)
         {
-            if (State == ProcessState.New)
+            if (State == ProcessState.Uninitialized)
             {
                 Logger.Default.Info($"Activate: {this}");
                 OnActivated();
