@@ -1,3 +1,4 @@
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased.SpawnGroup;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 {

@@ -7,6 +7,7 @@ using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Utilities;
 using System;
+using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
 
 
 namespace RENSAREN.Core.Compability.TextureCombinationConfig
