@@ -5,7 +5,6 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.Core.Compatibility.Promises;
-using Dalvevio.Shop.Clients.Game.Interfaces;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 

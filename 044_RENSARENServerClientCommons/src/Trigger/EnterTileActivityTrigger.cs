@@ -8,13 +8,13 @@ namespace RENSAREN.ServerClientCommons.Trigger {
     /// Runs a tile's on-enter activity on whichever agent moves onto the tile's position.
     /// </summary>
     public class EnterTileActivityTrigger : AnActivityTrigger {
-        public TileEffect TileEffect { get; private set; }
+        public Interfaces.Gameworld.TileEffect TileEffect { get; private set; }
         public IntVector2D Position { get; private set; }
 
         /// <summary>
         /// The activity ID is taken from the tile effect, so it must be set before construction.
         /// </summary>
-        public EnterTileActivityTrigger(IntVector2D position, TileEffect tileEffect, IEntitySystem entitySystem, IActivitySystem activitySystem) : base(tileEffect.ActivityOnEnter, entitySystem, activitySystem) {
+        public EnterTileActivityTrigger(IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect, IEntitySystem entitySystem, IActivitySystem activitySystem) : base(tileEffect.ActivityOnEnter, entitySystem, activitySystem) {
             TileEffect = tileEffect;
             Position = position;
         }

@@ -15,12 +15,12 @@ namespace RENSAREN.ServerClientCommons.Trigger
     {
         private readonly IntVector2D mPosition;
         private readonly IGameworldInstance mGameworldInstance;
-        private readonly TileEffect mTileEffect;
+        private readonly Interfaces.Gameworld.TileEffect mTileEffect;
         private readonly IGameworldController mGameworldController;
 
         public TileEffectSpawnTrigger(ITriggerEvent triggerEvent, IntVector2D position,
             IGameworldInstance gameworldInstance,
-            TileEffect tileEffect, IGameworldController gameworldController) : base(triggerEvent)
+            Interfaces.Gameworld.TileEffect tileEffect, IGameworldController gameworldController) : base(triggerEvent)
         {
             mPosition = position;
             mGameworldInstance = gameworldInstance;

@@ -61,13 +61,13 @@ namespace RENSAREN.ServerClientCommons.Trigger
         /// <summary>
         /// Tile triggers take no trigger event; they react to agents entering the given position.
         /// </summary>
-        public ITrigger CreateTileTrigger(IntVector2D position, TileEffect tileEffect)
+        public ITrigger CreateTileTrigger(IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect)
         {
             return new EnterTileActivityTrigger(position, tileEffect, mEntitySystem,
                 mGameworldController.Gameworld.ActivitySystem);
         }
 
-        public ITrigger CreateTileEffectSpawnTrigger(ITriggerEvent triggerEvent, IntVector2D position, TileEffect tileEffect)
+        public ITrigger CreateTileEffectSpawnTrigger(ITriggerEvent triggerEvent, IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect)
         {
             return new TileEffectSpawnTrigger(triggerEvent, position, mGameworldController.Gameworld, tileEffect,
                 mGameworldController);

@@ -53,7 +53,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Feedback
         /// </summary>
         /// <param name="position">The position.</param>
         /// <param name="tileEffect">Type of the tile.</param>
-        public void SpawnTile(IntVector2D position, TileEffect tileEffect)
+        public void SpawnTile(IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect)
         {
             // The position and tile effect are captured by the lambda and passed as-is to every
             // inner system.

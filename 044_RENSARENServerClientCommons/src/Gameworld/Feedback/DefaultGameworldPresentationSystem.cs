@@ -22,7 +22,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Feedback
         /// <summary>
         /// The tile effect is recorded by its numeric id cast to int.
         /// </summary>
-        public void SpawnTile(Core.Compatibility.Math.IntVector2D position, TileEffect tileEffect)
+        public void SpawnTile(Core.Compatibility.Math.IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect)
         {
             VisualizationEventTracer.TraceTileTypeChange(position, (int)tileEffect.Id);
         }

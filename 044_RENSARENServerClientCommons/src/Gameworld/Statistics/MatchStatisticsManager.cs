@@ -55,7 +55,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Statistics
         }
 
         public void StartGameworld(SlotAssignmentInfo slotAssignmentInfo) { }
-        public void SpawnTile(RENSAREN.Core.Compatibility.Math.IntVector2D position, TileEffect tileEffect) { }
+        public void SpawnTile(RENSAREN.Core.Compatibility.Math.IntVector2D position, Interfaces.Gameworld.TileEffect tileEffect) { }
         public void InitiateSpawnAgent(InitiateSpawnVisualizationEvent initiateSpawnEvent) { }
         public void SpawnCharacter(CharacterSpawnVisualizationEvent agentSpawnVisualizationEvent) { }
 

@@ -26,7 +26,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Trigger
         /// </summary>
         /// <param name="position">The position.</param>
         /// <param name="tileEffect">The tile effect.</param>
-        ITrigger CreateTileTrigger(IntVector2D position, TileEffect tileEffect);
+        ITrigger CreateTileTrigger(IntVector2D position, Gameworld.TileEffect tileEffect);
 
         /// <summary>
         /// Creates the core spawn trigger.
@@ -46,7 +46,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Trigger
         /// <param name="tileEffect">The tile effect.</param>
         /// <returns></returns>
         ITrigger CreateTileEffectSpawnTrigger(ITriggerEvent triggerEvent, IntVector2D position,
-            TileEffect tileEffect);
+            Gameworld.TileEffect tileEffect);
 
         /// <summary>
         /// Creates the start turn trigger.

@@ -17,29 +17,29 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
 			return new Promise<Nothing>().Set(new Nothing());
 		}
 
-		public IPromise<IEnumerable<Achievement>> GetAchievementsForEntity(string entityId, params string[] achievementAliases)
+		public IPromise<IEnumerable<Dalvevio.DataMining.Interfaces.Achievements.Achievement>> GetAchievementsForEntity(string entityId, params string[] achievementAliases)
 		{
 			// Resolves at once with an empty array, so callers see an entity with no achievements.
-			return new Promise<IEnumerable<Achievement>>().Set(new Achievement[0]);
+			return new Promise<IEnumerable<Dalvevio.DataMining.Interfaces.Achievements.Achievement>>().Set(new Dalvevio.DataMining.Interfaces.Achievements.Achievement[0]);
 		}
 
-		public IPromise<IEnumerable<Achievement>> GetAchievementsForAccount(string entityId, params long[] achievementIds)
+		public IPromise<IEnumerable<Dalvevio.DataMining.Interfaces.Achievements.Achievement>> GetAchievementsForAccount(string entityId, params long[] achievementIds)
 		{
-			return new Promise<IEnumerable<Achievement>>().Set(new Achievement[0]);
+			return new Promise<IEnumerable<Dalvevio.DataMining.Interfaces.Achievements.Achievement>>().Set(new Dalvevio.DataMining.Interfaces.Achievements.Achievement[0]);
 		}
 
 		public void Dispose()
 		{
 		}
 
-		public IDisposable SubscribeForAchievementChanges(string entityId, Action<Achievement> action)
+		public IDisposable SubscribeForAchievementChanges(string entityId, Action<Dalvevio.DataMining.Interfaces.Achievements.Achievement> action)
 		{
 			// No subscription is made; the callback is never invoked and callers get null rather
 			// than a disposable.
 			return null;
 		}
 
-		public IDisposable SubscribeForAchievementChanges(string entityId, Func<Achievement, bool> predicate, Action<Achievement> callback)
+		public IDisposable SubscribeForAchievementChanges(string entityId, Func<Dalvevio.DataMining.Interfaces.Achievements.Achievement, bool> predicate, Action<Dalvevio.DataMining.Interfaces.Achievements.Achievement> callback)
 		{
 			return null;
 		}
