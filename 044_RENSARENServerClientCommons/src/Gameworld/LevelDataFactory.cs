@@ -1,5 +1,3 @@
-using RENSAREN.Core.Compability.Interfaces.Gameworld;
-using RENSAREN.Core.Compability.Interfaces.Gameworld.Map;
 
 namespace RENSAREN.ServerClientCommons.Gameworld {
   /// <summary>

@@ -1,5 +1,5 @@
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 
 namespace RENSAREN.ServerClientCommons.Metagameplay
 {

@@ -5,7 +5,7 @@ using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Communication;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.RandomNumbers;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 
 namespace RENSAREN.ServerClientCommons.Gameworld.RandomNumbers
 {

@@ -6,7 +6,6 @@ namespace RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback
     using Dalvevio.Core.Compatibility.AoT;
     using Dalvevio.Core.Compatibility.Functional;
 
-    using RENSAREN.Core.Compability.Interfaces.Gameworld.AreaOfEffect;
     using RENSAREN.Core.Compability.Interfaces.Math;
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Skills;
