@@ -179,6 +179,10 @@ namespace UnityEngine
         public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
         public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
         public float GetFloat(int id) { return Get<float>(id); }
+        [Obsolete] public void SetVector(string name, Vector3 value) { Put(StringToHash(name), name, AnimatorControllerParameterType.Float, value); }
+        [Obsolete] public void SetVector(int id, Vector3 value) { Put(id, null, AnimatorControllerParameterType.Float, value); }
+        [Obsolete] public Vector3 GetVector(string name) { return Get<Vector3>(StringToHash(name)); }
+        [Obsolete] public Vector3 GetVector(int id) { return Get<Vector3>(id); }
         public void SetInteger(string name, int value) { Put(StringToHash(name), name, AnimatorControllerParameterType.Int, value); }
         public void SetInteger(int id, int value) { Put(id, null, AnimatorControllerParameterType.Int, value); }
         public int GetInteger(string name) { return Get<int>(StringToHash(name)); }

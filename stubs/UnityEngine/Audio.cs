@@ -49,6 +49,8 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public float panStereo { get; set; }
+        [Obsolete] public float pan { get { return panStereo; } set { panStereo = value; } }
+        [Obsolete] public float panLevel { get { return spatialBlend; } set { spatialBlend = value; } }
         public int priority { get; set; } = 128;
         public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;

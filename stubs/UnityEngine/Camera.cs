@@ -119,6 +119,8 @@ namespace UnityEngine
             for (int i = 0; i < 4 && i < outCorners.Length; i++)
                 outCorners[i] = transform.InverseTransformPoint(ViewportToWorldPoint(new Vector3(pts[i].x, pts[i].y, z)));
         }
+        public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer) { }
+        public void SetTargetBuffers(RenderBuffer[] colorBuffer, RenderBuffer depthBuffer) { }
         public void Render() { }
         public void RenderWithShader(Shader shader, string replacementTag) { }
         public void SetReplacementShader(Shader shader, string replacementTag) { }

@@ -11,6 +11,7 @@ namespace UnityEngine
     public enum ParticleSystemScalingMode { Hierarchy, Local, Shape }
     public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
     public enum ParticleSystemGradientMode { Color, Gradient, TwoColors, TwoGradients, RandomColor }
+    public enum ParticleSystemShapeType { Sphere = 0, Hemisphere = 2, Cone = 4, Box = 5, Mesh = 6, ConeVolume = 8, Circle = 10, SingleSidedEdge = 12, MeshRenderer = 13, SkinnedMeshRenderer = 14 }
     public enum ParticleSystemRenderMode { Billboard, Stretch, HorizontalBillboard, VerticalBillboard, Mesh, None }
 
     public sealed class ParticleSystem : Component
@@ -43,7 +44,7 @@ namespace UnityEngine
             public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
         }
 
-        internal sealed class Settings
+        [Serializable] internal sealed class Settings
         {
             public float duration = 5f, startDelay, startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation, gravityModifier, simulationSpeed = 1f, rateOverTime = 10f;
             public bool loop = true, playOnAwake = true, emissionEnabled = true;
@@ -85,6 +86,19 @@ namespace UnityEngine
         private bool mEmitting;
         public MainModule main { get { return new MainModule { mSystem = this }; } }
         public EmissionModule emission { get { return new EmissionModule { mSystem = this }; } }
+        public ShapeModule shape { get { return new ShapeModule { mSystem = this }; } }
+        internal ParticleSystemShapeType mShape = ParticleSystemShapeType.Cone;
+        internal float mRadius = 1f, mAngle = 25f;
+        public struct ShapeModule
+        {
+            internal ParticleSystem mSystem;
+            public bool enabled { get; set; }
+            public ParticleSystemShapeType shapeType { get { return mSystem.mShape; } set { mSystem.mShape = value; } }
+            public float radius { get { return mSystem.mRadius; } set { mSystem.mRadius = value; } }
+            public float angle { get { return mSystem.mAngle; } set { mSystem.mAngle = value; } }
+            public Mesh mesh { get; set; }
+            public MeshRenderer meshRenderer { get; set; }
+        }
 
         [Obsolete] public float duration { get { return mSettings.duration; } }
         [Obsolete] public bool loop { get { return mSettings.loop; } set { mSettings.loop = value; } }

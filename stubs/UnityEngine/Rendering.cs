@@ -91,6 +91,26 @@ namespace UnityEngine
         public void Compress(bool highQuality) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
+        /// <summary>Lays the textures out left to right in rows (no bin packing) and returns each one's
+        /// rect in 0..1 atlas coordinates; the atlas pixels are copied.</summary>
+        public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048, false); }
+        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize) { return PackTextures(textures, padding, maximumAtlasSize, false); }
+        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
+        {
+            var places = new List<RectInt4>();
+            int x = 0, y = 0, rowH = 0, w = 0;
+            foreach (var t in textures)
+            {
+                if (x > 0 && x + t.width > maximumAtlasSize) { x = 0; y += rowH + padding; rowH = 0; }
+                places.Add(new RectInt4(x, y, t.width, t.height));
+                x += t.width + padding; rowH = Math.Max(rowH, t.height); w = Math.Max(w, x);
+            }
+            int h = y + rowH;
+            Resize(Math.Max(1, w), Math.Max(1, h));
+            for (int i = 0; i < textures.Length; i++) SetPixels(places[i].X, places[i].Y, places[i].W, places[i].H, textures[i].GetPixels());
+            return places.Select(p => new Rect((float)p.X / mWidth, (float)p.Y / mHeight, (float)p.W / mWidth, (float)p.H / mHeight)).ToArray();
+        }
+        private struct RectInt4 { public int X, Y, W, H; public RectInt4(int x, int y, int w, int h) { X = x; Y = y; W = w; H = h; } }
         public byte[] GetRawTextureData() { return mPixels.SelectMany(c => new[] { c.r, c.g, c.b, c.a }).ToArray(); }
         public void LoadRawTextureData(byte[] data)
         {
@@ -147,6 +167,8 @@ namespace UnityEngine
         public void Release() { isCreated = false; }
         public bool IsCreated() { return isCreated; }
         public void DiscardContents() { }
+        public RenderBuffer colorBuffer { get { return new RenderBuffer(); } }
+        public RenderBuffer depthBuffer { get { return new RenderBuffer(); } }
         public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
@@ -154,6 +176,8 @@ namespace UnityEngine
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) { return new RenderTexture(width, height, depthBuffer, format) { antiAliasing = antiAliasing }; }
         public static void ReleaseTemporary(RenderTexture temp) { temp?.Release(); }
     }
+
+    public struct RenderBuffer { public IntPtr GetNativeRenderBufferPtr() { return IntPtr.Zero; } }
 
     public sealed class Sprite : Object
     {
@@ -276,6 +300,7 @@ namespace UnityEngine
         public void SetTextureScale(string n, Vector2 value) { mProps[n + "_ST_scale"] = value; }
         public Vector2 GetTextureScale(string n) { return Get(n + "_ST_scale", Vector2.one); }
         public void SetFloatArray(string n, float[] values) { mProps[n] = values; }
+        public void SetVectorArray(string n, List<Vector4> values) { mProps[n] = values.ToArray(); }
         public void SetVectorArray(string n, Vector4[] values) { mProps[n] = values; }
         public void SetColorArray(string n, Color[] values) { mProps[n] = values; }
         public void SetOverrideTag(string tag, string val) { mProps["tag:" + tag] = val; }
