@@ -100,7 +100,7 @@ namespace Dalvevio.Multiplayer
             mLobbyChatMsg = Callback<LobbyChatMsg_t>.Create(OnLobbyChatMsg);
 
             // Heartbeats only need to arrive; the handler logs them and does nothing else.
-            RegisterHandler(MultiplayerMessage.Type.HEARTBEAT, OnHeartbeat);
+            RegisterHandler(MultiplayerMsgType.HEARTBEAT, OnHeartbeat);
             SetInitialized (true);
 
             // check start with arguments keys
@@ -119,7 +119,7 @@ namespace Dalvevio.Multiplayer
                     var lobbyOwner = SteamMatchmaking.GetLobbyOwner(lobbyId);
                     MultiplayerRequest = new MultiplayerRequest()
                     {
-                        Type = MultiplayerRequest.RequestType.INVITE_FRIEND,
+                        Type = MultiplayerRequest.RequestType.Invitation,
                         Lobby = new SteamLobby("inviting lobby", SteamMultiplayerUser.GetId(lobbyOwner), lobbyId)
                     };
                     FireMultiplayerRequested();
@@ -139,7 +139,7 @@ namespace Dalvevio.Multiplayer
             }
             mUpdateDispatcher.Unregister (this);
             mRequestLobbyListPending = false;
-            UnregisterHandler(MultiplayerMessage.Type.HEARTBEAT);
+            UnregisterHandler(MultiplayerMsgType.HEARTBEAT);
             base.Dispose();
         }
 
@@ -238,7 +238,7 @@ namespace Dalvevio.Multiplayer
 
         protected override void DoStartMatchmaking()
         {
-            CurrentState = MultiplayerState.MatchmakingLobby;
+            CurrentState = MultiplayerState.Matchmaking;
             // The host is found by opening its lobby to search; a guest instead polls the public
             // lobby list, and DoUpdate keeps repeating that request.
             if (IsHost)
@@ -256,7 +256,7 @@ namespace Dalvevio.Multiplayer
 
         protected override void DoStopMatchmaking()
         {
-            CurrentState = CurrentLobby != null ? MultiplayerState.InLobby : MultiplayerState.NoLobby;
+            CurrentState = CurrentLobby != null ? MultiplayerState.InLobby : MultiplayerState.Initialized;
             if (IsHost)
             {
                 if(!SteamMatchmaking.SetLobbyType(mCurrentLobby.LobbyId, ELobbyType.k_ELobbyTypePrivate))
@@ -264,7 +264,7 @@ namespace Dalvevio.Multiplayer
                     Logger.Default.Error($"[{nameof(MultiplayerManager)}] SetLobbyType to public failed");
                 }
             }
-            OnMatchmakingCompleted(MatchmakingResult.Cancelled);
+            OnMatchmakingCompleted(MatchmakingResult.Canceled);
         }
 
         protected override void LeaveState(MultiplayerState state)
@@ -338,12 +338,12 @@ namespace Dalvevio.Multiplayer
             mLastSendTime += deltaTime.FixedDeltaTime;
             if (IsHost && mLastSendTime > HEARTBEAT_INTERVAL)
             {
-                SendToAll(MultiplayerMessage.Type.HEARTBEAT);
+                SendToAll(MultiplayerMsgType.HEARTBEAT);
                 mLastSendTime = 0f;
             }
 
             // update lobby list
-            if (CurrentState == MultiplayerState.MatchmakingLobby && !IsHost && !mRequestLobbyListPending)
+            if (CurrentState == MultiplayerState.Matchmaking && !IsHost && !mRequestLobbyListPending)
             {
                 RequestLobbyList();
             }
@@ -376,7 +376,7 @@ namespace Dalvevio.Multiplayer
                 Logger.Default.Error($"[{nameof(MultiplayerManager)}] Creating lobby failed with code: " + callback.m_eResult);
                 mConnectionManager.Dispose();
                 mConnectionManager = null;
-                SetInLobbyFailed(PlatformError.MultiplayerNetworkError);
+                SetInLobbyFailed(PlatformError.UnableToCreateLobby);
             }
         }
 
@@ -408,11 +408,11 @@ namespace Dalvevio.Multiplayer
 
             // During matchmaking the first listed lobby is joined at once; an empty list leaves
             // the state unchanged so polling continues.
-            if (CurrentState == MultiplayerState.MatchmakingLobby)
+            if (CurrentState == MultiplayerState.Matchmaking)
             {
                 if (lobbies.Count > 0)
                 {
-                    CurrentState = MultiplayerState.MatchmakingLobbyJoining;
+                    CurrentState = MultiplayerState.InitiatingLobbyMatchmaking;
                     DoJoinLobby(lobbies[0]);
                 }
             }
@@ -435,7 +435,7 @@ namespace Dalvevio.Multiplayer
             Logger.Default.Info($"[{nameof(MultiplayerManager)}] LobbyJoinRequested from " + friendName + " to" + lobbyName);
             MultiplayerRequest = new MultiplayerRequest()
             {
-                Type = MultiplayerRequest.RequestType.INVITE_FRIEND,
+                Type = MultiplayerRequest.RequestType.Invitation,
                 Lobby = new SteamLobby(lobbyName, SteamMultiplayerUser.GetId(friend), lobbyId)
             };
 
@@ -447,7 +447,7 @@ namespace Dalvevio.Multiplayer
             // Only an enter that this manager asked for is processed; other enter callbacks are
             // ignored.
             if(CurrentState != MultiplayerState.InitiatingLobby &&
-                CurrentState != MultiplayerState.MatchmakingLobbyJoining)
+                CurrentState != MultiplayerState.InitiatingLobbyMatchmaking)
             {
                 Logger.Default.Info($"[{nameof(MultiplayerManager)}] Enter lobby wrong state {CurrentState}, expected InitiatingLobby or InitiatingLobbyMatchmaking");
                 return;
@@ -456,7 +456,7 @@ namespace Dalvevio.Multiplayer
             if(callback.m_EChatRoomEnterResponse != (uint) EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess)
             {
                 Logger.Default.Info($"[{nameof(MultiplayerManager)}] Enter lobby failed because of: " + (EChatRoomEnterResponse)callback.m_EChatRoomEnterResponse);
-                SetInLobbyFailed(PlatformError.LobbyNotFound);
+                SetInLobbyFailed(PlatformError.UnableToJoinLobby);
                 return;
             }
 
@@ -478,10 +478,10 @@ namespace Dalvevio.Multiplayer
             // Every lobby entry starts the local user as not ready.
             MultiplayerUser.IsReady = false;
 
-            if (CurrentState == MultiplayerState.MatchmakingLobbyJoining)
+            if (CurrentState == MultiplayerState.InitiatingLobbyMatchmaking)
             {
                 SetInLobby(lobby);
-                OnMatchmakingCompleted(MatchmakingResult.Succeeded);
+                OnMatchmakingCompleted(MatchmakingResult.Success);
             }
             else
             {
@@ -518,7 +518,7 @@ namespace Dalvevio.Multiplayer
                 Logger.Default.Info($"[{nameof(MultiplayerManager)}] {newMember} has entered lobby");
                 FireLobbyMemberChanged();
                 // if is host and lobby is full disable invites
-                if (CurrentState == MultiplayerState.MatchmakingLobby && IsHost)
+                if (CurrentState == MultiplayerState.Matchmaking && IsHost)
                 {
                     // stop matchmaking
                     if(!SteamMatchmaking.SetLobbyType(mCurrentLobby.LobbyId, ELobbyType.k_ELobbyTypePrivate))
@@ -526,7 +526,7 @@ namespace Dalvevio.Multiplayer
                         Logger.Default.Error($"[{nameof(MultiplayerManager)}] SetLobbyType to public failed");
                     }
                     CurrentState = MultiplayerState.InLobby;
-                    OnMatchmakingCompleted(MatchmakingResult.Succeeded);
+                    OnMatchmakingCompleted(MatchmakingResult.Success);
                 }
             }
             if ((callback.m_rgfChatMemberStateChange & (uint)EChatMemberStateChange.k_EChatMemberStateChangeLeft) != 0)
@@ -615,7 +615,7 @@ namespace Dalvevio.Multiplayer
         {
             MultiplayerRequest = new MultiplayerRequest()
             {
-                Type = MultiplayerRequest.RequestType.INVITE_FRIEND,
+                Type = MultiplayerRequest.RequestType.Invitation,
                 Lobby = new SteamLobby("inviting lobby", mMultiplayerUser.Id, CSteamID.Nil)
             };
 

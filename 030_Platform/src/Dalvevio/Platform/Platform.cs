@@ -18,7 +18,7 @@ namespace Dalvevio.Platform {
         public override bool IsOnline => mIsOnline;
 
         public override HardwareVersion GetHardwareVersion() {
-            return HardwareVersion.PC;
+            return HardwareVersion.Default;
         }
 
         public SteamManager SteamManager => mSteamManager;

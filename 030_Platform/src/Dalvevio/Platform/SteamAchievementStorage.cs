@@ -55,7 +55,7 @@ namespace Dalvevio.Platform {
         /// unlocked. One with a stat name adds 1 to that stat on every call.
         /// </summary>
         public override void IncrementAchievement(IAchievement achievement){
-            if (GetAchievementState(achievement) != AchievementState.Unlocked &&
+            if (GetAchievementState(achievement) != AchievementState.Achieved &&
                 string.IsNullOrEmpty(achievement.SteamStatName)) {
                 UnlockAchievement(achievement);
                 return;
@@ -74,7 +74,7 @@ namespace Dalvevio.Platform {
                 // The event fires once the counter reaches MaxCount and Steam reports the
                 // achievement as unlocked. With MaxCount 5 it fires on the fifth call and on every
                 // later one.
-                if(counter >= achievement.MaxCount && GetAchievementState(achievement) == AchievementState.Unlocked) {
+                if(counter >= achievement.MaxCount && GetAchievementState(achievement) == AchievementState.Achieved) {
                     Logger.Debug.Info($"[{nameof(SteamAchievementStorage)}] Unlocked Achievement {achievementName}");
                     InvokeAchievementUnlocked(achievement);
                 }
@@ -90,26 +90,26 @@ namespace Dalvevio.Platform {
                 var achievementName = SteamUserStats.GetAchievementName((uint)achievement.SteamAchievementId);
                 if (string.IsNullOrEmpty(achievementName)) {
                     Logger.Debug.Error($"[{nameof(SteamAchievementStorage)}] Achievement not found {achievement} (found no ApiName with ID {achievement.SteamAchievementId})");
-                    return AchievementState.Unknown;    
+                    return AchievementState.Unavailable;    
                 }
                 
                 if (!SteamUserStats.GetAchievement(achievementName, out bool achievementWasSet)) {
                     Logger.Debug.Error($"[{nameof(SteamAchievementStorage)}] Achievement not found {achievement} (found ApiName = {achievementName} with ID {achievement.SteamAchievementId})");
-                    return AchievementState.Unknown;
+                    return AchievementState.Unavailable;
                 }
 
                 if (achievementWasSet) {
                     Logger.Debug.Info($"[{nameof(SteamAchievementStorage)}] Achievement {achievement} is unlocked");
-                    return AchievementState.Unlocked;
+                    return AchievementState.Achieved;
                 } else {
                     Logger.Debug.Info($"[{nameof(SteamAchievementStorage)}] Achievement {achievement} is locked");
-                    return AchievementState.Locked;
+                    return AchievementState.InProgress;
                 }
             } else {
                 Logger.Debug.Error($"[{nameof(SteamAchievementStorage)}] SteamManager not initialized");
             }
 
-            return AchievementState.Unknown;
+            return AchievementState.Unavailable;
         }
 
         public override void Dispose() {
@@ -134,7 +134,7 @@ namespace Dalvevio.Platform {
             
             // The state is read back from Steam, so the event is raised only once Steam confirms
             // the unlock.
-            if (GetAchievementState(achievement) == AchievementState.Unlocked) {
+            if (GetAchievementState(achievement) == AchievementState.Achieved) {
                 Logger.Debug.Info($"[{nameof(SteamAchievementStorage)}] Unlocked Achievement {achievementName}");
                 InvokeAchievementUnlocked(achievement);
             }
