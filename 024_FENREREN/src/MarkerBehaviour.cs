@@ -1,4 +1,3 @@
-using Dalvevio.Unity.NGUI.Tweening;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using UnityEngine;
 
