@@ -168,7 +168,7 @@ namespace FENREREN.Core.Storage
 				Logger.I(Path.GetFileName(file));
                 // Run once per session: a second run throws when AddFileCache meets an already
                 // registered name.
-                FileCacheService fcs = AddFileCache(Path.GetFileName(file));
+                FileCacheService fcs = AddFileCache(Path.GetFileNameWithoutExtension(file));
                 fcs.Load(delegate(bool success)
                 {
 					if (success)
