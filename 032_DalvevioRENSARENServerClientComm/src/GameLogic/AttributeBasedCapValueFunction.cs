@@ -1,4 +1,3 @@
-using Dalvevio.Core.Compatibility.Numeric;
 using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Attributes;
 using Dalvevio.GameLogic.Framework;
@@ -42,6 +41,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
 
         #region IIdentifiable
         public int Id { get; set; }
+        ulong IIdentifiable.Id { get { return (ulong)Id; } }
         #endregion
     }
 }

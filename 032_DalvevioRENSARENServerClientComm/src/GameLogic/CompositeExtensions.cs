@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         /// </summary>
         public static T LookupIdentifiable<T>(this IComposite self, int id) where T : class, IIdentifiable, new()
         {
-            var identifiable = AoTLinqExtension.FirstOrDefaultAotCompatible(self.GetComponents<T>(), c => c.Id == id);
+            var identifiable = AoTLinqExtension.FirstOrDefaultAotCompatible(self.GetComponents<T>(), c => c.Id == (ulong)id);
             if (identifiable == null)
             {
                 identifiable = new T();

@@ -108,7 +108,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         #endregion
 
         #region IIdentifiable implementation
-        int IIdentifiable.Id { get { return Id; } }
+        ulong IIdentifiable.Id { get { return (ulong)Id; } }
         #endregion
 
         #region IInstantiable implementation

@@ -32,6 +32,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         float mModifiersMin;
 
         public int Id { get; private set; }
+        ulong IIdentifiable.Id { get { return (ulong)Id; } }
 
         public float MaxValue { get; private set; }
 

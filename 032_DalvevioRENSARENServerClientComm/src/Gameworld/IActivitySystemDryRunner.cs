@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using global::RENSAREN.Core.Compatibility.Math;
-using Dalvevio.GameLogic.TargetAcquisition;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 

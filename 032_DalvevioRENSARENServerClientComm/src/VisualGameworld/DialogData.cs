@@ -29,5 +29,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld
 			get;
 			set;
 		}
+		ulong IIdentifiable.Id { get { return (ulong)Id; } }
 	}
 }

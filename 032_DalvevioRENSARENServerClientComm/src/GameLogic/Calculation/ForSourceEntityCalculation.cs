@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.Unity.Plugins.Serialization.FullSerializerHelper;
 using FullSerializer;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation

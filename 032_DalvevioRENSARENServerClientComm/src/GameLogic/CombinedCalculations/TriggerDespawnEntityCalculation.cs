@@ -3,7 +3,6 @@ using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.GameLogic;
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.GameLogic.Framework.Context;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.Core.Systems.Date;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using FullSerializer;

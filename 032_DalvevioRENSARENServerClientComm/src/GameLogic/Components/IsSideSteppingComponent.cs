@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using RENSAREN.Core.Compatibility.Components;
-using RENSAREN.Core.Compatibility.scripts.SpecificGames;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
 {

@@ -1,5 +1,4 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.Core.Compatibility.Extensions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dalvevio.GameLogic.Framework.Commands;
-using Dalvevio.GameLogic.Framework.Context;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;

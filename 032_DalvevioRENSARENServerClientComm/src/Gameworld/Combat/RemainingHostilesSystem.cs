@@ -8,7 +8,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Awareness;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.Events;
-using Dalvevio.GameLogic.Exceptions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat

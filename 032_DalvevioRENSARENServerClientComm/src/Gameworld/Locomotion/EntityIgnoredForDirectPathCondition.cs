@@ -6,7 +6,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
 {
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
 
-    using GameLogic.Framework;
 
     /// <summary>
     /// Condition holding true when a an entity is ignored for direct path

@@ -1,9 +1,5 @@
-using Dalvevio.GameLogic.Logging;
-using Dalvevio.GameLogic.Logging.Levels;
 using System;
 using System.Collections.Generic;
-using IntVector2D = RENSAREN.Core.Compatibility.Math.IntVector2D;
-using Logs = Dalvevio.GameLogic.Logging.Logs;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 {

@@ -1,7 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;
 using System;
-using IntVector2D = RENSAREN.Core.Compatibility.Math.IntVector2D;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 {

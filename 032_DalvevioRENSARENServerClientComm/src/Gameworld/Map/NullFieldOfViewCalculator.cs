@@ -1,10 +1,6 @@
-using Dalvevio.GameLogic.Logging;
-using Dalvevio.GameLogic.Logging.Levels;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Coverage;
 using System;
-using IntVector2D = RENSAREN.Core.Compatibility.Math.IntVector2D;
-using Logs = Dalvevio.GameLogic.Logging.Logs;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 {

@@ -2,7 +2,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 {
     using System;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
-    using RENSAREN.Core.Compatibility.Extension;
 
     public static class RuntimGridExtensions
     {

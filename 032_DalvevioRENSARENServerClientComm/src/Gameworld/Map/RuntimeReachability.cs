@@ -3,7 +3,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
     using System;
     using System.Collections.Generic;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
-    using RENSAREN.Core.Compatibility.Extension;
 
     public abstract class RuntimeReachability : IRuntimeReachability
     {

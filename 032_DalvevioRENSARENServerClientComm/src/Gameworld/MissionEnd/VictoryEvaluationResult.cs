@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using System.Linq;
-using IntVector2D = RENSAREN.Core.Compatibility.Math.IntVector2D;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd
 {

@@ -7,7 +7,6 @@ using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-using ComponentSystem = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Framework.Component.ComponentSystem;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
 {

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
-using ComponentSystem = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Framework.Component.ComponentSystem;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
 {

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
-using ComponentSystem = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Framework.Component.ComponentSystem;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
 {

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.Core.Compatibility.ListPolyfill;
 using System.Collections.Generic;
 using System.Linq;
 using ProtoBuf;

@@ -10,6 +10,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.WorldObjects
 	public class ConcealmentDefinition : IIdentifiable
 	{
 		public int Id { get; set; }
+		ulong IIdentifiable.Id { get { return (ulong)Id; } }
 
 	}
 }

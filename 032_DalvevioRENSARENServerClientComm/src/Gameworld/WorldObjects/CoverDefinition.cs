@@ -10,5 +10,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.WorldObjects
     public class CoverDefinition : IIdentifiable
     {
         public int Id { get; set; }
+        ulong IIdentifiable.Id { get { return (ulong)Id; } }
 	}
 }

@@ -1,7 +1,6 @@
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Expressions {
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-    using StatusValues;
     using Parts;
 
     /// <summary>

@@ -7,7 +7,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using FullSerializer;
-using RENSAREN.Core.Compatibility.Extensions;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -5,10 +5,7 @@ using System.Text;
 using RENSAREN.Core.Compatibility;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
-using RENSAREN.Core.Compatibility.Networking;
-using RENSAREN.Core.Compatibility.Persistence;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.Core.Library;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions.LootConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
@@ -19,7 +16,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
-using RENSAREN.Core.Compatibility.Gameplay.Flags;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using Dalvevio.Audio.Parameters;
-using Dalvevio.Core.Compatibility.Numeric;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Afflictions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

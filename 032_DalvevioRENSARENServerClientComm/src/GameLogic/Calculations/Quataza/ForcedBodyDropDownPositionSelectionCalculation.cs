@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
-using RENSAREN.Core.Compatibility.Tools;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions;

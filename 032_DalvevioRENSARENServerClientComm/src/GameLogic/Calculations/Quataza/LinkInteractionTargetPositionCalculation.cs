@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
-using Dalvevio.Utils;
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using RENSAREN.Core.Compatibility.Math;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {

@@ -6,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;
-using RENSAREN.Core.Compatibility.ComponentBased;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 

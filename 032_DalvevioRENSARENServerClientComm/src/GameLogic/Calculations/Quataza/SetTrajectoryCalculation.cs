@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic;
-using Dalvevio.GameLogic.Interface.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.GameLogic.Calculations;
-using Dalvevio.GameLogic.Requests.Skills.SkillTargeting;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations.TimelineContext;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using FullSerializer;
-using RENSAREN.Core.Compatibility.Extensions;
 using RENSAREN.Core.Compatibility.Math;
 using Math = System.Math;
 
@@ -20,7 +18,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
     /// </summary>
     public class SourceLookAtTargetPositionCalculation : Gameworld.AnEntityCalculation, ISourceCalculation, ICalculation<ActivityParameters>, ITooltipInformationSource, ISelectionInformationSource, IRequiredContextEntries
     {
-        private static readonly TimelineContext.ITimelineContextProvider[] sEmptyContextProviders = new TimelineContext.ITimelineContextProvider[0];
+        private static readonly EntityCalculations.TimelineContext.ITimelineContextProvider[] sEmptyContextProviders = new EntityCalculations.TimelineContext.ITimelineContextProvider[0];
         public bool UseOriginalTargetPosition { get; set; }
         public bool WaitForIt { get; set; } = true;
 

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Core.Compatibility.Math;
-using RENSAREN.Core.Compatibility.Tools;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
   /// <summary>

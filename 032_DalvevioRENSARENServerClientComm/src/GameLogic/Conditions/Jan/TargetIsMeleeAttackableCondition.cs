@@ -124,7 +124,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
                 }
             }
             // when the source entity is lower than the target
-            else if (meleeAttackHeight == MeleeAttackHeight.Upward_1 || meleeAttackHeight == MeleeAttackHeight.Upward_2)
+            else if (meleeAttackHeight == MeleeAttackHeight.Up)
             {
                 // When attacking upward, a link more than 0.01 above the higher of the two cells
                 // blocks the attack.

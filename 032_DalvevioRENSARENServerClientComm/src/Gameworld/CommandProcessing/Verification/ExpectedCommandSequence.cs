@@ -11,6 +11,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Veri
 	public class ExpectedCommandSequence : IIdentifiable, IEnumerable<ExpectedCommand>
 	{
 		public int Id { get; set; }
+		ulong IIdentifiable.Id { get { return (ulong)Id; } }
 		public List<ExpectedCommand> Commands { get; set; } = new List<ExpectedCommand>();
 		public IEnumerator<ExpectedCommand> GetEnumerator() { return Commands.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -1,0 +1,12 @@
+using System;
+
+namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
+{
+	/// <summary>
+	/// The conditions a dialogue's Lua code can call, registered for one gameworld instance and
+	/// unregistered again on Dispose.
+	/// </summary>
+	public interface IDialogueLuaConditions : IDisposable
+	{
+	}
+}
