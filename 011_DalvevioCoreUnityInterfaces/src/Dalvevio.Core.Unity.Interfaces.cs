@@ -454,7 +454,7 @@ namespace Dalvevio.Core.Unity.Interfaces
 namespace Dalvevio.Core.Unity.Interfaces
 {
 	using System.Collections.Generic;
-	using Core.Compatibility.Numeric;
+	using global::RENSAREN.Core.Compatibility.Math;
 	using Core.Compatibility.Promises;
 
 	// ------------------------------------------------------------------------

@@ -118,9 +118,7 @@ namespace Dalvevio.Unity.AudioController
                 return;
             }
 
-            // TimeSpan.Milliseconds is only the 0 to 999 component, so a frame of one second or
-            // longer adds less than its full time.
-            mRuntime += frameDuration.Milliseconds;
+            mRuntime += (float)frameDuration.TotalMilliseconds;
 
             // Example: start 1.0, end 0.5, duration 0.2 s, 100 ms elapsed gives 0.75. Lerp clamps
             // its t, so overrun stays at the end value; zero duration divides by zero and jumps

@@ -138,8 +138,8 @@ namespace Dalvevio.Unity.AudioController
                     Loop = audioSource.loop,
                     MaxDistance = audioSource.maxDistance,
                     MinDistance = audioSource.minDistance,
-                    Pan2D = audioSource.pan,
-                    PanLevel = audioSource.panLevel,
+                    Pan2D = audioSource.panStereo,
+                    PanLevel = audioSource.spatialBlend,
                     Volume = audioSource.volume
                 };
 

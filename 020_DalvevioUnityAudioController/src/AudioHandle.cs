@@ -244,7 +244,7 @@ namespace Dalvevio.Unity.AudioController
 
         public void Lerp(TimeSpan frameDuration)
         {
-            mRunTime += frameDuration.Milliseconds;
+            mRunTime += (int)frameDuration.TotalMilliseconds;
             // Time still advances while paused or not playing, so the lerp can end without the
             // volume ever changing.
             if (IsValid && IsPlaying)

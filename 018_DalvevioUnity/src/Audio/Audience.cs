@@ -111,8 +111,8 @@ namespace Dalvevio.Unity.Audio
 		{
 			// Both layers start looping at volume 0 so later lerps can fade them in without a hard
 			// start.
-			mStateMurmur = SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Base_Low_0002", new AudioMixer(AudioChannel.ChannelType.Effect) { Loop = true, Volume = 0 });
-			mStateLoud = SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Base_High_0001", new AudioMixer(AudioChannel.ChannelType.Effect) { Loop = true, Volume = 0 });
+			mStateMurmur = SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Base_Low_0002", new AudioMixer(AudioChannel.ChannelType.Effects) { Loop = true, Volume = 0 });
+			mStateLoud = SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Base_High_0001", new AudioMixer(AudioChannel.ChannelType.Effects) { Loop = true, Volume = 0 });
 		}
 
 		private void StartMurmur()
@@ -177,12 +177,12 @@ namespace Dalvevio.Unity.Audio
 
 		public void MixedReaction(Action callback)
 		{
-			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_03_0001", AudioChannel.ChannelType.Effect, callback));
+			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_03_0001", AudioChannel.ChannelType.Effects, callback));
 		}
 
 		public void Wince()
 		{
-			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_02_0001", AudioChannel.ChannelType.Effect));
+			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_02_0001", AudioChannel.ChannelType.Effects));
 		}
 
 		public void Bored()
@@ -205,7 +205,7 @@ namespace Dalvevio.Unity.Audio
 
 		private void LoopingBoo(Action callback)
 		{
-			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_04_Looping_0000", AudioChannel.ChannelType.Effect, callback));
+			mPlayingAudioHandles.Add(SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Boo_04_Looping_0000", AudioChannel.ChannelType.Effects, callback));
 		}
 
 		public void EndlessBoo()
@@ -230,7 +230,7 @@ namespace Dalvevio.Unity.Audio
 			}
 			string path = enumerable[UnityEngine.Random.Range(0, enumerable.Count)];
 
-			mPlayingAudioHandles.Add(SoundManager.PlaySound(path, AudioChannel.ChannelType.Effect, callback));
+			mPlayingAudioHandles.Add(SoundManager.PlaySound(path, AudioChannel.ChannelType.Effects, callback));
 			return path;
 		}
 

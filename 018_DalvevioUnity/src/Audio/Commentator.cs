@@ -46,7 +46,7 @@ namespace Dalvevio.Unity.Audio
 		private IAudioHandle mCurrentAudioHandle;
 		private AudioClip mCurrentAudioClip;
 		private readonly IAudioController mAudioController = DefaultAudioControllerFactory.GetController();
-		private readonly AudioMixer mCommentatorMixer = new AudioMixer(AudioChannel.ChannelType.Effect);
+		private readonly AudioMixer mCommentatorMixer = new AudioMixer(AudioChannel.ChannelType.Effects);
 		private float mNextUpdateIn = .3f;
 		private const float CLIP_COLLECT_TIME = .3f;
 

@@ -28,8 +28,8 @@ namespace Dalvevio.Unity.Audio
 			// out over the main commentator.
 			mCommentatorMixer =
 				new AudioMixer(
-					AudioChannel.ChannelType.Effect,
-					new AudioChannelDucker(AudioChannel.ChannelType.Voice, .5f)
+					AudioChannel.ChannelType.Effects,
+					new AudioChannelDucker(AudioChannel.ChannelType.Commentator, .5f)
 				);
 		}
 

@@ -26,7 +26,7 @@ namespace Dalvevio.Unity.Audio
 			// Failures are logged and returned as null; callers must handle a null clip.
 			if (returnValue == null)
 			{
-				RENSAREN.Core.Compability.Logging.Logger.Error("SoundManager-LoadAudioClip: could not load clip from : {0}", path);
+				global::RENSAREN.Core.Compability.Logging.Logger.Error("SoundManager-LoadAudioClip: could not load clip from : {0}", path);
 			}
 
 			return returnValue;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.LocalizationManagment

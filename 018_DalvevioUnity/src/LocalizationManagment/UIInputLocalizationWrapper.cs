@@ -1,4 +1,3 @@
-using Dalvevio.Unity.NGUI.UI;
 
 namespace Dalvevio.Unity.LocalizationManagment
 {

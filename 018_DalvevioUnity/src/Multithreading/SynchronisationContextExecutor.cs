@@ -19,9 +19,9 @@ namespace Dalvevio.Unity.Multithreading
             return promise;
         }
 
-        public IPromise<RENSAREN.Core.Compability.Interfaces.Utilities.Void> Execute(Action action)
+        public IPromise<global::RENSAREN.Core.Compability.Interfaces.Utilities.Void> Execute(Action action)
         {
-            Promise<RENSAREN.Core.Compability.Interfaces.Utilities.Void> promise = new Promise<RENSAREN.Core.Compability.Interfaces.Utilities.Void>();
+            Promise<global::RENSAREN.Core.Compability.Interfaces.Utilities.Void> promise = new Promise<global::RENSAREN.Core.Compability.Interfaces.Utilities.Void>();
             SynchronizationContextUpdater.RunInBackground(() => ExecuteAction(action), v => promise.Set(v), e => promise.Set(e));
 
             return promise;
@@ -31,11 +31,11 @@ namespace Dalvevio.Unity.Multithreading
         /// Wraps an Action as a function returning the Void instance so the generic background path
         /// can run it.
         /// </summary>
-        private RENSAREN.Core.Compability.Interfaces.Utilities.Void ExecuteAction(Action action)
+        private global::RENSAREN.Core.Compability.Interfaces.Utilities.Void ExecuteAction(Action action)
         {
             action.Invoke();
 
-            return RENSAREN.Core.Compability.Interfaces.Utilities.Void.Instance;
+            return global::RENSAREN.Core.Compability.Interfaces.Utilities.Void.Instance;
         }
     }
 }

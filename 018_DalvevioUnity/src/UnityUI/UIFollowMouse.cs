@@ -4,7 +4,7 @@ namespace Dalvevio.Unity.UnityUI
     /// Moves this element to the mouse pointer every frame; on console platforms it pins the
     /// anchored position instead, since there is no mouse there.
     /// </summary>
-    [RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
+    [global::RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
     public class UIFollowMouse : UnityEngine.MonoBehaviour
     {
         private UnityEngine.Camera mTargetCamera

@@ -5,7 +5,7 @@ namespace Dalvevio.Unity.UnityUI
     /// scaling offsets by the CanvasScaler factor.
     /// </summary>
     [UnityEngine.RequireComponent(typeof(UnityEngine.RectTransform))]
-    [RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
+    [global::RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
     public class UIRectAnchor : UnityEngine.MonoBehaviour
     {
         public Anchors AnchorPosition;

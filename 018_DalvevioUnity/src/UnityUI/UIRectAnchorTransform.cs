@@ -6,7 +6,7 @@ namespace Dalvevio.Unity.UnityUI
     /// Anchors this rect to the viewport point of a world Target so it tracks the object on screen.
     /// </summary>
     [UnityEngine.RequireComponent(typeof(UnityEngine.RectTransform))]
-    [RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
+    [global::RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
     public class UIRectAnchorTransform : UnityEngine.MonoBehaviour
     {
         private UnityEngine.Camera mTargetCamera

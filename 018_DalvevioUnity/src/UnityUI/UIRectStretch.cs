@@ -7,7 +7,7 @@ namespace Dalvevio.Unity.UnityUI
     /// on each side.
     /// </summary>
     [UnityEngine.RequireComponent(typeof(UnityEngine.RectTransform))]
-    [RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
+    [global::RENSAREN.Core.Compatibility.Coverage.IgnoreForCoverage]
     public class UIRectStretch : UnityEngine.MonoBehaviour
     {
         private UnityEngine.RectTransform mTarget

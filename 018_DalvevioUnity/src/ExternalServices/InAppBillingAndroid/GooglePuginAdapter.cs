@@ -35,7 +35,7 @@ namespace Dalvevio.Unity.ExternalServices.InAppBillingAndroid
 			Logger.Info("GooglePuginAdapter.PurchaseProduct(productId: {0}, billingError: {1}): start purchase", googleProductId, mBillingNotSupportedError);
 			// This promise is not cleared after a result, so each purchase event sets whichever
 			// purchase promise was created last.
-			mPurchasePromise = new Promise<GoogleNegotiationResult>(ignoreAdditionalCalls: false);
+			mPurchasePromise = new Promise<GoogleNegotiationResult>();
 			if (IsBillingSupported())
 			{
 				GoogleIAB.purchaseProduct(googleProductId);
@@ -82,7 +82,7 @@ namespace Dalvevio.Unity.ExternalServices.InAppBillingAndroid
 		public IPromise<List<IGoogleInAppProduct>> QueryAvailableProducts(List<string> googleProductIds)
 		{
 			Logger.Info("GooglePuginAdapter.QueryAvailableProducts(productIds: {0}, billingError: {1})", string.Join(",", googleProductIds.ToArray()), mBillingNotSupportedError);
-			mQueryAvailableProductsPromise = new Promise<List<IGoogleInAppProduct>>(ignoreAdditionalCalls: false);
+			mQueryAvailableProductsPromise = new Promise<List<IGoogleInAppProduct>>();
 			if (IsBillingSupported())
 			{
 				// This uses the same store inventory query as QueryInventory, so one success event

@@ -1,6 +1,5 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.UI;
 
 namespace Dalvevio.Unity.Interfaces.Factories
 {

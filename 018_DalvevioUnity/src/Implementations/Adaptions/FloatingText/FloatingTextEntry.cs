@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Dalvevio.Unity.NGUI.UI;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.FloatingText
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.FloatingText

@@ -1,5 +1,4 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors
 {

@@ -1,7 +1,6 @@
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors
 {

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicElements

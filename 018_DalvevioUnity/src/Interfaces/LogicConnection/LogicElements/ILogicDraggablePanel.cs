@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicElements
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicElements
 {

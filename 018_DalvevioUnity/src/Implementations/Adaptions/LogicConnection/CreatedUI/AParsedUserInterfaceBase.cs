@@ -8,7 +8,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.ResourceLoading;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;

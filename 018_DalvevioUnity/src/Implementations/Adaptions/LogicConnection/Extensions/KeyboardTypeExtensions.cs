@@ -1,4 +1,3 @@
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.Extensions

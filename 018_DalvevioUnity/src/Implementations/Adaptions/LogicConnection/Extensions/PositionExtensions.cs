@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Unity.NGUI.Interaction;
 using Position = Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums.Position;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.Extensions

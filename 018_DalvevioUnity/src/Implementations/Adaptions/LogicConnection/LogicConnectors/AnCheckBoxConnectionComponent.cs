@@ -1,11 +1,7 @@
-using Dalvevio.Unity.Extensions;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
-using Dalvevio.Unity.NGUI.Core.MonoBehaviour;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

@@ -10,7 +10,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Core.Compability.Logging;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

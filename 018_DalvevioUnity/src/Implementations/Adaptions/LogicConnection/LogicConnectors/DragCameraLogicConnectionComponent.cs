@@ -1,5 +1,4 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

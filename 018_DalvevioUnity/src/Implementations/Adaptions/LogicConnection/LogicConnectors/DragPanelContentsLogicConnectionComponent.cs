@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.NGUI.Internal;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Linq;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.NGUI.Interaction;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

@@ -3,7 +3,6 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents;
     using Interfaces.LogicConnection.LogicConnectors;
     using Interfaces.LogicConnection.LogicConnectors.ContentComponents;
-    using NGUI.Interaction;
     using UnityEngine;
 
     /// <summary>

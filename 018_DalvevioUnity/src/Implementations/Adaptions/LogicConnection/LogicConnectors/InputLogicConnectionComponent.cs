@@ -1,13 +1,9 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
-using Dalvevio.Unity.Localisation;
 using Dalvevio.Unity.NGUI.Internal;
-using P31Demo.Data.Local.Includes.Multilinguality;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.Interaction;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.Extensions;

@@ -2,7 +2,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

@@ -3,7 +3,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.C
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 using ILogicPopupMenu = Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicPopupMenu;
 

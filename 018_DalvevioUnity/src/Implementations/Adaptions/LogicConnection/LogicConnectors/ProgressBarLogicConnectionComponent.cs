@@ -4,7 +4,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponent
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors
 {

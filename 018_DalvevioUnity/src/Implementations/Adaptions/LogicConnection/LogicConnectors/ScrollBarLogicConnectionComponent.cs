@@ -4,7 +4,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.C
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

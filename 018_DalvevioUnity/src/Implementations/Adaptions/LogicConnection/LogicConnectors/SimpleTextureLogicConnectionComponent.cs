@@ -2,7 +2,6 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 {
     using UnityEngine;
     using System;
-    using Dalvevio.Unity.NGUI.UI;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
     
     /// <summary>

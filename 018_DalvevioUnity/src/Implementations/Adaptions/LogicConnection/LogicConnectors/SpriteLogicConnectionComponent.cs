@@ -3,7 +3,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

@@ -1,4 +1,3 @@
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
@@ -6,7 +5,6 @@ using RENSAREN.Core.Compability.Logging;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Interfaces.LogicConnection.ScreenElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 

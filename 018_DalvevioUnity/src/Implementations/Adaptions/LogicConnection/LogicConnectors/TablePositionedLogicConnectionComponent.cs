@@ -23,12 +23,12 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
         protected override void Awake()
         {
             base.Awake();
-            Table = GameObject.GetComponent<UITablePositioned>();
+            Table = GameObject.GetComponent<UITable>();
             // Carries over a Reposition request made before Awake, when Table was still null.
             Table.repositionNow = mWantsReposition;
         }
 
-        private UITablePositioned Table { get; set; }
+        private UITable Table { get; set; }
 
         public override string TemplateName
         {

@@ -1,6 +1,5 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.Tweening;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors

@@ -23,7 +23,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
     /// This is the base for logic elements tied to one connector component. Subclasses supply the
     /// content components used for depth and pixel snapping.
     /// </summary>
-    public abstract class ALogicElement : ILogicConnector
+    public abstract class ALogicElement : ILogicConnector, ILogicElement
     {
         private readonly OptionalComponentAccessor mOptionalComponents;
 

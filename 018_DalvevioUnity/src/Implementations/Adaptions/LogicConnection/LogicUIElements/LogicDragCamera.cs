@@ -10,6 +10,12 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
         {
         }
 
+        protected override System.Collections.Generic.IEnumerable<Interfaces.LogicConnection.LogicConnectors.ContentComponents.IBaseContentComponent> BaseContentComponents
+        {
+            // The camera shows no content of its own.
+            get { yield break; }
+        }
+
         private IDragCameraLogicConnectionComponent ConnectorComponent
         {
             get

@@ -4,7 +4,6 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
 
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-    using Dalvevio.Unity.NGUI.Interaction;
 
     using UnityEngine;
 
@@ -12,6 +11,12 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
     {
         public LogicDraggableCamera(ILogicElement parent, string path) : base(parent, path)
         {
+        }
+
+        protected override System.Collections.Generic.IEnumerable<Interfaces.LogicConnection.LogicConnectors.ContentComponents.IBaseContentComponent> BaseContentComponents
+        {
+            // The camera shows no content of its own.
+            get { yield break; }
         }
 
         public IDraggableCameraLogicConnectionComponent ConnectorComponent

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.Interaction;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements

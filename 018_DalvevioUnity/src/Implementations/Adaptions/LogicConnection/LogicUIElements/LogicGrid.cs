@@ -3,7 +3,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements
 {

@@ -2,7 +2,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
-using Dalvevio.Unity.NGUI.Interaction;
 using RENSAREN.Core.Compability.Logging;
 using System.Collections.Generic;
 using UnityEngine;

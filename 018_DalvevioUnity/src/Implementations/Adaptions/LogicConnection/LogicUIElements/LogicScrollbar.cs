@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dalvevio.Unity.NGUI.Interaction;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

@@ -2,7 +2,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.NGUI.Interaction;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -7,7 +7,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.NGUI.Internal;
 
-    using RENSAREN.Core.Compability.Logging;
+    using global::RENSAREN.Core.Compability.Logging;
 
     public class LogicTweener : ALogicElement, ILogicTweener
     {

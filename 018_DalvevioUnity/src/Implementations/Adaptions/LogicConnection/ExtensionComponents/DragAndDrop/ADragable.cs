@@ -1,9 +1,8 @@
 using System;
-using Dalvevio.Unity.Implementations.LogicConnection.ExtensionComponents;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents.DragAndDrop;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.UI;
 using Component = UnityEngine.Component;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents.DragAndDrop

@@ -1,8 +1,7 @@
-using Dalvevio.Unity.Implementations.LogicConnection.ExtensionComponents;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents.DragAndDrop;
 using UnityEngine;
-using Dalvevio.Unity.NGUI.UI;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents.DragAndDrop
 {

@@ -1,5 +1,5 @@
 using System;
-using Dalvevio.Unity.Implementations.LogicConnection.ExtensionComponents;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents.DragAndDrop;
 using UnityEngine;

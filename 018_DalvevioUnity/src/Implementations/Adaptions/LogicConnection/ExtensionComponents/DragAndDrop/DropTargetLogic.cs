@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Unity.Implementations.LogicConnection.ExtensionComponents;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents.DragAndDrop;
 

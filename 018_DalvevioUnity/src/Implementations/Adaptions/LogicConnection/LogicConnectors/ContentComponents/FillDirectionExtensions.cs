@@ -1,5 +1,4 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
-using Dalvevio.Unity.NGUI.UI;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents
 {

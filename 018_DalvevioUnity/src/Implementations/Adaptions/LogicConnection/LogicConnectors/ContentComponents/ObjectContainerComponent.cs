@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
-using Dalvevio.Unity.NGUI.Interaction;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents
 {

@@ -4,7 +4,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Enums;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.NGUI.Extensions;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents

@@ -1,7 +1,6 @@
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ContentComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.ContentComponents
@@ -79,6 +78,22 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
             get
             {
                 return mUILabel.transform.localPosition;
+            }
+        }
+
+        /// <summary>
+        /// The label's widget size; components are truncated to whole pixels like a sprite's.
+        /// </summary>
+        public Vector2 Size
+        {
+            get
+            {
+                return new Vector2( mUILabel.width, mUILabel.height );
+            }
+            set
+            {
+                mUILabel.width = (int)value.x;
+                mUILabel.height = (int)value.y;
             }
         }
 

@@ -1,0 +1,9 @@
+namespace Dalvevio.Unity.Timelines.Interfaces.Triggers {
+    public interface ITimelineTriggerVisitor {
+        void Visit(IEventReachedTrigger trigger);
+
+        void Visit(ITimeoffsetTrigger trigger);
+
+        void Visit(IVisualEffectFinishedTrigger trigger);
+    }
+}
