@@ -17,7 +17,7 @@ namespace RENSAREN.UnityCommons.Animation {
         /// Renderer names, for matching renderers by name instead of by reference.
         /// </summary>
         string[] RendererNames { get; }
-        FinalIKExtensions.UpdateFinalIKComponents UpdateFinalIkComponent { get; }
+        TechArt.FinalIKExtensions.UpdateFinalIKComponents UpdateFinalIkComponent { get; }
 
         void Update();
 

@@ -1,7 +1,7 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation;
-using RENSAREN.UnityCommons.Visualization.Utilities.Layer;
+using static RENSAREN.UnityCommons.Visualization.Utilities.Layer;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.CharacterControls

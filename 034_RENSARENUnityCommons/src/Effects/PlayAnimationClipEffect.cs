@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Effects {
 		public string                ClipName;
 		public bool                  WaitUntilAnimationIsFinished;
 
-		private Animation mAnimationTarget;
+		private UnityEngine.Animation mAnimationTarget;
 		private bool       mStarted;
 		private float      mDuration;
 		private float      mT;
@@ -23,7 +23,7 @@ namespace RENSAREN.UnityCommons.Effects {
 			if (!string.IsNullOrEmpty(TargetName)) {
 				// FindObjectsOfTypeAll also returns inactive and non-scene objects; the first one
 				// whose name matches wins.
-				mAnimationTarget = Resources.FindObjectsOfTypeAll<Animation>().FirstOrDefault(a => a.name == TargetName);
+				mAnimationTarget = Resources.FindObjectsOfTypeAll<UnityEngine.Animation>().FirstOrDefault(a => a.name == TargetName);
 
 				if (mAnimationTarget != null) {
 					if (!string.IsNullOrEmpty(ClipName)) {

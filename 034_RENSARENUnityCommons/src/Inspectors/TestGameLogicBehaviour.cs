@@ -1,4 +1,4 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 

@@ -11,7 +11,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
     public class AnimationClipPlaylist : MonoBehaviour
     {
         public AnimationClip[] AnimationClips;
-        public Animation AnimationTarget;
+        public UnityEngine.Animation AnimationTarget;
         int mClipIndex;
         public bool Overflow;
         public int StartIndex;

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
     public class ElliotFallsTester_01 : MonoBehaviour
     {
         public Animator ElliotAnimator;
-        public Animation StatueAnimation;
+        public UnityEngine.Animation StatueAnimation;
         public AnimationClip StatueClip;
 
         private void OnGUI()

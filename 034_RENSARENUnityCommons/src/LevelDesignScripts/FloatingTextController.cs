@@ -1,5 +1,5 @@
 using System;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using Dalvevio.Unity.ThirdPartyIntegration;
 using Dalvevio.Unity.UnityUI;
 using RENSAREN.Core.Compatibility.Coverage;

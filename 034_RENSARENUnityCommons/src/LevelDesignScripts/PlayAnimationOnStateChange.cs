@@ -15,7 +15,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
         }
 
         public StateChanges StateChange;
-        public Animation Target;
+        public UnityEngine.Animation Target;
         public AnimationClip Clip;
 
         [Range(0f, 1f)]

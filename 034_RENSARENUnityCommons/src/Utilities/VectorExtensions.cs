@@ -57,13 +57,13 @@ namespace RENSAREN.UnityCommons.Utilities
             return new IntVector2D((int)vector.x, (int)vector.z);
         }
 
-        public static IntVector2D ToIntVector2D_XZ(this Dalvevio.Core.Compatibility.Numeric.Vector3D vector3D)
+        public static IntVector2D ToIntVector2D_XZ(this Vector3D vector3D)
         {
             // Rounds to the nearest integer, e.g. 2.6 becomes 3.
             return new IntVector2D(Mathf.RoundToInt(vector3D.X), Mathf.RoundToInt(vector3D.Z));
         }
 
-        public static Vector2D ToVector2D_XZ(this Dalvevio.Core.Compatibility.Numeric.Vector3D vector3D)
+        public static Vector2D ToVector2D_XZ(this Vector3D vector3D)
         {
             return new Vector2D(vector3D.X, vector3D.Z);
         }

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Wrapper
     using global::RENSAREN.Core.Compatibility.Coverage;
     using UnityEngine;
     using Logger = global::RENSAREN.Core.Compatibility.Logging.Logger;
-    using Vector3D = Dalvevio.Core.Compatibility.Numeric.Vector3D;
+    using Vector3D = global::RENSAREN.Core.Compatibility.Math.Vector3D;
 
     /// <summary>
     /// Wraps a GameObject and indexes its skinned mesh renderers by game object name.

@@ -1,4 +1,4 @@
-using Dalvevio.Core.Compatibility.Numeric;
+using RENSAREN.Core.Compatibility.Math;
 using JetBrains.Annotations;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using System;

@@ -1,5 +1,5 @@
 using System;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 
 namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 {

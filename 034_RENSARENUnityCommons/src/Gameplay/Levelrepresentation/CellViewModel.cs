@@ -3,7 +3,7 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using RENSAREN.Core.Compatibility.Serialization;
 using UnityEngine;
 
@@ -116,9 +116,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             }
         }
 
-        public Cell CreateSerializableCell(int cellId)
+        public global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Cell CreateSerializableCell(int cellId)
         {
-            return new Cell
+            return new global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Cell
             {
                 Id = cellId,
                 Height = Height,

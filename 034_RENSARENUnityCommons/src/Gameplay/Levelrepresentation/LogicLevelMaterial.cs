@@ -1,4 +1,4 @@
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation

@@ -1,5 +1,5 @@
 using RENSAREN.UnityCommons.Inspectors;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation

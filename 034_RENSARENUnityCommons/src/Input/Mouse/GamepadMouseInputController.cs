@@ -8,7 +8,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.UnityCommons.Input.Mouse

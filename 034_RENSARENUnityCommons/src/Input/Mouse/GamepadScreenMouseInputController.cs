@@ -6,7 +6,6 @@ using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 
 namespace RENSAREN.UnityCommons.Input.Mouse
 {

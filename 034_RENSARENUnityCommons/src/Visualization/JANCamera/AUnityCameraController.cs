@@ -63,8 +63,8 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         protected abstract void InputMove();
         protected abstract void RebindCameraDragger();
 
-        public Camera Camera { get; set; }
-        public Camera UiCamera { get; set; }
+        public UnityEngine.Camera Camera { get; set; }
+        public UnityEngine.Camera UiCamera { get; set; }
         public Transform CameraTarget { get; set; }
         public Transform MovementTransform { get; set; }
         public Transform YOffsetTransform { get; set; }

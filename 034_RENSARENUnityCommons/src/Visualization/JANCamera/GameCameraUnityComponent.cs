@@ -36,7 +36,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
 		[Header( "Zoom" )]
 		public Transform								DistanceTransform;
-		public Camera									GUICamera;
+		public UnityEngine.Camera									GUICamera;
 		
 		private int		                    			mCurrentView			= 0;
 

@@ -7,8 +7,8 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
     /// </summary>
     public interface IGameCamera
     {
-        Camera Camera { get; set; }
-        Camera UiCamera { get; set; }
+        UnityEngine.Camera Camera { get; set; }
+        UnityEngine.Camera UiCamera { get; set; }
 
         void ShakeCamera(CameraShakeParameters parameters);
     }

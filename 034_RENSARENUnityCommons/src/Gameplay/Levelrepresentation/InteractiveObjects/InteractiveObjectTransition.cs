@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export;
 using RENSAREN.UnityCommons.Inspectors;
