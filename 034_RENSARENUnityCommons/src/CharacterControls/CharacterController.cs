@@ -90,9 +90,9 @@ namespace RENSAREN.UnityCommons.CharacterControls
         /// </summary>
         public enum ColliderStance
         {
-            StanceCombat = GameLogicIDs.Body.StanceCombat,
-            StanceProne = GameLogicIDs.Body.StanceProne,
-            StanceFallen = GameLogicIDs.Body.StanceFallen
+            StanceCombat = GameLogicIDs.States.StanceCombat,
+            StanceProne = GameLogicIDs.States.StanceProne,
+            StanceFallen = GameLogicIDs.States.StanceFallen
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Wrapper
     /// Adapts a Unity AssetBundle to IAssetBundle; the bundle may be null if loading failed.
     /// </summary>
     [IgnoreForCoverage]
-    public class AssetBundleWrapper : IAssetBundle
+    public class AssetBundleWrapper : IAssetBundle, Interfaces.Wrapper.IAssetBundle
     {
         private readonly AssetBundle mBundle;
         private readonly string mPath;
@@ -18,6 +18,14 @@ namespace RENSAREN.UnityCommons.Wrapper
         {
             mBundle = bundle;
             mPath = path;
+        }
+
+        /// <summary>
+        /// For a bundle that has no path to name in the log.
+        /// </summary>
+        public AssetBundleWrapper(AssetBundle bundle)
+            : this(bundle, string.Empty)
+        {
         }
 
         #region Implementation of IAssetBundle

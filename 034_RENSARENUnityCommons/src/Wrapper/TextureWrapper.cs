@@ -7,7 +7,7 @@ namespace RENSAREN.UnityCommons.Wrapper
     /// <summary>
     /// Wraps either a render texture or a Texture2D and converts between them on demand.
     /// </summary>
-    public class TextureWrapper : ITexture
+    public class TextureWrapper : ITexture, Interfaces.Wrapper.ITexture
     {
         private readonly TextureType mType;
         private bool mIsRenderTexture;
@@ -17,6 +17,14 @@ namespace RENSAREN.UnityCommons.Wrapper
             mType = type;
             mIsRenderTexture = isRenderTexture;
             Texture = texture;
+        }
+
+        /// <summary>
+        /// For callers holding the interface's texture type, whose members have the same values.
+        /// </summary>
+        public TextureWrapper(Texture texture, Interfaces.Utilities.TextureType type, bool isRenderTexture = true)
+            : this(texture, (TextureType)type, isRenderTexture)
+        {
         }
 
         /// <summary>

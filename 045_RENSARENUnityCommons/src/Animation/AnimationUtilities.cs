@@ -1,7 +1,7 @@
 namespace RENSAREN.UnityCommons.Animation
 {
 		using System;
-		using Core.Compability.Interfaces.Coverage;
+		using Core.Compatibility.Coverage;
 		using Core.Compability.Logging;
 		using UnityCommons.Interfaces.Animation;
 		using UnityCommons.Interfaces.Visualization.Animation;

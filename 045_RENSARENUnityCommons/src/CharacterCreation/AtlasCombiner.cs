@@ -6,6 +6,7 @@ using RENSAREN.UnityCommons.Interfaces.CharacterCreation.Data;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
 using RENSAREN.UnityCommons.Interfaces.Wrapper;
 using RENSAREN.UnityCommons.Wrapper;
+using ITexture = RENSAREN.UnityCommons.Interfaces.Wrapper.ITexture;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.CharacterCreation

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RENSAREN.UnityCommons.Interfaces.CharacterCreation;
 using RENSAREN.UnityCommons.Interfaces.CharacterCreation.TextureBlendOperations;
-using RENSAREN.UnityCommons.Interfaces.CharacterCreation.TextureBlendOperations.Positions;
 using RENSAREN.UnityCommons.CharacterCreation.TextureBlendOperations;
 
 namespace RENSAREN.UnityCommons.CharacterCreation

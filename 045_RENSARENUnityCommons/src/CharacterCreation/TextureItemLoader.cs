@@ -10,6 +10,9 @@ using RENSAREN.UnityCommons.Interfaces.CharacterCreation.Data;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
 using RENSAREN.UnityCommons.Interfaces.Wrapper;
 using RENSAREN.UnityCommons.Wrapper;
+using IAssetBundle = RENSAREN.UnityCommons.Interfaces.Wrapper.IAssetBundle;
+using LayerReference = RENSAREN.Core.Compatibility.TextureCombinationConfig.LayerReference;
+using RegionReference = RENSAREN.Core.Compatibility.TextureCombinationConfig.RegionReference;
 
 namespace RENSAREN.UnityCommons.CharacterCreation
 {

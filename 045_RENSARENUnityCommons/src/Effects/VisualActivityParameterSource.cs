@@ -35,6 +35,15 @@ namespace RENSAREN.UnityCommons.Effects
             return mInvolvedAgents;
         }
 
+        /// <summary>
+        /// No team data is held here, so the only agent known to be on the source's team is the
+        /// source itself.
+        /// </summary>
+        public IEnumerable<int> GetSourceTeamAgentIds()
+        {
+            yield return Source;
+        }
+
         public int Source { get; private set; }
         public Nullable<int> MainTarget { get; private set; }
         public int[] AllCores { get; private set; }

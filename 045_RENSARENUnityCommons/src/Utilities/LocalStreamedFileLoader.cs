@@ -21,7 +21,7 @@ namespace RENSAREN.UnityCommons.Utilities
             this.mCoroutineService = coroutineService;
         }
 
-        public void LoadText(string path, Action<LoadResult<string>> callback)
+        public void LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback)
         {
             var request = new WWW(GetUrl(path));
 
@@ -34,12 +34,12 @@ namespace RENSAREN.UnityCommons.Utilities
         /// <summary>
         /// The timeout is ignored; the load runs until WWW finishes.
         /// </summary>
-        public void LoadText(string path, Action<LoadResult<string>> callback, float timeout)
+        public void LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback, float timeout)
         {
             LoadText(path, callback);
         }
 
-        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<LoadResult<AssetBundle>> callback)
+        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<Interfaces.Utilities.LoadResult<AssetBundle>> callback)
         {
             var request = new WWW(GetUrl(path));
 
@@ -54,7 +54,7 @@ namespace RENSAREN.UnityCommons.Utilities
             return new RemoteFileLoaderProgress(request);
         }
 
-        public void LoadTexture(string path, Action<LoadResult<Texture2D>> callback)
+        public void LoadTexture(string path, Action<Interfaces.Utilities.LoadResult<Texture2D>> callback)
         {
             var request = new WWW(GetUrl(path));
 
@@ -74,23 +74,23 @@ namespace RENSAREN.UnityCommons.Utilities
             return String.Format(String.Format("{0}/{1}", mBaseUrl, path));
         }
 
-        private static IEnumerator LoadCoroutine(WWW www, Action<LoadResult<string>> callback, Func<WWW, String> converter)
+        private static IEnumerator LoadCoroutine(WWW www, Action<Interfaces.Utilities.LoadResult<string>> callback, Func<WWW, String> converter)
         {
             yield return www;
             // A null error counts as success; the converter is only called in that case.
-            callback((www.error == null) ? new LoadResult<string>(converter(www)) : LoadResult<string>.CreateErrorResult(www.error));
+            callback((www.error == null) ? new Interfaces.Utilities.LoadResult<string>(converter(www)) : Interfaces.Utilities.LoadResult<string>.CreateErrorResult(www.error));
         }
 
-        private static IEnumerator LoadCoroutine(WWW www, Action<LoadResult<AssetBundle>> callback, Func<WWW, AssetBundle> converter)
+        private static IEnumerator LoadCoroutine(WWW www, Action<Interfaces.Utilities.LoadResult<AssetBundle>> callback, Func<WWW, AssetBundle> converter)
         {
             yield return www;
-            callback((www.error == null) ? new LoadResult<AssetBundle>(converter(www)) : LoadResult<AssetBundle>.CreateErrorResult(www.error));
+            callback((www.error == null) ? new Interfaces.Utilities.LoadResult<AssetBundle>(converter(www)) : Interfaces.Utilities.LoadResult<AssetBundle>.CreateErrorResult(www.error));
         }
 
-        private static IEnumerator LoadCoroutine(WWW www, Action<LoadResult<Texture2D>> callback, Func<WWW, Texture2D> converter)
+        private static IEnumerator LoadCoroutine(WWW www, Action<Interfaces.Utilities.LoadResult<Texture2D>> callback, Func<WWW, Texture2D> converter)
         {
             yield return www;
-            callback((www.error == null) ? new LoadResult<Texture2D>(converter(www)) : LoadResult<Texture2D>.CreateErrorResult(www.error));
+            callback((www.error == null) ? new Interfaces.Utilities.LoadResult<Texture2D>(converter(www)) : Interfaces.Utilities.LoadResult<Texture2D>.CreateErrorResult(www.error));
         }
     }
 }

@@ -13,27 +13,27 @@ namespace RENSAREN.UnityCommons.Utilities
             this.mLoaders = loaders;
         }
 
-        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<LoadResult<AssetBundle>> callback)
+        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<Interfaces.Utilities.LoadResult<AssetBundle>> callback)
         {
             return new AssetbundleFileLoaderState(mLoaders, path, callback);
         }
 
-        public void LoadTexture(string path, Action<LoadResult<Texture2D>> callback)
+        public void LoadTexture(string path, Action<Interfaces.Utilities.LoadResult<Texture2D>> callback)
         {
             new FileLoaderState<Texture2D>(mLoaders, callback, (l, c) => l.LoadTexture(path, c));
         }
 
-        void IRemoteFileLoader.LoadText(string path, Action<LoadResult<string>> callback)
+        void IRemoteFileLoader.LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback)
         {
             new FileLoaderState<string>(mLoaders, callback, (l, c) => l.LoadText(path, c));
         }
 
-        public void LoadText(string path, Action<LoadResult<string>> callback, float timeout)
+        public void LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback, float timeout)
         {
             new FileLoaderState<string>(mLoaders, callback, (l, c) => l.LoadText(path, c, timeout));
         }
 
-        void IFileLoader.LoadText(string path, Action<LoadResult<string>> callback)
+        void IFileLoader.LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback)
         {
             new FileLoaderState<string>(mLoaders, callback, (l, c) => l.LoadText(path, c));
         }
@@ -41,12 +41,12 @@ namespace RENSAREN.UnityCommons.Utilities
         private class FileLoaderState<T>
         {
             private readonly IRemoteFileLoader[] mLoaders;
-            private readonly Action<LoadResult<T>> mCallback;
-            private readonly Action<IRemoteFileLoader, Action<LoadResult<T>>> mStartLoading;
+            private readonly Action<Interfaces.Utilities.LoadResult<T>> mCallback;
+            private readonly Action<IRemoteFileLoader, Action<Interfaces.Utilities.LoadResult<T>>> mStartLoading;
 
             private int mCurrentLoadingIndex;
 
-            public FileLoaderState(IRemoteFileLoader[] loaders, Action<LoadResult<T>> callback, Action<IRemoteFileLoader, Action<LoadResult<T>>> startLoading)
+            public FileLoaderState(IRemoteFileLoader[] loaders, Action<Interfaces.Utilities.LoadResult<T>> callback, Action<IRemoteFileLoader, Action<Interfaces.Utilities.LoadResult<T>>> startLoading)
             {
                 this.mLoaders = loaders;
                 this.mCallback = callback;
@@ -59,7 +59,7 @@ namespace RENSAREN.UnityCommons.Utilities
                 mStartLoading(mLoaders[mCurrentLoadingIndex], OnLoaded);
             }
 
-            private void OnLoaded(LoadResult<T> result)
+            private void OnLoaded(Interfaces.Utilities.LoadResult<T> result)
             {
                 if (!result.Succeeded)
                 {
@@ -78,13 +78,13 @@ namespace RENSAREN.UnityCommons.Utilities
         private class AssetbundleFileLoaderState : IRemoteFileLoaderProgress, ILoadingProgress
         {
             private readonly IRemoteFileLoader[] mLoaders;
-            private readonly Action<LoadResult<AssetBundle>> mCallback;
+            private readonly Action<Interfaces.Utilities.LoadResult<AssetBundle>> mCallback;
             private readonly string mPath;
 
             private int mCurrentLoadingIndex;
             private IRemoteFileLoaderProgress mCurrentProgress;
 
-            public AssetbundleFileLoaderState(IRemoteFileLoader[] loaders, string path, Action<LoadResult<AssetBundle>> callback)
+            public AssetbundleFileLoaderState(IRemoteFileLoader[] loaders, string path, Action<Interfaces.Utilities.LoadResult<AssetBundle>> callback)
             {
                 this.mLoaders = loaders;
                 this.mCallback = callback;
@@ -97,7 +97,7 @@ namespace RENSAREN.UnityCommons.Utilities
                 mCurrentProgress = mLoaders[mCurrentLoadingIndex].LoadAssetBundle(mPath, OnLoaded);
             }
 
-            private void OnLoaded(LoadResult<AssetBundle> result)
+            private void OnLoaded(Interfaces.Utilities.LoadResult<AssetBundle> result)
             {
                 if (!result.Succeeded)
                 {

@@ -20,12 +20,12 @@ namespace RENSAREN.UnityCommons.Utilities {
             this.mUseAssetBundleCaching = useAssetBundleCaching;
         }
 
-        public void LoadTexture(string path, Action<LoadResult<Texture2D>> callback) {
+        public void LoadTexture(string path, Action<Interfaces.Utilities.LoadResult<Texture2D>> callback) {
             var www = new WWW(this.GetUrl(path));
             this.mCoroutineService.StartCoroutine(LoadCoroutine(www, callback, w => w.texture));
         }
 
-        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<LoadResult<AssetBundle>> callback) {
+        public IRemoteFileLoaderProgress LoadAssetBundle(string path, Action<Interfaces.Utilities.LoadResult<AssetBundle>> callback) {
             var version = this.GetVersion();
             var url = this.GetUrl(path);
 
@@ -53,12 +53,12 @@ namespace RENSAREN.UnityCommons.Utilities {
             return this.mCurrentAssetBundleCacheVersion;
         }
 
-        public void LoadText(string path, Action<LoadResult<string>> callback, float timeout) {
+        public void LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback, float timeout) {
             var www = new WWW(this.GetUrl(path));
             this.mCoroutineService.StartCoroutine(LoadCoroutine(www, callback, w => w.text, timeout));
         }
 
-        public void LoadText(string path, Action<LoadResult<string>> callback) {
+        public void LoadText(string path, Action<Interfaces.Utilities.LoadResult<string>> callback) {
             var www = new WWW(this.GetUrl(path));
             this.mCoroutineService.StartCoroutine(LoadCoroutine(www, callback, w => w.text));
         }
@@ -73,14 +73,14 @@ namespace RENSAREN.UnityCommons.Utilities {
         }
 
 
-        private static IEnumerator LoadCoroutine<T>(WWW www, Action<LoadResult<T>> callback, Func<WWW, T> converter) {
+        private static IEnumerator LoadCoroutine<T>(WWW www, Action<Interfaces.Utilities.LoadResult<T>> callback, Func<WWW, T> converter) {
             yield return www;
             // The converter only runs when there is no error, so a failed download never touches
             // texture, text or assetBundle.
-            callback(www.error == null ? new LoadResult<T>(converter(www)) : LoadResult<T>.CreateErrorResult(www.error));
+            callback(www.error == null ? new Interfaces.Utilities.LoadResult<T>(converter(www)) : Interfaces.Utilities.LoadResult<T>.CreateErrorResult(www.error));
         }
 
-        private static IEnumerator LoadCoroutine<T>(WWW www, Action<LoadResult<T>> callback, Func<WWW, T> converter, float timeOutDurationInSeconds) {
+        private static IEnumerator LoadCoroutine<T>(WWW www, Action<Interfaces.Utilities.LoadResult<T>> callback, Func<WWW, T> converter, float timeOutDurationInSeconds) {
             var hasTimedOut = false;
             var timer = 0.0f;
 
@@ -100,15 +100,15 @@ namespace RENSAREN.UnityCommons.Utilities {
             // On timeout the callback runs before the request is disposed, and the converter is
             // never called.
             if (hasTimedOut) {
-                callback(LoadResult<T>.CreateErrorResult(string.Format("Ran into timeout loading resource at path: {0}", www.url)));
+                callback(Interfaces.Utilities.LoadResult<T>.CreateErrorResult(string.Format("Ran into timeout loading resource at path: {0}", www.url)));
 
                 www.Dispose();
             } else {
                 if (www.isDone && (www.error == null)) {
                     var temp = converter(www);
-                    callback(new LoadResult<T>(temp));
+                    callback(new Interfaces.Utilities.LoadResult<T>(temp));
                 } else {
-                    callback(LoadResult<T>.CreateErrorResult(www.error));
+                    callback(Interfaces.Utilities.LoadResult<T>.CreateErrorResult(www.error));
                 }
             }
         }

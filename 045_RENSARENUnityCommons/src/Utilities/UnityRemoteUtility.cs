@@ -13,7 +13,7 @@ namespace RENSAREN.UnityCommons.Utilities {
     using UnityEngine;
 
     using Debug = RENSAREN.Core.Compability.Logging.Logger;
-    using RENSAREN.Core.Compability.Interfaces.Coverage;
+    using RENSAREN.Core.Compatibility.Coverage;
 
     [IgnoreForCoverage]
     public class UnityRemoteUtility : IUnityRemoteUtility {

@@ -11,7 +11,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation.Data
     /// </summary>
     public class DynamicCombinationElement : ACombinationElement
     {
-        public DynamicCombinationElement(IAttachable mesh, IVisualItemCombinationElement parent)
+        public DynamicCombinationElement(IAttachable mesh, IVisualItemCombinationElement parent = null)
         {
             Mesh = mesh;
             Parent = parent;

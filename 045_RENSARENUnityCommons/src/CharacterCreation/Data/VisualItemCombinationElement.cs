@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.Core.Ioc;
 using RENSAREN.Core.Compability.Interfaces.DataDriven;
 using RENSAREN.UnityCommons.CharacterCreation.Data;
 using RENSAREN.UnityCommons.Interfaces.CharacterCreation;

@@ -47,7 +47,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation.TextureBlendOperations
 				// A null source means the inputs are only the textures SetUp bound, so SetUp must
 				// run first.
 				Graphics.Blit( null, renderTexture, CombiningMaterial );
-				result[mType] = new TextureWrapper( renderTexture, mType, keepReference: true );
+				result[mType] = new TextureWrapper( renderTexture, mType, isRenderTexture: true );
 			}
 			else if( lhs[mType] != null )
 			{

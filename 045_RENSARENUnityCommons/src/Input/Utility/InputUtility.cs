@@ -52,11 +52,11 @@ namespace RENSAREN.UnityCommons.Input.Utility
             return UnityEngine.Input.GetMouseButtonDown(buttonIndex);
         }
 
-        public RENSAREN.Core.Compability.Interfaces.Math.Vector2D MousePosition
+        public Vector2D MousePosition
         {
             get
             {
-                return new RENSAREN.Core.Compability.Interfaces.Math.Vector2D(
+                return new Vector2D(
                     UnityEngine.Input.mousePosition.x,
                     UnityEngine.Input.mousePosition.y);
             }

@@ -59,7 +59,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
             }
         }
 
-        private bool IsSelected(Core.Compability.Interfaces.Math.IntVector2D position)
+        private bool IsSelected(IntVector2D position)
         {
             // A cell counts as selected if it is picked directly or lies inside the drag area.
             return mSelection.IsSelected(position) || mSelectionArea.IsInArea(position.X, position.Y);

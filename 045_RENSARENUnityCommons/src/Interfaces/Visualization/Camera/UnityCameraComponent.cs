@@ -1,6 +1,6 @@
 using System.Linq;
 using UnityEngine;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation;
 using RENSAREN.Core.Compability.Interfaces.Map;
 using RENSAREN.Core.Compability.Interfaces.Math;

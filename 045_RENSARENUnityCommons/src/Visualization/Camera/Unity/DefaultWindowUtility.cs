@@ -1,4 +1,4 @@
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity;
 using UnityEngine;
