@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion.EvaluatedPathPosition;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion.EvaluatedPathPosition;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.Animation

@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using RENSAREN.Core.Compatibility.DI;
 using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.Input.Glyphs;
 using RENSAREN.UnityCommons.ScriptableObjects;

@@ -1,4 +1,3 @@
-using RENSAREN.Core.Compatibility.Assets;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Dalvevio.Core.Compatibility.Utilities;
 using RENSAREN.Core.Compatibility.Logging;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 

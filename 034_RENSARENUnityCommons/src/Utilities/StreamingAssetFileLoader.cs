@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Networking;
-using Dalvevio.Core.Compatibility.Utilities;
 using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.UnityCommons.Wrapper;
 using RENSAREN.Core.Compatibility.Logging;

@@ -1,4 +1,3 @@
-using Dalvevio.Unity.Logging;
 using Dalvevio.Unity.Timelines.Interfaces.Debugging;
 
 using RENSAREN.UnityCommons.Animation;

@@ -2,8 +2,6 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RootMotion.FinalIK;
 using RENSAREN.UnityCommons.Effects;
-using RENSAREN.UnityCommons.Entity;
-using RENSAREN.UnityCommons.EntityAttachments.Controller;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
 

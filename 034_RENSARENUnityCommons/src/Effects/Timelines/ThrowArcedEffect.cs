@@ -1,10 +1,7 @@
 using System;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using RENSAREN.Core.Compatibility.Math;
-using Dalvevio.Core.Unity.Audio;
-using Dalvevio.Core.Unity.Extensions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.ObjectsAndProperties;
 using Dalvevio.Unity.Timelines;
 
 using RENSAREN.UnityCommons.Animation;

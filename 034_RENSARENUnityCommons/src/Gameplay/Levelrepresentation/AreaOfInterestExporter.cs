@@ -3,7 +3,6 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using RENSAREN.Core.Compatibility.Coverage;
-using RENSAREN.Core.Compatibility.Extensions;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Serialization;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export;

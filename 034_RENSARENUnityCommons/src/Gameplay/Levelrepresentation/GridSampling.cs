@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Unity;
 using Dalvevio.Core.Unity.Interfaces.AI;
-using Dalvevio.RENSAREN.ClientServerCommons.AI;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects;

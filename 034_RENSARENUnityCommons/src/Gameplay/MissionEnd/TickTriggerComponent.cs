@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Components;
 using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export;
 using UnityEngine;

@@ -5,7 +5,6 @@ using RENSAREN.UnityCommons.ScriptableObjects;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;

@@ -2,7 +2,6 @@ using System;
 using RENSAREN.UnityCommons.Input.Utility;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;

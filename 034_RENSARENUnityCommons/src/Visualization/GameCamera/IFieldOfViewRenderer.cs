@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using RENSAREN.Core.Compatibility.Assets;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Collision;
 using UnityEngine;
 
 namespace RENSAREN.UnityCommons.Visualization.Utilities

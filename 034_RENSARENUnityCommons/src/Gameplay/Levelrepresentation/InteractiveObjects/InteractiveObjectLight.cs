@@ -3,7 +3,6 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
-using Dalvevio.RENSAREN.ServerClientCommons.Utilities;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Serialization;
 using RENSAREN.Core.Compatibility.Utilities;

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation;
-using RENSAREN.Core.Compability.Interfaces.Map;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem;
