@@ -48,13 +48,15 @@ using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.UnityWeb;
 using GameLogic;
-using Lang = Dalvevio.DataMining.Interfaces.Lang;
 using Dalvevio.Core.Compatibility.Diagnostic;
 using RENSAREN.ServerClientCommons.DynamicWindows;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.Client.Interfaces.Instrumentations;
 using RENSAREN.Client.Interfaces.Shop;
 using RENSAREN.Client.Interfaces.Gameworld.TutorialStateSync;
+using IMissionController = RENSAREN.Client.Interfaces.Mission.IMissionController;
+using IRuntimePlatform = RENSAREN.Client.Interfaces.RuntimePlatforms.IRuntimePlatform;
+using IUserInterfaceElementFactory = RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory;
 
 namespace RENSAREN.Client
 {

@@ -26,6 +26,7 @@ using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.Core.Compability.Time;
 using UnityEngine;
 using Timing = RENSAREN.Core.Compability.Timing;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
 
 namespace RENSAREN.Client
 {

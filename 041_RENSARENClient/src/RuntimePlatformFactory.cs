@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.RuntimePlatforms;
 using RENSAREN.Client.RuntimePlatforms;
 using RENSAREN.UnityCommons.Interfaces;
 using RENSAREN.UnityCommons.Utilities;
+using IRuntimePlatform = RENSAREN.Client.Interfaces.RuntimePlatforms.IRuntimePlatform;
 
 namespace RENSAREN.Client
 {

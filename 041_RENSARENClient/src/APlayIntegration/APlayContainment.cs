@@ -1,17 +1,11 @@
 using System;
 
 using PrilaVik.Generated.Intern.Client;
-using PrilaVik.Generated.Intern.Common;
 
 using RENSAREN.Client.APlayIntegration.Adapter;
 using RENSAREN.Client.Interfaces.APlayLibraries;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Metagameplay;
-using RENSAREN.ClientServer.Common.Messages;
-using RENSAREN.Core.RuntimeBindings;
-using RENSAREN.ServerClientCommons.Codecs.MTO.Shop;
-using RENSAREN.ServerClientCommons.Codecs.Renaming;
-using RENSAREN.ServerClientCommons.Codecs.Renaming.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 
 using Dalvevio.Core.Compatibility;
@@ -53,7 +47,7 @@ namespace RENSAREN.Client.APlayIntegration
 		{
 			UserCredentials userCredentials = new UserCredentials (metaGameplayCommunicationObject.AccountHash);
 
-			mMetaGameplayCommunicationAdapter.Init (metaGameplayCommunicationObject, metaGameplayData, new TimeProvider(), userCredentials);	
+			mMetaGameplayCommunicationAdapter.Init (metaGameplayCommunicationObject, metaGameplayData, new Dalvevio.Core.Compatibility.TimeProvider(), userCredentials);	
 		}
 		
 		/// <summary>

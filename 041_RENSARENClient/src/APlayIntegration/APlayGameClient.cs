@@ -3,7 +3,6 @@ using System;
 using JalroRix;
 using JalroRix.Networking;
 using JalroRix.Networking.Polling;
-using TormeTo.Instrumentation;
 using TormeTo.Logging;
 
 using RENSAREN.Client.Interfaces.APlayIntegration;

@@ -33,38 +33,34 @@ namespace RENSAREN.Client.APlayIntegration {
     }
 
     /// <summary>
-    /// Maps each framework level to a game log level; APERROR goes to Info, not Error. A level not
-    /// listed is dropped without a trace.
+    /// Maps each framework level to a game log level; notice goes to Info. A level not listed
+    /// (trace) is dropped without a trace.
     /// </summary>
     public void LogEvent(LogLevel level, string txt, string namespaceName)
     {
       switch (level)
       {
-        case LogLevel.APERROR:
-          AddMessage(Logger.Info, LogMessage.Create("{0}: {1}", level, txt));
-          break;
-
-        case LogLevel.APEVENT:
+        case LogLevel.LEVEL_DEBUG:
           AddMessage(Logger.Debug, LogMessage.Create("{0}: {1}", level, txt));
           break;
 
-        case LogLevel.APINFO:
+        case LogLevel.LEVEL_INFO:
           AddMessage(Logger.Info, LogMessage.Create("{0}: {1}", level, txt));
           break;
 
-        case LogLevel.APLogLevelConst:
+        case LogLevel.LEVEL_NOTICE:
           AddMessage(Logger.Info, LogMessage.Create("{0}: {1}", level, txt));
           break;
 
-        case LogLevel.APWARNING:
+        case LogLevel.LEVEL_WARNING:
           AddMessage(Logger.Warning, LogMessage.Create("{0}: {1}", level, txt));
           break;
 
-        case LogLevel.APCONNECTIONERROR:
+        case LogLevel.LEVEL_ERROR:
           AddMessage(Logger.Error, LogMessage.Create("{0}: {1}", level, txt));
           break;
 
-        case LogLevel.APREQUESTSERVERERROR:
+        case LogLevel.LEVEL_FATAL:
           AddMessage(Logger.Error, LogMessage.Create("{0}: {1}", level, txt));
           break;
       }

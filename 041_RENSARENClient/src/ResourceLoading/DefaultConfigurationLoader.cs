@@ -7,7 +7,6 @@ using RENSAREN.Core.Compability;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Utilities;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
-using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
 
 namespace RENSAREN.Client.ResourceLoading
@@ -15,7 +14,7 @@ namespace RENSAREN.Client.ResourceLoading
     /// <summary>
     /// Default config loader loading the <see cref="BaseConfiguration"/> class from an XML file.
     /// </summary>
-    public class DefaultConfigurationLoader : IConfigurationLoader
+    public class DefaultConfigurationLoader : Interfaces.ResourceLoading.IConfigurationLoader
     {
         private readonly string mConfigFilePath;
         private readonly IFileLoader mConfigLoader;

@@ -47,6 +47,10 @@ using UnityEngine;
 using Dalvevio.Unity;
 using Dalvevio.Unity.ExternalServices.FBProvider;
 using Dalvevio.AccountSystem.Client;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms {
 	/// <summary>
@@ -54,7 +58,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 	/// LocalizationLoader, OpenRateTheGameDialogue or a login session callback, since they read
 	/// mBaseConfiguration or mAndroidStore.
 	/// </summary>
-	public class AndroidPlatform : IRuntimePlatform {
+	public class AndroidPlatform : Interfaces.RuntimePlatforms.IRuntimePlatform {
 		private readonly ICoroutineService mCoroutineService;
 		private readonly IAPlayContainment mAPlayContainment;
 		private readonly IRemoteFileLoader mRemoteFileLoader;
@@ -116,7 +120,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 		/// A new chooser and loader are built on every read; localization files are read from the
 		/// "localization" folder under streaming assets.
 		/// </summary>
-		public ILocalizationLoader LocalizationLoader {
+		public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader {
 			get {
 				MobileLocalizationChooser mobileLocalizationChooser =
 					new MobileLocalizationChooser(mBaseConfiguration.DefaultLanguage);

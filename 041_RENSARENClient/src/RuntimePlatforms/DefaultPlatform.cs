@@ -27,7 +27,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 	/// action throws NotImplementedException, so callers must not use this platform for real
 	/// startup.
 	/// </summary>
-	public class DefaultPlatform : IRuntimePlatform
+	public class DefaultPlatform : Interfaces.RuntimePlatforms.IRuntimePlatform
 	{
 		/// <summary>
 		/// Rating dialogue is off, so OpenRateTheGameDialogue should never be called here.
@@ -45,7 +45,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 		/// <summary>
 		/// Never assigned, so this stays null.
 		/// </summary>
-		public ILocalizationLoader LocalizationLoader
+		public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader
 		{
 			get; private set;
 		}

@@ -42,13 +42,17 @@ using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.UI.UIAnchor;
 using UnityEngine;
 using ILogger = RENSAREN.Core.Compability.Logging.ILogger;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 namespace RENSAREN.Client.RuntimePlatforms
 {
 	/// <summary>
 	/// iOS implementation of the runtime platform: it builds the mobile input, camera, drag and
 	/// loader objects, and several members read the configuration passed to OnConfigurationLoaded.
 	/// </summary>
-	public class IOSPlatform : IRuntimePlatform
+	public class IOSPlatform : Interfaces.RuntimePlatforms.IRuntimePlatform
 	{
 		private readonly ICoroutineService mCoroutineService;
 
@@ -115,7 +119,7 @@ return true;
 		/// <summary>
 		/// Each access builds a new chooser and loader; nothing is cached here.
 		/// </summary>
-		public ILocalizationLoader LocalizationLoader
+		public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader
 		{
 			get
 			{

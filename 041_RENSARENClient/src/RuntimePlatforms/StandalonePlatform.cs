@@ -42,6 +42,10 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity;
 using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Visualization.Camera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {
@@ -49,7 +53,7 @@ namespace RENSAREN.Client.RuntimePlatforms
     /// Desktop runtime platform: reads localization and assets from StreamingAssets, never caches
     /// asset bundles, and only adds Steam purchases when the configured platform maps to Steam.
     /// </summary>
-    public class StandalonePlatform : IRuntimePlatform
+    public class StandalonePlatform : Interfaces.RuntimePlatforms.IRuntimePlatform
     {
         private readonly ICoroutineService mCoroutineService;
         private readonly string mRemoteFileLoaderBaseUrl;
@@ -82,7 +86,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// Builds a new loader on each read; callers should keep the result rather than read the
         /// property repeatedly.
         /// </summary>
-        public ILocalizationLoader LocalizationLoader
+        public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader
         {
             get
             {

@@ -40,6 +40,10 @@ using UnityEngine;
 using AccountSystemServiceAdapter = RENSAREN.Client.AccountSystem.AccountSystemServiceAdapter;
 using DefaultMousePositionTracker = RENSAREN.Client.UserInterface.DefaultMousePositionTracker;
 using UnityPlayerPrefsDeviceIdentifier = RENSAREN.Client.AccountSystem.UnityPlayerPrefsDeviceIdentifier;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {
@@ -47,7 +51,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 	/// Editor runtime platform: not mobile, no rate dialogue, no quitting, editor purchase provider
 	/// and no push notifications.
 	/// </summary>
-	public class UnityRuntimePlatform : IRuntimePlatform
+	public class UnityRuntimePlatform : Interfaces.RuntimePlatforms.IRuntimePlatform
 	{
 		private readonly ICoroutineService mCoroutineService;
 		private readonly string mRemoteFileLoaderBaseUrl;
@@ -93,7 +97,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 
 		public bool UseAssetBundleCaching { get { return true; } }
 
-		public ILocalizationLoader LocalizationLoader
+		public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader
 		{
 			get
 			{

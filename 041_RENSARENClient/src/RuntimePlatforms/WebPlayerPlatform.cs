@@ -44,6 +44,10 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity;
 using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Visualization.Camera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {
@@ -52,7 +56,7 @@ namespace RENSAREN.Client.RuntimePlatforms
     /// localization and streaming assets from local paths and loads configuration and levels
     /// through remote loaders.
     /// </summary>
-    public class WebPlayerPlatform : IRuntimePlatform
+    public class WebPlayerPlatform : Interfaces.RuntimePlatforms.IRuntimePlatform
     {
         #region Private variables
 

@@ -9,7 +9,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   /// All behaviour comes from the generated skeleton; this type exists so the client can be given a
   /// concrete class.
   /// </summary>
-  public class AccountCommunicationObject : AccountCommunicationObjectSkeleton
+  public class AccountCommunicationObject : AccountCommunicationObjectSkeleton, IAccountCommunicationObject
   {
   }
 }

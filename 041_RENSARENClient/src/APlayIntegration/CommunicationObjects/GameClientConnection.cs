@@ -20,7 +20,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   /// <summary>
   /// Receives login, heartbeat and time-sync callbacks from the server and sends heartbeats back.
   /// </summary>
-  public class GameClientConnection : GameClientConnectionSkeleton, IHeartBeatCommunicator
+  public class GameClientConnection : GameClientConnectionSkeleton, IGameClientConnection
   {
     private readonly IAPlayContainment mAPlayContainment;
     private readonly IInstrumentation mInstrumentation;

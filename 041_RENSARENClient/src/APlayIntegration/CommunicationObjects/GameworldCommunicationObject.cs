@@ -7,6 +7,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   using RENSAREN.Core.Compability.Interfaces.Math;
 
   using PrilaVik.Generated.Intern.Client;
+  using SeedPackage = RENSAREN.Client.Interfaces.APlayLibraries.SeedPackage;
 
   public class GameworldCommunicationObject : GameworldCommunicationObjectSkeleton
   {

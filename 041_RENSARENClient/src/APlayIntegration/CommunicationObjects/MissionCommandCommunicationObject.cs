@@ -5,7 +5,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects
 	/// <summary>
 	/// All behaviour comes from the skeleton base class.
 	/// </summary>
-	public class MissionCommandCommunicationObject : MissionCommandCommunicationObjectSkeleton
+	public class MissionCommandCommunicationObject : MissionCommandCommunicationObjectSkeleton, IMissionCommandCommunicationObject
 	{
 	}
 }
