@@ -3,48 +3,19 @@ using TormeTo.Logging;
 using PrilaVik.Generated.Intern;
 using System;
 using RENSAREN.Client.Interfaces.AccountSystem;
-using RENSAREN.Client.Interfaces.AccountCommunication;
-using RENSAREN.Client.Interfaces.Api;
-using RENSAREN.Client.Interfaces.Chat;
-using RENSAREN.Client.Interfaces.CharGeneration;
-using RENSAREN.Client.Interfaces.Common;
-using RENSAREN.Client.Interfaces.ConfigurationItems;
-using RENSAREN.Client.Interfaces.EntityCommon;
-using RENSAREN.Client.Interfaces.EntityControl;
-using RENSAREN.Client.Interfaces.EntityMovement;
-using RENSAREN.Client.Interfaces.EntityStates;
-using RENSAREN.Client.Interfaces.FriendSystem;
-using RENSAREN.Client.Interfaces.FriendVisibility;
-using RENSAREN.Client.Interfaces.Group;
-using RENSAREN.Client.Interfaces.HunterSkills;
-using RENSAREN.Client.Interfaces.Inventory;
-using RENSAREN.Client.Interfaces.Item;
-using RENSAREN.Client.Interfaces.ItemUsage;
-using RENSAREN.Client.Interfaces.Locations;
-using RENSAREN.Client.Interfaces.Matchmaking;
 using RENSAREN.Client.Interfaces.Movement;
-using RENSAREN.Client.Interfaces.Npc;
-using RENSAREN.Client.Interfaces.Party;
-using RENSAREN.Client.Interfaces.PlayerStatus;
-using RENSAREN.Client.Interfaces.Quest;
-using RENSAREN.Client.Interfaces.Shop;
-using RENSAREN.Client.Interfaces.Skills;
-using RENSAREN.Client.Interfaces.Spawn;
-using RENSAREN.Client.Interfaces.TradeGroup;
-using RENSAREN.Client.Interfaces.UseItem;
 using PrilaVik.Generated.Intern.Client;
-using RENSAREN.Client.Interfaces.ChatAndFriends;
 namespace RENSAREN.Client.Interfaces.APlayLibraries {
     /// <summary>
     /// Adapts the internal account object enumerator to the public interface type; every call
     /// forwards to the wrapped enumerator, which this object owns and disposes.
     /// </summary>
-    public class AccountCommunicationObjectListEnumerator : System.Collections.Generic.IEnumerator<RENSAREN.Client.Interfaces.AccountCommunication.IAccountCommunicationObject> {
+    public class AccountCommunicationObjectListEnumerator : System.Collections.Generic.IEnumerator<RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject> {
         private System.Collections.Generic.IEnumerator<PrilaVik.Generated.Intern.Client.__AccountCommunicationObject> intern = null;
         public AccountCommunicationObjectListEnumerator(System.Collections.Generic.IEnumerator<PrilaVik.Generated.Intern.Client.__AccountCommunicationObject> intern) {
             this.intern = intern;
         }
-        public RENSAREN.Client.Interfaces.AccountCommunication.IAccountCommunicationObject Current {
+        public RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject Current {
             get {
                 // The "as" cast plus "?." yields null rather than throwing when the inner element
                 // is null, so callers may see null entries while enumerating.

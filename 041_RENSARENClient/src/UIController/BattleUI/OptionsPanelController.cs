@@ -3,9 +3,6 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using JAN.Common;
-using JAN.JANUnity.Audio;
-using Prime31;
 using RENSAREN.Client.Audio;
 using RENSAREN.Client.Savegames;
 using RENSAREN.Client.UIController.Misc;
@@ -39,8 +36,6 @@ using RENSAREN.UnityCommons.Input.Unity;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using Dalvevio.Util;
-using JAN.Common.Input;
-using JAN.NglExtension.Extensions.NglExtensions;
 using RENSAREN.Client.Multiplayer;
 using RENSAREN.Client.UIController.BattleUI.Modules;
 using RENSAREN.Client.UIController.MenuUI;

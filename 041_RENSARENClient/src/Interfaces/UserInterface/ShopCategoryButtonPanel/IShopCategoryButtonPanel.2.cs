@@ -4,16 +4,8 @@ using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client.Interfaces.UserInterface.ShopCategoryButtonPanel
 {
-    public interface IShopCategoryButtonPanel : IUserInterfaceBase, IValidProvider
+    public partial interface IShopCategoryButtonPanel : IUserInterfaceBase, IValidProvider
     {
-        /// <summary>
-        /// Checkbox so that categories can show a selected state.
-        /// </summary>
-        ILogicCheckbox ToggleButton { get; }
-
-        /// <summary>
-        /// icon names the sprite or texture to show.
-        /// </summary>
-        void SetData(string icon, IUpdateDispatcher updateDispatcher);
+        // ToggleButton and SetData(icon, updateDispatcher) are declared in the generated part.
     }
 }

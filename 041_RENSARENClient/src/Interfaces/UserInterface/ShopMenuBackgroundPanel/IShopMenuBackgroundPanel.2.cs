@@ -4,11 +4,8 @@ using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client.Interfaces.UserInterface.ShopMenuBackgroundPanel
 {
-    public interface IShopMenuBackgroundPanel : IUserInterfaceBase, IValidProvider
+    public partial interface IShopMenuBackgroundPanel : IUserInterfaceBase, IValidProvider
     {
-        /// <summary>
-        /// Takes only an update dispatcher.
-        /// </summary>
-        void SetData(IUpdateDispatcher updateDispatcher);
+        // SetData(updateDispatcher) is declared in the generated part.
     }
 }
