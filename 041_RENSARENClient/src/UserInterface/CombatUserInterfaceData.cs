@@ -1,5 +1,3 @@
-using RENSAREN.Client.Connection;
-using RENSAREN.Client.Implementation.Mission.Player;
 using RENSAREN.Client.Interfaces.ClientConnectionState;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.Mission.Player;
@@ -7,12 +5,9 @@ using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.UserInterface.CombatUI;
-using RENSAREN.Client.UserInterface.CombatUI.MemberPool;
-using RENSAREN.Client.UserInterface.MetaUI.MainMenu;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.MatchSessions;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Shop.Shared;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;

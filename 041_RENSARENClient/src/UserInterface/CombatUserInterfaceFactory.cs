@@ -10,7 +10,6 @@ using RENSAREN.Client.UserInterface.CombatUI;
 using RENSAREN.Client.UserInterface.ShellActivationScene;
 using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
-using RENSAREN.Client.UserInterface.ViewModels.Reward;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using Dalvevio.Shop.Shared;

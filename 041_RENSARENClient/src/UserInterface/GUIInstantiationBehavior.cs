@@ -1,7 +1,6 @@
 namespace RENSAREN.Client.UserInterface {
     using UnityEngine;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-    using Dalvevio.Unity.NGUI.UI;
     using Dalvevio.Unity.NGUI.Internal;
 
     /// <summary>

@@ -3,26 +3,19 @@ namespace RENSAREN.Client.UserInterface.AchievementMissingDialogPanel
     using global::Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 
     using UnityEngine;
-    using Dalvevio.Unity.Implementations.Adaptions.CreationServices;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using global::Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 
     using RENSAREN;
     using RENSAREN.Client;
-    using RENSAREN.Client.Implementations.Events.UI;
-    using RENSAREN.Client.Implementations.Events.UI.Events;
     using RENSAREN.Client.UserInterface;
     using RENSAREN.Client.UserInterface.Animations;
-    using RENSAREN.Client.UserInterface.DataBinding;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.AchievementMissingDialogPanel;
-    using RENSAREN.Client.Interfaces.UserInterface.DataBinding;
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Dalvevio.Unity.NGUI.DataBinding.Commands;
     using Dalvevio.Unity.LocalizationManagment;
-    using Dalvevio.Unity.NGUI.DataBinding.Expressions;
 
     /// <summary>
     /// Code-side mirror of the dialog's prefab: each element is bound by its hierarchy path under

@@ -1,11 +1,9 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using System.Collections.Generic;
-using UnityCommons;
-using RENSAREN.Client.Interfaces.UserInterface.AchievementMissingDialogScene;
-using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL3;
+using RENSAREN.Client.UserInterface.AchievementMissingDialogScene;
+using RENSAREN.Client.UserInterface.BlackScreenPanelL3;
 using RENSAREN.Client.Interfaces.UserInterface.AchievementMissingDialogPanel;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.UserInterface;

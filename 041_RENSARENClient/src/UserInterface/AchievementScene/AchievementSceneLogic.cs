@@ -1,9 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using System.Collections.Generic;
-using UnityCommons;
 using RENSAREN.Client.Interfaces.UserInterface.AchievementScene;
 using RENSAREN.Client.Interfaces.UserInterface.AchievementWindowPanel;
 using RENSAREN.Client.Interfaces.UserInterface.AchievementUnlockWindowPanel;

@@ -1,12 +1,9 @@
-using Dalvevio.Unity.Compatibility;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.ComposedProperty;
 using JetBrains.Annotations;
-using RENSAREN.Client.Extensions.Settings.Assets;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ActiveCharacterPanel;

@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Unity.Compatibility;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

@@ -5,7 +5,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.Interfaces.UserInterface.BackgroundDraggerPanel;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CasualLauncherDialogPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CasualLauncherScene;
@@ -23,7 +22,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using UnityEngine;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 namespace RENSAREN.Client.UserInterface.CasualLauncherScene
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;

@@ -1,15 +1,11 @@
-using AssetBundleLib;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements.Loader;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ChampionNamePanel;
-using RENSAREN.Client.Internationalization;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;

@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements.Loader;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ChampionNamePanel;
-using RENSAREN.Client.Interfaces.UserInterface.ChampionNameScene;
+using RENSAREN.Client.UserInterface.ChampionNameScene;
 using RENSAREN.Client.UserInterface.ChampionNamePanel;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using UnityEngine;

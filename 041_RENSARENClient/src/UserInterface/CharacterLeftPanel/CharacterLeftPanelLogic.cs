@@ -1,21 +1,12 @@
-using AssetBundleLib;
-using Dalvevio.Unity.DataMining;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements.Loader;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.Implementations.Asset;
-using RENSAREN.Client.Implementations.OAM.UserInterface;
-using RENSAREN.Client.Interfaces.Asset;
-using RENSAREN.Client.Interfaces.OAM.UserInterface.AnimationManager;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel;
-using RENSAREN.Client.Internationalization;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 

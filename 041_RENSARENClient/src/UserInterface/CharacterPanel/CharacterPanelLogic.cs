@@ -1,8 +1,7 @@
 namespace RENSAREN.Client.UserInterface.CharacterPanel
 {
-	using RENSAREN.Client.Config;
 	using RENSAREN.Client.Interfaces.UserInterface;
-	using RENSAREN.Client.Interfaces.UserInterface.CharacterPanel;
+	using RENSAREN.Client.UserInterface.CharacterPanel;
 	using RENSAREN.Client.Interfaces.ViewModels;
 	using RENSAREN.Client.UserInterface;
 	using RENSAREN.Client.UserInterface.Animations;
@@ -14,9 +13,6 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 	using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 	using Dalvevio.Unity.LocalizationManagment;
 	using Dalvevio.Unity.NGUI.DataBinding;
-	using Dalvevio.Unity.Utilities.DataBinding;
-	using Dalvevio.Unity.Utilities.DataStorage;
-	using Dalvevio.Unity.UserInterface.Animations;
 
 	using System;
 	using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.CharacterSelectionUI

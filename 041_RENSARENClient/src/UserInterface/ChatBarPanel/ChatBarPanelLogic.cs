@@ -8,7 +8,6 @@ namespace RENSAREN.Client.UserInterface.ChatBarPanel
    using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
    using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
    using Dalvevio.Unity.NGUI.DataBinding;
-   using Interfaces.Definitions;
    using Interfaces.UserInterface.ChatBarPanel;
    using Interfaces.UserInterface.ChatScene;
    using Interfaces.UserInterface;

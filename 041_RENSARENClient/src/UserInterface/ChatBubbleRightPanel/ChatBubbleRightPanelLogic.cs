@@ -3,7 +3,6 @@ namespace RENSAREN.Client.UserInterface.ChatBubbleRightPanel
     using System.Collections.Generic;
 
     using Dalvevio.Core.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
@@ -12,7 +11,6 @@ namespace RENSAREN.Client.UserInterface.ChatBubbleRightPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using Dalvevio.Unity.Timelines.Interfaces;
-    using Dalvevio.UnityWeb;
     using global::RENSAREN.Client.UserInterface.Animations;
     using global::RENSAREN.Client.UserInterface.Utilities;
     using global::RENSAREN.Client.Utilities.UnityWeb;

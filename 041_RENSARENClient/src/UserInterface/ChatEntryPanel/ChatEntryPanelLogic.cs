@@ -6,7 +6,6 @@ namespace RENSAREN.Client.UserInterface.ChatEntryPanel
    using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
    using Dalvevio.Unity.NGUI.DataBinding;
    using Interfaces.Configuration;
-   using Interfaces.UserInterface.ChatEntryPanel;
    using Interfaces.UserInterface;
    using UnityEngine;
    using Utilities;

@@ -11,7 +11,6 @@ namespace RENSAREN.Client.UserInterface.ChatWindowPanel
 	using RENSAREN.Client.UserInterface.Animations;
 	using RENSAREN.Core.Compability.Logging;
 	using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-	using RENSAREN.Client.UserInterface.Utilities.Sprites;	
 
 	/// <summary>
 	/// Chat panel with a player count, a text input and a send button whose enabled state follows

@@ -4,7 +4,6 @@ namespace RENSAREN.Client.UserInterface.CloseButtonPanel
     using System.Collections.Generic;
 
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -12,7 +11,6 @@ namespace RENSAREN.Client.UserInterface.CloseButtonPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using Dalvevio.Unity.Timelines.Interfaces;
-    using Dalvevio.UnityWeb;
     using global::RENSAREN.Client.UserInterface.Animations;
     using global::RENSAREN.Client.Utilities.UnityWeb;
 

@@ -1,10 +1,8 @@
-using Dalvevio.GameLogic.Utilities.ExtensionMethods.Promises;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 
 namespace RENSAREN.Client.UserInterface.CombatChatButtonPanel
 {
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;

@@ -3,7 +3,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatContentButtonPanel
     using System.Collections.Generic;
 
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;

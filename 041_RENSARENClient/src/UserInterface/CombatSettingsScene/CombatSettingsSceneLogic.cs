@@ -1,19 +1,12 @@
 using System.Collections.Generic;
-using Dalvevio.Unity.Implementations.BaseTypes.NGUI;
-using Dalvevio.Unity.Implementations.Wrapper.NGUI.Internal;
-using Dalvevio.Unity.Implementations.Wrapper.NGUI.UI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
-using Dalvevio.Unity.Timelines.Interfaces.Durations;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using RENSAREN.Client.Interfaces.UserInterface.CombatSettingsScene;
-using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayBlackScreenPanel;
+using RENSAREN.Client.UserInterface.CombatSettingsScene;
 using RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel;
-using RENSAREN.Client.Interfaces.UserInterface.CombatSettingsDialogPanel;
 using RENSAREN.Client.UserInterface.CombatSettingsDialogPanel;
 
 namespace RENSAREN.Client.UserInterface.CombatSettingsScene

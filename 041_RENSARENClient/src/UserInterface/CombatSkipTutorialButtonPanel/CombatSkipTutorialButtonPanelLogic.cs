@@ -2,7 +2,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.Binder;
 using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.CombatSkipTutorialButtonPanel;

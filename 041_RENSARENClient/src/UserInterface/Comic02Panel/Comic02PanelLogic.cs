@@ -8,7 +8,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.Comic02Panel;
-using RENSAREN.Client.Interfaces.Sound.HelperClasses;
 using RENSAREN.Client.UserInterface.Utilities;
 
 #endregion
@@ -19,7 +18,6 @@ using UnityEngine;
 using RENSAREN.Client.UserInterface.Animations;
 using System.Collections.Generic;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
-using RENSAREN.Client.Interfaces.Sound;
 using System.Linq;
 #endregion
 

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.Interfaces.UserInterface.ConsoleButtonUI;
+using RENSAREN.Client.UserInterface.ConsoleButtonUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.NGUI.UI.PanelControll.PlacementResolve;
 using UnityEngine;
 namespace RENSAREN.Client.UserInterface.ConsoleButtonUI
 {

@@ -1,6 +1,5 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using RENSAREN.Client.Interfaces.UserInterface.ContentMainGoalRewardPanel;
 using RENSAREN.Client.UserInterface.Utilities;

@@ -12,7 +12,6 @@ using RENSAREN.Client.Interfaces.UserInterface.ContentParadePanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.UserInterface.Animations;
-using RENSAREN.Client.UserInterface.Panels;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;

@@ -1,15 +1,12 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.LogicConnection.StandaloneUI;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Timelines.Interfaces;
-using Dalvevio.Unity.Timelines.Interfaces.Timeline;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CharacterRightPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ChatBubbleLeftPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ChatBubbleRightPanel;
-using RENSAREN.Client.Interfaces.UserInterface.Conversation01Scene;
+using RENSAREN.Client.UserInterface.Conversation01Scene;
 using RENSAREN.Client.Interfaces.UserInterface.ConversationButtonPanel;
 using RENSAREN.Client.UserInterface.ConversationButtonPanel;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
@@ -19,7 +16,6 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 	using Dalvevio.Unity.Interfaces.Wrapper;
 	using Dalvevio.Unity.NGUI.DataBinding;
 	using Dalvevio.Unity.NGUI.Internal;
-	using Dalvevio.Unity.NGUI.UI;
 	using RENSAREN.Core.Compability.Interfaces.Trigger;
 	using System;
 	using System.Collections.Generic;

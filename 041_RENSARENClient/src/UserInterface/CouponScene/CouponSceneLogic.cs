@@ -1,33 +1,14 @@
 using System.Collections.Generic;
-using AErenaCommons;
 
-using Dalvevio.AccountSystem.Interfaces.Data;
-using Dalvevio.Core.AccountSystem.Operations;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.UserInterface.Scenes.Login;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
-using Dalvevio.DataMining.Interfaces.Features;
-using Dalvevio.DataMining.Interfaces.Features.DisplayItem;
-using Dalvevio.DataMining.Interfaces.Items;
-using Dalvevio.Shop.Clients.Game.ShopOperation;
 using RENSAREN.Client.Interfaces.UserInterface;
 using UnityEngine;
 
-using Dalvevio.Unity.NGUI.UI.Animation;
-using Dalvevio.Core.Unity.Implementations.Components;
-using Dalvevio.Unity.Core;
-using Dalvevio.Unity.Extensions;
-using Dalvevio.Client;
-using AErena.Logic.AssetBundle;
-using AErena.Logic;
-using AErena.Logic.Reference;
-using AErena.Dalvevio.Interfaces.Communication;
-using Dalvevio.Client.Interfaces;
 using RENSAREN.Client.Interfaces.UserInterface.CouponScene;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CouponDialogPanel;

@@ -7,7 +7,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.DailyQuestDialogScene;
@@ -19,7 +18,6 @@ using RENSAREN.Client.UserInterface.DailyQuestEntryPanel;
 using RENSAREN.Client.UserInterface.DailyQuestEntryTitlePanel;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
-using Utilities;
 
 namespace RENSAREN.Client.UserInterface.DailyQuestDialogScene
 {

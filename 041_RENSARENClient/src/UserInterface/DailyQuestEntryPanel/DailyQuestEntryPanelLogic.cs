@@ -15,7 +15,6 @@ namespace RENSAREN.Client.UserInterface.DailyQuestEntryPanel
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.DailyQuests;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
     using RENSAREN.Client.UserInterface.Animations;
-    using RENSAREN.Client.UserInterface.Observables;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
     using RENSAREN.Client.UserInterface.Utilities;
 

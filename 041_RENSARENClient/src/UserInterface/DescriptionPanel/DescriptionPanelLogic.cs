@@ -13,10 +13,6 @@ using RENSAREN.Client.UserInterface.Utilities;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.LocalizationManagment;
-using RENSAREN.Client.Interfaces.Mission.Spells;
-using RENSAREN.Client.Interfaces.ViewModels.Spells;
-using RENSAREN.Client.Mission.Spells;
-using RENSAREN.Client.UserInterface.TooltipAnchorRepository;
 
 namespace RENSAREN.Client.UserInterface.DescriptionPanel
 {

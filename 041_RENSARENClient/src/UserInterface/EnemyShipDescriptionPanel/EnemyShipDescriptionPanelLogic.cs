@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Events;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.LocalizationManagment;
 using UnityEngine;

@@ -1,20 +1,14 @@
 using System.Collections.Generic;
 using Dalvevio.Unity;
-using Dalvevio.Unity.abReaderDataBindings;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.LogicConnection.Strings;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.Timelines.Interfaces.GameObjectAnimator;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.EulaBackgroundDraggerPanel;
 using RENSAREN.Client.UserInterface.Animations;
-using RENSAREN.Client.UserInterface.UserInterface.ExampleScreen.Data;
 using RENSAREN.Client.UserInterface.Utilities;
-using RENSAREN.Core.Compability.Events.Pipeline;
-using RENSAREN.Core.Compability.Interfaces.Pipeline.Event;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.EulaBackgroundDraggerPanel

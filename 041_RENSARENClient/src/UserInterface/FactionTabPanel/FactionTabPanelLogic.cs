@@ -4,8 +4,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.DataBinding.Types;
-using Dalvevio.Unity.NGUI.DataBinding.Types.NamedValues;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.FactionTabPanel

@@ -1,14 +1,6 @@
-using Dalvevio.Unity.Interfaces.Logger;
-using Dalvevio.Unity.Logger;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.UserInterface;
-using Dalvevio.Unity.Interfaces.UpdateListener;
-using Dalvevio.Core.Unity.Interfaces.UpdateListener;
-using Dalvevio.Unity.NGUI.EventListenerController;
-using Dalvevio.Unity.NGUI.UI;
-using RENSAREN.Client.UserInterface.EventListenerController;
 using RENSAREN.Client.UserInterface.Animations;
-using Dalvevio.Unity.NGUI.Internal.Tweener;
 namespace RENSAREN.Client.UserInterface.FactionTrophiesBackgroundPanel {
     public partial class FactionTrophiesBackgroundPanelLogic {
         #region -= logic instances =-

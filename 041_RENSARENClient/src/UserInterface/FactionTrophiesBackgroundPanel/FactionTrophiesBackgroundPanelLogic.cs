@@ -1,8 +1,5 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.Internal.Tweener;
-using RENSAREN.Client.UserInterface.EventListenerController;
-using Dalvevio.Unity.NGUI.EventListenerController;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity.NGUI.DataBinding;
 namespace RENSAREN.Client.UserInterface.FactionTrophiesBackgroundPanel {

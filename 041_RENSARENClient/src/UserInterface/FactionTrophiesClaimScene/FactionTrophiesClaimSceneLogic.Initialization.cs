@@ -1,13 +1,6 @@
 using System.Collections.Generic;
-using Dalvevio.Unity.Interfaces.Logger;
-using Dalvevio.Unity.Logger;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.UserInterface;
-using Dalvevio.Unity.Interfaces.UpdateListener;
-using Dalvevio.Core.Unity.Interfaces.UpdateListener;
-using Dalvevio.Unity.NGUI.EventListenerController;
-using RENSAREN.Client.UserInterface.EventListenerController;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophyClaimTitlePanel;

@@ -1,10 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesClaimScene;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.Interfaces.UserInterface.ScreenManagerScene;
-using Dalvevio.Core.Compatibility.Timelines;
 using Dalvevio.GameLogic;
-using Dalvevio.ServerClientCommons.Messages;
 namespace RENSAREN.Client.UserInterface.FactionTrophiesClaimScene {
     /// <summary>
     /// This file contains custom logic code.

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using RENSAREN.Client.Interfaces.Commands.Factories.MetaUICommandsFactory;
-using RENSAREN.Client.Interfaces.Commands.MetaUICommands;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesBackgroundPanel;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesScene;
@@ -21,8 +19,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
-using UnityCommons;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.FactionTrophiesScene

@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophyClaimTitlePanel;
-using RENSAREN.Client.Interfaces.UserInterface.Utilities;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;

@@ -15,7 +15,6 @@ namespace RENSAREN.Client.UserInterface.HardCurrencyScene
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.Interfaces.Wrapper;
-    using Dalvevio.Unity.NGUI.UI;
 
     using UnityEngine;
 

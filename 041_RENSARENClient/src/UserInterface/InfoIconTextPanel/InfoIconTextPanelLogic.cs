@@ -1,13 +1,10 @@
-using Dalvevio.Core.Unity.Factory.UserInterface;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.GeneratedUITypes;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using System.Collections.Generic;
 using UnityEngine;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.GeneratedUITypes;
-using RENSAREN.Client.Interfaces.UserInterface.InfoIconTextPanel;
+using RENSAREN.Client.UserInterface.InfoIconTextPanel;
 
 namespace RENSAREN.Client.UserInterface.InfoIconTextPanel
 {

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.Core.Compatibility.Promises;
-using Dalvevio.Unity.Facebook.Core.Interfaces;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
@@ -14,10 +13,8 @@ using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.UserInterface.Animations;
-using RENSAREN.Client.UserInterface.LeagueLauncherLogic;
 using RENSAREN.Client.UserInterface.LeagueProgressionPanel;
 using RENSAREN.Client.UserInterface.Utilities;
-using RENSAREN.Core.Compability.Base.Exceptions;
 using RENSAREN.Core.Compability.Interfaces.Time;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;

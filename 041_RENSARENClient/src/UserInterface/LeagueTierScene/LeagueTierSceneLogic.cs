@@ -7,11 +7,9 @@ namespace RENSAREN.Client.UserInterface.LeagueTierScene
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.Interfaces.Wrapper;
     using Dalvevio.Unity.NGUI.Internal;
-    using Dalvevio.Unity.NGUI.UI;
     using RENSAREN.Client.Interfaces.UserInterface;
-    using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL4;
     using RENSAREN.Client.Interfaces.UserInterface.LeagueTierPanel;
-    using RENSAREN.Client.Interfaces.UserInterface.LeagueTierScene;
+    using RENSAREN.Client.UserInterface.LeagueTierScene;
     using RENSAREN.Client.Interfaces.ViewModels.Leagues;
     using RENSAREN.Client.UserInterface.BlackScreenPanelL4;
     using RENSAREN.Client.UserInterface.LeagueTierPanel;

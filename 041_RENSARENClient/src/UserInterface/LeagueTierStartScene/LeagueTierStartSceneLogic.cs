@@ -3,7 +3,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using System.Collections.Generic;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 using System;
 using RENSAREN.Client.Interfaces.UserInterface.LeagueTierStartScene;

@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.UserInterface;

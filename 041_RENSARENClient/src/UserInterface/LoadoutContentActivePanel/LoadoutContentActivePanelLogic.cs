@@ -14,7 +14,6 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.LoadoutSkinsTabPanel;
-using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;

@@ -11,23 +11,15 @@ using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.LoadoutContentPanel;
 using RENSAREN.Client.UserInterface.LoadoutSlotPanel;
 using RENSAREN.Client.UserInterface.LoadoutTabPanel;
-using RENSAREN.Client.UserInterface.UIRepositories;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using UnityEngine;
-using Dalvevio.Unity.Extentions;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.Converters;
-using Dalvevio.Unity.NGUI.DataBinding.OberservableCollections;
-using Dalvevio.Unity.NGUI.DataBinding.UICallbacks;
-using Dalvevio.Unity.NGUI.DataBinding.UIWrapper;
-using Dalvevio.Unity.NGUI.DataBinding.ValidityEval;
-using Dalvevio.Core.Implementations.Observables;
 
 namespace RENSAREN.Client.UserInterface.LoadoutFramePanel
 {

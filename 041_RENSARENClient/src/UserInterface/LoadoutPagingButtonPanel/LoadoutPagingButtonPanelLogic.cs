@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.LoadoutPagingButtonPanel
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.NGUI.DataBinding;
     using Interfaces.UserInterface;
-    using Interfaces.UserInterface.LoadoutPagingButtonPanel;
     using Interfaces.UserInterface.Paging;
     using UnityEngine;
     using Utilities;

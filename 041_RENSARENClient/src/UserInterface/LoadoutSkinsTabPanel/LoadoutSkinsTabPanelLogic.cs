@@ -5,7 +5,6 @@ namespace RENSAREN.Client.UserInterface.LoadoutSkinsTabPanel
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Interfaces.UserInterface.LoadoutSkinsTabPanel;
     using Interfaces.ViewModels.MetaUI.Content;    
     using UnityEngine;
     using Utilities;

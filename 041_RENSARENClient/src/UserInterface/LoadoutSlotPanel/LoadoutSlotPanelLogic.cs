@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using Dalvevio.GameLogic.UserInterfaces.MetaUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.NGUI;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.LogicConnection.UserInterfaces.PanelManager;
-using Dalvevio.Unity.NGUI.LogicConnection.UserInterfaces.TransitionManager;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.LoadoutSlotPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
@@ -17,7 +13,6 @@ using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using UnityEngine;
-using UnityEngine.SharedInternals;
 
 namespace RENSAREN.Client.UserInterface.LoadoutSlotPanel
 {

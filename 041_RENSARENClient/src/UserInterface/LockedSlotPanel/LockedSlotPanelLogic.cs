@@ -5,11 +5,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.LogicConnection.UserInterfaces.TransitionManager;
 using RENSAREN.Client.Interfaces.UserInterface.LockedSlotPanel;
 using RENSAREN.Client.UserInterface.Animations;
 using UnityEngine;
-using UnityEngine.SharedInternals;
 
 namespace RENSAREN.Client.UserInterface.LockedSlotPanel
 {
