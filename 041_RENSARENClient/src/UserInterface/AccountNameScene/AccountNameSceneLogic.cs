@@ -4,7 +4,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface.AccountNamePanel;
-using RENSAREN.Client.UserInterface.AccountNameScene;
+using RENSAREN.Client.Interfaces.UserInterface.AccountNameScene;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.UserInterface;

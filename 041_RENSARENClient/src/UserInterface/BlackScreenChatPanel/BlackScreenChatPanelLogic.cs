@@ -1,4 +1,4 @@
-using RENSAREN.Client.UserInterface.BlackScreenChatPanel;
+using RENSAREN.Client.Interfaces.UserInterface.BlackScreenChatPanel;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.BlackScreenPanelL3;
+using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL3;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.BlackScreenPanelL3

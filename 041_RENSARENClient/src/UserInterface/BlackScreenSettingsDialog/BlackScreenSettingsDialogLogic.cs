@@ -1,7 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.BlackScreenSettingsDialog;
+using RENSAREN.Client.Interfaces.UserInterface.BlackScreenSettingsDialog;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.BlackScreenSettingsDialog

@@ -6,7 +6,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.ButtonRoundLtRPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ButtonRoundLtRPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;

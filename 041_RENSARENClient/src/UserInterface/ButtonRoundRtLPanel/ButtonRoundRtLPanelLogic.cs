@@ -5,7 +5,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.Metagameplay;
-using RENSAREN.Client.UserInterface.ButtonRoundRtLPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ButtonRoundRtLPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;

@@ -5,7 +5,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.UserInterface.CaptainPanel;
+using RENSAREN.Client.Interfaces.UserInterface.CaptainPanel;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;

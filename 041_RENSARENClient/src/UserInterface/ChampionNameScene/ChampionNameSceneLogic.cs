@@ -6,7 +6,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ChampionNamePanel;
-using RENSAREN.Client.UserInterface.ChampionNameScene;
+using RENSAREN.Client.Interfaces.UserInterface.ChampionNameScene;
 using RENSAREN.Client.UserInterface.ChampionNamePanel;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using UnityEngine;

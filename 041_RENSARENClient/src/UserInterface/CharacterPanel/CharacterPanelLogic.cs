@@ -1,7 +1,7 @@
 namespace RENSAREN.Client.UserInterface.CharacterPanel
 {
 	using RENSAREN.Client.Interfaces.UserInterface;
-	using RENSAREN.Client.UserInterface.CharacterPanel;
+	using RENSAREN.Client.Interfaces.UserInterface.CharacterPanel;
 	using RENSAREN.Client.Interfaces.ViewModels;
 	using RENSAREN.Client.UserInterface;
 	using RENSAREN.Client.UserInterface.Animations;

@@ -12,6 +12,7 @@ using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using RENSAREN.Client.UserInterface.ChatScene;
+using RENSAREN.Client.Interfaces.UserInterface.BlackScreenChatPanel;
 using RENSAREN.Client.UserInterface.BlackScreenChatPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ChatBackgroundDraggerPanel;
 using RENSAREN.Client.UserInterface.ChatBackgroundDraggerPanel;

@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using System.Collections.Generic;
 using UnityEngine;
-using RENSAREN.Client.UserInterface.CombatSettingsDialogPanel;
+using RENSAREN.Client.Interfaces.UserInterface.CombatSettingsDialogPanel;
 
 namespace RENSAREN.Client.UserInterface.CombatSettingsDialogPanel
 {

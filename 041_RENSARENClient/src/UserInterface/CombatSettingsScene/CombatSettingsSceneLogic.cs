@@ -5,8 +5,10 @@ using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using RENSAREN.Client.UserInterface.CombatSettingsScene;
+using RENSAREN.Client.Interfaces.UserInterface.CombatSettingsScene;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayBlackScreenPanel;
 using RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel;
+using RENSAREN.Client.Interfaces.UserInterface.CombatSettingsDialogPanel;
 using RENSAREN.Client.UserInterface.CombatSettingsDialogPanel;
 
 namespace RENSAREN.Client.UserInterface.CombatSettingsScene

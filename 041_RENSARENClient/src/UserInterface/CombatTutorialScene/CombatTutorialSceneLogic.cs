@@ -5,9 +5,10 @@ using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using RENSAREN.Client.UserInterface.CombatTutorialScene;
+using RENSAREN.Client.Interfaces.UserInterface.CombatTutorialScene;
 using RENSAREN.Client.Interfaces.UserInterface.CombatTutorialWindowPanel;
 using RENSAREN.Client.UserInterface.CombatTutorialWindowPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayBlackScreenPanel;
 using RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
 

@@ -28,6 +28,7 @@ using RENSAREN.Client.Interfaces.UserInterface.OwnNamePanel;
 using RENSAREN.Client.Interfaces.UserInterface.OwnShipPanel;
 using RENSAREN.Client.Interfaces.UserInterface.SettingsButtonPanel;
 using RENSAREN.Client.Interfaces.UserInterface.SkillButtonPanel;
+using RENSAREN.Client.Interfaces.UserInterface.SpawnPanel;
 using RENSAREN.Client.Interfaces.UserInterface.TurnTimerPanel;
 using RENSAREN.Client.Interfaces.UserInterface.LoadoutContentInfoPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CombatSkipTutorialButtonPanel;

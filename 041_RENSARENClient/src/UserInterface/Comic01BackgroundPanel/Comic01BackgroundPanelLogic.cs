@@ -1,7 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.Comic01BackgroundPanel;
+using RENSAREN.Client.Interfaces.UserInterface.Comic01BackgroundPanel;
 
 namespace RENSAREN.Client.UserInterface.Comic01BackgroundPanel {
     

@@ -6,7 +6,7 @@ using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.Comic01BackgroundPanel;
+using RENSAREN.Client.Interfaces.UserInterface.Comic01BackgroundPanel;
 using RENSAREN.Client.Interfaces.UserInterface.Comic01Panel;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.Core.Compability.Interfaces.Trigger;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.ConsoleButtonUI;
+using RENSAREN.Client.Interfaces.UserInterface.ConsoleButtonUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

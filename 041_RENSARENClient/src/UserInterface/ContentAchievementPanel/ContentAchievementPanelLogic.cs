@@ -6,7 +6,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Configuration;
-using RENSAREN.Client.UserInterface.ContentAchievementPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ContentAchievementPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;

@@ -8,7 +8,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.Utilities;
-using RENSAREN.Client.UserInterface.ContentButtonPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ContentButtonPanel;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity;
 using Dalvevio.Unity.LocalizationManagment;

@@ -1,6 +1,6 @@
 using System;
 
-using RENSAREN.Client.UserInterface.ContentHardCurrencyButtonPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ContentHardCurrencyButtonPanel;
 using RENSAREN.Client.UserInterface.Utilities;
 
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;

@@ -1,5 +1,5 @@
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.ContentMainGoalRequirementPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ContentMainGoalRequirementPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Utilities;
 

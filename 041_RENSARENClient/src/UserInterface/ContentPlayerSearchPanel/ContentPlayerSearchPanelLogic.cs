@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.UserInterface.ContentPlayerSearchPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ContentPlayerSearchPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;

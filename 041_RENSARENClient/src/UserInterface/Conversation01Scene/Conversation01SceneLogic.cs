@@ -6,7 +6,7 @@ using RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CharacterRightPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ChatBubbleLeftPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ChatBubbleRightPanel;
-using RENSAREN.Client.UserInterface.Conversation01Scene;
+using RENSAREN.Client.Interfaces.UserInterface.Conversation01Scene;
 using RENSAREN.Client.Interfaces.UserInterface.ConversationButtonPanel;
 using RENSAREN.Client.UserInterface.ConversationButtonPanel;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;

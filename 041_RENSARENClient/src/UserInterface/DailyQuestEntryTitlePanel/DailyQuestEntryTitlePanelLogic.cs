@@ -5,7 +5,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.DailyQuestEntryTitlePanel;
+using RENSAREN.Client.Interfaces.UserInterface.DailyQuestEntryTitlePanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.DailyQuests;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Animations;

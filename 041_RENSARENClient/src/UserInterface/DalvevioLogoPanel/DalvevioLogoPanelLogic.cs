@@ -1,7 +1,7 @@
 namespace RENSAREN.Client.UserInterface.DalvevioLogoPanel
 {
 	using UnityEngine;
-	using RENSAREN.Client.UserInterface.DalvevioLogoPanel;	
+	using RENSAREN.Client.Interfaces.UserInterface.DalvevioLogoPanel;	
 
 	/// <summary>
 	/// Logo splash panel holding one texture and no behaviour of its own.

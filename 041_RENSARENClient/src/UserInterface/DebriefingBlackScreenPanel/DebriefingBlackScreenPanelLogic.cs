@@ -1,5 +1,5 @@
 using Dalvevio.Unity;
-using RENSAREN.Client.UserInterface.DebriefingBlackScreenPanel;
+using RENSAREN.Client.Interfaces.UserInterface.DebriefingBlackScreenPanel;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;

@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.ErrorWindowPanel;
+using RENSAREN.Client.Interfaces.UserInterface.ErrorWindowPanel;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
 

@@ -5,7 +5,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.FactionTrophyContentPanel;
+using RENSAREN.Client.Interfaces.UserInterface.FactionTrophyContentPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;

@@ -13,7 +13,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 
 using Attribute = System.Attribute;
 
-using RENSAREN.Client.UserInterface.FloatingTextPanel;
+using RENSAREN.Client.Interfaces.UserInterface.FloatingTextPanel;
 using RENSAREN.Client.UserInterface.Animations;
 
 #endregion

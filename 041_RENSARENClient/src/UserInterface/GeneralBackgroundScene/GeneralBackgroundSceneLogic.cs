@@ -3,7 +3,8 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using RENSAREN.Client.UserInterface.GeneralBackgroundScene;
+using RENSAREN.Client.Interfaces.UserInterface.GeneralBackgroundPanel;
+using RENSAREN.Client.Interfaces.UserInterface.GeneralBackgroundScene;
 using RENSAREN.Client.UserInterface.GeneralBackgroundPanel;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.GeneralNavigationBackgroundPanel;
+using RENSAREN.Client.Interfaces.UserInterface.GeneralNavigationBackgroundPanel;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.GeneralNavigationBackgroundPanel

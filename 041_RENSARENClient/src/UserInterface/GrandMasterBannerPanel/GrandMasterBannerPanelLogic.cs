@@ -5,7 +5,7 @@ namespace RENSAREN.Client.UserInterface.GrandMasterBannerPanel
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.LocalizationManagment;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using RENSAREN.Client.UserInterface.GrandMasterBannerPanel;
+    using RENSAREN.Client.Interfaces.UserInterface.GrandMasterBannerPanel;
     using RENSAREN.Client.Interfaces.ViewModels;
     using System.Linq;
     using RENSAREN.Client.Interfaces.UserInterface;

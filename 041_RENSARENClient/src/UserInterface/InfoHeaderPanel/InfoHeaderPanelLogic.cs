@@ -9,7 +9,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.UserInterface.InfoHeaderPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoHeaderPanel;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Utilities;

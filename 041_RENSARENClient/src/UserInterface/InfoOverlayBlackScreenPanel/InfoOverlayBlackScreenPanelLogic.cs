@@ -4,7 +4,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using System.Collections.Generic;
 using UnityEngine;
-using RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayBlackScreenPanel;
 
 namespace RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel
 {

@@ -6,7 +6,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 
-using RENSAREN.Client.UserInterface.InfoOverlayOwnShipPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayOwnShipPanel;
 
 /// <summary>
 /// DO NOT CHANGE THIS FILE, IT IS GENERATED FROM SCRATCH BEFORE EVERY COMPILE!

@@ -6,7 +6,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 
-using RENSAREN.Client.UserInterface.InfoOverlaySettingsPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlaySettingsPanel;
 
 /// <summary>
 /// DO NOT CHANGE THIS FILE, IT IS GENERATED FROM SCRATCH BEFORE EVERY COMPILE!

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using RENSAREN.Client.UserInterface.InfoOverlaySkillsPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlaySkillsPanel;
 
 namespace RENSAREN.Client.UserInterface.InfoOverlaySkillsPanel
 {

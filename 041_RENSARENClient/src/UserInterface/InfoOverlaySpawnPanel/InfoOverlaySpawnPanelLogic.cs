@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using RENSAREN.Client.UserInterface.InfoOverlaySpawnPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlaySpawnPanel;
 
 namespace RENSAREN.Client.UserInterface.InfoOverlaySpawnPanel
 {

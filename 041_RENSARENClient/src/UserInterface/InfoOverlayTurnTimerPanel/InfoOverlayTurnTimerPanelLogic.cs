@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using RENSAREN.Client.UserInterface.InfoOverlayTurnTimerPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoOverlayTurnTimerPanel;
 
 namespace RENSAREN.Client.UserInterface.InfoOverlayTurnTimerPanel
 {

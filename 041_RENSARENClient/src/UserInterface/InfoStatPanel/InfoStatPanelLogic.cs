@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
-using RENSAREN.Client.UserInterface.InfoStatPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoStatPanel;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.InfoStatPanel

@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
-using RENSAREN.Client.UserInterface.InfoTextHeaderPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoTextHeaderPanel;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.InfoTextHeaderPanel

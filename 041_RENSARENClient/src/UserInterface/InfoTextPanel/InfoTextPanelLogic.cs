@@ -4,7 +4,7 @@ namespace RENSAREN.Client.UserInterface.InfoTextPanel {
   using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
   using Dalvevio.Unity.LocalizationManagment;
   using Dalvevio.Unity.NGUI.DataBinding;
-  using RENSAREN.Client.UserInterface.InfoTextPanel;
+  using RENSAREN.Client.Interfaces.UserInterface.InfoTextPanel;
   using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
   using RENSAREN.Client.UserInterface.Utilities;
   using System;

@@ -3,7 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.UserInterface.InfoTextSmallPanel;
+using RENSAREN.Client.Interfaces.UserInterface.InfoTextSmallPanel;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
 

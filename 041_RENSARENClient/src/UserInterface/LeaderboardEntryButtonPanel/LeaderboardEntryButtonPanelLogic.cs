@@ -5,7 +5,7 @@ namespace RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.NGUI.DataBinding;
     using RENSAREN.Client.Interfaces.UserInterface;
-    using RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel;
+    using RENSAREN.Client.Interfaces.UserInterface.LeaderboardEntryButtonPanel;
     using RENSAREN.Client.UserInterface.Animations;
     using System;
     using UnityEngine;

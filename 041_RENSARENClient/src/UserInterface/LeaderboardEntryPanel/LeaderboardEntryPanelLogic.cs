@@ -6,7 +6,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.LeaderboardEntryPanel;
+using RENSAREN.Client.Interfaces.UserInterface.LeaderboardEntryPanel;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;

@@ -2,7 +2,7 @@ namespace RENSAREN.Client.UserInterface.LeaderboardPanel {
   using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
   using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
   using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-  using RENSAREN.Client.UserInterface.LeaderboardPanel;
+  using RENSAREN.Client.Interfaces.UserInterface.LeaderboardPanel;
   using System.Collections.Generic;
   using UnityEngine;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.Client.UserInterface.LeagueHeaderPanel;
+using RENSAREN.Client.Interfaces.UserInterface.LeagueHeaderPanel;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.LeagueHeaderPanel

@@ -5,7 +5,7 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherScene
 	using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 	using Dalvevio.Unity.Interfaces.Wrapper;
 	using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-	using RENSAREN.Client.UserInterface.LeagueLauncherScene;
+	using RENSAREN.Client.Interfaces.UserInterface.LeagueLauncherScene;
 	using RENSAREN.Client.Interfaces.UserInterface;
 	using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 	using RENSAREN.Client.Interfaces.UserInterface.LeagueLauncherBackgroundDraggerPanel;

@@ -1,4 +1,4 @@
-using RENSAREN.Client.UserInterface.LeagueTextCenteredPanel;
+using RENSAREN.Client.Interfaces.UserInterface.LeagueTextCenteredPanel;
 using RENSAREN.Client.UserInterface.Utilities;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;

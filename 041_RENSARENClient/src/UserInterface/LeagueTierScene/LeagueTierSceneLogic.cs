@@ -8,8 +8,9 @@ namespace RENSAREN.Client.UserInterface.LeagueTierScene
     using Dalvevio.Unity.Interfaces.Wrapper;
     using Dalvevio.Unity.NGUI.Internal;
     using RENSAREN.Client.Interfaces.UserInterface;
+    using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL4;
     using RENSAREN.Client.Interfaces.UserInterface.LeagueTierPanel;
-    using RENSAREN.Client.UserInterface.LeagueTierScene;
+    using RENSAREN.Client.Interfaces.UserInterface.LeagueTierScene;
     using RENSAREN.Client.Interfaces.ViewModels.Leagues;
     using RENSAREN.Client.UserInterface.BlackScreenPanelL4;
     using RENSAREN.Client.UserInterface.LeagueTierPanel;

@@ -1,4 +1,4 @@
-using RENSAREN.Client.UserInterface.LeagueTitlePanel;
+using RENSAREN.Client.Interfaces.UserInterface.LeagueTitlePanel;
 using RENSAREN.Client.UserInterface.Utilities;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;

@@ -15,6 +15,7 @@ using Dalvevio.Unity.Facebook.Core;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingScene;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingScenePanel;
+using RENSAREN.Client.Interfaces.UserInterface.MetaUiBorderPanel;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

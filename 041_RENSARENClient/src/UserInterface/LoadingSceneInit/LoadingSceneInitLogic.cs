@@ -11,6 +11,7 @@ using RENSAREN.Client.Interfaces.Mission.Player;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInitPanel;
+using RENSAREN.Client.Interfaces.UserInterface.MetaUiBorderInitPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.LoadingSceneInitPanel;
 using RENSAREN.Client.UserInterface.MetaUiBorderInitPanel;

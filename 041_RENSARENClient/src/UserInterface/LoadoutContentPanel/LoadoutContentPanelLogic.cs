@@ -8,7 +8,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using JsonFx.Json;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.LoadoutContentPanel;
+using RENSAREN.Client.Interfaces.UserInterface.LoadoutContentPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.LoadoutContentStarPanel;
 using RENSAREN.Client.UserInterface.Utilities;

@@ -4,7 +4,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.UserInterface.LoadoutContentStarPanel;
+using RENSAREN.Client.Interfaces.UserInterface.LoadoutContentStarPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
