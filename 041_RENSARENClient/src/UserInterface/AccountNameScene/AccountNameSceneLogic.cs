@@ -3,7 +3,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.AccountNamePanel;
 using RENSAREN.Client.Interfaces.UserInterface.AccountNameScene;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;

@@ -6,7 +6,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.UserInterface.ButtonRoundRtLPanel;
-using RENSAREN.Client.Interfaces.UserInterface.InfoScene;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;

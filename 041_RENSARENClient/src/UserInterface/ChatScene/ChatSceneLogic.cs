@@ -7,7 +7,6 @@ using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.UserInterface;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;

@@ -4,7 +4,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.LogicUIElement;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface.ContentAchievementPanel;
