@@ -10,6 +10,14 @@ namespace Dalvevio.Core.Compatibility.Functional
     public static class Enumerable
     {
         /// <summary>
+        /// The one item as a sequence of one.
+        /// </summary>
+        public static IEnumerable<T> AsEnumerable<T>(this T item)
+        {
+            yield return item;
+        }
+
+        /// <summary>
         /// Calls the action for each item, in order.
         /// </summary>
         public static void Apply<T>(this IEnumerable<T> self, Action<T> action)
