@@ -4,12 +4,8 @@ using RENSAREN.Client.Interfaces.Instrumentations;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit;
 using RENSAREN.Client.UserInterface.InitFailedScene;
 using RENSAREN.Core.Compability.Interfaces.Timing;
-using RENSAREN.Core.Compability.Interfaces.Timing_ThreadSafe;
 using RENSAREN.Core.Compability.Logging;
-using RENSAREN.Setup.Interfaces.Containment;
-using RENSAREN.Setup.RuntimeBindings;
 using RENSAREN.UnityCommons.Interfaces;
-using RENSAREN.UnityCommons.Interfaces.Configs;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
 using RENSAREN.UnityCommons.Utilities;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
@@ -69,7 +65,7 @@ namespace RENSAREN.Client
 		/// <summary>
 		/// Invoked by the loader when the bundle load ends, successfully or not.
 		/// </summary>
-		private void OnResourcesAssetBundleLoaded(LoadResult<AssetBundle> result)
+		private void OnResourcesAssetBundleLoaded(RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<AssetBundle> result)
 		{
 			// A load counts as failed when it is not flagged as succeeded or when it reports any
 			// error text, even if a value exists.

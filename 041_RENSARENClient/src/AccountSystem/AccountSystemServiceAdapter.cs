@@ -19,7 +19,7 @@ using RENSAREN.Client.Interfaces.GamingPlatform;
 using RENSAREN.Client.Interfaces.Instrumentations;
 using RENSAREN.Client.Interfaces.PushNotifications;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using PlayerInfo = RENSAREN.Client.Interfaces.PlayerInfo;
 

@@ -7,7 +7,6 @@ using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using FullSerializer;
 using RENSAREN.Client.Mission;
-using RENSAREN.Core.Compatibility.Exceptions;
 using RENSAREN.Core.Compatibility.Logging;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.Multiplayer;

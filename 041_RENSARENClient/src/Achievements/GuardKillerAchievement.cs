@@ -1,7 +1,6 @@
 using Dalvevio.Events;
 using Dalvevio.Platform;
 using Dalvevio.Multiplayer;
-using Dalvevio.RENSAREN.ServerClient;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;

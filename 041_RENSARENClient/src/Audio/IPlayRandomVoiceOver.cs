@@ -1,4 +1,3 @@
-using RENSAREN.Client.UserInterface.ViewModels.MercenarySelectionMenu;
 
 namespace RENSAREN.Client.Audio
 {

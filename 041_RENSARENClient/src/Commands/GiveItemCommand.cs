@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using RENSAREN.Client.Commands.Contexts;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicInitializing;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace RENSAREN.Client.Commands

@@ -1,4 +1,3 @@
-using Dalvevio.GameLogic.Gameworld;
 using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.Client.Configuration

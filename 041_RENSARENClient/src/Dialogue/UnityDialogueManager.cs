@@ -4,8 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using PixelCrushers.DialogueSystem;
 
-using RENSAREN.Client.Gameplay.Cameras;
-using RENSAREN.Content.UserInterface.DialogueSystem;
 
 using System;
 using System.Collections.Generic;

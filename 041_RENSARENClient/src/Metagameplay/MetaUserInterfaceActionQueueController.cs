@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.Client.Interfaces.Metagameplay;
-using RENSAREN.Client.Interfaces.Timelines;
 
 namespace RENSAREN.Client.Metagameplay
 {

@@ -2,7 +2,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Matchmaking;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Metagameplay;
-using RENSAREN.Client.Interfaces.Network.Gameworld;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 
 

@@ -1,5 +1,5 @@
 using RENSAREN.Client.Interfaces.Configuration;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
 using IgnoreForCoverage = RENSAREN.Core.Compability.Interfaces.Coverage.IgnoreForCoverage;

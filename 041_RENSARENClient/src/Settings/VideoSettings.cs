@@ -1,6 +1,4 @@
 using System;
-using System.Data.Linq.Mapping;
-using Dalvevio.Unity.Settings;
 using UnityEngine;
 
 namespace RENSAREN.Client.Settings

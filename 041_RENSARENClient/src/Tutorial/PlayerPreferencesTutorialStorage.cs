@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using RENSAREN.Client.Interfaces.Tutorial;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using UnityEngine;
 

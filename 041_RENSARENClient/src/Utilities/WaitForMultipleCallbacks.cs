@@ -1,5 +1,4 @@
 using System;
-using RENSAREN.Core.Compatibility.Assertions;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace RENSAREN.Client.Utilities

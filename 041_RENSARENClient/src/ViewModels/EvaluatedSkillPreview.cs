@@ -1,7 +1,6 @@
 namespace RENSAREN.Client.ViewModels
 {
     using System;
-    using Dalvevio.RENSAREN.ServerClientCommons.ActionSystem.ActionEvaluationSystem.Results;
 
     /// <summary>
     /// Stores information about the result of a skill preview.

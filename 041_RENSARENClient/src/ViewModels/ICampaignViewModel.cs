@@ -5,7 +5,6 @@ using System;
 using Dalvevio.Unity.NGUI.DataBinding;
 
 using RENSAREN.Client.Mission.ResourceLoading;
-using RENSAREN.Client.Observer.V2;
 
 #endregion
 

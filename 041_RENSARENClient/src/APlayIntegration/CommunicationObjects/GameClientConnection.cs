@@ -11,7 +11,6 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   using RENSAREN.Core.Compability.Interfaces.Logging;
   using RENSAREN.Core.Compability.Logging;
   using RENSAREN.Core.Compability.Time;
-  using RENSAREN.Client.Shop;
 
   using PrilaVik.Generated.Intern.Client;
   using RENSAREN.Client.Sound.Statistics;

@@ -1,7 +1,7 @@
 using System;
 using RENSAREN.Client.Interfaces.AccountSystem;
 using Dalvevio.Core.Compatibility.Promises;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 
 namespace RENSAREN.Client.AccountSystem.SingleSignOn

@@ -4,7 +4,7 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Promises;
 using RENSAREN.Client.Interfaces.AccountSystem;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Dalvevio.ClientServer.Shared;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using RENSAREN.Client.Mission;

@@ -10,7 +10,7 @@ namespace RENSAREN.Client.Debugging.Modules
     using RENSAREN.Core.Compability.CommandProcessing;
     using RENSAREN.Core.Compability.CommandProcessing.Commands.InternalLogic;
     using RENSAREN.Core.Compability.Interfaces.CommandProcessing;
-    using RENSAREN.Core.Compability.Interfaces.Coverage;
+    using RENSAREN.Core.Compatibility.Coverage;
     using RENSAREN.Core.Compability.Interfaces.Logging;
 
     using UnityEngine;

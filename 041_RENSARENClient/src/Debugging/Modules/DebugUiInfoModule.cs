@@ -1,6 +1,5 @@
 using System.Linq;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Debugging;
 using UnityEngine;
 

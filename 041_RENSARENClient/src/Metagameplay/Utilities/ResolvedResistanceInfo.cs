@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Utilities;
 
 namespace RENSAREN.Client.Metagameplay.Utilities
 {
