@@ -1,4 +1,5 @@
 using RENSAREN.Client.Interfaces.Visualization.Agents;
+using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RENSAREN.Client.Visualization.Picker.MarchingSquares;
 
 using RENSAREN.ServerClientCommons.Interfaces;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RENSAREN.Client.Visualization.Picker.MarchingSquares;
 
 namespace RENSAREN.Client.Interfaces.Visualization.Picker.MarchingSquares
 {
