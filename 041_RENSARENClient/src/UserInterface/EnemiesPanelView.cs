@@ -1,4 +1,3 @@
-using Dalvevio.Core.Unity;
 using Codify;
 using System;
 using UnityEngine;
