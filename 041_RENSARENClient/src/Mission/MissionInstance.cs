@@ -12,7 +12,6 @@ using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Gameworld.Statistics;
-using RENSAREN.UnityCommons.Interfaces.Messaging;
 using RENSAREN.UnityCommons.Messaging;
 using RENSAREN.UnityCommons.Utilities;
 

@@ -1,4 +1,3 @@
-using RENSAREN.Client.UserInterface.MainMenu.Campaigns;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Matchmaking;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Mission

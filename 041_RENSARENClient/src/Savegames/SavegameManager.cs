@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -36,11 +35,11 @@ namespace RENSAREN.Client.Savegames {
         /// Preambles are UTF-16 encoded, so each 8-character tag is 16 bytes. Version 1 data is
         /// read with the JSON serializer.
         /// </summary>
-        public static readonly Binary PreambleV1 = ToBytes(@"JARS0001");
+        public static readonly byte[] PreambleV1 = ToBytes(@"JARS0001");
         /// <summary>
         /// Version 2 is the only preamble Save writes. Its data is read with the binary serializer.
         /// </summary>
-        public static readonly Binary PreambleV2 = ToBytes(@"JARS0002");
+        public static readonly byte[] PreambleV2 = ToBytes(@"JARS0002");
         /// <summary>
         /// Both preambles must keep the same length, because every read takes exactly this many
         /// bytes (16) before comparing.
@@ -76,7 +75,7 @@ namespace RENSAREN.Client.Savegames {
         private const string ACHIEVEMENT_DATA_PATH = @"UserData";
         private const string ACHIEVEMENT_DATA_EXTENSION = @"json";
 
-        private static readonly Binary[] KnownPreambles = new[] {PreambleV1, PreambleV2};
+        private static readonly byte[][] KnownPreambles = new[] {PreambleV1, PreambleV2};
 
         /// <summary>
         /// Matches any name containing a character followed by the save file extension.
@@ -201,7 +200,7 @@ namespace RENSAREN.Client.Savegames {
                     using (var decompressor = new GZipStream(stream, CompressionMode.Decompress)) {
                         Logger.Debug.Info("[SavegameManager] Process savegame " + savegame);
                         SavegameBrief brief;
-                        Binary version;
+                        byte[] version;
                         if (
                                 !mSavegameManager.ReadSavegameToBrief(decompressor, savegame, out brief,
                                                                       ref sPreambleBuffer, ref sDataBuffer,
@@ -487,7 +486,7 @@ namespace RENSAREN.Client.Savegames {
         /// </summary>
         private bool ReadSavegameToBrief(Stream decompressor, string savegame, out SavegameBrief brief,
                                           ref byte[] preambleBuffer, ref byte[] dataBuffer,
-                                          out Binary savegameVersion) {
+                                          out byte[] savegameVersion) {
             brief = null;
 
             if (decompressor.Read(preambleBuffer, 0, PreambleSize) != PreambleSize) {
@@ -496,7 +495,7 @@ namespace RENSAREN.Client.Savegames {
                 return false;
             }
 
-            savegameVersion = new Binary(preambleBuffer);
+            savegameVersion = (byte[]) preambleBuffer.Clone();
             if (!IsKnownPreamble(savegameVersion)) {
                 Logger.Default.Error(string.Format("Invalid preamble for {0}", savegameVersion));
                 return false;
@@ -542,7 +541,7 @@ namespace RENSAREN.Client.Savegames {
             using (inputStream) {
                 using (var decompressor = new GZipStream(inputStream, CompressionMode.Decompress)) {
                     SavegameBrief brief;
-                    Binary version;
+                    byte[] version;
                     if (
                             !ReadSavegameToBrief(decompressor, savegame, out brief, ref sPreambleBuffer, ref sDataBuffer,
                                                  out version)) {
@@ -566,7 +565,7 @@ namespace RENSAREN.Client.Savegames {
                     using (new ProfilingScope("Savegme(Deserialize)")) {
                         ISavegameSerializer serializer;
                         // Any known preamble other than version 1 is read as binary.
-                        if (version == PreambleV1) {
+                        if (version.SequenceEqual(PreambleV1)) {
                             serializer = new SavegameJsonSerializer();
                         }
                         else {
@@ -679,7 +678,7 @@ namespace RENSAREN.Client.Savegames {
                     using (var s = savegameResult.Value) {
                         using (var decompressor = new GZipStream(s, CompressionMode.Decompress)) {
                             SavegameBrief brief;
-                            Binary version;
+                            byte[] version;
                             if (
                                 !ReadSavegameToBrief(decompressor, autoSavePath, out brief, ref sPreambleBuffer,
                                     ref sDataBuffer, out version)) {
@@ -821,9 +820,9 @@ namespace RENSAREN.Client.Savegames {
             return null;
         }
 
-        private static bool IsKnownPreamble(Binary preamble) {
+        private static bool IsKnownPreamble(byte[] preamble) {
             foreach (var candidate in KnownPreambles) {
-                if (candidate.Equals(preamble)) {
+                if (candidate.SequenceEqual(preamble)) {
                     return true;
                 }
             }

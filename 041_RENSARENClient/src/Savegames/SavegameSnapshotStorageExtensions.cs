@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
-using Dalvevio.RENSAREN.ServerClientCommons.Savegames.Snapshot;
 using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.Client.Savegames

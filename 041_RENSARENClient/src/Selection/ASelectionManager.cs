@@ -28,7 +28,6 @@ namespace RENSAREN.Client.Selection
 	using Dalvevio.Unity.NGUI.DataBinding;
 
 	using RENSAREN.Client.Mission;
-	using RENSAREN.Client.Selection.TargetSelectorStrategies;
 	using RENSAREN.Client.UIController.BattleUI;
 	using RENSAREN.Client.Utilities;
 	using RENSAREN.Client.Visualization;
@@ -38,7 +37,6 @@ namespace RENSAREN.Client.Selection
 	using RENSAREN.Core.Compatibility.Logging;
 	using RENSAREN.Core.Compatibility.Math;
 	using RENSAREN.UnityCommons.Input;
-	using static RENSAREN.Client.UIController.BattleUI.SkillModus;
 
 	using GameSkillMode = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills.SkillMode;
 

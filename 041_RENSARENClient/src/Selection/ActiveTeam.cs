@@ -5,7 +5,6 @@ using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.States;
 using RENSAREN.Core.Compatibility.Logging;
 using System.Linq;
 using Dalvevio.Core.Compatibility.AoT;

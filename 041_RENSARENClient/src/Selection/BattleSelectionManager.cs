@@ -4,8 +4,6 @@ using System.Linq;
 using Dalvevio.GameLogic.Framework;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Behaviours;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Behaviours.Arguments;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;

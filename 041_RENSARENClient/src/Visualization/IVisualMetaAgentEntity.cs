@@ -1,6 +1,5 @@
 using RENSAREN.Client.ViewModels;
 using RENSAREN.UnityCommons.Animation.MetaGameplay;
-using RENSAREN.UnityCommons.Animation.MetaGameplay.Input;
 using RENSAREN.UnityCommons.Input;
 
 namespace RENSAREN.Client.Visualization

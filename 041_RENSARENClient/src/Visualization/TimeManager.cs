@@ -1,5 +1,5 @@
 using RENSAREN.Client.Interfaces.Visualization;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 
 namespace RENSAREN.Client.Visualization

@@ -5,13 +5,10 @@ using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;
-using RENSAREN.Gameworld.Bootstrapping;
 using RENSAREN.ServerClientCommons.Gameworld;
 using RENSAREN.ServerClientCommons.Gameworld.Statistics;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Gameworlds;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Process;
 using RENSAREN.ServerClientCommons.Statistics;
 
 namespace RENSAREN.Client.Mission.ResourceLoading

@@ -1,19 +1,14 @@
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
     using System.Collections.Generic;
-    using Dalvevio.RENSAREN.ServerClientCommons.Effects;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
-    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Events;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Metagameplay.Missions;
-    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Metagameplay.Staging;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
     using Core.Compatibility.Coverage;
     using Core.Compatibility.Logging;
     using Core.Compatibility.Timing;
-    using RENSAREN.Core.Compatibility.Localization;
     using RENSAREN.Core.Compatibility.Math;
     using RENSAREN.UnityCommons.Input;
     using RENSAREN.UnityCommons.ResourceLoading;

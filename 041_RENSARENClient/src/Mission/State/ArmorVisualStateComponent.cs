@@ -2,7 +2,6 @@ namespace RENSAREN.Client.Mission.State
 {
     using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using RENSAREN.Core.Compatibility.Attributes;
     using RENSAREN.Core.Compatibility.Components;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace RENSAREN.Client.Mission.State
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
     using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using RENSAREN.Core.Compatibility.Attributes;
     using RENSAREN.Core.Compatibility.Components;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Core.Compatibility.Components;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Equipment.Compatibility;
 using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.Client.Mission.State

@@ -1,9 +1,7 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Equipment.Compatibility;
 using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.Client.Mission.State

@@ -5,7 +5,6 @@ namespace RENSAREN.Client.Savegames.Encoders {
   using System.Reflection;
   using Dalvevio.ArtificalIntelligence.QUATAZA;
   using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
-  using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
   using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
   using RENSAREN.Client.Savegames.Loading;
   using RENSAREN.Client.Savegames.Saving;

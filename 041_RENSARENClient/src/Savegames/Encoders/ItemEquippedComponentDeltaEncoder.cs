@@ -1,8 +1,6 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.Defaults;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Items;
 using RENSAREN.Client.Savegames.Loading;
 using Entity = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity;
 

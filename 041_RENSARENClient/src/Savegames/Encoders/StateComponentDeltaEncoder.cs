@@ -2,7 +2,6 @@ using RENSAREN.Client.Savegames.Loading;
 using RENSAREN.Client.Savegames.Saving;
 using RENSAREN.Client.Savegames.TemplateProviders;
 using RENSAREN.Core.Compatibility.Logging;
-using RENSAREN.UnityCommons.Savegames.Encoders.Components;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using RENSAREN.Client.Savegames.Loading;
-using RENSAREN.UnityCommons.Savegames.Encoders.Components;
 
 namespace RENSAREN.Client.Savegames.Encoders
 {

@@ -6,7 +6,6 @@ using Dalvevio.ArtificalIntelligence.QUATAZA;
 using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Strategy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Results;
 using RENSAREN.Core.Compatibility.Coverage;
 using Dalvevio.Core.Compatibility.Functional;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Positional;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Effects;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
@@ -71,7 +69,7 @@ namespace RENSAREN.Client.Visualization.Agents
         /// before Visibility is set, because the Visibility setter pushes state to the controller
         /// and to every registered weapon loadout.
         /// </summary>
-        public CharacterView(Entity entity, IUnityEntityController unityCharacterController, IResourceLoader resourceLoader, IScene scene, IGameworldInstance gameworldInstance = null)
+        public CharacterView(Entity entity, IUnityEntityController unityCharacterController, RENSAREN.UnityCommons.ResourceLoading.IResourceLoader resourceLoader, IScene scene, IGameworldInstance gameworldInstance = null)
         {
             var nameComponent = default(NameComponent);
             if (entity.TryGetComponent(out nameComponent))
@@ -101,7 +99,7 @@ namespace RENSAREN.Client.Visualization.Agents
         /// Missing template or body-type components fall back to 0 and an empty gear path prefix
         /// rather than failing.
         /// </summary>
-        private void CreateLoadouts(Entity entity, IUnityEntityController unityCharacterController, IResourceLoader resourceLoader, out CharacterWeaponLoadout characterWeaponLoadout, out VisualGearLoadout visualGearLoadout, IGameworldInstance gameworldInstance)
+        private void CreateLoadouts(Entity entity, IUnityEntityController unityCharacterController, RENSAREN.UnityCommons.ResourceLoading.IResourceLoader resourceLoader, out CharacterWeaponLoadout characterWeaponLoadout, out VisualGearLoadout visualGearLoadout, IGameworldInstance gameworldInstance)
         {
             var templateReference = 0;
             var templateReferenceComponent = default(TemplateReferenceComponent);
@@ -505,7 +503,7 @@ namespace RENSAREN.Client.Visualization.Agents
         {
             if (value == VisualEntityVisibility.InFieldOfView)
             {
-                CharacterController.Outline.Set(Color.cyan);
+                CharacterController.Outline.Set(UnityEngine.Color.cyan);
             }
 
             CharacterController.SetRenderDisabledIfInvisible(value != VisualEntityVisibility.InFieldOfView);

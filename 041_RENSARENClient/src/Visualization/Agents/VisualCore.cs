@@ -27,7 +27,6 @@ using Vector3 = UnityEngine.Vector3;
 using Component = UnityEngine.Component;
 using ContextUtils = RENSAREN.UnityCommons.Animation.ContextUtils;
 using Dalvevio.Unity.Timelines.Interfaces;
-using RENSAREN.ServerClientCommons.Extensions;
 using AetherValue = RENSAREN.ServerClientCommons.Interfaces.AetherValue;
 
 namespace RENSAREN.Client.Visualization.Agents

@@ -76,7 +76,7 @@ namespace RENSAREN.Client.Visualization.Agents
 
 		private GameObject mNodeRootGameObject;
 
-		private Camera mWorldMapCamera;
+		private UnityEngine.Camera mWorldMapCamera;
 
 		private GameObject mWorldAgentRootGameObject;
 
@@ -225,7 +225,7 @@ namespace RENSAREN.Client.Visualization.Agents
 			return mNodeComponents.FirstOrDefault((NodeComponent a) => a.NodeDefinition.Id == graphNodeId);
 		}
 
-		public void InitializeWorldMap(GameObject nodeRoot, GameObject agentRoot, Camera worldMapCamera)
+		public void InitializeWorldMap(GameObject nodeRoot, GameObject agentRoot, UnityEngine.Camera worldMapCamera)
 		{
 			mWorldMapCamera = worldMapCamera;
 			mNodeRootGameObject = nodeRoot;

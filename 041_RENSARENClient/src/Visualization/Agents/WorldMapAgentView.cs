@@ -6,8 +6,6 @@ namespace RENSAREN.Client.Visualization.Agents
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
     using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-    using Dalvevio.RENSAREN.ServerClientCommons.ActionSystem;
-    using Dalvevio.RENSAREN.ServerClientCommons.ActionSystem.ActionEvaluationSystem.Contexts;
 
     using RENSAREN.Client.UserInterface.ViewModels.Inventory;
     using RENSAREN.Core.Compatibility.Logging;

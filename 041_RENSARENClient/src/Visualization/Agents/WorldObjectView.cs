@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components.Gear;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components.Skills.Common;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components.Spotting;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components.Weapon;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;

@@ -2,18 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Game.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.Visualization.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
-using RENSAREN.Core.Compatibility.Collections;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Utilities;
-using RENSAREN.Core.Compatibility.TimeSimulation.Timeline;
 
 namespace RENSAREN.Client.Visualization.Animation
 {

@@ -1,9 +1,7 @@
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-using RENSAREN.Core.Compatibility.Final;
 using RENSAREN.Core.Compatibility.Math;
-using RENSAREN.Core.Compatibility.Models;
 using RENSAREN.UnityCommons.Utilities;
 using Dalvevio.Unity.Implementations.Debugging;
 using RENSAREN.Core.Compatibility.Coverage;

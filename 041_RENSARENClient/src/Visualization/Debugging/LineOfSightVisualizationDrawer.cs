@@ -2,19 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Color = RENSAREN.Core.Compatibility.Color;
-using Dalvevio.RENSAREN.ServerClientCommons.Configuration;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Picker;
-using RENSAREN.Core.Compatibility.Final;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
-using RENSAREN.Client.Visualization.LegacyComponents;
 
 namespace RENSAREN.Client.Visualization.Debugging
 {

@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Writer;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.UnityCommons.Input;

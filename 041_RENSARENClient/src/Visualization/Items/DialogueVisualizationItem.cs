@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Dalvevio.Multiplayer;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Common.Action;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
@@ -13,7 +12,6 @@ using PixelCrushers.DialogueSystem;
 using RENSAREN.Client.Multiplayer;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Storyboards;
-using RENSAREN.Core.Compatibility.Diagnostics;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Input;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.Unity.Timelines.Tracks;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
-using RENSAREN.Client.Visualization.Cameras;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using RENSAREN.Client.Visualization.Storyboards;

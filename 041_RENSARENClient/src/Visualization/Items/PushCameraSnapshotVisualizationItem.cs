@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
-using RENSAREN.Client.Visualization.Cameras;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 
 namespace RENSAREN.Client.Visualization.Items

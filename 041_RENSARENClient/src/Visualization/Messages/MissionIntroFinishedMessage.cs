@@ -1,4 +1,3 @@
-using RENSAREN.Client.Misc.Messaging;
 
 namespace RENSAREN.Client.Visualization.Messages
 {

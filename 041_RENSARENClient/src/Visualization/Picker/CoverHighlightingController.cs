@@ -3,7 +3,7 @@ namespace RENSAREN.Client.Visualization.Picker
     using System.Linq;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
-    using Selection;
+    using RENSAREN.Client.Selection;
     using UnityCommons;
 
     /// <summary>

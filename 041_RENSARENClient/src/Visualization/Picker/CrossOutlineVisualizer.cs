@@ -12,7 +12,6 @@ using Mathf = UnityEngine.Mathf;
 using Object = UnityEngine.Object;
 using Physics = RENSAREN.UnityCommons.Visualization.Utilities.Physics;
 using Quaternion = UnityEngine.Quaternion;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 using Vector3 = UnityEngine.Vector3;
 
 namespace RENSAREN.Client.Visualization.Picker {

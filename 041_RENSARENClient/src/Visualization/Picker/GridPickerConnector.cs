@@ -16,10 +16,10 @@ namespace RENSAREN.Client.Visualization.Picker
   /// </summary>
   public class GridPickerConnector : ABaseUnityConnector<GridPickerLogic>, IGridPickerConnector
   {
-    private readonly Camera mCamera;
-    private readonly Camera mNGUICamera;
+    private readonly UnityEngine.Camera mCamera;
+    private readonly UnityEngine.Camera mNGUICamera;
 
-    public GridPickerConnector(Camera camera, Camera nguiCamera)
+    public GridPickerConnector(UnityEngine.Camera camera, UnityEngine.Camera nguiCamera)
     {
       mCamera = camera;
       mNGUICamera = nguiCamera;

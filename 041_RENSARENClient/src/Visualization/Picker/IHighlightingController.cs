@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.UnityCommons.Visualization.Movement;
 
 namespace RENSAREN.Client.Visualization.Picker
 {

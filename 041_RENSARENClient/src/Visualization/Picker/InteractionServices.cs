@@ -1,6 +1,5 @@
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.JANCamera;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 

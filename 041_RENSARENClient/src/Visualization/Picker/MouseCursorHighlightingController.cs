@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using UnityEngine;
 using System;
 using RENSAREN.Client.Selection;
-using RENSAREN.Client.Visualization.Skills;
 
 namespace RENSAREN.Client.Visualization.Picker
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.ResourceLoading;
 using JetBrains.Annotations;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
 

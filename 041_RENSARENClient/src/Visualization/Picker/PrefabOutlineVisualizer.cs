@@ -6,7 +6,6 @@ using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 using Color = RENSAREN.Core.Compatibility.Color;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 
 namespace RENSAREN.Client.Visualization.Picker
 {

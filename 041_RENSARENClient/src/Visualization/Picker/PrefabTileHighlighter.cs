@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.Visualization.Camera;
 using RENSAREN.Core.Compatibility.Coverage;
-using RENSAREN.Core.Compatibility.Diagnostics;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;

@@ -5,7 +5,6 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Interfaces.Visualization.Spawning;
 using RENSAREN.Client.Mission;
-using RENSAREN.Core.Compability.Interfaces.General;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;

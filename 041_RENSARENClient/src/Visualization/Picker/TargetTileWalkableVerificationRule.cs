@@ -1,11 +1,4 @@
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.Core.Compability.Interfaces.Architecture.Data;
-using Dalvevio.Core.Compability.Interfaces.Architecture.UI;
-using Dalvevio.Core.Compability.Interfaces.ViewManagement;
-using Dalvevio.Core.Compatibility.Architecture.Data;
-using Dalvevio.Core.Compatibility.Architecture.UI;
-using Dalvevio.Core.Compatibility.Input.Keyboard;
-using Dalvevio.Core.Observables;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;

@@ -5,7 +5,6 @@ using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing.VisualizationItems;
-using RENSAREN.ServerClientCommons.Interfaces.Autonomous;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;

@@ -10,7 +10,6 @@ using RENSAREN.Client.Interfaces.Visualization.Effects;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.UserInterface.Messages;
 using RENSAREN.Client.Visualization.Animation;
 using RENSAREN.Client.Visualization.Messages;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;

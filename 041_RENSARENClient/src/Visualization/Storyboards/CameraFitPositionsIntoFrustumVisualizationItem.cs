@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
-using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {

@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
-using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {

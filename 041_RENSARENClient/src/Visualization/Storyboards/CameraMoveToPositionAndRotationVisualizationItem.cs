@@ -6,7 +6,6 @@ using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
 
-using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.Client.Visualization.Storyboards {
     /// <summary>

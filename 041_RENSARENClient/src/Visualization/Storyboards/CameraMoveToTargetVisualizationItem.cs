@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
-using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.Client.Visualization.Storyboards {
     /// <summary>

@@ -7,7 +7,6 @@ using Vector2 = UnityEngine.Vector2;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions.Effects;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using IGrid = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.IGrid;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
-using RENSAREN.Client.Visualization.Chimera;
 using RENSAREN.Core.Compatibility.Math;
 using UnityEngine;
 

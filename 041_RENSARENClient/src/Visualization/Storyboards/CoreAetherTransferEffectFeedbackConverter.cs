@@ -6,7 +6,6 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
-using RENSAREN.ClientStoryboardConversion.Converting;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;

@@ -7,7 +7,6 @@ using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.ResourceLoading;
 using RENSAREN.Core.Compatibility.Timing;
 using UnityEngine;
-using RENSAREN.Core.Compatibility.Extensions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons;
 

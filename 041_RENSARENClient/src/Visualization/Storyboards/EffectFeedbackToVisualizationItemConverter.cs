@@ -8,7 +8,6 @@ using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Effects;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
-using RENSAREN.Client.Visualization.Storyboards.AgentActivityParameterValueImplementations;
 using RENSAREN.Client.Visualization.Storyboards.ForcedMovement;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations.TimelineContext;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.Chimera;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using Dalvevio.Unity.Timelines.Interfaces;

@@ -1,5 +1,4 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using RENSAREN.Client.Entities;
 using RENSAREN.UnityCommons.Gameplay;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using JetBrains.Annotations;

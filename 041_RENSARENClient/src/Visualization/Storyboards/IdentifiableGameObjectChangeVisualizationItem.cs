@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
-using RENSAREN.Client.Entities;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {

@@ -16,7 +16,6 @@ using RENSAREN.Client.UIController;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Logging;

@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationEvents;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.Storyboards.MoveCharacterStoryboard;
 using RENSAREN.UnityCommons.Animation;
 
 namespace RENSAREN.Client.Visualization.Storyboards {

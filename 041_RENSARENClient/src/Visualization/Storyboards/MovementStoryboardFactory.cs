@@ -13,7 +13,6 @@ using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing.VisualizationItems;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Timing;
-using RENSAREN.ServerClientCommons.Extensions;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Locomotion;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.InputMaps;

@@ -7,7 +7,6 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Effects;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
-using RENSAREN.ClientStoryboardConversion.Converting;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic;

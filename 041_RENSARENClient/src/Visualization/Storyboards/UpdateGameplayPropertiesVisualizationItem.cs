@@ -1,5 +1,4 @@
 using Dalvevio.GameLogic.Framework;
-using Dalvevio.Multiplayer.Commons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
@@ -7,7 +6,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
-using Dalvevio.RENSAREN.ServerClientCommons.Network.MessageHandling;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Animation;

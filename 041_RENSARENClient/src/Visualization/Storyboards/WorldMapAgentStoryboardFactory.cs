@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Coverage;

@@ -1,5 +1,5 @@
 using RENSAREN.Client.Interfaces.Visualization.Tiles;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Tiles {

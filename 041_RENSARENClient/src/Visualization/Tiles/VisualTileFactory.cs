@@ -1,6 +1,6 @@
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Interfaces.Visualization.Tiles;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 using RENSAREN.UnityCommons.Interfaces.Visualization;

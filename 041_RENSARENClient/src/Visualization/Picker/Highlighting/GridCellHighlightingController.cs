@@ -24,7 +24,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
         private readonly IRuntimeGrid mGrid;
         private readonly IPointerTracker mPointerTracker;
-        private readonly Selection.IActiveEntity mActiveEntity;
+        private readonly RENSAREN.Client.Selection.IActiveEntity mActiveEntity;
         private readonly IPositionHighlighter[] mPositionHighlighters;
         private PointerPosition mLastPosition;
         private bool mPaused;
@@ -37,7 +37,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
         private ISelection mSelection;
         private readonly BindingRepository mBindingRepository = new BindingRepository();
 
-        public GridCellHighlightingController(IRuntimeGrid grid, IPointerTracker pointerTracker, Selection.IActiveEntity activeEntity, params IPositionHighlighter[] positionHighlighters)
+        public GridCellHighlightingController(IRuntimeGrid grid, IPointerTracker pointerTracker, RENSAREN.Client.Selection.IActiveEntity activeEntity, params IPositionHighlighter[] positionHighlighters)
         {
             mGrid = grid;
             mPointerTracker = pointerTracker;

@@ -59,7 +59,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
         private readonly IVisualEntityRegistry mVisualEntityRegistry;
         private readonly MeshFilter mMeshFilter;
         private readonly List<Vector3> mVertices = new List<Vector3>();
-        private readonly IResourceLoader mResourceLoader;
+        private readonly RENSAREN.UnityCommons.ResourceLoading.IResourceLoader mResourceLoader;
         private readonly List<PathResultEntry> mEntriesToProcess = new List<PathResultEntry>();
         private readonly List<FieldOfViewComponent> mActiveTeamFieldOfViews = new List<FieldOfViewComponent>();
         private readonly Dictionary<Entity, EntityAndHeight> mHostileEntities = new Dictionary<Entity, EntityAndHeight>();
@@ -81,7 +81,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
         #endregion
 
         #region Ctor & Dtor
-        public PathHighlighter(IPrefabFactory prefabFactory, Selection.IActiveEntity activeEntity, IGameworldInstance gameworldInstance, IVisualEntityRegistry visualEntityRegistry) : base(prefabFactory, activeEntity, sPathSetup) {
+        public PathHighlighter(IPrefabFactory prefabFactory, RENSAREN.Client.Selection.IActiveEntity activeEntity, IGameworldInstance gameworldInstance, IVisualEntityRegistry visualEntityRegistry) : base(prefabFactory, activeEntity, sPathSetup) {
             mGameworldInstance = gameworldInstance;
             mTeamInfoComponent = gameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>();
             mVisualEntityRegistry = visualEntityRegistry;
@@ -264,7 +264,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
         /// the alpha its prefab had when constructed.
         /// </summary>
         private void UpdateTargetTileVisualization(IRuntimeGrid grid, ActivityEvaluationResult result) {
-            var postProcessing = Camera.main.GetComponent<IPostProcessingAccess>();
+            var postProcessing = UnityEngine.Camera.main.GetComponent<IPostProcessingAccess>();
             if (mLinePointsWithDetection.Any(e => e)) {
                 var color = mColorThreat;
                 color.a = mTargetTileVisibleAlpha;

@@ -2,7 +2,6 @@ using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Area;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Math;
