@@ -1,13 +1,8 @@
 using System.Collections.Generic;
-using Dalvevio.Unity.Implementations.BaseTypes.NGUI;
-using Dalvevio.Unity.Implementations.Wrapper.NGUI.Internal;
-using Dalvevio.Unity.Implementations.Wrapper.NGUI.UI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
-using Dalvevio.Unity.Timelines.Interfaces.Durations;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.UserInterface.CombatTutorialScene;

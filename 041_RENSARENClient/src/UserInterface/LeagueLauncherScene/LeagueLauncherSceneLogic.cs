@@ -17,7 +17,6 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherScene
 	using RENSAREN.Client.UserInterface.LeagueLauncherDialogPanel;
 	using RENSAREN.Client.UserInterface.ScrollLeagueLauncherPanel;
 	using RENSAREN.Client.UserInterface.ScrollLeagueLauncherScrollBarPanel;
-	using Dalvevio.Unity.NGUI.UI;
 	using Dalvevio.Unity.NGUI.Internal;
 	using UnityEngine;
 
