@@ -7,17 +7,17 @@ namespace RENSAREN.Client.Mission
     /// <summary>
     /// Decorator that forwards the start to the wrapped target and then logs it.
     /// </summary>
-    public class MissionInstanceCommunicationTarget : IMissionInstanceCommunicationTarget
+    public class MissionInstanceCommunicationTarget : Interfaces.Mission.IMissionInstanceCommunicationTarget
     {
         #region Fields
 
-        private readonly IMissionInstanceCommunicationTarget mWrappedTarget;
+        private readonly Interfaces.Mission.IMissionInstanceCommunicationTarget mWrappedTarget;
 
         #endregion
 
         #region Constructor
 
-        public MissionInstanceCommunicationTarget(IMissionInstanceCommunicationTarget wrappedTarget)
+        public MissionInstanceCommunicationTarget(Interfaces.Mission.IMissionInstanceCommunicationTarget wrappedTarget)
         {
             mWrappedTarget = wrappedTarget;
         }

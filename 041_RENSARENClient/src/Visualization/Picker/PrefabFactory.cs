@@ -13,7 +13,7 @@ namespace RENSAREN.Client.Visualization.Picker
     /// only once per factory.
     /// </summary>
     [IgnoreForCoverage]
-    public class PrefabFactory : IPrefabFactory
+    public class PrefabFactory : Interfaces.Visualization.Picker.IPrefabFactory
     {
         private readonly IDictionary<string, GameObject> mPrefabCache;
         private readonly string mRootObjectName;

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Picker.MarchingSquares
 {
-    public class OutlineContourPainter : IContourPainter
+    public class OutlineContourPainter : Interfaces.Visualization.Picker.MarchingSquares.IContourPainter
     {
         /// <summary>
         /// Shifts each piece by half a cell on X and Z.

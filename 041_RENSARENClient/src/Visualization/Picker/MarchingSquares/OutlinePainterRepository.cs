@@ -12,10 +12,10 @@ namespace RENSAREN.Client.Visualization.Picker.MarchingSquares
     {
         private readonly Dictionary<string, OutlineContourPainter> mCache = new Dictionary<string, OutlineContourPainter>();
         private readonly IResourceLoader mResourceLoader;
-        private readonly IContourPainter mDefaultPainter;
+        private readonly Interfaces.Visualization.Picker.MarchingSquares.IContourPainter mDefaultPainter;
 
-        private IContourPainter currentPainter;
-        public IContourPainter CurrentPainter
+        private Interfaces.Visualization.Picker.MarchingSquares.IContourPainter currentPainter;
+        public Interfaces.Visualization.Picker.MarchingSquares.IContourPainter CurrentPainter
         {
             get { return currentPainter; }
             private set { currentPainter = value; }
