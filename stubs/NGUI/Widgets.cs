@@ -1,6 +1,7 @@
 // Stand-in for NGUI's widgets: UIWidget (a rectangle with colour, depth and size, centred on its
 // transform) and the label, sprite and texture widgets holding what the code sets and reads;
-// UIFont for labels; UIPanel (depth and clipping of the widgets below it) and UIDrawCall.
+// UIFont for labels; UIPanel (depth and clipping of the widgets below it, keeping content inside
+// the clipped area) and UIDrawCall.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -184,6 +185,10 @@ public class UIPanel : MonoBehaviour
     /// <summary>The clipped area: centre (x, y) and size (z, w) in the panel's space.</summary>
     public Vector4 baseClipRegion = new Vector4(0f, 0f, 300f, 200f);
     public Vector2 clipOffset;
+    /// <summary>Width of the faded border at the clipped area's edges (soft clipping).</summary>
+    public Vector2 clipSoftness = new Vector2(4f, 4f);
+    /// <summary>Marks the widgets below as not moving, so their geometry need not be rebuilt.</summary>
+    public bool widgetsAreStatic;
 
     public UIWidget[] widgets { get { return GetComponentsInChildren<UIWidget>(true); } }
 
@@ -194,5 +199,41 @@ public class UIPanel : MonoBehaviour
         Vector3 p = transform.InverseTransformPoint(worldPos);
         float cx = baseClipRegion.x + clipOffset.x, cy = baseClipRegion.y + clipOffset.y;
         return Mathf.Abs(p.x - cx) <= baseClipRegion.z * 0.5f && Mathf.Abs(p.y - cy) <= baseClipRegion.w * 0.5f;
+    }
+
+    /// <summary>
+    /// Moves target so that its widgets lie inside the clipped area; content larger than the area
+    /// is moved so that it leaves no gap at the area's edges. Without clipping nothing moves.
+    /// Tells whether target had to move. The stand-in has no spring animation, so target moves at
+    /// once whether immediate is set or not.
+    /// </summary>
+    public bool ConstrainTargetToBounds(Transform target, bool immediate)
+    {
+        if (target == null || clipping == UIDrawCall.Clipping.None) return false;
+        Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, target, false);
+        float cx = baseClipRegion.x + clipOffset.x, cy = baseClipRegion.y + clipOffset.y;
+        Vector2 areaMin = new Vector2(cx - baseClipRegion.z * 0.5f, cy - baseClipRegion.w * 0.5f);
+        Vector2 areaMax = new Vector2(cx + baseClipRegion.z * 0.5f, cy + baseClipRegion.w * 0.5f);
+        Vector3 offset = new Vector3(
+            ConstrainOffset(b.min.x, b.max.x, areaMin.x, areaMax.x),
+            ConstrainOffset(b.min.y, b.max.y, areaMin.y, areaMax.y), 0f);
+        if (offset.sqrMagnitude < 0.000001f) return false;
+        target.position += transform.TransformPoint(offset) - transform.TransformPoint(Vector3.zero);
+        return true;
+    }
+
+    // Shift along one axis that brings [min, max] inside [areaMin, areaMax], or, when the content
+    // is the larger one, makes it cover the area.
+    private static float ConstrainOffset(float min, float max, float areaMin, float areaMax)
+    {
+        if (max - min > areaMax - areaMin)
+        {
+            if (min > areaMin) return areaMin - min;
+            if (max < areaMax) return areaMax - max;
+            return 0f;
+        }
+        if (min < areaMin) return areaMin - min;
+        if (max > areaMax) return areaMax - max;
+        return 0f;
     }
 }

@@ -417,8 +417,8 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI
 
             LogicElementList.Apply(e =>
             {
-                e.OnMouseSelection -= OnElementSelect;
-                e.OnMouseDeselection -= OnElementDeselect;
+                e.OnMouseEnter -= OnElementSelect;
+                e.OnMouseLeave -= OnElementDeselect;
             });
         }
         #endregion
