@@ -38,7 +38,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Formats {
                     output = global::RENSAREN.Core.Compatibility.NGUIColors.SetNGUIColor(input, global::RENSAREN.Core.Compatibility.NGUIColors.COLOR_PHYSICAL);
                     break;
                 case Style.Header:
-                    output = global::RENSAREN.Core.Compatibility.NGUIStyle.SetStyle(global::RENSAREN.Core.Compatibility.NGUIColors.SetNGUIColor(input, global::RENSAREN.Core.Compatibility.NGUIColors.COLOR_SPECIAL), global::RENSAREN.Core.Compatibility.NGUIStyle.Style.Bold);
+                    output = global::RENSAREN.Core.Compatibility.NGUIStyle.SetStyle(global::RENSAREN.Core.Compatibility.NGUIColors.SetNGUIColor(input, global::RENSAREN.Core.Compatibility.NGUIColors.COLOR_SPECIAL), global::RENSAREN.Core.Compatibility.NGUIStyle.Style.BOLD);
                     break;
                 case Style.Heal:
                     output = global::RENSAREN.Core.Compatibility.NGUIColors.SetNGUIColor(input, "[05EBEB]");

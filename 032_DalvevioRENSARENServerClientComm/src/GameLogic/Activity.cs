@@ -34,6 +34,15 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
 
         public Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.AgentActionTag[] AgentActionTags { get; set; } = new Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.AgentActionTag[0];
 
+        /// <summary>
+        /// The skill id as the gameworld uses it; stored in the framework activity's id.
+        /// </summary>
+        public new int Id
+        {
+            get { return (int)base.Id; }
+            set { base.Id = (ulong)value; }
+        }
+
         public Activity()
         {
             // Every new activity applies its calculation results as its effect unless the

@@ -1,3 +1,4 @@
+using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Attributes;
 using Dalvevio.GameLogic.Framework;
@@ -23,7 +24,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
             // Clamps to the current value of ReferenceAttribute, so the cap follows the attribute
             // as it changes. With Minimum 0 and an attribute value of 50, an input of 70 gives 50
             // and an input of -5 gives 0.
-            return input.Clamp(Minimum, ReferenceAttribute.Value);
+            return MathExtensions.Clamp(input, Minimum, ReferenceAttribute.Value);
         }
         #endregion
 

@@ -155,7 +155,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         {
             // Clamps the total value, then stores it back without the modifier part. Example:
             // modifiers +5 with bounds 0 to 20 and an internal value of 18 stores 15.
-            mInternalValue = (mInternalValue + mModifiersCurrent).Clamp(MinValue, MaxValue) - mModifiersCurrent;
+            mInternalValue = MathExtensions.Clamp(mInternalValue + mModifiersCurrent, MinValue, MaxValue) - mModifiersCurrent;
         }
 
         public StatusValueModification SetModifiedValue(float value)

@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
@@ -26,12 +27,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         {
             // The int comparer is passed in explicitly rather than using the default equality
             // comparer; the copy constructor uses the same one.
-            mStatusValues = new Dictionary<int, StatusValue>(AoTIntComparer.Instance);
+            mStatusValues = new Dictionary<int, StatusValue>(new AotCompatibleComparer<int>());
         }
 
         private StatusValueContainer(StatusValueContainer template)
         {
-            mStatusValues = new Dictionary<int, StatusValue>(template.mStatusValues.Count, AoTIntComparer.Instance);
+            mStatusValues = new Dictionary<int, StatusValue>(template.mStatusValues.Count, new AotCompatibleComparer<int>());
             foreach (var statusValue in template.mStatusValues.Values)
             {
                 // Values are copied one by one, so changing an instance never touches the

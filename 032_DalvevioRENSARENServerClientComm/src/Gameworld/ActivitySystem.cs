@@ -59,8 +59,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             ITriggerActivityContext activityTriggerContext,
             Entity sourceEntity,
             IntVector2D targetPosition,
-            Entity target,
-            Entity executingEntity,
+            Entity target = null,
+            Entity executingEntity = null,
             int targetAreaId = 0)
         {
             Activity activity;
@@ -294,7 +294,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             return result;
         }
 
-        public ActivityEvaluationResult TryRunActivity(int activityId, ITriggerActivityContext activityContext, Entity sourceEntity, IntVector2D targetPosition, Entity target, Entity executingEntity = null, int targetAreaId = 0)
+        public ActivityEvaluationResult TryRunActivity(int activityId, ITriggerActivityContext activityContext, Entity sourceEntity, IntVector2D targetPosition, Entity target = null, Entity executingEntity = null, int targetAreaId = 0)
         {
             Activity activity;
             if (!TryGetActivityFromID(activityId, out activity))
@@ -443,7 +443,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         {
             // The activity id is not validated here; id 0 reaches the activity data lookup
             // directly.
-            Activity activity = mActivityData[activityId];
+            Activity activity = mActivityData[(ulong)activityId];
             // An explicit executing entity takes precedence; only null falls back to the item
             // lookup.
             if (executingEntity == null)
@@ -476,7 +476,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
                 return false;
             }
 
-            activity = mActivityData[activityId];
+            activity = mActivityData[(ulong)activityId];
             return true;
         }
 
@@ -488,7 +488,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             Entity[] targets)
         {
             // Callers validate the id before this point; this lookup does not.
-            Activity activity = mActivityData[activityId];
+            Activity activity = mActivityData[(ulong)activityId];
             Entity executingEntity = ExecutingEntity(activity, source);
 
             IPositionComponent positionComponent;
@@ -710,7 +710,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             ActivityUsage usage,
             int targetAreaId = 0)
         {
-            Activity activity = mActivityData[activityId];
+            Activity activity = mActivityData[(ulong)activityId];
             ActivityParametersBuilder activityParametersBuilder = CreateCommonActivityParameters(randomNumberGenerator,
                                                                                                  activity,
                                                                                                  sourceEntity,

@@ -16,7 +16,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 	/// </summary>
 	public interface IActivitySystem
 	{
-        ActivityEvaluationResult RunActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity sourceEntity, IntVector2D targetPosition, Entity target, Entity executingEntity, int targetAreaId = 0);
+        ActivityEvaluationResult RunActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity sourceEntity, IntVector2D targetPosition, Entity target = null, Entity executingEntity = null, int targetAreaId = 0);
 		void RunTriggerActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity source, Entity[] targets);
         void RunTriggerActivities(IEnumerable<ActivityRef> activities, Entity source, params Entity[] targets);
         IVisualizationItem RunTriggerActivityGroups(TriggerActivityGroupDefinition[] activityGroupDefinition, Entity source, Entity executingEntity, int targetAreaId = 0);
@@ -34,7 +34,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         /// Try variants run activities by definition or by id through the same parameter list.
         /// </summary>
         ActivityEvaluationResult TryRunActivity(Activity activity, ITriggerActivityContext activityTriggerContext, Entity sourceEntity, IntVector2D targetPosition, Entity target, Entity executingEntity = null, int targetAreaId = 0);
-        ActivityEvaluationResult TryRunActivity(int activityId, ITriggerActivityContext activityContext, Entity sourceEntity, IntVector2D targetPosition, Entity target, Entity executingEntity = null, int targetAreaId = 0);
+        ActivityEvaluationResult TryRunActivity(int activityId, ITriggerActivityContext activityContext, Entity sourceEntity, IntVector2D targetPosition, Entity target = null, Entity executingEntity = null, int targetAreaId = 0);
 
         ActivityEvaluationResult TryRunActivityWithParameters(ActivityParameters parameters, Activity activity);
         /// <summary>

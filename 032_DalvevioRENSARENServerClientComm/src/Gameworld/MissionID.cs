@@ -1,6 +1,7 @@
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 {
     using System;
+    using Dalvevio.Core.Compatibility.AoT;
     using System.Globalization;
     using Entities;
 
@@ -103,8 +104,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 
         readonly Entity mEnvironmentEntity;
 
-        readonly System.Collections.Generic.HashSet<int> mVictoriousPlayers = new System.Collections.Generic.HashSet<int>(global::RENSAREN.Core.Compatibility.Math.AoTIntComparer.Instance);
-        readonly System.Collections.Generic.HashSet<int> mVictoriousTeams = new System.Collections.Generic.HashSet<int>(global::RENSAREN.Core.Compatibility.Math.AoTIntComparer.Instance);
+        readonly System.Collections.Generic.HashSet<int> mVictoriousPlayers = new System.Collections.Generic.HashSet<int>(new AotCompatibleComparer<int>());
+        readonly System.Collections.Generic.HashSet<int> mVictoriousTeams = new System.Collections.Generic.HashSet<int>(new AotCompatibleComparer<int>());
     }
 
     public class PlayerLeftMissionEventArgs : EventArgs

@@ -121,8 +121,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
                 // Instance is one shared object, so the entries added here go into the same
                 // context on every loop pass and every call.
                 NullTriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
-                triggerActivityContext.AddString(TriggerActivity.ContextEntries.GUID, placeholderGuid.ToString());
-                triggerActivityContext.AddString(TriggerActivity.ContextEntries.PrefabPath, PREFAB_PATH);
+                triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.GUID, placeholderGuid.ToString());
+                triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.PrefabPath, PREFAB_PATH);
                 // Places one preview marker, using the given GUID and prefab, at each spawn point.
                 activitySystem.RunActivity(99995, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, info.SpawnPosition.SpawnPoint);
             }
@@ -135,7 +135,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             foreach (string placeholderGuidAsString in mCreatedPlaceHolderGuids)
             {
                 NullTriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
-                triggerActivityContext.AddString(TriggerActivity.ContextEntries.GUID, placeholderGuidAsString);
+                triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.GUID, placeholderGuidAsString);
                 activitySystem.RunActivity(99994, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, IntVector2D.Zero);
             }
 

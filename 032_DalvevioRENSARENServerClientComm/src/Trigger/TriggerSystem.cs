@@ -9,6 +9,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;

@@ -14,7 +14,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
     public class AddOrAdjustVisualEntityTagCalculation: ASharedEntityCalculation
     {
         [fsIgnore]
-        public override IEnumerable<string> RequiredContextEntries { get; } = new[] {ContextEntries.TextReference, ContextEntries.SmallTextReference};
+        public override IEnumerable<string> RequiredContextEntries { get; } = new string[] {ContextEntries.TextReference, ContextEntries.SmallTextReference};
 
         [UsedImplicitly]
         public AddOrAdjustVisualEntityTagCalculation()

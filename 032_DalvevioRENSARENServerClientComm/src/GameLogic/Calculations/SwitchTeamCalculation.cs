@@ -24,7 +24,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
  	   [fsIgnore]
         public override IEnumerable<string> RequiredContextEntries
         {
-            get { return new[] { ContextEntries.TeamA, ContextEntries.CharacterId }; }
+            get { return new string[] { ContextEntries.TeamA, ContextEntries.CharacterId }; }
         }
 
 	    [UsedImplicitly]

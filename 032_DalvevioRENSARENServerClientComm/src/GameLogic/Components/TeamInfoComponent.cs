@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,10 +39,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         }
 
         [IncludeInSavegame]
-        private readonly Dictionary<int, Dictionary<int, Relationship>> mFriendFoeRelations = new Dictionary<int, Dictionary<int, Relationship>>(AoTIntComparer.Instance);
+        private readonly Dictionary<int, Dictionary<int, Relationship>> mFriendFoeRelations = new Dictionary<int, Dictionary<int, Relationship>>(new AotCompatibleComparer<int>());
 
         [IgnoreInSavegame]
-        private readonly Dictionary<int, Team> mTeamLookup = new Dictionary<int, Team>(AoTIntComparer.Instance);
+        private readonly Dictionary<int, Team> mTeamLookup = new Dictionary<int, Team>(new AotCompatibleComparer<int>());
 
         [IncludeInSavegame]
         private readonly List<Team> mTeams = new List<Team>();
@@ -72,7 +73,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
             mTeamLookup.Add(team.ID, team);
             if (!mFriendFoeRelations.ContainsKey(team.ID))
             {
-                mFriendFoeRelations.Add(team.ID, new Dictionary<int, Relationship>(AoTIntComparer.Instance));
+                mFriendFoeRelations.Add(team.ID, new Dictionary<int, Relationship>(new AotCompatibleComparer<int>()));
             }
         }
 
@@ -168,7 +169,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         /// </summary>
         public ICollection<int> GetAllTeamSatisfyingRelation(int team, System.Func<Relationship, bool> relation)
         {
-            var nh = new HashSet<int>(AoTIntComparer.Instance);
+            var nh = new HashSet<int>(new AotCompatibleComparer<int>());
             foreach (var relationship in mFriendFoeRelations[team].Where(relationship => relation(relationship.Value)))
             {
                 nh.Add(relationship.Key);

@@ -112,14 +112,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
             }
             ActionCost actionCosts = this.GetActionCost(context);
             float currentMovementActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.MovementActions);
+                        GameLogicIDs.AgentStatusValues.MovementActions);
             float currentActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentActions);
+                        GameLogicIDs.AgentStatusValues.StandardActions);
             float currentRestingActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentRestingActions);
+                        GameLogicIDs.AgentStatusValues.RestingActions);
             // Rage is divided by 3, so each rage action needs three rage points; 7 rage covers 2.
             float currentRageForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentRage) / 3f;
+                        GameLogicIDs.AgentStatusValues.Rage) / 3f;
 
             if (currentMovementActionsForSourceEntity >= actionCosts.MovementActions
                 && currentActionsForSourceEntity >= actionCosts.StandardActions
@@ -145,13 +145,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
             // This adds to the running workspace total, so calling it twice counts the cost twice.
             context.SourceWorkspace.ActivityCost += actionCosts;
             float currentMovementActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.MovementActions);
+                        GameLogicIDs.AgentStatusValues.MovementActions);
             float currentActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentActions);
+                        GameLogicIDs.AgentStatusValues.StandardActions);
             float currentRestingActionsForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentRestingActions);
+                        GameLogicIDs.AgentStatusValues.RestingActions);
             float currentRageForSourceEntity = context.Source.GetStatusValueOrDefault(
-                        (int)StatusValueTypeId.CurrentRage) / 3f;
+                        GameLogicIDs.AgentStatusValues.Rage) / 3f;
             // The check is made against everything gathered so far, not against this cost alone.
             ActionCost combinedHypotheticalCosts = context.SourceWorkspace.ActivityCost;
             if (context.Usage == ActivityUsage.BaseCostsAndConditions)

@@ -14,7 +14,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
             StatusValueContainer statusValueContainer)
         {
             // The movement pool is truncated to int before it is compared.
-            int movementActionsPoolValue = (int) statusValueContainer[(int) StatusValueTypeId.MovementActions].Value;
+            int movementActionsPoolValue = (int) statusValueContainer[GameLogicIDs.AgentStatusValues.MovementActions].Value;
             if (movementActionsPoolValue < movementActions)
             {
                 // Example: cost 5 against a pool of 3 needs 2 standard actions to cover the rest.

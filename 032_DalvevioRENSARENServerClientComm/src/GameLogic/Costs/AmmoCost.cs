@@ -30,7 +30,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
             }
 
             // The check is inclusive, so an exact match of ammunition is enough.
-            return statusValueContainer.GetByIdOrReturnDefault((int)StatusValueTypeId.CurrentAmmo) >= Amount;
+            return statusValueContainer.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.Ammo) >= Amount;
         }
 
         public override ActionCost GetActionCost(ActivityParameters context)

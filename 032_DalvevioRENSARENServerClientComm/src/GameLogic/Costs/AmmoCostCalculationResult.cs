@@ -44,7 +44,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 	    private StatusValueModification ModifyExecutingEntityAmmunition(Entity executingEntity,
 	        IStatusValueSystem statusValueSystem, int delta)
 	    {
-	        return statusValueSystem.ApplyDelta(executingEntity, (int)StatusValueTypeId.CurrentAmmo, delta);
+	        return statusValueSystem.ApplyDelta(executingEntity, GameLogicIDs.ItemStatusValues.Ammo, delta);
 	    }
     }
 }

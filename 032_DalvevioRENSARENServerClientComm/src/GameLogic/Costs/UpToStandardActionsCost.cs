@@ -30,7 +30,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 		}
         public  override  ActionCost GetActionCost(ActivityParameters context)
         {
-            float statusValueOrDefault = context.Source.GetStatusValueOrDefault((int) StatusValueTypeId.CurrentActions);
+            float statusValueOrDefault = context.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions);
             // Example: target 3 with 2 current actions gives 2; target 1 with 5 gives 1.
             float value = TargetedActionCost <= statusValueOrDefault ? TargetedActionCost : statusValueOrDefault;
             // The cast truncates, so 1.7 current actions count as 1.

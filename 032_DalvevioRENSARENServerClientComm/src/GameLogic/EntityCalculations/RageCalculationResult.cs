@@ -1,4 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using StatusValueIds = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations

@@ -1,4 +1,5 @@
 using System;
+using StatusValueIds = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues;
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;

@@ -220,7 +220,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             StatusValueContainer component;
             switch (condition.Target)
             {
-                case StatusValueConditionTarget.Environment:
+                case StatusValueConditionTarget.Mission:
                     if (mGameworldInstance != null)
                     {
                         if (mGameworldInstance.EnvironmentEntity.TryGetComponent<StatusValueContainer>(out component))

@@ -16,7 +16,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect
             int offset = DistanceBasedOffset((int)center.DistanceTo(position));
             // Example: Duration 5, distance 3 gives offset -2 and duration 3; distance 10 gives
             // -4, clamped to 1.
-            return (Duration + offset).Clamp(1, Duration);
+            return MathExtensions.Clamp(Duration + offset, 1, Duration);
         }
 
         /// <summary>

@@ -114,10 +114,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
             if (mGameworldInstance.EnvironmentEntity.HasComponent<StatusValueContainer>())
             {
                 var context = new TriggerActivityContext(new Dictionary<string, float>(), new Dictionary<string, string>());
-                context.AddNumber(TriggerActivity.ContextEntries.StatusValueId, HostilesRemainingStatusValueId);
+                context.AddNumber(GameLogic.TriggerActivity.ContextEntries.StatusValueId, HostilesRemainingStatusValueId);
                 // The count is passed as a float in the context, for example three tracked enemies
                 // give 3.
-                context.AddNumber(TriggerActivity.ContextEntries.Value, mHostileEnemies.Count);
+                context.AddNumber(GameLogic.TriggerActivity.ContextEntries.Value, mHostileEnemies.Count);
 
                 mGameworldInstance.ActivitySystem.TryRunActivity(SetStatusValueActivityId,
                     context,

@@ -70,7 +70,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
             var context = new TriggerActivityContext(new Dictionary<string, float>(), new Dictionary<string, string>());
             if (mResult.ExecutingEntityResult.MustEquip && item != null)
             {
-                context.AddNumber(TriggerActivity.ContextEntries.ItemId, mResult.ExecutingEntityResult.Item.Id);
+                context.AddNumber(GameLogic.TriggerActivity.ContextEntries.ItemId, mResult.ExecutingEntityResult.Item.Id);
             }
 
             var activityId = SourceComponent.ActivityId;

@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Audio.Parameters;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
@@ -194,7 +195,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
             var teamInfoComponent = mGameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>();
             // Collects the distinct source teams, so each team is checked only once after the
             // move.
-            var teamIdsChanged = new HashSet<int>(AoTIntComparer.Instance);
+            var teamIdsChanged = new HashSet<int>(new AotCompatibleComparer<int>());
             foreach (var entity in entities)
             {
                 var teamComponent = mEntitySystem.GetComponent<TeamComponent>(entity);

@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
@@ -30,7 +31,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 			// Collected before the disconnecting player is dropped from the teams, so the
 			// candidate list still holds every human player who owns a unit; player ID 0 is never
 			// a candidate.
-			var fallbackPlayerIds = playerControlComponents.Select(c => c.PlayerId).Distinct(AoTIntComparer.Instance).ToList();
+			var fallbackPlayerIds = playerControlComponents.Select(c => c.PlayerId).Distinct(new AotCompatibleComparer<int>()).ToList();
 			// The leaving player must not inherit their own units; with players 3 and 7, player 3
 			// leaving leaves only 7 as the fallback.
 			fallbackPlayerIds.Remove(playerID);

@@ -106,7 +106,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
             {
                 var data = new SerializableActivityContext();
-                data.Add(TriggerActivity.ContextEntries.TriggerScriptItemId, name);
+                data.Add(GameLogic.TriggerActivity.ContextEntries.TriggerScriptItemId, name);
                 // Fires the trigger item script named by name, sent from the environment entity
                 // with no target position.
                 var cmd = new ActivateSkillCommand((int)BaseSkills.TriggerItemScript, data,
@@ -323,9 +323,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             // stored as floats.
             var data = new System.Collections.Generic.Dictionary<string, float>
                            {
-                               {TriggerActivity.ContextEntries.TeamA, teamA},
-                               {TriggerActivity.ContextEntries.TeamB, teamB},
-                               {TriggerActivity.ContextEntries.TeamRelationship, relationshipId}
+                               {GameLogic.TriggerActivity.ContextEntries.TeamA, teamA},
+                               {GameLogic.TriggerActivity.ContextEntries.TeamB, teamB},
+                               {GameLogic.TriggerActivity.ContextEntries.TeamRelationship, relationshipId}
                            };
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(data, new Dictionary<string, string>());
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
@@ -363,7 +363,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             // The deed is passed by name in the string data; the float data stays empty.
             var floatData = new System.Collections.Generic.Dictionary<string, float>();
             var stringData = new Dictionary<string, string>()
-                                 {{TriggerActivity.ContextEntries.DeedId, deed}};
+                                 {{GameLogic.TriggerActivity.ContextEntries.DeedId, deed}};
 
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(floatData, stringData);
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
@@ -409,10 +409,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             {
             var floatData = new System.Collections.Generic.Dictionary<string, float>();
             // The item ID travels as a string and the amount as a float.
-            floatData.Add(TriggerActivity.ContextEntries.ItemAmount, amount);
+            floatData.Add(GameLogic.TriggerActivity.ContextEntries.ItemAmount, amount);
 
             var stringData = new Dictionary<string, string>();
-            stringData.Add(TriggerActivity.ContextEntries.ItemId, itemId.ToString());
+            stringData.Add(GameLogic.TriggerActivity.ContextEntries.ItemId, itemId.ToString());
 
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(floatData, stringData);
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))

@@ -383,7 +383,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 				// Each status effect runs the activity with its id in a fresh context, so effects
 				// do not share context entries.
 				var entries = new Dictionary<string, float>();
-				entries.Add(TriggerActivity.ContextEntries.StatusEffectId, statusEffectId);
+				entries.Add(GameLogic.TriggerActivity.ContextEntries.StatusEffectId, statusEffectId);
 				var context = new TriggerActivityContext(entries, new Dictionary<string, string>());
 				mActivitySystem.RunActivity(393248, context, entity, IntVector2D.Zero);
 			}

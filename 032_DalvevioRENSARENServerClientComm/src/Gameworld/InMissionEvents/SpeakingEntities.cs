@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
@@ -17,8 +18,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.InMissionEvents
 
         public SpeakingEntities()
         {
-            ActiveEntities = new Dictionary<int, Entity>(AoTIntComparer.Instance);
-            TeamEntities = new Dictionary<int, Entity>(AoTIntComparer.Instance);
+            ActiveEntities = new Dictionary<int, Entity>(new AotCompatibleComparer<int>());
+            TeamEntities = new Dictionary<int, Entity>(new AotCompatibleComparer<int>());
         }
 
         public void SetTeamEntity(Entity entitiy, int teamId)

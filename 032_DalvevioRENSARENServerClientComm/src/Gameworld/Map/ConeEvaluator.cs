@@ -1,3 +1,4 @@
+using RENSAREN.Core.Compatibility.Math;
 using  RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
@@ -10,7 +11,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
         /// </summary>
         public bool IsInsideOfCone(IntVector2D origin, IntVector2D direction, float angle, IntVector2D position)
         {
-            angle = angle.Clamp(0f, 360f);
+            angle = MathExtensions.Clamp(angle, 0f, 360f);
 
             float halfAngle = angle / 2f;
 

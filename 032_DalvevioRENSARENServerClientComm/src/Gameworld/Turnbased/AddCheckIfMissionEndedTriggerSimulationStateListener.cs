@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
@@ -63,7 +64,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             // Distinct keeps one default condition per AI team even when several definitions share
             // an ID. An AI team wins when TotalEnemyHealth drops to 0 or below.
             mLevelData.TeamDefinitions.Select(t => t.ID)
-                .Distinct(AoTIntComparer.Instance)
+                .Distinct(new AotCompatibleComparer<int>())
                 .Where(i => IsTeamAiControlled(gameworldInstance, i))
                 .Apply(id => victoryObserverBuilder.WithVictoryCondition(id, new GameworldStatusValueCondition((int)GameworldStatusValue.TotalEnemyHealth, 0, StatusValueThresholdComparison.LesserOrEqual)));
         }

@@ -21,7 +21,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             get { return sRequiredContextEntries; }
         }
 		
-		private static readonly string[] sRequiredContextEntries = new[] { ContextEntries.AfflictionId };
+		private static readonly string[] sRequiredContextEntries = new string[] { ContextEntries.AfflictionId };
 
 		[UsedImplicitly]
 		public AddOrEscalateAfflictionFromContextCalculation()

@@ -43,7 +43,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		/// not data.
 		/// </summary>
 		[fsIgnore]
-		public override IEnumerable<string> RequiredContextEntries { get; } = new[]{ContextEntries.TextReference};
+		public override IEnumerable<string> RequiredContextEntries { get; } = new string[]{ContextEntries.TextReference};
 
 		[UsedImplicitly]
 		public DebugLogContextCalculation() {}

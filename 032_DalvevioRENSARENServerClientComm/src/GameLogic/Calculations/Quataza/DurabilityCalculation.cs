@@ -1,3 +1,4 @@
+using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
 using System.Text;
 using Dalvevio.Audio.Parameters;
@@ -178,7 +179,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
             float durabilityLoss = container.GetByIdOrReturnDefault(DurabilityLossStatusValueId, 0)
                                    + GetDurabilityModifierFromWeapon();
 
-            durabilityLoss = durabilityLoss.Clamp(0, 1f);
+            durabilityLoss = MathExtensions.Clamp(durabilityLoss, 0, 1f);
 
             return durabilityLoss;
         }

@@ -37,7 +37,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
     public override IEnumerable<string> RequiredContextEntries
     {
-      get { return new[] { ContextEntries.CharacterId }; }
+      get { return new string[] { ContextEntries.CharacterId }; }
     }
 
     public IEntityCalculation InnerCalculation { get; set; }

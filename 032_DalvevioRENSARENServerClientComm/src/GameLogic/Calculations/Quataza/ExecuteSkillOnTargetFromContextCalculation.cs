@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         /// <summary>
         /// Every entry here is read below, so a context missing one cannot produce a result.
         /// </summary>
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
         {
             TriggerActivity.ContextEntries.CharacterId,
             TriggerActivity.ContextEntries.SkillId,

@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
     /// </summary>
     public class ExecuteSkillOnTriggerPositionCalculation : ASharedEntityCalculation
     {
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
         {
             TriggerActivity.ContextEntries.CharacterId,
             TriggerActivity.ContextEntries.SkillId,

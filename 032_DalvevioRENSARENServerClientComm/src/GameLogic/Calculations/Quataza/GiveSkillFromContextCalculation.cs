@@ -18,7 +18,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
         /// class.
         /// </summary>
         [fsIgnore]
-        public override IEnumerable<string> RequiredContextEntries { get; } = new[] {ContextEntries.SkillId};
+        public override IEnumerable<string> RequiredContextEntries { get; } = new string[] {ContextEntries.SkillId};
 
         [UsedImplicitly]
         public GiveSkillFromContextCalculation() {

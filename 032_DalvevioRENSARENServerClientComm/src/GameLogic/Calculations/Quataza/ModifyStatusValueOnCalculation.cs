@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
     /// </summary>
     public class ModifyStatusValueOnCalculation : ASourceCalculation
     {
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
         {
             // Id of the NPC character to modify stats on
             TriggerActivity.ContextEntries.CharacterId,

@@ -29,7 +29,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         /// <summary>
         /// A shared array is returned to every caller, so callers must not modify it.
         /// </summary>
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[] { TriggerActivity.ContextEntries.AnimatorValueBool };
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[] { TriggerActivity.ContextEntries.AnimatorValueBool };
 
         public override IEnumerable<string> RequiredContextEntries
         {

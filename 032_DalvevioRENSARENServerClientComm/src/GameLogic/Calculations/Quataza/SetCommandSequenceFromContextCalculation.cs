@@ -11,7 +11,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 	/// </summary>
 	public class SetCommandSequenceFromContextCalculation : ASharedEntityCalculation
 	{
-		private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+		private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
 		{
 			TriggerActivity.ContextEntries.CommandSequence
 		};

@@ -12,7 +12,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 	/// </summary>
 	public class SetTargetPositionFromContextCalculation : ASourceCalculation
 	{
-		private static readonly IEnumerable<string> sRequiredContextEntries = new[] { TriggerActivity.ContextEntries.TriggerId };
+		private static readonly IEnumerable<string> sRequiredContextEntries = new string[] { TriggerActivity.ContextEntries.TriggerId };
 
 		public override IEnumerable<string> RequiredContextEntries
 		{

@@ -14,7 +14,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
         /// <summary>
         /// Required context entries
         /// </summary>
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
         {
             ContextEntries.InventorySource,
             ContextEntries.InventorySourceItem,

@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
         /// Only the source, target and item ids are required; no slot is named, so placement in the
         /// target is left to the result.
         /// </summary>
-        private static readonly IEnumerable<string> sRequiredContextEntries =new []
+        private static readonly IEnumerable<string> sRequiredContextEntries =new string[]
         {
             TriggerActivity.ContextEntries.InventorySource,
             TriggerActivity.ContextEntries.InventoryTarget,

@@ -12,7 +12,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
         /// All eight entries are declared required, including the item ids that ApplyTo also checks
         /// before building the result.
         /// </summary>
-        private static readonly IEnumerable<string> sRequiredContextEntries = new[]
+        private static readonly IEnumerable<string> sRequiredContextEntries = new string[]
         {
             TriggerActivity.ContextEntries.InventorySource,
             TriggerActivity.ContextEntries.InventoryTarget,
