@@ -5,10 +5,8 @@ using RENSAREN.UnityCommons.ScriptableObjects;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.UnityCommons.Input.Mouse

@@ -2,11 +2,9 @@ using System;
 using RENSAREN.UnityCommons.Input.Utility;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using Dalvevio.Unity.Interfaces.Timelines;
 using UnityEngine;
 using UnityEngine.UI;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
-using Vector2D = RENSAREN.Core.Compatibility.Math.Vector2D;
 
 namespace RENSAREN.UnityCommons.Input.Mouse
 {

@@ -1,6 +1,5 @@
 namespace RENSAREN.Client.UserInterface.CharacterPanel
 {
-	using RENSAREN.Client.Config;
 	using RENSAREN.Client.Interfaces.UserInterface;
 	using RENSAREN.Client.Interfaces.UserInterface.CharacterPanel;
 	using RENSAREN.Client.Interfaces.ViewModels;
@@ -14,9 +13,6 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 	using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 	using Dalvevio.Unity.LocalizationManagment;
 	using Dalvevio.Unity.NGUI.DataBinding;
-	using Dalvevio.Unity.Utilities.DataBinding;
-	using Dalvevio.Unity.Utilities.DataStorage;
-	using Dalvevio.Unity.UserInterface.Animations;
 
 	using System;
 	using System.Collections.Generic;

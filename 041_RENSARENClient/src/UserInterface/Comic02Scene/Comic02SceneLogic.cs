@@ -4,7 +4,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface.Comic01BackgroundPanel;
 using RENSAREN.Client.UserInterface.Comic02Panel;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.ResourceLoading;
 using JetBrains.Annotations;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
-using RENSAREN.Core.Compability.Interfaces.Coverage;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ namespace RENSAREN.Client.Visualization.Picker
     /// only once per factory.
     /// </summary>
     [IgnoreForCoverage]
-    public class PrefabFactory : IPrefabFactory
+    public class PrefabFactory : Interfaces.Visualization.Picker.IPrefabFactory
     {
         private readonly IDictionary<string, GameObject> mPrefabCache;
         private readonly string mRootObjectName;

@@ -1,7 +1,7 @@
+using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
 using System.Text;
 using Dalvevio.Audio.Parameters;
-using Dalvevio.Core.Compatibility.Numeric;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Afflictions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
@@ -179,7 +179,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
             float durabilityLoss = container.GetByIdOrReturnDefault(DurabilityLossStatusValueId, 0)
                                    + GetDurabilityModifierFromWeapon();
 
-            durabilityLoss = durabilityLoss.Clamp(0, 1f);
+            durabilityLoss = MathExtensions.Clamp(durabilityLoss, 0, 1f);
 
             return durabilityLoss;
         }

@@ -8,7 +8,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.ResourceLoading;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
@@ -418,8 +417,8 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI
 
             LogicElementList.Apply(e =>
             {
-                e.OnMouseSelection -= OnElementSelect;
-                e.OnMouseDeselection -= OnElementDeselect;
+                e.OnMouseEnter -= OnElementSelect;
+                e.OnMouseLeave -= OnElementDeselect;
             });
         }
         #endregion
