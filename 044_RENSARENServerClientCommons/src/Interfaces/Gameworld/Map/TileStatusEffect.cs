@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Core.Compatibility.ObjectPool;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.Serialization;
