@@ -37,7 +37,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
 		{
 			// The template ID is cast to ulong for the lookup, so a negative ID wraps to a huge
 			// key.
-			return new Ship(StaticGameData.Instance.Cores[(ulong)spawnInfo.TemplateID], spawnInfo, StaticGameData.Instance.Skins[spawnInfo.SkinID]);
+			return new Ship(Metagameplay.StaticGameData.Instance.Cores[(ulong)spawnInfo.TemplateID], spawnInfo, Metagameplay.StaticGameData.Instance.Skins[spawnInfo.SkinID]);
 		}
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
 		/// </summary>
 		static private ICharacter CreateCharacter(int templateId, ulong skinId)
 		{
-			return new Character(StaticGameData.Instance.Characters[(ulong)templateId], StaticGameData.Instance.Skins[skinId]);
+			return new Character(Metagameplay.StaticGameData.Instance.Characters[(ulong)templateId], Metagameplay.StaticGameData.Instance.Skins[skinId]);
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
             var entitySystem = context.GameworldInstance.EntitySystem;
             // The target must exist in the entity system. AcceptedCharacters must be set, and an
             // empty list never matches.
-            return AcceptedCharacters.ContainsAotCompatible(entitySystem[(int)context.Target.Id].AgentTemplateId);
+            return AcceptedCharacters.ContainsAotCompatible((ulong)entitySystem[(int)context.Target.Id].AgentTemplateId);
         }
 
         /// <summary>

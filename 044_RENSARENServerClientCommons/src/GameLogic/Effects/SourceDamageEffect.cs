@@ -7,6 +7,7 @@ using Dalvevio.GameLogic.Operations;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -47,7 +48,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         {
             // The operation may clamp, so the real change can differ from Damage; for example, 30
             // damage on 12 health gives an actual delta of -12.
-            IEnumerable<AnOperationFeedback> operationFeedbacks = new StatusValueOperation(StatusIds.Health, -Damage).ApplyTo(composite);
+            IEnumerable<AnOperationFeedback> operationFeedbacks = new StatusValueOperation(StatusValueDefinitions.Health, -Damage).ApplyTo(composite);
 
             // First throws if the operation yields no status value feedback.
             StatusValueChangedFeedback statusValueFeedback = operationFeedbacks.OfType<StatusValueChangedFeedback>().First();

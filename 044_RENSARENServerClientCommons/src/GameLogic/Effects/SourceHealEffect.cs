@@ -5,6 +5,7 @@ using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -45,7 +46,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         {
             // Reads the health value directly so it can be checked before any change is made.
             IStatusValueContainer statusValueContainer = composite.SingleComponent<IStatusValueContainer>();
-            IStatusValue hp = statusValueContainer[StatusIds.Health];
+            IStatusValue hp = statusValueContainer[StatusValueDefinitions.Health];
 
             // A target at zero health is not healed and gets no feedback, so healing cannot revive
             // it. The cast truncates, so health below 1 also counts as zero.

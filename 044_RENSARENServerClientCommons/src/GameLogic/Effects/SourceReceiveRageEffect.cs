@@ -4,6 +4,7 @@ using Dalvevio.GameLogic.Operations;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.GameLogic.Costs;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using Dalvevio.Core.Compatibility;
 

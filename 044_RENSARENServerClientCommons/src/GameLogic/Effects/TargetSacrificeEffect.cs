@@ -7,6 +7,7 @@ using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.ServerClientCommons.Trigger;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -41,7 +42,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         {
             var statusValueContainer = composite.SingleComponent<IStatusValueContainer>();
 
-            IStatusValue hp = statusValueContainer[StatusIds.Health];
+            IStatusValue hp = statusValueContainer[StatusValueDefinitions.Health];
             // The damage equals the current health, so the target ends at zero; it is read before
             // the change so the feedback can report it.
             float damage = hp.Current;

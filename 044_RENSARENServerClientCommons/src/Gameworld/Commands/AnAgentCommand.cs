@@ -1,5 +1,6 @@
 using System;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
+using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.ServerClientCommons.Gameworld.Commands
 {

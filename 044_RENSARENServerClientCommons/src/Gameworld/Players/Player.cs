@@ -162,7 +162,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Players
 			{
 				// Re-evaluated on every enumeration. Each ID is cast to ulong for the table
 				// lookup.
-				return PlayerInfo.AetherShellIds.Select( a => StaticGameData.Instance.AetherShells[(ulong)a] );
+				return PlayerInfo.AetherShellIds.Select( a => Metagameplay.StaticGameData.Instance.AetherShells[(ulong)a] );
 			}
 		}
 

@@ -7,6 +7,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Leagues
     using Dalvevio.Core.Compatibility.Functional;
 
     using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
+    using RENSAREN.Core.Compatibility.TextureCombinationConfig;
     using RENSAREN.Core.Compability.Time;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
