@@ -3,6 +3,7 @@ using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.Input.Keyboard;
 using RENSAREN.UnityCommons.Input.Mouse;
 using RENSAREN.UnityCommons.Input.Utility;
+using RENSAREN.UnityCommons.Visualization.JANCamera;
 
 namespace RENSAREN.UnityCommons.Input {
     /// <summary>

@@ -1,6 +1,7 @@
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Core.Unity.Interfaces;
 using RENSAREN.UnityCommons.Wrapper;
+using IAssetBundle = RENSAREN.UnityCommons.Wrapper.IAssetBundle;
 
 namespace RENSAREN.UnityCommons.ResourceLoading
 {

@@ -3,6 +3,7 @@ using Dalvevio.Core.Unity;
 using Dalvevio.Core.Unity.Interfaces;
 using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Wrapper;
+using IAssetBundle = RENSAREN.UnityCommons.Wrapper.IAssetBundle;
 using RENSAREN.Core.Compatibility.Logging;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 using Object = UnityEngine.Object;

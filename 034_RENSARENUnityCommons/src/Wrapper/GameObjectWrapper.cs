@@ -8,6 +8,7 @@ namespace RENSAREN.UnityCommons.Wrapper
     using Dalvevio.Unity.Implementations.Utilities;
     using global::RENSAREN.Core.Compatibility.Coverage;
     using UnityEngine;
+    using GameObject = UnityEngine.GameObject;
     using Logger = global::RENSAREN.Core.Compatibility.Logging.Logger;
     using Vector3D = global::RENSAREN.Core.Compatibility.Math.Vector3D;
 

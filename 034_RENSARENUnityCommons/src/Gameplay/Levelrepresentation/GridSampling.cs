@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Unity;
-using Dalvevio.Core.Unity.Interfaces.AI;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects;
