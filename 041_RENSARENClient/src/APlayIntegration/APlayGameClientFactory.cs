@@ -1,7 +1,6 @@
 using RENSAREN.Client.Interfaces.APlayIntegration;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Instrumentations;
-using RENSAREN.Core.Compatibility.StaticDataSystem.Intern;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using TormeTo.Logging;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.Audio;
 using Dalvevio.Audio.Parameters;
-using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
+using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using JetBrains.Annotations;
 using RENSAREN.Client.SplashScreen;
 using UnityEngine;

@@ -6,7 +6,6 @@ using System.Linq;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.Impl.Primitives;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.Observables;

@@ -1,16 +1,12 @@
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons;
-using Dalvevio.RENSAREN.ServerClientCommons.CommandProcessing;
-using Dalvevio.RENSAREN.ServerClientCommons.Configuration.Contract.TransferObjects;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Attributes;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
-using Dalvevio.RENSAREN.ServerClientCommons.Tactics.TransferObjects;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using ProtoBuf;
 using RENSAREN.Client.Configuration;

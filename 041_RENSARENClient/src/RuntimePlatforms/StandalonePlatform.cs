@@ -27,7 +27,6 @@ using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Localization;
 using RENSAREN.Client.Metagameplay.HardCurrency;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.PushNotifications;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.Visualization.Picker;
@@ -46,6 +45,7 @@ using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfigura
 using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
 using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
 using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
+using ICoroutineService = RENSAREN.UnityCommons.Interfaces.ICoroutineService;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {

@@ -20,7 +20,6 @@ using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Localization;
 using RENSAREN.Client.Metagameplay.HardCurrency;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.PushNotifications;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.Input;

@@ -10,11 +10,9 @@ using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Timelines;
 using Dalvevio.Unity.Facebook.Core;
 using RENSAREN.Client.AccountSystem;
-using RENSAREN.Client.Audio.AudioController;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.DataMining;
 using RENSAREN.Client.GamingPlatform;
-using RENSAREN.Client.Infrastructure.AudioController;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Configuration;
@@ -29,7 +27,6 @@ using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Localization;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.PushNotifications;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.Visualization.Picker;
@@ -37,7 +34,6 @@ using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 using RENSAREN.UnityCommons.Interfaces;
 using RENSAREN.UnityCommons.Interfaces.Input;
-using RENSAREN.UnityCommons.Interfaces.Services;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Camera;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity;
@@ -48,6 +44,7 @@ using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfigura
 using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
 using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
 using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
+using ICoroutineService = RENSAREN.UnityCommons.Interfaces.ICoroutineService;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {

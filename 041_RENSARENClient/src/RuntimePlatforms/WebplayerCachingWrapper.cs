@@ -2,7 +2,6 @@ using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;
-using IgnoreForCoverage = RENSAREN.Core.Compability.Interfaces.Coverage.IgnoreForCoverage;
 
 namespace RENSAREN.Client.RuntimePlatforms {
 	/// <summary>

@@ -1,6 +1,6 @@
 using Dalvevio.Events;
 using Dalvevio.Platform;
-using Dalvevio.Platform.Stats;
+using static Dalvevio.Platform.Stats;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
@@ -23,7 +23,7 @@ namespace RENSAREN.Client.Stats
 			    attackedByComponent.LastAttacker.TryGetComponent(out ControlComponent attackedByControlComponent) && !attackedByControlComponent.IsAIControlled && //player killed something
 			    eventData.Entity.TryGetComponent(out ControlComponent killedControlComponent) && killedControlComponent.IsAIControlled)
 			{
-				mPlatform.IncreaseStat(StatName.EnemyKilled);
+				mPlatform.IncreaseStat(StatName.EnemiesDefeated);
 			}
 		}
 	}

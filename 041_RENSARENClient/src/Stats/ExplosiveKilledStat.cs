@@ -1,7 +1,7 @@
 using System.Linq;
 using Dalvevio.Events;
 using Dalvevio.Platform;
-using Dalvevio.Platform.Stats;
+using static Dalvevio.Platform.Stats;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
@@ -35,7 +35,7 @@ namespace RENSAREN.Client.Stats
 			    attackedByComponent.LastAttacker.TryGetComponent(out ControlComponent attackedByControlComponent) && !attackedByControlComponent.IsAIControlled && //player killed something
 			    eventData.Entity.TryGetComponent(out ControlComponent killedControlComponent) && killedControlComponent.IsAIControlled) //something was killed, make sure it wasn't player being killed
 			{
-				mPlatform.IncreaseStat(StatName.EnemyKilledWithGrenade);
+				mPlatform.IncreaseStat(StatName.ExplosiveKill);
 			}
 		}
 	}

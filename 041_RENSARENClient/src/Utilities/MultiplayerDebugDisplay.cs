@@ -6,7 +6,7 @@ using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.Unity.Implementations.Utilities;
 using RENSAREN.Client.Multiplayer;
-using RENSAREN.Client.Multiplayer.SynchronizationValidator;
+using static RENSAREN.Client.Multiplayer.SynchronizationValidator;
 using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 

@@ -8,7 +8,6 @@ namespace RENSAREN.Client.ViewModels
 
     // Core
     using Dalvevio.Core.Compatibility.Functional;
-    using Dalvevio.Core.Unity.ComponentModel;
     using Dalvevio.Events;
     using Dalvevio.Unity.NGUI.DataBinding;
     using RENSAREN.Core.Compatibility.Gameplay.Dialogs;

@@ -1,8 +1,6 @@
 namespace RENSAREN.Client.ViewModels
 {
     using Dalvevio.Core.Compatibility.Functional;
-    using Dalvevio.ArtificalIntelligence.QUATAZA.Data;
-    using Dalvevio.ArtificalIntelligence.QUATAZA.Definitions;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;

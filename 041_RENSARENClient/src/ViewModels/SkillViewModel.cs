@@ -4,11 +4,8 @@
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Definitions;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Data;
 
 // Client
-using RENSAREN.UnityCommons.Gameplay.Metagameplay;
 using RENSAREN.UnityCommons.ResourceLoading;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 

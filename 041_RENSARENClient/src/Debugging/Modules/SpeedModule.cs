@@ -1,4 +1,3 @@
-using Dalvevio.Core.Compatibility.Numeric;
 using Dalvevio.Unity.Implementations.Utilities;
 using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;

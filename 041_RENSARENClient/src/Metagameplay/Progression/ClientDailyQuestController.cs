@@ -16,9 +16,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Metagameplay.Progression;
 using RENSAREN.Client.Interfaces.Metagameplay.Shop;
-using RENSAREN.Core.Compability.Functional;
 using RENSAREN.Core.Compability.Logging;
-using RENSAREN.Core.Compability.Profiling;
 
 namespace RENSAREN.Client.Metagameplay.Progression
 {

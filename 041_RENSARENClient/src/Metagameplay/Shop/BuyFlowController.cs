@@ -7,7 +7,6 @@ namespace RENSAREN.Client.Metagameplay.Shop
     using Dalvevio.AccountSystem.Client;
     using Dalvevio.AccountSystem.Interfaces.DTOs;
     using Dalvevio.Core.Compatibility.Promises;
-    using Dalvevio.Core.Unity.Asserts;
     using Dalvevio.Unity.LocalizationManagment;
 
     using RENSAREN.Client.Interfaces;
@@ -17,7 +16,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
     using RENSAREN.Client.Interfaces.Metagameplay.HardCurrency;
     using RENSAREN.Client.Interfaces.Metagameplay.Shop;
     using RENSAREN.Client.Interfaces.Tutorial;
-    using RENSAREN.Client.Interfaces.UserInterface.LeagueTierScene;
+    using RENSAREN.Client.UserInterface.LeagueTierScene;
     using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogScene;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
     using RENSAREN.Client.Localization;

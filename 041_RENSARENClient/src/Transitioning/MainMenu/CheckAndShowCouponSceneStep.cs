@@ -1,14 +1,10 @@
 using System;
-using AErena.Interfaces;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Promises;
-using RENSAREN.Components.Domain.Rules;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using RENSAREN.Client.Interfaces.Transitioning;
-using ServerClientCommons.Services;
-using RENSAREN.ServerClientCommons.Services;
 
 namespace RENSAREN.Client.Transitioning.MainMenu
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using AErena.Client;
 using TormeTo.Logging;
 using Dalvevio.AccountSystem.Interfaces;
 using RENSAREN.Client.Interfaces.Transitioning;
