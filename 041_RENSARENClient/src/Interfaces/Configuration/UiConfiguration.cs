@@ -1,5 +1,3 @@
-using Dalvevio.Unity.NGUI.UI;
-using FireCore;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using UnityEngine;
 using Color = RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Color;

@@ -7,7 +7,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.AetherShell;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MissionBonusReward;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
-using TutorialSystem.Interfaces;
 
 namespace RENSAREN.Client.Interfaces.Metagameplay
 {

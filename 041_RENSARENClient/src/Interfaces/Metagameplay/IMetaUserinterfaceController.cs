@@ -8,7 +8,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
-using TutorialSystem.Interfaces;
 using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Interfaces.Tutorial;
 

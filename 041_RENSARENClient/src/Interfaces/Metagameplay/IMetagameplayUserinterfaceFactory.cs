@@ -44,7 +44,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI.HardCurrency;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Loadout;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues;
-using RENSAREN.ProgressionSystem.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Shop.Shared.DataTransferObjects;

@@ -3,7 +3,6 @@ using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Client.Interfaces.Visualization;
 using IDisposable = System.IDisposable;
-using IntVector2D = RENSAREN.Core.Compability.Interfaces.Math.IntVector2D;
 
 namespace RENSAREN.Client.Interfaces.Mission
 {

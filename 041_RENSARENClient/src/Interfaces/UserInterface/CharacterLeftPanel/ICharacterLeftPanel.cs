@@ -1,6 +1,6 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using System;
 
 namespace RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel

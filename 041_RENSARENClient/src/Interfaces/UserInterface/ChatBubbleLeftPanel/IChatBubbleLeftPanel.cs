@@ -1,5 +1,5 @@
 using System;
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 

@@ -1,4 +1,4 @@
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;

@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.Interfaces.UserInterface.Loadout;
 
 namespace RENSAREN.Client.Interfaces.ViewModels.MetaUI
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using RENSAREN.Client.Visualization;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 
 namespace RENSAREN.Client.Interfaces.Visualization.Agents

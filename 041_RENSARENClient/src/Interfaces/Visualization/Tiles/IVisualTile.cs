@@ -1,8 +1,6 @@
 using RENSAREN.Client.Interfaces.Visualization.Effects;
-using RENSAREN.ServerClientCommons.Interfaces.Constants.TileEffects;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.Core.Compability.Interfaces.Math;
-using RENSAREN.Client.Interfaces.Visualization.Collision;
 
 namespace RENSAREN.Client.Interfaces.Visualization.Tiles
 {

@@ -1,6 +1,5 @@
 using Dalvevio.Shop.Shared.DataTransferObjects;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Scoring;
 
 namespace RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content
 {

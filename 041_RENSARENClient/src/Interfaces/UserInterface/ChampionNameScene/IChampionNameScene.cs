@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.ChampionNameScene
+{
+    /// <summary>
+    /// The Champion Name Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface IChampionNameScene : IUserInterfaceScene
+    {
+    }
+}

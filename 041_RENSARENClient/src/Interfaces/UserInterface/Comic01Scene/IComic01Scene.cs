@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.Comic01Scene
+{
+    /// <summary>
+    /// The Comic01 Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface IComic01Scene : IUserInterfaceScene
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.Comic02Scene
+{
+    /// <summary>
+    /// The Comic02 Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface IComic02Scene : IUserInterfaceScene
+    {
+    }
+}

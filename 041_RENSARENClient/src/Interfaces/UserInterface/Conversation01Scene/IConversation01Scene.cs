@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.Conversation01Scene
+{
+    /// <summary>
+    /// The Conversation01 Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface IConversation01Scene : IUserInterfaceScene
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.TrophyScene
+{
+    /// <summary>
+    /// The Trophy Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface ITrophyScene : IUserInterfaceScene
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMoveCameraScene
+{
+    /// <summary>
+    /// The Tutorial Arrow Move Camera Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface ITutorialArrowMoveCameraScene : IUserInterfaceScene
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowPlayerProfileScene
+{
+    /// <summary>
+    /// The Tutorial Arrow Player Profile Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface ITutorialArrowPlayerProfileScene : IUserInterfaceScene
+    {
+    }
+}

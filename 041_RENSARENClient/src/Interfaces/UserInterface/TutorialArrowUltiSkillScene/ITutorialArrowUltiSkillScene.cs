@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowUltiSkillScene
+{
+    /// <summary>
+    /// The Tutorial Arrow Ulti Skill Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface ITutorialArrowUltiSkillScene : IUserInterfaceScene
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+
+namespace RENSAREN.Client.Interfaces.UserInterface.TutorialChatBubbleScene
+{
+    /// <summary>
+    /// The Tutorial Chat Bubble Scene; its callers use only the members of IUserInterfaceScene.
+    /// </summary>
+    public interface ITutorialChatBubbleScene : IUserInterfaceScene
+    {
+    }
+}
