@@ -5,7 +5,7 @@ using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using Dalvevio.Unity.NGUI.DataBinding;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;

@@ -4,7 +4,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 using System.Collections.Generic;
 using UnityEngine;
 

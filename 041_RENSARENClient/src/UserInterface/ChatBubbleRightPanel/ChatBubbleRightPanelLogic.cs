@@ -13,9 +13,8 @@ namespace RENSAREN.Client.UserInterface.ChatBubbleRightPanel
     using Dalvevio.Unity.Timelines.Interfaces;
     using global::RENSAREN.Client.UserInterface.Animations;
     using global::RENSAREN.Client.UserInterface.Utilities;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
     using global::RENSAREN.Core.Compability.Utilities;
-    using global::RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+    using static global::RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 
     /// <summary>
     /// Logic side of the right-hand speech bubble; SetData may be called repeatedly, and each call

@@ -12,7 +12,6 @@ namespace RENSAREN.Client.UserInterface.CloseButtonPanel
     using Dalvevio.Unity.NGUI.DataBinding;
     using Dalvevio.Unity.Timelines.Interfaces;
     using global::RENSAREN.Client.UserInterface.Animations;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
 
     /// <summary>
     /// Logic side of the close button panel; the button runs whatever callback SetData hands in.

@@ -10,7 +10,6 @@ namespace RENSAREN.Client.UserInterface.CombatBackgroundPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using global::RENSAREN.Client.UserInterface.Animations;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
 
     /// <summary>
     /// Combat background with only a root panel, so there are no bindings, animations or data to

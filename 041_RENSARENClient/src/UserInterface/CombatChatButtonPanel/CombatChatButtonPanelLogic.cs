@@ -12,7 +12,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatButtonPanel
     
     using global::RENSAREN.Client.UserInterface.Animations;
     using global::RENSAREN.Client.UserInterface.Utilities;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
     using Dalvevio.Core.Compatibility.Promises;
     using System;
     using System.Collections.Generic;

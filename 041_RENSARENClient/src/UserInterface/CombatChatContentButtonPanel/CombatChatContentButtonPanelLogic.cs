@@ -10,7 +10,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatContentButtonPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using global::RENSAREN.Client.UserInterface.Animations;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
 
     /// <summary>
     /// Content button for combat chat; it exposes a button and its icon with no bindings of its

@@ -57,7 +57,6 @@ using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Camera;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using Component = RENSAREN.Core.Compability.CLR.Component;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.Visualization.Agents;

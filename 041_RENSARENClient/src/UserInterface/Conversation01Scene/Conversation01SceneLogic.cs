@@ -9,7 +9,8 @@ using RENSAREN.Client.Interfaces.UserInterface.ChatBubbleRightPanel;
 using RENSAREN.Client.Interfaces.UserInterface.Conversation01Scene;
 using RENSAREN.Client.Interfaces.UserInterface.ConversationButtonPanel;
 using RENSAREN.Client.UserInterface.ConversationButtonPanel;
-using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
+using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
+using static RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData;
 namespace RENSAREN.Client.UserInterface.Conversation01Scene
 {
 	using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;

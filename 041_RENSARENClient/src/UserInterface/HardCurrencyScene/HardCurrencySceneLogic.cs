@@ -10,6 +10,8 @@ namespace RENSAREN.Client.UserInterface.HardCurrencyScene
     using RENSAREN.Client.UserInterface.BlackScreenPanelL2;
     using RENSAREN.Client.UserInterface.HardCurrencyWindowPanel;
     using RENSAREN.Client.UserInterface.ScrollHardCurrencyPanel;
+    using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+    using RENSAREN.Client.Interfaces.ViewModels.MetaUI.HardCurrency;
 
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -132,6 +134,23 @@ namespace RENSAREN.Client.UserInterface.HardCurrencyScene
 
         private void InitializeLogic()
         {
+        }
+
+        /// <summary>
+        /// The window's close button and the back input both hide the scene; hiding runs the
+        /// dispose action given to the constructor. The balance display comes to the front over
+        /// the shop while it is open.
+        /// </summary>
+        public void SetData(IHardCurrencyShopViewModel viewModel, IBalanceViewModels balanceViewModels)
+        {
+            Hidden += mDisposeAction;
+            Hidden += balanceViewModels.MoveToBack;
+            balanceViewModels.MoveToFront();
+
+            HardCurrencyWindowPanel.SetData(CloseScene, mUiContext);
+            ScrollHardCurrencyPanel.SetData(viewModel, mUiContext);
+
+            mUserInputAction = mUiContext.UserInputHistory.CreateEntry(CloseScene, () => true, "HardCurrencyScene.Close");
         }
 
         #region Subsection: EventHandling

@@ -7,6 +7,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.LocalizationManagment;
+using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface.LeagueLauncherDialogPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Leagues;

@@ -138,7 +138,26 @@ namespace RENSAREN.Client.UserInterface.LoadingScene
         }
 
         /// <summary>
-        /// Handlers are stored in the delegate field, which is never invoked in this class.
+        /// As in the combat loading scene, the mission being ready is what makes the player ready.
+        /// </summary>
+        public void OnMissionReady()
+        {
+            if (mOnPlayerReadyDelegate != null)
+                mOnPlayerReadyDelegate(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// This scene shows no players and has no loading doors, so the doors count as closed at
+        /// once and the caller goes on.
+        /// </summary>
+        public void SetPlayers(IClientPlayerInfo me, IClientPlayerInfo opponent, IClientMasterImageViewModel clientMasterImageViewModel, Action onLoadingDoorsClosed, ISeasonScoreService scoreService)
+        {
+            if (onLoadingDoorsClosed != null)
+                onLoadingDoorsClosed();
+        }
+
+        /// <summary>
+        /// Handlers are stored in the delegate field and raised by OnMissionReady.
         /// </summary>
         public event EventHandler OnPlayerReady
         {

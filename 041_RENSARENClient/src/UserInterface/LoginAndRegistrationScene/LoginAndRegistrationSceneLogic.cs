@@ -13,6 +13,7 @@ using RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene;
 using RENSAREN.Client.Interfaces.UserInterface.LoginForm;
 using RENSAREN.Client.Interfaces.UserInterface.RegisterForm;
 using RENSAREN.Client.Metagameplay;
+using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compability.Logging;
 using System.Collections.Generic;
 using RENSAREN.Client.UserInterface.LoginAndRegisterErrorWindow;
