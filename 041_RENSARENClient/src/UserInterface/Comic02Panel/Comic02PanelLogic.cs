@@ -340,6 +340,90 @@ namespace RENSAREN.Client.UserInterface.Comic02Panel
             // text is shown.
             mSpokenTexts = spokenTexts;
         }
+
+        /// <summary>
+        /// Builds and starts the animation chain for one comic step from the step pieces below, as
+        /// the first comic does. Steps 0 to 4 each show a panel and a text line, step 5 fades out
+        /// and fires the trigger, and step 99 (skip) fires the trigger without any animation.
+        /// </summary>
+        public void ShowCurrentStep(int currentStep)
+        {
+            IAnimationBinding action;
+
+            // The previous step's chain is disposed first, so it cannot keep tweening or show the
+            // continue prompt after this step starts.
+            DisposeBindings();
+            mAnimations = new AnimationRepository(mUiContext.UpdateDispatcher);
+
+            switch (currentStep)
+            {
+                case 0:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForPanel01)
+                        .Do(LoadTexture01)
+                        .Do(SetFirstText);
+                    action = FadeInPanel01(action)
+                        .Parallel(ScalePanel01, FadeInFirstText)
+                        .Do(ShowContinueAfterPanel01);
+                    break;
+                case 1:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForPanel02)
+                        .Do(LoadTexture02)
+                        .Do(HidePanel01)
+                        .Parallel(ScalePanel02, ChangeToSecondText)
+                        .Do(ShowContinueAfterPanel02);
+                    break;
+                case 2:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForPanel02Move)
+                        .Do(EnlargePanel02)
+                        .Parallel(MovePanel02, ChangeToThirdText)
+                        .Do(ShowContinueAfterPanel02Move);
+                    break;
+                case 3:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForPanel03)
+                        .Do(LoadTexture03);
+                    action = FadeInPanel03(action)
+                        .Parallel(ScalePanel03, ChangeToFourthText)
+                        .Do(HidePanel02AfterPanel03)
+                        .Do(ShowContinueAfterPanel03);
+                    break;
+                case 4:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForPanel04)
+                        .Do(LoadTexture04)
+                        .Do(LoadTexture04b)
+                        .Do(HidePanel02BeforePanel04)
+                        .Do(HidePanel03BeforePanel04)
+                        .Parallel(ScalePanel04b, FadeOutPanel04b, ScalePanel04, ChangeToFifthText)
+                        .Do(HidePanel04b)
+                        .Do(ShowContinueAfterPanel04);
+                    break;
+                case 5:
+                    action = mAnimations.TriggerImmediate()
+                        .Do(HideContinueForEnd)
+                        .Do(HidePanel01AtEnd)
+                        .Do(HidePanel02AtEnd)
+                        .Do(HidePanel03AtEnd)
+                        .Parallel(FadeOutPanel04, FadeOutText);
+
+                    // The trigger fires only after both fade-outs; a callback of zero or less
+                    // means no trigger is fired.
+                    if (mTriggerCallback > 0)
+                        action.Do(FireTriggerCallback);
+                    break;
+
+                //special case for sending callback without an animation chain
+                case 99:
+                    if (mTriggerCallback > 0)
+                        FireTriggerCallback();
+                    break;
+            }
+            mBindings.Initialize();
+            mAnimations.Initialize();
+        }
         #endregion
 
         #region Helper class
@@ -361,8 +445,8 @@ namespace RENSAREN.Client.UserInterface.Comic02Panel
         /// </summary>
         private void DisposeBindings()
         {
-            // mAnimations is never assigned in this class, so this guard is what keeps Dispose
-            // from failing when no repository exists.
+            // mAnimations is only created by ShowCurrentStep, so this guard is what keeps Dispose
+            // from failing when no step was shown.
             if (mAnimations != null)
                 mAnimations.Dispose();
 
