@@ -207,6 +207,15 @@ namespace Dalvevio.Unity.NGUI.DataBinding
         }
 
 
+        /// <summary>
+        /// For creators that take no parameter: each creator call gets null as its parameter.
+        /// </summary>
+        public void Template<T, TUI>(IObservableCollection<T> collection, Func<T, object, TUI> creator, Action<TUI> disposer)
+            where TUI : IUserInterfaceBase
+        {
+            Template(collection, creator, disposer, new object[0]);
+        }
+
         public void MultiValue<T1, T2>(IObservableValue<T1> value1, IObservableValue<T2> value2, Action<T1, T2> setter)
         {
             mBindings.Add(new MultipleObservablesBinding<T1, T2>(value1, value2, setter));
@@ -244,6 +253,15 @@ namespace Dalvevio.Unity.NGUI.DataBinding
             mBindings.Clear();
         }
 
+
+        /// <summary>
+        /// Disposes the bindings added so far and forgets them, so the repository can be filled
+        /// again.
+        /// </summary>
+        public void Clear()
+        {
+            Dispose();
+        }
 
         public void Click(ILogicElement element, Action action)
         {

@@ -31,6 +31,17 @@ namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicElements
     IAnchorWrapper CreateAnchor(UIAnchor.Side side, Vector2 relativeOffset,
       UIWidget widgetContainer, Vector2 absoluteOffset);
 
+    /// <summary>
+    /// Anchors to a side of the screen, shifted by a relative offset only.
+    /// </summary>
+    IAnchorWrapper CreateAnchor(UIAnchor.Side side, Vector2 relativeOffset);
+
+    /// <summary>
+    /// Anchors to a side of the screen, shifted by a relative offset and an absolute offset.
+    /// </summary>
+    IAnchorWrapper CreateAnchor(string anchorName, UIAnchor.Side side, Vector2 relativeOffset,
+      Vector2 absoluteOffset);
+
     IAnchorWrapper CreateAnchor(string anchorName, UIAnchor.Side side, Vector2 relativeOffset,
       Vector2 absoluteOffset, UIWidget widgetContainer);
 

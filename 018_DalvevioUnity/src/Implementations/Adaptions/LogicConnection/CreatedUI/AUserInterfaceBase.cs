@@ -16,7 +16,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI
     /// <summary>
     /// Basis für alle UI-Instanzen
     /// </summary>
-    public abstract class AUserInterfaceBase : IUserInterfaceBase
+    public abstract class AUserInterfaceBase : IUserInterfaceBase, INameProvider
     {
         #region Private Fields
 
