@@ -1,7 +1,7 @@
 // Stand-in for NGUI's widgets: UIWidget (a rectangle with colour, depth and size, centred on its
 // transform) and the label, sprite and texture widgets holding what the code sets and reads;
 // UIFont for labels; UIPanel (depth and clipping of the widgets below it, keeping content inside
-// the clipped area) and UIDrawCall.
+// the clipped area) and UIDrawCall (the panels' batched geometry).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -150,6 +150,18 @@ public class UIDrawCall : MonoBehaviour
     public UIPanel panel;
     public Clipping clipping;
 
+    private Mesh mMesh;
+
+    /// <summary>The geometry the draw call batches; nothing renders in the stand-in, so it stays empty.</summary>
+    public Mesh Mesh
+    {
+        get
+        {
+            if (mMesh == null) mMesh = new Mesh { name = "[NGUI] " + name };
+            return mMesh;
+        }
+    }
+
     protected virtual void OnEnable()
     {
         sInactive.Remove(this);
@@ -190,7 +202,28 @@ public class UIPanel : MonoBehaviour
     /// <summary>Marks the widgets below as not moving, so their geometry need not be rebuilt.</summary>
     public bool widgetsAreStatic;
 
-    public UIWidget[] widgets { get { return GetComponentsInChildren<UIWidget>(true); } }
+    /// <summary>The widgets below the panel, inactive ones included.</summary>
+    public BetterList<UIWidget> widgets
+    {
+        get
+        {
+            var list = new BetterList<UIWidget>();
+            foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true)) list.Add(w);
+            return list;
+        }
+    }
+
+    /// <summary>The active draw calls that belong to this panel.</summary>
+    public BetterList<UIDrawCall> drawCalls
+    {
+        get
+        {
+            var list = new BetterList<UIDrawCall>();
+            foreach (UIDrawCall dc in UIDrawCall.activeList)
+                if (dc != null && dc.panel == this) list.Add(dc);
+            return list;
+        }
+    }
 
     /// <summary>Whether a world point falls inside the clipped area (always, without clipping).</summary>
     public bool IsVisible(Vector3 worldPos)
