@@ -18,11 +18,13 @@ namespace Dalvevio.Unity.NGUI.DataBinding
 
         /// <summary>
         /// The setter runs on Initialize and on every later change, as ValueBinding is given no
-        /// filter of its own.
+        /// filter of its own. The added binding is returned, so a caller can keep it.
         /// </summary>
-        public void Bind<T>(IObservableValue<T> observable, Action<T> setter)
+        public IBinding Bind<T>(IObservableValue<T> observable, Action<T> setter)
         {
-            mBindings.Add(new ValueBinding<T>(observable, setter));
+            var binding = new ValueBinding<T>(observable, setter);
+            mBindings.Add(binding);
+            return binding;
         }
 
         public void ConditionalBind<T>(IObservableValue<T> observable, Action<T> setter, Predicate<T> filter)
