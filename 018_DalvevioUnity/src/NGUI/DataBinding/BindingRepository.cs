@@ -111,6 +111,23 @@ namespace Dalvevio.Unity.NGUI.DataBinding
         }
 
         /// <summary>
+        /// Each item of the collection gets its own repository, filled by onItemAdded and
+        /// disposed when the item leaves.
+        /// </summary>
+        public void BindHierarchical<T>(IObservableCollection<T> collection, Action<T, BindingRepository> onItemAdded, Action<T> onItemRemoved)
+        {
+            mBindings.Add(new HierarchicalCollectionBinding<T>(collection, onItemAdded, onItemRemoved));
+        }
+
+        /// <summary>
+        /// As above; what onItemAdded returns for an item is handed to onItemRemoved with it.
+        /// </summary>
+        public void BindHierarchical<TValue, TCustomData>(IObservableCollection<TValue> collection, Func<TValue, BindingRepository, TCustomData> onItemAdded, Action<TValue, TCustomData> onItemRemoved)
+        {
+            mBindings.Add(new HierarchicalCollectionBinding<TValue, TCustomData>(collection, onItemAdded, onItemRemoved));
+        }
+
+        /// <summary>
         /// The value is captured when this is called, not on Initialize, so later changes to a
         /// variable passed in are not seen.
         /// </summary>
@@ -268,6 +285,38 @@ namespace Dalvevio.Unity.NGUI.DataBinding
         public void Click(ILogicElement element, Action action)
         {
             mBindings.Add(new ClickEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Unity UI button: the action runs on each click while the binding is initialized.
+        /// </summary>
+        public void Click(UnityEngine.UI.Button element, Action action)
+        {
+            mBindings.Add(new ClickUGUIEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Unity UI toggle: the action gets each new value of the toggle.
+        /// </summary>
+        public void Toggle(UnityEngine.UI.Toggle element, Action<bool> action)
+        {
+            mBindings.Add(new ToggleUGUIEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Keeps the toggle and the observable in step both ways.
+        /// </summary>
+        public void BindToggle(IObservableVariable<bool> isSelected, UnityEngine.UI.Toggle toggle)
+        {
+            mBindings.Add(new ToggleTwoWayBinding(isSelected, toggle));
+        }
+
+        /// <summary>
+        /// Makes the action the observable action's handler while the binding is initialized.
+        /// </summary>
+        public void BindAction<T>(IObservableAction<T> source, Action<T> action)
+        {
+            mBindings.Add(new ActionBinding<T>(source, action));
         }
 
         public void ToggleClick(ILogicElement element, Action<bool> action)
