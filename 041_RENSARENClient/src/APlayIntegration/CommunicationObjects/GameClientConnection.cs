@@ -19,7 +19,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   /// <summary>
   /// Receives login, heartbeat and time-sync callbacks from the server and sends heartbeats back.
   /// </summary>
-  public class GameClientConnection : GameClientConnectionSkeleton, IGameClientConnection
+  public class GameClientConnection : GameClientConnectionSkeleton, IGameClientConnection, IHeartBeatCommunicator
   {
     private readonly IAPlayContainment mAPlayContainment;
     private readonly IInstrumentation mInstrumentation;
