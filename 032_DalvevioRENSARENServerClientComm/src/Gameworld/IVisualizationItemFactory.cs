@@ -28,6 +28,8 @@ using Vector3D = RENSAREN.Core.Compatibility.Math.Vector3D;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     /// <summary>
     /// Contract for building the queued visual steps of battles and the world map. Methods
     /// returning IVisualizationItem only build a step and leave queuing to the caller; the void

@@ -292,7 +292,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             {
                 var visualizationItem = GameworldInstance.VisualizationItemFactory.CreateVisualGameObjectUpdate(
                     new IdentifiableGameObjectChange(MovementTriggerDefinition.GameObject,
-                        isActive ? IdentifiableGameObjectChange.ChangeType.Activated : IdentifiableGameObjectChange.ChangeType.Deactivated));
+                        isActive ? IdentifiableGameObjectChange.ChangeType.Enable : IdentifiableGameObjectChange.ChangeType.Disable));
                 GameworldInstance.VisualizationPublisher.Publish(visualizationItem);
             }
         }

@@ -89,7 +89,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
         {
             // One-shot triggers come back Inactive rather than Active, so they cannot fire again
             // after being reactivated.
-            TriggerState = mOneShot ? TriggerState.Inactive : TriggerState.Active;
+            TriggerState = mOneShot ? TriggerState.Spent : TriggerState.Active;
             Scheduled = false;
 
             if (mSuspendOnReactivate)

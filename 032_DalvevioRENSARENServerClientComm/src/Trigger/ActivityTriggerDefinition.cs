@@ -30,7 +30,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger {
 			Id = String.Empty;
 			SuspendedOnStart = false;
 			OneShotTrigger = false;
-			Phases = new[] { TurnPhase.All };
+			Phases = (TurnPhase[])Enum.GetValues(typeof(TurnPhase));
 			Condition = TrueCondition<RuntimeTriggerContext>.Instance;
 			ActivityContext = NullTriggerActivityContext.Instance;
 		}

@@ -309,7 +309,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 foreach (var activity in component.CurrentState.OnStateExit)
                 {
                     ITriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
-                    this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), triggerCauseEntity: null, creatingEntity: null, renderingPriority: 0);
+                    this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), null);
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 foreach (var activity in component.CurrentState.OnStateEnter)
                 {
                     ITriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
-                    this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), triggerCauseEntity: null, creatingEntity: null, renderingPriority: 0);
+                    this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), null);
                 }
             }
         }
@@ -345,7 +345,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                         ITriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
                         foreach (var activity in availableTransition.TransitionActivities)
                         {
-                            this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), triggerCauseEntity: null, creatingEntity: null, renderingPriority: 0);
+                            this.ActivitySystem.TryRunActivity(activity, triggerActivityContext, entity, EntitySystemExtensions.GetAgentGridPosition(entity), null);
                         }
                     }
                 }
@@ -410,7 +410,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             // is cleared afterwards.
             foreach (var runtimeComponent in stateComponent.RuntimeComponents)
             {
-                mEntitySystem.RemoveComponent(entity, runtimeComponent, logMessage: true);
+                mEntitySystem.RemoveComponent(entity, runtimeComponent);
                 stateChanges.RemovedComponents.Add(runtimeComponent);
             }
             stateComponent.RuntimeComponents.Clear();

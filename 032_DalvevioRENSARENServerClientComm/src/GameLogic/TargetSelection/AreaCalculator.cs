@@ -68,7 +68,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
     /// </summary>
     private ICollection<IntVector2D> CalculateArea(IntVector2D position, int range, IReachabilityCalculationStrategy reachabilityCalculationStrategy, float angle = 360)
     {
-      return mReachablePositionCalculator.GetReachablePositions(position, range, reachabilityCalculationStrategy).ReachableCells;
+      return mReachablePositionCalculator.GetReachablePositions(position, range, reachabilityCalculationStrategy, null).ReachableCells;
     }
 
     public static ICollection<IntVector2D> ApplyLineOfSight(IEnumerable<IntVector2D> collection, ILineOfSightEvaluator lineOfSight, LosEntity startEntity)

@@ -16,6 +16,8 @@ using RENSAREN.Core.Compatibility.Serialization;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     /// <summary>
     /// Spawns area effects on the grid, ages their tiles each call to
     /// CheckExpiredAreaOfEffectTiles, and removes their movement triggers when the

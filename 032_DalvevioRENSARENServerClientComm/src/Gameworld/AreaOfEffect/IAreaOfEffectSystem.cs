@@ -6,6 +6,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     public interface IAreaOfEffectSystem : IEventSystemInterest
     {
         /// <summary>

@@ -95,7 +95,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 			var endItem = mGameworldInstance.VisualizationItemFactory.CreateMissionEndItem(victoriousTeams);
 			// The return item comes second in the queue, so the mission end is shown before the
 			// world map comes back; 4.5 is passed as its execution time.
-			var returnItem = mGameworldInstance.VisualizationItemFactory.CreateReturnToWorldMapVisualizationItem(shouldUpdateWorld: true, executionTime: 4.5f);
+			var returnItem = mGameworldInstance.VisualizationItemFactory.CreateReturnToWorldMapVisualizationItem(true, 4.5f);
 
 			visualizationQueue.Enqueue(endItem);
 			visualizationQueue.Enqueue(returnItem);
@@ -128,12 +128,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 				{
 					mGameworldInstance.ActivitySystem.RunActivity(
 						activityId: 99971,
-						context: NullTriggerActivityContext.Instance,
-						source: playerAgent,
+						activityTriggerContext: NullTriggerActivityContext.Instance,
+						sourceEntity: playerAgent,
 						targetPosition: IntVector2D.InvalidVector,
 						target: null,
-						target2: null,
-						targetAreaCellIndex: 0);
+						executingEntity: null,
+						targetAreaId: 0);
 				}
 			}
 

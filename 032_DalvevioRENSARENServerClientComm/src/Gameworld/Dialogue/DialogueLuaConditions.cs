@@ -96,7 +96,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             // Low HP means current HP under 5; entities that are not found or have no HP status
             // (default 0) count as low only if found.
             if (eStat != null)
-                return eStat.GetStatusValueOrDefault((int)StatusIDs.CurrentHP, 0f) < 5;
+                return eStat.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Health, 0f) < 5;
             return false;
         }
 

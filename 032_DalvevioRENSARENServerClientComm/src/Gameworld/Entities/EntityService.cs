@@ -58,13 +58,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 		{
 			Publish(new EntitySpawnedEvent { Entity = entity });
 			Publish(new EntitySpawnVisualizationEvent { Entity = entity });
-			return new LogicSpawnResult();
+			return new LogicSpawnResult(entity);
 		}
 
 		public void PublishSpawnMoveEvents(List<Entity> spawnedEntities)
 		{
 			foreach (var spawnedEntity in spawnedEntities)
-				Publish(new MovingEvent(spawnedEntity, spawnedEntity.GetAgentGridPosition(), new LocomotionParameters(), forcesUpdate: true));
+				Publish(new MovingEvent(spawnedEntity, spawnedEntity.GetAgentGridPosition(), new LocomotionParameters(), true));
 		}
 
 		public LogicSpawnResult SpawnWorldMapAgent(Entity entity, Metagameplay.NodeGraph.IGraphNode graphNode)
@@ -187,7 +187,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 		{
 			Publish(new EntitySpawnedEvent { Entity = entity });
 			Publish(new EntitySpawnVisualizationEvent { Entity = entity });
-			return new LogicSpawnResult();
+			return new LogicSpawnResult(entity);
 		}
 
 		public LogicSpawnResult SpawnInteractiveObject(InteractiveObjectDefinition definition, ITriggerActivityContext triggerActivityContext)

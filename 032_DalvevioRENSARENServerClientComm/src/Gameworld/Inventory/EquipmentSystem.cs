@@ -149,7 +149,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
         public bool IsAutoSwitchItem(Entity item)
         {
             InventoryItemType type = GetInventoryItemType(item);
-            return type == InventoryItemType.Ranged || type == InventoryItemType.HeavyWeapon || type == InventoryItemType.Explosives;
+            return type == InventoryItemType.Weapon || type == InventoryItemType.HeavyWeapon || type == InventoryItemType.Explosives;
         }
 
         public List<Entity> GetEquippableHandWeaponItems(Entity target)
@@ -176,7 +176,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
             foreach (Entity item in handItems)
             {
                 InventoryItemType type = GetInventoryItemType(item);
-                if (type == InventoryItemType.Ranged || type == InventoryItemType.HeavyWeapon)
+                if (type == InventoryItemType.Weapon || type == InventoryItemType.HeavyWeapon)
                 {
                     // Ranged and heavy weapons from the carry slot are only offered if the hand
                     // slot's condition would accept them.

@@ -228,7 +228,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                 if (halfplane.DoesApply(targetPosition, sourcePosition))
                 {
                     var link = mGrid[sourcePosition].Links[halfplane.DirectionType];
-                    if (link != null && link.ConcealmentType == CellConcealmentType.Partial)
+                    if (link != null && link.ConcealmentType == CellConcealmentType.Concealment)
                     {
                         concealmentLinks.Add(link.Direction);
                     }
@@ -475,8 +475,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                 return false;
             }
 
-            float nearPerceivableRange = concealedOverEntity.GetStatusValueOrDefault(ConditionModifierType.NearPerceivableRange);
-            float farPerceivableRange = concealedOverEntity.GetStatusValueOrDefault(ConditionModifierType.FarPerceivableRange);
+            float nearPerceivableRange = concealedOverEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualNearDetectionRange);
+            float farPerceivableRange = concealedOverEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualFarDetectionRange);
             // Example: near 3, far 8; a distance of 5 is concealed, 3 or 9 is not.
             float distance = (targetPosition - sourcePosition).Abs();
             return distance > nearPerceivableRange && distance <= farPerceivableRange;

@@ -45,10 +45,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             if (entity.TryGetComponent<StatusValueContainer>(out var stats))
             {
                 // Status values are truncated to int, so 4.9 becomes 4; a missing stat yields 0.
-                ViewRangeNear = (int) stats.GetByIdOrReturnDefault((int) StatusValue.ViewRangeNear, 0);
-                ViewRangeFar = (int) stats.GetByIdOrReturnDefault((int) StatusValue.ViewRangeFar, 0);
-                ViewAngle = (int) stats.GetByIdOrReturnDefault((int) StatusValue.ViewAngle, 0);
-                SideStepAngle = (int) stats.GetByIdOrReturnDefault((int) StatusValue.SideStepAngle, 0);
+                ViewRangeNear = (int) stats.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.VisualNearDetectionRange, 0);
+                ViewRangeFar = (int) stats.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.VisualFarDetectionRange, 0);
+                ViewAngle = (int) stats.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.VisualDetectionPassiveAngle, 0);
+                SideStepAngle = (int) stats.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.SideStepViewAngle, 0);
             }
             else
             {

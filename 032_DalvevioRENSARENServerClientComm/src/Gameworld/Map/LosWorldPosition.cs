@@ -47,7 +47,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 
         public Vector3D LinkVector { get; }
 
-        public static Vector3D PositionToVector3D(IntVector2D position, IRuntimeGrid grid, Entity entity)
+        public static Vector3D PositionToVector3D(IntVector2D position, IRuntimeGrid grid, Entity entity = null)
         {
             if (position == IntVector2D.InvalidVector)
                 return Vector3D.InvalidVector;

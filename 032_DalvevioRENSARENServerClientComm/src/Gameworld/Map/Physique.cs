@@ -11,7 +11,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
     /// </summary>
     public static class Physique
     {
-        public static EntityHeight GetEntityHeightAtRoot(Entity entity)
+        public static EntityHeight GetEntityHeightAtRoot(this Entity entity)
         {
             if (entity == null)
             {

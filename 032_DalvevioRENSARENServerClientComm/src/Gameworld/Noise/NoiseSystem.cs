@@ -1,4 +1,5 @@
 using Dalvevio.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
@@ -179,7 +180,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Noise
             var pushCameraSnapshotVisualizationItem = mGameworld.VisualizationItemFactory.CreatePushCameraSnapshotVisualizationItem();
             mGameworld.VisualizationPublisher.Publish(new VisualizationSkillEventArgs(Guid.Empty, pushCameraSnapshotVisualizationItem));
             mGameworld.VisualizationPublisher.Publish(reactionVisualization);
-            var popCameraSnapshotVisualizationItem = mGameworld.VisualizationItemFactory.CreatePopCameraSnapshotVisualizationItem();
+            var popCameraSnapshotVisualizationItem = mGameworld.VisualizationItemFactory.CreatePopCameraSnapshotVisualizationItem(false, new PopCameraSnapshotConfig(), false, 1);
             mGameworld.VisualizationPublisher.Publish(new VisualizationSkillEventArgs(Guid.Empty, popCameraSnapshotVisualizationItem));
         }
 

@@ -8,6 +8,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NullImplementations
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     /// <summary>
     /// Area-effect system that never spawns or expires anything.
     /// </summary>

@@ -54,7 +54,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 {
                     // The world position is taken before the move, so the animation aims at the
                     // cell that was asked for.
-                    mWorldCoordinates = mTargetPosition.PositionToVector3D(gameworldInstance.RuntimeGrid);
+                    mWorldCoordinates = LosWorldPosition.PositionToVector3D(mTargetPosition, gameworldInstance.RuntimeGrid);
                     gameworldInstance.LocomotionSystem.MoveEntity(mCarriedEntity, mTargetPosition, true);
                     mCreateVisualizationItems = true;
                 }

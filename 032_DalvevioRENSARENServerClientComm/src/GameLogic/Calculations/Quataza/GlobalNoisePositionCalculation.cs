@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Noise;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;

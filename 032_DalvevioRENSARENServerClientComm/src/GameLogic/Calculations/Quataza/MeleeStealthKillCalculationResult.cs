@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Noise;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

@@ -189,7 +189,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
 		public override LogicStateResult ApplyLogicStateChanges(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
 		{
-			mSourcePosition = Target.GetAgentGridPosition().PositionToVector3D(gameworldInstance.RuntimeGrid, Target);
+			mSourcePosition = LosWorldPosition.PositionToVector3D(Target.GetAgentGridPosition(), gameworldInstance.RuntimeGrid, Target);
 			mShouldExplicitlyPerformVisible = false;
 
 			// Trajectory mode takes the side-step direction from the precomputed trajectory

@@ -54,7 +54,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
     private IEnumerable<IntVector2D> CalculateArea(ActivityParameters activityContext, int range, IntVector2D fromPosition) {
       var areaCalculator = activityContext.GameworldInstance.AreaCalculator;
-      var position3D = fromPosition.PositionToVector3D(activityContext.GameworldInstance.RuntimeGrid);
+      var position3D = LosWorldPosition.PositionToVector3D(fromPosition, activityContext.GameworldInstance.RuntimeGrid);
 
       return areaCalculator.CalculateSphereArea(position3D, range, activityContext.GameworldInstance.RuntimeGrid);
     }

@@ -9,6 +9,8 @@ using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     /// <summary>
     /// Turns the target to face the source, or the modified source position when the workspace has
     /// one.

@@ -9,7 +9,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
   /// </summary>
   public class TargetPosition3DExpression : ACalculationExpression<Vector3D, ICalculationParameters> {
     public override Vector3D Evaluate(ICalculationParameters parameter) {
-      return parameter.TargetPosition.PositionToVector3D(parameter.GameworldInstance.RuntimeGrid);
+      return LosWorldPosition.PositionToVector3D(parameter.TargetPosition, parameter.GameworldInstance.RuntimeGrid);
     }
   }
 }

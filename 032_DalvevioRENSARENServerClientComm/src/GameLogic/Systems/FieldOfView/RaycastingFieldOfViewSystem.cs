@@ -17,7 +17,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
     /// Computes per-cell visibility by casting a 3D ray through every cell border a grid line
     /// crosses and testing the border's line-of-sight height data at the crossing point.
     /// </summary>
-    public class RaycastingFieldOfViewSystem : AnEventPublisher, IFieldOfViewSystem
+    public class RaycastingFieldOfViewSystem : AnEventPublisher, IFieldOfViewSystem, IFieldOfViewCalculator
     {
         private readonly IBresenham mBresenham;
         private readonly List<IRuntimeGridLink>[] mBresenhams;
@@ -85,7 +85,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
             // The origin cell is always visible, since CalculateFieldOfView skips distance zero.
             result.NormalFov.Add(origin);
 
-            IEnumerable<SideStepResult> sideSteps = mSideStepEvaluator.GetSideSteps(origin);
+            IEnumerable<SideStepResult> sideSteps = mSideStepEvaluator.GetSideSteps(origin, entity.GetComponent<SideSteppingComponent>());
             mDebuggerInterface?.OnStartCalculateFieldOfView(origin, direction, range, angle, sideStepAngle, sideSteps);
 
             CalculateFieldOfView(origin, direction, range, angle, result.NormalFov);
