@@ -18,13 +18,13 @@ namespace RENSAREN.UnityCommons.Gameplay
         /// </summary>
         private static readonly Dictionary<SpawnPointTurnPhase, TurnPhase> sTurnPhaseMapping = new Dictionary<SpawnPointTurnPhase, TurnPhase>(new AotCompatibleComparer<SpawnPointTurnPhase>())
         {
-            {SpawnPointTurnPhase.StartMission, TurnPhase.StartMission},
-            {SpawnPointTurnPhase.StartTurn, TurnPhase.EnemyTurnStart},
-            {SpawnPointTurnPhase.EndTurn, TurnPhase.EnemyTurnEnd},
-            {SpawnPointTurnPhase.OnStateChange, TurnPhase.TeamStateChange},
-            {SpawnPointTurnPhase.EndRound, TurnPhase.EndRound},
-            {SpawnPointTurnPhase.AfterAction, TurnPhase.AfterEachAction},
-            {SpawnPointTurnPhase.StartTurnOwnGroup, TurnPhase.OwnTurnStart}
+            {SpawnPointTurnPhase.StartMission, TurnPhase.SimulationStart},
+            {SpawnPointTurnPhase.StartTurn, TurnPhase.SimulationStartTurn},
+            {SpawnPointTurnPhase.EndTurn, TurnPhase.SimulationEndTurn},
+            {SpawnPointTurnPhase.OnStateChange, TurnPhase.OnTriggerStateChange},
+            {SpawnPointTurnPhase.EndRound, TurnPhase.SimulationEndRound},
+            {SpawnPointTurnPhase.AfterAction, TurnPhase.AfterSkill},
+            {SpawnPointTurnPhase.StartTurnOwnGroup, TurnPhase.SimulationStartTurnOwnGroup}
         };
 
         public static TurnPhase ConvertToTurnPhase(this SpawnPointTurnPhase spawnPointTurnPhase)

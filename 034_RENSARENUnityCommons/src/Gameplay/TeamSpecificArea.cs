@@ -135,7 +135,7 @@ namespace RENSAREN.UnityCommons.Gameplay
                 for (float z = 0.5f + 0; z <= height; ++z)
                 {
                     var origin = new Vector3(x, deep, z);
-                    var ray = new Ray(origin, direction);
+                    var ray = new UnityEngine.Ray(origin, direction);
                 
                     for (int i = 0; i < count; i++)
                     {

@@ -7,6 +7,7 @@ namespace RENSAREN.UnityCommons.Wrapper
     using Dalvevio.Core.Unity;
     using Dalvevio.Unity.Implementations.Utilities;
     using global::RENSAREN.Core.Compatibility.Coverage;
+    using global::RENSAREN.UnityCommons.Utilities;
     using UnityEngine;
     using GameObject = UnityEngine.GameObject;
     using Logger = global::RENSAREN.Core.Compatibility.Logging.Logger;

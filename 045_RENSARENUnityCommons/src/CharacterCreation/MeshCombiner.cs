@@ -73,7 +73,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 			skinnedMeshRenderer.bones = combinedSkeleton.Values.Select( s => s.Bone ).ToArray();
 			skinnedMeshRenderer.sharedMesh = mesh;
 
-			result.gameObject.AddComponent<Animation>();
+			result.gameObject.AddComponent<UnityEngine.Animation>();
 		}
 
 		private Mesh CombineMeshes<T>(

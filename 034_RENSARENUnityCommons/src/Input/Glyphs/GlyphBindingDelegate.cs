@@ -29,7 +29,7 @@ namespace RENSAREN.UnityCommons.Input.Glyphs
         {
             // Passes the pressed time and the required hold time, e.g. 0.5 of 1.5 seconds.
             if (IsPressedForCallback != null)
-                IsPressedForCallback(data.GetButtonTimePressed(), HoldDuration);
+                IsPressedForCallback((float)data.GetButtonTimePressed(), HoldDuration);
         }
     }
 }

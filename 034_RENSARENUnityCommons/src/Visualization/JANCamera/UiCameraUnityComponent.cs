@@ -13,7 +13,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         private void Awake()
         {
             this.transform.parent = Camera.main.transform.parent;
-            this.GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView;
+            this.GetComponent<UnityEngine.Camera>().fieldOfView = UnityEngine.Camera.main.fieldOfView;
         }
 
         /// <summary>

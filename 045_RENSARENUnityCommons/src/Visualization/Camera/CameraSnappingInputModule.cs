@@ -72,7 +72,7 @@ namespace RENSAREN.UnityCommons.Visualization.Camera
         {
             // The heading is measured clockwise from Vector2D.Right on the ground plane, using
             // only x and z of the forward vector.
-            var currentAngle = Vector2D.CalculateAngle(Vector2D.Right, new Vector2D(cameraForwardDirection.x, cameraForwardDirection.z), RotationType.ClockWise);
+            var currentAngle = Vector2D.CalculateAngle(Vector2D.Right, new Vector2D(cameraForwardDirection.x, cameraForwardDirection.z), RENSAREN.Core.Compatibility.Math.RotationType.ClockWise);
 
             // Chooses the angle with the smallest delta under the current behaviour. First throws
             // on an empty list, so at least one snap angle must be configured.

@@ -29,7 +29,7 @@ namespace RENSAREN.UnityCommons.Visualization.Utilities
 			RaycastHit raycastHit;
 			// Ground above the sample height is never hit, because the ray starts there and only
 			// goes down.
-			return Physics.Raycast(new Vector3(position.X, mSampleHeight, position.Y), Vector3.down, out raycastHit,
+			return UnityEngine.Physics.Raycast(new Vector3(position.X, mSampleHeight, position.Y), Vector3.down, out raycastHit,
 				float.PositiveInfinity, CameraPlaneLayer)
 				? new IntersectionResult(raycastHit.point, true)
 				: new IntersectionResult(Vector3.zero, false);
