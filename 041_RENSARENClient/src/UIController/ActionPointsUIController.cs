@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.DataConnector;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.StateTransitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.UIController.StateMachine;

@@ -2,7 +2,6 @@ using System;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.Controls;
-using RENSAREN.Client.UIController.PartyOverview;
 using RENSAREN.Client.UIController.Skillbar;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UIController.Tooltip;

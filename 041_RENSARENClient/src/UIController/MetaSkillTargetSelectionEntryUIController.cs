@@ -10,7 +10,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UIController.BattleUI;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;

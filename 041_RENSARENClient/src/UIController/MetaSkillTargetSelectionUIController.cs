@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Core.Compatibility.ExtensionsClasses;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
@@ -11,8 +10,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.Extensions;
-using RENSAREN.Client.UserInterface.HeinzUI;
 using RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
@@ -26,9 +23,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-using Dalvevio.Platform.Commons.Extensions;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Core.Compatibility.Extensions;
 
 namespace RENSAREN.Client.UIController
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.Input;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UIController.Tooltip;

@@ -7,7 +7,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UIController.BattleUI;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;

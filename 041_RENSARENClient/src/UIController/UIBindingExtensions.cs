@@ -2,7 +2,6 @@ using System;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;
 
-using Dalvevio.RENSAREN.ServerClientCommons.Affiliation.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
@@ -13,7 +12,6 @@ using RENSAREN.UnityCommons;
 
 using Codify;
 using RENSAREN.UnityCommons.Input;
-using RENSAREN.UnityCommons.Input.Emitters;
 using RENSAREN.UnityCommons.Input.Glyphs;
 
 using RENSAREN.UnityCommons.ResourceLoading;

@@ -10,7 +10,6 @@ using RENSAREN.Client.Visualization;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
-using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.Data;
 using System;
 using UnityEngine;
 using RENSAREN.UnityCommons.Input;

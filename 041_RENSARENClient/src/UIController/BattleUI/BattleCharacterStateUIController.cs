@@ -2,7 +2,6 @@ using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.Unity;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView.EntryView;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Dalvevio.RENSAREN.Client.ViewModels;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
@@ -6,7 +5,6 @@ using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Gameplay.MissionEnd;
 using RENSAREN.UnityCommons.ResourceLoading;
-using RENSAREN.UnityCommons.UtilityScripts;
 
 namespace RENSAREN.Client.UIController.BattleUI
 {

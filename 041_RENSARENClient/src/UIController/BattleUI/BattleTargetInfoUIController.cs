@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dalvevio.Platform.Commons.Localization;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
@@ -17,8 +16,6 @@ using IntVector3D = RENSAREN.Core.Compatibility.Math.IntVector3D;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-using RENSAREN.Client.Commons.Localization;
-using RENSAREN.SkillSystem.Commons.Parameter;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using UnityEngine.UI;

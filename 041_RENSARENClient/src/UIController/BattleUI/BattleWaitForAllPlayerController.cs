@@ -1,10 +1,7 @@
 using Dalvevio.RENSAREN.ServerClientCommons;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Interfaces.Agents;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
-using RENSAREN.Core.Compatibility.Visualization.LogicElements;
-using RENSAREN.UnityCommons.Constants;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine.Assertions;
 

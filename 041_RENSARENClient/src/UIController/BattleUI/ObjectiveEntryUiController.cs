@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Codify;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.UnityCommons.UtilityScripts;
 
 
 

@@ -3,7 +3,6 @@ using RENSAREN.Client.Configuration;
 using System.Collections.Generic;
 using RENSAREN.Client.UserInterface;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using RENSAREN.Client.UIController.TutorialMenu;
 using RENSAREN.Core;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Mouse;
@@ -14,7 +13,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;
-using RENSAREN.UnityCommons.AiCamera.Input;
 
 namespace RENSAREN.Client.UIController.DemoUI
 {

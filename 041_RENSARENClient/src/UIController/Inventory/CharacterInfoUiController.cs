@@ -5,7 +5,6 @@ using System.Linq;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.Setup;
-using RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView.EntryView;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;

@@ -11,7 +11,6 @@ using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.Characters;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Audio;
 using RENSAREN.UnityCommons.Input;

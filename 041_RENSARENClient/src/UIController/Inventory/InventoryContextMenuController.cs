@@ -14,7 +14,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.UnityCommons.Visualization;
 using RENSAREN.UnityCommons.Visualization.Utilities;
-using RENSAREN.UnityCommons.Visualization.V3D;
 using UnityEngine;
 
 namespace RENSAREN.Client.UIController.Inventory

@@ -1,10 +1,8 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Stats;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
-using Dalvevio.Unity.NGUI.Components;
 using Dalvevio.Unity.NGUI.DataBinding;
 
 using RENSAREN.Client.UserInterface;

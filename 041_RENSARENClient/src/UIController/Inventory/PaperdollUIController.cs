@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using RENSAREN.Client.Entities.Agents;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;

@@ -1,13 +1,9 @@
 using System;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.Settings;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
-using RENSAREN.Client.UserInterface.ViewModels.Inventory.Input;
 using RENSAREN.Client.Visualization;
 using RENSAREN.UnityCommons.Input;
-using RENSAREN.UnityCommons.Platform;
-using Dalvevio.RENSAREN.ServerClientCommons.Agents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Skills.SkillData;
 using RENSAREN.Client.Audio;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;

@@ -1,6 +1,4 @@
 using System;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Agents.PlayerCharacters;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Skills.SkillData;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;

@@ -4,12 +4,10 @@ using System.Linq;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface;
 using UnityEngine;
-using RENSAREN.Client.Behaviors;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Visualization.Utilities;
-using RENSAREN.Core.Compatibility.ECS;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {

@@ -20,7 +20,6 @@ using RENSAREN.UnityCommons.Input.UINavigation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using RENSAREN.Client.UIController.OptionsUI;
 using RENSAREN.Client.Savegames;
-using RENSAREN.Client.UserInterface.Savegames;
 using Dalvevio.Audio;
 using RENSAREN.Client.Configuration;
 using Dalvevio.Core.Compatibility.Promises;

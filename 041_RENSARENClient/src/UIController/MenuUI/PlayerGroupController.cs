@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.MainMenuUIView.MultiplayerLobbyPanelView.PlayerManagementPanelView;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Platform;
-using Dalvevio.RENSAREN.Core;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Codify;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.MainMenuUIView.MultiplayerLobbyPanelView.PlayerManagementPanelView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;

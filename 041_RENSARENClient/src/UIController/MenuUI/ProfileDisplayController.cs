@@ -7,7 +7,6 @@ using RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
-using RENSAREN.UnityCommons.Visualization.ScriptableObjects;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {

@@ -1,15 +1,12 @@
 using Dalvevio.Platform;
-using Dalvevio.RENSAREN.Core;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.ThirdPartyIntegration;
-using Dalvevio.Unity.ThirdPartyIntegration.AnimatedSpriteWorks;
 using Codify;
 using RENSAREN.Client.Savegames;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.Misc;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Timing;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.DataSystem;
 
 namespace RENSAREN.Client.UIController.StateMachine
 {  

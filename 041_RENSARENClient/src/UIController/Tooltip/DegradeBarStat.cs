@@ -1,11 +1,8 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.WeaponComponent;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
-using RENSAREN.Client.Visualization.Client;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;

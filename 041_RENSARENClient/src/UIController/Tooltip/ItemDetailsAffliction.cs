@@ -1,21 +1,15 @@
 using UnityEngine;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine.UI;
-using RENSAREN.Client.Visualization.Client;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.WeaponComponent;
-using Dalvevio.RENSAREN.ServerClientCommons.Content;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.ItemInfo;
 using RENSAREN.Client.UserInterface.Setup;
 
 namespace RENSAREN.Client.UIController.Tooltip

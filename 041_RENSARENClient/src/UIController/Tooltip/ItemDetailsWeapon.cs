@@ -1,13 +1,8 @@
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.RENSAREN.ServerClientCommons.Content;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.WeaponComponent;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Events;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using RENSAREN.Client.Visualization;
-using RENSAREN.Client.Visualization.Client;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;
 using UnityEngine.UI;

@@ -10,7 +10,6 @@ using RENSAREN.UnityCommons.ResourceLoading;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.ViewModels.Battlefield;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using RENSAREN.Client.Visualization;
 using Dalvevio.GameLogic.Framework;
@@ -20,21 +19,10 @@ using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using UnityEngine.UI;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Api.Compatibility;
-using Dalvevio.RENSAREN.ServerClientCommons.CommandCommons;
 using Dalvevio.GameLogic.Conditions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Callbacks;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Halting;
-using Dalvevio.RENSAREN.UnityInterfaceBehaviors.Interactables;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Effects;
 using RENSAREN.Client.Visualization.Effects;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Effects.Health;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Rules;
 using Dalvevio.Events;
-using Dalvevio.GameLogic.Events;
-using Dalvevio.Platform.Entities.Characters;
-using Dalvevio.Core.Unity.Debug;
 
 namespace RENSAREN.Client.UIController.Tooltip
 {

@@ -1,11 +1,8 @@
 using System;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.Primitives;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UIController.WorldMapUI.Action;
 using RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
-using RENSAREN.Client.Gameworld.RefactoredEntities;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

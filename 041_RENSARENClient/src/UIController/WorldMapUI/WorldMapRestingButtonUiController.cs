@@ -8,7 +8,6 @@ using RENSAREN.UnityCommons.Input;
 using Dalvevio.Multiplayer;
 using LocalizationManager = RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
-using RENSAREN.Client.Primitives;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using UnityEngine;
 

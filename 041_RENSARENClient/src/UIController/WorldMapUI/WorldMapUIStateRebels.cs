@@ -1,6 +1,4 @@
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activator.Activities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using RENSAREN.Client.Animation.Characters.Ids;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.UIController.StateMachine;

@@ -2,6 +2,7 @@ using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using RENSAREN.Client.Interfaces.Visualization.Spawning;
+using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
 
 namespace RENSAREN.Client.Interfaces.UserInterface.AgentDescription
 {

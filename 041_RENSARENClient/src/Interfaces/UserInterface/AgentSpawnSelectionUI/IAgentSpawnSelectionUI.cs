@@ -1,6 +1,7 @@
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.Visualization.Spawning;
+using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
 
 namespace RENSAREN.Client.Interfaces.UserInterface.AgentSpawnSelectionUI
 {

@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Glyphs;
 using RENSAREN.Client.Visualization;
-using RENSAREN.Client.Debug;
 using RENSAREN.Client.UserInterface;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using UnityEngine;
