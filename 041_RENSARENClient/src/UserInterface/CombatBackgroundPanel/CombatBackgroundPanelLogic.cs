@@ -3,7 +3,6 @@ namespace RENSAREN.Client.UserInterface.CombatBackgroundPanel
     using System.Collections.Generic;
 
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -11,7 +10,6 @@ namespace RENSAREN.Client.UserInterface.CombatBackgroundPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using global::RENSAREN.Client.UserInterface.Animations;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
 
     /// <summary>
     /// Combat background with only a root panel, so there are no bindings, animations or data to

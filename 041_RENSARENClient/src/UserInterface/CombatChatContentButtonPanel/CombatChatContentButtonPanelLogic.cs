@@ -3,7 +3,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatContentButtonPanel
     using System.Collections.Generic;
 
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -11,7 +10,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatContentButtonPanel
     using Dalvevio.Unity.NGUI;
     using Dalvevio.Unity.NGUI.DataBinding;
     using global::RENSAREN.Client.UserInterface.Animations;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
 
     /// <summary>
     /// Content button for combat chat; it exposes a button and its icon with no bindings of its

@@ -1,111 +1,17 @@
 using System;
 using System.Collections.Generic;
-using AEtherCommons.Logic.Observable;
-using AErena.Data;
-using AEtherCommons.Interfaces.Observable.Internal.SwitchAndPair;
-using AErena.Data.Timeline;
-using AEtherCommons;
-using AEtherCommons.Interfaces.Collections;
-using RENSAREN.Client.Audio.Controller;
-using RENSAREN.Client.Interfaces.MyYTripleA;
-using AErena.Data.Interfaces.Timeline.ImpactRule;
-using AErena.Data.Interfaces;
-using RENSAREN.Client.Interfaces.Application;
-using AErena.Data.Timeline.Enums;
-using RENSAREN.Client.Interfaces.Dispatcher;
-using AErena.Data.Properties;
-using RENSAREN.Client.MyAssets.Units;
-using AEtherCommons.Reflection;
-using RENSAREN.Client.UserInformation.Cache;
-using AErena.Data.Timeline.Handler;
-using AErena.Data.Interfaces.Observable;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.CameraControl;
-using RENSAREN.Client.DataRequests;
-using RENSAREN.Client.DataWorker.Remote;
-using AEtherCommons.Interfaces.Observable.Internal.JoinAndObserve;
-using AEtherCommons.Unity;
-using AEtherCommons.Unity.Interfaces.Observable;
-using AEtherCommons.Unity.Logic.Observable;
-using RENSAREN.Client.Assets.AssetSystem;
-using AErena.Client.MyAssets.Units;
-using AErena.Data.Ai;
-using AErena.Data.Ai.ActionRoutine;
-using AErena.Data.Ai.ActionSelector;
-using AErena.Data.Properties.Localization;
-using AErena.Data.Timeline.Actions;
-using AErena.Data.Timeline.Data;
-using RENSAREN.Client.Analytics;
-using RENSAREN.Client.Assets.AssetSystem.Constants;
-using RENSAREN.Client.CardContainerLogic;
-using RENSAREN.Client.Command;
-using RENSAREN.Client.Gesture;
-using RENSAREN.Client.Input.Logic.Abstract;
 using RENSAREN.Client.Interfaces;
-using RENSAREN.Client.Interfaces.Assets;
-using RENSAREN.Client.Interfaces.Assets.AssetSystem;
-using RENSAREN.Client.Interfaces.Backgrounds;
-using RENSAREN.Client.Interfaces.Command;
-using RENSAREN.Client.Interfaces.GameState.RoundBasedGame;
 using RENSAREN.Client.Interfaces.Instrumentations;
-using RENSAREN.Client.Interfaces.Loading;
-using RENSAREN.Client.Interfaces.MetaUiScreen;
 using RENSAREN.Client.Interfaces.Mission.Player;
-using RENSAREN.Client.Interfaces.Network;
-using RENSAREN.Client.Interfaces.UserInformation;
-using RENSAREN.Client.Interfaces.ViewFactory;
-using RENSAREN.Client.Network;
-using RENSAREN.Client.Player;
-using RENSAREN.Client.RoundBasedTutorial;
-using RENSAREN.Client.Server.DataServer;
 using RENSAREN.Client.Settings;
-using RENSAREN.Client.UILogic.WrapperTypes;
-using RENSAREN.Client.UserInformation.UserStateService;
 using RENSAREN.Client.UserInterface.Animations;
-using RENSAREN.Client.UserInterface.Animations.Definition;
-using RENSAREN.Client.UserInterface.Components;
-using RENSAREN.Client.UserInterface.Components.Interfaces;
 using RENSAREN.Client.UserInterface.LoadingScenePanel;
-using RENSAREN.Client.UserInterface.MetaUiBorderPanel;
-using RENSAREN.Client.UserInterface.PackOpening;
-using RENSAREN.Client.WebService;
-using RENSAREN.Core.Commands.Command;
-using RENSAREN.Core.StateMachine;
 using UnityEngine;
-using RENSAREN.Client.Cast;
-using RENSAREN.Client.UserInterface.GameView;
-using RENSAREN.Client.UserInterface.Interfaces;
 using RENSAREN.Client.Interfaces.Mission;
-using AEtherCommons.Data.Image;
-using AEtherCommons.Interfaces.Observable;
-using AEtherCommons.Logic.Observable.Internal.UpdateProviders.TimeBaseUpdateProviders;
-using AErena.Data.Timeline.Playback;
-using RENSAREN.Client.Assets.MyAsset;
-using RENSAREN.Client.Card;
-using RENSAREN.Client.GameView3d;
-using RENSAREN.Client.Interfaces.Assets.AssetLoader;
-using RENSAREN.Client.Interfaces.Client3d;
-using RENSAREN.Client.Interfaces.Enums;
-using RENSAREN.Client.Interfaces.GameState;
-using RENSAREN.Client.Interfaces.Hover;
-using RENSAREN.Client.Interfaces.UserInterface.BattlePanel;
-using RENSAREN.Client.IPerformanceTrace;
-using RENSAREN.Client.Trace;
-using RENSAREN.Client.UnitCommands;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
-using RENSAREN.Client.Constants;
-using Dalvevio.Core.Messages.Handler;
-using Dalvevio.Logging;
-using RENSAREN.Client.Interfaces.WebService.MyWebRequest;
-using RENSAREN.Core.Compability.Transformation;
-using RENSAREN.Client.Interfaces.Client3d.Map;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using Dalvevio.Unity.Audio.Controller;
 using Dalvevio.Unity.Facebook.Core;
-using RENSAREN.Client.Interfaces.Http;
-using RENSAREN.Client.Interfaces.Instrumentations.SharedInstrumentations;
-using RENSAREN.Client.Interfaces.MasterImage;
-using RENSAREN.Client.Interfaces.UserInformation.Cache;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingScene;
 using RENSAREN.Client.Interfaces.UserInterface.LoadingScenePanel;
@@ -115,7 +21,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 
 namespace RENSAREN.Client.UserInterface.LoadingScene
 {
@@ -233,7 +138,26 @@ namespace RENSAREN.Client.UserInterface.LoadingScene
         }
 
         /// <summary>
-        /// Handlers are stored in the delegate field, which is never invoked in this class.
+        /// As in the combat loading scene, the mission being ready is what makes the player ready.
+        /// </summary>
+        public void OnMissionReady()
+        {
+            if (mOnPlayerReadyDelegate != null)
+                mOnPlayerReadyDelegate(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// This scene shows no players and has no loading doors, so the doors count as closed at
+        /// once and the caller goes on.
+        /// </summary>
+        public void SetPlayers(IClientPlayerInfo me, IClientPlayerInfo opponent, IClientMasterImageViewModel clientMasterImageViewModel, Action onLoadingDoorsClosed, ISeasonScoreService scoreService)
+        {
+            if (onLoadingDoorsClosed != null)
+                onLoadingDoorsClosed();
+        }
+
+        /// <summary>
+        /// Handlers are stored in the delegate field and raised by OnMissionReady.
         /// </summary>
         public event EventHandler OnPlayerReady
         {
