@@ -19,7 +19,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
     /// the implemented event interfaces. Data and calls are passed straight to the implementation
     /// object.
     /// </summary>
-    public abstract class AccountCommunicationObjectSkeleton : IAccountCommunicationObject, IAccountCommunicationObjectSkeleton, IAccountCommunicationObjectImpl, IAccountCommunicationObjectEvents, __IAccountCommunicationObjectAPEvents {
+    public abstract class AccountCommunicationObjectSkeleton : IAccountCommunicationObjectSkeleton, IAccountCommunicationObjectImpl, IAccountCommunicationObjectEvents, __IAccountCommunicationObjectAPEvents {
         private __IAccountCommunicationObjectAPImpl implAccountCommunicationObject;
 
         public AccountCommunicationObjectSkeleton() {
@@ -280,7 +280,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
     /// Requires the base constructor to have picked the game connection implementation, which is
     /// guaranteed by the type test in AnClientConnectionSkeleton.
     /// </summary>
-    public abstract class GameClientConnectionSkeleton : AnClientConnection, IGameClientConnection, IGameClientConnectionSkeleton, IAnClientConnectionSkeleton, IGameClientConnectionImpl, IAnClientConnectionImpl, IGameClientConnectionEvents, IAnClientConnectionEvents, __IGameClientConnectionAPEvents, __IAnClientConnectionAPEvents {
+    public abstract class GameClientConnectionSkeleton : AnClientConnection, IGameClientConnectionSkeleton, IAnClientConnectionSkeleton, IGameClientConnectionImpl, IAnClientConnectionImpl, IGameClientConnectionEvents, IAnClientConnectionEvents, __IGameClientConnectionAPEvents, __IAnClientConnectionAPEvents {
         private __IGameClientConnectionAPImpl implGameClientConnection;
 
         public GameClientConnectionSkeleton() {

@@ -8,7 +8,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
   ///  handling of serverside controller objects. Needs to be inherited from, to implement the IMissionCommandCommunicationObject
   ///  functionality.
   /// </summary>
-  public abstract class MissionCommandCommunicationObjectSkeleton : IMissionCommandCommunicationObject, IMissionCommandCommunicationObjectSkeleton, IMissionCommandCommunicationObjectImpl, IMissionCommandCommunicationObjectEvents,__IMissionCommandCommunicationObjectAPEvents
+  public abstract class MissionCommandCommunicationObjectSkeleton : IMissionCommandCommunicationObjectSkeleton, IMissionCommandCommunicationObjectImpl, IMissionCommandCommunicationObjectEvents,__IMissionCommandCommunicationObjectAPEvents
   {
     /// <summary>
     /// Binds an impl, either the registered initializer or a new factory object, and then registers
