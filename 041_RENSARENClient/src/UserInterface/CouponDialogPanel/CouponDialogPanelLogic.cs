@@ -114,6 +114,39 @@ namespace RENSAREN.Client.UserInterface.CouponDialogPanel
         }
 
         /// <summary>
+        /// Starts with an empty failure text and the confirm buttons shown. Cancel and the back
+        /// input close the scene and run onFinished; both are refused while a claim is in flight.
+        /// </summary>
+        public void SetData(Func<ICouponClaimScene> createCouponClaimScene, Action<Action> closeScene, Action onFinished, IClientCouponRedeemer clientCouponRedeemer, IObservableVariable<bool> isClaiming, IUIContext uiContext)
+        {
+            mCreateCouponClaimScene = createCouponClaimScene;
+            mCloseScene = closeScene;
+            mOnFinished = onFinished;
+            mClientCouponRedeemer = clientCouponRedeemer;
+            mIsClaiming = isClaiming;
+            mUiContext = uiContext;
+            mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
+
+            FailedText.Text = string.Empty;
+            SetButtonsProcessing(false);
+
+            mBindings.Click(ConfirmButton, OnConfirmButtonClicked);
+            mBindings.Click(CancelButton, OnCancel);
+            mUserInputAction = uiContext.UserInputHistory.CreateEntry(OnCancel, () => !mIsClaiming.Value, "CouponDialog.Close");
+
+            mAnimations.BindBasicShowHideAnimation(IntroTween, 0f, OutroTween, 0f, this);
+
+            mBindings.Initialize();
+            mAnimations.Initialize();
+        }
+
+        private void OnCancel()
+        {
+            if (!mIsClaiming.Value)
+                mCloseScene(mOnFinished);
+        }
+
+        /// <summary>
         /// The processing group is set visible inline and the result is passed on, so
         /// SetButtonsProcessing(true) runs before the request starts and a second click is blocked
         /// while the claim is pending.
@@ -216,6 +249,8 @@ namespace RENSAREN.Client.UserInterface.CouponDialogPanel
                 mUserInputAction = null;
             }
 
+            if (mAnimations != null)
+                mAnimations.Dispose();
             mBindings.Dispose();
 
             base.Dispose();

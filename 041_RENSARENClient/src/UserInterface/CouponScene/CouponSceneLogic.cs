@@ -9,6 +9,9 @@ using Dalvevio.Unity.NGUI.Internal;
 using RENSAREN.Client.Interfaces.UserInterface;
 using UnityEngine;
 
+using System;
+using RENSAREN.Client.Interfaces.Metagameplay.Progression;
+using RENSAREN.Client.Interfaces.UserInterface.CouponClaimScene;
 using RENSAREN.Client.Interfaces.UserInterface.CouponScene;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CouponDialogPanel;
@@ -97,5 +100,32 @@ namespace RENSAREN.Client.UserInterface.CouponScene
         private void InitializeLogic()
         {
         }
+
+		/// <summary>
+		/// The dialog and the backdrop share the claiming flag; closing without a claim (backdrop
+		/// or cancel) still runs onFinished, so the caller's flow goes on.
+		/// </summary>
+		public void SetData(Func<ICouponClaimScene> createCouponClaimScene, IClientCouponRedeemer clientCouponRedeemer, Action onFinished)
+		{
+			CouponDialogPanel.SetData(createCouponClaimScene, CloseScene, onFinished, clientCouponRedeemer, mIsClaiming, mUiContext);
+			BlackScreenPanel.SetData(() => CloseScene(onFinished), CouponDialogPanel, mIsClaiming);
+		}
+
+		/// <summary>
+		/// Hides the scene and runs onClosed once it is hidden, so a scene opened in onClosed never
+		/// overlaps this one.
+		/// </summary>
+		private void CloseScene(Action onClosed)
+		{
+			Action onHidden = null;
+			onHidden = () =>
+			{
+				Hidden -= onHidden;
+				if (onClosed != null)
+					onClosed();
+			};
+			Hidden += onHidden;
+			Hide();
+		}
 	}
 }
