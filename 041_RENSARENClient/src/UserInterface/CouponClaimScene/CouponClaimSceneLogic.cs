@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -11,6 +12,8 @@ using RENSAREN.Client.Interfaces.UserInterface.CouponClaimTitlePanel;
 using RENSAREN.Client.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.UserInterface.CouponClaimPanel;
 using RENSAREN.Client.UserInterface.CouponClaimTitlePanel;
+using RENSAREN.Client.Interfaces.UserInterface;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.CouponClaimScene
@@ -85,6 +88,33 @@ namespace RENSAREN.Client.UserInterface.CouponClaimScene
 
 		private void InitializeLogic()
 		{
+		}
+
+		/// <summary>
+		/// The claim panel closes the scene through CloseScene; the backdrop only covers, it takes
+		/// no click, so the rewards cannot be skipped by clicking beside the panel.
+		/// </summary>
+		public void SetData(Action claimRewards, CouponPackageData couponPackageData, Action onFinished, IUIContext uiContext)
+		{
+			BlackScreenPanel.SetData(CouponClaimPanel, uiContext);
+			CouponClaimTitlePanel.SetData(uiContext);
+			CouponClaimPanel.SetData(claimRewards, couponPackageData, CloseScene, onFinished, uiContext);
+		}
+
+		/// <summary>
+		/// Hides the scene and runs onClosed once it is hidden.
+		/// </summary>
+		private void CloseScene(Action onClosed)
+		{
+			Action onHidden = null;
+			onHidden = () =>
+			{
+				Hidden -= onHidden;
+				if (onClosed != null)
+					onClosed();
+			};
+			Hidden += onHidden;
+			Hide();
 		}
 	}
 }
