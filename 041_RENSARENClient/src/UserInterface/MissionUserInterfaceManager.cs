@@ -17,7 +17,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.UserInterface.Messages;
 using RENSAREN.Client.UserInterface.MissionEndScreen;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content;

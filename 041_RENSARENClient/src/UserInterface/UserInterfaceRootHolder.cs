@@ -1,7 +1,6 @@
 using Dalvevio.Unity.Implementations.Adaptions.Factories;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface

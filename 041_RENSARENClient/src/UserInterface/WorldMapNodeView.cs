@@ -14,7 +14,6 @@ using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
-using RENSAREN.Core.Compatibility.Gameplay.Inventory;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons;

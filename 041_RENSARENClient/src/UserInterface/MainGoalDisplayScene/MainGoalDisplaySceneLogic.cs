@@ -1,6 +1,5 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.MainGoalDisplayScene;

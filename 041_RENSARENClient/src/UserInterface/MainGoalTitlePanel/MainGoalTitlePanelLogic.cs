@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using Dalvevio.AccountSystem.Commons.Communication.Responses;
-using Dalvevio.AccountSystem.Commons.Data;
 using Dalvevio.Unity.Audio;
 using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.Providers;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.MainGoalTitlePanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;

@@ -21,7 +21,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.LeagueProgressionPanel;
-using RENSAREN.Client.UserInterface.LogicQueue;
 using RENSAREN.Client.UserInterface.ProgressStarPanel;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Core.Compability.Logging;

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using RENSAREN.Client.Interfaces.UserInterface.ChallengeTokenReceivedPanelGroup;
 using RENSAREN.Client.Interfaces.UserInterface.ContentParadePanel;
-using RENSAREN.Client.Interfaces.UserInterface.ContentParadePanelGroup;
-using RENSAREN.Client.Interfaces.UserInterface.EquipableChestEntityUsageReturnPopup;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesClaimScene;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesScene;
-using RENSAREN.Client.Interfaces.UserInterface.HighlightCampaignMissionPopup;
 using RENSAREN.Client.Interfaces.UserInterface.MainGoalDisplayScene;
 using RENSAREN.Client.Interfaces.UserInterface.MainMenuPanel;
 using RENSAREN.Client.Interfaces.UserInterface.MainMenuScene;
@@ -21,21 +17,12 @@ using Logger = RENSAREN.Core.Logging.Logger;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Interfaces.Wrapper.Utility.UIComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.BaseComponents;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.BaseComponents.Utility.UIComponents;
-using Dalvevio.Unity.Interfaces.LogicConnection.Timing;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.Interfaces.Wrapper.Core;
-using Dalvevio.Unity.Interfaces.Wrapper.GameLogic;
-using Dalvevio.Unity.Interfaces.Wrapper.Types;
-using Dalvevio.Unity.Interfaces.Wrapper.UI;
 using UnityEngine;
 using Dalvevio.Unity.NGUI;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 namespace RENSAREN.Client.UserInterface.MainMenuScene
 {

@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.Timing;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.Interfaces.Wrapper.Core;
-using Dalvevio.Unity.Interfaces.Wrapper.Types;
-using Dalvevio.Unity.Interfaces.Wrapper.UI;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
-using RENSAREN.Client.Interfaces.UserInterface.ChallengeTokenReceivedPanelGroup;
 using RENSAREN.Client.Interfaces.UserInterface.MenuBackgroundPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Animations;
@@ -22,12 +16,6 @@ using Logger = RENSAREN.Core.Logging.Logger;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity.Interfaces.LogicConnection;
-using Dalvevio.Unity.Interfaces.LogicConnection.BaseComponents;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.BaseComponents;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.BaseComponents.Utility.UIComponents;
-using Dalvevio.Unity.Interfaces.LogicConnection.Timing;
-using Dalvevio.Unity.Interfaces.Wrapper.GameLogic;
-using Dalvevio.Unity.Interfaces.Wrapper.Utility.UIComponents;
 namespace RENSAREN.Client.UserInterface.MenuBackgroundPanel
 {
 	/// <summary>

@@ -3,7 +3,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.DebriefingBlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.MatchesPlayedDialogPanel;
 using RENSAREN.Client.Interfaces.UserInterface.MissionEndScene;

@@ -1,5 +1,4 @@
 using System;
-using Dalvevio.Client.Unity.Commons.AppProxying;
 using RENSAREN.Client.Interfaces.UserInterface.MissionEndScene;
 
 namespace RENSAREN.Client.UserInterface.MissionEndScreen

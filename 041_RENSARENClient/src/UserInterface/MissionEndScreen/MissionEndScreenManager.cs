@@ -15,7 +15,6 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
     using RENSAREN.Client.Interfaces.UserInterface.MissionEndScreen;
     using RENSAREN.Client.Interfaces.UserInterface.MissionEndScene;
     using RENSAREN.Client.Interfaces.UserInterface.RewardDialogPanel;
-    using RENSAREN.Client.Interfaces.ViewModels.MetaUi;
     using RENSAREN.Client.Metagameplay.Progression;
     using RENSAREN.Client.UserInterface.LeagueTierEndScene;
     using RENSAREN.Client.UserInterface.MissionEndScene;

@@ -1,12 +1,10 @@
 namespace RENSAREN.Client.UserInterface.MissionEndScreen
 {
     using System;
-    using RENSAREN.Client.Extensions;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.RewardDialogPanel;
     using RENSAREN.Client.Interfaces.UserInterface.MissionEndScene;
     using RENSAREN.Client.Interfaces.ViewModels.CombatUi;
-    using RENSAREN.Client.UserInterface.FactoryAccess;
     using RENSAREN.Client.UserInterface.RewardDialogPanel;
     using Dalvevio.Unity.Audio;
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Statistics;

@@ -14,7 +14,6 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Statistics;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Mission.State;
-using RENSAREN.Client.Mission.State.BattleStateInterpreter;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using Dalvevio.Unity.LocalizationManagment;
 using RENSAREN.Core.Compability.Logging;

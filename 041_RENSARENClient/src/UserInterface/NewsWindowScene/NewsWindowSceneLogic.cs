@@ -13,7 +13,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using UnityEngine;
 using RENSAREN.Client.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.UserInterface.NewsWindowPanel;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.LocalizationManagment;
 using RENSAREN.Client.UserInterface.Utilities;
 

@@ -4,7 +4,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.NGUI.UI.PanelControll.PlacementResolve;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels;

@@ -3,7 +3,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.Implementations.AssetBundleElements;
 using RENSAREN.Client.Interfaces.UserInterface.OrderButtonPanel;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.UserInterface.Animations;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Shop.Clients.Game;
-using Dalvevio.Shop.Interfaces;
 using Dalvevio.Shop.Shared;
 using Dalvevio.Unity;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
@@ -16,7 +15,6 @@ using RENSAREN.Client.Interfaces.UserInterface.PlayerProfilePanel;
 using RENSAREN.Client.UserInterface.LeagueProgressionPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.Client.Interfaces.ViewModels.PlayerSeason;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using UnityEngine;

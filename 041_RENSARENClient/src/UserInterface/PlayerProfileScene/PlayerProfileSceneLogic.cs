@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileScene
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.Interfaces.Wrapper;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Dalvevio.Unity.NGUI.UI;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPlayerProfilePanel;
     using RENSAREN.Client.Interfaces.UserInterface.CloseButtonPanel;
@@ -22,7 +21,6 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileScene
     using RENSAREN.Client.UserInterface.BlackScreenPlayerProfilePanel;
     using RENSAREN.Client.UserInterface.CloseButtonPanel;
     using RENSAREN.Client.UserInterface.NavigationTitlePanel;
-    using RENSAREN.Client.UserInterface.Observables;
     using RENSAREN.Client.UserInterface.PlayerProfileBackgroundDraggerPanel;
     using RENSAREN.Client.UserInterface.PlayerProfilePanel;
     using RENSAREN.Client.UserInterface.ScrollListScrollBarPanel;

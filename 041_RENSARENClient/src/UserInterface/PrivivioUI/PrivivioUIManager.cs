@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Client.UserInterface.PrivivioUI.Components;
-using RENSAREN.Client.UserInterface.PrivivioUI.SceneBlocker;
 using UnityEngine;
 using UnityEngine.UI;
 

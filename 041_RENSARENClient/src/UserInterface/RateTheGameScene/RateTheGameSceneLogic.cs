@@ -6,7 +6,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 using AssetBundle = UnityEngine.AssetBundle;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;

@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.LocalizationManagment;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.BackButtonPanel;
 using RENSAREN.Client.Interfaces.UserInterface.NavigationTitlePanel;
@@ -15,9 +14,7 @@ using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Client.UserInterface.WaitingImagePanel;
 using RENSAREN.Client.UserInterface.BackButtonPanel;
 using RENSAREN.Client.UserInterface.NavigationTitlePanel;
-using RENSAREN.Client.UserInterface.MetaUiBorderPanel;
 using RENSAREN.Client.Interfaces;
-using RENSAREN.Client.Interfaces.UserInterface.MetaUiBorderPanel;
 using Dalvevio.Unity.NGUI.DataBinding;
 using UnityEngine;
 

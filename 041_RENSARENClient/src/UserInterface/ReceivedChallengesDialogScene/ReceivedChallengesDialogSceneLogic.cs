@@ -4,21 +4,16 @@ using UnityEngine;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.GameObjects;
-using Dalvevio.Unity.Interfaces.Manager;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.Interfaces.Factory;
 
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ReceivedChallengesDialogScene;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
-using RENSAREN.Core.Compability.Extensions;
 
 
 

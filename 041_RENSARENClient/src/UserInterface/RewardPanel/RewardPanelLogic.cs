@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Interfaces.LogicConnection.Events;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.GameObjects;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.GameObjects.Username;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.GameObjects.NubmerField;
-using Dalvevio.Unity.Interfaces.LogicConnection.Colors;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 

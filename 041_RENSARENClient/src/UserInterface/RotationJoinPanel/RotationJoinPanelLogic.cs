@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.GameLogic.Rotation;
 using Dalvevio.Unity.Audio;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.LocalizationManagment;

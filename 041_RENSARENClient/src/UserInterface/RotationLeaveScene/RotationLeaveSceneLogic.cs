@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using JetBrains.Annotations;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.UserInterface;
@@ -15,11 +14,9 @@ using RENSAREN.Client.Interfaces.UserInterface.RotationLeavePanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.UserInterface.BlackScreenPanel;
-using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.RotationLeavePanel;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.ServerClientCommons.Metagameplay.CharacterPresentation;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.RotationLeaveScene

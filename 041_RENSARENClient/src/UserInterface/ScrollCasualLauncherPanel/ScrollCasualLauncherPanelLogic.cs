@@ -12,7 +12,6 @@ using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.ContentPlayerSearchPanel;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel;
-using RENSAREN.Client.Implementations.Metagameplay;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.Metagameplay;
 

@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.SeasonStartPanel
     using Dalvevio.Unity.LocalizationManagment;
     using Dalvevio.Unity.NGUI.DataBinding;
     using Client.Interfaces.UserInterface;
-    using Client.Interfaces.UserInterface.SeasonStartPanel;
     using Client.Interfaces.ViewModels.MetaUI.Leagues;
     using Client.UserInterface;
     using global::UnityEngine;

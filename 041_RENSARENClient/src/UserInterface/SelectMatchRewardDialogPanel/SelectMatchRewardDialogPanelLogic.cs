@@ -3,7 +3,6 @@ using RENSAREN.Client.Interfaces.ViewModels.CombatUi;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.Timelines.Extensions;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 
 namespace RENSAREN.Client.UserInterface.SelectMatchRewardDialogPanel

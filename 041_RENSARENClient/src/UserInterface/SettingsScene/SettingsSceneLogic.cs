@@ -3,7 +3,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenSettingsDialog;
 using RENSAREN.Client.Interfaces.UserInterface.SettingsDialogPanel;
@@ -12,7 +11,6 @@ using RENSAREN.Client.Interfaces.ViewModels;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using RENSAREN.Client.UserInterface.SettingsDialogPanel;
-using RENSAREN.Client.UserInterface.ViewModel.Settings;
 using RENSAREN.Client.UserInterface.BlackScreenSettingsDialog;
 using RENSAREN.Client.Interfaces.UserInterface;
 

@@ -4,7 +4,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 using RENSAREN.Client.Interfaces.UserInterface.ShellActivationScene;
 using RENSAREN.Client.Interfaces.UserInterface.ShellActivationWindowPanel;
@@ -12,7 +11,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using RENSAREN.Client.UserInterface.ShellActivationWindowPanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.Client.UserInterface.Messages;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 

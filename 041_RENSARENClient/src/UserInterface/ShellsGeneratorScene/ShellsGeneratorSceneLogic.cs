@@ -5,8 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
-using Dalvevio.Unity.NGUI.Wrapper;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL3;
 using RENSAREN.Client.Interfaces.UserInterface.ShellsGeneratorDialogPanel;

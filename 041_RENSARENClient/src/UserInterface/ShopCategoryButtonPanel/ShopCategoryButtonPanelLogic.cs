@@ -4,7 +4,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.UI;
 using RENSAREN.Client.Interfaces.UserInterface.ShopCategoryButtonPanel;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Core.Compability.Interfaces.Timing;

@@ -13,7 +13,6 @@ using RENSAREN.Client.UserInterface.Utilities;
 using Dalvevio.Unity.Audio;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity;
-using Dalvevio.Unity.Managers;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.ViewModels;

@@ -3,11 +3,9 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
 using System.Collections.Generic;
-using UnityCommons;
 using U = UnityEngine;
 namespace RENSAREN.Client.UserInterface.SurvivalModeLauncherScene
 {

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.Audio;
-using Dalvevio.Unity.Implementations.Adaptions.MetaParsing;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.NGUI.Binding.Attributes;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.DataBinding.Adapter;
-using Dalvevio.Unity.NGUI.DataBinding.Adapter.Attributes;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogPanel;
 using RENSAREN.Client.UserInterface.Animations;

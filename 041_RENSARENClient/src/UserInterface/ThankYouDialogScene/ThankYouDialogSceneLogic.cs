@@ -5,8 +5,6 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogScene
     using Dalvevio.Unity.Interfaces.Wrapper;
     using Dalvevio.Unity.NGUI.Internal;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-    using Dalvevio.Unity.NGUI.UI;
-    using Dalvevio.Unity.NGUI.Utility;
     using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL2;
     using RENSAREN.Client.UserInterface.BlackScreenPanelL2;
     using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogPanel;
@@ -17,7 +15,6 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogScene
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
     using RENSAREN.Client.Interfaces.UserInterface;
     using System;
-    using RENSAREN.Client.UserInterface.MetaUI.Content;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
     using RENSAREN.Core.Compability.Interfaces.Timing;
 

@@ -9,7 +9,6 @@ using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Interfaces.LocalizationManagment;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;

@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.TopRankingEntryPanel
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.LocalizationManagment;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Interfaces.UserInterface.TopRankingEntryPanel;
     using Interfaces.ViewModels;
     using UnityEngine;
     using Utilities;

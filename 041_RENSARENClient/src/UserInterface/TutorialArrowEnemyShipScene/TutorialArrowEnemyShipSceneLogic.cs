@@ -1,8 +1,6 @@
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.Extensions;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowEnemyShipPanel;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowEnemyShipScene;
 using RENSAREN.Client.UserInterface.TutorialArrowEnemyShipPanel;

@@ -1,7 +1,5 @@
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMainGoal;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMainGoalScene;
 using RENSAREN.Client.UserInterface.TutorialArrowMainGoal;

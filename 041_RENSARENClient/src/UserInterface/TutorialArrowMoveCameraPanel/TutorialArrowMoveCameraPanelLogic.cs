@@ -1,5 +1,4 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
@@ -7,7 +6,6 @@ using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMoveCameraPanel;
 using System.Collections.Generic;
 using UnityEngine;
 using RENSAREN.Client.Interfaces.UserInterface;
-using Dalvevio.Unity.UI_New.CombatUI_components;
 
 namespace RENSAREN.Client.UserInterface.TutorialArrowMoveCameraPanel {
     /// <summary>

@@ -4,13 +4,10 @@ using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMoveCameraScene;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMoveCameraPanel;
 using RENSAREN.Client.UserInterface.TutorialArrowMoveCameraPanel;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
-using RENSAREN.Core.Compability.Interfaces.ContentData;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.AlterableUI;
-using Dalvevio.Unity.Interfaces.LogicConnection.AlterableUI;
 
 namespace RENSAREN.Client.UserInterface.TutorialArrowMoveCameraScene
 {

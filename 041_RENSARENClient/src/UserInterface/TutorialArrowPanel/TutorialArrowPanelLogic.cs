@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowPanel;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using UnityEngine;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicUIElements;
 
 namespace RENSAREN.Client.UserInterface.TutorialArrowPanel
 {

@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using JsonFx.Json;
-using AxPlayClient;
-using Dalvevio.Unity.Interfaces.LoadType;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShellCategoryPanel;
-using Dalvevio.Unity.Interfaces.Interaction.ValueInteractions;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Timelines.Interfaces.States;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.NGUI.Internal;
 
 namespace RENSAREN.Client.UserInterface.TutorialArrowShellCategoryPanel

@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.TutorialArrowShellCategoryScene
     using global::Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using global::Dalvevio.Unity.Interfaces.Wrapper;
     using global::Dalvevio.Unity.NGUI.Internal;
-    using global::Dalvevio.Unity.NGUI.UI;
     using global::RENSAREN.Client.Interfaces.UserInterface;
     using global::RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShellCategoryPanel;
     using global::RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShellCategoryScene;

@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.TutorialArrowShowChampionAetherScene
     using global::Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using global::Dalvevio.Unity.Interfaces.Wrapper;
     using global::Dalvevio.Unity.NGUI.Internal;
-    using global::Dalvevio.Unity.NGUI.UI;
     using global::RENSAREN.Client.Interfaces.UserInterface;
     using global::RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShowChampionAetherPanel;
     using global::RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShowChampionAetherScene;

@@ -9,7 +9,6 @@ namespace RENSAREN.Client.UserInterface.TutorialArrowShowShipAetherPanel
     using global::Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using global::Dalvevio.Unity.Interfaces.Wrapper;
     using global::Dalvevio.Unity.NGUI.Internal;
-    using global::Dalvevio.Unity.NGUI.UI;
     using global::RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShowShipAetherPanel;
     using global::RENSAREN.Client.Interfaces.UserInterface;
     using global::RENSAREN.Core.Compability.Interfaces.Trigger;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowUpcoming;
 using RENSAREN.Client.Interfaces.UserInterface.TutorialArrowUpcomingDisplayScene;
 using RENSAREN.Client.UserInterface.TutorialArrowUpcoming;

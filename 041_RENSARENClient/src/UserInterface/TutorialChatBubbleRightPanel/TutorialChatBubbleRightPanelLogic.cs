@@ -1,13 +1,11 @@
 namespace RENSAREN.Client.UserInterface.TutorialChatBubbleRightPanel
 {
-    using Dalvevio.Core.Compatibility.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
     using Dalvevio.Unity.LocalizationManagment;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Dalvevio.Unity.NGUI.UI;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.TutorialChatBubbleRightPanel;
     using RENSAREN.Client.UserInterface.Animations;

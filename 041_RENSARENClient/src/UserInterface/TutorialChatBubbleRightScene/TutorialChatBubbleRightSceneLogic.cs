@@ -5,7 +5,6 @@ namespace RENSAREN.Client.UserInterface.TutorialChatBubbleRightScene
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Dalvevio.Unity.NGUI.UI;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.TutorialChatBubbleRightPanel;
     using RENSAREN.Client.Interfaces.UserInterface.TutorialChatBubbleRightScene;

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Core.Compability;

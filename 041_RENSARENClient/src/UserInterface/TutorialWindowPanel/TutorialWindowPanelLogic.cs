@@ -12,7 +12,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Basics.Wrapper;
 using Dalvevio.Unity.LocalizationManagment;
 
 using RENSAREN.Client.UserInterface.Utilities;

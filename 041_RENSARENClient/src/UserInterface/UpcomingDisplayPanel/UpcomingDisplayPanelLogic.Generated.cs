@@ -1,10 +1,7 @@
-using Dalvevio.Unity.Implementations.Adaptions.Diagnostics;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Adaptions.Transforms.Factories;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using UnityEngine;

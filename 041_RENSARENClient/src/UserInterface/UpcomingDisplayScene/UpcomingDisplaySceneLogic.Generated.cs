@@ -1,6 +1,4 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Adaptions.Transforms.Factories;
-using Dalvevio.Unity.Implementations.Unity.LogicComponents;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface.UpcomingDisplayPanel;

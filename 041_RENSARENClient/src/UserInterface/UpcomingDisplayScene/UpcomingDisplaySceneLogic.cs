@@ -1,5 +1,4 @@
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.UserInterface.UpcomingDisplayPanel;
 using RENSAREN.Client.Interfaces.UserInterface.UpcomingDisplayScene;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;

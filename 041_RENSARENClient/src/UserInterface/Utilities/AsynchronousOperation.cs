@@ -1,6 +1,5 @@
 using System;
 using Dalvevio.Core.Compatibility.Promises;
-using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.Utilities
 {

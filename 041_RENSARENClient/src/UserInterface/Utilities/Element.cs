@@ -1,7 +1,6 @@
 using System;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ContentProvider;
-using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.LocaElement;
 using Dalvevio.Unity.LocalizationManagment;
 using RENSAREN.Core.Compability.Logging;
 using UnityEngine;

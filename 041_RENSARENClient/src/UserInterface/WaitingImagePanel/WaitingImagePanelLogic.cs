@@ -14,7 +14,6 @@ namespace RENSAREN.Client.UserInterface.WaitingImagePanel
   using RENSAREN.Client.Interfaces.UserInterface.WaitingImagePanel;
   using RENSAREN.Client.UserInterface.Animations;
   using RENSAREN.Client.UserInterface.Utilities;
-  using RENSAREN.Client.UserInterface.Utilities.Binding;
   
   using UnityEngine;
 

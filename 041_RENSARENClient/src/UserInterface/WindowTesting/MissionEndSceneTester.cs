@@ -1,5 +1,4 @@
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.NGUI.UI;
 
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.UserInterface.MissionEndScene;

@@ -4,7 +4,6 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
-    using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Factories;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 
     using RENSAREN.Client.Selection;

@@ -1,14 +1,12 @@
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntityStorage;
     using Dalvevio.Unity.NGUI.DataBinding;
 
     using RENSAREN.Client.Mission.ResourceLoading;
     using RENSAREN.Client.Mission.State;
     using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
     using RENSAREN.Client.ViewModels;
-    using RENSAREN.Client.Visualization.SpaceStatus;
 
     /// <summary>
     /// Combat-screen access to campaign time of day, quick-save and returning to the main menu.

@@ -10,7 +10,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
-using RENSAREN.Core.Compatibility.Collections;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {

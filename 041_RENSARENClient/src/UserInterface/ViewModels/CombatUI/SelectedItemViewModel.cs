@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.Multiplayer.Commons;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
@@ -16,9 +15,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items; 
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.BaseComponents;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Services;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory.Commands;
 using RENSAREN.UnityCommons;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI

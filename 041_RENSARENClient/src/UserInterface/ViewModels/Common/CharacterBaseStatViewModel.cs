@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.Unity.NGUI.FontMacros;
 using RENSAREN.Client.UserInterface.Setup;
 using UnityEngine;
 

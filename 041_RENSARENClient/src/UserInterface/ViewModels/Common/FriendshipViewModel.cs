@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.ObservableTypes;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
-using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability.Interfaces.Statistics;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Statistics;

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
-using Dalvevio.Unity.NGUI.FontMacros;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using System.Collections.Generic;

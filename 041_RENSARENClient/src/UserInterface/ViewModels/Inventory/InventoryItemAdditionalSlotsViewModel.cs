@@ -2,7 +2,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Mission.State;
-using RENSAREN.Client.UserInterface.ViewModels.Inventory.DetailItemTooltip;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
 {

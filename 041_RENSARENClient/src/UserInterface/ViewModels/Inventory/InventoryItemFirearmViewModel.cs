@@ -5,7 +5,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using System.Linq;
 using RENSAREN.Client.Mission.State;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Combat;
 using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
 

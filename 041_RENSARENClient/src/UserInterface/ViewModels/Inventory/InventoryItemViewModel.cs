@@ -11,8 +11,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Unity.NGUI.Localization;
-using RENSAREN.Client.Resource.Localization;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using ItemVisualStateComponent = RENSAREN.Client.Mission.State.ItemVisualStateComponent;
 

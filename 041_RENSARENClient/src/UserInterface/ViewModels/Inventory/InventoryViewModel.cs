@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
-using Dalvevio.RENSAREN.ServerClientCommons.Utilities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Client.Visualization.Agents;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.UnityCommons.Utilities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.Utilities.Macros.Managed;
-using Dalvevio.RENSAREN.ServerClientCommons.Utilities.Macros.Managed.Contexts;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.Inventory

@@ -3,7 +3,6 @@
 using System;
 
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Weapons;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client;
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Collections.Generic;
-using Dalvevio.GameLogic.Components;
 
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.Unity.NGUI.DataBinding;

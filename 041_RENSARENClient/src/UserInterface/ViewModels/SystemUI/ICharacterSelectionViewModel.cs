@@ -2,7 +2,6 @@
 
 
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Weapons;
 using Dalvevio.Unity.NGUI.DataBinding;
 
 #endregion

@@ -1,5 +1,4 @@
 using Dalvevio.Core.Compatibility.Promises;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Weapons;
 using Dalvevio.Unity.NGUI.DataBinding;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI

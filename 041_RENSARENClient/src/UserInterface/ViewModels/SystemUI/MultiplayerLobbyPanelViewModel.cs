@@ -10,7 +10,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using ProtoBuf;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Savegames;
-using RENSAREN.Client.UserInterface.ViewModels.InventoryMenu;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;
 

@@ -2,7 +2,6 @@ using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Multiplayer;
 using Dalvevio.Unity;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.DataManagement;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using System;
 

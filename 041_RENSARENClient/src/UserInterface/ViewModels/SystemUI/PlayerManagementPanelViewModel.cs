@@ -1,4 +1,3 @@
-using Dalvevio.GameLogic.Components;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;

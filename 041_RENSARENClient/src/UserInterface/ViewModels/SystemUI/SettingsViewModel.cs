@@ -2,7 +2,6 @@ using Dalvevio.Audio;
 using Dalvevio.Platform;
 using Dalvevio.Unity.Timelines.Interfaces;
 using RENSAREN.Client.Settings;
-using RENSAREN.Client.Settings.Types;
 using RENSAREN.UnityCommons.Input;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI

@@ -14,7 +14,6 @@ using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.Factories;
 using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.Utilities;

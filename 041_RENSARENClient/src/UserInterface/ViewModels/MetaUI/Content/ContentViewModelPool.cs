@@ -1,4 +1,3 @@
-using AErena.Client;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Shop.Shared.DataTransferObjects;
@@ -13,7 +12,6 @@ using System;
 using System.Linq;
 
 using RENSAREN.Core.Compability.Utilities;
-using RENSAREN.Client.Interfaces.ViewModels.MetaUI.StoreBrowserCategory;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MasterImages;

@@ -1,6 +1,5 @@
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Items;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 {

@@ -2,13 +2,10 @@ using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.Core.Compability.NetFrameworkPatcher;
 using Dalvevio.Shop.Clients.Game;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Displayables;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using Dalvevio.Unity.NGUI.DataBinding;
-using UnityCommons.Unity.NGUI.DataBinding;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content

@@ -6,11 +6,9 @@ using Dalvevio.Core.Compatibility.Promises;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.Core.Compability.NetFrameworkPatcher;
 using Dalvevio.Shop.Clients.Game;
 using Dalvevio.Shop.Shared.DataTransferObjects;
 using RENSAREN.ServerClientCommons.Metagameplay;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Displayables;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content

@@ -5,7 +5,6 @@ using Dalvevio.Core.Compatibility.Promises;
 using System.Linq;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
-using RENSAREN.Core.Compability.NetFrameworkPatcher;
 using RENSAREN.Core.Compability.Logging;
 using Dalvevio.Unity.NGUI.DataBinding;
 

@@ -10,7 +10,6 @@ using RENSAREN.Client.Interfaces.Metagameplay.Shop;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.HardCurrency;
 using RENSAREN.Client.Localization;
-using RENSAREN.Client.UserInterface.Observables.Collections;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;

@@ -10,7 +10,6 @@ using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
-using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability.Interfaces.Logging;
 using RENSAREN.Core.Compability.Logging;
 

@@ -1,4 +1,3 @@
-using Dalvevio.Core.Compatibility.Extensions;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces;

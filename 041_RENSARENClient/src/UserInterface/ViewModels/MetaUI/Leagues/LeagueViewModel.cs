@@ -8,7 +8,6 @@ using RENSAREN.Core.Compability.Timing;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
-using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using RENSAREN.ServerClientCommons.Metagameplay.Leagues;

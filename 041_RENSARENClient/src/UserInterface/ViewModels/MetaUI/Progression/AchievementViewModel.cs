@@ -8,7 +8,6 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression
     using Dalvevio.Unity.NGUI.DataBinding;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
     using RENSAREN.Core.Compability.Logging;
-    using RENSAREN.ServerClientCommons.Interfaces.Achievements;
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
