@@ -162,7 +162,7 @@ namespace Dalvevio.Matchmaking.Client {
             // only other errors are logged. The waiting search starts either way.
             if (clientException == null ||
                 clientException.MatchmakingServiceException == null ||
-                clientException.MatchmakingServiceException.Errors[0].ErrorCode != Matchmaking.Common.Enums.ErrorCodes.ApiErrorNoMatchmakingRequestFoundForPlayerNorGame) {
+                clientException.MatchmakingServiceException.Errors[0].ErrorCode != Matchmaking.Common.Enums.ErrorCodes.RequestIsNotFound) {
                 mLogger.Warning("Stop search yielded error: {0}", exception.Message);
             }
             DispatchWaitingSearch();
