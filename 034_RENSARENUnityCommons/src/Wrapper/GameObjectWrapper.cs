@@ -7,7 +7,9 @@ namespace RENSAREN.UnityCommons.Wrapper
     using Dalvevio.Core.Unity;
     using Dalvevio.Unity.Implementations.Utilities;
     using global::RENSAREN.Core.Compatibility.Coverage;
+    using global::RENSAREN.UnityCommons.Utilities;
     using UnityEngine;
+    using GameObject = UnityEngine.GameObject;
     using Logger = global::RENSAREN.Core.Compatibility.Logging.Logger;
     using Vector3D = global::RENSAREN.Core.Compatibility.Math.Vector3D;
 

@@ -18,11 +18,13 @@ namespace Dalvevio.Unity.NGUI.DataBinding
 
         /// <summary>
         /// The setter runs on Initialize and on every later change, as ValueBinding is given no
-        /// filter of its own.
+        /// filter of its own. The added binding is returned, so a caller can keep it.
         /// </summary>
-        public void Bind<T>(IObservableValue<T> observable, Action<T> setter)
+        public IBinding Bind<T>(IObservableValue<T> observable, Action<T> setter)
         {
-            mBindings.Add(new ValueBinding<T>(observable, setter));
+            var binding = new ValueBinding<T>(observable, setter);
+            mBindings.Add(binding);
+            return binding;
         }
 
         public void ConditionalBind<T>(IObservableValue<T> observable, Action<T> setter, Predicate<T> filter)
@@ -106,6 +108,23 @@ namespace Dalvevio.Unity.NGUI.DataBinding
                     if (!Equals(input, default(TInput)))
                         bindingSetup(transform(input), bindings);
                 }));
+        }
+
+        /// <summary>
+        /// Each item of the collection gets its own repository, filled by onItemAdded and
+        /// disposed when the item leaves.
+        /// </summary>
+        public void BindHierarchical<T>(IObservableCollection<T> collection, Action<T, BindingRepository> onItemAdded, Action<T> onItemRemoved)
+        {
+            mBindings.Add(new HierarchicalCollectionBinding<T>(collection, onItemAdded, onItemRemoved));
+        }
+
+        /// <summary>
+        /// As above; what onItemAdded returns for an item is handed to onItemRemoved with it.
+        /// </summary>
+        public void BindHierarchical<TValue, TCustomData>(IObservableCollection<TValue> collection, Func<TValue, BindingRepository, TCustomData> onItemAdded, Action<TValue, TCustomData> onItemRemoved)
+        {
+            mBindings.Add(new HierarchicalCollectionBinding<TValue, TCustomData>(collection, onItemAdded, onItemRemoved));
         }
 
         /// <summary>
@@ -207,6 +226,15 @@ namespace Dalvevio.Unity.NGUI.DataBinding
         }
 
 
+        /// <summary>
+        /// For creators that take no parameter: each creator call gets null as its parameter.
+        /// </summary>
+        public void Template<T, TUI>(IObservableCollection<T> collection, Func<T, object, TUI> creator, Action<TUI> disposer)
+            where TUI : IUserInterfaceBase
+        {
+            Template(collection, creator, disposer, new object[0]);
+        }
+
         public void MultiValue<T1, T2>(IObservableValue<T1> value1, IObservableValue<T2> value2, Action<T1, T2> setter)
         {
             mBindings.Add(new MultipleObservablesBinding<T1, T2>(value1, value2, setter));
@@ -245,9 +273,50 @@ namespace Dalvevio.Unity.NGUI.DataBinding
         }
 
 
+        /// <summary>
+        /// Disposes the bindings added so far and forgets them, so the repository can be filled
+        /// again.
+        /// </summary>
+        public void Clear()
+        {
+            Dispose();
+        }
+
         public void Click(ILogicElement element, Action action)
         {
             mBindings.Add(new ClickEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Unity UI button: the action runs on each click while the binding is initialized.
+        /// </summary>
+        public void Click(UnityEngine.UI.Button element, Action action)
+        {
+            mBindings.Add(new ClickUGUIEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Unity UI toggle: the action gets each new value of the toggle.
+        /// </summary>
+        public void Toggle(UnityEngine.UI.Toggle element, Action<bool> action)
+        {
+            mBindings.Add(new ToggleUGUIEventBinding(element, action));
+        }
+
+        /// <summary>
+        /// Keeps the toggle and the observable in step both ways.
+        /// </summary>
+        public void BindToggle(IObservableVariable<bool> isSelected, UnityEngine.UI.Toggle toggle)
+        {
+            mBindings.Add(new ToggleTwoWayBinding(isSelected, toggle));
+        }
+
+        /// <summary>
+        /// Makes the action the observable action's handler while the binding is initialized.
+        /// </summary>
+        public void BindAction<T>(IObservableAction<T> source, Action<T> action)
+        {
+            mBindings.Add(new ActionBinding<T>(source, action));
         }
 
         public void ToggleClick(ILogicElement element, Action<bool> action)
