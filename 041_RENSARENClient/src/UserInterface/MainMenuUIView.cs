@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 using Dalvevio.Unity.UnityUI;
 using Dalvevio.Unity.ThirdPartyIntegration;
 using RENSAREN.Client.UserInterface.Utilities;

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 using Dalvevio.Unity.ThirdPartyIntegration;
 using Codify;
 using RENSAREN.Client.UserInterface.Utilities;

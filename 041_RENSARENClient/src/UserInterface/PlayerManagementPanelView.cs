@@ -4,6 +4,7 @@ using Codify;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 
 namespace RENSAREN.Client.UserInterface
 {

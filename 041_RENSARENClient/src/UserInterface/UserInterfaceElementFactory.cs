@@ -1,7 +1,6 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using UnityEngine;
-using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.RuntimePlatforms;

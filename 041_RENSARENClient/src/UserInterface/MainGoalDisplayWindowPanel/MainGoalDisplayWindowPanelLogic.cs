@@ -14,6 +14,7 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.ContentMainGoalRequirementPanel;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Timing;

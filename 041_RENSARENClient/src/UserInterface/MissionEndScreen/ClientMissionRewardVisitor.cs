@@ -76,5 +76,22 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
             mModifiedAccountMetagameplayData.MissionBonusPoints += missionBonusPointsReward.MissionBonusPoints;
             mMetaMissionGameplayController.AddMissionBonusPoints(missionBonusPointsReward.MissionBonusPoints);
         }
+
+        /// <summary>
+        /// Unique items go to the controller only, like aether shells.
+        /// </summary>
+        public void Visit(IUniqueItemReward uniqueItemReward)
+        {
+            mMetaMissionGameplayController.AddUniqueItem(uniqueItemReward.ItemId);
+        }
+
+        /// <summary>
+        /// Hard currency is credited on the server; neither the account data nor the controller
+        /// holds a hard currency total, so it is only logged here.
+        /// </summary>
+        public void Visit(IHardCurrencyReward hardCurrencyReward)
+        {
+            RENSAREN.Core.Compability.Logging.Logger.Info("Added hard currency on server : {0}", hardCurrencyReward.HardCurrencyRewardValue);
+        }
     }
 }

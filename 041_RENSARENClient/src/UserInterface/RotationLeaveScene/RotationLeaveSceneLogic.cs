@@ -14,6 +14,7 @@ using RENSAREN.Client.Interfaces.UserInterface.RotationLeavePanel;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.UserInterface.BlackScreenPanel;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.RotationLeavePanel;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Visualization.Agents;

@@ -20,7 +20,6 @@ using RENSAREN.Client.Interfaces.ViewModels.Common;
 
 using Element = RENSAREN.Client.UserInterface.Utilities.Element;
 using Image = RENSAREN.Client.UserInterface.Utilities.Image;
-using Event = Dalvevio.Unity.NGUI.DataBinding.Event;
 using ParsedUI = Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI.AParsedUserInterfaceBase;
 using LogicLabel = Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel;
 

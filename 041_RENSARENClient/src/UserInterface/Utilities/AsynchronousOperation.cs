@@ -1,5 +1,6 @@
 using System;
 using Dalvevio.Core.Compatibility.Promises;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.Utilities
 {

@@ -11,13 +11,13 @@ namespace RENSAREN.Client.UserInterface.Utilities
   public class UpdateConnectionPoint : MonoBehaviour
   {
     private float mDiameter;
-    private Image mImage;
+    private UnityEngine.UI.Image mImage;
     public Transform Anchor;
     public bool IgnoreLayoutAdjustment;
 
     private void Awake()
     {
-      mImage = GetComponent<Image>();
+      mImage = GetComponent<UnityEngine.UI.Image>();
       // The width at Awake is used as the diameter for overlap checks.
       mDiameter = GetComponent<RectTransform>().sizeDelta.x;
     }

@@ -123,6 +123,28 @@ namespace RENSAREN.Client.UserInterface.WindowTesting
             
         }
 
+        public bool CanClaimAfterMissionBonusPointApply()
+        {
+            return CanClaimMissionBonusReward() || HasMissionBonusPointReward();
+        }
+
+        /// <summary>
+        /// The bonus soft currency goes onto the shown soft currency, as a claimed badge does.
+        /// </summary>
+        public void ClaimMissionBonusReward()
+        {
+            mSoftCurrency.Value += (int)MissionBonusSoftCurrrencyReward;
+        }
+
+        /// <summary>
+        /// The preset has no league tiers, so every value reads as outside the top tier: points
+        /// modulo 100.
+        /// </summary>
+        public string FormatLeaguePointsForText(int leaguePoints)
+        {
+            return (leaguePoints % 100).ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         /// <summary>
         /// Builds badge display data from the matching preset entry; the same uniqueness rule as
         /// ApplySoftCurrencyReward applies.

@@ -11,6 +11,7 @@ using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using RENSAREN.UnityCommons.Interfaces.Visualization;
 using RENSAREN.UnityCommons.Utilities;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
 using UnityEngine;

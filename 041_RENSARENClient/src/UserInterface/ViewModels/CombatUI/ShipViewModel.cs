@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Mission;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.Visualization.Messages;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
 using RENSAREN.ServerClientCommons.Interfaces;

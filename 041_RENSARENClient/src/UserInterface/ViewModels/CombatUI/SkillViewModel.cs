@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Mission;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.Visualization.Messages;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using UnityEngine;

@@ -5,6 +5,7 @@ using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Spawning;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using UnityEngine;

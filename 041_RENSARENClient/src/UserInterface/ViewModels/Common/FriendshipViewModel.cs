@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability.Interfaces.Statistics;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Core.Compability.Statistics;

@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Core.Compability.Logging;
 

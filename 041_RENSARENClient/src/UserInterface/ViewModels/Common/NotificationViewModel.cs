@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.Common
 {

@@ -96,7 +96,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             return chatChannelViewModel;
         }
 
-		public IPromise<Void> LeaveChannel(string channelName)
+		public IPromise<Nothing> LeaveChannel(string channelName)
 		{
 		    // Leaving an unknown channel is a no-op and still resolves successfully, and
 		    // ChannelLeft is raised only for channels actually removed.
@@ -110,7 +110,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 		            mChannelLeftDelegate(channelName);
 		    }
 
-		    return new Promise<Void>().Set(Void.Instance);
+		    return new Promise<Nothing>().Set(new Nothing());
 		}
 
         public void Dispose()

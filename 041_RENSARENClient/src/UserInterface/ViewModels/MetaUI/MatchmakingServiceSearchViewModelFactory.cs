@@ -1,5 +1,4 @@
 using Dalvevio.Unity;
-using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Configuration;

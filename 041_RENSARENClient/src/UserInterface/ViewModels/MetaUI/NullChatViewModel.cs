@@ -15,11 +15,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 
         private Action<string> mChannelLeftDelegate;
 
-        public IPromise<Void> LeaveChannel(string channelName)
+        public IPromise<Nothing> LeaveChannel(string channelName)
         {
             // The promise is already resolved, so continuations attached by callers run without
             // waiting.
-            return new Promise<Void>().Set(Void.Instance);
+            return new Promise<Nothing>().Set(new Nothing());
         }
 
         public IChatChannelViewModel GetChatChannelViewModel(string channelName)

@@ -6,6 +6,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Metagameplay.Progression;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;

@@ -3,6 +3,7 @@ using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability.Logging;
 using Dalvevio.Unity.NGUI.DataBinding;
 using System;

@@ -5,6 +5,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Metagameplay.Progression;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.DailyQuests;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Core.Compability.Interfaces.Logging;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Account;

@@ -4,6 +4,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Loadout;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout

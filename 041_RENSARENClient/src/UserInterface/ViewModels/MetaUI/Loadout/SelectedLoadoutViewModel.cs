@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Loadout;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout
 {

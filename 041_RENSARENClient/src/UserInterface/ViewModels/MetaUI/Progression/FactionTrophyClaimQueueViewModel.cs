@@ -5,6 +5,7 @@ using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression
 {
