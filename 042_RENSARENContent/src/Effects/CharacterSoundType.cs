@@ -1,4 +1,4 @@
-using Dalvevio.CSharpExtensions.ReSharperAnnotations;
+using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 
 namespace RENSAREN.Content.Effects
 {

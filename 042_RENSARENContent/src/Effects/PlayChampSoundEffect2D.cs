@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Core.Unity;
 using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Audio;
 using Dalvevio.Unity.Timelines.Interfaces;

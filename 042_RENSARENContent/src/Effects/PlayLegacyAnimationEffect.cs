@@ -9,7 +9,7 @@ using RENSAREN.Content.Utilities;
 using RENSAREN.Content.TechArt;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.UnityCommons.Effects;
 using RENSAREN.UnityCommons.Interfaces.Visualization;

@@ -1,4 +1,3 @@
-using Dalvevio.Core.Unity;
 using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Audio;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Audio;
 using UnityEngine;
-using Dalvevio.Core.Unity;
 
 namespace RENSAREN.Content.Effects
 {

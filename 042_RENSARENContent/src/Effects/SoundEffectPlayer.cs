@@ -4,7 +4,6 @@ namespace RENSAREN.Content.Effects
 	using System.Diagnostics;
 	using System.Linq;
 	using Dalvevio.Core.Compatibility.Promises;
-	using Dalvevio.Core.Unity;
 	using Dalvevio.Unity.Audio;
 	using Dalvevio.Unity.AudioController;
 	using Dalvevio.Unity.Timelines.Interfaces;
@@ -77,7 +76,7 @@ namespace RENSAREN.Content.Effects
 				{
 					// Finish is called once per clip, but the count below rises once per object,
 					// so an object with several clips decrements more often than it increments.
-					SoundManager.PlaySound(clip: clip, mixer: this.mAudioMixer, source: keyValuePair.Key, f_onComplete: this.Finish);
+					SoundManager.PlaySound(clip: clip, mixer: this.mAudioMixer, gameObject: keyValuePair.Key, callback: this.Finish);
 				}
 
 				this.mFinishCnt++;

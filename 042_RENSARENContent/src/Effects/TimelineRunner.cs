@@ -7,7 +7,7 @@ using RENSAREN.Content.Utilities;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Visualization.Agents;

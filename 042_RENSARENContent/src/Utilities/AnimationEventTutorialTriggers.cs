@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using UnityEngine;
 
 namespace RENSAREN.Content.Utilities

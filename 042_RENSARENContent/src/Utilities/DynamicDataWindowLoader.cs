@@ -12,7 +12,7 @@ using RENSAREN.Core.Compability.Timing;
 using RENSAREN.ServerClientCommons;
 using RENSAREN.ServerClientCommons.DynamicWindows;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using RENSAREN.UnityCommons.Interfaces;
 using UnityEngine;
 

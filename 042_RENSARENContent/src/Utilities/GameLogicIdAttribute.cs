@@ -1,4 +1,4 @@
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using UnityEngine;
 
 namespace RENSAREN.Content.Utilities
