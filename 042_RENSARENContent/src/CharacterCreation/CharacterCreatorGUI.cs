@@ -549,7 +549,7 @@ namespace RENSAREN.Content.CharacterCreation
             {
                 UVTemplate = RegionRepository[UV_REGION] as UVTemplate<UVRegion>,
                 Size = size,
-                RenderingSize = new RENSAREN.Core.Compability.Interfaces.Math.IntVector2D(size / lDivision, size / lDivision)
+                RenderingSize = new RENSAREN.Core.Compatibility.Math.IntVector2D(size / lDivision, size / lDivision)
             };
 
             // The weapon is detached before the old character is disposed and reattached to the
@@ -633,7 +633,7 @@ namespace RENSAREN.Content.CharacterCreation
             {
                 UVTemplate = RegionRepository[UV_REGION] as UVTemplate<UVRegion>,
                 Size = size,
-                RenderingSize = new RENSAREN.Core.Compability.Interfaces.Math.IntVector2D(size / lDivision, size / lDivision)
+                RenderingSize = new RENSAREN.Core.Compatibility.Math.IntVector2D(size / lDivision, size / lDivision)
             };
 
             mTargetWeapon = Combiner.LoadItem(lCombinationElement, lSpecification);

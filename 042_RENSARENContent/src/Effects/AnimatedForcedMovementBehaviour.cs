@@ -2,10 +2,10 @@ namespace RENSAREN.Content.Effects
 {
     using System;
     using Dalvevio.Unity.Timelines.Interfaces;
-    using Core.Compability.Interfaces.Math;
+    using Core.Compatibility.Math;
     using UnityCommons.Animation;
     using UnityCommons.Interfaces.Visualization;
-    using Vector2D = Core.Compability.Interfaces.Math.Vector2D;
+    using Vector2D = Core.Compatibility.Math.Vector2D;
 
     /// <summary>
     /// Forced movement that also fires timeline events and plays a hit animation chosen by push,

@@ -111,12 +111,12 @@ namespace RENSAREN.Content.Effects
                     TeamID         = 1
                 };
                 paramsBuilder.WithSource(sourceAgent)
-					.WithSourceGridPosition(new Core.Compability.Interfaces.Math.IntVector2D((int)Source.transform.position.x, (int)Source.transform.position.z));
+					.WithSourceGridPosition(new Core.Compatibility.Math.IntVector2D((int)Source.transform.position.x, (int)Source.transform.position.z));
 
                 // Requires at least one non-null first entry in Targets whenever Source is set.
                 GameObject target1Go = Targets.FirstOrDefaultAotCompatible();
                 // Positions are truncated to ints, e.g. x 3.7 becomes 3.
-                var targetWorldPosition = new Core.Compability.Interfaces.Math.Vector2D((int)target1Go.transform.position.x, (int)target1Go.transform.position.z);
+                var targetWorldPosition = new Core.Compatibility.Math.Vector2D((int)target1Go.transform.position.x, (int)target1Go.transform.position.z);
                 paramsBuilder
                     .WithTargetWorldPosition(targetWorldPosition);
 
@@ -156,7 +156,7 @@ namespace RENSAREN.Content.Effects
 
                 };
                 
-				var targetGridPosition = new Core.Compability.Interfaces.Math.IntVector2D((int)go.transform.position.x, (int)go.transform.position.z);
+				var targetGridPosition = new Core.Compatibility.Math.IntVector2D((int)go.transform.position.x, (int)go.transform.position.z);
 				paramsBuilder
 					.WithTarget(target)
 					.WithTargetGridPosition(targetGridPosition);

@@ -546,9 +546,9 @@ namespace RENSAREN.Content.Effects
         /// <summary>
         /// EndPosition is null when no movement matches the visualization hint.
         /// </summary>
-        protected Core.Compability.Interfaces.Math.Vector2D? EndPosition;
-        private readonly Core.Compability.Interfaces.Math.Vector2D mStartPosition;
-        private readonly Core.Compability.Interfaces.Math.Vector2D mForwardVector;
+        protected Core.Compatibility.Math.Vector2D? EndPosition;
+        private readonly Core.Compatibility.Math.Vector2D mStartPosition;
+        private readonly Core.Compatibility.Math.Vector2D mForwardVector;
 
         protected AForcedMovementBehaviour(ForcedMovementConfiguration configuration, ITimelineEntity timelineEntity, string visualizationHint)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalvevio.Unity.NGUI.UI;
 
 
 namespace RENSAREN.Content.TechArt

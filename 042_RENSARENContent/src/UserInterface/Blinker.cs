@@ -1,4 +1,3 @@
-using Dalvevio.Unity.NGUI.UI;
 using UnityEngine;
 
 namespace RENSAREN.Content.UserInterface

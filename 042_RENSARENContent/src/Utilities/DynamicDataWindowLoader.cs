@@ -1,7 +1,6 @@
 using Dalvevio.CSharpExtensions.ReSharperAnnotations;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.ResourceLoading;

@@ -1,4 +1,3 @@
-using UnityCommons.Interfaces.Visualization;
 using UnityEngine;
 using RENSAREN.UnityCommons.Interfaces;
 using RENSAREN.UnityCommons.Interfaces.Visualization;
