@@ -1,4 +1,3 @@
-using RENSAREN.Content.UI.InGame.CharacterCreation;
 using RENSAREN.Core.Compability.Interfaces.DataDriven;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Logging;
