@@ -48,7 +48,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
         /// </summary>
         public static Action<Rectangle> TextureView(this ILogicSimpleTexture self)
         {
-            return r => self.TextureView = RENSAREN.Client.Helper.ToUnity( r );
+            return r => self.TextureView = Helper.ToUnity( r );
         }
 
         /// <summary>
