@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
@@ -79,7 +80,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         /// </summary>
         public static List<KeyValuePair<Entity, SlotsComponent>>
             GetMercenaryAndGlobalStashInventories(
-                Entity source,
+                this Entity source,
                 EntitySystem entitySystem)
         {
             List<KeyValuePair<Entity, SlotsComponent>> candidates =

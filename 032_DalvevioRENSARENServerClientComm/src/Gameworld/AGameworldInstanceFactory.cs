@@ -5,6 +5,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
     using global::RENSAREN.Core.Compatibility.Math;
 
     using Trigger;
+    using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Afflictions;
@@ -84,7 +85,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
                                                                                                                p =>
                                                                                                                (IntVector2D)
                                                                                                                p.Position)
-                                                                                                           .CenterOfGravity
+                                                                                                           .CenterOfGravity()
                                                                                          })
                                                                                  .ToArray()
                                                                 }, 

@@ -107,6 +107,18 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             return !entity.IsAgentDeadOrDespawned();
         }
 
+        /// <summary>
+        /// True when every living entity of the trigger's teams stands in the trigger area; also
+        /// true when no such entity is left.
+        /// </summary>
+        private bool AreAllLivingEntitiesOfTriggerTeamInTriggerArea()
+        {
+            var entitiesInArea = new HashSet<Entity>(GetAllEntitiesInTriggerArea());
+            return GameworldInstance.MetaSystemsContext.EntitySystem
+                .Query(e => IsEntityInTriggerTeam(e) && IsEntityAlive(e))
+                .All(entitiesInArea.Contains);
+        }
+
         protected override void ApplyTriggerActivitiesAfterStateChange()
         {
             var firstOrDefault = EntitiesInTriggerArea.FirstOrDefault();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

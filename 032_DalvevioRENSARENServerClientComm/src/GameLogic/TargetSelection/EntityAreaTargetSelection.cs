@@ -1,5 +1,6 @@
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Logging;

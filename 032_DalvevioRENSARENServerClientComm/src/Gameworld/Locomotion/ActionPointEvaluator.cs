@@ -36,7 +36,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
             if (locomotionParameters == null)
                 return 0;
 
-            float maximumMovementRange = entity.GetStatusValueOrDefault(GameLogic.Enumerations.CSId.Max_MovementRange, 0);
+            float maximumMovementRange = entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.MovementActions, 0);
 
             if (locomotionParameters.ReducedSkillRange > 0)
                 maximumMovementRange = locomotionParameters.ReducedSkillRange;

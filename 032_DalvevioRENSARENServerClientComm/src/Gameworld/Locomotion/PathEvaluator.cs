@@ -130,7 +130,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
 				{
 					MoveEntity(entity, entry.Position);
 
-					IMovementType nextMovementType = null;
+					IRuntimeGridLink nextMovementType = null;
 					if (currentIndex < path.Entries.Length - 1)
 					{
 						nextMovementType = path.Entries[currentIndex + 1].Link;
@@ -313,7 +313,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
 
 			HeightConquerType heightConquerType = linkToCell != null
 				? linkToCell.HeightConquerType
-				: HeightConquerType.Unknown;
+				: HeightConquerType.Default;
 
 			EvaluatedPathPosition.EvaluatedProperties evaluatedProperties =
 				new EvaluatedPathPosition.EvaluatedProperties(mountedHeight, cellHeight,
@@ -324,8 +324,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
 				{
 					CellLoSBlockingType cellLoSBlockingType = LineOfSightEvaluatorHeight
 						.IsBlockingHead(link, entityHeightAtRoot)
-						? CellLoSBlockingType.Head
-						: CellLoSBlockingType.None;
+						? CellLoSBlockingType.IsBlocking
+						: CellLoSBlockingType.IsNotBlocking;
 					evaluatedProperties.AddLink(link.Direction, cellLoSBlockingType, link.ConcealmentType,
 						link.CoverType);
 				}

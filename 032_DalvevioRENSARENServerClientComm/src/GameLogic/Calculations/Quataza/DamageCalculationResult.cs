@@ -224,7 +224,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     // state.
                     if (durabilityStateComponent != null && durabilityStateComponent.CurrentState.Id != armorBeforeDamage)
                     {
-                        result.AddQueued(new BarkCalculationResult(Target, "[level]/MercGenerics/BeingAttacked/ArmorLevelDecreased"));
+                        result.AddQueued(new BarkCalculationResult(Target, "[level]/MercGenerics/BeingAttacked/ArmorLevelDecreased", false, SkillConstants.BarkChances.Always));
                     }
 
                     totalArmorValue += (float)Math.Ceiling(armorStat * (currentDurability / maxDurability));
