@@ -16,7 +16,7 @@ namespace RENSAREN.UnityCommons.Utilities
             var layer = LayerMask.NameToLayer(Layer);
             var camera = NGUITools.FindCameraForLayer(layer);
             // If no camera renders the layer, the previous hits stay shown.
-            if (camera != null) mHits = Physics.RaycastAll(camera.ScreenPointToRay(Input.mousePosition), float.PositiveInfinity, 1 << layer);
+            if (camera != null) mHits = Physics.RaycastAll(camera.ScreenPointToRay(UnityEngine.Input.mousePosition), float.PositiveInfinity, 1 << layer);
         }
 
 

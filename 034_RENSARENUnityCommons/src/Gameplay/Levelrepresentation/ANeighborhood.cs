@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Core.Compatibility.Math;
+using RENSAREN.UnityCommons.Interfaces.Gameplay.Levelrepresentation;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
 
@@ -22,6 +24,26 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
     /// </summary>
     public NeighbourRelation[] GetNeighbours(IntVector2D position) {
       return GenerateNeighborPositions(position).ToArray();
+    }
+
+    /// <summary>
+    /// Neighbour positions that fall off the grid are dropped, so edge and corner cells yield
+    /// fewer neighbours.
+    /// </summary>
+    public IEnumerable<EditableCellNeighbor> GetNeighbors(IEditableGrid grid, IEditableGridCell cell) {
+      return GenerateNeighborPositions(cell.Position)
+        .Select(np => new { Position = np.Position.ToIntVector2D(), np.Direction })
+        .Where(np => grid.IsPositionOnGrid(np.Position.X, np.Position.Y))
+        .Select(np => new EditableCellNeighbor(grid.GetCell(np.Position), ToEditorDirection(np.Direction)));
+    }
+
+    /// <summary>
+    /// The editor's directions carry the same names as the level's.
+    /// </summary>
+    private static global::RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation.DirectionType ToEditorDirection(
+      global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.DirectionType direction) {
+      return (global::RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation.DirectionType)Enum.Parse(
+        typeof(global::RENSAREN.Core.Compability.Interfaces.Gameplay.Levelrepresentation.DirectionType), direction.ToString());
     }
 
     protected abstract IEnumerable<NeighbourRelation> GenerateNeighborPositions(IntVector2D position);

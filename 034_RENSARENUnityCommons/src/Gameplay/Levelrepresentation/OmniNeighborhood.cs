@@ -16,14 +16,14 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         /// </summary>
         protected override IEnumerable<NeighbourRelation> GenerateNeighborPositions(IntVector2D position)
         {
-            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y), DirectionType.W);
-            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y - 1), DirectionType.NW);
-            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y - 1), DirectionType.N);
-            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y - 1), DirectionType.NE);
-            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y), DirectionType.E);
-            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y + 1), DirectionType.SE);
-            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y + 1), DirectionType.S);
-            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y + 1), DirectionType.SW);
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y), DirectionType.West);
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y - 1), DirectionType.NorthWest);
+            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y - 1), DirectionType.North);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y - 1), DirectionType.NorthEast);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y), DirectionType.East);
+            yield return new NeighbourRelation(new IntVector2D(position.X + 1, position.Y + 1), DirectionType.SouthEast);
+            yield return new NeighbourRelation(new IntVector2D(position.X, position.Y + 1), DirectionType.South);
+            yield return new NeighbourRelation(new IntVector2D(position.X - 1, position.Y + 1), DirectionType.SouthWest);
         }
     }
 }

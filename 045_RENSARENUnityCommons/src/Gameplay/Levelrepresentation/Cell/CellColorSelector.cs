@@ -36,22 +36,22 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
         private float GetBaseColor(IEditableGridCell cell, GridVisualizationType visualizationType)
         {
             // Any visualization type other than WalkableType falls back to cover colouring.
-            return visualizationType == GridVisualizationType.WalkableType ? GetBaseColorForWalkableType(cell) : GetBaseColorForCoverType(cell);
+            return visualizationType == GridVisualizationType.WalkableCells ? GetBaseColorForWalkableType(cell) : GetBaseColorForCoverType(cell);
         }
 
         private float GetBaseColorForWalkableType(IEditableGridCell cell)
         {
             // Every walkable type other than WALKABLE is shown red.
-            return cell.WalkableType == Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellWalkableType.WALKABLE ? GREEN_X_OFFSET : RED_X_OFFSET;
+            return cell.WalkableType == Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellWalkableType.Walkable ? GREEN_X_OFFSET : RED_X_OFFSET;
         }
 
         private float GetBaseColorForCoverType(IEditableGridCell cell)
         {
             switch (cell.CoverType)
             {
-                case Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellCoverType.HALF_COVER:
+                case Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellCoverType.HalfCover:
                     return YELLOW_X_OFFSET;
-                case Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellCoverType.FULL_COVER:
+                case Core.Compability.Interfaces.Gameplay.Levelrepresentation.CellCoverType.FullCover:
                     return RED_X_OFFSET;
                 default:
                     // NO_COVER and any unlisted cover type are shown green.

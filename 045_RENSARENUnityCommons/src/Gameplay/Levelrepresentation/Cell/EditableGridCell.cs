@@ -61,8 +61,8 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
             // time.
             mNonReachableNeighbors = new Dictionary<int, EditableCellNeighbor>(new AotCompatibleComparer<int>());
             mReachableNeighbors = new Dictionary<int, EditableCellNeighbor>(new AotCompatibleComparer<int>());
-            CoverType = CellCoverType.NO_COVER;
-            WalkableType = CellWalkableType.WALKABLE;
+            CoverType = CellCoverType.NoCover;
+            WalkableType = CellWalkableType.Walkable;
         }
 
         public IEnumerable<EditableCellNeighbor> ReachableCells
@@ -116,7 +116,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
         /// </summary>
         public bool IsPathLocked(DirectionType direction)
         {
-            return mNonReachableNeighbors.Values.Any(v => v.Direction == direction && v.Cell.WalkableType == CellWalkableType.WALKABLE);
+            return mNonReachableNeighbors.Values.Any(v => v.Direction == direction && v.Cell.WalkableType == CellWalkableType.Walkable);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
         /// </summary>
         private bool IsValidType(CellCoverType coverType, CellWalkableType walkableType)
         {
-            return !(walkableType == CellWalkableType.WALKABLE && coverType != CellCoverType.NO_COVER && coverType != CellCoverType.HALF_COVER);
+            return !(walkableType == CellWalkableType.Walkable && coverType != CellCoverType.NoCover && coverType != CellCoverType.HalfCover);
         }
 
         public override bool Equals(object obj)

@@ -55,13 +55,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
 		    // by the cover size, e.g. 2 for full cover.
 		    var dimensions = Vector3.one * CellRadius * config.TileSize;
 
-		    if (CoverType == CellCoverType.NO_COVER)
+		    if (CoverType == CellCoverType.NoCover)
                 dimensions.y = config.NoCoverSize;
-            if (CoverType == CellCoverType.HALF_COVER)
+            if (CoverType == CellCoverType.HalfCover)
             {
                 dimensions.y = config.HalfCoverSize;
             }
-            else if (CoverType == CellCoverType.FULL_COVER)
+            else if (CoverType == CellCoverType.FullCover)
             {
                 dimensions.y = config.FullCoverSize;
             }
