@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
 using Dalvevio.Unity.Timelines.Interfaces;
 using RENSAREN.Client.AccountSystem;
 using RENSAREN.Client.Configuration;
@@ -28,7 +27,6 @@ using RENSAREN.Client.GamingPlatform;
 using RENSAREN.Client.Localization;
 using RENSAREN.Client.Metagameplay.HardCurrency;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.PushNotifications;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ConsoleButtonUI;
@@ -45,8 +43,11 @@ using RENSAREN.UnityCommons.Visualization.Camera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using Dalvevio.Unity;
-using Dalvevio.Unity.ExternalServices.FBProvider;
 using Dalvevio.AccountSystem.Client;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
+using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms {
 	/// <summary>
@@ -54,7 +55,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 	/// LocalizationLoader, OpenRateTheGameDialogue or a login session callback, since they read
 	/// mBaseConfiguration or mAndroidStore.
 	/// </summary>
-	public class AndroidPlatform : IRuntimePlatform {
+	public class AndroidPlatform : Interfaces.RuntimePlatforms.IRuntimePlatform {
 		private readonly ICoroutineService mCoroutineService;
 		private readonly IAPlayContainment mAPlayContainment;
 		private readonly IRemoteFileLoader mRemoteFileLoader;
@@ -116,7 +117,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 		/// A new chooser and loader are built on every read; localization files are read from the
 		/// "localization" folder under streaming assets.
 		/// </summary>
-		public ILocalizationLoader LocalizationLoader {
+		public Dalvevio.Unity.LocalizationManagment.ILocalizationLoader LocalizationLoader {
 			get {
 				MobileLocalizationChooser mobileLocalizationChooser =
 					new MobileLocalizationChooser(mBaseConfiguration.DefaultLanguage);

@@ -1,7 +1,6 @@
 using Dalvevio.CSharpExtensions.ReSharperAnnotations;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
-using Dalvevio.Unity.NGUI.UI;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.ResourceLoading;
@@ -12,7 +11,7 @@ using RENSAREN.Core.Compability.Timing;
 using RENSAREN.ServerClientCommons;
 using RENSAREN.ServerClientCommons.DynamicWindows;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
-using RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
+using static RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs;
 using RENSAREN.UnityCommons.Interfaces;
 using UnityEngine;
 

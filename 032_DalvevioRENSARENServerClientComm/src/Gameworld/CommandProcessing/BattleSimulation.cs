@@ -1,3 +1,4 @@
+using Dalvevio.Core.Compatibility.AoT;
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
@@ -30,7 +31,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 			// Collected before the disconnecting player is dropped from the teams, so the
 			// candidate list still holds every human player who owns a unit; player ID 0 is never
 			// a candidate.
-			var fallbackPlayerIds = playerControlComponents.Select(c => c.PlayerId).Distinct(AoTIntComparer.Instance).ToList();
+			var fallbackPlayerIds = playerControlComponents.Select(c => c.PlayerId).Distinct(new AotCompatibleComparer<int>()).ToList();
 			// The leaving player must not inherit their own units; with players 3 and 7, player 3
 			// leaving leaves only 7 as the fallback.
 			fallbackPlayerIds.Remove(playerID);
@@ -94,7 +95,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 			var endItem = mGameworldInstance.VisualizationItemFactory.CreateMissionEndItem(victoriousTeams);
 			// The return item comes second in the queue, so the mission end is shown before the
 			// world map comes back; 4.5 is passed as its execution time.
-			var returnItem = mGameworldInstance.VisualizationItemFactory.CreateReturnToWorldMapVisualizationItem(shouldUpdateWorld: true, executionTime: 4.5f);
+			var returnItem = mGameworldInstance.VisualizationItemFactory.CreateReturnToWorldMapVisualizationItem(true, 4.5f);
 
 			visualizationQueue.Enqueue(endItem);
 			visualizationQueue.Enqueue(returnItem);
@@ -127,12 +128,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 				{
 					mGameworldInstance.ActivitySystem.RunActivity(
 						activityId: 99971,
-						context: NullTriggerActivityContext.Instance,
-						source: playerAgent,
+						activityTriggerContext: NullTriggerActivityContext.Instance,
+						sourceEntity: playerAgent,
 						targetPosition: IntVector2D.InvalidVector,
 						target: null,
-						target2: null,
-						targetAreaCellIndex: 0);
+						executingEntity: null,
+						targetAreaId: 0);
 				}
 			}
 

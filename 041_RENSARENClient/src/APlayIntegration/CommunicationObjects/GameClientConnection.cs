@@ -11,7 +11,6 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   using RENSAREN.Core.Compability.Interfaces.Logging;
   using RENSAREN.Core.Compability.Logging;
   using RENSAREN.Core.Compability.Time;
-  using RENSAREN.Client.Shop;
 
   using PrilaVik.Generated.Intern.Client;
   using RENSAREN.Client.Sound.Statistics;
@@ -20,7 +19,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   /// <summary>
   /// Receives login, heartbeat and time-sync callbacks from the server and sends heartbeats back.
   /// </summary>
-  public class GameClientConnection : GameClientConnectionSkeleton, IHeartBeatCommunicator
+  public class GameClientConnection : GameClientConnectionSkeleton, IGameClientConnection, IHeartBeatCommunicator
   {
     private readonly IAPlayContainment mAPlayContainment;
     private readonly IInstrumentation mInstrumentation;

@@ -1,10 +1,8 @@
-using Dalvevio.GameLogic.Utilities.ExtensionMethods.Promises;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 
 namespace RENSAREN.Client.UserInterface.CombatChatButtonPanel
 {
     using Dalvevio.Unity;
-    using Dalvevio.GameLogic.UserInterface.Utilities;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
     using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
     using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
@@ -14,7 +12,6 @@ namespace RENSAREN.Client.UserInterface.CombatChatButtonPanel
     
     using global::RENSAREN.Client.UserInterface.Animations;
     using global::RENSAREN.Client.UserInterface.Utilities;
-    using global::RENSAREN.Client.Utilities.UnityWeb;
     using Dalvevio.Core.Compatibility.Promises;
     using System;
     using System.Collections.Generic;

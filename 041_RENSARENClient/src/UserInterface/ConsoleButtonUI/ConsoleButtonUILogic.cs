@@ -7,7 +7,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.NGUI.UI.PanelControll.PlacementResolve;
 using UnityEngine;
 namespace RENSAREN.Client.UserInterface.ConsoleButtonUI
 {

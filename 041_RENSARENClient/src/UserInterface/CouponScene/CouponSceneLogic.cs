@@ -1,33 +1,17 @@
 using System.Collections.Generic;
-using AErenaCommons;
 
-using Dalvevio.AccountSystem.Interfaces.Data;
-using Dalvevio.Core.AccountSystem.Operations;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
-using Dalvevio.Unity.Interfaces.UserInterface.Scenes.Login;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.Unity.NGUI.Internal;
-using Dalvevio.Unity.NGUI.UI;
-using Dalvevio.DataMining.Interfaces.Features;
-using Dalvevio.DataMining.Interfaces.Features.DisplayItem;
-using Dalvevio.DataMining.Interfaces.Items;
-using Dalvevio.Shop.Clients.Game.ShopOperation;
 using RENSAREN.Client.Interfaces.UserInterface;
 using UnityEngine;
 
-using Dalvevio.Unity.NGUI.UI.Animation;
-using Dalvevio.Core.Unity.Implementations.Components;
-using Dalvevio.Unity.Core;
-using Dalvevio.Unity.Extensions;
-using Dalvevio.Client;
-using AErena.Logic.AssetBundle;
-using AErena.Logic;
-using AErena.Logic.Reference;
-using AErena.Dalvevio.Interfaces.Communication;
-using Dalvevio.Client.Interfaces;
+using System;
+using RENSAREN.Client.Interfaces.Metagameplay.Progression;
+using RENSAREN.Client.Interfaces.UserInterface.CouponClaimScene;
 using RENSAREN.Client.Interfaces.UserInterface.CouponScene;
 using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanel;
 using RENSAREN.Client.Interfaces.UserInterface.CouponDialogPanel;
@@ -116,5 +100,32 @@ namespace RENSAREN.Client.UserInterface.CouponScene
         private void InitializeLogic()
         {
         }
+
+		/// <summary>
+		/// The dialog and the backdrop share the claiming flag; closing without a claim (backdrop
+		/// or cancel) still runs onFinished, so the caller's flow goes on.
+		/// </summary>
+		public void SetData(Func<ICouponClaimScene> createCouponClaimScene, IClientCouponRedeemer clientCouponRedeemer, Action onFinished)
+		{
+			CouponDialogPanel.SetData(createCouponClaimScene, CloseScene, onFinished, clientCouponRedeemer, mIsClaiming, mUiContext);
+			BlackScreenPanel.SetData(() => CloseScene(onFinished), CouponDialogPanel, mIsClaiming);
+		}
+
+		/// <summary>
+		/// Hides the scene and runs onClosed once it is hidden, so a scene opened in onClosed never
+		/// overlaps this one.
+		/// </summary>
+		private void CloseScene(Action onClosed)
+		{
+			Action onHidden = null;
+			onHidden = () =>
+			{
+				Hidden -= onHidden;
+				if (onClosed != null)
+					onClosed();
+			};
+			Hidden += onHidden;
+			Hide();
+		}
 	}
 }

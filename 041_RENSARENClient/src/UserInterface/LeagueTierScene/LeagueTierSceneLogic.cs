@@ -7,7 +7,6 @@ namespace RENSAREN.Client.UserInterface.LeagueTierScene
     using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
     using Dalvevio.Unity.Interfaces.Wrapper;
     using Dalvevio.Unity.NGUI.Internal;
-    using Dalvevio.Unity.NGUI.UI;
     using RENSAREN.Client.Interfaces.UserInterface;
     using RENSAREN.Client.Interfaces.UserInterface.BlackScreenPanelL4;
     using RENSAREN.Client.Interfaces.UserInterface.LeagueTierPanel;

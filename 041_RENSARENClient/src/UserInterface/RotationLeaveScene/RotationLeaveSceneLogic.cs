@@ -5,7 +5,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.NGUI.UI;
 using JetBrains.Annotations;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.UserInterface;
@@ -19,7 +18,6 @@ using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.Client.UserInterface.RotationLeavePanel;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.ServerClientCommons.Metagameplay.CharacterPresentation;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.RotationLeaveScene

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
-using Dalvevio.Unity.ObservableTypes;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.Metagameplay.Friends;
 using RENSAREN.Client.Interfaces.UserInterface;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using AchievementSystem;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.Metagameplay.Progression;
