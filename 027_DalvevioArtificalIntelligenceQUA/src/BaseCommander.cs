@@ -3,10 +3,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using ArtificalIntelligence.JAN.Hierarchy;
-    using ArtificalIntelligence.JAN.Hierarchy.Commander;
-    using ArtificalIntelligence.JAN.Hierarchy.Reasoning;
-    using ArtificalIntelligence.JAN.Hierarchy.Squad;
+    using ArtificalIntelligence.QUATAZA.Hierarchy;
+    using ArtificalIntelligence.QUATAZA.Hierarchy.Commander;
+    using ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
+    using ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 
     using Dalvevio.Core.Compatibility.AoT;
 
@@ -451,18 +451,18 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             {
                 // Adds a goal component with a fixed tag, goal id and priority to every team
                 // agent.
-                this.GameworldInstance.MetaSystemsContext.EntitySystem.AddComponent<ArtificalIntelligence.JAN.Components.AIAgentGoalComponent>(aiAgent.Entity, CreateSmokeScreenGoalComponent());
+                this.GameworldInstance.MetaSystemsContext.EntitySystem.AddComponent<ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent>(aiAgent.Entity, CreateSmokeScreenGoalComponent());
             }
         }
 
-        private static ArtificalIntelligence.JAN.Components.AIAgentGoalComponent CreateSmokeScreenGoalComponent()
+        private static ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent CreateSmokeScreenGoalComponent()
         {
-            ArtificalIntelligence.JAN.Components.AIAgentGoalComponent aiAgentGoalComponent = new ArtificalIntelligence.JAN.Components.AIAgentGoalComponent();
+            ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent aiAgentGoalComponent = new ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent();
             aiAgentGoalComponent.Tag = "THROW_SMOKE";
-            ArtificalIntelligence.JAN.Components.AIAgentGoalComponent.AIAgentSerializableGoal goal = new ArtificalIntelligence.JAN.Components.AIAgentGoalComponent.AIAgentSerializableGoal();
+            ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal goal = new ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal();
             goal.GoalID = 1769499;
             goal.Priority = 1100;
-            aiAgentGoalComponent.Goals = new List<ArtificalIntelligence.JAN.Components.AIAgentGoalComponent.AIAgentSerializableGoal> { goal };
+            aiAgentGoalComponent.Goals = new List<ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal> { goal };
 
             return aiAgentGoalComponent;
         }

@@ -1,7 +1,7 @@
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {
-    using ArtificalIntelligence.JAN.Hierarchy;
-    using ArtificalIntelligence.JAN.Hierarchy.Squad;
+    using ArtificalIntelligence.QUATAZA.Hierarchy;
+    using ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 
     using RENSAREN.ServerClientCommons.Gameworld;
     using RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;

@@ -1,6 +1,6 @@
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {
-    using ArtificalIntelligence.JAN.Hierarchy;
+    using ArtificalIntelligence.QUATAZA.Hierarchy;
 
     using RENSAREN.ServerClientCommons.Gameworld;
     using RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;

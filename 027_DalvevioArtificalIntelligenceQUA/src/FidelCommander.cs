@@ -7,7 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders

@@ -1,7 +1,7 @@
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders

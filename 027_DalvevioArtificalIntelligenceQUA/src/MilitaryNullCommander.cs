@@ -4,14 +4,14 @@ using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning.Strategy;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {

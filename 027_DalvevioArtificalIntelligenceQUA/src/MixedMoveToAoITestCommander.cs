@@ -3,7 +3,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction.Implementations.ActionFilter.Implementations;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;

@@ -1,6 +1,6 @@
 using RENSAREN.Core.Compatibility.Math;
 using System.Collections.Generic;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Results;
 using Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;

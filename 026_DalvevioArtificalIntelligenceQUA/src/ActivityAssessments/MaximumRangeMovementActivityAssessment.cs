@@ -1,7 +1,7 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;
 using System.Linq;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 {

@@ -6,7 +6,7 @@ using RENSAREN.Core.Compatibility.Math;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 {

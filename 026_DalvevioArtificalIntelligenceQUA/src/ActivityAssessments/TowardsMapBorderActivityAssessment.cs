@@ -2,7 +2,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Core.Compatibility.Math;
 using System;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 {

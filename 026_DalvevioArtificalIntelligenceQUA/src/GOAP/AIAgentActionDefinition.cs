@@ -4,7 +4,6 @@ using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Roles;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence;
-using Dalvevio.Unity.Commons;
 using FullSerializer;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP

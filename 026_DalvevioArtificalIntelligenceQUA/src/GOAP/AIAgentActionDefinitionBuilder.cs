@@ -10,7 +10,6 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 	using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence;
 	using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 	using global::RENSAREN.Core.Compatibility.Logging;
-	using global::RENSAREN.Core.Compatibility.Utility;
 
 	/// <summary>
 	/// Fluent builder for one AIAgentActionDefinition. Every With method returns this so calls

@@ -7,7 +7,6 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Core.Compatibility.Logging;
-using Logger = Dalvevio.Unity.Commons.Logger;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 {

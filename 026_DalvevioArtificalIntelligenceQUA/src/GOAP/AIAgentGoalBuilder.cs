@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
-using Logger = Dalvevio.Unity.Commons.Logger;
 
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP

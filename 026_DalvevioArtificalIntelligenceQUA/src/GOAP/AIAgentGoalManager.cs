@@ -7,7 +7,6 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 	using Dalvevio.Core.Compatibility.Functional;
 	using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 	using global::RENSAREN.Core.Compatibility.Logging;
-	using global::RENSAREN.Core.Compatibility.Utility;
 
 	/// <summary>
 	/// Holds one agent's goals; GetGoals rebuilds them from the goal components, sorted from

@@ -6,7 +6,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Status;
-using Logger = Dalvevio.Unity.Commons.Logger;
+using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 {

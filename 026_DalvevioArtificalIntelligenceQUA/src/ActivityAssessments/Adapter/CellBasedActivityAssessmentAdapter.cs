@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using RENSAREN.Core.Compatibility.Math;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

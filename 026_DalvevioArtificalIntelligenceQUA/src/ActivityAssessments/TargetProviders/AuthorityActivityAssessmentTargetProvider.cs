@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;
 using System.Linq;

@@ -1,5 +1,5 @@
 using System;
-using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
+using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Reasoning;
 using Dalvevio.RENSAREN.ServerClientCommons;

@@ -11,7 +11,7 @@ using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.SystemComponents.BaseComponents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;

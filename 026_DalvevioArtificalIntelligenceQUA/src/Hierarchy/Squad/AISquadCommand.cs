@@ -6,7 +6,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogicMessages.Room;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
+using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.SystemComponents.BaseComponents;
 using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.DataStructures;
