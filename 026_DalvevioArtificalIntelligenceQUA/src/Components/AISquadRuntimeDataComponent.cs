@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Teams;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using RENSAREN.Core.Compatibility.Components;
 

@@ -109,7 +109,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 			// clearing an unknown point from touching the component.
 			if (mPointsOfInterest.Remove(pointOfInterest))
 			{
-				mPointsOfInterestDataComponent.PointsOfInterest.Remove(pointOfInterest);
+				mPointsOfInterestDataComponent.PointsOfInterest.Remove((PointOfInterest.Data) pointOfInterest);
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 			if (!mPointsOfInterest.Contains(pointOfInterest))
 			{
 				mPointsOfInterest.Add(pointOfInterest);
-				mPointsOfInterestDataComponent.PointsOfInterest.Add(pointOfInterest);
+				mPointsOfInterestDataComponent.PointsOfInterest.Add((PointOfInterest.Data) pointOfInterest);
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander.Reporting;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.ArtificalIntelligence.QUATAZA.RuntimeDataEvents;

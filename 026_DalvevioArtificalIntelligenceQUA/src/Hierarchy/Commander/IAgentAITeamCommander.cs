@@ -1,9 +1,4 @@
-using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.BehaviorController;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.ResourceHandling;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Services;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StatusValues;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
 {
