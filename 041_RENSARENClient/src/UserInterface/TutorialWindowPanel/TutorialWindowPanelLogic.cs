@@ -12,7 +12,6 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.Wrapper;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
-using Dalvevio.Unity.Implementations.Basics.Wrapper;
 using Dalvevio.Unity.LocalizationManagment;
 
 using RENSAREN.Client.UserInterface.Utilities;
@@ -21,7 +20,6 @@ using RENSAREN.Client.Interfaces.ViewModels.Common;
 
 using Element = RENSAREN.Client.UserInterface.Utilities.Element;
 using Image = RENSAREN.Client.UserInterface.Utilities.Image;
-using Event = Dalvevio.Unity.NGUI.DataBinding.Event;
 using ParsedUI = Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI.AParsedUserInterfaceBase;
 using LogicLabel = Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel;
 
