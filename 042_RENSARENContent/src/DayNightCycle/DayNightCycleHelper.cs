@@ -41,9 +41,9 @@ namespace RENSAREN.Content.DayNightCycle {
                     // Example: before 6, after 12, current 9 gives 3/6 = 0.5.
                     progress = (currentDaytime - before.Daytime)/diffInDaytime;
                 } else {
-                    // Only reached when before and after share a Daytime, so the difference is
-                    // zero.
-                    diffInDaytime = Mathf.Abs(diffInDaytime);
+                    // Past the last snapshot: the span runs over midnight to the first snapshot of
+                    // the next day. Example: before 22, after 4 gives 24 - 18 = 6.
+                    diffInDaytime = 24 - Mathf.Abs(diffInDaytime);
                     if (currentDaytime > before.Daytime) {
                         
                         progress = (currentDaytime - before.Daytime) / diffInDaytime;
