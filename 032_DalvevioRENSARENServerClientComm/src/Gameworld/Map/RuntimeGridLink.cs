@@ -188,7 +188,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                 {
                     this.LineOfSightHeightData.Add(entry);
                 }
-                this.ConcealmentType = occupationLink.ConcealmentType == CellConcealmentType.NotAllowed ? occupationLink.ConcealmentType : this.ConcealmentType;
+                this.ConcealmentType = occupationLink.ConcealmentType == CellConcealmentType.None ? occupationLink.ConcealmentType : this.ConcealmentType;
                 this.CoverType = occupationLink.CoverType == CellCoverType.Cover ? occupationLink.CoverType : this.CoverType;
                 this.Height = occupationLink.Height > this.Height ? occupationLink.Height : this.Height;
                 this.ConcealmentHeight = occupationLink.ConcealmentHeight > this.ConcealmentHeight ? occupationLink.ConcealmentHeight : this.ConcealmentHeight;
