@@ -8,6 +8,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.UserInterface.BlackScreenPanelL5;
+using RENSAREN.Client.UserInterface.OKCancelDialogPanel;
 using UnityEngine;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 namespace RENSAREN.Client.UserInterface.OkCancelDialogScene

@@ -14,7 +14,9 @@ using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.Client.UserInterface.WaitingImagePanel;
 using RENSAREN.Client.UserInterface.BackButtonPanel;
 using RENSAREN.Client.UserInterface.NavigationTitlePanel;
+using RENSAREN.Client.UserInterface.MetaUiBorderPanel;
 using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.UserInterface.MetaUiBorderPanel;
 using Dalvevio.Unity.NGUI.DataBinding;
 using UnityEngine;
 
