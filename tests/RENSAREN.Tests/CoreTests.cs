@@ -52,3 +52,57 @@ namespace RENSAREN.Tests
         }
     }
 }
+
+namespace RENSAREN.Tests
+{
+    using System.Collections.Generic;
+    using Dalvevio.Core.Compatibility.Events;
+
+    public class EventDispatcherTests
+    {
+        private class BaseEvent : IEvent
+        {
+            public int Value;
+            public object SynchronizationTarget { get { return null; } }
+        }
+
+        private class DerivedEvent : BaseEvent
+        {
+        }
+
+        [Fact]
+        public void EventReachesBaseListenersFirstThroughFiltersAndConditions()
+        {
+            var dispatcher = new EventDispatcher<DispatcherStorage>();
+            var seen = new List<string>();
+            var unheard = new List<IEvent>();
+            var failures = new List<Exception>();
+            dispatcher.OnEventWithoutListener = unheard.Add;
+            dispatcher.OnExceptionThrownWhileListening = (e, ex) => failures.Add(ex);
+
+            dispatcher.SubscribeListener<DerivedEvent>(e => seen.Add("derived"));
+            dispatcher.SubscribeListener<BaseEvent>(e => seen.Add("base"));
+            dispatcher.SubscribeListener<BaseEvent>(e => { throw new InvalidOperationException("listener"); });
+            dispatcher.SubscribeListener<BaseEvent>(e => seen.Add("big"), e => e.Value > 10);
+
+            dispatcher.Fire(new DerivedEvent { Value = 1 });
+            Assert.Equal(new[] { "base", "derived" }, seen);
+            Assert.Single(failures);
+
+            seen.Clear();
+            dispatcher.SubscribeFilter<BaseEvent>(e => e.Value != 99);
+            dispatcher.Fire(new DerivedEvent { Value = 99 });
+            Assert.Empty(seen);
+            Assert.Empty(unheard);
+
+            var lonely = new LonelyEvent();
+            dispatcher.Fire(lonely);
+            Assert.Same(lonely, Assert.Single(unheard));
+        }
+
+        private class LonelyEvent : IEvent
+        {
+            public object SynchronizationTarget { get { return null; } }
+        }
+    }
+}
