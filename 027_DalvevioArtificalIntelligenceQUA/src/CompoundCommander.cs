@@ -3,7 +3,6 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.Components;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.Components.GameworldData;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using System;

@@ -1,4 +1,3 @@
-using RENSAREN.Core.Compatibility.EntitySystem;
 using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.RENSAREN.ServerClientCommons;
 

@@ -4,7 +4,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using FullSerializer;
 using global::RENSAREN.Core.Compatibility.Components;
-using global::RENSAREN.Core.Compatibility.Interfaces;
 using global::RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Components

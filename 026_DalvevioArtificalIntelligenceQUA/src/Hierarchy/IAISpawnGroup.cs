@@ -1,4 +1,3 @@
-using Dalvevio.ArtificalIntelligence.QUATAZA.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy

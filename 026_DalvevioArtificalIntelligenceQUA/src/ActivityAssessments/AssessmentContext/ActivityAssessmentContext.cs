@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
-using Dalvevio.Core.Compatibility.Numeric;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

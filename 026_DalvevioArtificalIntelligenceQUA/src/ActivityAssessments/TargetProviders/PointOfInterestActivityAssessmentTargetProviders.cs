@@ -1,7 +1,7 @@
 using System;
 using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
-using Dalvevio.ArtificalIntelligence.QUATAZA.Reasoning;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Core.Compatibility.Math;

@@ -9,7 +9,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.SystemComponents.BaseComponents;
 using RENSAREN.Core.Compatibility.Components;
-using RENSAREN.Core.Compatibility.DataStructures;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
 using Enumerable = System.Linq.Enumerable;
