@@ -7,7 +7,6 @@ using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
-using Dalvevio.RENSAREN.ServerClientCommons.UI.Visualization.Conversations;
 using RENSAREN.Core.Compatibility.Logging;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders

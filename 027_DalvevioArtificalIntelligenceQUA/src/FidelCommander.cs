@@ -5,7 +5,6 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 using Dalvevio.RENSAREN.ServerClientCommons;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntitySystem;
 using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments

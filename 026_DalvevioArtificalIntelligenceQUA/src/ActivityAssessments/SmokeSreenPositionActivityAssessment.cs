@@ -1,6 +1,5 @@
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.EntitySystem;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Core.Compatibility.Math;
 using System;

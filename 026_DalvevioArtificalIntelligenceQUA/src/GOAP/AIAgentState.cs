@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Status;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
-using Dalvevio.ECS;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection.Restrictions;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 {

@@ -3,7 +3,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Utility;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay
 {

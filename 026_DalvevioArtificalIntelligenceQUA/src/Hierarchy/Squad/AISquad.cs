@@ -9,7 +9,6 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Roles;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.SystemComponents.BaseComponents;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
 using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;

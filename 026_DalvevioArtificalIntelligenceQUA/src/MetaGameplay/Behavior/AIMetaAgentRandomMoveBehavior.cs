@@ -2,7 +2,6 @@ using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons;
-using Dalvevio.RENSAREN.ServerClientCommons.Data;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;

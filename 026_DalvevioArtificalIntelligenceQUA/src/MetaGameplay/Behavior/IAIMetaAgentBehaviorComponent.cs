@@ -1,7 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Definitions;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Services;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using FullSerializer;
 using RENSAREN.Core.Compatibility.Components;

@@ -1,9 +1,10 @@
 using System.Linq;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 
-namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
+namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 {
     /// <summary>
     /// A team commander that is one of the team's own agents. It is verified while that agent is a
