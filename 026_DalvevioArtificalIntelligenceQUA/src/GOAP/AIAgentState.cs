@@ -26,7 +26,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         {
             get
             {
-                if (definition == null)
+                if (definition is null)
                 {
                     throw new ArgumentNullException();
                 }
@@ -40,7 +40,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
             }
             set
             {
-                if (definition == null)
+                if (definition is null)
                 {
                     throw new ArgumentNullException();
                 }
@@ -65,7 +65,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         
         public AIAgentStateValue GetStateValue([NotNull] AIAgentStateValueDefinition definition)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException();
             }
@@ -116,7 +116,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 
         public AIAgentStateBuilder WithStateValue(AIAgentStateValueDefinition definition, float initialValue)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException(nameof(AIAgentStateValueDefinition));
             }
@@ -153,7 +153,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         public AIAgentStateBuilder WithAssociatedStateValue(AIAgentStateValueDefinition definition, int statusValueID,
             float initialValue = 0.0f)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException(nameof(AIAgentStateValueDefinition));
             }

@@ -60,6 +60,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
         public static readonly AIAgentStateValueDefinition UnsharedInformation = new AIAgentStateValueDefinition("UnsharedInformation");
         public static readonly AIAgentStateValueDefinition VisiblePrivateEnemyCount = new AIAgentStateValueDefinition("VisiblePrivateEnemyCount");
         public static readonly AIAgentStateValueDefinition VisibleSquadThreatCount = new AIAgentStateValueDefinition("VisibleSquadThreatCount");
+        public static readonly AIAgentStateValueDefinition VisibleTeamEnemyCount = new AIAgentStateValueDefinition("VisibleTeamEnemyCount");
         public static readonly AIAgentStateValueDefinition WeaponEffectiveRange = new AIAgentStateValueDefinition("WeaponEffectiveRange");
         public static readonly AIAgentStateValueDefinition WeaponEquipped = new AIAgentStateValueDefinition("WeaponEquipped");
 

@@ -265,6 +265,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
         /// <summary>
         /// Linear search by trigger Id; returns the first match, or null.
         /// </summary>
+        public AreaOfInterestWrapper GetAreaOfInterest(string id)
+        {
+            return GetAreaById(id);
+        }
+
         protected AreaOfInterestWrapper GetAreaById(string ID)
         {
             foreach (var areaOfInterest in AreasOfInterest)

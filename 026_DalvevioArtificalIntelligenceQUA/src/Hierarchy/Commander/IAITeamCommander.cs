@@ -14,6 +14,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
         List<AreaOfInterestWrapper> AreasOfInterest { get; }
 
         /// <summary>
+        /// The area of interest whose trigger has this Id, or null.
+        /// </summary>
+        AreaOfInterestWrapper GetAreaOfInterest(string id);
+
+        /// <summary>
         /// Called when the commander assumes command.
         /// </summary>
         void OnCommandAssumed();
