@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.Events;
-using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Status;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
@@ -27,7 +26,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         {
             get
             {
-                if (definition == null)
+                if (definition is null)
                 {
                     throw new ArgumentNullException();
                 }
@@ -41,7 +40,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
             }
             set
             {
-                if (definition == null)
+                if (definition is null)
                 {
                     throw new ArgumentNullException();
                 }
@@ -66,7 +65,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         
         public AIAgentStateValue GetStateValue([NotNull] AIAgentStateValueDefinition definition)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException();
             }
@@ -117,7 +116,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 
         public AIAgentStateBuilder WithStateValue(AIAgentStateValueDefinition definition, float initialValue)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException(nameof(AIAgentStateValueDefinition));
             }
@@ -154,7 +153,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
         public AIAgentStateBuilder WithAssociatedStateValue(AIAgentStateValueDefinition definition, int statusValueID,
             float initialValue = 0.0f)
         {
-            if (definition == null)
+            if (definition is null)
             {
                 throw new ArgumentNullException(nameof(AIAgentStateValueDefinition));
             }
