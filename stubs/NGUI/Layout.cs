@@ -104,6 +104,22 @@ public class UIViewport : MonoBehaviour
     }
 }
 
+/// <summary>The children that a grid or table lays out: the active ones (or all), by name when sorted.</summary>
+internal static class LayoutChildren
+{
+    public static List<Transform> Of(Transform parent, bool hideInactive, bool sorted)
+    {
+        var children = new List<Transform>();
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform t = parent.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
+        }
+        if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        return children;
+    }
+}
+
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
@@ -128,13 +144,7 @@ public class UIGrid : MonoBehaviour
     /// <summary>Places the children in cells, row by row (or column by column), by name when sorted.</summary>
     public void Reposition()
     {
-        var children = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
-        }
-        if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        List<Transform> children = LayoutChildren.Of(transform, hideInactive, sorted);
         int x = 0, y = 0;
         foreach (Transform t in children)
         {
@@ -167,13 +177,7 @@ public class UITable : MonoBehaviour
     /// <summary>Stacks the children (sorted by name) in rows, each as tall as its widgets.</summary>
     public void Reposition()
     {
-        var children = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
-        }
-        if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        List<Transform> children = LayoutChildren.Of(transform, hideInactive, sorted);
         float x = 0f, y = 0f, rowHeight = 0f;
         int column = 0;
         foreach (Transform t in children)
