@@ -1,4 +1,5 @@
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {
