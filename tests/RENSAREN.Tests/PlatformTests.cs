@@ -2,6 +2,9 @@ using System.IO;
 using System.Linq;
 using Dalvevio.Multiplayer;
 using Dalvevio.Platform;
+using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.Core.Compatibility.Timing;
+using Dalvevio.Core.Compatibility.Promises;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -48,6 +51,37 @@ namespace RENSAREN.Tests
             var empty = new MultiplayerMessage();
             empty.Unserialize(new MultiplayerMessage(MultiplayerMsgType.SEND_MULTIPLAYER_USER_ID).Serialize());
             Assert.Null(empty.Data);
+        }
+
+        private sealed class TestApplication : IApplication
+        {
+            public bool IsLoading { get; set; }
+            public float Time => 0f;
+            public string StreamingAssetsPath => Path.GetTempPath();
+            public void QuitGame() { }
+            public void StartCoroutine(System.Collections.IEnumerator routine) { }
+            public void ExecuteNextFrame(System.Action action) => action();
+        }
+
+        [Fact]
+        public void LobbyMembersReadyStateFollowsSetUserReady()
+        {
+            System.Environment.SetEnvironmentVariable("STEAMWORKS_STUB_USER_ID", "76561190000000001");
+            var platform = new Dalvevio.Platform.Platform(new TestApplication());
+            var manager = new MultiplayerManager(platform, new UpdateDispatcher(false));
+            manager.Initialize();
+            Assert.Equal(MultiplayerState.Initialized, manager.CurrentState);
+
+            Lobby entered = null;
+            manager.CreateLobby().Then(promise => entered = promise.Value);
+            platform.Update(new DeltaTime(0.1f, 0.1f));
+            Assert.NotNull(entered);
+            Assert.False(Assert.Single(entered.Members).IsReady);
+
+            manager.SetUserReady(true);
+            Assert.True(Assert.Single(entered.Members).IsReady);
+            manager.SetUserReady(false);
+            Assert.False(Assert.Single(entered.Members).IsReady);
         }
     }
 }
