@@ -38,7 +38,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.LocalizationManagment;
 using UnityEngine;
-using ILogger = RENSAREN.Core.Compability.Logging.ILogger;
+using ILogger = RENSAREN.Core.Compability.Interfaces.Logging.ILogger;
 using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
 using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
 using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;

@@ -22,7 +22,6 @@ using RENSAREN.Client.Metagameplay.HardCurrency;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.Input;
 using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;

@@ -15,6 +15,7 @@ using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.OKDialogPanel;
 using RENSAREN.Client.UserInterface.BlackScreenPanelL5;
 using RENSAREN.Client.UserInterface.OKDialogPanel;
+using RENSAREN.Client.Interfaces.ViewModels;
 #endregion
 namespace RENSAREN.Client.UserInterface.OkDialogScene
 {
@@ -124,6 +125,15 @@ private void InitializeLogic(){}
 
 		/*********************************************************************************************/
 		#region (4) Instance Logic logic
+		/// <summary>
+		/// The OK button closes the scene before the view model's own action runs; the back entry
+		/// in the user input history does the same two steps.
+		/// </summary>
+		public void SetData(IOkDialogViewModel viewModel, IUIContext uiContext){
+    OKDialogPanel.SetData(viewModel, CloseScene, uiContext);
+    mUserInputAction = uiContext.UserInputHistory.CreateEntry(() => { CloseScene(); viewModel.OnOkClicked(); }, () => true, "OkDialog.Close");
+    mBindings.Initialize();
+}
 		/// <summary>
 		/// Logic that is called once to close the current screen.<br />
 		/// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using RENSAREN.Client.Visualization;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 
 namespace RENSAREN.Client.Interfaces.Visualization.Agents
