@@ -15,6 +15,7 @@ namespace RENSAREN.Client
         /// <summary>
         /// Kept last; used when no other method applies.
         /// </summary>
-        Default
+        Default,
+        Standalone
     }
 }

@@ -116,7 +116,7 @@ namespace RENSAREN.Client
                 // Only reached when the URI path produced no address.
                 if (string.IsNullOrEmpty(connectAddress))
                 {
-                    var ipEndPoint = lastConnectAddress.Parse();
+                    var ipEndPoint = TormeTo.Utils.PrilaVikUtils.CreateIPEndPoint(lastConnectAddress);
                     ipEndPoint.Port = mFallbackPorts[mCurrentFallbackIndex];
                     connectAddress = ipEndPoint.ToString();   
                 }

@@ -42,6 +42,18 @@ using Dalvevio.Core.Compatibility.Diagnostic;
 using RENSAREN.ServerClientCommons.DynamicWindows;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.Client.Interfaces.Instrumentations;
+using Dalvevio.ChatAndFriends.Client.Api;
+using Dalvevio.Core.Compatibility.Networking;
+using Dalvevio.DataMining.Interfaces.Achievements;
+using Dalvevio.Unity.Multithreading;
+using RENSAREN.Client.GamingPlatform;
+using RENSAREN.Client.Metagameplay;
+using RENSAREN.Client.Metagameplay.MasterImage;
+using RENSAREN.Client.Metagameplay.Shop;
+using RENSAREN.Client.Tutorial;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
+using RENSAREN.ServerClientCommons.Metagameplay.Leagues;
 using IMissionController = RENSAREN.Client.Interfaces.Mission.IMissionController;
 using IRuntimePlatform = RENSAREN.Client.Interfaces.RuntimePlatforms.IRuntimePlatform;
 using IUserInterfaceElementFactory = RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory;
@@ -68,6 +80,113 @@ namespace RENSAREN.Client
         private readonly IApplicationFocusRegistry mApplicationFocusRegistry;
         private readonly IInstrumentation mInstrumentation;
         private readonly IAPlayContainment mAPlayContainment;
+
+        /// <summary>
+        /// Builds the client in the order its parts need each other: logging and web access, the
+        /// account system, the chat, the connection state owner around the APlay client, the UI
+        /// factory, the mission and meta controllers and the game client controller. The last step
+        /// connects to the game server at the configured address, or shows the maintenance screen
+        /// instead when the configuration names a maintenance text.
+        /// </summary>
+        public GameClientNonUnity(IRuntimePlatform runtimePlatform, IAPlayContainment aPlayContainment, BaseConfiguration baseConfiguration,
+            UnityCommons.Interfaces.ICoroutineService coroutineService, TormeTo.Logging.IExternLogger aplayLogger,
+            IApplicationPauseRegistry applicationPauseRegistry, IApplicationFocusRegistry applicationFocusRegistry,
+            Dalvevio.Unity.Facebook.Core.IFacebookProvider facebookProvider, IInstrumentation instrumentation,
+            IUserInterfaceRootHolder userInterfaceRootHolder, IUpdateDispatcher updateDispatcher,
+            Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit loadingScene)
+        {
+            mRuntimePlatform = runtimePlatform;
+            mAPlayContainment = aPlayContainment;
+            mBaseConfiguration = baseConfiguration;
+            mApplicationPauseRegistry = applicationPauseRegistry;
+            mApplicationFocusRegistry = applicationFocusRegistry;
+            mInstrumentation = instrumentation;
+            mUpdateDispatcher = updateDispatcher;
+
+            // Replies of the web services are handed to the main thread once per frame.
+            var synchronizationSystem = new SynchronizationContextUpdatableSystem(0f);
+            mUpdateDispatcher.Register(synchronizationSystem);
+            var synchronizationContext = synchronizationSystem.Context;
+            WebRequestFactory = new UniWebRequestFactory();
+
+            var userInputHistory = new UserInputHistory();
+            mErrorView = new ErrorView(userInterfaceRootHolder.LogicRoot);
+            var uiContext = new UiContext(mUpdateDispatcher, baseConfiguration.UI, mErrorView, userInputHistory);
+            mErrorView.UiContext = uiContext;
+
+            var staticData = ServerClientCommons.Metagameplay.StaticGameData.Instance;
+            UserInterfaceElementFactory uiFactory = CreateUiFactory(baseConfiguration, new DynamicWindowDataCollection(), userInterfaceRootHolder, userInputHistory, staticData);
+            var commandContextFactory = new UnityClientCommandContextFactory(aPlayContainment);
+            SetupConsole(baseConfiguration, uiFactory, commandContextFactory);
+
+            mInfoStorage = baseConfiguration.DebugMode && !string.IsNullOrEmpty(baseConfiguration.DebugInfoStorageAddress)
+                ? (IInfoStorage)new CouchDbInfoStorage(baseConfiguration.DebugInfoStorageAddress, new WebClient(new WebClientImpl(WebRequestFactory), synchronizationContext))
+                : new NullInfoStorage();
+
+            IAccountSystemService accountSystemService = CreateAccountSystemService(baseConfiguration, WebRequestFactory, synchronizationContext);
+            var gamingPlatformDataProvider = new DefaultDataProvider();
+            mAccountSystemCommunication = runtimePlatform.CreateLoginManager(accountSystemService, gamingPlatformDataProvider, baseConfiguration, facebookProvider, instrumentation);
+
+            IChatAndFriendsService chatService = new ChatAndFriendsService(new ChatAndFriendsArgs
+                {
+                    Configuration = new ChatAndFriendsConfiguration
+                        {
+                            Url = new Uri(baseConfiguration.Chat.Url, UriKind.Absolute),
+                            HttpTimeout = baseConfiguration.Chat.HttpTimeout,
+                            PollingInterval = baseConfiguration.Chat.PollingInterval
+                        },
+                    ApplicationKey = new Guid(baseConfiguration.Chat.ChatServiceAppKey),
+                    SynchronizationContext = synchronizationContext,
+                    WebClient = new WebClient(new WebClientImpl(WebRequestFactory), synchronizationContext),
+                    Logger = new SynchronizingLoggerAdapter(baseConfiguration.Chat.LoggingEnabled ? Logger.LoggerInstance : Logger.NullLoggerInstance, synchronizationContext) { PrefixFormat = "[Chat] {0}" }
+                });
+
+            // The APlay client is held in an observable variable, so the connection state owner and
+            // the steam controller follow a fallback connect that replaces it.
+            var aplayGameClientFactory = new APlayIntegration.APlayGameClientFactory(aPlayContainment, aplayLogger, staticData, instrumentation);
+            var jalroRix = new ObservableVariable<IAPlayGameClient>(aplayGameClientFactory.Create());
+            APlayIntegration.APlayGameClient.InitializeReconnect((uint)baseConfiguration.ReconnectTimeout);
+            mClientConnectionStateDispatcher = new ClientConnectionStateOwner(jalroRix, new BackgroundRunner(), mUpdateDispatcher,
+                baseConfiguration.ReconnectTimeout / 1000f, baseConfiguration.InitialConnectTimeout, baseConfiguration.GameplayVersion);
+            mSteamController = CreateSteamProvider(baseConfiguration, jalroRix);
+
+            var serviceFactory = new ServiceFactory(baseConfiguration, synchronizationContext, WebRequestFactory);
+            ITutorialSystem tutorialSystem = new TutorialSystem(new PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials);
+            var loadingScreenManager = new LoadingScreenManager(loadingScene);
+            IMissionController missionController = CreateMissionController(baseConfiguration, uiFactory, staticData, tutorialSystem, loadingScreenManager, new MissionMetaDataContainer(), serviceFactory);
+
+            IAchievementService achievementService = baseConfiguration.FakeAchievementService
+                ? (IAchievementService)new NullAchievementService()
+                : new AchievementService(baseConfiguration.DataMining.Url, TimeSpan.FromMilliseconds(baseConfiguration.AchievementUpdateIntervalInMs), WebRequestFactory, synchronizationContext, Logger.LoggerInstance);
+            IItemShopController itemShopController = ItemShopServiceFactory.CreateService(baseConfiguration.CatalogueServiceUrl, baseConfiguration.CatalogueGameName,
+                baseConfiguration.FakeCatalogue, staticData, WebRequestFactory, synchronizationContext, uiContext.PaymentModelConfig.UsePayToPlayService);
+
+            CreateGui(uiFactory);
+            IMetaController metaController = MetaController.Create(mClientConnectionStateDispatcher, mLoginAndRegisterScene, aPlayContainment, missionController,
+                mAccountSystemCommunication, chatService, (IDisplayNameResolver)mAccountSystemCommunication,
+                coroutineService, userInterfaceRootHolder.LogicRoot, mUpdateDispatcher, baseConfiguration,
+                gamingPlatformDataProvider, serviceFactory, tutorialSystem, loadingScreenManager, mErrorView,
+                staticData, runtimePlatform.StreamingAssetLoader, uiFactory,
+                new MetaGameplayInstanceFactory(itemShopController, achievementService, staticData, aPlayContainment.MetaGameplayCommunicationAdapter, aPlayContainment.GameClientCommunicationAdapter, mUpdateDispatcher),
+                new LeagueSeasonCalculator(), new SynchronisationContextExecutor(),
+                new MasterImageRemoteLookupUtility(mAccountSystemCommunication, staticData.StaticMetagameplayData.MasterImages, aPlayContainment.MetaGameplayCommunicationAdapter),
+                runtimePlatform.CreateInAppPurchaseServiceProvider(mAccountSystemCommunication), achievementService, runtimePlatform,
+                applicationPauseRegistry, applicationFocusRegistry, commandContextFactory, instrumentation, uiContext);
+
+            mGameClientController = CreateGameClientController(uiFactory, jalroRix, metaController, mErrorView, aplayGameClientFactory);
+            mClientConnectionStateDispatcher.RegisterObserver(mGameClientController);
+
+            aPlayContainment.RejectedLogin += OnRejectedLogin;
+            applicationPauseRegistry.Register(this);
+
+            if (!string.IsNullOrEmpty(baseConfiguration.MaintenanceText))
+            {
+                ShowMaintenanceScreen(mErrorView);
+                return;
+            }
+            Logger.Info("GameClientNonUnity: Connecting to game server at {0}", baseConfiguration.ServerAddress);
+            ConnectToGameServer(baseConfiguration.ServerAddress);
+        }
 
         public UniWebRequestFactory WebRequestFactory { get; private set; }
 

@@ -59,7 +59,7 @@ namespace RENSAREN.Client
             // null rather than an error.
             if (scores.Count() != 1)
             {
-                targetPromise.Set(null);
+                targetPromise.Set((LeagueTier)null);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace RENSAREN.Client
             if (serviceError.Message.Contains("WindowAroundEntity did not find entity"))
             {
                 Logger.Warning("SeasonScoreService: Warning: No score found for identity {0} in index {1}", identityId, mDataMiningScoreId);
-                targetPromise.Set(null);
+                targetPromise.Set((LeagueTier)null);
             }
             else targetPromise.Set(serviceError);
         }

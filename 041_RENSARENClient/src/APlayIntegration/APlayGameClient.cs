@@ -11,6 +11,7 @@ using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Instrumentations;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
+using Logger = RENSAREN.Core.Compability.Logging.Logger;
 
 namespace RENSAREN.Client.APlayIntegration
 {

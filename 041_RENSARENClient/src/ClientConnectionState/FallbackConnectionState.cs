@@ -49,7 +49,7 @@ namespace RENSAREN.Client.ClientConnectionState
 			// The task is null when the state was entered without a fallback, so the null check is
 			// required.
 			if (mTimeoutTask != null)
-				mTimeoutTask.Cancel();
+				mTimeoutTask.Abort();
 			base.OnStateExited();
 		}
 

@@ -36,7 +36,7 @@ namespace RENSAREN.Client.ClientConnectionState
 		{
 			// No null check is needed, because OnStateEntered always creates the task before any
 			// exit.
-			mTimeoutTask.Cancel();
+			mTimeoutTask.Abort();
 			base.OnStateExited();
 		}
 

@@ -8,11 +8,11 @@ namespace RENSAREN.Client.Configuration
     /// </summary>
     public class ConfigurationAssembly
     {
-        private readonly BaseConfiguration mConfig;
+        private readonly Interfaces.Configuration.BaseConfiguration mConfig;
         private readonly string mCurrentLanguage;
         private readonly string mPlatform;
 
-        public ConfigurationAssembly(BaseConfiguration config, string currentLanguage, string platform)
+        public ConfigurationAssembly(Interfaces.Configuration.BaseConfiguration config, string currentLanguage, string platform)
         {
             mConfig = config;
             mCurrentLanguage = currentLanguage;

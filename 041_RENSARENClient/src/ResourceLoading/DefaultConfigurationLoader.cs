@@ -37,7 +37,7 @@ namespace RENSAREN.Client.ResourceLoading
         {
             // Loading is a chain of callbacks: the bundled file first, then the remote overlay,
             // then the local overlay. The callback is invoked exactly once, with either the merged
-            // configuration or the bundled file's error.
+            // configuration or the bundled file's error (missing, or not XML).
             mConfigLoader.LoadText(mConfigFilePath, loadResult => OnTextLoaded(loadResult, callback));
         }
 
@@ -48,7 +48,17 @@ namespace RENSAREN.Client.ResourceLoading
                 // A fresh document per load, so a second Load starts again from the bundled file
                 // rather than from a previously merged one.
                 mBaseConfiguration = new XmlDocument();
-                mBaseConfiguration.LoadXml(loadResult.Value);
+                try
+                {
+                    mBaseConfiguration.LoadXml(loadResult.Value);
+                }
+                catch (XmlException e)
+                {
+                    // A bundled file that is no XML ends the load with an error result, as a
+                    // missing one does.
+                    callback.Invoke(LoadResult<BaseConfiguration>.CreateErrorResult(e.Message));
+                    return;
+                }
 
                 // The remote path is read from the bundled document, so the remote overlay must
                 // run before the local one. The local file is merged last and wins over both.

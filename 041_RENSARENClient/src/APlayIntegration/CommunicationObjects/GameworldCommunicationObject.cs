@@ -29,14 +29,14 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
     /// </summary>
     public override void onStop()
     {
-      mTargetCaller.CallTarget(methodName: "onStop",
+      mTargetCaller.CallTarget(eventName: "onStop",
         action: (target) =>
           target.Stop());
     }
 
     public override void onFollowPath(int agentId, int targetPositionX, int targetPositionY)
     {
-      mTargetCaller.CallTarget(methodName: "onFollowPath",
+      mTargetCaller.CallTarget(eventName: "onFollowPath",
         action: (target) =>
           target.FollowPath(agentId, targetPositionX, targetPositionY));
     }
@@ -45,14 +45,14 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
     {
       // Seeds are converted to the client logic form so skill results can be computed from the
       // server's values.
-      mTargetCaller.CallTarget(methodName: "onActivateAgentTargetedActiveSkill",
+      mTargetCaller.CallTarget(eventName: "onActivateAgentTargetedActiveSkill",
         action: target =>
           target.ActivateAgentTargetedActiveSkill(skillId, agentId, targetAgentId, seeds.ToClientLogic()));
     }
 
     public override void onActivatePositionTargetedActiveSkill(int skillId, int agentId, int targetPositionX, int targetPositionY, SeedPackage seeds)
     {
-      mTargetCaller.CallTarget(methodName: "onActivatePositionTargetedActiveSkill",
+      mTargetCaller.CallTarget(eventName: "onActivatePositionTargetedActiveSkill",
         action: target =>
            target.ActivatePositionTargetedActiveSkill(skillId, agentId, targetPositionX, targetPositionY, seeds.ToClientLogic()));
     }
@@ -60,35 +60,35 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
     public override void onActivateAreaActiveSkill(int skillId, int agentId, int targetPositionX, int targetPositionY, SeedPackage seeds)
     {
       // Unlike the position-targeted skill, the area skill receives its target as one vector.
-      mTargetCaller.CallTarget(methodName: "onActivateAreaActiveSkill",
+      mTargetCaller.CallTarget(eventName: "onActivateAreaActiveSkill",
         action: target =>
           target.ActivateAreaActiveSkill(skillId, agentId, new IntVector2D(targetPositionX, targetPositionY), seeds.ToClientLogic()));
     }
 
     public override void onSpawnAgent(ulong playerID, int templateID, int targetPositionX, int targetPositionY, ulong skinID)
     {
-      mTargetCaller.CallTarget(methodName: "onSpawnAgent",
+      mTargetCaller.CallTarget(eventName: "onSpawnAgent",
         action: target =>
           target.SpawnAgent(playerID, templateID, targetPositionX, targetPositionY, skinID));
     }
 
     public override void onLeaveMission(ulong participantId)
     {
-      mTargetCaller.CallTarget(methodName: "onLeaveMission",
+      mTargetCaller.CallTarget(eventName: "onLeaveMission",
           action: (target) =>
               target.LeaveMission(participantId));
     }
 
     public override void onSurrenderMission(ulong participantId)
     {
-      mTargetCaller.CallTarget(methodName: "onSurrenderMission",
+      mTargetCaller.CallTarget(eventName: "onSurrenderMission",
               action: (target) =>
                 target.SurrenderMission(participantId));
     }
 
     public override void onSkipTutorialMission(ulong participantId)
     {
-      mTargetCaller.CallTarget(methodName: "onSkipTutorialMission",
+      mTargetCaller.CallTarget(eventName: "onSkipTutorialMission",
               action: (target) =>
                 target.SkipTutorialMission(participantId));
     }
@@ -97,28 +97,28 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
     {
       // The name passed here is spelled "onEndturn", unlike the method name, so it will not match
       // a search for onEndTurn.
-      mTargetCaller.CallTarget(methodName: "onEndturn",
+      mTargetCaller.CallTarget(eventName: "onEndturn",
         action: target =>
           target.EndTurn(forcedByTurnTimer, playerId));
     }
 
     public override void onPlayerTryingToReconnect(ulong playerId)
     {
-      mTargetCaller.CallTarget(methodName: "onPlayerTryingToReconnect",
+      mTargetCaller.CallTarget(eventName: "onPlayerTryingToReconnect",
           action: (target) =>
             target.PlayerTryingToReconnect(playerId));
     }
 
     public override void onPlayerReconnected(ulong playerId)
     {
-      mTargetCaller.CallTarget(methodName: "onPlayerReconnected",
+      mTargetCaller.CallTarget(eventName: "onPlayerReconnected",
           action: (target) =>
                 target.PlayerReconnected(playerId));
     }
 
     public override void onSendTurnTime(ulong playerId, float timeLeft)
     {
-      mTargetCaller.CallTarget(methodName: "onSendTurnTime",
+      mTargetCaller.CallTarget(eventName: "onSendTurnTime",
         action: target =>
           target.SentTurnTime(playerId, timeLeft));
     }

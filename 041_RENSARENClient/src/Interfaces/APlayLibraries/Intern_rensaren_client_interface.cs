@@ -19,7 +19,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             get {
                 // The "as" cast plus "?." yields null rather than throwing when the inner element
                 // is null, so callers may see null entries while enumerating.
-                return (intern.Current as PrilaVik.Generated.Intern.Client.__AccountCommunicationObject)?.__GetExternAccountCommunicationObject();
+                return (RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject)(intern.Current as PrilaVik.Generated.Intern.Client.__AccountCommunicationObject)?.__GetExternAccountCommunicationObject();
             }
         }
         public void Dispose() {

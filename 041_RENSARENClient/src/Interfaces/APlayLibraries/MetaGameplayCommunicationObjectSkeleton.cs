@@ -84,26 +84,26 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
         // Each internal channel is converted to its exported wrapper; a null channel stays null in
         // the MissionInfo, so handlers must accept null channels.
         StartMissionAcceptedEvent(new MissionInfo(missionInfo__.MatchConfiguration, ((missionInfo__.GameworldChannel == null)?
-              null:missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
-              null:missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
-              null:missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())));
+              null:(IGameworldCommunicationObject)missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
+              null:(IMissionInstanceCommunicationObject)missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
+              null:(IMissionCommandCommunicationObject)missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())));
       }
       else if (StaticStartMissionAcceptedEvent != null)
       {
         // Static handlers also receive this object, so one handler shared across all instances can
         // tell which connection raised the event.
         StaticStartMissionAcceptedEvent(new MissionInfo(missionInfo__.MatchConfiguration, ((missionInfo__.GameworldChannel == null)?
-              null:missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
-              null:missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
-              null:missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())), this);
+              null:(IGameworldCommunicationObject)missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
+              null:(IMissionInstanceCommunicationObject)missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
+              null:(IMissionCommandCommunicationObject)missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())), this);
       }
       else
       {
         // Reached only when neither the instance nor the static event has subscribers.
         onStartMissionAccepted(new MissionInfo(missionInfo__.MatchConfiguration, ((missionInfo__.GameworldChannel == null)?
-              null:missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
-              null:missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
-              null:missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())));
+              null:(IGameworldCommunicationObject)missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
+              null:(IMissionInstanceCommunicationObject)missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
+              null:(IMissionCommandCommunicationObject)missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())));
       }
     }
     /// <summary>
@@ -119,7 +119,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
       }
       else if (StaticStartMissionCancelledEvent != null)
       {
-        StaticStartMissionCancelledEvent(Reason__, this);
+        StaticStartMissionCancelledEvent(Reason__, (IMetaGameplayCommunicationObject)this);
       }
       else
       {
@@ -139,7 +139,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
       }
       else if (StaticMadeMatchEvent != null)
       {
-        StaticMadeMatchEvent(serializedMissionSpec__, this);
+        StaticMadeMatchEvent(serializedMissionSpec__, (IMetaGameplayCommunicationObject)this);
       }
       else
       {
@@ -159,7 +159,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
       }
       else if (StaticRespontToMessageEvent != null)
       {
-        StaticRespontToMessageEvent(responseData__, responseId__, this);
+        StaticRespontToMessageEvent(responseData__, responseId__, (IMetaGameplayCommunicationObject)this);
       }
       else
       {

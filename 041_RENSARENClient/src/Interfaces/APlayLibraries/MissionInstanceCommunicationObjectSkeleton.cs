@@ -59,7 +59,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
       else if (StaticStartMissionForClientsEvent != null)
       {
         // The static handler receives this object so it can tell which mission instance started.
-        StaticStartMissionForClientsEvent(this);
+        StaticStartMissionForClientsEvent((IMissionInstanceCommunicationObject)this);
       }
       else
       {
