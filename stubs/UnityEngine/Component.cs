@@ -31,6 +31,9 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+#pragma warning disable 612
+        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+#pragma warning restore 612
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }

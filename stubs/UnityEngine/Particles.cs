@@ -156,5 +156,17 @@ namespace UnityEngine
     }
 
     [Obsolete] public sealed class ParticleRenderer : Renderer { }
-    [Obsolete] public sealed class ParticleEmitter : Component { public bool emit { get; set; } public int particleCount { get { return 0; } } public void ClearParticles() { } public void Emit() { } }
+    [Obsolete] public struct Particle { public Vector3 position { get; set; } public float rotation { get; set; } public float size { get; set; } public float energy { get; set; } }
+
+    [Obsolete] public sealed class ParticleEmitter : Component
+    {
+        private Particle[] mParticles = new Particle[0];
+        public bool emit { get; set; }
+        public float maxEmission { get; set; }
+        public int particleCount { get { return mParticles.Length; } }
+        /// <summary>A copy, as the legacy emitter gives; changes count once it is assigned back.</summary>
+        public Particle[] particles { get { return (Particle[])mParticles.Clone(); } set { mParticles = (Particle[])value.Clone(); } }
+        public void ClearParticles() { mParticles = new Particle[0]; }
+        public void Emit() { if (mParticles.Length < (int)maxEmission) { Array.Resize(ref mParticles, mParticles.Length + 1); } }
+    }
 }

@@ -1,0 +1,7 @@
+namespace FENREREN.Core.Tracking
+{
+    public interface IUserTrackingController
+    {
+        DeviceProfile DeviceProfile { get; }
+    }
+}
