@@ -18,7 +18,7 @@ using RENSAREN.Client.Savegames;
 using RENSAREN.Client.Savegames.Loading;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Time;

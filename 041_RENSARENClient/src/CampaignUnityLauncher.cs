@@ -1,0 +1,151 @@
+using System.Collections;
+using Dalvevio.Platform;
+using RENSAREN.Client.Configuration;
+using RENSAREN.Client.Debugging;
+using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.Client.UIController.Misc;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Core.Compatibility.Logging;
+using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.UnityCommons;
+using RENSAREN.UnityCommons.Input;
+using RENSAREN.UnityCommons.Utilities;
+using RENSAREN.UnityCommons.Visualization.Utilities;
+using UnityEngine;
+using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
+
+namespace RENSAREN.Client
+{
+    /// <summary>
+    /// Starts the campaign game in the scene of the PlatformUnityLauncher: reads the base
+    /// configuration through the runtime platform's loader, builds the system layer, then the
+    /// profile layer with its main menu, and gives the menu a campaign layer to start campaigns in.
+    /// Steps the update dispatcher once a frame.
+    /// </summary>
+    public class CampaignUnityLauncher : MonoBehaviour, IGameClientUnityLauncher, ICoroutineService
+    {
+        private IPlatform mPlatform;
+        private IRuntimePlatform mRuntimePlatform;
+        private BaseConfiguration mBaseConfiguration;
+        private UpdateDispatcher mUpdateDispatcher;
+        private IInputManager mInputManager;
+        private IInputController mInputController;
+        private IOverGuiCheck mOverGuiCheck;
+        private ISavegameStorage mSavegameStorage;
+        private ISystemLayer mSystemLayer;
+        private IProfileLayer mProfileLayer;
+        private readonly IDebugMenu mDebugMenu = new NullDebugMenu();
+
+        public ICoroutineService CoroutineService { get { return this; } }
+        public IDebugMenu DebugMenu { get { return mDebugMenu; } }
+
+        /// <summary>
+        /// The campaign game has no command console and no online client: both stay null.
+        /// </summary>
+        public IDebugMenuConsole DebugMenuConsole { get { return null; } }
+        public IGameClientNonUnity GameClient { get { return null; } }
+
+        /// <summary>
+        /// The debug information is the version display shown in debug mode.
+        /// </summary>
+        public void HideDebugInfo(bool hide)
+        {
+            var versionDisplay = GetComponent<DebugVersionDisplay>();
+            if (versionDisplay != null)
+            {
+                versionDisplay.enabled = !hide;
+            }
+        }
+
+        /// <summary>
+        /// Runs after every Awake of the scene, so the PlatformUnityLauncher has built the platform
+        /// and the runtime platform.
+        /// </summary>
+        private void Start()
+        {
+            Logger.Default.Info(string.Format("{0}.{1}(): Starting campaign game", nameof(CampaignUnityLauncher), nameof(Start)));
+            mPlatform = FindObjectOfType<PlatformUnityLauncher>().Platform;
+            mRuntimePlatform = ClientRuntimePlatform.Instance;
+            mRuntimePlatform.CreateConfigurationLoader().Load(OnConfigurationLoaded);
+        }
+
+        private void OnConfigurationLoaded(LoadResult<BaseConfiguration> result)
+        {
+            if (!result.Succeeded)
+            {
+                Logger.Default.Error(string.Format("{0}.{1}(): {2}", nameof(CampaignUnityLauncher), nameof(OnConfigurationLoaded), result.Error));
+                mPlatform.ShowNotification(PlatformError.GameCouldNotBeLoaded, mRuntimePlatform.QuitGame);
+                return;
+            }
+            mBaseConfiguration = result.Value;
+            if (mBaseConfiguration.DebugMode)
+            {
+                gameObject.AddComponent<DebugVersionDisplay>().Version = mBaseConfiguration.Version;
+            }
+
+            // The order the constructors ask for: dispatcher and input first, the storage on the
+            // dispatcher, then the system layer on all of them.
+            mUpdateDispatcher = new UpdateDispatcher(false);
+            mInputManager = new InputManager(1, this);
+            var unityFunctions = new InputUnityFunctionWrapper();
+            var mouseButtons = new MouseInputBehavior(new MouseButtonController(mInputManager, 0), new MouseButtonController(mInputManager, 1), new MouseButtonController(mInputManager, 2));
+            mInputController = new InputController(unityFunctions,
+                new MouseInputController(unityFunctions, mouseButtons, mInputManager),
+                new KeyboardInputController(unityFunctions, new KeyObserverFactory()));
+            mOverGuiCheck = new EventSystemOverGuiCheck(UnityEventSystem.Instance);
+            mSavegameStorage = mPlatform.CreateSavegameStorage(mUpdateDispatcher);
+            mUpdateDispatcher.Register(mPlatform);
+            mUpdateDispatcher.Register(mInputManager);
+
+            mSystemLayer = new SystemLayer(mRuntimePlatform, mPlatform, mBaseConfiguration, this, mInputController, mInputManager,
+                mUpdateDispatcher, mOverGuiCheck, mSavegameStorage, new PlatformNotificationManager(mInputManager));
+            mSystemLayer.Instantiate().Then(p => OnSystemLayerInstantiated());
+        }
+
+        private void OnSystemLayerInstantiated()
+        {
+            mProfileLayer = new ProfileLayer(mSystemLayer, mRuntimePlatform, mBaseConfiguration, mInputController, mInputManager,
+                mUpdateDispatcher, mSavegameStorage, mPlatform);
+            mProfileLayer.Instantiate().Then(p =>
+            {
+                // The campaign layer is only built here; the main menu instantiates it when a
+                // campaign starts.
+                mProfileLayer.MainMenuManager.CampaignLayer = new CampaignLayer(mSystemLayer, mProfileLayer,
+                    () => Logger.Default.Info(string.Format("{0}: campaign layer instantiated", nameof(CampaignUnityLauncher))),
+                    mOverGuiCheck, mPlatform, mSavegameStorage);
+                mProfileLayer.MainMenuManager.LoadMainMenu(() => Logger.Default.Info(string.Format("{0}: main menu loaded", nameof(CampaignUnityLauncher))));
+            });
+        }
+
+        private void Update()
+        {
+            if (mUpdateDispatcher != null)
+            {
+                mUpdateDispatcher.Update(new DeltaTime(Time.deltaTime, Time.fixedDeltaTime));
+            }
+        }
+
+        private void OnDestroy()
+        {
+            // The reverse of the build order.
+            if (mProfileLayer != null)
+            {
+                mProfileLayer.Dispose();
+            }
+            if (mSystemLayer != null)
+            {
+                mSystemLayer.Dispose();
+            }
+            if (mUpdateDispatcher != null)
+            {
+                mUpdateDispatcher.Dispose();
+            }
+        }
+
+        Coroutine ICoroutineService.StartCoroutine(IEnumerator routine)
+        {
+            return StartCoroutine(routine);
+        }
+    }
+}
