@@ -7,7 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.SkillsView;
+using static RENSAREN.Client.UserInterface.SkillsView;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;

@@ -14,7 +14,7 @@ using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;
-using RENSAREN.Client.UserInterface.SkillsView;
+using static RENSAREN.Client.UserInterface.SkillsView;
 using RENSAREN.Client.UserInterface.ViewModels;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;

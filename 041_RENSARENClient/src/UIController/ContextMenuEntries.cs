@@ -5,7 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.SkillsView;
+using static RENSAREN.Client.UserInterface.SkillsView;
 using UnityEngine;
 
 namespace RENSAREN.Client.UIController

@@ -10,7 +10,8 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.WorldMapUIView;
+using RENSAREN.Client.UserInterface.PrivivioUI;
+using static RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.UnityCommons;
@@ -96,7 +97,7 @@ namespace RENSAREN.Client.UIController
 				IUnityUIManager uiManager = mInventoryManager.UiManager;
 				// The blocker sits on the High layer and is shown and hidden together with the
 				// panel.
-				mSceneBlockerView = uiManager.CreateSceneBlocker(HeinzUILayerId.High);
+				mSceneBlockerView = uiManager.CreateSceneBlocker(PrivivioUILayerId.High);
 				mSceneBlockerView.gameObject.SetActive(false);
 			}
 
@@ -149,8 +150,8 @@ namespace RENSAREN.Client.UIController
 					// Clears the old selection before the first valid target is picked.
 					UnityEventSystem.Instance.SetSelectedUIElement(null);
 
-					IHeinzUILayer layer = 
-						mInventoryManager.UiManager.GetLayer(HeinzUILayerId.High);
+					IPrivivioUILayer layer = 
+						mInventoryManager.UiManager.GetLayer(PrivivioUILayerId.High);
 					// Order matters. The blocker is brought forward first, then the panel is moved
 					// onto the same layer in front of it, so the panel stays clickable while the
 					// scene behind is blocked.

@@ -7,7 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using RENSAREN.Client.UIController.Tooltip;
-using RENSAREN.Client.UserInterface.WorldMapUIView;
+using static RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;

@@ -8,7 +8,7 @@ using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UIController.Tooltip;
 using RENSAREN.Client.UIController.WorldMapUI;
-using RENSAREN.Client.UserInterface.WorldMapUIView;
+using static RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.UnityCommons.Input;

@@ -2,6 +2,7 @@ using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.Unity;
 using RENSAREN.Client.UserInterface;
+using static RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView.EntryView;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;

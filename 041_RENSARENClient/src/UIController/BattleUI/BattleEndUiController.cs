@@ -7,7 +7,7 @@ using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UIController.OptionsUI;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.CombatUIView;
+using static RENSAREN.Client.UserInterface.CombatUIView;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.ViewModels;

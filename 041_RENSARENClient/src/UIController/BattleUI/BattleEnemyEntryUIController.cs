@@ -6,7 +6,7 @@ namespace RENSAREN.Client.UIController.BattleUI
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
     using UnityCommons.ResourceLoading;
-    using UserInterface.EnemiesPanelView;
+    using static UserInterface.EnemiesPanelView;
     using UserInterface.Setup;
     using Dalvevio.Unity.UnityUI;
     using Dalvevio.Unity.NGUI.DataBinding;

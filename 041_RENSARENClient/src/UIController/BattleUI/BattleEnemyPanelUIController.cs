@@ -9,8 +9,8 @@ namespace RENSAREN.Client.UIController.BattleUI
     using System.Linq;
     using StateMachine;
     using UnityCommons.ResourceLoading;
-    using UserInterface.CombatUIView;
-    using UserInterface.EnemiesPanelView;
+    using static UserInterface.CombatUIView;
+    using static UserInterface.EnemiesPanelView;
     using UnityCommons.Input;
     using Dalvevio.Unity.NGUI.DataBinding;
     using UnityEngine;

@@ -3,7 +3,7 @@ namespace RENSAREN.Client.UIController.BattleUI
     using System.Collections;
     using StateMachine;
     using UnityCommons;
-    using UserInterface.CombatUIView;
+    using static UserInterface.CombatUIView;
     using UnityEngine;
     using Visualization.FloatingTexts;
 

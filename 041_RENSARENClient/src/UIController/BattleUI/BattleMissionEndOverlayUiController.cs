@@ -1,4 +1,4 @@
-using RENSAREN.Client.UserInterface.CombatUIView;
+using static RENSAREN.Client.UserInterface.CombatUIView;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.UnityCommons.Input;
 using System;

@@ -24,6 +24,7 @@ using RENSAREN.Client.UIController.Skillbar;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UIController.Tooltip;
 using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
@@ -533,7 +534,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
 			mInventoryManager.SetTooltipController(mTooltipUIController);
 
-			var highLayer = mUiManager.GetLayer(HeinzUILayerId.High);
+			var highLayer = mUiManager.GetLayer(PrivivioUILayerId.High);
 
 			mContextMenuController = new BattleContextMenuController(highLayer, mUiManager, mSelection, mInputController, mInputManager);
 

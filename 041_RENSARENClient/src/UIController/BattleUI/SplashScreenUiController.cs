@@ -3,7 +3,7 @@
 using System;
 using Dalvevio.Platform;
 using Dalvevio.Unity.NGUI.DataBinding;
-using RENSAREN.Client.UserInterface.SystemUIView;
+using static RENSAREN.Client.UserInterface.SystemUIView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Logging;

@@ -8,7 +8,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Properties;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Input;
@@ -27,7 +27,7 @@ namespace RENSAREN.Client.UIController.Inventory
         private readonly IGameworldInstance mGameworldInstance;
         private readonly IInventoryUiManager mInventoryUimanager;
         private readonly IInputManager mInputManager;
-        private readonly IHeinzUILayer mLayer;
+        private readonly IPrivivioUILayer mLayer;
         private readonly IGenericVisualEntity mOwnerVisualEntity;
         private readonly Action mParentReLayoutAction;
         private ISlotsViewModel mSlotViewModel;
@@ -51,7 +51,7 @@ namespace RENSAREN.Client.UIController.Inventory
         /// </summary>
         public List<KeyValuePair<InventoryItemUiController, Entity>> Inventory { get; private set; } = new List<KeyValuePair<InventoryItemUiController, Entity>>();
 
-        public InventorySlotUiController(IHeinzUILayer layer, ISlotsViewModel slotViewModel, IGameworldInstance gameworldInstance, RectTransform anchor, IInventoryUiManager inventoryUiManager, IInputManager inputManager, Action parentReLayoutAction)
+        public InventorySlotUiController(IPrivivioUILayer layer, ISlotsViewModel slotViewModel, IGameworldInstance gameworldInstance, RectTransform anchor, IInventoryUiManager inventoryUiManager, IInputManager inputManager, Action parentReLayoutAction)
         {
             mSlotViewModel = slotViewModel;
             mInventoryUimanager = inventoryUiManager;

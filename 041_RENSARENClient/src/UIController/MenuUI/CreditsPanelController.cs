@@ -2,7 +2,7 @@ using System;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;
-using RENSAREN.Client.UserInterface.MainMenuUIView;
+using static RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.UnityCommons.Input;
 using UnityEngine;
 

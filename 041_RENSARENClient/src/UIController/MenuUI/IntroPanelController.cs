@@ -3,7 +3,7 @@ using Dalvevio.Audio;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface.PrivivioUI;
-using RENSAREN.Client.UserInterface.MainMenuUIView;
+using static RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
 using UnityEngine;

@@ -5,7 +5,7 @@ using Dalvevio.Platform;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.RuntimePlatforms;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.MainMenuUIView;
+using static RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.MainMenuUIView;
+using static RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;

@@ -11,7 +11,7 @@ using RENSAREN.Client.Savegames;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface.PrivivioUI;
-using RENSAREN.Client.UserInterface.MainMenuUIView;
+using static RENSAREN.Client.UserInterface.MainMenuUIView;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;

@@ -7,6 +7,7 @@ using RENSAREN.Client.UIController.BattleUI.Glyphs;
 using RENSAREN.Client.UIController.Misc;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
@@ -253,7 +254,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             // deletes the save only when the user confirms.
             mConfirmDialog = new ConfirmOrCancelDialogController(mUIManager, mInputManager,
                                                                  "ConfirmOrCancelDialog.Description.DeleteSavegame",
-                                                                 () => mViewModel.DeleteSavegame(brief), null, HeinzUILayerId.Overlay,
+                                                                 () => mViewModel.DeleteSavegame(brief), null, PrivivioUILayerId.Overlay,
                                                                  () => mConfirmDialog = null);   
         }
 
@@ -353,7 +354,7 @@ namespace RENSAREN.Client.UIController.MenuUI
                                                                                mViewModel.DeleteSavegame(brief);
                                                                            },
                                                                            null,
-                                                                           HeinzUILayerId.Overlay,
+                                                                           PrivivioUILayerId.Overlay,
                                                                            null);
 
                 return;

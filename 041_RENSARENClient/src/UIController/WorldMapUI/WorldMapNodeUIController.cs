@@ -1,7 +1,7 @@
 using System;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UIController.StateMachine;
-using RENSAREN.Client.UserInterface.WorldMapUIView;
+using static RENSAREN.Client.UserInterface.WorldMapUIView;
 using RENSAREN.Client.ViewModels;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons;

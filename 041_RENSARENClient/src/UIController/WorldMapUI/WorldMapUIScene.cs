@@ -34,7 +34,7 @@ using RENSAREN.Client.UIController.WorldMapUI.RebelSkills;
 using RENSAREN.Client.UIController.WorldMapUI.RestingSkills;
 using RENSAREN.Client.UIController.WorldMapUI.States;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.ViewModels.Grid;
@@ -98,7 +98,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 		private IVisualMetaAgentEntity mPlayerVisualEntity;
 		private IVisualWorldMapNodeEntity mPlayerVisualNode;
 		private WorldMapRestingButtonUiController mRestingButtonUiController;
-		private IHeinzUILayer mSkillPanelOriginalUiLayer;
+		private IPrivivioUILayer mSkillPanelOriginalUiLayer;
 		private SkillbarUIController mDevSkillBarUIController;
 		private SquadPanelUIController mSquadPanelUiController;
 		private WorldMapUIStateMap mStateMap;
@@ -847,7 +847,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 				restingLayer.MoveToFront(mWorldMapUI.SkillbarPanel.gameObject);
 			}
 
-			manager.GetLayer(HeinzUILayerId.High).MoveToBack(mRebelSquadPanelUIController.GameObject);
+			manager.GetLayer(PrivivioUILayerId.High).MoveToBack(mRebelSquadPanelUIController.GameObject);
 		}
 
 		/// <summary>
