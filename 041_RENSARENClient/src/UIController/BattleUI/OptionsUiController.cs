@@ -27,7 +27,6 @@ using JetBrains.Annotations;
 using RENSAREN.Client.Multiplayer;
 using RENSAREN.UnityCommons.Input.Glyphs;
 using UnityEngine.UI;
-using EventType = Dalvevio.Util.EventType;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using Vector2 = UnityEngine.Vector2;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

@@ -5,7 +5,6 @@ using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.Properties;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;

@@ -15,7 +15,6 @@ using RENSAREN.UnityCommons.Visualization.Utilities;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Bundle;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;

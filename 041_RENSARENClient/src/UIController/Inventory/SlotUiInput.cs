@@ -11,7 +11,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using UnityEngine;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
-using UIView = RENSAREN.Client.UserInterface.UIView;
 using RENSAREN.Core.Compatibility;
 
 namespace RENSAREN.Client.UIController.Inventory

@@ -13,7 +13,6 @@ namespace RENSAREN.Client.UIController.Skillbar
     using Dalvevio.GameLogic.Framework;
     using Dalvevio.Multiplayer;
     using Dalvevio.Unity.NGUI.DataBinding;
-    using Dalvevio.Unity.NGUI.Tweens;
     using Dalvevio.Unity.ThirdPartyIntegration;
     using Dalvevio.Core.Compatibility.Functional;
     using RENSAREN.Core.Compatibility;
