@@ -10,6 +10,7 @@ namespace RENSAREN.Client.UserInterface.ChatEntryPanel
    using UnityEngine;
    using Utilities;
    using Element=Utilities.Element;
+   using Interfaces.UserInterface.ChatEntryPanel;
 
    /// <summary>
    /// Logic for one chat entry, which shows the sender name, the message text and an avatar.

@@ -10,6 +10,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutPagingButtonPanel
     using Interfaces.UserInterface.Paging;
     using UnityEngine;
     using Utilities;
+    using Interfaces.UserInterface.LoadoutPagingButtonPanel;
 
     /// <summary>
     /// Arrow button that pages one way through a paging view model; one class serves both

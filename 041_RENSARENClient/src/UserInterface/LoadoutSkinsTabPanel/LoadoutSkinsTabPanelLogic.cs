@@ -8,6 +8,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutSkinsTabPanel
     using Interfaces.ViewModels.MetaUI.Content;    
     using UnityEngine;
     using Utilities;
+    using Interfaces.UserInterface.LoadoutSkinsTabPanel;
 
     /// <summary>
     /// One tab per skin of a skinnable item; selecting it makes that skin current and points the

@@ -14,6 +14,7 @@ namespace RENSAREN.Client.UserInterface.SeasonStartPanel
     using global::RENSAREN.Core.Compability.Interfaces.Timing;
     using global::RENSAREN.Core.Compability.Time;
     using global::RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
+    using Client.Interfaces.UserInterface.SeasonStartPanel;
 
     /// <summary>
     /// Countdown panel shown only while no season is running and a next season is known; it polls

@@ -10,6 +10,7 @@ namespace RENSAREN.Client.UserInterface.TierTopRankingPanel
     using Interfaces.ViewModels;
     using UnityEngine;
     using Utilities;
+    using Interfaces.UserInterface.TierTopRankingPanel;
 
     /// <summary>
     /// Header for one tier's leaderboard: tier color, translated tier name and icon, followed by a

@@ -10,6 +10,7 @@ namespace RENSAREN.Client.UserInterface.TopRankingEntryPanel
     using Interfaces.ViewModels;
     using UnityEngine;
     using Utilities;
+    using Interfaces.UserInterface.TopRankingEntryPanel;
 
     /// <summary>
     /// One row of the top ranking table, showing avatar, name, league points and rank. The entry's
