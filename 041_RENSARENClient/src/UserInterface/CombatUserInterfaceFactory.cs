@@ -17,6 +17,7 @@ using RENSAREN.Client.Interfaces.Tutorial;
 using Dalvevio.Unity.Interfaces.LogicConnection;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
+using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
 
 namespace RENSAREN.Client.UserInterface
 {
@@ -51,7 +52,7 @@ namespace RENSAREN.Client.UserInterface
         /// <param name="missionUserInterfaceManager">The mission user interface manager.</param>
         /// <param name="uiContext">The ui context.</param>
         /// <returns></returns>
-        public IUserInterfaceScene CreateCombatUi(IScene scene, ICombatUserInterfaceData data, IReactiveTutorialSystem tutorialSystem, Func<IPlayerDisconnectScene> createPlayerDisconnectScene, IMissionUserInterfaceManager missionUserInterfaceManager, IUIContext uiContext)
+        public IUserInterfaceScene CreateCombatUi(IScene scene, ICombatUserInterfaceData data, IReactiveTutorialSystem tutorialSystem, Func<IPlayerDisconnectScene> createPlayerDisconnectScene, Interfaces.UserInterface.IMissionUserInterfaceManager missionUserInterfaceManager, IUIContext uiContext)
         {
             // View models are built before the logic object so the combat UI receives a finished
             // mission view model in its constructor.

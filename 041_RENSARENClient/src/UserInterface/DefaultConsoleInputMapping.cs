@@ -8,7 +8,7 @@ namespace RENSAREN.Client.UserInterface
     /// <summary>
     /// Raises OnToggleConsole when the Home key is released.
     /// </summary>
-    public class DefaultConsoleInputMapping : IConsoleInputMapping
+    public class DefaultConsoleInputMapping : Interfaces.UserInterface.IConsoleInputMapping
     {
         private readonly IInputController mInputController;
         

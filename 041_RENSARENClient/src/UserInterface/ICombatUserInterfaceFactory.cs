@@ -16,7 +16,7 @@ namespace RENSAREN.Client.UserInterface
 		/// Takes a factory delegate for the disconnect scene rather than a built scene, so that
 		/// scene need not exist until the factory calls it.
 		/// </summary>
-		IUserInterfaceScene CreateCombatUi(IScene scene, ICombatUserInterfaceData data, IReactiveTutorialSystem tutorialSystem, Func<IPlayerDisconnectScene> createPlayerDisconnectScene, IMissionUserInterfaceManager missionUserInterfaceManager, IUIContext uiContext);
+		IUserInterfaceScene CreateCombatUi(IScene scene, ICombatUserInterfaceData data, IReactiveTutorialSystem tutorialSystem, Func<IPlayerDisconnectScene> createPlayerDisconnectScene, Interfaces.UserInterface.IMissionUserInterfaceManager missionUserInterfaceManager, IUIContext uiContext);
 		IUserInterfaceScene CreateTutorialWindow(ITutorialDialogViewModel tutorial);
 		/// <summary>
 		/// The onClose callback receives an IDisposable, and timeToShow is a float delay paced by

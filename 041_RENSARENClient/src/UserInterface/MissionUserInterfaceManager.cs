@@ -30,9 +30,9 @@ using RENSAREN.ServerClientCommons.Metagameplay;
 
 namespace RENSAREN.Client.UserInterface
 {
-    public class MissionUserInterfaceManager : IMissionUserInterfaceManager
+    public class MissionUserInterfaceManager : Interfaces.UserInterface.IMissionUserInterfaceManager
     {
-        private readonly IUserInterfaceElementFactory mUiFactory;
+        private readonly Interfaces.UserInterface.IUserInterfaceElementFactory mUiFactory;
         private readonly UiConfiguration mUiConfig;
         private readonly ITutorialSystem mTutorialSystem;
         private readonly IReactiveTutorialSystem mReactiveTutorialSystem;
@@ -43,7 +43,7 @@ namespace RENSAREN.Client.UserInterface
         private bool mIsDisposing;
         private IPlayerStatusMessageScene mNotificationCenter;
 
-        public MissionUserInterfaceManager(IUserInterfaceElementFactory uiFactory,
+        public MissionUserInterfaceManager(Interfaces.UserInterface.IUserInterfaceElementFactory uiFactory,
             UiConfiguration uiConfig,
             ITutorialSystem tutorialSystem,
             IReactiveTutorialSystem reactiveTutorialSystem,

@@ -8,7 +8,7 @@ namespace RENSAREN.Client.UserInterface
     /// Raises OnToggleConsole when a tap gesture comes in. The sender and arguments of the tap are
     /// not passed on.
     /// </summary>
-    public class MobileConsoleInputMapping : IConsoleInputMapping
+    public class MobileConsoleInputMapping : Interfaces.UserInterface.IConsoleInputMapping
     {
         private readonly IInputController mInputController;
 

@@ -49,7 +49,7 @@ namespace RENSAREN.Client.UserInterface
     /// scene it creates draws under the same NGUI camera and reports errors through the same error
     /// view.
     /// </summary>
-    public class UserInterfaceElementFactory : IUserInterfaceElementFactory, IDynamicWindowController
+    public class UserInterfaceElementFactory : Interfaces.UserInterface.IUserInterfaceElementFactory, IDynamicWindowController
     {
         private readonly IRuntimePlatform mPlatform;
         private readonly IInputController mInputController;
@@ -117,7 +117,7 @@ namespace RENSAREN.Client.UserInterface
             IScene scene, 
             ICombatUserInterfaceData data, 
             IReactiveTutorialSystem tutorialSystem2,
-            IMissionUserInterfaceManager missionUserInterfaceManager)
+            Interfaces.UserInterface.IMissionUserInterfaceManager missionUserInterfaceManager)
         {
             return mCombatUiFactory.CreateCombatUi(
                 scene,
@@ -187,7 +187,7 @@ namespace RENSAREN.Client.UserInterface
             return mPlatform.CreateMousePositionTracker(mInputMapping, cameraController, gridCoordinateMapper);
         }
 
-        public IConsoleInputMapping CreateConsoleInputMapping()
+        public Interfaces.UserInterface.IConsoleInputMapping CreateConsoleInputMapping()
         {
             return mPlatform.CreateConsoleInputMapping(mInputController, mLogicRoot);
         }

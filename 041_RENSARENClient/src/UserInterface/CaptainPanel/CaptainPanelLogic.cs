@@ -11,6 +11,7 @@ using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 
 using UnityEngine;
+using RENSAREN.Client.Interfaces.UserInterface;
 
 namespace RENSAREN.Client.UserInterface.CaptainPanel
 {

@@ -75,7 +75,7 @@ namespace RENSAREN.Client.UserInterface.CombatUI
     private readonly ICameraController mMainCamera;
     private readonly ILogicRoot mLogicRoot;
     private readonly IMissionViewModel mMissionViewModel;
-    private readonly IMissionUserInterfaceManager mMissionUserInterfaceManager;
+    private readonly Interfaces.UserInterface.IMissionUserInterfaceManager mMissionUserInterfaceManager;
     private readonly BindingRepository mBindings = new BindingRepository();
 
     public IAnchorWrapper Anchor_Achievement0 { get; private set; }

@@ -10,7 +10,6 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTabPanel;
 using RENSAREN.Client.Interfaces.UserInterface.FactionTrophiesFramePanel;
-using RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElement;
 using RENSAREN.Client.Interfaces.UserInterface.Paging;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Animations;

@@ -6,7 +6,6 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 
-using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
 

@@ -25,6 +25,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using UnityEngine;
 using Logger = RENSAREN.Core.Compability.Logging.Logger;
+using RENSAREN.Client.Interfaces.UserInterface;
 
 namespace RENSAREN.Client.UserInterface.LeagueLauncherDialogPanel
 {

@@ -18,6 +18,7 @@ using RENSAREN.Client.UserInterface.LoadingImagePanel;
 using RENSAREN.Client.UserInterface.LeagueProgressionPanel;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Metagameplay;
+using RENSAREN.Client.UserInterface.MetaUiBorderPanel;
 
 namespace RENSAREN.Client.UserInterface.LoadingCombatScene
 {

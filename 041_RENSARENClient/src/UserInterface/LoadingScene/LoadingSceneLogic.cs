@@ -21,6 +21,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.UserInterface.MetaUiBorderPanel;
 
 namespace RENSAREN.Client.UserInterface.LoadingScene
 {

@@ -13,7 +13,6 @@ using RENSAREN.Client.UserInterface.MainMenuPanel;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using Dalvevio.Shop.Shared.DataTransferObjects;
-using Logger = RENSAREN.Core.Logging.Logger;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;

@@ -12,7 +12,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using UnityEngine;
-using Logger = RENSAREN.Core.Logging.Logger;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.UserInterface;
 using Dalvevio.Unity.Interfaces.LogicConnection;

@@ -9,6 +9,7 @@ using RENSAREN.Client.UserInterface.BlackScreenPanelL5;
 using RENSAREN.Client.UserInterface.PlayerDisconnectPanel;
 using System.Collections.Generic;
 using UnityEngine;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 
 namespace RENSAREN.Client.UserInterface.PlayerDisconnectScene
 {

@@ -125,7 +125,7 @@ namespace RENSAREN.Client.UserInterface.RewardPanel
             this.mAnimations.Initialize();
         }
 
-        public void SetData( ViewModels.MetaUI.ILevelUpSceneViewModel viewModel )
+        public void SetData( Interfaces.ViewModels.MetaUI.ILevelUpSceneViewModel viewModel )
         {
             // Binds once, so later changes to SoftCurrencyReward do not update the label. The
             // value is passed as the argument for the RewardWindow_SCGained localization key.

@@ -10,6 +10,7 @@ using RENSAREN.Client.UserInterface.TestComic_02;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 
 namespace RENSAREN.Client.UserInterface.TestComic_02_Scene
 {

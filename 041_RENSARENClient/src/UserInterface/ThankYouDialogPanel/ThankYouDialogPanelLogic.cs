@@ -7,6 +7,8 @@ using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogPanel;
 using RENSAREN.Client.UserInterface.Animations;
 using UnityEngine;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 
 namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
 {

@@ -8,6 +8,7 @@ using RENSAREN.Client.Interfaces.UserInterface.UnlockWindowScene;
 using RENSAREN.Core.Compability.Interfaces.Trigger;
 using System.Collections.Generic;
 using UnityEngine;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 
 
 namespace RENSAREN.Client.UserInterface.UnlockWindowScene 

@@ -4,6 +4,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {

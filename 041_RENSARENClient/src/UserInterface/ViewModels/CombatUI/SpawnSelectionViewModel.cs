@@ -8,6 +8,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface.Utilities;
 using RENSAREN.UnityCommons.Utilities;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {

@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {
@@ -37,7 +38,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             mEntityManager.OnEntityDespawned += OnEntityDespawned;
         }
 
-        private void OnEntityDespawned(object sender, VisualEntityDespawnedEventArgs e)
+        private void OnEntityDespawned(object sender, RENSAREN.Client.Visualization.VisualEntityDespawnedEventArgs e)
         {
             UpdateSlotContent();
         }

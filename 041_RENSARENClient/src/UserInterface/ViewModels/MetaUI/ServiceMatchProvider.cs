@@ -8,6 +8,7 @@ using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using MatchType = RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType;
 using IMatchmakingClient = Dalvevio.Matchmaking.Client.IMatchmakingClient;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 {

@@ -4,6 +4,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
 using Dalvevio.Unity.NGUI.DataBinding;
 using UnityEngine;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
+using AudioSettings = RENSAREN.Client.Settings.AudioSettings;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 {

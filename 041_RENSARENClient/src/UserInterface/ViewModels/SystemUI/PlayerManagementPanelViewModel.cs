@@ -9,6 +9,7 @@ using RENSAREN.Client.Mission;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Dalvevio.Core.Compatibility.Promises;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 {
@@ -111,6 +112,22 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
                 // Clamping to NumberOfPlayers sends assignments for a missing second player back
                 // to player 1 when only one player is present, e.g. Math.Min(2, 1) = 1.
                 MercAssignments.ElementAt(i).AssignToPlayer(Math.Min(newPlayerIds[i], mMultiplayerManager.NumberOfPlayers));
+            }
+        }
+
+        /// <summary>
+        /// Starts or stops the search for a second player. A match found joins the lobby, so the
+        /// player groups are synced again as they are when a lobby member changes.
+        /// </summary>
+        public void Matchmaking(bool enable)
+        {
+            if (enable)
+            {
+                mMultiplayerManager.StartMatchmaking().Then((IPromise<MatchmakingResult> result) => { SyncPlayerGroups(mMultiplayerManager.CurrentLobby); });
+            }
+            else
+            {
+                mMultiplayerManager.StopMatchmaking();
             }
         }
 
