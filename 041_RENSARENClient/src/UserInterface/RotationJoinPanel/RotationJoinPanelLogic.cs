@@ -135,6 +135,28 @@ namespace RENSAREN.Client.UserInterface.RotationJoinPanel
         {
         }
     
+        /// <summary>
+        /// Call once, before the panel is shown. The join button and the back input both close the
+        /// panel through onCloseCallback.
+        /// </summary>
+        public void SetData(RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IRotationJoinItemViewModel viewModel, System.Action onCloseCallback, RENSAREN.Client.Interfaces.UserInterface.IUIContext uiContext)
+        {
+            mAnimations = new RENSAREN.Client.UserInterface.Animations.AnimationRepository(uiContext.UpdateDispatcher);
+
+            mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.WelcomeTitle), Element.Text(Title));
+            mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.WelcomeDescription), Element.Text(JoinDescription));
+            mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.CharacterName), Element.Text(Name));
+            // Only one of the two applies; the other gets null and binds nothing.
+            ApplyShipBindings(viewModel.ContentViewModel as RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IShipContentViewModel);
+            ApplyCharacterBindings(viewModel.ContentViewModel as RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.ICharacterContentViewModel);
+            mBindings.Click(Button, onCloseCallback);
+            mHistoryEntry = uiContext.UserInputHistory.CreateEntry(onCloseCallback, () => true, "RotationJoin.Close");
+
+            SetupAnimations();
+            mBindings.Initialize();
+            mAnimations.Initialize();
+        }
+
         private void ApplyShipBindings(RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IShipContentViewModel shipContentViewModel)
         {
             // A null view model leaves the faction icon unbound. Faction itself is not checked, so

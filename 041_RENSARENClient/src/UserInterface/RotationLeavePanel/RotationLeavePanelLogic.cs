@@ -187,6 +187,33 @@ namespace RENSAREN.Client.UserInterface.RotationLeavePanel
     protected override void InitializeLogicClass()
     {}
 
+    /// <summary>
+    /// Call once, before the panel is shown: SetupAnimations reads the balance view models stored
+    /// here, and the IsOwned binding calls the close callback stored here. Dismissing, going back
+    /// and buying the content all close the dialog.
+    /// </summary>
+    public void SetData(IRotationLeaveItemViewModel viewModel, IObservableValue<IContentViewModel> content, Action onCloseCallback, IBalanceViewModels balanceViewModels, IUIContext uiContext)
+    {
+      mOnCloseCallback = onCloseCallback;
+      mBalanceViewModels = balanceViewModels;
+      mUiContext = uiContext;
+      mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
+
+      mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.DismissalTitle), Element.Text(Title));
+      mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.DismissalDescription), Element.Text(DismissalDescription));
+      mBindings.BindOnce(LocalizationManager.Instance.TranslateText(viewModel.ContentViewModel.Name), Element.Text(Name));
+      // Only one of the two applies; the other gets null and binds nothing.
+      ApplyShipBindings(viewModel.ContentViewModel as IShipContentViewModel);
+      ApplyCharacterBindings(viewModel.ContentViewModel as ICharacterContentViewModel);
+      mBindings.BindHierarchicalNotNull(content, OnPurchasableContentChanged);
+      mBindings.Click(DismissButton, onCloseCallback);
+      mHistoryEntry = uiContext.UserInputHistory.CreateEntry(onCloseCallback, () => true, "RotationLeave.Close");
+
+      SetupAnimations();
+      mBindings.Initialize();
+      mAnimations.Initialize();
+    }
+
     private void ApplyShipBindings(IShipContentViewModel shipContentViewModel)
     {
       // Null means the content is not a ship; the caller may try both ship and character bindings

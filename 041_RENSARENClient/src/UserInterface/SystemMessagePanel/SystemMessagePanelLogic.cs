@@ -62,6 +62,21 @@ namespace RENSAREN.Client.UserInterface.SystemMessagePanel
         #endregion
         #region Methods
 
+        /// <summary>
+        /// Must be called once before Dispose; it creates the animation repository. The panel shows
+        /// the help text's temporary message, the help message panel its permanent one.
+        /// </summary>
+        public void SetData(Dalvevio.Unity.NGUI.DataBinding.IObservableValue<bool> isVisible, IHelpTextViewModel helpText, Interfaces.UserInterface.IUIContext uiContext)
+        {
+            mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
+
+            // A null or empty temporary text hides the panel even when isVisible is true.
+            mBindings.MultiBind(isVisible, helpText.TemporaryText, Utilities.Panel.Visible(this), (visible, text) => visible && !string.IsNullOrEmpty(text));
+            mBindings.Bind(helpText.TemporaryText, Message.Text());
+            mBindings.Initialize();
+            mAnimations.Initialize();
+        }
+
         protected override void InitializeLogicClass()
         {
         }
