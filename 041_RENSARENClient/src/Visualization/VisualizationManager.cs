@@ -157,7 +157,7 @@ namespace RENSAREN.Client.Visualization
 		{
 			// The end-mission message goes out right away, when the event is received, not when
 			// its storyboard reaches the front of the queue.
-			Messaging.SendMessage(new EndMissionMessage());
+			Mission.MissionInstance.Messaging.SendMessage(new Mission.EndMissionMessage());
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => mStoryboardFactory.CreateEndMissionStoryboard(endMissionVisualizationEvent));
 			// Stops the queue once the end-mission storyboard has played, so items enqueued after
 			// this one are not reached while it stays stopped.
