@@ -70,13 +70,13 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA {
 
       mSelectedActivityGroups.Clear();
       switch (mRuntimeGuardAndPatrolPoint.ExecutionMode) {
-        case GuardAndPatrolPointActivityExecutionMode.Sequential:
+        case GuardAndPatrolPointActivityExecutionMode.SingleOrdered:
           if (allActivityGroups.Any()) {
             // Sequential always starts from the first group here, whatever the stored cursor is.
             mSelectedActivityGroups.Add(allActivityGroups.First());
           }
           break;
-        case GuardAndPatrolPointActivityExecutionMode.Random:
+        case GuardAndPatrolPointActivityExecutionMode.SingleRandom:
           // Shuffles the whole index list in place, so the stored order changes on every init, not
           // just the first pick.
           mRandomNumberGenerator.RandomizeList(ActivityGroupIndices);
@@ -84,12 +84,12 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA {
             mSelectedActivityGroups.Add(allActivityGroups[ActivityGroupIndices.First()]);
           }
           break;
-        case GuardAndPatrolPointActivityExecutionMode.RandomRound:
+        case GuardAndPatrolPointActivityExecutionMode.AllRandom:
           mRandomNumberGenerator.RandomizeList(ActivityGroupIndices);
           // RandomRound selects every group at once, in shuffled order.
           ActivityGroupIndices.Apply(idx => mSelectedActivityGroups.Add(allActivityGroups[idx]));
           break;
-        case GuardAndPatrolPointActivityExecutionMode.AllSequential:
+        case GuardAndPatrolPointActivityExecutionMode.AllOrdered:
           // AllSequential selects every group in definition order and ignores the index list.
           mSelectedActivityGroups.AddRange(allActivityGroups);
           break;
@@ -115,7 +115,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA {
       }
 
       switch (mRuntimeGuardAndPatrolPoint.ExecutionMode) {
-        case GuardAndPatrolPointActivityExecutionMode.Sequential:
+        case GuardAndPatrolPointActivityExecutionMode.SingleOrdered:
           if (ActivityGroupIndices.Count > 0) {
             // Advances the cursor and wraps, so with three groups it goes 0, 1, 2, 0. The Count
             // check avoids a modulo by zero.
@@ -126,14 +126,14 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA {
           // follows its shuffled order.
           mSelectedActivityGroups.Add(allActivityGroups[ActivityGroupIndices[mActivityIndexListIndex]]);
           break;
-        case GuardAndPatrolPointActivityExecutionMode.Random:
+        case GuardAndPatrolPointActivityExecutionMode.SingleRandom:
           // Reshuffles only when the cursor has run past the list; the cursor then still advances
           // and wraps in the Sequential case.
           if (mActivityIndexListIndex >= ActivityGroupIndices.Count) {
             mRandomNumberGenerator.RandomizeList(ActivityGroupIndices);
           }
-          goto case GuardAndPatrolPointActivityExecutionMode.Sequential;
-        case GuardAndPatrolPointActivityExecutionMode.RandomRound:
+          goto case GuardAndPatrolPointActivityExecutionMode.SingleOrdered;
+        case GuardAndPatrolPointActivityExecutionMode.AllRandom:
           mSelectedActivityGroups.Clear();
           // Each round gets a fresh order of all groups.
           mRandomNumberGenerator.RandomizeList(ActivityGroupIndices);

@@ -94,7 +94,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
                 var turnOrderNumber = (int) mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[524291].Value;
                 IAITeam aiTeam = TeamRepository[mCurrentTeam];
                 using (new VisualizationUnitPublisher(mGameworldInstance))
-                    aiTeam.Update(turnOrderNumber, isCurrentTeam:true);
+                    aiTeam.Update(turnOrderNumber, isPreTurnUpdate:true);
             }
         }
 

@@ -59,10 +59,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 
                 switch (mRuntimeGuardAndPatrolPoint.ExecutionCountMode)
                 {
-                    case GuardAndPatrolPointExecutionCountMode.PatrolRoute:
+                    case GuardAndPatrolPointExecutionCountMode.Repeated:
                         break;
 
-                    case GuardAndPatrolPointExecutionCountMode.PatrolRouteSequentiallyResetting:
+                    case GuardAndPatrolPointExecutionCountMode.Once:
                         mRuntimeData.ExecutionCount = mActivityExecutionCount;
                         break;
 
@@ -94,11 +94,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 
                 switch (mRuntimeGuardAndPatrolPoint.ExecutionCountMode)
                 {
-                    case GuardAndPatrolPointExecutionCountMode.PatrolRoute:
+                    case GuardAndPatrolPointExecutionCountMode.Repeated:
                         mActivityExecutionCount = 0;
                         break;
 
-                    case GuardAndPatrolPointExecutionCountMode.PatrolRouteSequentiallyResetting:
+                    case GuardAndPatrolPointExecutionCountMode.Once:
                         mActivityExecutionCount = mRuntimeData.ExecutionCount;
                         if (ActivityGroupIndices.Count > 0)
                             mActivityIndexListIndex = (mActivityExecutionCount - 1) % ActivityGroupIndices.Count;

@@ -13,6 +13,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using TriggerActivity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Math;
@@ -295,28 +296,28 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 		private void SubscribeToEvents()
 		{
 			// InformationReactions:
-			SubscribeTo(AIAgentRuntimeDataHint.NoiseEmitted, ReactToNoise);
-			SubscribeTo(AIAgentRuntimeDataHint.SmokeEmitted, ReactToSmoke);
-			SubscribeTo(AIAgentRuntimeDataHint.FenceKilled, ReactToCutFence);
-			SubscribeTo(AIAgentRuntimeDataHint.CorpseSpotted, ReactToCorpseSpotted);
-			SubscribeTo(AIAgentRuntimeDataHint.ComnQuiet, ReactToSnitchedTo);
-			SubscribeTo(AIAgentRuntimeDataHint.CombatSpotted, ReactToDamageTaken);
-			SubscribeTo(AIAgentRuntimeDataHint.Spirited, ReactToBliss);
-			SubscribeTo(AIAgentRuntimeDataHint.ExplosionSpotted, ReactToExplosion);
-			SubscribeTo(AIAgentRuntimeDataHint.SensorEnemy, ReactToEnemySpotted);
+			SubscribeTo(AIAgentRuntimeDataHint.GLOBAL_NOISE, ReactToNoise);
+			SubscribeTo(AIAgentRuntimeDataHint.SMOKE, ReactToSmoke);
+			SubscribeTo(AIAgentRuntimeDataHint.CUTFENCE, ReactToCutFence);
+			SubscribeTo(AIAgentRuntimeDataHint.CORPSE_SPOTTED, ReactToCorpseSpotted);
+			SubscribeTo(AIAgentRuntimeDataHint.SNITCHED_TO, ReactToSnitchedTo);
+			SubscribeTo(AIAgentRuntimeDataHint.DAMAGE_TAKEN, ReactToDamageTaken);
+			SubscribeTo(AIAgentRuntimeDataHint.BLISS, ReactToBliss);
+			SubscribeTo(AIAgentRuntimeDataHint.EXPLOSION, ReactToExplosion);
+			SubscribeTo(AIAgentRuntimeDataHint.ENEMY_SPOTTED, ReactToEnemySpotted);
 
 			SubscribeTo(SetTeamToSuspiciousState,
-						AIAgentRuntimeDataHint.NoiseEmitted,
-						AIAgentRuntimeDataHint.FenceKilled);
+						AIAgentRuntimeDataHint.GLOBAL_NOISE,
+						AIAgentRuntimeDataHint.CUTFENCE);
 
 			SubscribeTo(SetTeamToAlarmedState,
-						AIAgentRuntimeDataHint.CorpseSpotted,
-						AIAgentRuntimeDataHint.ComnQuiet,
-						AIAgentRuntimeDataHint.CombatSpotted,
-						AIAgentRuntimeDataHint.Spirited,
-						AIAgentRuntimeDataHint.ExplosionSpotted,
-						AIAgentRuntimeDataHint.SensorEnemy,
-						AIAgentRuntimeDataHint.SmokeEmitted);
+						AIAgentRuntimeDataHint.CORPSE_SPOTTED,
+						AIAgentRuntimeDataHint.SNITCHED_TO,
+						AIAgentRuntimeDataHint.DAMAGE_TAKEN,
+						AIAgentRuntimeDataHint.BLISS,
+						AIAgentRuntimeDataHint.EXPLOSION,
+						AIAgentRuntimeDataHint.ENEMY_SPOTTED,
+						AIAgentRuntimeDataHint.SMOKE);
 		}
 
 		#region ReactionBarks

@@ -150,7 +150,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             // are only given if the squad is still relaxed, so an existing command is kept.
             this.SetAgentToState(aiAgent, AITeam.AwarenessStateMinumum);
 
-            if (aiAgent.AISquad.CurrentCommand.CommandType == AISquadCommandType.Relaxed)
+            if (aiAgent.AISquad.CurrentCommand.CommandType == AISquadCommandType.Null)
             {
                 if (this.mAlarm)
                     this.DefaultRespawnBehaviour(aiAgent);

@@ -27,7 +27,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 
             SetAgentToState(aiAgent, AI_STATE_AWARE);//alarmed
 
-            if (aiAgent.AISquad.CurrentCommand.CommandType == AISquadCommandType.Relaxed)//they will respawn in relaxed att, so only react if nothing should go on at all
+            if (aiAgent.AISquad.CurrentCommand.CommandType == AISquadCommandType.Null)//they will respawn in relaxed att, so only react if nothing should go on at all
             {
                 DefaultRespawnBehaviour(aiAgent);
             }

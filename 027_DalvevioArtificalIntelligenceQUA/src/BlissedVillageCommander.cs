@@ -150,7 +150,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 			// Dialogue is skipped when the physical commander is dead, and nobody else speaks the
 			// line.
 			if(IsPhysicalCommanderAlive()) {
-				TriggerDialogActivity(GetPhysicalCommander(), dialogId);
+				this.TriggerDialogActivity(GetPhysicalCommander(), dialogId);
 			}
 		}
 

@@ -116,7 +116,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 
 		private void CalledReinforcements() {
 			if(TrackedEntities[mElliot].IsAlive) {
-				TriggerDialogActivity(mElliot.Entity, DIALOG_ELLIOTCOMMENTSCALLREINFORCEMENTS);
+				this.TriggerDialogActivity(mElliot.Entity, DIALOG_ELLIOTCOMMENTSCALLREINFORCEMENTS);
 			}
 		}
 
@@ -161,11 +161,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 			DefaultDefendArea = aOIChapelWrap;
 
 			if(IsPhysicalCommanderAlive()) {
-				TriggerDialogActivity(GetPhysicalCommander(), DIALOG_TRIGGERRESPAWN);
+				this.TriggerDialogActivity(GetPhysicalCommander(), DIALOG_TRIGGERRESPAWN);
 			}
 			else {
 				// Elliot speaks the alternative line when the physical commander is dead.
-				TriggerDialogActivity(mElliot.Entity, DIALOG_TRIGGERRESPAWN_ALTERNATIVE);
+				this.TriggerDialogActivity(mElliot.Entity, DIALOG_TRIGGERRESPAWN_ALTERNATIVE);
 			}
 		}
 

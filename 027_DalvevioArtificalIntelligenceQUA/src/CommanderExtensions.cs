@@ -94,6 +94,22 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
         }
 
         /// <summary>
+        /// Every squad, the default ones included, whose SquadID is squadId.
+        /// </summary>
+        public static IEnumerable<AISquad> GetSquadsByID(this IAITeam self, string squadId)
+        {
+            return self.GetSquads(true).Where(s => s.SquadID == squadId).ToList();
+        }
+
+        /// <summary>
+        /// The first squad whose SquadID is squadId, or null.
+        /// </summary>
+        public static AISquad GetSquadByID(this IAITeam self, string squadId)
+        {
+            return self.GetSquadsByID(squadId).FirstOrDefault();
+        }
+
+        /// <summary>
         /// Keeps only squads that currently have at least one member.
         /// </summary>
         public static IEnumerable<AISquad> GetSquadsWithMembers(this IAITeam self, bool includeDefaults = true)

@@ -34,7 +34,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 				.SelectMany(e => e)
 				.Select(a => a).FirstOrDefault();
 			if(enemyAgent != null) {
-				TriggerDialogActivity(enemyAgent.Entity, "[level]/MercGenerics/Awareness/DetectEnemy");
+				this.TriggerDialogActivity(enemyAgent.Entity, "[level]/MercGenerics/Awareness/DetectEnemy");
 			}
 
 			// Alarms the team even when no agent was found, in which case null is passed.
@@ -52,7 +52,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 				.Select(a => a.Entity).ToArray();
 				// The environment entity performs the despawn, because every squad member is being
 				// removed.
-				DespawnEntityActivity(GameworldInstance.EnvironmentEntity, entities);
+				this.DespawnEntityActivity(GameworldInstance.EnvironmentEntity, entities);
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 			// Only squads without a command, or whose command is complete or still pending, get a
 			// new one. The list is materialized first because SetCommand changes CurrentCommand,
 			// which the filter reads.
-			foreach (var squad in this.AITeam.GetSquads(false).Where(a => a.CurrentCommand == null || a.CurrentCommand.CommandStatus == AISquadCommandStatus.Complete || a.CurrentCommand.CommandStatus == AISquadCommandStatus.Pending).ToList())
+			foreach (var squad in this.AITeam.GetSquads(false).Where(a => a.CurrentCommand == null || a.CurrentCommand.CommandStatus == AISquadCommandStatus.Executing || a.CurrentCommand.CommandStatus == AISquadCommandStatus.Idle).ToList())
 			{
 				// A squad that already had an area moves on to a random connected area other than
 				// its current one; otherwise any area is picked at random. If an area's only

@@ -43,7 +43,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
             
             // Each cell beyond the minimum adds 0.5, clamped to ±1. With MinimumDistance 4,
             // distance 6 scores 1, distance 3 scores -0.5, and distance 0 scores -1.
-            return ((MinimumDistance - nearestDistance) * -0.5f).Clamp(-1f, 1f);
+            return MathExtensions.Clamp((MinimumDistance - nearestDistance) * -0.5f, -1f, 1f);
         }
     }
 }

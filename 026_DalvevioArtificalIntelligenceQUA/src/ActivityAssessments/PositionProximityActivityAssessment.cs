@@ -90,7 +90,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 
 		    // The malus is clamped to 0..1, so it can only scale the score down, never flip its
 		    // sign.
-		    float rangeMalus = 1f - (isInWalkRange ? InWalkRangeMalus : InSprintRangeMalus).Clamp(0f, 1f);
+		    float rangeMalus = 1f - MathExtensions.Clamp(isInWalkRange ? InWalkRangeMalus : InSprintRangeMalus, 0f, 1f);
 
             return Math.Min(1, Math.Max(0, (distanceDelta / range) * rangeMalus));
 		}

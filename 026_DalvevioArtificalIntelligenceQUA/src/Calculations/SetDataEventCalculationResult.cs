@@ -32,7 +32,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Calculations
                 component.AddRuntimeDataEvent(Type.WithHint(Hint));
             }
 
-            return ControlFlowResult.SUCCESS;
+            return ControlFlowResult.Continue;
         }
     }
 }

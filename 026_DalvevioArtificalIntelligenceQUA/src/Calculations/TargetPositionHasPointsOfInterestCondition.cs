@@ -70,7 +70,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Calculations
             // The point is treated as ground level, so sight is tested to its floor height.
             Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.LosEntity losTarget = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.LosEntity(poiPosition, Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.EntityHeight.Zero);
             
-            Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.LosResult evaluation = losEvaluator.Evaluate(losEntity, losTarget, relativeTargeting, Range, 0);
+            Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.ILineOfSightResult evaluation = losEvaluator.Evaluate(losEntity, losTarget, relativeTargeting, Range, 0);
             
             return evaluation.IsSatisfied;
         }

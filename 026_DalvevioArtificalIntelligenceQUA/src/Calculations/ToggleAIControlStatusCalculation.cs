@@ -29,4 +29,22 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Calculations
             return new ChangeAIControlStatusCalculationResult(entity, !component.IsAIControlled);
         }
     }
+    /// <summary>
+    /// Sets the unit's control flag to the value worked out by the calculation.
+    /// </summary>
+    public class ChangeAIControlStatusCalculationResult : ACalculationResult
+    {
+        private readonly bool mIsAIControlled;
+
+        public ChangeAIControlStatusCalculationResult(Entity target, bool isAIControlled) : base(target)
+        {
+            mIsAIControlled = isAIControlled;
+        }
+
+        public override LogicStateResult ApplyLogicStateChanges(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
+        {
+            Target.GetComponent<ControlComponent>().IsAIControlled = mIsAIControlled;
+            return LogicStateResult.Continue;
+        }
+    }
 }

@@ -27,11 +27,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Components
         }
 
         /// <summary>
-        /// Events whose type is F_EVENT_NOT_FOUND are dropped, so the log never holds them.
+        /// Events whose type is EMPTY are dropped, so the log never holds them.
         /// </summary>
         public void AddRuntimeDataEvent(AIAgentRuntimeDataEvent dataEvent)
         {
-            if (dataEvent.EventType != AIAgentRuntimeDataEventType.F_EVENT_NOT_FOUND)
+            if (dataEvent.EventType != AIAgentRuntimeDataEventType.EMPTY)
             {
                 RuntimeEvents.Add(dataEvent);
             }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

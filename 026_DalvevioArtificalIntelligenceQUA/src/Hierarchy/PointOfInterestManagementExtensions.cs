@@ -4,6 +4,7 @@ using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using RENSAREN.Core.Compatibility.Math;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 {
@@ -36,6 +37,27 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 			{
 				throw;
 			}
+		}
+
+		/// <summary>
+		/// Keeps one last known position per entity: an existing one is moved to the new position,
+		/// type, time and reporters, otherwise a new LastKnownPosition point is added.
+		/// </summary>
+		public static PointOfInterest SetLastKnownPositionFor(this IPointOfInterestManagement self, Entity entity, IntVector2D position, LastKnownPositionType type, int timeStamp, params Entity[] reporters)
+		{
+			var lastKnownPosition = self.GetLastKnownPositionFor(entity);
+			if (lastKnownPosition == null)
+			{
+				return self.AddPointOfInterest(reporters, position, PointOfInterestType.LastKnownPosition, timeStamp,
+					new LastKnownPositionData { Entity = entity, Position = position, Type = type }, entity, self.GamewoldStatusValues);
+			}
+			var data = lastKnownPosition.GetData<LastKnownPositionData>();
+			data.Position = position;
+			data.Type = type;
+			lastKnownPosition.Position = position;
+			lastKnownPosition.LastUpdatedTimestamp = timeStamp;
+			lastKnownPosition.Reporters = reporters.ToList();
+			return lastKnownPosition;
 		}
 
 		public static void SetLastKnownPositionFor(this IPointOfInterestManagement self, Entity entity, IAIAgent reporter, int timeStamp)

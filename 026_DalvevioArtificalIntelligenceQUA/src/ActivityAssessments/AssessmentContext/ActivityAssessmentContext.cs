@@ -106,7 +106,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.AssessmentC
             float cthPenalty = mGameworldInstance.CoverSystem.DetermineCover(attackerPosition, target).CTHPenalty;
             // Clamped so that a large cover or distance penalty yields 0 rather than a negative
             // chance.
-            return (accuracy - cthPenalty - distanceModifier).Clamp(0, 1);
+            return MathExtensions.Clamp(accuracy - cthPenalty - distanceModifier, 0f, 1f);
         }
 
         protected static bool IsMeleeSituationAndOutOfRange(int range, float distance)

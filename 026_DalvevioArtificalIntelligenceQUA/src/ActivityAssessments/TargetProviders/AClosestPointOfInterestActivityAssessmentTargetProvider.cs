@@ -119,7 +119,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.TargetProvi
                 LosEntity losEntity = new LosEntity(freeAdjacentPosition, EntityHeight.FromEntityRoot(agent));
                 LosEntity pointOfInterestEntity = new LosEntity(closestPointOfInterest.Position, EntityHeight.Zero);
 
-                ILosQueryResult losResult = lineOfSight.Evaluate(losEntity, pointOfInterestEntity,
+                ILineOfSightResult losResult = lineOfSight.Evaluate(losEntity, pointOfInterestEntity,
                     freeAdjacentPosition.Towards(closestPointOfInterest.Position), int.MaxValue, 0);
                 if (losResult.IsSatisfied)
                 {

@@ -23,6 +23,14 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
         }
 
         /// <summary>
+        /// A condition met when the value equals -1.
+        /// </summary>
+        public static AnAIAgentStateValueCondition IsMinusOne(this AIAgentStateValueDefinition definition)
+        {
+            return new AIAgentStateValueEqualTo(definition, -1f);
+        }
+
+        /// <summary>
         /// An effect that replaces the value, the same as definition | value.
         /// </summary>
         public static AIAgentStateValueEffect SetTo(this AIAgentStateValueDefinition definition, float value)

@@ -27,6 +27,15 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
         /// </summary>
         public string Hint { get; set; } = "";
 
+        /// <summary>
+        /// Sets Hint and returns this condition, so it can be written inline.
+        /// </summary>
+        public AnAIAgentStateValueCondition AddHint(string hint)
+        {
+            Hint = hint;
+            return this;
+        }
+
         protected AnAIAgentStateValueCondition(AIAgentStateValueDefinition aiAgentStateValueDefinition)
             : this(aiAgentStateValueDefinition, 0f)
         { }

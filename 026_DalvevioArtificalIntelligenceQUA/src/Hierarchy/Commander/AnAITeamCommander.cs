@@ -14,6 +14,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Components;
+using RENSAREN.Core.Compatibility.Math;
 using UnityEngine;
 using static Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags.Tags;
 
@@ -268,6 +269,100 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
         public AreaOfInterestWrapper GetAreaOfInterest(string id)
         {
             return GetAreaById(id);
+        }
+
+        /// <summary>
+        /// The area the squad's members stand closest to on average (see
+        /// GetSquadDistanceToAreaOfInterest), or null without areas or members.
+        /// </summary>
+        public AreaOfInterestWrapper GetClosestAreaOfInterest(AISquad aiSquad)
+        {
+            var entities = aiSquad.Select(a => a.Entity).ToList();
+            if (entities.Count == 0)
+            {
+                return null;
+            }
+            return AreasOfInterest.OrderBy(a => a.GetSquadDistanceToAreaOfInterest(entities)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The area whose center of gravity lies closest to the squad's center of gravity.
+        /// </summary>
+        public AreaOfInterestWrapper GetClosestAreaOfInterestByCoG(AISquad aiSquad)
+        {
+            return AreasOfInterest.OrderBy(a => aiSquad.DistanceFromSquadCoG(a.CenterOfGravity)).FirstOrDefault();
+        }
+
+        public AreaOfInterestWrapper GetClosestAreaOfInterest(IAIAgent aiAgent)
+        {
+            return aiAgent == null ? null : GetClosestAreaOfInterest(aiAgent.Entity);
+        }
+
+        /// <summary>
+        /// The area with the cell nearest to the entity's grid position, or null.
+        /// </summary>
+        public AreaOfInterestWrapper GetClosestAreaOfInterest(Entity entity)
+        {
+            return GetClosestAreaOfInterest(entity.GetAgentGridPosition());
+        }
+
+        public AreaOfInterestWrapper GetClosestAreaOfInterest(IntVector2D position)
+        {
+            return AreasOfInterest.OrderBy(a => a.DistanceToClosestPointInArea(position)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The area closest to where the snapshot's entity was last known to be; null without a
+        /// snapshot or a last known position.
+        /// </summary>
+        public AreaOfInterestWrapper GetClosestAreaOfInterestForLastKnownPosition(IAgentSnapshot agentSnapshot)
+        {
+            PointOfInterest lastKnownPosition;
+            if (agentSnapshot == null || !agentSnapshot.TryGetLastKnownPosition(out lastKnownPosition))
+            {
+                return null;
+            }
+            return GetClosestAreaOfInterest(lastKnownPosition.Position);
+        }
+
+        /// <summary>
+        /// The first area that holds the agent's cell, or null when it stands outside all of them.
+        /// </summary>
+        public AreaOfInterestWrapper GetContainingAreaOfInterest(IAIAgent aiAgent)
+        {
+            return aiAgent == null ? null : AreasOfInterest.FirstOrDefault(a => a.IsInArea(aiAgent));
+        }
+
+        public AreaOfInterestWrapper GetAreaOfInterestWithTag(Tag tag)
+        {
+            return AreasOfInterest.FirstOrDefault(a => a.AreaTags.Contains(tag));
+        }
+
+        /// <summary>
+        /// Searches the guard points carrying the tag in every area for the one closest to the
+        /// position within maxDistance.
+        /// </summary>
+        public GuardPointWrapper GetFromAllAoIClosestGuardPointWithTag(IntVector2D position, Tag tag, float maxDistance, bool mustBeFree)
+        {
+            return AreasOfInterest.SelectMany(a => a.GetGuardPointsWithTags(tag)).ToList()
+                                  .GetClosestGuardPoint(position, maxDistance, mustBeFree);
+        }
+
+        /// <summary>
+        /// Like GetFromAllAoIClosestGuardPointWithTag for patrol routes; with mustBeFree only routes
+        /// without assigned agents count.
+        /// </summary>
+        public PatrolRouteWrapper GetFromAllAoIClosestPatrolRouteWithTag(IntVector2D position, Tag tag, float maxDistance, bool mustBeFree)
+        {
+            var nearest = AreasOfInterest.SelectMany(a => a.GetPatrolRoutesWithTags(tag))
+                                         .Where(a => !mustBeFree || a.AssignedAIEntities.Count == 0)
+                                         .OrderBy(a => a.GetDistanceToClosestPatrolPoint(position))
+                                         .FirstOrDefault();
+            if (nearest == null || nearest.GetDistanceToClosestPatrolPoint(position) > maxDistance)
+            {
+                return null;
+            }
+            return nearest;
         }
 
         protected AreaOfInterestWrapper GetAreaById(string ID)

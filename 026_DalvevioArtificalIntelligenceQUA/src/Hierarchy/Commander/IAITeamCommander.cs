@@ -19,6 +19,12 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
         AreaOfInterestWrapper GetAreaOfInterest(string id);
 
         /// <summary>
+        /// The area the squad stands closest to, or by the squad's center of gravity.
+        /// </summary>
+        AreaOfInterestWrapper GetClosestAreaOfInterest(AISquad aiSquad);
+        AreaOfInterestWrapper GetClosestAreaOfInterestByCoG(AISquad aiSquad);
+
+        /// <summary>
         /// Called when the commander assumes command.
         /// </summary>
         void OnCommandAssumed();

@@ -124,5 +124,34 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning
         public static List<PatrolRouteWrapper> GetPatrolRoutesWithAnyTag(this AreaOfInterestWrapper self, params Tag[] tags) {
             return self.PatrolRoutes.GetAllWithAnyTag(tags);
         }
+    
+        public static List<GuardPointWrapper> GetAllWithTags(this List<GuardPointWrapper> self, params Tag[] tags) {
+            return self.Where(a => tags.All(tag => a.GuardPointTags.Contains(tag))).ToList();
+        }
+
+        public static List<GuardPointWrapper> GetAllWithAnyTag(this List<GuardPointWrapper> self, params Tag[] tags) {
+            return self.Where(a => tags.Any(tag => a.GuardPointTags.Contains(tag))).ToList();
+        }
+
+        public static List<PatrolRouteWrapper> GetAllWithTags(this List<PatrolRouteWrapper> self, params Tag[] tags) {
+            return self.Where(a => tags.All(tag => a.PatrolRouteTags.Contains(tag))).ToList();
+        }
+
+        public static List<PatrolRouteWrapper> GetAllWithAnyTag(this List<PatrolRouteWrapper> self, params Tag[] tags) {
+            return self.Where(a => tags.Any(tag => a.PatrolRouteTags.Contains(tag))).ToList();
+        }
+
+        /// <summary>
+        /// The nearest guard point (free ones only when mustBeFree), or null when there is none or
+        /// it lies farther than maxDistance.
+        /// </summary>
+        public static GuardPointWrapper GetClosestGuardPoint(this List<GuardPointWrapper> self, IntVector2D gridPosition, float maxDistance, bool mustBeFree = true) {
+            var nearest = self.Where(a => !mustBeFree || a.Free)
+                              .OrderBy(a => a.GridPosition.DistanceToSquared(gridPosition))
+                              .FirstOrDefault();
+            if (nearest == null || nearest.GridPosition.DistanceToSquared(gridPosition) > maxDistance * maxDistance)
+                return null;
+            return nearest;
+        }
     }
 }

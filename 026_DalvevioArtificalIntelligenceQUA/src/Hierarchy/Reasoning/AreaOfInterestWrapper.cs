@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
@@ -94,6 +95,25 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning
             if (dist > maxDistance)
                 nearestPatrolRoute = null;
             return nearestPatrolRoute;
+        }
+
+        /// <summary>
+        /// True when every member stands in the area; an empty squad counts as inside.
+        /// </summary>
+        public bool AreInArea(IEnumerable<IAIAgent> aiAgents) {
+            return aiAgents.All(a => this.IsInArea(a));
+        }
+
+        public bool AreInArea(List<Entity> entities) {
+            return entities.All(a => this.IsInArea(a));
+        }
+
+        public int MembersInArea(IEnumerable<IAIAgent> aiAgents) {
+            return aiAgents.Count(a => this.IsInArea(a));
+        }
+
+        public int MembersInArea(List<Entity> entities) {
+            return entities.Count(a => this.IsInArea(a));
         }
 
         public override string ToString() {

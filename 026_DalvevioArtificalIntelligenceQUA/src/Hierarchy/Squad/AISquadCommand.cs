@@ -237,7 +237,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
 		/// With keepIfCurrentAoI, patrol and guard assignments belonging to this command's area
 		/// stay, and all others are released. With no area, everything is kept.
 		/// </summary>
-		protected void ClearGuardAndPatrolAssignments(IAIAgent agent, bool keepIfCurrentAoI)
+		protected void ClearGuardAndPatrolAssignments(IAIAgent agent, bool keepIfCurrentAoI = false)
 		{
 			var patrolRoute = agent.PatrolRoute;
 			if (patrolRoute != null)

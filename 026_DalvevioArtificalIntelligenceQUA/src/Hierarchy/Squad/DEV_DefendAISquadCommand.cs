@@ -29,7 +29,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
             // by agents outside this squad.
             foreach (var agent in aiSquad)
             {
-                ClearGuardAndPatrolAssignments(agent, forceClear : true);
+                ClearGuardAndPatrolAssignments(agent, keepIfCurrentAoI : false);
             }
 
             // The minimum count is read for the Guard tag only, and only Guard-tagged posts are

@@ -9,7 +9,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
     public class AIMetaAgentGuardBehaviorComponent : IAIMetaAgentBehaviorComponent
     {
         [IncludeInSavegame]
-        public string PredefinedRouteID { get; set; }
+        public int PredefinedRouteID { get; set; }
 
         [IncludeInSavegame]
         public string NextGraphNodeWayPointID { get; set; }

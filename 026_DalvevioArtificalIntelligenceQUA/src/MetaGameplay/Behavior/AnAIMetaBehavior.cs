@@ -1,4 +1,5 @@
 using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
@@ -142,7 +143,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
             if (!otherEntity.TryGetComponent(out factionMemberComponent))
                 return false;
 
-            return factionMemberComponent.Faction.GetRelationshipTo(ownFactionMemberComponent.Faction) == FactionRelationship.Hostile;
+            return factionMemberComponent.Faction.GetRelationshipTo(ownFactionMemberComponent.Faction) == FactionRelationship.Enemy;
         }
 
         private bool NextNodeFreeForMovement(Entity entity, IGraphNode graphNode)
