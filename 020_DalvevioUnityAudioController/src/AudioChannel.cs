@@ -18,7 +18,8 @@ namespace Dalvevio.Unity.AudioController
             Effects,
             Commentator,
             UserInterface,
-            Ambience
+            Ambience,
+            AdaptiveSound
         }
 
         public static readonly List<ChannelType> ChannelTypes;

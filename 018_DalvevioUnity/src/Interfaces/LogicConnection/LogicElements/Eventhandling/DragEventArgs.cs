@@ -7,6 +7,13 @@ namespace Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling
     /// </summary>
     public class DragEventArgs : EventArgs
     {
+        /// <summary>
+        /// The deltas a snap request carries: a step to the right turns clockwise, one to the left
+        /// counter-clockwise (a zero delta asks for the nearest angle).
+        /// </summary>
+        public static readonly Vector2D Clockwise = Vector2D.Right;
+        public static readonly Vector2D CounterClockwise = Vector2D.Left;
+
         public Vector2D Delta { get; private set; }
         public float DeltaTime { get; private set; }
 
