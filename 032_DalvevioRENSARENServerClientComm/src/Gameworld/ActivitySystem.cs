@@ -113,7 +113,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             int activityId,
             ITriggerActivityContext activityTriggerContext,
             Entity source,
-            Entity[] targets)
+            params Entity[] targets)
         {
             if (!IsValidActivityId(activityId))
             {

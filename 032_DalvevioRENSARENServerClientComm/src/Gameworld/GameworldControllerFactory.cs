@@ -39,7 +39,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             SetHumanPlayersStatusValue(metaSystemsContext.StatusValueSystem, matchConfiguration, environmentEntity);
 
             // Register entities and create the current active gameworld
-            IGameworldFactory gameworldFactory = gameworldFactoryManager.CreateFactory(levelData, staticData);
+            IGameworldInstanceFactory gameworldFactory = gameworldFactoryManager.CreateFactory(levelData, staticData);
             GameworldInstance gameworldInstance = gameworldFactory.CreateGameworldInstance(
                 metaSystemsContext, levelData, 
                 randomNumberGenerator, entityFactory, 

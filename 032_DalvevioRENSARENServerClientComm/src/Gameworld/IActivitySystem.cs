@@ -17,7 +17,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
 	public interface IActivitySystem
 	{
         ActivityEvaluationResult RunActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity sourceEntity, IntVector2D targetPosition, Entity target = null, Entity executingEntity = null, int targetAreaId = 0);
-		void RunTriggerActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity source, Entity[] targets);
+		void RunTriggerActivity(int activityId, ITriggerActivityContext activityTriggerContext, Entity source, params Entity[] targets);
         void RunTriggerActivities(IEnumerable<ActivityRef> activities, Entity source, params Entity[] targets);
         IVisualizationItem RunTriggerActivityGroups(TriggerActivityGroupDefinition[] activityGroupDefinition, Entity source, Entity executingEntity, int targetAreaId = 0);
         IVisualizationItem RunTriggerActivityClientSide(int activityId, ITriggerActivityContext activityTriggerContext, Entity source, Entity executingEntity, Entity[] targets);

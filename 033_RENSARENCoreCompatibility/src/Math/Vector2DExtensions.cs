@@ -11,6 +11,15 @@ namespace RENSAREN.Core.Compatibility.Math
       return new IntVector2D((int) (vector2D.X + (vector2D.X >= 0.0f ? 0.5f : -0.5f)), (int) (vector2D.Y + (vector2D.Y >= 0.0f ? 0.5f : -0.5f)));
     }
 
+    /// <summary>
+    /// The line through the position whose normal is the direction: points the direction
+    /// points to lie at a positive distance from it.
+    /// </summary>
+    public static Ray CalculateRayInDirection(this Vector2D position, Vector2D direction)
+    {
+      return new Ray(position, direction);
+    }
+
     public static Vector2D Left(this Vector2D vector2D)
     {
       return new Vector2D(-vector2D.Y, vector2D.X);

@@ -30,7 +30,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation
                 return;
             }
 
-            int ammo = (int)source.GetStatusValueOrDefault(StatusValueIdentifier.Ammo, 0);
+            int ammo = (int)source.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Ammo, 0);
             int requiredAmmoForTargets = BulletsPerTarget * activityParameters.TargetWorkspaces.AvailableTargets;
             if (ammo < requiredAmmoForTargets)
             {

@@ -6,6 +6,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Math;
 
@@ -57,13 +58,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                 foreach (var ammoStack in ammoStacks)
                 {
                     IStatusValueSystem statusValueSystem = gameworldInstance.MetaSystemsContext.StatusValueSystem;
-                    StatusValue ammoValue = ammoStack.GetComponent<StatusValueContainer>().GetById(StatusValueDefinitions.Ammo);
+                    StatusValue ammoValue = ammoStack.GetComponent<StatusValueContainer>().GetById(GameLogicIDs.ItemStatusValues.Ammo);
                     // The room left in the weapon, read before this stack is applied.
                     int ammoToReload = AmmoToReload(mExecutingEntity);
                     //first reload
-                    statusValueSystem.ApplyDelta(mExecutingEntity, StatusValueDefinitions.AmmoReloadable, ammoValue.Value);
+                    statusValueSystem.ApplyDelta(mExecutingEntity, GameLogicIDs.ItemStatusValues.Ammo, ammoValue.Value);
                     //then delete ammo;
-                    statusValueSystem.ApplyDelta(ammoStack, StatusValueDefinitions.Ammo, -ammoToReload);
+                    statusValueSystem.ApplyDelta(ammoStack, GameLogicIDs.ItemStatusValues.Ammo, -ammoToReload);
                     AddModifiedEntity(ammoStack);
                     AddModifiedEntity(mExecutingEntity);
 
@@ -110,7 +111,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             StatusValue svContainerData;
             if (executingEntity.TryGetComponent(out svContainer))
             {
-                if (svContainer.TryGet(StatusValueDefinitions.AmmoReloadable, out svContainerData))
+                if (svContainer.TryGet(GameLogicIDs.ItemStatusValues.Ammo, out svContainerData))
                 {
                     // Free capacity is max minus current, e.g. max 30 and value 12 gives 18 to
                     // reload.

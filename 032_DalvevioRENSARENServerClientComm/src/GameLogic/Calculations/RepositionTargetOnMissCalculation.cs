@@ -51,7 +51,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
         public override void ApplyTo(ActivityParameters parameters)
         {
             // Only acts in the calculation pass; other trigger usages leave the target unchanged.
-            if (parameters.Usage != ActivityTriggerUsage.Calculation)
+            if (parameters.Usage != ActivityUsage.Run)
                 return;
 
             var sWork = parameters.SourceWorkspace;

@@ -25,7 +25,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations {
 
             // On the easiest difficulty, player agents get an extra 0.1, so a chance of 0.5
             // becomes 0.6.
-            if(calculationParameters.GameworldInstance != null && calculationParameters.GameworldInstance.CampaignEntity != null && (int)EntitySystemExtensions.GetStatusValueOrDefault(calculationParameters.GameworldInstance.CampaignEntity, Campaign.Status.Difficulty, 0.0f) == Campaign.Difficulty.Easiest && entity.HasComponent<IsPlayerAgentComponent>())
+            if(calculationParameters.GameworldInstance != null && calculationParameters.GameworldInstance.CampaignEntity != null && (int)EntitySystemExtensions.GetStatusValueOrDefault(calculationParameters.GameworldInstance.CampaignEntity, GameLogicIDs.CampaignStatusValues.Difficulty, 0.0f) == GameLogicIDs.DifficultySettingsKeys.Easy && entity.HasComponent<IsPlayerAgentComponent>())
             {
                 chanceForSuccess += 0.1f;
             }

@@ -19,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             // Base cost checks always pass, because targets are not known yet.
-            if (context.Usage == ActivityUsage.BaseCosts)
+            if (context.Usage == ActivityUsage.BaseCostsAndConditions)
             {
                 return true;
             }

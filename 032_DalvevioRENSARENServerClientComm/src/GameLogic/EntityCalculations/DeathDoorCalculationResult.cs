@@ -58,7 +58,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations {
 			if (!this.mDied || !this.Target.TryGetComponent(out healthStateComponent))
 				return results;
 
-			results.Add(new ChangeStateCalculationResult(this.Target, healthStateComponent, HealthState.DeathWounds));
+			results.Add(new ChangeStateCalculationResult(this.Target, healthStateComponent, GameLogicIDs.States.Dead));
 
 			return results;
 		}

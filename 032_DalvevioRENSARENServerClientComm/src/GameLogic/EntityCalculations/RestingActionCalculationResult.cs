@@ -22,7 +22,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations
         public override ControlFlowResult ApplySingleStateChange(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
         {
             // The returned modification is kept in mRestingActionsOperation.
-            mRestingActionsOperation = gameworldInstance.MetaSystemsContext.StatusValueSystem.ApplyDelta(this.Target, (int)CommonStatusValues.RestingActions, mRestingActions);
+            mRestingActionsOperation = gameworldInstance.MetaSystemsContext.StatusValueSystem.ApplyDelta(this.Target, GameLogicIDs.AgentStatusValues.RestingActions, mRestingActions);
             return ControlFlowResult.Continue;
         }
     }

@@ -45,13 +45,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations
                 // logged and skipped rather than indexed, so one bad reference does not stop the
                 // rest of the queue.
                 if (mParameter.ActivityId == 0 ||
-                    !gameworldInstance.StaticData.Globals.Activities.DoesContain(mParameter.ActivityId))
+                    !gameworldInstance.StaticData.Globals.Activities.DoesContain((ulong)mParameter.ActivityId))
                 {
                     Logger.Debug.Error("RunActivityEntityCalculationResult.ApplySingleStateChange(): No Activity and No/Invalid Activity ID!");
                     return ControlFlowResult.Continue;
                 }
 
-                activityRef = gameworldInstance.StaticData.Globals.Activities[mParameter.ActivityId];
+                activityRef = gameworldInstance.StaticData.Globals.Activities[(ulong)mParameter.ActivityId];
             }
 
             // mTryRun picks TryRunActivity instead of RunActivity. Both receive the same

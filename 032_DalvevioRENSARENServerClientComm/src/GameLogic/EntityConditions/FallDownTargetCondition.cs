@@ -14,7 +14,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
 
         public override bool IsFulfilledBy(EntityCalculationParameters context)
         {
-            var fallDownChanceMod = context.Target.GetStatusValueOrDefault((int) EntityStatusEffectType.FallDownChance);
+            var fallDownChanceMod = context.Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.FallChance);
             // The status value acts as a probability, so 0 never passes and 1 or more always
             // passes.
             if (context.RandomNumberGenerator.GetRandomDouble() < fallDownChanceMod)

@@ -30,8 +30,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
                 !context.Source.TryGetComponent(out DetectionComponent detectionComponent)
                 || !detectionComponent.TheoreticallyVisibleEntities.Contains(context.Target))
             {
-                var failMessage = "FailedConditions.NoLineOfSight".Translate();
-                context.AddFailedConditionDetail(message: failMessage);
+                var failMessage = LocalizationManager.Translate("FailedConditions.NoLineOfSight");
+                context.AddFailedConditionDetail(detail: failMessage);
                 return false;
             }
 

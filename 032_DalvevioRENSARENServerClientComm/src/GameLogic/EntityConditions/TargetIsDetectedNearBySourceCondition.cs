@@ -31,8 +31,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
             }
             // A source without a DetectionComponent also reaches this point and reports the no
             // line of sight detail.
-            var failMessage = "FailedConditions.NoLineOfSight".Translate();
-            context.AddFailedConditionDetail(message: failMessage);
+            var failMessage = LocalizationManager.Translate("FailedConditions.NoLineOfSight");
+            context.AddFailedConditionDetail(detail: failMessage);
             return false;
         }
     }

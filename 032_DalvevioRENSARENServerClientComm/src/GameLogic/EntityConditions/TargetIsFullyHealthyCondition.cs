@@ -22,8 +22,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
             // Check if the target entity has a health state component
             if (target != null && target.TryGetComponent(out HealthStateComponent hsc))
             {
-                // Get the status value ID from the health state component
-                int healthStatusId = hsc.ListenToStatusValueId;
+                // The health state follows the agent's health status value
+                int healthStatusId = GameLogicIDs.AgentStatusValues.Health;
 
                 // Get the status value of the target entity
                 var healthStatus = target.GetStatusValue(healthStatusId);

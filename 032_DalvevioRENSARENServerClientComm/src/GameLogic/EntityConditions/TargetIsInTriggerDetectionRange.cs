@@ -5,7 +5,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
 {
     /// <summary>
     /// Tests line of sight from the source's grid position to the target position, limited by the
-    /// source's ViewedTriggerDetectionRange status value.
+    /// source's TriggerDetectionRange status value.
     /// </summary>
     public class TargetIsInTriggerDetectionRange : ASourceCondition
     {
@@ -17,7 +17,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
         {
             // The status value is cast to int, so its fractional part is dropped, for example 3.7
             // becomes 3.
-            int viewedTriggerDetectionRange = (int) context.Source.GetStatusValueOrDefault((int) EntityStatusEffectType.ViewedTriggerDetectionRange);
+            int viewedTriggerDetectionRange = (int) context.Source.GetStatusValueOrDefault(Gameworld.GameLogicIDs.ItemStatusValues.TriggerDetectionRange);
             ILineOfSightEvaluator lineOfSightEvaluator = context.GameworldInstance.LineOfSightEvaluator;
             // The source height is always 1, while the target height comes from the entity chosen
             // for target selection.

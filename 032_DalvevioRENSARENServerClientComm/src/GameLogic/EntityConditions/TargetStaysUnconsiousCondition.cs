@@ -22,11 +22,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
         {
             var entity = context.Source;
 
-            // A Normal stamina state ends unconsciousness before the status effects are checked. A
+            // A Refreshed stamina state ends unconsciousness before the status effects are checked. A
             // missing stamina component or a null state skips this step.
             if (entity.TryGetComponent(out StaminaStateComponent stamina) && stamina.CurrentState != null)
             {
-                if (stamina.CurrentState.Id == EntityStateIds.Normal) return false;
+                if (stamina.CurrentState.Id == GameLogicIDs.States.Refreshed) return false;
             }
             
             var allComponents = entity.GetComponents<StatusEffectComponent>();
@@ -46,7 +46,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
         private bool EffectIsUnconsciousAndNotExpired(StatusEffectComponent effect)
         {
             return
-                effect.Id == (int) EntityStatusEffectType.Unconscious
+                effect.Id == GameLogicIDs.StatusEffects.Unconscious
                 && !effect.IsStatusEffectExpired();
         }
     }

@@ -98,7 +98,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             {
                 if (DoesPanic(entity))
                 {
-                    mActivitySystem.RunActivity((int) ScriptIds.PanicStateActivity,
+                    mActivitySystem.RunActivity(GameLogicIDs.Activities.TriggerPanicEpisode,
                         NullTriggerActivityContext.Instance, entity, entity.GetAgentGridPosition(), null,
                         entity);
                 }
@@ -137,7 +137,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 // Disarmed before the activity runs, so a further attack on the same entity before
                 // its next turn does not queue it again.
                 entity.GetComponent<BerserkerComponent>().Armed = false;
-                mActivitySystem.RunActivity((int) ScriptIds.BerserkActivity, NullTriggerActivityContext.Instance,
+                mActivitySystem.RunActivity(GameLogicIDs.Activities.TriggerBerserkEpisode, NullTriggerActivityContext.Instance,
                     entity, entity.GetAgentGridPosition(), null, entity);
             }
 

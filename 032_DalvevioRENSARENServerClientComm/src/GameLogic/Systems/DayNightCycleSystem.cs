@@ -194,7 +194,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
 			{
 				foreach (InteractiveDayNightComponent.DaytimeState state in component.States)
 				{
-					if (StaticGameData.DayNightCycleData.IsInRange(state.From, state.To, timeOfDay))
+					if (Gameworld.StaticGameData.DayNightCycleData.IsInRange(state.From, state.To, timeOfDay))
 					{
 						// A missing current state is treated as state 0.
 						int fromState = interactiveObjectStateComponent.CurrentState == null ? 0 : interactiveObjectStateComponent.CurrentState.Id;

@@ -27,7 +27,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 foreach (var movedEntity in eventData.Group.Members)
                 {
                     mGameworldInstance.ActivitySystem.TryRunActivity(
-                        (int)GameLogicIDs.TileScripts.SideSteppingId,
+                        GameLogicIDs.Activities.LeaveSideStepping,
                         new NullTriggerActivityContext(),
                         movedEntity,
                         movedEntity.GetAgentGridPosition(),

@@ -22,7 +22,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
         public void On(SkillWasExecutedEvent eventData)
         {
             mGameworldInstance.ActivitySystem.TryRunActivity(
-                (int)Dalvevio.Scripting.GameLogicItemUtilsConstants.Utils.Standup,
+                GameLogicIDs.Activities.GetUpFromFallenStance,
                 new NullTriggerActivityContext(),
                 eventData.Source,
                 eventData.Source.GetAgentGridPosition(),

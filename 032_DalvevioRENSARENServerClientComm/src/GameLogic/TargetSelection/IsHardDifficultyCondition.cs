@@ -10,7 +10,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
             // The float status value is truncated to int before it is compared with the difficulty
             // enum.
             int difficultyLevel = (int)entityCalculationParameters.GameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty);
-            return difficultyLevel == (int)DifficultyLevel.Hard;
+            return difficultyLevel == GameLogicIDs.DifficultySettingsKeys.Hard;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
             // The float status value is truncated to int before it is compared with the difficulty
             // enum.
             int difficultyLevel = (int)entityCalculationParameters.GameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty);
-            return difficultyLevel == (int)DifficultyLevel.Normal;
+            return difficultyLevel == GameLogicIDs.DifficultySettingsKeys.Normal;
         }
     }
 }

@@ -1,5 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using FullSerializer;

@@ -16,7 +16,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
     /// Keeps a live set of enemies of the player that can still fight and mirrors its size into a
     /// status value on the environment entity. Every change to the set republishes the count.
     /// </summary>
-    public class RemainingHostilesSystem : IRemainingHostilesSystem
+    public class RemainingHostilesSystem : IRemainingHostilesSystem, IGameworldSystem
     {
         /// <summary>
         /// Identifiers of game data entries; they must match the static data definitions.
@@ -121,7 +121,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
 
                 mGameworldInstance.ActivitySystem.TryRunActivity(SetStatusValueActivityId,
                     context,
-                    mGameworldInstance.EnvironmentEntity);
+                    mGameworldInstance.EnvironmentEntity, global::RENSAREN.Core.Compatibility.Math.IntVector2D.InvalidVector);
             }
         }
 

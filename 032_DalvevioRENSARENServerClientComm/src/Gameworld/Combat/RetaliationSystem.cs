@@ -20,7 +20,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
     /// Queues counter-attacks from shot units and resolves them after each executed simulation
     /// command.
     /// </summary>
-    public class RetaliationSystem : IRetaliateSystem
+    public class RetaliationSystem : IRetaliateSystem, IGameworldSystem
     {
         private const int ActionStatusValueId = 458754;
 
@@ -252,7 +252,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Combat
     /// Queues entities for the stroke animation and plays it after each executed simulation
     /// command; an entity is queued once at a time.
     /// </summary>
-    public class StrokeSystem : IGameworldSystem
+    public class StrokeSystem : IGameworldSystem, IEventListener<SimulationCommandExecutedEvent>
     {
         private const int AnimateStrokeActivityId = 71;
 

@@ -286,6 +286,20 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
             GotoTurnPhase(TurnPhase.SimulationContinueTurn);
         }
 
+        /// <summary>
+        /// Ends the current group's turn. A forced end passes the turn on even while members can
+        /// still act; otherwise the turn only ends when no member can act any more.
+        /// </summary>
+        protected void RunEndTurnCommand(bool forced)
+        {
+            if (forced)
+            {
+                ProceedToNextTeam();
+                return;
+            }
+            ContinueOrEndTurn();
+        }
+
         protected virtual bool GotoTurnPhase(TurnPhase phase)
         {
             // Triggers are evaluated before listeners and events, and CurrentPhase is updated

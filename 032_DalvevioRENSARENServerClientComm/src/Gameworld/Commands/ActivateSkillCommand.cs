@@ -78,7 +78,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Commands
 			// are passed on as null in the events.
 			if (mGameworld.StaticData.Globals != null)
 			{
-				activity = mGameworld.StaticData.Globals.Activities[mSkillId];
+				activity = mGameworld.StaticData.Globals.Activities[(ulong)mSkillId];
 			}
 
 			if (mGameworld.StaticData.GameData != null)

@@ -82,13 +82,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             switch (name)
             {
                 case "ReservoirContaminated":
-                    retValue = campaignStatus.GetStatusValueOrDefault((int)StatusIDs.ReservoirCampaignStatus,0);
+                    retValue = campaignStatus.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.ReservoirContaminated,0);
                     break;
                 case "HarborSuccess":
-                    retValue = campaignStatus.GetStatusValueOrDefault((int)StatusIDs.HarborCampaignStatus, 0);
+                    retValue = campaignStatus.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.HarborSuccess, 0);
                     break;
                 case "PrisonMostCiviliansDead":
-                    retValue = campaignStatus.GetStatusValueOrDefault((int)StatusIDs.PrisonCampaignStatus, 0);
+                    retValue = campaignStatus.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.PrisonMostCiviliansDead, 0);
                     break;
                 default:
                     retValue = 0;
@@ -109,7 +109,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
                 data.Add(GameLogic.TriggerActivity.ContextEntries.TriggerScriptItemId, name);
                 // Fires the trigger item script named by name, sent from the environment entity
                 // with no target position.
-                var cmd = new ActivateSkillCommand((int)BaseSkills.TriggerItemScript, data,
+                var cmd = new ActivateSkillCommand(GameLogicIDs.TriggerActivities.ExecuteTriggerScriptItem, data,
                                                        mGameWorld.EnvironmentEntity.Id,
                                                        IntVector2D.Zero, null, null, 0, mGameWorld, mRandomNumberGenerator,
                                                        mRandomNumberGenerator.CurrentSeeds);
@@ -330,7 +330,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(data, new Dictionary<string, string>());
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
             {
-                mGameWorld.ActivitySystem.RunTriggerActivity((int)BaseTriggerActivities.SetRelationship,
+                mGameWorld.ActivitySystem.RunTriggerActivity(GameLogicIDs.DialogueActivities.SetTeamRelationship,
                                                              triggerActivityContext, entityEntity, targetEntity);
             }
         }
@@ -346,7 +346,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
             {
                 // A threat carries no data apart from the two entities.
-                mGameWorld.ActivitySystem.RunTriggerActivity((int)BaseTriggerActivities.Threaten,
+                mGameWorld.ActivitySystem.RunTriggerActivity(GameLogicIDs.DialogueActivities.Threaten,
                                                              ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, entityEntity,
                                                              targetEntity);
             }
@@ -368,7 +368,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(floatData, stringData);
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
             {
-                mGameWorld.ActivitySystem.RunTriggerActivity((int)BaseTriggerActivities.ReportMisdeed,
+                mGameWorld.ActivitySystem.RunTriggerActivity(GameLogicIDs.DialogueActivities.ReportDeed,
                                                              triggerActivityContext, entityEntity, targetEntity);
             }
         }
@@ -417,7 +417,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             var triggerActivityContext = new ServerClientCommons.Trigger.TriggerActivityContext(floatData, stringData);
             using (var visPub = new VisualizationUnitPublisher(mGameWorld))
             {
-                mGameWorld.ActivitySystem.RunTriggerActivity((int)BaseTriggerActivities.PlayerGivesItemToMerc, triggerActivityContext, entity, target);
+                mGameWorld.ActivitySystem.RunTriggerActivity(GameLogicIDs.DialogueActivities.GiveItem, triggerActivityContext, entity, target);
             }
         }
 

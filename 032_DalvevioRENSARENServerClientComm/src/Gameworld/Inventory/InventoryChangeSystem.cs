@@ -117,7 +117,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
                 {
                     // Adding to the set keeps later removal of this item routed to activity 99973.
                     subscriber.Items.Add(eventData.Item);
-                    mGameworldInstance.ActivitySystem.RunActivity(307, NullTriggerActivityContext.Instance, eventData.Entity, subscriber.Position, lootedEntity:eventData.Item);
+                    mGameworldInstance.ActivitySystem.RunActivity(307, NullTriggerActivityContext.Instance, eventData.Entity, subscriber.Position, executingEntity:eventData.Item);
                 }
             }
         }

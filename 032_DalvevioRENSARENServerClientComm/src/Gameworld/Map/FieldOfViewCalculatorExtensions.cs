@@ -29,9 +29,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             }
 
             // Only the near view range is used here; ViewRangeFar is not read.
-            var range = (int) entity.GetStatusValueOrDefault((int) StatusValue.ViewRangeNear, 0);
+            var range = (int) entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualNearDetectionRange, 0);
             var angle = (int) entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualDetectionPassiveAngle, 0);
-            var sideStepAngle = (int) entity.GetStatusValueOrDefault((int) StatusValue.SideStepAngle, 0);
+            var sideStepAngle = (int) entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.SideStepViewAngle, 0);
 
             var tilePosition = positionComponent.GridPosition;
             var direction = positionComponent.ViewDirection;

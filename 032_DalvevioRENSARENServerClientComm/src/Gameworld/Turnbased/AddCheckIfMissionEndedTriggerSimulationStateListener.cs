@@ -62,11 +62,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
         private void AddAIOnlyVictoryConditions(IGameworldInstance gameworldInstance, VictoryObserverBuilder victoryObserverBuilder)
         {
             // Distinct keeps one default condition per AI team even when several definitions share
-            // an ID. An AI team wins when TotalEnemyHealth drops to 0 or below.
+            // an ID. An AI team wins when all player controlled characters are eliminated.
             mLevelData.TeamDefinitions.Select(t => t.ID)
                 .Distinct(new AotCompatibleComparer<int>())
                 .Where(i => IsTeamAiControlled(gameworldInstance, i))
-                .Apply(id => victoryObserverBuilder.WithVictoryCondition(id, new GameworldStatusValueCondition((int)GameworldStatusValue.TotalEnemyHealth, 0, StatusValueThresholdComparison.LesserOrEqual)));
+                .Apply(id => victoryObserverBuilder.WithVictoryCondition(id, new AllPlayerControlledCharactersEliminatedCondition()));
         }
 
         private bool IsTeamAiControlled(IGameworldInstance gameworldInstance, int teamId)

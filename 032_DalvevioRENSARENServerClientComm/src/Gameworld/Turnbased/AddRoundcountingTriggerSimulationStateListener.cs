@@ -14,17 +14,17 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
         {
             // This one fires once, on the first prepare-start-turn phase, and adds 1.
             ActivityTriggerDefinition incrementDefinition = new ActivityTriggerDefinition();
-            incrementDefinition.Activity = (int)GameworldActivity.CounterIncrease1;
+            incrementDefinition.Activity = GameLogicIDs.TriggerActivities.StartMapSetCurrentRoundValue;
             incrementDefinition.Phases = new [] { TurnPhase.SimulationPrepareStartTurn };
             incrementDefinition.OneShotTrigger = true;
-            gameworldInstance.TriggerSystem.AddPeriodicActivityTrigger(incrementDefinition, gameworldInstance.EnvironmentEntity);
+            gameworldInstance.TriggerSystem.AddPeriodicActivityTrigger(incrementDefinition, gameworldInstance.EnvironmentEntity, null);
 
             // This one repeats at the end of every round to advance the round counter.
             ActivityTriggerDefinition roundCounterIncreaseDefinition = new ActivityTriggerDefinition();
-            roundCounterIncreaseDefinition.Activity = (int)GameworldActivity.RoundCounterIncrementation;
+            roundCounterIncreaseDefinition.Activity = GameLogicIDs.TriggerActivities.RaiseRoundValue;
             roundCounterIncreaseDefinition.Phases = new [] { TurnPhase.SimulationEndRound };
             roundCounterIncreaseDefinition.OneShotTrigger = false;
-            gameworldInstance.TriggerSystem.AddPeriodicActivityTrigger(roundCounterIncreaseDefinition, gameworldInstance.EnvironmentEntity);
+            gameworldInstance.TriggerSystem.AddPeriodicActivityTrigger(roundCounterIncreaseDefinition, gameworldInstance.EnvironmentEntity, null);
         }
 
         public void OnStop(IEnumerable<int> victoriousPlayers)

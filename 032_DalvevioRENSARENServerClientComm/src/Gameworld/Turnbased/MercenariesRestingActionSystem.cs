@@ -34,9 +34,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             {
                 // Movement is set to exactly 1 and resting to 0, while standard points are
                 // refilled to their maximum.
-                mStatusValueSystem.SetModifiedValue(entity, (int)GameworldStatusValue.MovementActionPoints, 1f);
-                mStatusValueSystem.SetModifiedValue(entity, (int)GameworldStatusValue.RestingActionPoints, 0);
-                mStatusValueSystem.SetToMaximum(entity, (int)GameworldStatusValue.StandardActionPoints);
+                mStatusValueSystem.SetModifiedValue(entity, GameLogicIDs.AgentStatusValues.MovementActions, 1f);
+                mStatusValueSystem.SetModifiedValue(entity, GameLogicIDs.AgentStatusValues.RestingActions, 0);
+                mStatusValueSystem.SetToMaximum(entity, GameLogicIDs.AgentStatusValues.StandardActions);
             }
         }
 

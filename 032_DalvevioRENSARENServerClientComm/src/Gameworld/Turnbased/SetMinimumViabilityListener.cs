@@ -40,7 +40,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             // entity.
             using (new VisualizationUnitCollector(mGameworldInstance))
             {
-                mGameworldInstance.ActivitySystem.RunActivity((int)GameworldActivity.Exploration_SetMinimumViability, NullTriggerActivityContext.Instance, entity, entity.GetAgentGridPosition(), entity, null, 0);
+                mGameworldInstance.ActivitySystem.RunActivity(GameLogicIDs.Activities.SetMinimumViability, NullTriggerActivityContext.Instance, entity, entity.GetAgentGridPosition(), entity, null, 0);
             }
         }
     }

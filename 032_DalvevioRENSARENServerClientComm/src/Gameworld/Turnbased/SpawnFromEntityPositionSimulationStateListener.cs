@@ -36,7 +36,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             // failure here does not abort the start.
             foreach (KeyValuePair<Entity, AreaOfEffectComponent> keyValuePair in gameworldInstance.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<AreaOfEffectComponent>())
             {
-                gameworldInstance.ActivitySystem.TryRunActivity((int)GameworldActivity.AoESetEntityPositionRotation, new NullTriggerActivityContext(), keyValuePair.Key, keyValuePair.Key.GetAgentGridPosition(), null, null, 0);
+                gameworldInstance.ActivitySystem.TryRunActivity(GameLogicIDs.Activities.LoadAreaOfEffect, new NullTriggerActivityContext(), keyValuePair.Key, keyValuePair.Key.GetAgentGridPosition(), null, null, 0);
             }
 
             // Detection runs after all spawn events, so the first perception result covers every

@@ -28,7 +28,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             using (new VisualizationUnitPublisher(gameworldInstance))
             {
                 NullTriggerActivityContext context = NullTriggerActivityContext.Instance;
-                gameworldInstance.ActivitySystem.RunTriggerActivity((int)GameworldActivity.Exploration_SpawnInventories, context, gameworldInstance.EnvironmentEntity);
+                gameworldInstance.ActivitySystem.RunTriggerActivity(GameLogicIDs.Activities.SpawnInventoryItems, context, gameworldInstance.EnvironmentEntity);
             }
         }
 

@@ -187,7 +187,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.RebelSupport
                 foreach (Entity livingPostBattleEntity in livingPostBattleEntities)
                 {
                     mEntitySystem.CleanBattleMapComponents(livingPostBattleEntity);
-                    activitySystem.TryRunActivity((int)TriggerFramework.CallableActivityID.COMMON_RESET_TO_ACTION_STATE, NullTriggerActivityContext.Instance, livingPostBattleEntity, global::RENSAREN.Core.Compatibility.Math.IntVector2D.InvalidVector);
+                    activitySystem.TryRunActivity(GameLogicIDs.Activities.RestoreRebel, NullTriggerActivityContext.Instance, livingPostBattleEntity, global::RENSAREN.Core.Compatibility.Math.IntVector2D.InvalidVector);
                 }
             }
 		}

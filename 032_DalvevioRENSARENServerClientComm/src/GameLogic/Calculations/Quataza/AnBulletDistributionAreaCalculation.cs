@@ -29,7 +29,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         {
             // Only normal usage computes a spread, so other usages leave
             // WeightedBulletDistributionArea unset.
-            if (activityContext.Usage != UsageEnum.Normal)
+            if (activityContext.Usage != ActivityUsage.Run)
                 return;
 
             var area = this.CalculateArea(activityContext);
@@ -61,7 +61,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     // gives 0.25. A max of 0 keeps the raw weight.
                     var relativeWeight = maxWeight == 0 ? position.Weight : position.Weight / maxWeight;
 
-                    activityContext.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(activityContext.Source, position.Item, GetColorByRelativeWeight(relativeWeight), MarkerType.DefaultMarker));
+                    activityContext.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(activityContext.Source, position.Item, GetColorByRelativeWeight(relativeWeight), MarkerType.Round));
                 }
 
                 activityContext.ResultBuilder.AddSourceResult(new BulletDistributionDebugEndCalculationResult(activityContext.Source));

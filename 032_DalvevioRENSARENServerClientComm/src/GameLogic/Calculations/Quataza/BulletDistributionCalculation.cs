@@ -66,7 +66,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         private void DoStuff(EntityCalculationParameters parameters, Action<Entity> setTarget)
         {
-            if (parameters.Usage != UsageType.Primary) //important for equipment => there changes only occur on primary
+            if (parameters.Usage != ActivityUsage.Run) //important for equipment => there changes only occur on primary
             {
                 return; //because skill is excecuted after the Eqipment of equipmentitem
             }
@@ -78,7 +78,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             {
                 if (parameters.GameworldInstance.MetaSystemsContext.DebugContext.DebugBulletSimulation)
                 {
-                    parameters.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(parameters.Source, parameters.OriginalTargetPosition, mHitFieldColor, MarkerType.LowDefence));
+                    parameters.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(parameters.Source, parameters.OriginalTargetPosition, mHitFieldColor, MarkerType.Field));
                 }
                 return;
             }
@@ -98,7 +98,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 }
                 if (parameters.GameworldInstance.MetaSystemsContext.DebugContext.DebugBulletSimulation)
                 {
-                    parameters.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(parameters.Source, bulletPos, mHitFieldColor, MarkerType.LowDefence));
+                    parameters.ResultBuilder.AddSourceResult(new BulletDistributionDebugCalculationResult(parameters.Source, bulletPos, mHitFieldColor, MarkerType.Field));
                 }
             }
         }

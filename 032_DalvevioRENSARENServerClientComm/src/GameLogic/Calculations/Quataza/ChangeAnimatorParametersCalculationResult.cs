@@ -19,6 +19,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             this.mChanges = changes;
         }
 
+        public ChangeAnimatorParametersCalculationResult(Entity entity, params IAnimatorChange[] changes): this(entity, (IEnumerable<IAnimatorChange>)changes)
+        {
+        }
+
         public override IVisualizationItem CreateVisualizationItem(IVisualizationItemFactory visualizationItemFactory)
         {
             return visualizationItemFactory.CreateChangeAnimatorParametersVisualization(this.Target, this.mChanges);

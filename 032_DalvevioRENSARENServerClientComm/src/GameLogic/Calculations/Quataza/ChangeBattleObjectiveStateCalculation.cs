@@ -36,9 +36,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 calculationParameters.SourceWorkspace.TriggerActivityContext.GetString(TriggerActivity.ContextEntries
                     .BattleObjectiveStateName);
 
-            this.StateId = (int) (BattleObjectiveStateType.Unknown);
+            this.StateId = GameLogicIDs.BattleObjectiveStates.Invisible;
             // The return value is ignored, so a missing id leaves val at 0, overwriting the
-            // Unknown value set just before.
+            // Invisible value set just before.
             calculationParameters.SourceWorkspace.TriggerActivityContext.TryGetNumberAsInt(TriggerActivity.ContextEntries.BattleObjectiveStateId, out int val);
             this.StateId = val;
 

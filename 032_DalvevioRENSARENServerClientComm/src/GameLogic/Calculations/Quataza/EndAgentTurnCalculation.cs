@@ -1,3 +1,4 @@
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
@@ -14,7 +15,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
         protected override ICalculationResult GenerateCalculationResult(
             ICalculationParameters calculationParameters, Entity entity) {
-            return new EndAgentTurnCalculationResult(entity);
+            return new ConsumeAllActionsResult(entity);
         }
     }
 }

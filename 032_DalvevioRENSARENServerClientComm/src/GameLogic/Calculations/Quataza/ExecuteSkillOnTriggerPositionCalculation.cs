@@ -86,7 +86,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             }
 
             // Global activities have no configurations, so they run with an empty context.
-            if (calculationParameters.GameworldInstance.StaticData.Globals.Activities.DoesContain(skillId))
+            if (calculationParameters.GameworldInstance.StaticData.Globals.Activities.DoesContain((ulong)skillId))
             {
                 return new ExecuteSkillCalculationResult(skillId, targetEntity, new NullTriggerActivityContext(), cellCoordinates, null, 0, executingEntitySelection);
             }

@@ -123,7 +123,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                         foreach (Activity activity in mCriticalHit.Activities)
                         {
                             mGameworldInstance.ActivitySystem.TryRunActivity(activity,
-                                NullTriggerActivityContext.Instance, mTarget, mTarget.GetAgentGridPosition());
+                                NullTriggerActivityContext.Instance, mTarget, mTarget.GetAgentGridPosition(), null);
                         }
                     }
                 }

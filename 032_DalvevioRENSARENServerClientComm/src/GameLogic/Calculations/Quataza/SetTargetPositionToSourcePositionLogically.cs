@@ -24,7 +24,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
         return LogicStateResult.Continue;
 
       // The logical update comes before the visual push, so both use the same source position.
-      positionComponent.Update(sourcePosition,fromLog: false);
+      positionComponent.Update(sourcePosition);
 
       gameworldInstance.VisualizationItemFactory.PushVisualPosition(Target,sourcePosition);
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
@@ -63,7 +64,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 			{
 				Vector2D worldPosition = calculationParameters.GameworldInstance.RuntimeGrid.MapToWorldCoordinates(originalTargetPosition);
 				float height = 0f;
-				ICell cell = calculationParameters.GameworldInstance.RuntimeGrid[originalTargetPosition];
+				IRuntimeGridCell cell = calculationParameters.GameworldInstance.RuntimeGrid[originalTargetPosition];
 				if(cell != null)
 				{
 					height = cell.Height;

@@ -38,7 +38,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
 			// When no spawn manager carries the respawn tag, the result is null and nothing is
 			// resumed.
-			var spawnmanagerId = FindRandomSpawnmanagerWithTag( gameworldInstance, (int)SharedEntityTags.SpawnmanagerRespawn );
+			var spawnmanagerId = FindRandomSpawnmanagerWithTag( gameworldInstance, GameLogicIDs.SpawnManagerTags.Reinforcements );
 			if ( spawnmanagerId != null )
 			{
 				// The trigger system's resume method is passed on as a delegate, and the queued

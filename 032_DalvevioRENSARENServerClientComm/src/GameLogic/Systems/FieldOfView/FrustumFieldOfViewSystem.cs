@@ -147,10 +147,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
                         continue;
                     }
 
-                    // Zero deltas count as Left or Up, so a cell on origin's row or column matches
-                    // the Left or Up link as well as the link pointing away.
-                    DirectionType xDir = delta.X > 0 ? DirectionType.Right : DirectionType.Left;
-                    DirectionType yDir = delta.Y > 0 ? DirectionType.Down : DirectionType.Up;
+                    // Zero deltas count as West or North, so a cell on origin's row or column matches
+                    // the West or North link as well as the link pointing away.
+                    DirectionType xDir = delta.X > 0 ? DirectionType.East : DirectionType.West;
+                    DirectionType yDir = delta.Y > 0 ? DirectionType.South : DirectionType.North;
 
                     // Planes are built only for links leading away from origin, plus every
                     // straight link out of the origin cell.

@@ -99,12 +99,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
                 if (mIsTargetSlotHandSlot)
                 {
                     retVal.Then(visualizationItemFactory.CreateDialogueVisualizationItem(mSource, mSourcePosition,
-                        mSource, "[level]/MercGenerics/Inventory/CannotEquip"));
+                        mSource, "[level]/MercGenerics/Inventory/CannotEquip", ""));
                 }
                 else
                 {
                     retVal.Then(visualizationItemFactory.CreateDialogueVisualizationItem(mSource, mSourcePosition,
-                        mSource, "[level]/MercGenerics/Inventory/CannotDo"));
+                        mSource, "[level]/MercGenerics/Inventory/CannotDo", ""));
                 }
             }
             else
