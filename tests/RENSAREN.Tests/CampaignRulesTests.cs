@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using Dalvevio.RENSAREN.ServerClientCommons.Pathfinding;
+using RENSAREN.Core.Compatibility.Math;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    public class CampaignRulesTests
+    {
+        /// <summary>
+        /// A 3x3 level whose cells are linked to their straight neighbours; every link into the
+        /// middle cell is not walkable, so the middle is a wall.
+        /// </summary>
+        private static DynamicGrid CreateGridWithWallInTheMiddle()
+        {
+            var directions = new[] { DirectionType.North, DirectionType.East, DirectionType.South, DirectionType.West };
+            var cells = new List<Cell>();
+            for (int y = 0; y < 3; y++)
+            {
+                for (int x = 0; x < 3; x++)
+                {
+                    var links = new List<Link>();
+                    foreach (var direction in directions)
+                    {
+                        IntVector2D target = new IntVector2D(x, y) + direction.ToVector();
+                        if (target.X < 0 || target.Y < 0 || target.X > 2 || target.Y > 2) continue;
+                        bool intoWall = target.X == 1 && target.Y == 1;
+                        links.Add(new Link { CellId = target.Y * 3 + target.X, Direction = direction, WalkableType = intoWall ? CellWalkableType.NotWalkable : CellWalkableType.Walkable });
+                    }
+                    cells.Add(new Cell { Id = y * 3 + x, Links = links.ToArray() });
+                }
+            }
+            var gameGrid = new GameGrid();
+            gameGrid.Import(new Grid { Width = 3, Height = 3, CellLength = 1f, Cells = cells.ToArray() });
+            return new DynamicGrid(gameGrid);
+        }
+
+        [Theory]
+        [InlineData(4f, true)]
+        [InlineData(3f, false)]
+        public void PathGoesAroundTheWallAndMustFitTheMovementRange(float movementRange, bool found)
+        {
+            var pathfinder = new Pathfinder(CreateGridWithWallInTheMiddle(), new PathfindingUtilities());
+            var costs = new List<IPathCostCalculation> { new DistancePathCostCalculation() };
+
+            IPathResult path = pathfinder.FindPath(new IntVector2D(0, 1), new IntVector2D(2, 1), movementRange,
+                new CellAlwaysValidCondition(), costs, costs, new List<ILinkValidCondition> { new IsLinkWalkableCondition() });
+
+            if (!found)
+            {
+                Assert.Same(PathResult.Invalid, path);
+                return;
+            }
+            Assert.Equal(4f, path.MovementCost);
+            Assert.Equal(new IntVector2D(0, 1), path.Positions.First());
+            Assert.Equal(new IntVector2D(2, 1), path.Positions.Last());
+            Assert.DoesNotContain(new IntVector2D(1, 1), path.Positions);
+            Assert.Equal(5, path.Positions.Count());
+        }
+
+        [Fact]
+        public void QueuedBreakStopsTheResultsAfterIt()
+        {
+            var gameworldInstance = new GameworldInstance { VisualizationPublisher = new VisualizationPublisher(), EnvironmentEntity = new Entity(0) };
+            var environment = gameworldInstance.EnvironmentEntity;
+
+            var broken = new CalculationResultQueue();
+            broken.Enqueue(environment, new BreakCalculationResult(environment));
+            broken.Enqueue(environment, new SetSpottedFirstEnemyCalculationResult(environment));
+            Assert.Equal(ControlFlowResult.Break, broken.ApplyLogicStateChanges(null, gameworldInstance).Result);
+            Assert.False(environment.HasComponent<SpottedFirstEnemyComponent>());
+
+            var unbroken = new CalculationResultQueue();
+            unbroken.Enqueue(environment, new SetSpottedFirstEnemyCalculationResult(environment));
+            Assert.Equal(ControlFlowResult.Continue, unbroken.ApplyLogicStateChanges(null, gameworldInstance).Result);
+            Assert.True(environment.HasComponent<SpottedFirstEnemyComponent>());
+        }
+
+        [Fact]
+        public void StatusEffectFiresEveryIntervalAndExpiresAfterItsDuration()
+        {
+            var effect = new StatusEffectComponent { Duration = 4, Intervall = 2 };
+
+            var fired = Enumerable.Range(0, 4).Select(_ => new { Fired = effect.Tick(), Expired = effect.IsStatusEffectExpired() }).ToArray();
+
+            Assert.Equal(new[] { false, true, false, true }, fired.Select(t => t.Fired));
+            Assert.Equal(new[] { false, false, false, true }, fired.Select(t => t.Expired));
+        }
+
+        [Theory]
+        [InlineData(8f, 20f, 12f, true)]
+        [InlineData(8f, 20f, 20f, false)]
+        [InlineData(22f, 6f, 23f, true)]
+        [InlineData(22f, 6f, 2f, true)]
+        [InlineData(22f, 6f, 12f, false)]
+        public void DaytimeRangesWrapPastMidnight(float from, float to, float timeOfDay, bool inRange)
+        {
+            Assert.Equal(inRange, DayNightCycleData.IsInRange(from, to, timeOfDay));
+        }
+    }
+}
