@@ -1,5 +1,4 @@
 using Dalvevio.Core.Compatibility;
-using Dalvevio.Core.Compatibility.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;

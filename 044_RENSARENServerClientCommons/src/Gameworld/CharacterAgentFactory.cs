@@ -36,7 +36,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
             // others.
             AgentTemplate agentTemplate = DeepCopyJsonSerializableObject(AgentData.GetCharacterAgentTemplate(newAgent.AgentTemplateId));
 
-            IdentifiableComposite gamelogicAgent = new IdentifiableComposite(newAgent.Id, agentTemplate.Composite);
+            IdentifiableComposite gamelogicAgent = new IdentifiableComposite((ulong)newAgent.Id, (Dalvevio.Core.Compatibility.Composite)agentTemplate.Composite);
             gameworld.EntitySystem.AddComponent(newAgent, gamelogicAgent);
 
             EntitySystemToGamelogicBridgeComponent entitySystemToGamelogicBridgeComponent = new EntitySystemToGamelogicBridgeComponent(gamelogicAgent);

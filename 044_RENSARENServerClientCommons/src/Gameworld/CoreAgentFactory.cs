@@ -30,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         private void AddCoreAgentGameLogicComponents(IGameworldInstance gameworld, Agent newAgent, IPlayerInfo playerInfo, IEnumerable<IAgentSpawnModifier> spawnModifiers, IntVector2D position2D, IntVector2D viewDirection)
         {
             AgentTemplate agentTemplate = DeepCopyJsonSerializableObject(AgentData.GetCoreAgentTemplate(newAgent.AgentTemplateId));
-            IdentifiableComposite coreAgent = new IdentifiableComposite(newAgent.Id, agentTemplate.Composite);
+            IdentifiableComposite coreAgent = new IdentifiableComposite((ulong)newAgent.Id, (Dalvevio.Core.Compatibility.Composite)agentTemplate.Composite);
             gameworld.EntitySystem.AddComponent(newAgent, coreAgent);
 
             EntitySystemToGamelogicBridgeComponent entitySystemToGamelogicBridgeComponent = new EntitySystemToGamelogicBridgeComponent(coreAgent);

@@ -228,7 +228,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         {
             var scriptedSlot = CurrentScriptedMission.TurnSlots.ElementAt(slotIndex);
             var slot = new DefaultTurnSlot(GetPlayerForPredefinedSlot(scriptedSlot), slotIndex,
-                new ScriptedTurnSlotContext(new PredefinedCommands(new RENSAREN.Core.Compability.Interfaces.Trigger.NullTriggerable(),scriptedSlot.CommandData)));
+                new ScriptedTurnSlotContext(new PredefinedCommands(new RENSAREN.Content.Utilities.NullTriggerable(),scriptedSlot.CommandData)));
             return slot;
         }
 
@@ -241,14 +241,14 @@ namespace RENSAREN.ServerClientCommons.Gameworld
 
         private ITurnSlotContext GetVisualScriptedMissionContextForTurnSlot(IScriptedTurnSlot scriptedTurnSlot)
         {
-            return new ScriptedTurnSlotContext(new PredefinedCommands(new RENSAREN.Core.Compability.Interfaces.Trigger.NullTriggerable(),scriptedTurnSlot.CommandData));
+            return new ScriptedTurnSlotContext(new PredefinedCommands(new RENSAREN.Content.Utilities.NullTriggerable(),scriptedTurnSlot.CommandData));
         }
 
         private SpawnInfo GetSpawnInfoForSpawnEvent(IScriptedMissionInitialSpawnEvent currentSpawnEvent, IPlayerInfo player)
         {
             // A spawned character always faces the same way as its owner's base unit, whatever the
             // spawn event specifies.
-            return new SpawnInfo((int)currentSpawnEvent.Character.AgentId, (Math.IntVector2D)currentSpawnEvent.Position, player.CoreSpawnInfo.ViewDirection, (int)currentSpawnEvent.Character.SkinId);
+            return new SpawnInfo((int)currentSpawnEvent.Character.AgentId, (IntVector2D)currentSpawnEvent.Position, player.CoreSpawnInfo.ViewDirection, currentSpawnEvent.Character.SkinId);
         }
 
         private IScriptedTurnSlot GetTurnSlotForSpawnEvent(IScriptedMissionInitialSpawnEvent currentSpawnEvent)

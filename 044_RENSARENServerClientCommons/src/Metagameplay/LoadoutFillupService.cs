@@ -68,7 +68,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay
                 // Adds one character per missing slot; with 1 character left, 3 - 1 = 2 additions.
                 // The count is read once, and each addition must find a free candidate or First
                 // throws.
-                Enumerable.Range(0, System.Math.Max(0, MIN_CHARACTERS - mLoadoutController.Characters.Count())).Apply(c => ReplaceCharacter(null, isTutorialFinished, rotationIds, false));
+                System.Linq.Enumerable.Range(0, System.Math.Max(0, MIN_CHARACTERS - mLoadoutController.Characters.Count())).Apply(c => ReplaceCharacter(null, isTutorialFinished, rotationIds, false));
             }
             catch (System.Exception e)
             {
@@ -175,7 +175,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay
         
         private void HandleServiceError(System.Exception error, Promise<bool> result)
         {
-            Logger.Error(RENSAREN.Core.Compability.Interfaces.Logging.LogMessage.CreateFromException(error));
+            Logger.Error(LogMessage.CreateFromException(error));
             result.Set(false);
         }
     }

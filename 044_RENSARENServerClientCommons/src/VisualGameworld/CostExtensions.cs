@@ -13,7 +13,7 @@ namespace RENSAREN.ServerClientCommons.VisualGameworld
         {
             // Each cast yields null when the cost is not that type, so each builder call receives
             // either the cost or null.
-            ExtractCombinedCostData(skillDataBuilder, cost as CombinedActivityCost<ActivityParameters>);
+            ExtractCombinedCostData(skillDataBuilder, cost as Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs.CombinedActivityCost<ActivityParameters>);
             skillDataBuilder.WithSourceAetherCosts(cost as SourceAetherCosts);
             skillDataBuilder.WithSourceCoreAetherShellCosts(cost as SourceCoreAetherShellCost);
         }
@@ -37,7 +37,7 @@ namespace RENSAREN.ServerClientCommons.VisualGameworld
         {
             // A combined cost is searched but never returned itself, even when T is the combined
             // type; matching is depth-first, so the first match in child order wins.
-            var combined = cost as CombinedActivityCost<ActivityParameters>;
+            var combined = cost as Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs.CombinedActivityCost<ActivityParameters>;
             if (combined == null)
             {
                 // A null cost also falls through here and yields null.

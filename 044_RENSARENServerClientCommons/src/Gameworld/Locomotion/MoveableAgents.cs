@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Core.Compability.Interfaces.Math;
+using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Locomotion;
 
@@ -28,12 +29,12 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
         }
 
         /// <summary>
-        /// Returns every unit whose position IsAdequatTo the given one. The result is lazy, so it
+        /// Returns every unit whose position IsAdjacent to the given one. The result is lazy, so it
         /// reflects positions at the time it is enumerated.
         /// </summary>
         public IEnumerable<ISimulationParticipant> CheckForAdequatAgents(IntVector2D newPosition)
         {
-            return mMoveableAgents.Where(m => newPosition.IsAdequatTo(m.GridPosition)).Select(a => (ISimulationParticipant)a);
+            return mMoveableAgents.Where(m => newPosition.IsAdjacent(m.GridPosition)).Select(a => (ISimulationParticipant)a);
         }
     }
 }

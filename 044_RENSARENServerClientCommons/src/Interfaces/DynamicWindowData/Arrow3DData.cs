@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dalvevio.Core.Compatibility.Numeric;
+using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Framework;
 using RENSAREN.Core.Compability.Math;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility;
-using Dalvevio.Core.Compatibility.Numeric;
+using RENSAREN.Core.Compatibility.Math;
 using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Core.Compatibility;
 using RENSAREN.Core.Compability.Interfaces.Extensions;
+using Dalvevio.Core.Compatibility;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.AetherShell;
