@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Dalvevio.GameLogic.Framework;
+using RENSAREN.Core.Compatibility.Math;
+using RENSAREN.ServerClientCommons.Gameworld.Locomotion;
+using RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd.SerializableData;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Account;
+using RENSAREN.ServerClientCommons.Metagameplay;
+using RENSAREN.ServerClientCommons.Mission;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    public class CommonsTests
+    {
+        [Theory]
+        [InlineData(0, 1)]
+        [InlineData(13, 1)]
+        [InlineData(14, 2)]
+        [InlineData(50, 4)]
+        [InlineData(100000, 6)]
+        public void AnAiOpponentOfARankGetsTheFirstLevelThatAcceptsIt(int aiRank, int expectedLevel)
+        {
+            Assert.Equal(expectedLevel, AILevelSelector.Instance.GetAILevel(aiRank).AILevel);
+        }
+
+        [Fact]
+        public void TheAiLoadoutHoldsItsCoreAgentsAndShellsInTheOrderTheyWereAdded()
+        {
+            Loadout loadout = AILevelSelector.Instance.GetAILevel(1).Loadout;
+
+            Assert.Equal(new LoadoutAgent { TemplateId = 720942, SkinId = 1835014 }, loadout.Core);
+            Assert.Equal(new ulong[] { 720906, 720908, 720914, 720905 }, loadout.Characters.Select(c => c.TemplateId));
+            Assert.Equal(1836152UL, loadout.Characters[0].SkinId);
+            // The first level lists shell 30203 twice; both entries are kept.
+            Assert.Equal(new ulong[] { 30202, 30203, 30203 }, loadout.AetherShellIds);
+        }
+
+        [Theory]
+        [InlineData(1, 16)]
+        [InlineData(0, -16)]
+        public void TheEloRewardOfAMatchIsTheRatingChangeAndIsReportedToStatistics(int matchScoreValue, int expectedReward)
+        {
+            var rewardData = new EloPointRewardData { EloPointModifier = 32, MatchScoreValue = matchScoreValue };
+            var calculation = new EloScoreCalculation(rewardData, new EloScoreCalculator(rewardData, new WinProbabilityCalculator()));
+            var player = new AccountMetagameplayData { EloScore = 1500, Level = 7, SoftCurrency = 250 };
+            var opponent = new AccountMetagameplayData { EloScore = 1500 };
+
+            var reward = (EloScoreReward)calculation.Calculate(1, player, 2, opponent);
+
+            Assert.Equal(expectedReward, reward.EloPointsReward);
+            var message = Assert.Single(reward.RewardStatisticsMessages);
+            Assert.Equal("UPDATE_ELO_VALUE", message.EventName);
+            Assert.Equal((double)(1500 + expectedReward), message.EventParameters["updated-value"]);
+            Assert.Equal(7, message.EventParameters["current-level"]);
+        }
+
+        [Fact]
+        public void AForcedMoveFindsTheAgentOnTheCellAndTheAgentsAroundIt()
+        {
+            var onTheCell = new MoveableAgent(1, new IntVector2D(3, 3));
+            var diagonal = new MoveableAgent(2, new IntVector2D(4, 4));
+            var twoCellsAway = new MoveableAgent(3, new IntVector2D(5, 3));
+            var agents = new MoveableAgents(new[] { onTheCell, diagonal, twoCellsAway });
+
+            Assert.Same(onTheCell, agents.CheckForCollision(new IntVector2D(3, 3)));
+            Assert.Null(agents.CheckForCollision(new IntVector2D(3, 4)));
+            Assert.Equal(new[] { 1, 2 }, agents.CheckForAdequatAgents(new IntVector2D(3, 3)).Select(a => a.AgentId));
+        }
+
+        [Fact]
+        public void ACappedFunctionClampsItsInputOrRejectsItWhenAskedTo()
+        {
+            var capped = new CappedIdentityFunction { Minimum = 0f, Maximum = 10f };
+            Assert.Equal(new[] { 0f, 10f, 10f, 4.5f }, capped.Execute(new[] { -3f, 10f, 12f, 4.5f }));
+
+            capped.ThrowOnMismatch = true;
+            Assert.Equal(10f, capped.Execute(10f));
+            Assert.Throws<ArgumentException>(() => capped.Execute(12f));
+        }
+    }
+}
