@@ -24,7 +24,7 @@ namespace Dalvevio.AccountSystem.Client
         {
             // Product list merges account system products with store prices; either request
             // failing fails the whole promise.
-            var response = new Promise<ReadOnlyCollection<IInAppProduct>>(forwardToThreadPool: false);
+            var response = new Promise<ReadOnlyCollection<IInAppProduct>>();
 
             GetProductsFromAccountSystem()
                 .Then(products =>
@@ -98,7 +98,7 @@ namespace Dalvevio.AccountSystem.Client
             // Only products built by GetProductList can be passed; any other IInAppProduct makes
             // the cast throw.
             var inAppProduct = (InAppProduct) product;
-            var parentResponse = new Promise<PurchaseResult>(forwardToThreadPool: false);
+            var parentResponse = new Promise<PurchaseResult>();
             //quite a huge, but much cleaner. No need to save intermediate results in fields
             InitializePurchase(product)
                 .ForwardTo(parentResponse,
@@ -152,7 +152,7 @@ namespace Dalvevio.AccountSystem.Client
                         tstoreResponse.Result.Receipt,
                         initPurchaseResult.TransactionId);
             }
-            return new Promise<TStorePurchaseResult>(forwardToThreadPool: false).Set(new Exception(tstoreResponse.Result.Message));
+            return new Promise<TStorePurchaseResult>().Set(new Exception(tstoreResponse.Result.Message));
         }
 
         private IPromise<TStoreResponse> SendPaymentRequestToTstore(InAppProduct inAppProduct, TStorePurchaseResult initResult)

@@ -20,7 +20,7 @@ namespace Dalvevio.Shop.Unity
             // Downloads go through the engine's web requests on the supplied synchronization
             // context.
             ICatalogueService service = new CatalogueService(new UnityWebDownloader(uniWebRequestFactory, synchronizationContext), baseUrl, gameIdentifier);
-            ICatalogueService cachingService = new CachingCatalogueService(service, new TimeProvider());
+            ICatalogueService cachingService = new CachingCatalogueService(service, new Dalvevio.Core.Compatibility.TimeProvider());
             return cachingService;
         }
     }

@@ -65,7 +65,7 @@ namespace Dalvevio.AccountSystem.Client.Apple
 			}
 			
 
-			var promise = SessionContext.Static.AccountSystemWebCommunication.Purchase(SessionContext.SessionHash, purchaseProductData.TransactionIdentifier, product.Id, product.Currency, product.Price, purchaseProductData.Base64EncodedTransactionReceipt, product.Country)
+			SessionContext.Static.AccountSystemWebCommunication.Purchase(SessionContext.SessionHash, purchaseProductData.TransactionIdentifier, product.Id, product.Currency, product.Price, purchaseProductData.Base64EncodedTransactionReceipt, product.Country)
 					.Then(p => 
 					{
 						// Any backend code other than Success counts as Rejected.

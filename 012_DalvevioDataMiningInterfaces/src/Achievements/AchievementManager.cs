@@ -92,34 +92,34 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
             // Returns TrySend's result; false means the event was not sent, and no exception is
             // raised for it. The account or character id is set on the event, not put in the
             // payload.
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("GrantAchievementCommand", new Dictionary<string, object> {
                     {"Alias", alias}
-                }) {AccountId = accountId});
+                }) {AccountId = accountId}});
         }
 
         public bool GrantAchievementForCharacter(string characterId, string alias)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("GrantAchievementCommand", new Dictionary<string, object> {
                     {"Alias", alias}
-                }) {CharacterId = characterId});
+                }) {CharacterId = characterId}});
         }
 
         public bool RevokeAchievementForAccount(string accountId, string alias)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("RevokeAchievementCommand", new Dictionary<string, object> {
                     {"Alias", alias}
-                }) {AccountId = accountId});
+                }) {AccountId = accountId}});
         }
 
         public bool RevokeAchievementForCharacter(string characterId, string alias)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("RevokeAchievementCommand", new Dictionary<string, object> {
                     {"Alias", alias}
-                }) {CharacterId = characterId});
+                }) {CharacterId = characterId}});
         }
         
         [Obsolete("Please use the overload that uses Aliases instead of Ids")]
@@ -127,37 +127,37 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
         {
             // Legacy form that sends the numeric type under "FullId" instead of "Alias". The
             // command name is the same as in the alias overload.
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("GrantAchievementCommand", new Dictionary<string, object> {
                     {"FullId", achievementType}
-                }) {AccountId = accountId});
+                }) {AccountId = accountId}});
         }
 
         [Obsolete("Please use the overload that uses Aliases instead of Ids")]
         public bool GrantAchievementForCharacter(string characterId, long achievementType)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("GrantAchievementCommand", new Dictionary<string, object> {
                     {"FullId", achievementType}
-                }) {CharacterId = characterId});
+                }) {CharacterId = characterId}});
         }
 
         [Obsolete("Please use the overload that uses Aliases instead of Ids")]
         public bool RevokeAchievementForAccount(string accountId, long achievementType)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("RevokeAchievementCommand", new Dictionary<string, object> {
                     {"FullId", achievementType}
-                }) {AccountId = accountId});
+                }) {AccountId = accountId}});
         }
 
         [Obsolete("Please use the overload that uses Aliases instead of Ids")]
         public bool RevokeAchievementForCharacter(string characterId, long achievementType)
         {
-            return NetworkSender.TrySend(
+            return NetworkSender.TrySend(new[] {
                 new GameEvent("RevokeAchievementCommand", new Dictionary<string, object> {
                     {"FullId", achievementType}
-                }) {CharacterId = characterId});
+                }) {CharacterId = characterId}});
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Dalvevio.DataMining.Interfaces.Statistics
             // released by Dispose.
             BatchEventSender = new BatchEventSender(environment);
             AugmentationDictionary = new EventAugmentationDictionary();
-            TimeProvider = new TimeProvider();
+            TimeProvider = new Dalvevio.Core.Compatibility.TimeProvider();
             // The parameter builder shares the same augmentation dictionary, so data stored
             // through AugmentEntity is what gets merged into events.
             GameEventBuilder = new GameEventBuilder(new GameEventParameterBuilder(AugmentationDictionary), serverId, TimeProvider);

@@ -25,8 +25,8 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
                         // A matching CreatedAt means the server kept the earlier session; a
                         // different or first value counts as a new connection.
                         var result = (mServerSessionCreatedAt == connectionResponse.CreatedAt)
-                            ? ConnectResult.AlreadyConnected
-                            : ConnectResult.Connected;
+                            ? ConnectResult.ExistingSession
+                            : ConnectResult.NewSession;
 
                         // Stored after comparing, so the next Connect compares against this
                         // response.

@@ -57,11 +57,15 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity {
             IPromise<Nothing> promise = new Promise<Nothing>().Set(new Nothing());
             return SessionContext.JoinedChannels.Aggregate(
                 promise,
-                (current, channel) => current.Then(nothing => SessionContext.WebServices.Channels.Join(channel)).Then(joinResult => {
-                    if (joinResult.Code == JoinResultCode.ChannelAccessDenied)
+                (current, channel) => {
+                    var joined = new Promise<Nothing>();
+                    current.FollowedBy(nothing => SessionContext.WebServices.Channels.Join(channel), joined, joinResult => {
+                    if (joinResult.Code == JoinResultCode.Denied)
                         SessionContext.Services.Logger.Error("Channel with name '{0}' denied to rejoin", channel);
-                    return new Promise<Nothing>().Set(new Nothing());
-                }));
+                    return new Nothing();
+                });
+                    return (IPromise<Nothing>) joined;
+                });
         }
 
         /// <summary>

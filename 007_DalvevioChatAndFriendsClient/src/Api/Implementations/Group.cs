@@ -63,7 +63,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
                 {
                     // Local cleanup runs only on Success. On any other code the group stays
                     // subscribed and cached.
-                    if (code.Value != LeaveGroupResultCode.Success)
+                    if (code.Value != LeaveGroupResultCode.Ok)
                         return;
                     Dispose();
                     // The group is removed from the caches by Id and channel name, not by
@@ -202,7 +202,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
             mGroupDataCachingService.OnChange(message);
             switch (message.Action)
             {
-                case GroupDataChangedAction.Add:
+                case GroupDataChangedAction.Added:
                     var groupDataAddedHandler = mGroupDataAdded;
                     // With no subscriber, the payload is never deserialized.
                     if (groupDataAddedHandler == null)
@@ -211,7 +211,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
                     groupDataAddedHandler(this, new GroupDataAddedEventArgs(message.Key, deserializedAddData));
                     break;
 
-                case GroupDataChangedAction.Change:
+                case GroupDataChangedAction.Changed:
                     var groupDataChangedHandler = mGroupDataChanged;
                     if (groupDataChangedHandler == null)
                         return;
@@ -219,7 +219,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
                     groupDataChangedHandler(this, new GroupDataChangedEventArgs(message.Key, deserializedChangeData));
                     break;
 
-                case GroupDataChangedAction.Remove:
+                case GroupDataChangedAction.Deleted:
                     var groupDataDeletedHandler = mGroupDataDeleted;
                     if (groupDataDeletedHandler == null)
                         return;

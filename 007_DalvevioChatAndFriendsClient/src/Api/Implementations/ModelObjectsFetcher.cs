@@ -37,7 +37,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations {
         }
 
         public IPromise<IEnumerable<IGroup>> GetGroups() {
-            IWebServiceGroups webServicesGroups = mSessionContext.WebServices.Groups;
+            IGroupsService webServicesGroups = mSessionContext.WebServices.Groups;
             IPromise<GroupData[]> getGroupsInvocation = webServicesGroups.GetGroups();
             
             // Each group gets its description from the cache, keyed by group id, and a channel
@@ -50,7 +50,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations {
         }
 
         public IPromise<IEnumerable<IUser>> GetGroupMembers(int groupId) {
-            IWebServiceGroups webServicesGroups = mSessionContext.WebServices.Groups;
+            IGroupsService webServicesGroups = mSessionContext.WebServices.Groups;
             IPromise<Guid[]> getMembersInvocation = webServicesGroups.GetGroupMembers(groupId);
             
             // Members come back as account ids only, so each one is resolved through the session
@@ -62,7 +62,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations {
         }
 
         public IPromise<IEnumerable<IUser>> GetParticipants(string channelId) {
-            IChannelService channels = mSessionContext.WebServices.Channels;
+            IChannelsService channels = mSessionContext.WebServices.Channels;
             IPromise<UserData[]> participantsList = channels.GetParticipants(channelId);
             return participantsList.ForwardTo(x => x
                 .Select(userData => mSessionContext.Factory.GetOrCreateUser(userData)));

@@ -199,7 +199,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
 		                                                            // A denied join resolves the promise with null
 		                                                            // instead of failing it, and the channel is then not
 		                                                            // recorded as joined.
-		                                                            if (result.Code == JoinResultCode.Deny)
+		                                                            if (result.Code == JoinResultCode.Denied)
 		                                                                return null;
                                                                     // The name is recorded before the local channel
                                                                     // object is created, so the session context counts

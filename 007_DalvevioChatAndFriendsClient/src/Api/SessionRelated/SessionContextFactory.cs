@@ -34,7 +34,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.SessionRelated
             
             context.SessionHash = sessionHash;
             context.Services = Services;
-            context.TimeProvider = new TimeProvider();
+            context.TimeProvider = new Dalvevio.Core.Compatibility.TimeProvider();
             context.JoinedChannels = new List<string>();
             // The fetcher has to be assigned before the three caches below, because they capture
             // its methods.

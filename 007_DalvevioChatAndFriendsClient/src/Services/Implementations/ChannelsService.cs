@@ -39,7 +39,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
       string relativeUri = string.Format(
         CultureInfo.InvariantCulture,
         "channels");
-      IPromise<ServerResult<string[]>> serverResultPromise = RestClient.SafeGet<ServerResult<string[]>>(new Uri(relativeUri, UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult<string[]>>(new Uri(relativeUri, UriKind.Relative));
 
       return this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
     }
@@ -54,7 +54,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "channels/{0}/join",
         channelId);
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<string, ServerResult>(new Uri(relativeUri, UriKind.Relative), channelId);
+      var serverResultPromise = RestClient.SafePost<string, ServerResult>(new Uri(relativeUri, UriKind.Relative), channelId);
 
       return this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.Join);
     }
@@ -65,7 +65,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "channels/{0}/participants",
         channelId);
-      IPromise<ServerResult<UserData[]>> serverResultPromise = RestClient.SafeGet<ServerResult<UserData[]>>(new Uri(relativeUri, UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult<UserData[]>>(new Uri(relativeUri, UriKind.Relative));
       
       return this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
     }
@@ -79,7 +79,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "channels/{0}/leave",
         channelId);
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<string, ServerResult>(new Uri(uri, UriKind.Relative), string.Empty);
+      var serverResultPromise = RestClient.SafePost<string, ServerResult>(new Uri(uri, UriKind.Relative), string.Empty);
 
       return this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
     }
@@ -94,7 +94,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "channels/{0}/send",
         channelId);
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<TextMessage, ServerResult>(new Uri(relativeUri, UriKind.Relative), message);
+      var serverResultPromise = RestClient.SafePost<TextMessage, ServerResult>(new Uri(relativeUri, UriKind.Relative), message);
 
       return this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
     }

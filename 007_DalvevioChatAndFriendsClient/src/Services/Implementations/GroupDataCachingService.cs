@@ -67,14 +67,14 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
             // initial dictionary and are lost when the fetch replaces it.
             switch (message.Action)
             {
-                case Interfaces.DTOs.GroupDataChangedAction.Delete:
+                case Interfaces.DTOs.GroupDataChangedAction.Deleted:
                     // Deleting a key that does not exist does nothing.
                     mCachedData.Remove(message.Key);
                     break;
-                case Interfaces.DTOs.GroupDataChangedAction.Add:
+                case Interfaces.DTOs.GroupDataChangedAction.Added:
                 // Add and Update are handled the same way: the key's value is replaced or
                 // inserted.
-                case Interfaces.DTOs.GroupDataChangedAction.Update:
+                case Interfaces.DTOs.GroupDataChangedAction.Changed:
                     object data = mDataSerializer.DeserializeData(message.Value);
                     mCachedData[message.Key] = data;
                     break;

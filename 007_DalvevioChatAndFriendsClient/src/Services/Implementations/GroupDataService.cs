@@ -41,7 +41,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "Groups/{0}/GetData",
         groupId);
-      IPromise<ServerResult<Dictionary<string, string>>> serverResultPromise = RestClient.SafeGet<ServerResult<Dictionary<string, string>>>(new Uri(relativeUri, UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult<Dictionary<string, string>>>(new Uri(relativeUri, UriKind.Relative));
       IPromise<Dictionary<string, string>> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
       IPromise<Dictionary<string, object>> deserializedDataPromise = getResultPromise.ForwardTo(this.GroupDataSerializer.Deserialize);
 
@@ -55,7 +55,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<Nothing> Set(int groupId, string key, object value)
     {
       var requestArgs = new SetGroupDataArgs { GroupId = groupId, Key = key, Value = this.GroupDataSerializer.Serialize(value) };
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<SetGroupDataArgs, ServerResult>(new Uri("Groups/SetData", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<SetGroupDataArgs, ServerResult>(new Uri("Groups/SetData", UriKind.Relative), requestArgs);
       IPromise<Nothing> setResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
 
       return setResultPromise;
@@ -67,7 +67,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<Nothing> Broadcast(int groupId, string data)
     {
       var requestArgs = new BroadcastDataArgs { GroupId = groupId, Data = data };
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<BroadcastDataArgs, ServerResult>(new Uri("Groups/Broadcast", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<BroadcastDataArgs, ServerResult>(new Uri("Groups/Broadcast", UriKind.Relative), requestArgs);
       IPromise<Nothing> setResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
 
       return setResultPromise;
@@ -76,7 +76,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<Nothing> Delete(int groupId, string key)
     {
       var requestArgs = new DeleteGroupDataArgs { GroupId = groupId, Key = key };
-      IPromise<ServerResult> serverResultPromise = RestClient.SafePost<DeleteGroupDataArgs, ServerResult>(new Uri("Groups/DeleteData", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<DeleteGroupDataArgs, ServerResult>(new Uri("Groups/DeleteData", UriKind.Relative), requestArgs);
       IPromise<Nothing> setResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
 
       return setResultPromise;

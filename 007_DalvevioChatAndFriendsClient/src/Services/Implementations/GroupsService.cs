@@ -36,7 +36,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<GroupData> Create(string groupName, int capacity, bool isPersistant)
     {
       var requestArgs = new CreateGroupArgs { GroupName = groupName, Capacity = capacity, IsPersistent = isPersistant };
-      IPromise<ServerResult<GroupData>> serverResultPromise = RestClient.SafePost<CreateGroupArgs, ServerResult<GroupData>>(new Uri("Groups/Create", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<CreateGroupArgs, ServerResult<GroupData>>(new Uri("Groups/Create", UriKind.Relative), requestArgs);
       IPromise<GroupData> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
 
       return getResultPromise;
@@ -44,7 +44,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
 
     public IPromise<GroupData[]> GetGroups()
     {
-      IPromise<ServerResult<GroupData[]>> serverResultPromise = RestClient.SafeGet<ServerResult<GroupData[]>>(new Uri("Groups/Get", UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult<GroupData[]>>(new Uri("Groups/Get", UriKind.Relative));
 
       IPromise<GroupData[]> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
 
@@ -61,7 +61,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
         CultureInfo.InvariantCulture,
         "Groups/{0}/Participants",
         groupId);
-      IPromise<ServerResult<Guid[]>> serverResultPromise = RestClient.SafeGet<ServerResult<Guid[]>>(new Uri(relativeUri, UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult<Guid[]>>(new Uri(relativeUri, UriKind.Relative));
       IPromise<Guid[]> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
 
       return getResultPromise;
@@ -73,7 +73,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<AcceptInvitationResult> AcceptInvitation(int id)
     {
       var requestArgs = new InvitationArgs { InvitationId = id };
-      IPromise<ServerResult<AcceptInvitationResult>> serverResultPromise = RestClient.SafePost<InvitationArgs, ServerResult<AcceptInvitationResult>>(
+      var serverResultPromise = RestClient.SafePost<InvitationArgs, ServerResult<AcceptInvitationResult>>(
         new Uri("Groups/AcceptInvitation", UriKind.Relative),
         requestArgs);
       IPromise<AcceptInvitationResult> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
@@ -84,7 +84,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<DeclineInvitationResult> DeclineInvitation(int id, string reason)
     {
       var requestArgs = new DeclineInvitationArgs { InvitationId = id, Reason = reason };
-      IPromise<ServerResult<DeclineInvitationResult>> serverResultPromise = RestClient.SafePost<DeclineInvitationArgs, ServerResult<DeclineInvitationResult>>(
+      var serverResultPromise = RestClient.SafePost<DeclineInvitationArgs, ServerResult<DeclineInvitationResult>>(
         new Uri("Groups/DeclineInvitation", UriKind.Relative),
         requestArgs);
       IPromise<DeclineInvitationResult> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
@@ -99,7 +99,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<InviteResult> Invite(int groupId, Guid inviteeHash)
     {
       var requestArgs = new InviteGroupArgs { GroupId = groupId, Invitee = inviteeHash };
-      IPromise<ServerResult<InviteResult>> serverResultPromise = RestClient.SafePost<InviteGroupArgs, ServerResult<InviteResult>>(new Uri("Groups/Invite", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<InviteGroupArgs, ServerResult<InviteResult>>(new Uri("Groups/Invite", UriKind.Relative), requestArgs);
       IPromise<InviteResult> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
 
       return getResultPromise;
@@ -111,7 +111,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     /// </summary>
     public IPromise<Nothing> PushInvitations()
     {
-      IPromise<ServerResult> serverResultPromise = RestClient.SafeGet<ServerResult>(new Uri("Groups/Invitations/Push", UriKind.Relative));
+      var serverResultPromise = RestClient.SafeGet<ServerResult>(new Uri("Groups/Invitations/Push", UriKind.Relative));
       IPromise<Nothing> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetNothing);
 
       return getResultPromise;
@@ -123,7 +123,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
     public IPromise<LeaveGroupResult> RemoveMember(int groupId, string reason, Guid removedUserHash)
     {
       var requestArgs = new RemoveGroupMemberArgs { GroupId = groupId, Reason = reason, UserIdentityHash = removedUserHash };
-      IPromise<ServerResult<LeaveGroupResult>> serverResultPromise = RestClient.SafePost<RemoveGroupMemberArgs, ServerResult<LeaveGroupResult>>(new Uri("Groups/RemoveMember", UriKind.Relative), requestArgs);
+      var serverResultPromise = RestClient.SafePost<RemoveGroupMemberArgs, ServerResult<LeaveGroupResult>>(new Uri("Groups/RemoveMember", UriKind.Relative), requestArgs);
       IPromise<LeaveGroupResult> getResultPromise = this.ServerResultExtractor.Peel(serverResultPromise, PeelingSelectors.GetResult);
 
       return getResultPromise;

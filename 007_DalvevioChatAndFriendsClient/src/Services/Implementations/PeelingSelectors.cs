@@ -18,7 +18,7 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations
 
         public static JoinResult Join(ServerResult p)
         {
-            return new JoinResult(p.Code == 0 ? JoinResultCode.Ok : JoinResultCode.NotAMemberOfPrivateChannel);
+            return new JoinResult(p.Code == 0 ? JoinResultCode.Ok : JoinResultCode.Denied);
         }
     }
 }

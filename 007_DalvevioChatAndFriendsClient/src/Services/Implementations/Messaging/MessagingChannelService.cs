@@ -30,9 +30,9 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations.Messaging
         public IPromise<JoinResult> Join(string channelId)
         {
             var request = new JoinChannelRequest { ChannelName = channelId };
-            // Any successful reply is mapped to Success; the reply content is not read.
+            // Any successful reply is mapped to Ok; the reply content is not read.
             return this.mPromiseErrorWrapper.WrapSafe(() => mCommunication.JoinChannel(request),
-                                                      _ => new JoinResult(JoinResultCode.Success));
+                                                      _ => new JoinResult(JoinResultCode.Ok));
         }
 
         public IPromise<UserData[]> GetParticipants(string channelId)
