@@ -10,6 +10,11 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedbac
         ExecuteSkill,
         SourceCoreGainAether,
         TargetCoreGainAether,
-        SkillCoreAetherGain
+        SkillCoreAetherGain,
+        /// <summary>
+        /// No step is given off by the game as this: conditions on a context use it to accept every
+        /// context.
+        /// </summary>
+        Any
     }
 }

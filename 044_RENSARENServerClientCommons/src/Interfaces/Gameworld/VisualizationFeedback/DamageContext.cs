@@ -13,6 +13,11 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedbac
         Hatred,
         Death,
         AoE,
-        Backup
+        Backup,
+        /// <summary>
+        /// No step is given off by the game as this: conditions on a context use it to accept every
+        /// context.
+        /// </summary>
+        Any
     }
 }
