@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Dalvevio.Core.Compatibility;
 using System.Reflection;
 using Dalvevio.Core.Compatibility.Loading;
 using Dalvevio.GameLogic.Loading;
@@ -30,6 +32,15 @@ namespace RENSAREN.ServerClientCommons
         {
             mJsonCompositeAdapter = jsonCompositeAdapter;
             mGameLogicLoader = new GameLogicLoader();
+        }
+
+        /// <summary>
+        /// Reads the "index" stream, which names the data files, and each file as one composite
+        /// keyed by its name.
+        /// </summary>
+        public IDictionary<string, IComposite> Load()
+        {
+            return mGameLogicLoader.Load("index", mJsonCompositeAdapter.GetJsonStream);
         }
     }
 }
