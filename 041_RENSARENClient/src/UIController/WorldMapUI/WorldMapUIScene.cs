@@ -11,14 +11,11 @@ using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Progression.SkillSystem;
-using Dalvevio.RENSAREN.ServerClientCommons.Utils.Extensions;
-using Dalvevio.RENSAREN.ServerClientCommons.Utils;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld;
 using static Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Selection;
-using RENSAREN.Client.SkillLevelUpSystem.SkillTree;
 using RENSAREN.Client.Tutorial;
 using RENSAREN.Client.UIController.BattleUI;
 using RENSAREN.Client.UIController.BattleUI.Glyphs;
@@ -28,13 +25,11 @@ using RENSAREN.Client.UIController.Skillbar;
 using RENSAREN.Client.UIController.Skills;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UIController.Tooltip;
-using RENSAREN.Client.UIController.WorldMapUI.EndTurnButton;
-using RENSAREN.Client.UIController.WorldMapUI.EndWorldMapRebelsButton;
 using RENSAREN.Client.UIController.WorldMapUI.RebelSkills;
 using RENSAREN.Client.UIController.WorldMapUI.RestingSkills;
 using RENSAREN.Client.UIController.WorldMapUI.States;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Client.UserInterface.HeinzUI;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.ViewModels.Grid;
@@ -49,7 +44,6 @@ using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.UnityCommons.Audio;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Glyphs;
-using RENSAREN.UnityCommons.Input.InputControllers;
 using RENSAREN.UnityCommons.Input.InputMaps;
 using RENSAREN.UnityCommons.Input.Mouse;
 using RENSAREN.UnityCommons.Misc;
@@ -62,14 +56,10 @@ using UnityEngine.SceneManagement;
 using Scene = UnityEngine.SceneManagement.Scene;
 using Vector3 = UnityEngine.Vector3;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
-using Dalvevio.Multiplayer.Login;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
 using RENSAREN.Client.UserInterface.ViewModels;
 using Dalvevio.Core.Compatibility.Functional;
-using Dalvevio.GameLogic.Commons.Utils;
-using RENSAREN.UnityCommons.Input.InputControllers.Game.KeyboardMouse;
-using RENSAREN.Client.Configuration.UnlockConditions;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
 
 namespace RENSAREN.Client.UIController.WorldMapUI
@@ -98,7 +88,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 		private IVisualMetaAgentEntity mPlayerVisualEntity;
 		private IVisualWorldMapNodeEntity mPlayerVisualNode;
 		private WorldMapRestingButtonUiController mRestingButtonUiController;
-		private IHeinzUILayer mSkillPanelOriginalUiLayer;
+		private IPrivivioUILayer mSkillPanelOriginalUiLayer;
 		private SkillbarUIController mDevSkillBarUIController;
 		private SquadPanelUIController mSquadPanelUiController;
 		private WorldMapUIStateMap mStateMap;
@@ -847,7 +837,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 				restingLayer.MoveToFront(mWorldMapUI.SkillbarPanel.gameObject);
 			}
 
-			manager.GetLayer(HeinzUILayerId.High).MoveToBack(mRebelSquadPanelUIController.GameObject);
+			manager.GetLayer(PrivivioUILayerId.High).MoveToBack(mRebelSquadPanelUIController.GameObject);
 		}
 
 		/// <summary>
