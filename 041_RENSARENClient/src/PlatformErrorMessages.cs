@@ -17,21 +17,21 @@ namespace RENSAREN.Client
         /// </summary>
         public static void Init(string platform)
         {
-            Ids.Add(PlatformError.CannotGetUserProfile, "Profile.NoUser");
-            Ids.Add(PlatformError.CannotStartCloudStorage, "Storage.StorageCreationError");
-            Ids.Add(PlatformError.CannotWriteSavegame, "Storage.SavegameError");
-            Ids.Add(PlatformError.CannotCreateLobby, "Multiplayer.UnableToCreateLobby");
-            Ids.Add(PlatformError.CannotJoinLobby, "Multiplayer.UnableToJoinLobby");
-            Ids.Add(PlatformError.CannotJoinLobbyCurrentUser, "Multiplayer.UnableToJoinLobbyWithCurrentUser");
-            Ids.Add(PlatformError.ClientDisconnectedFromLobby, "Multiplayer.ClientDisconnected");
+            Ids.Add(PlatformError.NoUser, "Profile.NoUser");
+            Ids.Add(PlatformError.StorageCreationError, "Storage.StorageCreationError");
+            Ids.Add(PlatformError.SavegameError, "Storage.SavegameError");
+            Ids.Add(PlatformError.UnableToCreateLobby, "Multiplayer.UnableToCreateLobby");
+            Ids.Add(PlatformError.UnableToJoinLobby, "Multiplayer.UnableToJoinLobby");
+            Ids.Add(PlatformError.UnableToJoinLobbyWithCurrentUser, "Multiplayer.UnableToJoinLobbyWithCurrentUser");
+            Ids.Add(PlatformError.ClientDisconnected, "Multiplayer.ClientDisconnected");
             Ids.Add(PlatformError.ConnectionError, "Multiplayer.ConnectionError");
-            Ids.Add(PlatformError.HostDisconnectedFromLobby, "Multiplayer.HostDisconnected");
+            Ids.Add(PlatformError.HostDisconnected, "Multiplayer.HostDisconnected");
             Ids.Add(PlatformError.NetworkDisconnected, "Multiplayer.NetworkDisconnected");
             Ids.Add(PlatformError.ServiceDisconnected, "Multiplayer.ServiceDisconnected");
             Ids.Add(PlatformError.KickedOut, "Multiplayer.KickedOut");
             Ids.Add(PlatformError.GameCouldNotBeLoaded, "Misc.GameCouldNotBeLoaded");
             Ids.Add(PlatformError.PlayerUnresponsive, "Multiplayer.PlayerUnresponsive");
-            Ids.Add(PlatformError.LevelNotFound, "System.LevelNotFound");
+            Ids.Add(PlatformError.LevelCouldNotBeloaded, "System.LevelNotFound");
             Ids.Add(PlatformError.CampaignDataCorrupted, "PlatformMessage.CampaignDataCorrupted");
             Ids.Add(PlatformError.UserDataCorrupted, "PlatformMessage.UserDataCorrupted");
             Ids.Add(PlatformError.SettingsCorrupted, "PlatformMessage.SettingsCorrupted");
@@ -40,20 +40,20 @@ namespace RENSAREN.Client
             // "XboxOne" or "PS4" gets the "Steam." ids, including null or an empty string.
             if (platform == "XboxOne")
             {
-                Ids.Add(PlatformError.CloudUserSignedOut, "XboxOne.Profile.SignOut");
-                Ids.Add(PlatformError.NotCapableOfMultiplayer, "XboxOne.Multiplayer.NoMultiplayerPriviledge");
+                Ids.Add(PlatformError.SignOut, "XboxOne.Profile.SignOut");
+                Ids.Add(PlatformError.NoMultiplayerPriviledge, "XboxOne.Multiplayer.NoMultiplayerPriviledge");
                 Ids.Add(PlatformError.NoOnlineUser, "XboxOne.Multiplayer.NoOnlineUser");
             }
             else if (platform == "PS4")
             {
-                Ids.Add(PlatformError.CloudUserSignedOut, "PS4.Profile.SignOut");
-                Ids.Add(PlatformError.NotCapableOfMultiplayer, "PS4.Multiplayer.NoMultiplayerPriviledge");
+                Ids.Add(PlatformError.SignOut, "PS4.Profile.SignOut");
+                Ids.Add(PlatformError.NoMultiplayerPriviledge, "PS4.Multiplayer.NoMultiplayerPriviledge");
                 Ids.Add(PlatformError.NoOnlineUser, "PS4.Multiplayer.NoOnlineUser");
             }
             else
             {
-                Ids.Add(PlatformError.CloudUserSignedOut, "Steam.Profile.SignOut");
-                Ids.Add(PlatformError.NotCapableOfMultiplayer, "Steam.Multiplayer.NoMultiplayerPriviledge");
+                Ids.Add(PlatformError.SignOut, "Steam.Profile.SignOut");
+                Ids.Add(PlatformError.NoMultiplayerPriviledge, "Steam.Multiplayer.NoMultiplayerPriviledge");
                 Ids.Add(PlatformError.NoOnlineUser, "Steam.Multiplayer.NoOnlineUser");
             }
         }

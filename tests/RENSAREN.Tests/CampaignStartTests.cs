@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using RENSAREN.Client;
 using RENSAREN.Client.Savegames;
 using RENSAREN.Client.Savegames.Encoders;
 using RENSAREN.Client.Savegames.Loading;
@@ -11,7 +13,9 @@ namespace RENSAREN.Tests
     /// <summary>
     /// The campaign's savegames: a component goes out through its delta encoder into a savegame and
     /// comes back into a fresh component; a record missing what its encoder needs ends the load.
-    /// (The campaign's start itself, CampaignUnityLauncher, waits on pending.txt with its chain.)
+    /// A platform error shows its notification under the localization id of the platform the game
+    /// runs on. (The campaign's start itself, CampaignUnityLauncher, waits on pending.txt with its
+    /// chain.)
     /// </summary>
     public class CampaignStartTests
     {
@@ -43,6 +47,16 @@ namespace RENSAREN.Tests
             var loaded = new LoadedObject(new Dictionary<string, object>());
 
             Assert.Throws<LoadGameException>(() => new TeamComponentDeltaEncoder().Load(null, null, null, new TeamComponent(), loaded));
+        }
+
+        [Fact]
+        public void PlatformErrorsAreShownUnderTheirPlatformsIds()
+        {
+            PlatformErrorMessages.Init("PS4");
+
+            Assert.Equal("PS4.Profile.SignOut", PlatformErrorMessages.GetLocalizationId(PlatformError.SignOut));
+            Assert.Equal("Storage.StorageCreationError", PlatformErrorMessages.GetLocalizationId(PlatformError.StorageCreationError));
+            Assert.Equal("", PlatformErrorMessages.GetLocalizationId(PlatformError.NoError));
         }
     }
 }
