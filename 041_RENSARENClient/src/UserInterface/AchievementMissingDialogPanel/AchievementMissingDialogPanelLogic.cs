@@ -16,6 +16,7 @@ namespace RENSAREN.Client.UserInterface.AchievementMissingDialogPanel
     using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
     using Dalvevio.Unity.NGUI.DataBinding;
     using Dalvevio.Unity.LocalizationManagment;
+    using RENSAREN.Client.UserInterface.Utilities;
 
     /// <summary>
     /// Code-side mirror of the dialog's prefab: each element is bound by its hierarchy path under
@@ -109,6 +110,30 @@ namespace RENSAREN.Client.UserInterface.AchievementMissingDialogPanel
 
             // Base disposal runs last, after the resources that depend on the panel are released.
             base.Dispose();
+        }
+
+        /// <summary>
+        /// Shows the lock of the achievement the player still lacks. The button and the back input
+        /// both run the callback; call this once per panel.
+        /// </summary>
+        public void SetData(RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.AchievementPresentationData achievementData, System.Action callback, IUIContext uiContext)
+        {
+            mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
+
+            // As in the other achievement locks, the translated title goes into the
+            // "AchievementLock_Prefix" template.
+            mBindings.BindOnce(achievementData.Title, Element.Text(AchievementLockText),
+                t => LocalizationManager.Instance.TranslateText("AchievementLock_Prefix", LocalizationManager.Instance.TranslateText(t)));
+            // An empty icon path leaves the prefab's lock icon in place.
+            if (!string.IsNullOrEmpty(achievementData.Icon))
+                mBindings.BindOnce(achievementData.Icon, Image.Texture(AchievementLockIcon));
+            mBindings.BindOnce(true, Element.Enabled(AchievementLockGroup));
+            mBindings.Click(Button, callback);
+            mUserInputAction = uiContext.UserInputHistory.CreateEntry(callback, () => true, "AchievementMissingDialog.Close");
+
+            mAnimations.BindBasicShowHideAnimation("Sound/UI/Show_Dialogue_0001", "Sound/UI/Hide_Dialogue_0000", IntroTween, OutroTween, this);
+            mBindings.Initialize();
+            mAnimations.Initialize();
         }
 
         protected override void InitializeLogicClass()

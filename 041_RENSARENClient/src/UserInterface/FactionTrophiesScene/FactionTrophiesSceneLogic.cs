@@ -189,6 +189,27 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesScene
         {
         }
 
+        /// <summary>
+        /// Stores the list and context that SetupPaging hands to the paging buttons and the scroll
+        /// list, so it must run before Show. The frame panel fills the paging view model with the
+        /// achievements of the faction tab it shows; a page holds 8 entries, as in the shop's
+        /// scroll list.
+        /// </summary>
+        public void SetData(IAchievementListViewModel achievementListViewModel, IUIContext uiContext)
+        {
+            mAchievementListViewModel = achievementListViewModel;
+            mUiContext = uiContext;
+            mPagingViewModel = new PagingViewModel<IAchievementViewModel>(8);
+
+            // The back button and the back input both close the scene.
+            mUserInputAction = uiContext.UserInputHistory.CreateEntry(CloseWindow, () => true, "FactionTrophiesScene.Close");
+            LoadoutBackButtonPanel.SetData(CloseWindow, uiContext);
+            LoadoutTabBackgroundPanel.SetData(uiContext);
+            FactionTrophiesBackgroundPanel.SetData(uiContext);
+            FactionTrophiesFramePanel.SetData(achievementListViewModel, mPagingViewModel, ScrollItemsPanel.LayoutGrid, uiContext);
+            mBindings.Initialize();
+        }
+
         private void CloseWindow()
         {
             Hide();

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
+using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    public class UserInterfaceTests
+    {
+        // The lobby's merc slots: every player keeps at least one merc, the slot just clicked
+        // stays where the click put it, and the others move to make room.
+        [Theory]
+        [InlineData(new[] { 1, 1, 1 }, 0, new[] { 1, 1, 2 })]
+        [InlineData(new[] { 2, 2 }, 1, new[] { 1, 2 })]
+        [InlineData(new[] { 1, 2, 1 }, 2, new[] { 1, 2, 1 })]
+        public void SlotAssignmentGivesEveryPlayerAMercAndKeepsTheClickedSlot(int[] assignments, int fixedSlot, int[] expected)
+        {
+            var slots = new SlotAssignmentHelper(new[] { 1, 2 }, assignments);
+
+            slots.ResetAssignment(fixedSlot);
+
+            Assert.True(slots.IsValid());
+            Assert.Equal(expected, slots.ToArray());
+        }
+
+        [Fact]
+        public void SlotAssignmentStaysInvalidWhenThereAreFewerMercsThanPlayers()
+        {
+            var slots = new SlotAssignmentHelper(new[] { 1, 2, 3 }, new[] { 1, 1 });
+
+            slots.ResetAssignment();
+
+            Assert.False(slots.IsValid());
+            Assert.Equal(2, slots.ToArray().Length);
+        }
+
+        // A panel hidden by two screens opens again only when both have shown it; extra shows
+        // bank nothing against the next hide.
+        [Fact]
+        public void ShowHideManagerOpensOnlyWhenEveryHideIsMatchedByAShow()
+        {
+            var manager = new ShowHideManager(true);
+            var seen = new List<bool>();
+            manager.IsCurrentlyOpen.ValueChanged += open => seen.Add(open);
+
+            manager.OnHide();
+            manager.OnHide();
+            manager.OnShow();
+            Assert.False(manager.IsCurrentlyOpen.Value);
+
+            manager.OnShow();
+            Assert.True(manager.IsCurrentlyOpen.Value);
+
+            manager.OnShow();
+            manager.OnHide();
+            Assert.False(manager.IsCurrentlyOpen.Value);
+            Assert.Contains(true, seen);
+        }
+    }
+}
