@@ -36,7 +36,7 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileScene
     public class PlayerProfileSceneLogic : ABaseUserInterfaceScene, IPlayerProfileScene
     {
         /// <summary>
-        /// Declared here but not read by any of the code in this class.
+        /// Depth the scroll list's content panels start from; SetData hands it to the scroll panel.
         /// </summary>
         private const int CONTENT_BASE_DEPTH = 325;
         private readonly Action<IPlayerProfileScene> mOnDestroy;
@@ -191,6 +191,25 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileScene
             // Links the scroll list to the scroll bar panel's bar and to the shared selection. The
             // scroll bar panel must therefore be created before this line.
             ScrollPlayerProfilePanel.SetData(ScrollListScrollBarPanel.ScrollBar, mSelectedContent, uiContext);
+        }
+
+        /// <summary>
+        /// Fills the profile and the scroll list. The close button and the back input both run
+        /// onClosePlayerProfile; the profile view model is disposed with this screen.
+        /// </summary>
+        public void SetData(IPlayerProfileViewModel playerProfileViewModel, Action onClosePlayerProfile, IPlayerViewModel playerViewModel, IAccountMetaDataViewModel accountMetaDataViewModel, IClientMasterImageViewModel clientMasterImageViewModel)
+        {
+            mPlayerProfileViewModel = playerProfileViewModel;
+            mBasePanelDepth = CONTENT_BASE_DEPTH;
+
+            mUserInputAction = mUiContext.UserInputHistory.CreateEntry(onClosePlayerProfile, () => true, "PlayerProfileScene.Close");
+            CloseButtonPanel.SetData(onClosePlayerProfile, mUiContext);
+            // The title is the player's own name.
+            NavigationTitlePanel.SetData(playerViewModel.DisplayName.Value, mUiContext);
+            PlayerProfilePanel.SetData(playerViewModel, playerProfileViewModel, accountMetaDataViewModel, clientMasterImageViewModel, AddPanel, RemoveAndDisposePanel, mSelectedContent, mUiContext);
+            PlayerProfileBackgroundDraggerPanel.SetData(ScrollPlayerProfilePanel.DraggablePanel);
+            ScrollPlayerProfilePanel.SetData(playerProfileViewModel, mBasePanelDepth);
+            mBindings.Initialize();
         }
 
         private void InitializeLogic()

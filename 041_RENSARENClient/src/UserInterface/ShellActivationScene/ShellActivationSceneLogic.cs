@@ -79,7 +79,7 @@ namespace RENSAREN.Client.UserInterface.ShellActivationScene
             this.mOnClose = onClose;
             this.ShellActivationWindowPanel.SetData(shell);
             // A CloseSkillActivationMessage closes the notice early by disposing the scene.
-            Mission.MissionInstance.Messaging.Register<CloseSkillActivationMessage>(OnCloseSkillActivation);
+            Mission.MissionInstance.Messaging.Register<Mission.CloseSkillActivationMessage>(OnCloseSkillActivation);
             // After timeToShow seconds the animation queue calls Hide, which only hides the
             // notice; disposing still takes the message or an outside call.
             mAnimations.TriggerImmediate().Wait(timeToShow).Do(Hide);
@@ -88,7 +88,7 @@ namespace RENSAREN.Client.UserInterface.ShellActivationScene
             this.mAnimations.Initialize();
         }
 
-        void OnCloseSkillActivation(CloseSkillActivationMessage message)
+        void OnCloseSkillActivation(Mission.CloseSkillActivationMessage message)
         {
             Dispose();
         }

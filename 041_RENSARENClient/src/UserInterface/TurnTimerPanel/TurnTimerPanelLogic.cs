@@ -10,6 +10,7 @@ using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
+using RENSAREN.Client.Mission;
 
 namespace RENSAREN.Client.UserInterface.TurnTimerPanel
 {

@@ -130,12 +130,21 @@ namespace RENSAREN.Client.UserInterface.WindowTesting
     {
         public FakeMasterImageViewModel(LevelUpDataSceneData data)
         {
+            mDataImagePath = data.MasterImagePath;
             mMasterImagePath = new ObservableString(data.MasterImagePath);
         }
 
         public IObservableValue<string> MasterImagePath { get { return mMasterImagePath; } }
 
-        private readonly IObservableValue<string> mMasterImagePath;
+        // The tester knows only the image of its data, so every image id shows that one.
+        public void SetMasterImage(long imageId) { mMasterImagePath.Value = mDataImagePath; }
+
+        public void RefreshMasterImage() { mMasterImagePath.Value = mDataImagePath; }
+
+        public void SetDefaultMasterImage() { mMasterImagePath.Value = mDataImagePath; }
+
+        private readonly string mDataImagePath;
+        private readonly ObservableString mMasterImagePath;
     }
 
     partial class FakePlayerViewModel : IPlayerViewModel
@@ -149,6 +158,9 @@ namespace RENSAREN.Client.UserInterface.WindowTesting
         public IObservableValue<string> DisplayName { get { return mDisplayName; } }
 
         public IObservableValue<int> HardCurrencyBalance { get; private set; }
+
+        // A tester's player takes part in no league season.
+        public IPlayerSeasonViewModel PlayerSeasonViewModel { get; private set; }
 
         private readonly IObservableValue<string> mDisplayName;
     }
