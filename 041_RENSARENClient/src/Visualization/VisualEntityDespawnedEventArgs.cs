@@ -7,9 +7,9 @@ namespace RENSAREN.Client.Visualization
     /// </summary>
     public class VisualEntityDespawnedEventArgs : EventArgs
     {
-        private readonly IVisualEntity mAgent;
-        public IVisualEntity Agent => mAgent;
-        public VisualEntityDespawnedEventArgs(IVisualEntity agent)
+        private readonly Interfaces.Visualization.Agents.IVisualEntity mAgent;
+        public Interfaces.Visualization.Agents.IVisualEntity Agent => mAgent;
+        public VisualEntityDespawnedEventArgs(Interfaces.Visualization.Agents.IVisualEntity agent)
         {
             mAgent = agent;
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons;
-using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.ServerClientCommons.Interfaces;
+using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Coverage;
 
 namespace RENSAREN.Client.Visualization.Picker
