@@ -188,7 +188,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return mAIAgentActionDefinitionBuilder;
         }
 
-        public ActivityAssessmentAdapterBuilder WithHazardAvoidance(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithHazardAvoidance(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new HazardAvoidanceActivityAssessment
             {
@@ -202,13 +202,13 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
         /// <summary>
         /// With no value given, OptimalDistance is 8.
         /// </summary>
-        public ActivityAssessmentAdapterBuilder WithEnemyAvoidance(float weight, bool mandatory = false, float optimalDistance = 8)
+        public ActivityAssessmentAdapterBuilder WithEnemyAvoidance(float weight = 1f, bool mandatory = false, float optimalDistance = 8)
         {
             AddAssessment(new EnemyAvoidanceActivityAssessment { Weight = weight, Mandatory = mandatory, OptimalDistance = optimalDistance });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithCoverAgainstEnemies(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithCoverAgainstEnemies(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new CoverAgainstEnemiesActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
@@ -220,7 +220,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithCoverAgainstClosestEnemyOrNeutral(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithCoverAgainstClosestEnemyOrNeutral(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new CoverAgainstClosestEnemyOrNeutralActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
@@ -244,7 +244,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithFlankingAngle(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithFlankingAngle(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new FlankingAngleActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
@@ -254,7 +254,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
         /// The two multipliers are passed straight through. How they scale the score on either side
         /// of optimalDistance is up to the assessment.
         /// </summary>
-        public ActivityAssessmentAdapterBuilder WithOptimalDistanceToEnemies(float weight, float optimalDistance, float closeRangeMultiplier, float farRangeMultiplier, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithOptimalDistanceToEnemies(float weight = 1f, float optimalDistance = 8f, float closeRangeMultiplier = 1f, float farRangeMultiplier = 1f, bool mandatory = false)
         {
             AddAssessment(new OptimalDistanceEnemiesActivityAssessment
             {
@@ -265,7 +265,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithMinimumDistanceToAllies(float weight, int minimumDistance, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithMinimumDistanceToAllies(float weight = 1f, int minimumDistance = 2, bool mandatory = false)
         {
             AddAssessment(new MinimumDistanceAllyActivityAssessment { Weight = weight, Mandatory = mandatory, MinimumDistance = minimumDistance });
             return this;
@@ -287,7 +287,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithMaximumAlliesInRange(float weight, int optimalRange, bool excludeNonBuffable = false, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithMaximumAlliesInRange(float weight = 1f, int optimalRange = 6, bool excludeNonBuffable = false, bool mandatory = false)
         {
             AddAssessment(new MaximumAlliesInRangeActivityAssessment
             {
@@ -318,7 +318,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithOptimalDistanceToAllSquadMembers(float weight, int optimalDistance, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithOptimalDistanceToAllSquadMembers(float weight = 1f, int optimalDistance = 5, bool mandatory = false)
         {
             AddAssessment(new OptimalDistanceAllSquadMembersActivityAssessment
             {
@@ -329,7 +329,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithSafetyDistanceToNeutralAndEnemy(float weight, int enemySafetyDistance, int neutralSafetyDistance, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithSafetyDistanceToNeutralAndEnemy(float weight = 1f, int enemySafetyDistance = 14, int neutralSafetyDistance = 14, bool mandatory = false)
         {
             AddAssessment(new SafetyDistanceToEnemyAndNeutralActivityAssessment
             {
@@ -338,25 +338,25 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithInAreaOfInterest(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithInAreaOfInterest(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new InAreaOfInterestActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithAllyVisiblity(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithAllyVisiblity(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new AllyVisiblityActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithEnemyVisiblity(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithEnemyVisiblity(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new EnemyVisiblityActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithEnemyPeak1Visiblity(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithEnemyPeak1Visiblity(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new EnemyPeak1VisiblityActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
@@ -471,7 +471,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
         /// here.
         /// </summary>
         public ActivityAssessmentAdapterBuilder WithPath(AnActivityAssessmentTargetPositionProvider targetProvider,
-            float weight, float furthestStepWeight, float onPathWeight, bool useSprintRange, bool exactPosition, bool useIncrementalWeights = false,
+            float weight = 1f, float furthestStepWeight = 1f, float onPathWeight = 0.75f, bool useSprintRange = false, bool exactPosition = false, bool useIncrementalWeights = false,
             bool mandatory = false)
         {
             AddAssessment(new PathBasedActivityAssessment
@@ -487,7 +487,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithRandomSelectionMovement(float weight, float walkRangeMalus, float sprintRangeMalus, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithRandomSelectionMovement(float weight = 1f, float walkRangeMalus = 0f, float sprintRangeMalus = 0f, bool mandatory = false)
         {
             // walkRangeMalus is stored in InStrollRangeMalus.
             AddAssessment(new RandomSelectionMovementActivityAssessment { Weight = weight, Mandatory = mandatory, InStrollRangeMalus=walkRangeMalus, InSprintRangeMalus=sprintRangeMalus });
@@ -536,19 +536,19 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithTowardsMapBorder(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithTowardsMapBorder(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new TowardsMapBorderActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithNotConcealedPosition(float weight, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithNotConcealedPosition(float weight = 1f, bool mandatory = false)
         {
             AddAssessment(new OpenPositionActivityAssessment { Weight = weight, Mandatory = mandatory });
             return this;
         }
 
-        public ActivityAssessmentAdapterBuilder WithCloseToGuardPoint(float weight, float strollRangeMalus = 0f, float sprintRangeMalus = 0f, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithCloseToGuardPoint(float weight = 1f, float strollRangeMalus = 0f, float sprintRangeMalus = 0f, bool mandatory = false)
         {
             AddAssessment(new CloseToGuardPointActivityAssessment { Weight = weight, Mandatory = mandatory, InSprintRangeMalus=sprintRangeMalus, InStrollRangeMalus = strollRangeMalus});
             return this;
@@ -558,7 +558,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.Adapter
         /// strollRangeMalus is stored in InWalkRangeMalus. Aggregation defaults to Average, and
         /// reverse is passed through unchanged.
         /// </summary>
-        public ActivityAssessmentAdapterBuilder WithProximity(AnActivityAssessmentTargetPositionProvider targetPositionProvider, float weight, float strollRangeMalus = 0f, float sprintRangeMalus = 0f, bool reverse = false, PositionProximityActivityAssessment.AggregationType aggregationType = PositionProximityActivityAssessment.AggregationType.Average, bool mandatory = false)
+        public ActivityAssessmentAdapterBuilder WithProximity(AnActivityAssessmentTargetPositionProvider targetPositionProvider, float weight = 1f, float strollRangeMalus = 0f, float sprintRangeMalus = 0f, bool reverse = false, PositionProximityActivityAssessment.AggregationType aggregationType = PositionProximityActivityAssessment.AggregationType.Average, bool mandatory = false)
         {
             AddAssessment(new PositionProximityActivityAssessment { ActivityAssessmentTargetPositionProvider = targetPositionProvider, Weight = weight, Reverse = reverse, Mandatory = mandatory, Aggregation=aggregationType, InWalkRangeMalus = strollRangeMalus, InSprintRangeMalus =sprintRangeMalus });
             return this;

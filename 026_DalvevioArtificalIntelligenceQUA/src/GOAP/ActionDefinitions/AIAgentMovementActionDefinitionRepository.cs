@@ -13,7 +13,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
     /// textual order, so a field passed to WithFallback must be declared above the field that uses
     /// it. A fallback declared further down would still be null when the builder receives it. Every
     /// action here requires StanceProne to be 0. Every action tagged Movement_Sprinting passes
-    /// includeActiveAgentsPosition: true, and every Movement_Walking action keeps the default. Keep
+    /// sprint and includeOwnPosition true, and every Movement_Walking action sprint false. Keep
     /// these patterns when adding an action.
     /// </summary>
     public static class AIAgentMovementActionDefinitionRepository
@@ -72,7 +72,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
                 .WithProximity(ActivityAssessmentTargetPositionProviders.AssignedPointOfInterest(PointOfInterestType.ALL, true), 1f)
                 .WithPath(ActivityAssessmentTargetPositionProviders.AssignedPointOfInterest(PointOfInterestType.ALL, true), 2f, 1f, 0.75f, false, true)
                 .WithMoveAndShootMovement(1f, false, 0f).WithHazardAvoidance()
-                .WithMinimumDistanceToCurrentPosition(1f, 4).BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.PointsOfInterestAssigned > 0f)
+                .WithMinimumDistanceToCurrentPosition(1f, 4).BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.PointsOfInterestAssigned > 0f)
                 .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition WalkToAuthority = new AIAgentActionDefinitionBuilder().WithName("WalkToAuthority").WithStaticCost(500)
             .WithRolePool(AIAgentRoles.Civilian).WithEffect(AIAgentStateValueDefinitions.AuthorityClose.SetTo(1f)).BeginAssessments()
             .WithProximity(ActivityAssessmentTargetPositionProviders.ClosestAuthorityProvider, 3f, 0f, 0f, false, PositionProximityActivityAssessment.AggregationType.Average).WithPath(ActivityAssessmentTargetPositionProviders.ClosestAuthorityProvider, 1.5f)
-            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RunToAuthority = new AIAgentActionDefinitionBuilder().WithName("RunToAuthority").WithStaticCost(50).WithRolePool(AIAgentRoles.Civilian)
             .WithEffect(AIAgentStateValueDefinitions.AuthorityClose.SetTo(1f)).BeginAssessments().WithProximity(ActivityAssessmentTargetPositionProviders.ClosestAuthorityProvider, 3f)
             .WithPath(ActivityAssessmentTargetPositionProviders.ClosestAuthorityProvider, 1.5f, 1f, 0.75f, true).WithHazardAvoidance()
-            .BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithActionTag(AgentActionTags.Movement_Sprinting)
+            .BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithActionTag(AgentActionTags.Movement_Sprinting)
             .WithFallback(WalkToAuthority).Build();
 
         /// <summary>
@@ -103,18 +103,18 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition WalkToAoIDefender = new AIAgentActionDefinitionBuilder().WithName("WalkToAoIDefender").WithStaticCost(500)
             .WithRolePoolAll().WithEffect(AIAgentStateValueDefinitions.IsInSquadCommandArea.SetTo(1f)).BeginAssessments().WithInAreaOfInterest(2f).WithHazardAvoidance()
             .WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 2f, 1f, 0.25f).WithEnemyAvoidance().WithOptimalDistanceToEnemies()
-            .WithMoveAndShootMovement(2f, false).BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithMoveAndShootMovement(2f, false).BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.HasActiveSquadCommand.IsOne()).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState >= 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.SquadCommandType == 1f).WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
-        /// Carries the Movement_Sprinting tag and passes includeActiveAgentsPosition: true. It has
+        /// Carries the Movement_Sprinting tag and passes sprint and includeOwnPosition true. It has
         /// no AwarenessState or SquadCommandType precondition, unlike the other three AoI actions.
         /// </summary>
         internal static readonly AIAgentActionDefinition WalkToAoIAttacker = new AIAgentActionDefinitionBuilder().WithName("WalkToAoIAttacker").WithStaticCost(500)
             .WithRolePoolAll().WithEffect(AIAgentStateValueDefinitions.IsInSquadCommandArea.SetTo(1f)).BeginAssessments().WithInAreaOfInterest(3f, true).WithMoveAndShootMovement(2f, true)
             .WithHazardAvoidance().WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 3f, 1f, 0.3f).WithProximity(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 1f, 0f, 0f, false, PositionProximityActivityAssessment.AggregationType.Average)
-            .WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.HasActiveSquadCommand.IsOne())
             .WithActionTag(AgentActionTags.Movement_Sprinting).Build();
 
@@ -126,7 +126,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Buffer, AIAgentRoles.Flanker, AIAgentRoles.Defender)
             .WithEffect(AIAgentStateValueDefinitions.FleeMap + 2f).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).BeginAssessments()
             .WithCoverAgainstEnemies().WithSafetyDistanceToNeutralAndEnemy(1f, 14).WithMinimumDistanceToAllies(0.2f).WithTowardsMapBorder()
-            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithActionTag(AgentActionTags.Movement_Sprinting).Build();
+            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithActionTag(AgentActionTags.Movement_Sprinting).Build();
 
         /// <summary>
         /// This is the walk counterpart of RunToSurvivalCover, costing 500 against 300. Both share
@@ -140,7 +140,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithMoveAndShootMovement(1f, false).WithHazardAvoidance().WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 3f, 1f, 0.3f, true)
             .WithProximity(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI).WithProximity(ActivityAssessmentTargetPositionProviders.KnownEnemiesPositionProvider(), 0f, 0f, 0f, true)
             .WithRoleOverrideModifier(AIAgentRoles.Defender, 1f).WithCoverAgainstEnemies().WithOptimalDistanceToEnemies()
-            .WithRoleOverrideModifier(AIAgentRoles.Defender, 0f).BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithRoleOverrideModifier(AIAgentRoles.Defender, 0f).BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithDynamicPrecondition(AIAgentStateValueDefinitions.BetterCellReachable > 0f).WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition SprintToAoIDefender = new AIAgentActionDefinitionBuilder().WithName("SprintToAoIDefender").WithStaticCost(50)
             .WithRolePoolAll().WithEffect(AIAgentStateValueDefinitions.IsInSquadCommandArea.SetTo(1f)).BeginAssessments().WithInAreaOfInterest(3f).WithHazardAvoidance()
             .WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 6f, 1f, 0.75f, true, false, true)
-            .WithEnemyAvoidance().WithCoverAgainstEnemies(2f).WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+            .WithEnemyAvoidance().WithCoverAgainstEnemies(2f).WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.HasActiveSquadCommand.IsOne())
             .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState >= 0f).WithPrecondition(AIAgentStateValueDefinitions.SquadCommandType == -1f)
             .WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkToAoIDefender).Build();
@@ -159,7 +159,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition SprintToAoIAttacker = new AIAgentActionDefinitionBuilder().WithName("SprintToAoIAttacker").WithStaticCost(50)
             .WithRolePoolAll().WithEffect(AIAgentStateValueDefinitions.IsInSquadCommandArea.SetTo(1f)).BeginAssessments().WithInAreaOfInterest(3f).WithHazardAvoidance()
             .WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 6f, 1f, 0.75f, true, false, true)
-            .WithEnemyAvoidance().WithMoveAndShootMovement(1f, true).WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+            .WithEnemyAvoidance().WithMoveAndShootMovement(1f, true).WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.HasActiveSquadCommand.IsOne())
             .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState >= 0f).WithPrecondition(AIAgentStateValueDefinitions.SquadCommandType == 1f)
             .WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkToAoIDefender).Build();
@@ -169,7 +169,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         /// </summary>
         internal static readonly AIAgentActionDefinition RunToSurvivalCover = new AIAgentActionDefinitionBuilder().WithName("RunToSurvivalCover").WithStaticCost(300)
             .WithRolePoolAll().WithEffect(AIAgentStateValueDefinitions.OptimalCoverFactor | 1f).BeginAssessments().WithCoverAgainstEnemies(1f, true)
-            .WithMoveAndShootMovement(1f, true).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+            .WithMoveAndShootMovement(1f, true).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithDynamicPrecondition(AIAgentStateValueDefinitions.BetterCellReachable > 0f).WithActionTag(AgentActionTags.Movement_Sprinting).Build();
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition WalkToSafety = new AIAgentActionDefinitionBuilder().WithName("WalkToSafety").WithStaticCost(500).WithRolePool(AIAgentRoles.Civilian)
             .WithEffect(AIAgentStateValueDefinitions.Safety + 3f)
             .BeginAssessments().WithCoverAgainstClosestEnemyOrNeutral().WithSafetyDistanceToNeutralAndEnemy().WithProximity(ActivityAssessmentTargetPositionProviders.RecentExplosions, 3f, 0f, 0f, true, PositionProximityActivityAssessment.AggregationType.Min)
-            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RunToSafety = new AIAgentActionDefinitionBuilder().WithName("RunToSafety").WithStaticCost(100).WithRolePools(AIAgentRoles.Civilian)
             .WithEffect(AIAgentStateValueDefinitions.Safety + 3f)
             .BeginAssessments().WithCoverAgainstClosestEnemyOrNeutral().WithSafetyDistanceToNeutralAndEnemy().WithProximity(ActivityAssessmentTargetPositionProviders.RecentExplosions, 3f, 0f, 0f, true, PositionProximityActivityAssessment.AggregationType.Min)
-            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne()).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkToSafety).Build();
     
         /// <summary>
@@ -203,7 +203,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithEffect(AIAgentStateValueDefinitions.KnownEnemyInRangeForMelee | 1f)
             .BeginAssessments()
                 .WithProximity(ActivityAssessmentTargetPositionProviders.KnownEnemiesPositionProvider(), 2f, 0f, 0f, false, PositionProximityActivityAssessment.AggregationType.Min).WithPath(ActivityAssessmentTargetPositionProviders.ClosestKnownEnemyPositionProvider(), 1f, 1f, 0.75f, true).WithMaximumMovement(0.6f)
-                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsZero()).WithPrecondition(AIAgentStateValueDefinitions.KnownEnemyInRangeForMelee.IsZero())
+                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsZero()).WithPrecondition(AIAgentStateValueDefinitions.KnownEnemyInRangeForMelee.IsZero())
                 .WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -220,7 +220,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
                 .WithCoverAgainstEnemies().WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.5f).WithFlankingAngle().WithRoleOverrideModifier(AIAgentRoles.Flanker, 2f)
                 .WithOptimalDistanceToEnemies().WithRoleOverrideModifier(AIAgentRoles.Flanker, 3f).WithMinimumDistanceToAllies().WithOptimalDistanceToAllSquadMembers()
                 .WithRoleOverrideModifier(AIAgentRoles.Flanker, 0f).WithEnemyPeak1Visiblity().WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.3f).WithMoveAndShootMovement(1f, false)
-                .WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.4f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+                .WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.4f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
                 .WithDynamicPrecondition(AIAgentStateValueDefinitions.BetterCellReachable > 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsOne()).WithPrecondition(AIAgentStateValueDefinitions.KnownTeamEnemyCount > 0f)
                 .WithActionTag(AgentActionTags.Movement_Walking).Build();
     
@@ -233,7 +233,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition BattleAdvanceMelee = new AIAgentActionDefinitionBuilder().WithName("BattleAdvanceMelee").WithStaticCost(200).WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Flanker, AIAgentRoles.Buffer, AIAgentRoles.BlissZombie)
             .WithEffect(AIAgentStateValueDefinitions.KnownEnemyInRangeForMelee | 1f)
             .BeginAssessments().WithProximity(ActivityAssessmentTargetPositionProviders.KnownEnemiesPositionProvider(), 2f, 0f, 0f, false, PositionProximityActivityAssessment.AggregationType.Min).WithPath(ActivityAssessmentTargetPositionProviders.ClosestKnownEnemyPositionProvider(), 1f, 1f, 0.75f, true).WithMaximumMovement(0.6f)
-                .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsZero())
+                .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsZero())
                 .WithPrecondition(AIAgentStateValueDefinitions.KnownEnemyInRangeForMelee.IsZero()).WithPrecondition(AIAgentStateValueDefinitions.CannotRun.IsZero())
                 .WithActionTag(AgentActionTags.Movement_Sprinting).Build();
     
@@ -252,7 +252,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
                 .WithCoverAgainstEnemies().WithRoleOverrideModifier(AIAgentRoles.Flanker, 1f).WithFlankingAngle().WithRoleOverrideModifier(AIAgentRoles.Flanker, 2f).WithOptimalDistanceToEnemies(3f, 8f, 0.5f).WithRoleOverrideModifier(AIAgentRoles.Flanker, 4f)
                 .WithMinimumDistanceToAllies().WithRoleOverrideModifier(AIAgentRoles.Buffer, 0f).WithOptimalDistanceToAllSquadMembers(0.5f, 5).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0f).WithRoleOverrideModifier(AIAgentRoles.Buffer, 2f).WithEnemyVisiblity().WithEnemyPeak1Visiblity(2f)
                 .WithRoleOverrideModifier(AIAgentRoles.Flanker, 4f).WithMoveAndShootMovement(0.5f, true, 0.1f).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.1f).WithInAreaOfInterest(0.5f).WithHazardAvoidance()
-                .BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsOne())
+                .BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsOne())
                 .WithPrecondition(AIAgentStateValueDefinitions.VisiblePrivateEnemyCount < 1f).WithPrecondition(AIAgentStateValueDefinitions.KnownTeamEnemyCount > 0f).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(BattleLimpWithCover).Build();
     
         /// <summary>
@@ -268,7 +268,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
                 .WithCoverAgainstEnemies().WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.5f).WithFlankingAngle().WithRoleOverrideModifier(AIAgentRoles.Flanker, 2f)
                 .WithOptimalDistanceToEnemies().WithRoleOverrideModifier(AIAgentRoles.Flanker, 3f).WithMinimumDistanceToAllies().WithRoleOverrideModifier(AIAgentRoles.Buffer, 0f)
                 .WithOptimalDistanceToAllSquadMembers(1f, 5).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0f).WithMaximumAlliesInRange().WithRoleOverrideModifier(AIAgentRoles.Buffer, 1f).WithEnemyPeak1Visiblity()
-                .WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.3f).WithMoveAndShootMovement(1f, true, 0.2f).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.4f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+                .WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.3f).WithMoveAndShootMovement(1f, true, 0.2f).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.4f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
                 .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithDynamicPrecondition(AIAgentStateValueDefinitions.BetterCellReachable > 0f).WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsOne())
                 .WithPrecondition(AIAgentStateValueDefinitions.VisiblePrivateEnemyCount > 0f).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(BattleLimpWithCover).Build();
     
@@ -280,7 +280,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition WalkAroundLookingForATarget = new AIAgentActionDefinitionBuilder().WithName("WalkAroundLookingForATarget").WithStaticCost(700).WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Flanker, AIAgentRoles.BlissZombie)
             .WithEffect(AIAgentStateValueDefinitions.KnownTeamEnemyCount | 1f).WithEffect(AIAgentStateValueDefinitions.VisibleTeamEnemyCount | 1f).WithEffect(AIAgentStateValueDefinitions.VisiblePrivateEnemyCount | 1f)
             .BeginAssessments().WithInAreaOfInterest().WithRandomSelectionMovement(0.7f).WithProximity(ActivityAssessmentTargetPositionProviders.ClosestLastKnownPositionProvider(20)).WithPath(ActivityAssessmentTargetPositionProviders.ClosestLastKnownPositionProvider(20), 0.8f, 1f, 0.75f, true)
-                .WithCoverAgainstEnemies(0.5f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+                .WithCoverAgainstEnemies(0.5f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
                 .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState < 1f).WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -294,7 +294,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithEffect(AIAgentStateValueDefinitions.VisibleTeamEnemyCount | 1f).WithEffect(AIAgentStateValueDefinitions.VisiblePrivateEnemyCount | 1f).BeginAssessments()
             .WithInAreaOfInterest(1.5f).WithProximity(ActivityAssessmentTargetPositionProviders.CheatClosestEnemyProvider, 1f, 0f, 0f, false, PositionProximityActivityAssessment.AggregationType.Average).WithRandomSelectionMovement(0.7f, 0.8f, 0.1f)
             .WithCoverAgainstEnemies(0.5f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0f).WithPath(ActivityAssessmentTargetPositionProviders.ClosestLastKnownPositionProvider(20), 0.8f, 1f, 0.75f, true)
-            .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+            .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne()).WithPrecondition((AIAgentStateValueDefinitions.InvisibleLastKnownPositionTeamEnemyCount == 0f))
             .WithPrecondition(AIAgentStateValueDefinitions.VisibleTeamEnemyCount < 1f).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkAroundLookingForATarget).Build();
     
@@ -308,7 +308,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithEffect(AIAgentStateValueDefinitions.InRangeToClearClosestLKP | 1f)
             .BeginAssessments().WithInAreaOfInterest(0.5f).WithProximity(ActivityAssessmentTargetPositionProviders.ClosestLastKnownPositionProvider(int.MaxValue)).WithPath(ActivityAssessmentTargetPositionProviders.ClosestLastKnownPositionProvider(int.MaxValue), 2f, 1f, 0.75f, true, true)
                 .WithCoverAgainstEnemies(0.9f).WithOptimalDistanceToEnemies(1.5f, 8f, 0.9f, 1f).WithRoleOverrideModifier(AIAgentRoles.Flanker, 0.8f).WithHazardAvoidance()
-                .BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne())
+                .BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne())
                 .WithPrecondition(AIAgentStateValueDefinitions.InvisibleLastKnownPositionTeamEnemyCount > 0f).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(BattleLimpWithCover).Build();
 
 
@@ -319,7 +319,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         /// </summary>
         internal static readonly AIAgentActionDefinition WalkToPacifiedGuardPoint = new AIAgentActionDefinitionBuilder().WithName("WalkToPacifiedGuardPoint").WithStaticCost(500).WithRolePools(AIAgentRoles.Civilian)
             .WithEffect(AIAgentStateValueDefinitions.GuardPointDistance | 0f).BeginAssessments().WithCloseToGuardPoint().WithPath(ActivityAssessmentTargetPositionProviders.AssignedGuardPointProvider, 1f, 1.5f, 0.75f, false, true)
-                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.GuardPointIsSet.IsOne())
+                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.GuardPointIsSet.IsOne())
                 .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState == 2f).WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -328,7 +328,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         /// </summary>
         internal static readonly AIAgentActionDefinition WalkToGuardPoint = new AIAgentActionDefinitionBuilder().WithName("WalkToGuardPoint").WithStaticCost(500).WithRolePoolAll()
             .WithEffect(AIAgentStateValueDefinitions.GuardPointDistance | 0f).BeginAssessments().WithCloseToGuardPoint().WithPath(ActivityAssessmentTargetPositionProviders.AssignedGuardPointProvider, 1f, 1.5f, 0.75f, false, true)
-                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.GuardPointIsSet.IsOne())
+                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.GuardPointIsSet.IsOne())
                 .WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -339,7 +339,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RepositionToDefendArea = new AIAgentActionDefinitionBuilder().WithName("RepositionToDefendArea").WithStaticCost(100).WithRolePool(AIAgentRoles.Defender)
             .WithEffect(AIAgentStateValueDefinitions.CoverAndWeaponRangeFactor | 1f).WithEffect(AIAgentStateValueDefinitions.OptimalCoverFactor | 1f).BeginAssessments()
             .WithCloseToGuardPoint(1f, 0f, 0.5f).WithInAreaOfInterest().WithCoverAgainstEnemies().WithMinimumDistanceToAllies(0.2f).WithEnemyPeak1Visiblity().WithHazardAvoidance()
-            .WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+            .WithMinimumDistanceToCurrentPosition(3f, 4).BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.WeaponEquipped.IsOne()).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkToGuardPoint).Build();
     
         /// <summary>
@@ -350,7 +350,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RunToGuardPoint = new AIAgentActionDefinitionBuilder().WithName("RunToGuardPoint").WithStaticCost(200)
             .WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Flanker, AIAgentRoles.Buffer, AIAgentRoles.Defender).WithEffect(AIAgentStateValueDefinitions.GuardPointDistance | 0f).BeginAssessments()
             .WithCloseToGuardPoint().WithPath(ActivityAssessmentTargetPositionProviders.AssignedGuardPointProvider, 1f, 1.5f, 0.75f, true, true)
-            .WithMinimumDistanceToCurrentPosition(1f, 4).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true)
+            .WithMinimumDistanceToCurrentPosition(1f, 4).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.GuardPointIsSet.IsOne()).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState >= 1f)
             .WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(WalkToGuardPoint).Build();
     
@@ -361,7 +361,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition WalkToPatrolPoint = new AIAgentActionDefinitionBuilder().WithName("WalkToPatrolPoint").WithStaticCost(500)
             .WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Buffer, AIAgentRoles.Defender, AIAgentRoles.Civilian).WithEffect(AIAgentStateValueDefinitions.PatrolPointDistance | 0f).BeginAssessments()
             .WithProximity(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider, 1f, 0f, 1f).WithPath(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider, 1f, 1f, 0.75f, false, true)
-                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter().WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.PatrolRouteSet.IsOne())
+                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.PatrolRouteSet.IsOne())
                 .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState < 1f).WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -370,7 +370,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RunToPatrolPoint = new AIAgentActionDefinitionBuilder().WithName("RunToPatrolPoint").WithStaticCost(500)
             .WithRolePools(AIAgentRoles.Basic, AIAgentRoles.Buffer, AIAgentRoles.Defender, AIAgentRoles.Civilian).WithEffect(AIAgentStateValueDefinitions.PatrolPointDistance | 0f)
             .BeginAssessments().WithProximity(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider).WithPath(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider, 1f, 1f, 0.75f, true, true)
-                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
+                .WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
                 .WithPrecondition(AIAgentStateValueDefinitions.PatrolRouteSet.IsOne()).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne()).WithActionTag(AgentActionTags.Movement_Sprinting).Build();
     
         /// <summary>
@@ -382,7 +382,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithEffect(AIAgentStateValueDefinitions.MovementActionPoints.SetTo(0f)).WithEffect(AIAgentStateValueDefinitions.StandardActionPoints.SetTo(0f)).BeginAssessments()
             .WithRandomSelectionMovement().WithRoleValueModifier(AIAgentRoles.Basic, 1f).WithRoleValueModifier(AIAgentRoles.Civilian, 1f).WithNotConcealedPosition().WithPreferForwardMovement(0.2f)
             .WithInAreaOfInterest(4f).WithProximity(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider, 1f, 0f, 1f).WithPath(ActivityAssessmentTargetPositionProviders.ActivePatrolPointProvider, 0.5f)
-            .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter()
+            .WithOptimalDistanceToAllSquadMembers(0f).WithRoleOverrideModifier(AIAgentRoles.BlissZombie, 0.5f).WithHazardAvoidance().BuildReachablePositionsActivityAssessmentAdapter(false)
             .WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithActionTag(AgentActionTags.Movement_Walking).Build();
     
         /// <summary>
@@ -393,8 +393,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         internal static readonly AIAgentActionDefinition RunToAlliesPosition = new AIAgentActionDefinitionBuilder().WithName("RunToAlliesPosition").WithStaticCost(50).WithRolePools(AIAgentRoles.Buffer)
             .WithEffect(AIAgentStateValueDefinitions.AlliesInBuffRange | 2f).WithEffect(AIAgentStateValueDefinitions.OptimalCoverFactor | 1f).WithEffect(AIAgentStateValueDefinitions.AllyBuffRangeImprovement | 0f)
             .WithEffect(AIAgentStateValueDefinitions.KnownTeamEnemyCount | 1f).WithEffect(AIAgentStateValueDefinitions.VisibleTeamEnemyCount | 1f).WithEffect(AIAgentStateValueDefinitions.VisiblePrivateEnemyCount | 1f)
-            .BeginAssessments().WithInAreaOfInterest(0.5f).WithCoverAgainstEnemies(0.5f).WithMaximumAlliesInRange(2.1f, 6, buffRange: true).WithOptimalDistanceToAllSquadMembers(0.25f, 5).WithAllyVisiblity().WithHazardAvoidance()
-            .BuildReachablePositionsActivityAssessmentAdapter(includeActiveAgentsPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne())
+            .BeginAssessments().WithInAreaOfInterest(0.5f).WithCoverAgainstEnemies(0.5f).WithMaximumAlliesInRange(2.1f, 6, excludeNonBuffable: true).WithOptimalDistanceToAllSquadMembers(0.25f, 5).WithAllyVisiblity().WithHazardAvoidance()
+            .BuildReachablePositionsActivityAssessmentAdapter(true, includeOwnPosition: true).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState.IsOne())
             .WithPrecondition(AIAgentStateValueDefinitions.AliveAllies >= 1f).WithPrecondition(AIAgentStateValueDefinitions.AllyBuffRangeImprovement > 0f).WithActionTag(AgentActionTags.Movement_Sprinting).WithFallback(BattleLimpWithCover).Build();
     }
 }
