@@ -10,7 +10,7 @@ using static Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.AIAgentAction;
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 {
     /// <summary>
-    /// Prefers cells with many allies within OptimalRange, the share of all allies being the score; with ExcludeNonBuffable only allies that can take a buff count.
+    /// Prefers cells with many allies within OptimalRange, the share of all living allies being the score; with ExcludeNonBuffable only conscious allies count, as only they can take a buff.
     /// </summary>
     public class MaximumAlliesInRangeActivityAssessment : AnActivityAssessment
     {

@@ -1,11 +1,15 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using TriggerActivity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using FullSerializer;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Calculations
 {
@@ -81,5 +85,44 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Calculations
             return result;
         }
         #endregion
+    }
+    /// <summary>
+    /// Hands the message to the commander of every AI team among the given teams, once per team.
+    /// The teams are found through their agents, so a team without agents hears nothing.
+    /// </summary>
+    public class SendMessageToAiCommanderCalculationResult : ACalculationResult
+    {
+        private readonly string mMessage;
+        private readonly Team[] mTeams;
+
+        public SendMessageToAiCommanderCalculationResult(Entity source, string message, Team[] teams) : base(source)
+        {
+            mMessage = message;
+            mTeams = teams;
+        }
+
+        public override LogicStateResult ApplyLogicStateChanges(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
+        {
+            var aiTeams = new List<IAITeam>();
+            foreach (var entity in entitySystem.GetEntitiesWithComponent<AIAgentContextDataComponent>())
+            {
+                TeamComponent teamComponent;
+                if (!entity.TryGetComponent(out teamComponent) || !mTeams.Contains(teamComponent.Team))
+                {
+                    continue;
+                }
+                var aiAgent = entity.GetComponent<AIAgentContextDataComponent>().AIAgentContext?.AIAgent;
+                if (aiAgent != null && aiAgent.AITeam != null && !aiTeams.Contains(aiAgent.AITeam))
+                {
+                    aiTeams.Add(aiAgent.AITeam);
+                }
+            }
+
+            foreach (var aiTeam in aiTeams)
+            {
+                aiTeam.AITeamCommander.OnMessageReceived(mMessage);
+            }
+            return LogicStateResult.Continue;
+        }
     }
 }
