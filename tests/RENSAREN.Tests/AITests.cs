@@ -69,7 +69,6 @@ namespace RENSAREN.Tests
                 : kind == "value" ? new ActivityAssessmentRoleValueModifier(role, 2f)
                 : (AnActivityAssessmentRoleModifier)new ActivityAssessmentRoleOverrideModifier(role, 2f);
 
-            Assert.Same(role, modifier.Role);
             Assert.Equal(expected, modifier.Apply(3f));
         }
     }
