@@ -24,9 +24,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 
 			var actionCost = dryRunResult.SourceWorkspace.ActivityCost.StandardActions;
 			// The 1.1 base keeps an action that uses the whole turn above zero, for example cost 4
-			// with 4 AP per turn gives 0.1. A cost of 2 gives 0.6. With no AP status the default
-			// of 0 is used as the divisor.
-			return 1.1f - actionCost / context.AIAgent.Entity.GetStatusValueOrDefault(ProcessableField.APPerTurn, 0f);
+			// with 4 AP per turn gives 0.1. A cost of 2 gives 0.6. The turn's AP are the standard
+			// actions' maximum; with no AP status 0 is used as the divisor.
+			return 1.1f - actionCost / (context.AIAgent.Entity.GetStatusValue(RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues.StandardActions)?.MaxValue ?? 0f);
         }
 
 
