@@ -122,8 +122,8 @@ namespace RENSAREN.Client.RuntimePlatforms
         public IConfigurationLoader CreateConfigurationLoader()
         {
             return new DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig", new LocalFileLoader(),
-                                                  new RemoteFileLoader(string.Empty, mCoroutineService, useAssetBundle: UseAssetBundleCaching), "clientBaseConfig.xml",
-                                                  new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, useAssetBundle: UseAssetBundleCaching));
+                                                  new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching), "clientBaseConfig.xml",
+                                                  new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, 0, UseAssetBundleCaching));
         }
 
         /// <summary>

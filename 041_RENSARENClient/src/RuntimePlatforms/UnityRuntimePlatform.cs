@@ -114,14 +114,14 @@ namespace RENSAREN.Client.RuntimePlatforms
 			// it is given as they stand.
 			return new DefaultConfigurationLoader(
 				"clientBaseConfig.xml",
-				new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, buildNumber: 0, useCaching: UseAssetBundleCaching),
-				new RemoteFileLoader(string.Empty, mCoroutineService, buildNumber: 0, useCaching: UseAssetBundleCaching));
+				new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, 0, UseAssetBundleCaching),
+				new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching));
 		}
 
 		public ILevelLoader CreateLevelLoader(BaseConfiguration baseConfiguration)
 		{
 			// The level loader uses the configured build number, unlike the configuration loader.
-			return new LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, buildNumber: baseConfiguration.BuildNumber, useCaching: UseAssetBundleCaching));
+			return new LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching));
 		}
 
 		public IConsoleInputMapping CreateConsoleInputMapping(IInputController inputController, ILogicRoot logicRoot)
