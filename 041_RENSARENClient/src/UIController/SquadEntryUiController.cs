@@ -8,6 +8,7 @@ using RENSAREN.Client.UIController.BattleUI;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.StateMachine;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
+using static RENSAREN.Client.UserInterface.SquadPanelView.SquadPanelEntriesView;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
