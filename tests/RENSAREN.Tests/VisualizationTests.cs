@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.Visualization.Storyboards;
+using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
+using RENSAREN.Core.Compatibility.Time;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    public class VisualizationTests
+    {
+        private sealed class StepItem : IVisualizationItem
+        {
+            private readonly string mName;
+            private readonly List<string> mLog;
+            private readonly bool mThrows;
+            public bool Done;
+
+            public StepItem(string name, List<string> log, bool throws = false)
+            {
+                mName = name;
+                mLog = log;
+                mThrows = throws;
+            }
+
+            public void Start()
+            {
+                mLog.Add(mName);
+                if (mThrows) throw new InvalidOperationException(mName);
+            }
+
+            public bool IsFinished() { return Done; }
+            public bool IsAllowedToTimeout() { return false; }
+        }
+
+        [Fact]
+        public void ContinuousQueuePlaysItemsOneAfterAnotherAndSkipsOneThatFails()
+        {
+            var log = new List<string>();
+            var first = new StepItem("first", log);
+            var broken = new StepItem("broken", log, throws: true);
+            var last = new StepItem("last", log);
+            var queue = new ContinuousVisualizationItemQueue();
+            queue.Enqueue(first);
+            queue.Enqueue(broken);
+            queue.Enqueue(last);
+            var tick = new DeltaTime(0.1f, 0.1f);
+
+            queue.Update(tick);
+            Assert.Empty(log);
+
+            queue.Start();
+            queue.Update(tick);
+            queue.Update(tick);
+            Assert.Equal(new[] { "first" }, log);
+            Assert.Same(first, queue.CurrentVisualizationItem);
+
+            // Once the first one is over, the failing item is dropped and the last one starts in
+            // the same tick.
+            first.Done = true;
+            queue.Update(tick);
+            Assert.Equal(new[] { "first", "broken", "last" }, log);
+            Assert.Same(last, queue.CurrentVisualizationItem);
+
+            queue.Stop();
+            last.Done = true;
+            queue.Update(tick);
+            Assert.Same(last, queue.CurrentVisualizationItem);
+        }
+
+        [Fact]
+        public void StoryboardQueueRunsItsItemsInOrderAndReachesItsCallbackPastAFailingItem()
+        {
+            var log = new List<string>();
+            var inner = new VisualizationQueue();
+            inner.Enqueue(new ActionAsVisualizationItem(() => log.Add("inner")));
+            var storyboard = new VisualizationQueue();
+            storyboard.Enqueue(new ActionAsVisualizationItem(() => log.Add("one")))
+                      .Enqueue(new ActionAsVisualizationItem(() => throw new InvalidOperationException("broken")))
+                      .Enqueue(inner)
+                      .Enqueue(new ActionAsVisualizationItem(() => log.Add("two")));
+
+            bool ended = false;
+            storyboard.Execute(() => ended = true);
+
+            Assert.Equal(new[] { "one", "inner", "two" }, log);
+            Assert.True(ended);
+
+            bool emptyEnded = false;
+            new VisualizationQueue().Execute(() => emptyEnded = true);
+            Assert.True(emptyEnded);
+        }
+
+        [Fact]
+        public void CommandQueueHandsOutExpectedCommandsInOrderAndCountsOnlyThoseHandedOut()
+        {
+            var queue = new CommandQueue();
+            var a = new ExpectedCommand();
+            var b = new ExpectedCommand();
+            queue.Enqueue(a);
+            queue.Enqueue(b);
+
+            Assert.Same(a, queue.Peek());
+            Assert.Same(a, queue.Dequeue());
+            Assert.Same(b, queue.Dequeue());
+            Assert.Null(queue.Dequeue());
+            Assert.Equal(2, queue.Counter);
+            Assert.Equal(0, queue.Count);
+            Assert.Throws<InvalidOperationException>(() => queue.Peek());
+        }
+    }
+}
