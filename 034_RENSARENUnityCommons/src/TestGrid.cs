@@ -186,7 +186,7 @@ namespace RENSAREN.UnityCommons
         public void BlockCellPosition(IntVector2D position)
         {
             var index = PositionToIndex(position);
-            Cells[index].Walkability = CellWalkableType.Blocked;
+            Cells[index].Walkability = CellWalkableType.NotWalkable;
         }
 
         /// <summary>
@@ -194,9 +194,9 @@ namespace RENSAREN.UnityCommons
         /// </summary>
         private static readonly Link sDefaultLink = new Link
             {
-                Concealment = CellConcealmentType.InFrontOfCell,
+                Concealment = CellConcealmentType.Concealment,
                 CoverType = CellCoverType.NoCover,
-                CutCorner = CellCutCornerType.No,
+                CutCorner = CellCutCornerType.NotAllowed,
                 WalkableType = CellWalkableType.Walkable,
             };
     }

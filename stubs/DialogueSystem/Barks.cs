@@ -44,4 +44,9 @@ namespace PixelCrushers.DialogueSystem.UnityGUI
             mHideAt = Time.time + duration;
         }
     }
+
+    /// <summary>The child that draws a bark's text with the immediate mode GUI.</summary>
+    public class UnityBarkUIOnGUI : MonoBehaviour
+    {
+    }
 }

@@ -88,6 +88,8 @@ namespace Rewired
         public AxisRange axisRange { get; set; }
         public KeyCode keyCode { get; set; }
         public bool invert { get; set; }
+        /// <summary>A disabled element is skipped when the player reads its controllers.</summary>
+        public bool enabled { get; set; } = true;
         public ControllerMap controllerMap { get; internal set; }
     }
 

@@ -112,6 +112,7 @@ namespace Rewired
                     continue;
                 foreach (ActionElementMap element in map.AllMaps)
                 {
+                    if (!element.enabled) continue;
                     float v = map.controller.GetElementValue(element);
                     if (element.axisRange == AxisRange.Positive) v = Math.Max(0f, v);
                     else if (element.axisRange == AxisRange.Negative) v = -Math.Max(0f, Math.Abs(v));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's geometry values (Rect, Bounds, Ray, Plane, LayerMask), with their
+// Stand-in for the Unity engine's geometry values (Rect, Bounds, Ray, Plane, LayerMask, GeometryUtility), with their
 // real arithmetic.
 using System;
 using System.Collections.Generic;
@@ -189,6 +189,32 @@ namespace UnityEngine
             int mask = 0;
             foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
             return mask;
+        }
+    }
+    public static class GeometryUtility
+    {
+        /// <summary>The six planes (left, right, bottom, top, near, far) of a view-projection matrix, normals inward.</summary>
+        public static Plane[] CalculateFrustumPlanes(Matrix4x4 worldToProjection)
+        {
+            Vector4 r0 = worldToProjection.GetRow(0), r1 = worldToProjection.GetRow(1), r2 = worldToProjection.GetRow(2), r3 = worldToProjection.GetRow(3);
+            Vector4[] sums = { r3 + r0, r3 - r0, r3 + r1, r3 - r1, r3 + r2, r3 - r2 };
+            var planes = new Plane[6];
+            for (int i = 0; i < 6; i++)
+            {
+                var n = new Vector3(sums[i].x, sums[i].y, sums[i].z);
+                float len = n.magnitude;
+                planes[i] = new Plane(n, sums[i].w / len);
+            }
+            return planes;
+        }
+
+        /// <summary>The smallest box around the points after they are moved by the matrix.</summary>
+        public static Bounds CalculateBounds(Vector3[] positions, Matrix4x4 transform)
+        {
+            if (positions.Length == 0) return new Bounds();
+            var bounds = new Bounds(transform.MultiplyPoint3x4(positions[0]), Vector3.zero);
+            foreach (var p in positions) bounds.Encapsulate(transform.MultiplyPoint3x4(p));
+            return bounds;
         }
     }
 }

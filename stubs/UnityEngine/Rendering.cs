@@ -374,6 +374,7 @@ namespace UnityEngine
         public int[] triangles { get { return mSubMeshes.Values.SelectMany(t => t).ToArray(); } set { mSubMeshes = new Dictionary<int, int[]> { { 0, (int[])(value ?? new int[0]).Clone() } }; } }
         public int[] GetTriangles(int submesh) { return mSubMeshes.TryGetValue(submesh, out var t) ? (int[])t.Clone() : new int[0]; }
         public int[] GetIndices(int submesh) { return GetTriangles(submesh); }
+        public void GetIndices(List<int> indices, int submesh) { indices.Clear(); indices.AddRange(GetTriangles(submesh)); }
         public void SetTriangles(int[] triangles, int submesh) { mSubMeshes[submesh] = (int[])triangles.Clone(); }
         public void SetTriangles(List<int> triangles, int submesh) { mSubMeshes[submesh] = triangles.ToArray(); }
         public void SetIndices(int[] indices, MeshTopology topology, int submesh) { mSubMeshes[submesh] = (int[])indices.Clone(); }

@@ -36,10 +36,11 @@ using Physics = RENSAREN.UnityCommons.Visualization.Utilities.Physics;
 using ReSharper = Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using SpecialMoveType = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.HeightConquerType;
 using StateMachineBehaviour = UnityEngine.StateMachineBehaviour;
+using Color = UnityEngine.Color;
 
 namespace RENSAREN.UnityCommons.CharacterControls
 {
-    public class CharacterController : AnUnityEntityController, IUnityCharacterController, ISnapshotable<CharacterControllerSnapshot>
+    public class CharacterController : AnUnityEntityController, IUnityCharacterController, IMovementControls, ISnapshotable<CharacterControllerSnapshot>
     {
         private readonly Dictionary<string, Action> mFinishedAnimations = new Dictionary<string, Action>(5);
         private readonly Dictionary<string, AnimatorParameterAnimation> mRunningAnimations = new Dictionary<string, AnimatorParameterAnimation>();
@@ -154,8 +155,8 @@ namespace RENSAREN.UnityCommons.CharacterControls
         public bool IsAllowedToCrouch = true;
 
         private CharacterControllerVisibilityFader mCharacterFader;
-        private int mCurrentVisualState = GameLogicIDs.States.Neutral;
-        private int mCurrentStance = GameLogicIDs.Body.StanceCombat;
+        private int mCurrentVisualState = GameLogicIDs.States.AwarenessUnaware;
+        private int mCurrentStance = GameLogicIDs.States.StanceCombat;
         private Action mEndActionFinishedCallback;
         private bool mEndActionFinishedCallbackAlreadyExecuted;
         private bool mIsUnarmedOverrideLayerActive;
@@ -410,19 +411,19 @@ namespace RENSAREN.UnityCommons.CharacterControls
             mCurrentVisualState = newState;
             switch (newState)
             {
-                case GameLogicIDs.States.Alert:
+                case GameLogicIDs.States.AwarenessAlarmed:
                     Set(AnimatorParameters.Awareness, 2.0f, customFadeTime: 0.5f);
                     PauseIdleBarks();
                     break;
-                case GameLogicIDs.States.Suspicious:
+                case GameLogicIDs.States.AwarenessSuspicious:
                     Set(AnimatorParameters.Awareness, 1.0f, customFadeTime: 0.5f);
                     PauseIdleBarks();
                     break;
-                case GameLogicIDs.States.Unaware:
+                case GameLogicIDs.States.AwarenessUnaware:
                     Set(AnimatorParameters.Awareness, 0.0f, customFadeTime: 0.5f);
                     PauseIdleBarks();
                     break;
-                case GameLogicIDs.States.Idle:
+                case GameLogicIDs.States.AwarenessPacified:
                     Set(AnimatorParameters.Awareness, 0.0f, customFadeTime: 0.5f);
                     break;
                 default:
@@ -826,7 +827,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
         public override void SetStance(int stance)
         {
             mCurrentStance = stance;
-            if (mCurrentRecoilSettingsId != RecoilSettingIds.None)
+            if (mCurrentRecoilSettingsId != RecoilSettingIds.Undefined)
             {
                 UpdateRecoilSettings();
             }
@@ -883,9 +884,10 @@ namespace RENSAREN.UnityCommons.CharacterControls
         }
         
         /// <summary>
-        /// The awareness labels map to visual states as follows: Unaware matches Idle, Suspicious
-        /// matches Unaware, Combat matches Suspicious and Panic matches Alert. NotInCombat covers
-        /// Idle and Unaware, and NotInPanic adds Suspicious. Any other state matches only Ignore.
+        /// The awareness labels map to visual states as follows: Unaware matches AwarenessPacified,
+        /// Suspicious matches AwarenessUnaware, Combat matches AwarenessSuspicious and Panic matches
+        /// AwarenessAlarmed. NotInCombat covers the first two, and NotInPanic adds
+        /// AwarenessSuspicious. Any other state matches only Ignore.
         /// </summary>
         private bool SettingMatchesCurrentAwareness(ColliderAwareness awareness)
         {
@@ -894,42 +896,42 @@ namespace RENSAREN.UnityCommons.CharacterControls
                 case ColliderAwareness.Ignore:
                     return true;
                 case ColliderAwareness.Unaware:
-                    if (mCurrentVisualState == GameLogicIDs.States.Idle)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessPacified)
                     {
                         return true;
                     }
 
                     break;
                 case ColliderAwareness.Suspicious:
-                    if (mCurrentVisualState == GameLogicIDs.States.Unaware)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessUnaware)
                     {
                         return true;
                     }
 
                     break;
                 case ColliderAwareness.Combat:
-                    if (mCurrentVisualState == GameLogicIDs.States.Suspicious)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessSuspicious)
                     {
                         return true;
                     }
 
                     break;
                 case ColliderAwareness.Panic:
-                    if (mCurrentVisualState == GameLogicIDs.States.Alert)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessAlarmed)
                     {
                         return true;
                     }
 
                     break;
                 case ColliderAwareness.NotInCombat:
-                    if (mCurrentVisualState == GameLogicIDs.States.Idle || mCurrentVisualState == GameLogicIDs.States.Unaware)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessPacified || mCurrentVisualState == GameLogicIDs.States.AwarenessUnaware)
                     {
                         return true;
                     }
 
                     break;
                 case ColliderAwareness.NotInPanic:
-                    if (mCurrentVisualState == GameLogicIDs.States.Idle || mCurrentVisualState == GameLogicIDs.States.Unaware || mCurrentVisualState == GameLogicIDs.States.Suspicious)
+                    if (mCurrentVisualState == GameLogicIDs.States.AwarenessPacified || mCurrentVisualState == GameLogicIDs.States.AwarenessUnaware || mCurrentVisualState == GameLogicIDs.States.AwarenessSuspicious)
                     {
                         return true;
                     }
@@ -1659,13 +1661,13 @@ namespace RENSAREN.UnityCommons.CharacterControls
             var radius = 0;
             switch (CharacterBodyType)
             {
-                case GameLogicIDs.BodyTypes.Regular:
+                case GameLogicIDs.BodyTypes.Male:
                     radius = eventName == "Jump" ? 5 : 3;
                     break;
-                case GameLogicIDs.BodyTypes.Fat:
+                case GameLogicIDs.BodyTypes.Female:
                     radius = eventName == "Jump" ? 5 : 3;
                     break;
-                case GameLogicIDs.BodyTypes.Heavy:
+                case GameLogicIDs.BodyTypes.MaleHeavy:
                     radius = eventName == "Jump" ? 5 : 3;
                     break;
             }
@@ -1758,7 +1760,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
             // A character crouches only when all of these hold: crouching is allowed, a straight
             // neighbour has Behind cover or Grass concealment, Awareness lies within 0.9 to 1.1
             // (the 1.0 value SetVisualState writes for Suspicious), and Carry is below 0.5.
-            var hasCoverPosition = mPositionProperties.HasAny((dir, link) => dir.IsStraight() && (link.CoverType == CellCoverType.Behind || link.ConcealmentType == CellConcealmentType.Grass));
+            var hasCoverPosition = mPositionProperties.HasAny((dir, link) => dir.IsStraight() && (link.CoverType == CellCoverType.Cover || link.ConcealmentType == CellConcealmentType.Concealment));
             var isNotCarry = mAnimator.GetFloat(AnimatorParameters.Carry.Name) < 0.5f;
             var awareness = mAnimator.GetFloat(AnimatorParameters.Awareness.Name);
             var isInIdleAwareness = awareness > 0.9f && awareness < 1.1f;
@@ -1804,7 +1806,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
             mMovementController = new MoveTransform(this);
             EnableRagdoll(false);
 
-            Set(AnimatorParameters.IsHeavy, CharacterBodyType == GameLogicIDs.BodyTypes.Heavy);
+            Set(AnimatorParameters.IsHeavy, CharacterBodyType == GameLogicIDs.BodyTypes.MaleHeavy);
 
             SetUnarmedOverrideLayer(true);
             mStepSoundVisualizationPrefab = Resources.Load(STEP_SOUND_VISUALIZATION_PREFAB_PATH) as GameObject;
@@ -2010,7 +2012,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
             RecoilSettingsBehaviour settingsToUse = RecoilSettings;
             switch (mCurrentStance)
             {
-                case GameLogicIDs.Body.StanceCombat:
+                case GameLogicIDs.States.StanceCombat:
                     break;
                 default:
                     settingsToUse = ProneRecoilSettings;

@@ -13,9 +13,10 @@ namespace RENSAREN.UnityCommons.CharacterControls
     {
         private readonly CharacterController mUnityCharacterController;
         /// <summary>
-        /// Looped spline; the path is rebuilt from scratch on every MovePath call.
+        /// Stops at each point until ResumeMove; the path is rebuilt from scratch on every MovePath
+        /// call.
         /// </summary>
-        private readonly BSpline<IntVector2D> mPath = new BSpline<IntVector2D>(loop: true);
+        private readonly BSpline<IntVector2D> mPath = new BSpline<IntVector2D>(suspendOnPointReached: true);
 
         private float mMovementSpeed;
         private Vector3 mPreviousPosition;

@@ -31,7 +31,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
             {
                 var gameLogicParams = hit.collider.GetComponentInParent<GameLogicParametersHolder>();
                 // Hits that are not solid are skipped and the search goes on.
-                if (gameLogicParams != null && gameLogicParams.HeightConquer == HeightConquerType.Solid)
+                if (gameLogicParams != null && gameLogicParams.HeightConquer == HeightConquerType.Default)
                 {
                     var materialHolder = hit.collider.GetComponentInParent<LogicLevelMaterialHolder>();
                     if (materialHolder != null && materialHolder.Material != null)

@@ -135,7 +135,7 @@ namespace RENSAREN.UnityCommons.Effects {
 				// Only colliders whose GameLogicParametersHolder blocks line of sight count as
 				// walls.
 				GameLogicParametersHolder glp = hit.transform.GetComponent<GameLogicParametersHolder>();
-				if (glp == null || glp.LineOfSight == CellLoSBlockingType.NotBlocked) {
+				if (glp == null || glp.LineOfSight == CellLoSBlockingType.IsNotBlocking) {
 					continue;
 				}
 				

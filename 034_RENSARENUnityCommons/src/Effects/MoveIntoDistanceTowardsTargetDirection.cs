@@ -48,7 +48,7 @@ namespace RENSAREN.UnityCommons.Effects {
 			}
 
 
-			IUnityEntityController effectSource = EffectSource == EffectTarget.SOURCE ? VisualEffectParameters.Source : VisualEffectParameters.Target;
+			IUnityEntityController effectSource = EffectSource == EffectTarget.Source ? VisualEffectParameters.Source : VisualEffectParameters.Target;
 			if (effectSource == null) {
 				Debug.LogError($"{EffectSource} is null for timeline {OwningTimeline}!", gameObject);
 				FinishEffect();
@@ -60,7 +60,7 @@ namespace RENSAREN.UnityCommons.Effects {
 			if (CalculateSourceTargetDirection) {
 				// This replaces the helper's direction with the unit vector from the chosen entity
 				// to the other one, so Distance is measured along the line between them.
-				targetDirection = (EffectSource == EffectTarget.SOURCE ? VisualEffectParameters.Target.WorldPosition - VisualEffectParameters.Source.WorldPosition : VisualEffectParameters.Source.WorldPosition - VisualEffectParameters.Target.WorldPosition).normalized;
+				targetDirection = (EffectSource == EffectTarget.Source ? VisualEffectParameters.Target.WorldPosition - VisualEffectParameters.Source.WorldPosition : VisualEffectParameters.Source.WorldPosition - VisualEffectParameters.Target.WorldPosition).normalized;
 			}
 
 			bool   useTargetWorldPosition = UseOriginalTargetWorldPosition || UseTargetWorldPosition;

@@ -30,7 +30,7 @@ namespace RENSAREN.UnityCommons.Effects {
 
             if (mOppositeEntity != null) {
                 mSourcePosition = TargetObjectController.WorldPosition;
-                IUnityEntityController animatorSource = (AnimatorSource == EffectTarget.SOURCE) 
+                IUnityEntityController animatorSource = (AnimatorSource == EffectTarget.Source) 
                     ? VisualEffectParameters.Source 
                     : VisualEffectParameters.Target;
 

@@ -18,7 +18,7 @@ namespace RENSAREN.UnityCommons.Effects
         /// <summary>
         /// The audio event to be played, baked into Wwise.
         /// </summary>
-        [AudioParameterField(typeof(VisualGameworld.AudioParameters))]
+        [AudioParameterField(typeof(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters))]
         [UsedImplicitly]
 		public string EventName;
 

@@ -24,7 +24,7 @@ namespace RENSAREN.UnityCommons.Effects {
         /// </summary>
         public VisualEffectParameters Build() {
             if (mResult.Context == null) {
-                mResult.Context = new TimelineCalculationContext();
+                mResult.Context = new TimelineCalculationContext(null);
             }
 
             return mResult;

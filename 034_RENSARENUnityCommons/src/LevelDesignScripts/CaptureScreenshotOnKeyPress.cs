@@ -13,7 +13,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
         void Update()
         {
-            if (Input.GetKeyDown(ScreenshotKey))
+            if (UnityEngine.Input.GetKeyDown(ScreenshotKey))
             {
                 // An empty Path defaults to the C drive root. Path is joined directly to the file
                 // name, so it needs a trailing separator.

@@ -81,7 +81,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts {
             Raycast(Camera.transform.position + -cameraForward * mRaycastDistance, cameraForward);
 
             // check the mouse position
-            var ray = Camera.ScreenPointToRay(Input.mousePosition);
+            var ray = Camera.ScreenPointToRay(UnityEngine.Input.mousePosition);
             Raycast(ray.origin, ray.direction);
 
             // the parent transform of colliders we did not hit up until now --> reset back to normal

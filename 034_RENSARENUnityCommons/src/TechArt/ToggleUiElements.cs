@@ -30,7 +30,7 @@ namespace RENSAREN.UnityCommons.TechArt
 
         public void Update()
         {
-            if (Input.GetKeyDown(KeyCode.F2))
+            if (UnityEngine.Input.GetKeyDown(KeyCode.F2))
             {
                 Execute();
             }

@@ -108,12 +108,12 @@ namespace RENSAREN.UnityCommons.ThirdPartyExtension
         {
             // Uses legacy Input polling. E and B can both fire in one frame, running the effector
             // hit first and then the bone hit.
-            if (Input.GetKeyDown(KeyCode.E))
+            if (UnityEngine.Input.GetKeyDown(KeyCode.E))
             {
                 DebugExecuteHitEffecEffector();
             }
 
-            if (Input.GetKeyDown(KeyCode.B))
+            if (UnityEngine.Input.GetKeyDown(KeyCode.B))
             {
                 DebugExecuteHitEffectBone();
             }

@@ -13,6 +13,8 @@ using Random = UnityEngine.Random;
 
 namespace RENSAREN.UnityCommons.Utilities
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     /// <summary>
     /// Particle system configuration for <see cref="SkillAreaEffect.Type"/> = <see cref="SkillSpreadType.Area"/>.
     /// </summary>

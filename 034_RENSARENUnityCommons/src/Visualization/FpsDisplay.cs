@@ -8,6 +8,7 @@ using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 using UnityEngine.Profiling;
 using Color = UnityEngine.Color;
+using Profiler = UnityEngine.Profiling.Profiler;
 
 namespace RENSAREN.UnityCommons.Visualization
 {

@@ -74,7 +74,7 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
             foreach (var hit in hits)
             {
                 var gameLogicParametersHolder = hit.transform.GetComponent<GameLogicParametersHolder>();
-                if (gameLogicParametersHolder != null && gameLogicParametersHolder.Cover == CellCoverType.FullCoverClosed)
+                if (gameLogicParametersHolder != null && gameLogicParametersHolder.Cover == CellCoverType.Cover)
                 {
                     if (Vector3.Distance(mSourcePosition, hit.point) >= closestDist) {continue;}
                     closestHit = hit;

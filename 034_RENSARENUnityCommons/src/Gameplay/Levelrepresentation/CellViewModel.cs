@@ -53,7 +53,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         /// Starts as IncoherentWalkabilityCollider. MergeCellLogicParameters only writes Coherent
         /// or NonWalkable, so a cell no collider reported on keeps this value.
         /// </summary>
-        public CellWalkableType Walkability = CellWalkableType.IncoherentWalkabilityCollider;
+        public CellWalkableType Walkability = CellWalkableType.Unassigned;
         public Dictionary<NeighbourRelation, LinkViewModel> NeighbourLinks = new Dictionary<NeighbourRelation, LinkViewModel>();
 
         /// <summary>
@@ -61,14 +61,14 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         /// </summary>
         public Dictionary<DirectionType, float> AdditionalCellHeights = new Dictionary<DirectionType, float>
         {
-            { DirectionType.Right, INIT_MIN_HEIGHT },
-            { DirectionType.DownRight, INIT_MIN_HEIGHT },
-            { DirectionType.Down, INIT_MIN_HEIGHT },
-            { DirectionType.DownLeft, INIT_MIN_HEIGHT },
-            { DirectionType.Left, INIT_MIN_HEIGHT },
-            { DirectionType.UpLeft, INIT_MIN_HEIGHT },
-            { DirectionType.Up, INIT_MIN_HEIGHT },
-            { DirectionType.UpRight, INIT_MIN_HEIGHT }
+            { DirectionType.East, INIT_MIN_HEIGHT },
+            { DirectionType.SouthEast, INIT_MIN_HEIGHT },
+            { DirectionType.South, INIT_MIN_HEIGHT },
+            { DirectionType.SouthWest, INIT_MIN_HEIGHT },
+            { DirectionType.West, INIT_MIN_HEIGHT },
+            { DirectionType.NorthWest, INIT_MIN_HEIGHT },
+            { DirectionType.North, INIT_MIN_HEIGHT },
+            { DirectionType.NorthEast, INIT_MIN_HEIGHT }
         };
 
         /// <summary>
@@ -136,12 +136,12 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         /// walkable, transmits fire, corner cutting allowed, concealed.
         /// </summary>
         private static readonly IGameLogicParameters sDefaultGridPlaneParameters = new GameLogicParameters(
-            CellCoverType.NotInCover,
-            CellWalkableType.Coherent,
-            CellLoSBlockingType.TransmitsFire,
+            CellCoverType.NoCover,
+            CellWalkableType.Walkable,
+            CellLoSBlockingType.IsNotBlocking,
             CellCutCornerType.Allowed,
-            CellConcealmentType.Concealed,
-            HeightConquerType.NotMet);
+            CellConcealmentType.Concealment,
+            HeightConquerType.Default);
 
         /// <summary>
         /// Retrieves the logic parameters for the link starting in the direction. 
@@ -166,7 +166,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             {
                 Height = height;
                 Normal = normal;
-                HasWalkableHeight = walkability == CellWalkableType.Coherent;
+                HasWalkableHeight = walkability == CellWalkableType.Walkable;
             }
         }
 
@@ -189,18 +189,18 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         {
             switch (parameters.Walkability)
             {
-            case CellWalkableType.Coherent:
-                if (Walkability != CellWalkableType.NonWalkable)
+            case CellWalkableType.Walkable:
+                if (Walkability != CellWalkableType.NotWalkable)
                 {
-                    Walkability = CellWalkableType.Coherent;
+                    Walkability = CellWalkableType.Walkable;
                 }
                 break;
 
-            case CellWalkableType.NonWalkable:
-                Walkability = CellWalkableType.NonWalkable;
+            case CellWalkableType.NotWalkable:
+                Walkability = CellWalkableType.NotWalkable;
                 break;
 
-            case CellWalkableType.IncoherentWalkabilityCollider:
+            case CellWalkableType.Unassigned:
                 break;
             }
         }
@@ -247,15 +247,15 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             case GridViewType.NotWalkable:
                 // Blocked when the link, judged against the grid's vincible height thresholds and
                 // the heights of both cells, comes out NonWalkable.
-                return RuntimeReachability.IsHeightVincible(NeighbourLinks[neighbour].Walkability, NeighbourLinks[neighbour].HeightConquer, NeighbourLinks[neighbour].CutCorner, direction, neighbour.FromCell.Height, neighbour.Cell.Height, NeighbourLinks[neighbour].Height, Grid.GameObstacleThresholds.VincibleHeights) == CellWalkableType.NonWalkable;
+                return RuntimeReachability.IsHeightVincible(NeighbourLinks[neighbour].Walkability, NeighbourLinks[neighbour].HeightConquer, NeighbourLinks[neighbour].CutCorner, direction, neighbour.FromCell.Height, neighbour.Cell.Height, NeighbourLinks[neighbour].Height, Grid.GameObstacleThresholds.VincibleHeights) == CellWalkableType.NotWalkable;
             case GridViewType.BlockingLineOfSight:
                 return true;
             case GridViewType.InCover:
-                return NeighbourLinks[neighbour].Cover == CellCoverType.FullCover;
+                return NeighbourLinks[neighbour].Cover == CellCoverType.Cover;
             case GridViewType.CutCornerNotAllowed:
                 return NeighbourLinks[neighbour].CutCorner == CellCutCornerType.NotAllowed;
             case GridViewType.Concealed:
-                return !(NeighbourLinks[neighbour].Concealment == CellConcealmentType.Concealed);
+                return !(NeighbourLinks[neighbour].Concealment == CellConcealmentType.Concealment);
             case GridViewType.MissingLinkHeightInformation:
                 // A cell with no walkable height is never flagged as missing link height.
                 if (!HasWalkableHeight)
@@ -286,7 +286,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             }
             // Only fire-blocking colliders are recorded. Fire-transmitting ones leave the data
             // unchanged.
-            if (lineOfSight == CellLoSBlockingType.NotTransmitsFire)
+            if (lineOfSight == CellLoSBlockingType.IsBlocking)
             {
                 LineOfSightData.Add(lineOfSight, topDownHeight, bottomUpHeight);
             }

@@ -24,7 +24,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         /// Defaults to Concealed to match the grid default, while the other enums fall back to
         /// their zero member.
         /// </summary>
-        public CellConcealmentType Concealment = CellConcealmentType.Concealed;
+        public CellConcealmentType Concealment = CellConcealmentType.Concealment;
 
         #region ImplementedInterfaceProperties
 

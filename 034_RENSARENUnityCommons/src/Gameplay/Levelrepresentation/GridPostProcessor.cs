@@ -57,7 +57,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 // Full cover survives only if its top rises at least MinObstacleHeight above this
                 // cell; e.g. cover 1.2 on a cell at 0.5 with a threshold of 1.0 gives 0.7 and is
                 // dropped to NoCover.
-                if (l.Cover == CellCoverType.Full && (l.CoverHeight - cell.Height) < minObstacleHeight)
+                if (l.Cover == CellCoverType.Cover && (l.CoverHeight - cell.Height) < minObstacleHeight)
                     l.Cover = CellCoverType.NoCover;
             }
         }
@@ -72,8 +72,8 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
                 // Same threshold rule as cover: concealment lower than MinObstacleHeight above the
                 // cell becomes Visible.
-                if (l.Concealment == CellConcealmentType.Concealed && (l.ConcealmentHeight - cell.Height) < minObstacleHeight)
-                    l.Concealment = CellConcealmentType.Visible;
+                if (l.Concealment == CellConcealmentType.Concealment && (l.ConcealmentHeight - cell.Height) < minObstacleHeight)
+                    l.Concealment = CellConcealmentType.None;
             }
         }
 
@@ -101,13 +101,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private void SetCutCornerNotWalkable(LinkViewModel l, NeighbourRelation relation)
         {
-            l.Walkability = CellWalkableType.NotAllowed;
+            l.Walkability = CellWalkableType.NotWalkable;
         }
 
         private void SetCutCornerWalkable(LinkViewModel l, NeighbourRelation relation)
         {
             // recalculate height
-            l.Walkability = CellWalkableType.Allowed;
+            l.Walkability = CellWalkableType.Walkable;
 
             var centeredHeight = relation.Cell.Height - relation.FromCell.Height;
             // Puts the link at the midpoint between both cells; e.g. heights 2 and 4 give 1 / 2 +
@@ -130,10 +130,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 case 1:
                     switch (link.CutCorner)
                     {
-                        case CellCutCornerType.Corner:
+                        case CellCutCornerType.Allowed:
                             setAllowed(link, relation);
                             break;
-                        case CellCutCornerType.Cutthrough:
+                        case CellCutCornerType.NotAllowed:
                             setNotAllowed(link, relation);
                             break;
                         default:
@@ -173,7 +173,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 return false;
 
             var link = cell.NeighbourLinks[relation];
-            if (link.Walkability == CellWalkableType.NotAllowed)
+            if (link.Walkability == CellWalkableType.NotWalkable)
                 return false;
 
             var index = CalculateIndex(relation.Position);
@@ -195,7 +195,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private bool IsSightVisible(CellViewModel model, DirectionType direction)
         {
-            return model.GetLogicParameters(direction).LineOfSight == CellLoSBlockingType.NoCover;
+            return model.GetLogicParameters(direction).LineOfSight == CellLoSBlockingType.IsNotBlocking;
         }
 
         private bool IsRouteOkay(CellViewModel from, DirectionType dir1, DirectionType dir2, System.Func<CellViewModel, DirectionType, bool> predicate)

@@ -72,35 +72,35 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         private static Dictionary<DirectionType, Vector3> sDirections = new Dictionary<DirectionType, Vector3>(DirectionTypeEqualityComparer.Instance)
                                                                                  {
                                                                                      {
-                                                                                         DirectionType.Up,
+                                                                                         DirectionType.North,
                                                                                          new Vector3(1, 0, CELL_HALF) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.UpRight,
+                                                                                         DirectionType.NorthEast,
                                                                                          new Vector3(1, 0, 1) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.Right,
+                                                                                         DirectionType.East,
                                                                                          new Vector3(CELL_HALF, 0, 1) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.DownRight,
+                                                                                         DirectionType.SouthEast,
                                                                                          new Vector3(0, 0, 1) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.Down,
+                                                                                         DirectionType.South,
                                                                                          new Vector3(0, 0, CELL_HALF) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.DownLeft,
+                                                                                         DirectionType.SouthWest,
                                                                                          new Vector3(0, 0, 0) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.Left,
+                                                                                         DirectionType.West,
                                                                                          new Vector3(CELL_HALF, 0, 0) * CELL_SIDE_LENGTH
                                                                                      },
                                                                                      {
-                                                                                         DirectionType.UpLeft,
+                                                                                         DirectionType.NorthWest,
                                                                                          new Vector3(1, 0, 0) * CELL_SIDE_LENGTH
                                                                                      }
                                                                                  };
@@ -113,35 +113,35 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         private static Dictionary<DirectionType, Vector3> sAdditionalCellScanDirections = new Dictionary<DirectionType, Vector3>(DirectionTypeEqualityComparer.Instance)
                                                                                                   {
                                                                                                       {
-                                                                                                          DirectionType.Up,
+                                                                                                          DirectionType.North,
                                                                                                           new Vector3(1 - ADDITIONAL_CELL_SCAN_OFFSET, 0, 0.5f) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.UpRight,
+                                                                                                          DirectionType.NorthEast,
                                                                                                           new Vector3(1 - ADDITIONAL_CELL_SCAN_OFFSET, 0, 1 - ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.Right,
+                                                                                                          DirectionType.East,
                                                                                                           new Vector3(0.5f, 0, 1 - ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.DownRight,
+                                                                                                          DirectionType.SouthEast,
                                                                                                           new Vector3(0 + ADDITIONAL_CELL_SCAN_OFFSET, 0, 1 - ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.Down,
+                                                                                                          DirectionType.South,
                                                                                                           new Vector3(0 + ADDITIONAL_CELL_SCAN_OFFSET, 0, 0.5f) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.DownLeft,
+                                                                                                          DirectionType.SouthWest,
                                                                                                           new Vector3(0 + ADDITIONAL_CELL_SCAN_OFFSET, 0, 0 + ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.Left,
+                                                                                                          DirectionType.West,
                                                                                                           new Vector3(0.5f, 0, 0 + ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       },
                                                                                                       {
-                                                                                                          DirectionType.UpLeft,
+                                                                                                          DirectionType.NorthWest,
                                                                                                           new Vector3(1 - ADDITIONAL_CELL_SCAN_OFFSET, 0, 0 + ADDITIONAL_CELL_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                       }
                                                                                                   };
@@ -152,19 +152,19 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         private static readonly Dictionary<DirectionType, Vector3> sHeightScanOffsetDirections = new Dictionary<DirectionType, Vector3>(DirectionTypeEqualityComparer.Instance)
                                                                                                 {
                                                                                                     {
-                                                                                                        DirectionType.DownLeft,
+                                                                                                        DirectionType.SouthWest,
                                                                                                         new Vector3(0 + HEIGHT_SCAN_OFFSET, 0, 0 + HEIGHT_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                     },
                                                                                                     {
-                                                                                                        DirectionType.DownRight,
+                                                                                                        DirectionType.SouthEast,
                                                                                                         new Vector3(0 + HEIGHT_SCAN_OFFSET, 0, 1 - HEIGHT_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                     },
                                                                                                     {
-                                                                                                        DirectionType.UpLeft,
+                                                                                                        DirectionType.NorthWest,
                                                                                                         new Vector3(1 - HEIGHT_SCAN_OFFSET, 0, 0 + HEIGHT_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                     },
                                                                                                     {
-                                                                                                        DirectionType.UpRight,
+                                                                                                        DirectionType.NorthEast,
                                                                                                         new Vector3(1 - HEIGHT_SCAN_OFFSET, 0, 1 - HEIGHT_SCAN_OFFSET) * CELL_SIDE_LENGTH
                                                                                                     }
                                                                                                 };
@@ -235,7 +235,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                     {
                         // Only links still Unknown are opened, so a walkability already set on a
                         // link is kept.
-                        if (neighbourLinkViewPair.Value.Walkability == CellWalkableType.Unknown)
+                        if (neighbourLinkViewPair.Value.Walkability == CellWalkableType.Unassigned)
                         {
                             neighbourLinkViewPair.Value.Walkability = CellWalkableType.Walkable;
                         }
@@ -249,7 +249,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 // walkability is expected there.
                 bool unwalkableColliderExistsInCell = hits.Keys.Any(c => c.gameObject.layer == GridColliderLayer &&
                                                                          c.gameObject.GetComponentInParent<GameLogicParametersHolder>() != null &&
-                                                                         c.gameObject.GetComponentInParent<GameLogicParametersHolder>().Walkability == CellWalkableType.Unwalkable);
+                                                                         c.gameObject.GetComponentInParent<GameLogicParametersHolder>().Walkability == CellWalkableType.NotWalkable);
                 bool walkableColliderExists = hits.Keys.Any(c => c.gameObject.layer == GridColliderLayer &&
                                                                  c.gameObject.GetComponentInParent<GameLogicParametersHolder>() != null &&
                                                                  c.gameObject.GetComponentInParent<GameLogicParametersHolder>().Walkability == CellWalkableType.Walkable);
@@ -390,7 +390,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                     // any part of an interactive object diverts the hit here.
                     if (collider.gameObject.GetComponentInParent<InteractiveObjectRoot>())
                     {
-                        SaveInteractiveObjectHit(collider, cellViewModel, topDownHit, bottomUpHit, topDownHeight, DirectionType.Down, true);
+                        SaveInteractiveObjectHit(collider, cellViewModel, topDownHit, bottomUpHit, topDownHeight, DirectionType.South, true);
                         continue;
                     }
 
@@ -404,7 +404,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
                         // Colliders with Unknown walkability still add line of sight and
                         // parameters but never affect the cell's height.
-                        if (parameters.Walkability != CellWalkableType.Unknown)
+                        if (parameters.Walkability != CellWalkableType.Unassigned)
                         {
                             cellViewModel.MergeCellHeight(topDownHeight, topDownHit.normal, parameters.Walkability);
                         }
@@ -549,7 +549,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             var gameParameters = collider.gameObject.GetComponentInParent<GameLogicParametersHolder>();
             if (gameParameters != null)
             {
-                if (gameParameters.Walkability != CellWalkableType.Unknown)
+                if (gameParameters.Walkability != CellWalkableType.Unassigned)
                 {
                     cellViewModel.MergeAdditionalCellHeight(direction, topDownHeight);
                 }
@@ -581,7 +581,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 float bottomUpHeight = GetHeightFromRaycast(bottomUpHit);
                 cellViewModel.MergeLogicParameters(gameParameters, direction, topDownHeight, bottomUpHeight);
 
-                if (gameParameters.Walkability != CellWalkableType.Unknown)
+                if (gameParameters.Walkability != CellWalkableType.Unassigned)
                 {
                     cellViewModel.MergeHeight(direction, topDownHeight, gameParameters.Walkability);
                 }

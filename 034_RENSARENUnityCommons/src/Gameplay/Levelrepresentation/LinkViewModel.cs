@@ -54,12 +54,12 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
     HeightConquerType IGameLogicParameters.HeightConquer => HeightConquer;
 
     public void Reset() {
-      Cover = CellCoverType.NO;
+      Cover = CellCoverType.NoCover;
       // WALL_JUMP is the weakest walkability, so any YES or NO merged later overrides it.
-      Walkability = CellWalkableType.WALL_JUMP;
-      CutCorner = CellCutCornerType.NO;
-      Concealment = CellConcealmentType.NONE;
-      HeightConquer = HeightConquerType.NO;
+      Walkability = CellWalkableType.Unassigned;
+      CutCorner = CellCutCornerType.NotAllowed;
+      Concealment = CellConcealmentType.None;
+      HeightConquer = HeightConquerType.Default;
 
       // -9999 sits below any real height, so the first merged height always wins Max and
       // comparisons.
@@ -85,7 +85,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         Height = height;
       }
 
-      if (walkability == CellWalkableType.NO) {
+      if (walkability == CellWalkableType.NotWalkable) {
         return;
       }
 
@@ -123,7 +123,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
       InitLosData();
 
       // Only FROM_TOP blocking is recorded. Other values are not added.
-      if (parameters.LineOfSight == CellLoSBlockingType.FROM_TOP) {
+      if (parameters.LineOfSight == CellLoSBlockingType.IsBlocking) {
         LineOfSightData.Add(parameters.LineOfSight, topDownHeight, bottomUpHeight);
       }
 
@@ -136,24 +136,24 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         //
         // However, for the possibility of placing the avatar during a
         // movement process, we do need this value.
-        case CellWalkableType.NO:
-          Walkability = CellWalkableType.NO;
+        case CellWalkableType.NotWalkable:
+          Walkability = CellWalkableType.NotWalkable;
           break;
         // "YES" will overpower "WALL_JUMP" since we always
         // want to walk first instead of jumping.
-        case CellWalkableType.YES:
-          Walkability = Walkability != CellWalkableType.NO
-            ? CellWalkableType.YES
-            : CellWalkableType.NO;
+        case CellWalkableType.Walkable:
+          Walkability = Walkability != CellWalkableType.NotWalkable
+            ? CellWalkableType.Walkable
+            : CellWalkableType.NotWalkable;
           break;
         // A tile that is "WALL_JUMP" will not check the other
         // stack while any other value has a higher priority
-        case CellWalkableType.WALL_JUMP:
+        case CellWalkableType.Unassigned:
           break;
       }
 
       // CutCorner
-      CutCorner = parameters.CutCorner == CellCutCornerType.CUTTABLE
+      CutCorner = parameters.CutCorner == CellCutCornerType.Allowed
         ? parameters.CutCorner
         : CutCorner;
 
@@ -161,7 +161,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
       var heightofCover = parameters.Cover;
 
       // The last non-NO cover type wins. CoverHeight keeps the highest top-down height.
-      if (heightofCover != CellCoverType.NO) {
+      if (heightofCover != CellCoverType.NoCover) {
         Cover = parameters.Cover;
         CoverHeight = Mathf.Max(CoverHeight, topDownHeight);
       }
@@ -169,13 +169,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
       // Concealment
       var heightOfConcealment = parameters.Concealment;
       // Works like cover: the last non-NONE type wins and the height keeps its maximum.
-      if (heightOfConcealment != CellConcealmentType.NONE) {
+      if (heightOfConcealment != CellConcealmentType.None) {
         Concealment = parameters.Concealment;
         ConcealmentHeight = Mathf.Max(ConcealmentHeight, topDownHeight);
       }
 
       // HeightConquer
-      HeightConquer = parameters.HeightConquer == HeightConquerType.YES ? parameters.HeightConquer : HeightConquer;
+      HeightConquer = parameters.HeightConquer == HeightConquerType.Ladder ? parameters.HeightConquer : HeightConquer;
     }
 
     /// <summary>

@@ -192,13 +192,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
       Transform state = null;
       switch (currentStateId) {
-        case (int)Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Squads.AreaOfIntrestState.UNKNOWN:
+        case Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.States.ScoutStateUnknown:
           state = Unknown;
           break;
-        case (int)Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Squads.AreaOfIntrestState.KNOWN:
+        case Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.States.ScoutStateKnown:
           state = Known;
           break;
-        case (int)Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence.Squads.AreaOfIntrestState.SCOUTED:
+        case Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.States.ScoutStateScouted:
           state = Scouted;
           break;
       }

@@ -27,18 +27,18 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation {
 
             // Each direction rotates the base arrow by 45° steps. The offset of -0.475 places the
             // arrow tip 0.025 inside the cell edge, before the rotation is applied.
-            mIndicatorTemplates.Add( DirectionType.Top, CreateRotatedTemplate( mIndicatorTemplate0, 0, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.TopRight,
+            mIndicatorTemplates.Add( DirectionType.North, CreateRotatedTemplate( mIndicatorTemplate0, 0, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
+            mIndicatorTemplates.Add( DirectionType.NorthEast,
                 CreateRotatedTemplate( mIndicatorTemplate0, 45, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.Right, CreateRotatedTemplate( mIndicatorTemplate0, 90, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.BottomRight,
+            mIndicatorTemplates.Add( DirectionType.East, CreateRotatedTemplate( mIndicatorTemplate0, 90, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
+            mIndicatorTemplates.Add( DirectionType.SouthEast,
                 CreateRotatedTemplate( mIndicatorTemplate0, 135, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.Bottom,
+            mIndicatorTemplates.Add( DirectionType.South,
                 CreateRotatedTemplate( mIndicatorTemplate0, 180, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.BottomLeft,
+            mIndicatorTemplates.Add( DirectionType.SouthWest,
                 CreateRotatedTemplate( mIndicatorTemplate0, 225, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.Left, CreateRotatedTemplate( mIndicatorTemplate0, 270, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
-            mIndicatorTemplates.Add( DirectionType.TopLeft, CreateRotatedTemplate( mIndicatorTemplate0, 315, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
+            mIndicatorTemplates.Add( DirectionType.West, CreateRotatedTemplate( mIndicatorTemplate0, 270, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
+            mIndicatorTemplates.Add( DirectionType.NorthWest, CreateRotatedTemplate( mIndicatorTemplate0, 315, -CELL_SIDE_LENGTH * 0.5f + 0.025f ) );
         }
 
         public void Dispose() {

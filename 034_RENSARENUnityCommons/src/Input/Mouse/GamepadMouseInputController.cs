@@ -7,6 +7,7 @@ using RENSAREN.UnityCommons.Visualization.Utilities;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using UnityEngine;
 using UnityEngine.UI;
+using Physics = UnityEngine.Physics;
 using static RENSAREN.UnityCommons.Visualization.JANCamera.GameCameraUnityComponent;
 
 namespace RENSAREN.UnityCommons.Input.Mouse
@@ -44,8 +45,8 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             Cursor.lockState = CursorLockMode.Locked;
 
             mInputActionCollection = inputManager.Register(
-                new InputActionDelegate((int)JAN_InputActionController.EInputActionIdGamepad.MouseCursor_2D_Move_Vertical, MouseCursorVerticalActive),
-                new InputActionDelegate((int)JAN_InputActionController.EInputActionIdGamepad.MouseCursor_2D_Move_Horizontal, MouseCursorHorizontalActive));
+                new InputActionDelegate((int)RewiredConsts.Action.BattleMoveCursor_MoveCursorVertical, MouseCursorVerticalActive),
+                new InputActionDelegate((int)RewiredConsts.Action.BattleMoveCursor_MoveCursorHorizontal, MouseCursorHorizontalActive));
 
             mCameraConfiguration = Resources.Load<CameraConfigurationScriptableObject>("CameraConfiguration");
         }

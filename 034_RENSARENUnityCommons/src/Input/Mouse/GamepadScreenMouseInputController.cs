@@ -37,9 +37,9 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             unityFunctionWrapper.MouseCursor = mEmulatedWorldMouseCursor;
             Cursor.lockState = CursorLockMode.Locked;
             mInputActionCollection = inputManager.Register(
-                new InputActionDelegate((int) JAN_InputActionController.EInputActionIdGamepad.MouseCursor_3D_Move_Vertical,
+                new InputActionDelegate((int) RewiredConsts.Action.Default_MouseVertical,
                     MouseCursorVerticalActive),
-                new InputActionDelegate((int) JAN_InputActionController.EInputActionIdGamepad.MouseCursor_3D_Move_Horizontal,
+                new InputActionDelegate((int) RewiredConsts.Action.Default_MouseHorizontal,
                     MouseCursorHorizontalActive));
         }
 

@@ -56,7 +56,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
 
         private void Update()
         {
-            if (Input.GetKeyUp(KeyCode.R))
+            if (UnityEngine.Input.GetKeyUp(KeyCode.R))
             {
                 mDesiredMoveToPosition = GetRandomTestPosition(MoveToPositions, "MoveTo");
                 mDesiredLookPosition = GetRandomTestPosition(LookAtPositions, "LookAt");
@@ -70,7 +70,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
                 }
             }
 
-            if (Input.GetKeyUp(KeyCode.T))
+            if (UnityEngine.Input.GetKeyUp(KeyCode.T))
             {
                 // The current position argument is not used by the picker, so T can draw the same
                 // target again.
@@ -82,7 +82,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
                 }
             }
 
-            if (Input.GetKeyUp(KeyCode.Z))
+            if (UnityEngine.Input.GetKeyUp(KeyCode.Z))
             {
                 mDesiredLookPosition = GetRandomTestPosition(LookAtPositions, "LookAt", mTargetLookVector);
 
@@ -92,7 +92,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
                 }
             }
 
-            if (Input.GetKeyUp(KeyCode.Space))
+            if (UnityEngine.Input.GetKeyUp(KeyCode.Space))
             {
                 mIsAiming = !mIsAiming;
             }

@@ -166,8 +166,8 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
                 float heightDif = targetCell.Height - sourceCell.Height;
                 var middleWorldHeight = sourceCell.Height + heightDif / 2f;
                 var middleWorldHeightEq = middleWorldHeight + 1.5f;
-                var linkblocking = targetLink.LineOfSightHeightData.Evaluate(middleWorldHeightEq, CellLoSBlockingType.TransparentAir);
-                if (linkblocking == CellLoSBlockingType.Solid)
+                var linkblocking = targetLink.LineOfSightHeightData.Evaluate(middleWorldHeightEq, CellLoSBlockingType.IsNotBlocking);
+                if (linkblocking == CellLoSBlockingType.IsBlocking)
                 {
                     return false;
                 }

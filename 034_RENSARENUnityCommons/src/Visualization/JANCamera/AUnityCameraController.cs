@@ -357,10 +357,10 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         {
              switch (movementType)
             {
-                case CameraMovementType.Unconditional:
+                case CameraMovementType.FitOrTarget:
                     MoveToTarget(target, CameraConfiguration.PositionTransitionTime, isInterruptable, callback);
                     break;
-                case CameraMovementType.MoveBack:
+                case CameraMovementType.FitOrSource:
                     MoveToTarget(source, CameraConfiguration.PositionTransitionTime, isInterruptable, callback);
                     break;
             }

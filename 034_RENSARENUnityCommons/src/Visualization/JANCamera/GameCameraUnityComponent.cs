@@ -157,7 +157,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 			Vector3[] projectedRetValues = new Vector3[ 4 ];
 			
 			// Calculate the camera frustum
-			Camera.CalculateFrustumCorners( new Rect(0f, 0f, 1f, 1f), Camera.farClipPlane, Camera.MonoOrStereoscopicEye.Mono, retV);
+			Camera.CalculateFrustumCorners( new Rect(0f, 0f, 1f, 1f), Camera.farClipPlane, UnityEngine.Camera.MonoOrStereoscopicEye.Mono, retV);
 			
 			// Convert all frustum corners to world space 
 			for( int i = 0 ; i < 4 ; i++ )
@@ -216,7 +216,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 				{
 					mUnityCameraController = new FixedUnityCameraController
 					{
-						Camera = Camera.main,
+						Camera = UnityEngine.Camera.main,
 						UiCamera = GUICamera,
 						CameraComponent = this
 					};
@@ -353,14 +353,14 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 			MouseDrag();
 
 			// Normalizing keeps diagonal key movement at the same speed as straight movement.
-			mUnityCameraController.Move( new Vector3( Input.GetAxis( "Horizontal" ), 0.0f, Input.GetAxis( "Vertical" ) ).normalized * CameraConfiguration.MovementSpeedKeyboard, Space.Self );
+			mUnityCameraController.Move( new Vector3( UnityEngine.Input.GetAxis( "Horizontal" ), 0.0f, UnityEngine.Input.GetAxis( "Vertical" ) ).normalized * CameraConfiguration.MovementSpeedKeyboard, Space.Self );
 			
 			// Negated so scrolling up moves the camera closer.
-			mUnityCameraController.Zoom( Input.GetAxis( "Mouse ScrollWheel" ) * -1.0f );
+			mUnityCameraController.Zoom( UnityEngine.Input.GetAxis( "Mouse ScrollWheel" ) * -1.0f );
 						
 			Vector3 nextRotation = new Vector3( PitchTransform.localEulerAngles.x, YAW_ORIGINAL, 0.0f );
 			
-			if( Input.GetKeyDown( KeyCode.Q ) )
+			if( UnityEngine.Input.GetKeyDown( KeyCode.Q ) )
 			{
 				// The yaw step is added to the current rotation, so repeated presses keep turning
 				// by RotationSteps.
@@ -369,14 +369,14 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 				} );
 			}
 
-			if( Input.GetKeyDown( KeyCode.E ) )
+			if( UnityEngine.Input.GetKeyDown( KeyCode.E ) )
 			{
 				mUnityCameraController.RotateTo( mUnityCameraController.GetRotation() + new Vector3( 0.0f, -CameraConfiguration.RotationSteps, 0.0f ), CameraConfiguration.RotationTime, () => 
 				{ 
 				} );
 			}
 			
-			Shader.SetGlobalVector( "_CursorPosition", new Vector4(Input.mousePosition.x, Input.mousePosition.y, 0, 0));
+			Shader.SetGlobalVector( "_CursorPosition", new Vector4(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, 0, 0));
 		}
 
 		public void SetSize( int width, int height )
@@ -402,22 +402,22 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
 		private void MouseDrag()		
 		{
-			if( Input.GetMouseButtonDown( 1 ) )
+			if( UnityEngine.Input.GetMouseButtonDown( 1 ) )
 			{
-				Vector3 mousePos = Input.mousePosition;
+				Vector3 mousePos = UnityEngine.Input.mousePosition;
 				mMouseDragger.StartDrag( new RENSAREN.Core.Compatibility.Math.Vector2D( mousePos.x, mousePos.y ) );
 
 				// Storing the position starts the per-frame drag; null means no drag is in
 				// progress.
-				mOldMousePositionDrag = Input.mousePosition;
+				mOldMousePositionDrag = UnityEngine.Input.mousePosition;
 			}
 
 			if( mOldMousePositionDrag != null )
 			{
 				// Uses the change since the last frame, not since the press, so each frame moves
 				// only by the new offset.
-				Vector3 dragDiff = Input.mousePosition - (Vector3)mOldMousePositionDrag;
-				mOldMousePositionDrag = Input.mousePosition;
+				Vector3 dragDiff = UnityEngine.Input.mousePosition - (Vector3)mOldMousePositionDrag;
+				mOldMousePositionDrag = UnityEngine.Input.mousePosition;
 
 				if( dragDiff.magnitude > 0.0001 )
 				{
@@ -426,25 +426,25 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 }
 			}
 
-			if( Input.GetMouseButtonUp( 1 ) )
+			if( UnityEngine.Input.GetMouseButtonUp( 1 ) )
 			{
                 mOldMousePositionDrag = null;
 			}
 			
 			// The middle button turns the camera while the right button pans; both can run at
 			// once.
-			if( Input.GetMouseButtonDown( 2 ) )
+			if( UnityEngine.Input.GetMouseButtonDown( 2 ) )
 			{
-				Vector3 mousePos = Input.mousePosition;
+				Vector3 mousePos = UnityEngine.Input.mousePosition;
 				mMouseDragger.StartDrag( new RENSAREN.Core.Compatibility.Math.Vector2D( mousePos.x, mousePos.y ) );
 
-				mOldMousePositionRotation = Input.mousePosition;
+				mOldMousePositionRotation = UnityEngine.Input.mousePosition;
 			}
 
 			if( mOldMousePositionRotation != null )
 			{
-				Vector3 dragDiff = Input.mousePosition - (Vector3)mOldMousePositionRotation;
-				mOldMousePositionRotation = Input.mousePosition;
+				Vector3 dragDiff = UnityEngine.Input.mousePosition - (Vector3)mOldMousePositionRotation;
+				mOldMousePositionRotation = UnityEngine.Input.mousePosition;
 
 				if( dragDiff.magnitude > 0.0001 )
 				{
@@ -453,7 +453,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 				}
 			}
 
-			if( Input.GetMouseButtonUp( 2 ) )
+			if( UnityEngine.Input.GetMouseButtonUp( 2 ) )
 			{
                 mOldMousePositionRotation = null;
 			}

@@ -12,7 +12,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         /// </summary>
         private void Awake()
         {
-            this.transform.parent = Camera.main.transform.parent;
+            this.transform.parent = UnityEngine.Camera.main.transform.parent;
             this.GetComponent<UnityEngine.Camera>().fieldOfView = UnityEngine.Camera.main.fieldOfView;
         }
 
@@ -21,8 +21,8 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         /// </summary>
         private void Update()
         {
-            this.transform.localPosition = Camera.main.transform.localPosition;
-            this.transform.localEulerAngles = Camera.main.transform.localEulerAngles;
+            this.transform.localPosition = UnityEngine.Camera.main.transform.localPosition;
+            this.transform.localEulerAngles = UnityEngine.Camera.main.transform.localEulerAngles;
         }
     }
 }

@@ -13,6 +13,8 @@ using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using Math = System.Math;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
+using Physics = UnityEngine.Physics;
+using Ray = UnityEngine.Ray;
 namespace RENSAREN.UnityCommons.Visualization.JANCamera
 {
     public class UnityCameraController : AUnityCameraController
@@ -479,7 +481,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 var start = new Vector3(nextPosition.x, nextPosition.y, MovementTransform.position.z);
                 start += start - nextPosition;
                 if (
-                    nextPosition.ToVector2D().LineIntersection(start.ToVector2D(),
+                    Vector2DExtensions.LineIntersection(nextPosition.ToVector2D(), start.ToVector2D(),
                                                                vertexPosition0.ToVector2D(),
                                                                vertexPosition1.ToVector2D(),
                                                                ref intersection))
@@ -495,7 +497,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 start2 += start2 - nextPosition;
 
                 if (
-                    nextPosition.ToVector2D().LineIntersection(start2.ToVector2D(),
+                    Vector2DExtensions.LineIntersection(nextPosition.ToVector2D(), start2.ToVector2D(),
                                                                vertexPosition0.ToVector2D(),
                                                                vertexPosition1.ToVector2D(),
                                                                ref intersection))
@@ -956,10 +958,10 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
             mInputActionList.Add(
                 inputManager.Register(
-                    new InputActionDelegate(InputActionEnum.CAMERA_ROTATE, InputRotate),
-                    new InputActionDelegate(InputActionEnum.CAMERA_MOVE_VERTICAL, MoveCameraVertical),
-                    new InputActionDelegate(InputActionEnum.CAMERA_MOVE_HORIZONTAL, MoveCameraHorizontal),
-                    new InputActionDelegate(InputActionEnum.CAMERA_ZOOM, InputZoom)
+                    new InputActionDelegate(RewiredConsts.Action.BattleCamera_Rotate, InputRotate),
+                    new InputActionDelegate(RewiredConsts.Action.BattleCameraAdvanced_MoveVertical, MoveCameraVertical),
+                    new InputActionDelegate(RewiredConsts.Action.BattleCameraAdvanced_MoveHorizontal, MoveCameraHorizontal),
+                    new InputActionDelegate(RewiredConsts.Action.BattleCamera_Zoom, InputZoom)
                 )
             );
         }

@@ -232,7 +232,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                     if (hit.IsCenter)
                     {
                         // Blocked cells keep their default height, so they add no height data.
-                        if (hit.GameLogicParameters.Walkability != CellWalkableType.Blocked)
+                        if (hit.GameLogicParameters.Walkability != CellWalkableType.NotWalkable)
                         {
                             occupationTile.Height = hit.TopDownHeight;
                         }
@@ -253,11 +253,11 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                         link.CutCornerType = hit.GameLogicParameters.CutCorner;
                         link.HeightConquer = hit.GameLogicParameters.HeightConquer;
                         link.WalkableType = hit.GameLogicParameters.Walkability;
-                        if (hit.GameLogicParameters.LineOfSight == CellLoSBlockingType.Complex)
+                        if (hit.GameLogicParameters.LineOfSight == CellLoSBlockingType.IsBlocking)
                         {
-                            link.LineOfSightHeightData.Add(CellLoSBlockingType.Complex, hit.TopDownHeight, hit.BottomUpHeight);
+                            link.LineOfSightHeightData.Add(CellLoSBlockingType.IsBlocking, hit.TopDownHeight, hit.BottomUpHeight);
                         }
-                        if (hit.GameLogicParameters.Walkability != CellWalkableType.Blocked && hit.TopDownHeight > link.Height)
+                        if (hit.GameLogicParameters.Walkability != CellWalkableType.NotWalkable && hit.TopDownHeight > link.Height)
                         {
                             link.Height = hit.TopDownHeight;
                         }
@@ -300,7 +300,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                     {
                         From = from,
                         To = interactiveObjectTransition.To,
-                        OnTransitionTriggerScriptActivities = interactiveObjectTransition.OnTransitionActivities.ConvertToActivityRefs()
+                        OnTransitionTriggerScriptActivities = RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export.DefaultLevelFactory.ConvertToActivityRefs(interactiveObjectTransition.OnTransitionActivities)
                     };
 
                     stateComponentTransitions.Add(scriptTransition);
@@ -325,8 +325,8 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                 var state = new TriggerScriptStateDefinition
                 {
                     Id = interactiveObjectState.Id,
-                    OnEnterTriggerScriptActivities = interactiveObjectState.OnEnterActivities.ConvertToActivityRefs(),
-                    OnExitTriggerScriptActivities = interactiveObjectState.OnExitActivities.ConvertToActivityRefs(),
+                    OnEnterTriggerScriptActivities = RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export.DefaultLevelFactory.ConvertToActivityRefs(interactiveObjectState.OnEnterActivities),
+                    OnExitTriggerScriptActivities = RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export.DefaultLevelFactory.ConvertToActivityRefs(interactiveObjectState.OnExitActivities),
                     Components = GatherAdditionalComponents(interactiveObjectState.gameObject, true)
                 };
 

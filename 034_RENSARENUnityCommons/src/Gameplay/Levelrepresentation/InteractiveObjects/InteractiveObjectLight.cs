@@ -96,14 +96,14 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                 RelativePosition = (SerializableIntVector2)IntVector2D.Zero,
                 Links = new OccupationLinkChangeCollection
                 {
-                    new OccupationLink {Direction = DirectionType.Right, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.DownRight, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.Down, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.DownLeft, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.Left, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.UpLeft, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.Up, ConcealmentType = CellConcealmentType.Visible },
-                    new OccupationLink {Direction = DirectionType.UpRight, ConcealmentType = CellConcealmentType.Visible }
+                    new OccupationLink {Direction = DirectionType.East, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.SouthEast, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.South, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.SouthWest, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.West, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.NorthWest, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.North, ConcealmentType = CellConcealmentType.None },
+                    new OccupationLink {Direction = DirectionType.NorthEast, ConcealmentType = CellConcealmentType.None }
                 }
             };
 
@@ -214,7 +214,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                     var id = gridViewModel.CalculateIndex(new Vector2(x, z));
 
                     // Only walkable cells count as lit.
-                    if (gridViewModel.Cells[id].Walkability == CellWalkableType.Allowed)
+                    if (gridViewModel.Cells[id].Walkability == CellWalkableType.Walkable)
                     {
                         affectedGridIds.Add(new IntVector2D(x, z));
                     }
@@ -245,9 +245,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                 LightRange = GetRange(lightIsNull),
                 LightAngle = GetAngle(lightIsNull),
                 LightDirection = new SerializableVector3(LightDirection.x, LightDirection.y, LightDirection.z),
-                OnEnterActivities = this.OnEnterActivities.ConvertToActivityRefs(),
-                OnExitActivities = this.OnExitActivities.ConvertToActivityRefs(),
-                OnStayActivities = this.OnStayActivities.ConvertToActivityRefs()
+                OnEnterActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnEnterActivities),
+                OnExitActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnExitActivities),
+                OnStayActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnStayActivities)
             };
         }
 
@@ -263,9 +263,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                 OccupationTile = occupationTile,
                 VisibilityTile = visibilityTile,
                 LightRange = GetRange(lightIsNull),
-                OnEnterActivities = this.OnEnterActivities.ConvertToActivityRefs(),
-                OnExitActivities = this.OnExitActivities.ConvertToActivityRefs(),
-                OnStayActivities = this.OnStayActivities.ConvertToActivityRefs()
+                OnEnterActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnEnterActivities),
+                OnExitActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnExitActivities),
+                OnStayActivities = Export.DefaultLevelFactory.ConvertToActivityRefs(this.OnStayActivities)
             };
         }
 
