@@ -50,8 +50,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         #endregion
 
         /// <summary>
-        /// Starts as IncoherentWalkabilityCollider. MergeCellLogicParameters only writes Coherent
-        /// or NonWalkable, so a cell no collider reported on keeps this value.
+        /// Starts as Unassigned. MergeCellLogicParameters only writes Walkable or NotWalkable, so a cell no collider reported on keeps this value.
         /// </summary>
         public CellWalkableType Walkability = CellWalkableType.Unassigned;
         public Dictionary<NeighbourRelation, LinkViewModel> NeighbourLinks = new Dictionary<NeighbourRelation, LinkViewModel>();
@@ -182,7 +181,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         }
 
         /// <summary>
-        /// NonWalkable is sticky: once set, a later Coherent never overrides it. Incoherent input
+        /// NotWalkable is sticky: once set, a later Walkable never overrides it. Unassigned input
         /// is ignored.
         /// </summary>
         public void MergeCellLogicParameters(IGameLogicParameters parameters)
@@ -246,7 +245,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             {
             case GridViewType.NotWalkable:
                 // Blocked when the link, judged against the grid's vincible height thresholds and
-                // the heights of both cells, comes out NonWalkable.
+                // the heights of both cells, comes out NotWalkable.
                 return RuntimeReachability.IsHeightVincible(NeighbourLinks[neighbour].Walkability, NeighbourLinks[neighbour].HeightConquer, NeighbourLinks[neighbour].CutCorner, direction, neighbour.FromCell.Height, neighbour.Cell.Height, NeighbourLinks[neighbour].Height, Grid.GameObstacleThresholds.VincibleHeights) == CellWalkableType.NotWalkable;
             case GridViewType.BlockingLineOfSight:
                 return true;

@@ -54,7 +54,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             {
                 var l = link.Value;
 
-                // Full cover survives only if its top rises at least MinObstacleHeight above this
+                // Cover survives only if its top rises at least MinObstacleHeight above this
                 // cell; e.g. cover 1.2 on a cell at 0.5 with a threshold of 1.0 gives 0.7 and is
                 // dropped to NoCover.
                 if (l.Cover == CellCoverType.Cover && (l.CoverHeight - cell.Height) < minObstacleHeight)
@@ -71,7 +71,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 var l = link.Value;
 
                 // Same threshold rule as cover: concealment lower than MinObstacleHeight above the
-                // cell becomes Visible.
+                // cell becomes None.
                 if (l.Concealment == CellConcealmentType.Concealment && (l.ConcealmentHeight - cell.Height) < minObstacleHeight)
                     l.Concealment = CellConcealmentType.None;
             }
@@ -117,7 +117,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         /// <summary>
         /// Two open detours always allow the corner and none always forbid it; with one, only a
-        /// Corner link stays walkable while a Cutthrough link is blocked. Any other count or type
+        /// link whose cut corner is Allowed stays walkable while a NotAllowed one is blocked. Any other count or type
         /// is logged and leaves the link unchanged.
         /// </summary>
         private void EvaluateAlternativeRoutes(int alternativeRouteCount, NeighbourRelation relation, LinkViewModel link, System.Action<LinkViewModel, NeighbourRelation> setAllowed, System.Action<LinkViewModel, NeighbourRelation> setNotAllowed)
@@ -167,7 +167,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private bool IsWalkableAndSameHeight(CellViewModel cell, DirectionType direction)
         {
-            // A missing neighbour or a NotAllowed link makes the step fail.
+            // A missing neighbour or a NotWalkable link makes the step fail.
             var relation = cell.NeighbourLinks.Keys.FirstOrDefault(r => r.Direction == direction);
             if (relation == null)
                 return false;

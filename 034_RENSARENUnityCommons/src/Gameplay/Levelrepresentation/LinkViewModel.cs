@@ -55,7 +55,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
     public void Reset() {
       Cover = CellCoverType.NoCover;
-      // WALL_JUMP is the weakest walkability, so any YES or NO merged later overrides it.
+      // Unassigned is the weakest walkability, so any Walkable or NotWalkable merged later overrides it.
       Walkability = CellWalkableType.Unassigned;
       CutCorner = CellCutCornerType.NotAllowed;
       Concealment = CellConcealmentType.None;
@@ -122,14 +122,14 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
       // LineOfSight
       InitLosData();
 
-      // Only FROM_TOP blocking is recorded. Other values are not added.
+      // Only IsBlocking is recorded. Other values are not added.
       if (parameters.LineOfSight == CellLoSBlockingType.IsBlocking) {
         LineOfSightData.Add(parameters.LineOfSight, topDownHeight, bottomUpHeight);
       }
 
       // Walking
       switch (parameters.Walkability) {
-        // "NO" has a higher priority than any other value, since
+        // "NotWalkable" has a higher priority than any other value, since
         // we do not want the overall result to have the same
         // value as any other layer if it is not walkable on
         // at least 1 layer.
@@ -139,14 +139,14 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         case CellWalkableType.NotWalkable:
           Walkability = CellWalkableType.NotWalkable;
           break;
-        // "YES" will overpower "WALL_JUMP" since we always
+        // "Walkable" will overpower "Unassigned" since we always
         // want to walk first instead of jumping.
         case CellWalkableType.Walkable:
           Walkability = Walkability != CellWalkableType.NotWalkable
             ? CellWalkableType.Walkable
             : CellWalkableType.NotWalkable;
           break;
-        // A tile that is "WALL_JUMP" will not check the other
+        // A tile that is "Unassigned" will not check the other
         // stack while any other value has a higher priority
         case CellWalkableType.Unassigned:
           break;
@@ -160,7 +160,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
       // Cover
       var heightofCover = parameters.Cover;
 
-      // The last non-NO cover type wins. CoverHeight keeps the highest top-down height.
+      // The last cover type other than NoCover wins. CoverHeight keeps the highest top-down height.
       if (heightofCover != CellCoverType.NoCover) {
         Cover = parameters.Cover;
         CoverHeight = Mathf.Max(CoverHeight, topDownHeight);
@@ -168,7 +168,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
       // Concealment
       var heightOfConcealment = parameters.Concealment;
-      // Works like cover: the last non-NONE type wins and the height keeps its maximum.
+      // Works like cover: the last type other than None wins and the height keeps its maximum.
       if (heightOfConcealment != CellConcealmentType.None) {
         Concealment = parameters.Concealment;
         ConcealmentHeight = Mathf.Max(ConcealmentHeight, topDownHeight);
