@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's rendering classes (Texture, Texture2D, RenderTexture, Sprite, Shader,
-// Material, Mesh, Renderer and its kinds, Light, Graphics, RenderSettings, ScreenCapture). They hold the
+// Material, Mesh, Renderer and its kinds, Light, Graphics, RenderSettings, ScreenCapture; the Standard Assets' PostEffectsBase). They hold the
 // values the code sets and reads (pixels, material properties, mesh data); nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -657,4 +657,53 @@ namespace UnityEngine.Rendering
     public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
     public enum LightProbeUsage { Off, BlendProbes, UseProxyVolume = 2 }
     public enum CameraEvent { BeforeDepthTexture, AfterDepthTexture, BeforeDepthNormalsTexture, AfterDepthNormalsTexture, BeforeGBuffer, AfterGBuffer, BeforeLighting, AfterLighting, BeforeFinalPass, AfterFinalPass, BeforeForwardOpaque, AfterForwardOpaque, BeforeImageEffectsOpaque, AfterImageEffectsOpaque, BeforeSkybox, AfterSkybox, BeforeForwardAlpha, AfterForwardAlpha, BeforeImageEffects, AfterImageEffects, AfterEverything }
+}
+
+/// <summary>
+/// Stand-in for the Standard Assets' image effect base (PostEffectsBase, global namespace): an
+/// effect checks that image effects and its shader are supported and switches itself off when not.
+/// </summary>
+public abstract class PostEffectsBase : UnityEngine.MonoBehaviour
+{
+    protected bool isSupported = true;
+
+    protected virtual bool CheckResources()
+    {
+        return isSupported;
+    }
+
+    protected bool CheckSupport(bool needDepth)
+    {
+        isSupported = true;
+        if (!UnityEngine.SystemInfo.supportsImageEffects)
+        {
+            NotSupported();
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>The given material while it still uses the shader, else a new one; null when the shader is missing or unsupported.</summary>
+    protected UnityEngine.Material CheckShaderAndCreateMaterial(UnityEngine.Shader shader, UnityEngine.Material materialToCreate)
+    {
+        if (shader == null || !shader.isSupported)
+        {
+            NotSupported();
+            return null;
+        }
+        if (materialToCreate != null && materialToCreate.shader == shader)
+            return materialToCreate;
+        return new UnityEngine.Material(shader);
+    }
+
+    protected void ReportAutoDisable()
+    {
+        UnityEngine.Debug.LogWarning("The image effect " + ToString() + " has been disabled as it's not supported on the current platform.");
+    }
+
+    private void NotSupported()
+    {
+        enabled = false;
+        isSupported = false;
+    }
 }
