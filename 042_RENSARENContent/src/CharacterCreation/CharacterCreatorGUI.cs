@@ -116,7 +116,7 @@ namespace RENSAREN.Content.CharacterCreation
             mGearBodyItems = UpdateList("gear_body", true, null);
             mGearLegsItems = UpdateList("gear_legs", true, null);
 
-            mTargetCharacter = new Attachable(HumanMesh);
+            mTargetCharacter = new Attachable(HumanMesh, "");
             mCameraBehaviour = GetComponent<CharacterEditorCameraBehaviour>();
 
             // Specular values are captured once from the starting material and reapplied after
@@ -487,7 +487,7 @@ namespace RENSAREN.Content.CharacterCreation
         private void UpdateVisualItemConfiguration(int size)
         {
             // Every rebuild starts from a fresh clone of the base prefab.
-            IVisualItemCombinationElement lRootCombinationElement = new DynamicCombinationElement(new Attachable(Instantiate(mBase) as GameObject));
+            IVisualItemCombinationElement lRootCombinationElement = new DynamicCombinationElement(new Attachable(Instantiate(mBase) as GameObject, ""));
 
             // Counts the texture regions packed into the atlas: the base plus one for each gear
             // mesh in use; the texture items below don't add to it.
@@ -539,7 +539,7 @@ namespace RENSAREN.Content.CharacterCreation
             // give ceil(sqrt 3) = 2, so at size 512 each renders at 256x256.
             var lDivision = (int)Mathf.Ceil(Mathf.Sqrt(lConfigurationsCount));
 
-            var lSpecificationFlag = BlendType.Color;
+            var lSpecificationFlag = BlendType.Diffuse;
 
             if (mRenderNormal)
                 lSpecificationFlag |= BlendType.Normal;
@@ -629,7 +629,7 @@ namespace RENSAREN.Content.CharacterCreation
             // regions, a 2x2 grid, and 256x256 at size 512.
             var lDivision = (int)Mathf.Ceil(Mathf.Sqrt(lConfigurationsCount));
 
-            var lSpecification = new TextureCombiningSpecification(BlendType.Color)
+            var lSpecification = new TextureCombiningSpecification(BlendType.Diffuse)
             {
                 UVTemplate = RegionRepository[UV_REGION] as UVTemplate<UVRegion>,
                 Size = size,

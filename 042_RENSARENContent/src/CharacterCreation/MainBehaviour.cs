@@ -1,3 +1,4 @@
+using Dalvevio.Unity.Implementations.Utilities;
 using RENSAREN.Core.Compability.Interfaces.DataDriven;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using RENSAREN.Core.Compability.Logging;

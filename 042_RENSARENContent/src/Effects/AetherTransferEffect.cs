@@ -1,6 +1,5 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.Unity.Timelines.Interfaces;
-using RENSAREN.Content.Animation;
 using RENSAREN.Content.TechArt;
 using RENSAREN.UnityCommons.Effects;
 using RENSAREN.UnityCommons.Interfaces;

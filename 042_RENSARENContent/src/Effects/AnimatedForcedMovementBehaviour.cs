@@ -3,6 +3,7 @@ namespace RENSAREN.Content.Effects
     using System;
     using Dalvevio.Unity.Timelines.Interfaces;
     using Core.Compatibility.Math;
+    using ServerClientCommons.Interfaces.VisualGameworld.Timelines;
     using UnityCommons.Animation;
     using UnityCommons.Interfaces.Visualization;
     using Vector2D = Core.Compatibility.Math.Vector2D;

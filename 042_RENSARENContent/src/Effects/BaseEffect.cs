@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Dalvevio.Unity.Timelines.Interfaces;
 using RENSAREN.Content.TechArt;
 using RENSAREN.UnityCommons.Effects;
@@ -43,6 +45,28 @@ namespace RENSAREN.Content.Effects
 
         protected CharacterAnchorPoints TargetAnchors;
 
+        /// <summary>
+        /// The filter group that picks the effect's targets, for effects that use the filtering
+        /// system.
+        /// </summary>
+        public FilterGroup FilterGroup;
+
+        /// <summary>
+        /// The entities FilterGroup picks from the environment; empty without a group. The group
+        /// is evaluated once per environment, which keeps the result.
+        /// </summary>
+        protected IEnumerable<ITimelineEntity> FilteredTargets
+        {
+            get
+            {
+                if (FilterGroup == null)
+                    return Enumerable.Empty<ITimelineEntity>();
+
+                FilterManagment.ProcessFilterGroup(FilterGroup, Environment);
+                return Environment.GetAgentsById(Environment.FilteredTargets[FilterGroup]);
+            }
+        }
+
         protected abstract void EffectExecute();
 
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
@@ -68,6 +92,14 @@ namespace RENSAREN.Content.Effects
         {
             bActive = false;
             OwningTimeline.EffectFinished(this);
+        }
+
+        /// <summary>
+        /// Lets a component that the effect hands its work to (the butcher's harpoon) end it.
+        /// </summary>
+        internal void FinishFromHelper()
+        {
+            Finish();
         }
 
         public virtual void ResetAndDeactivate()

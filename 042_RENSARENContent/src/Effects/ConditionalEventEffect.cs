@@ -47,9 +47,9 @@ namespace RENSAREN.Content.Effects
             switch (Type)
             {
                 case ConditionType.MainTargetIs:
-                    return id => env.MainTarget.GameLogicId == id;
+                    return id => env.MainTarget.GameLogicId == (ulong)id;
                 case ConditionType.SourceIs:
-                    return id => env.Source.GameLogicId == id;
+                    return id => env.Source.GameLogicId == (ulong)id;
                 default:
                     // Any Type other than the two listed throws before an event fires or the
                     // effect finishes.

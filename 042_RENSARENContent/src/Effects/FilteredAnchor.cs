@@ -43,7 +43,7 @@ namespace RENSAREN.Content.Effects
 					{
 						foreach (var anchor in this.Anchor)
 						{
-							var anchorTransform = anchorComponent.FindAnchor(anchorName: anchor);
+							var anchorTransform = anchorComponent.FindAnchor(search: anchor);
 
 							// A lookup returning the agent's root transform is treated as not
 							// found, and the next anchor name is tried.

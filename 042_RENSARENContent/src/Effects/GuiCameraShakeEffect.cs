@@ -46,7 +46,7 @@ namespace RENSAREN.Content.Effects
             if (mPlaySoundClip && SoundClip != null)
             {
                 mPlaySoundClip = false;
-                Dalvevio.Unity.Audio.SoundManager.PlaySound(SoundClip, new Dalvevio.Unity.AudioController.AudioMixer(Dalvevio.Unity.AudioController.AudioChannel.ChannelType.FX));
+                Dalvevio.Unity.Audio.SoundManager.PlaySound(SoundClip, new Dalvevio.Unity.AudioController.AudioMixer(Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects));
             }
         }
 

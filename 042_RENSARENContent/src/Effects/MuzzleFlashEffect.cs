@@ -1,7 +1,6 @@
 using System.Linq;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Unity.Timelines.Interfaces;
-using RENSAREN.Client.Visualization.Core;
 using RENSAREN.Content.TechArt;
 
 using RENSAREN.UnityCommons.Effects;

@@ -21,7 +21,7 @@ namespace RENSAREN.Content.Effects
     /// </summary>
     public class PlayGetDamageSoundEffect : MonoBehaviour, IVisualEffect
     {
-        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.SoundEffect);
+        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.Effects);
 
         public CharacterSoundType SoundType;
 
@@ -65,7 +65,7 @@ namespace RENSAREN.Content.Effects
             }
             else
             {
-                AudioMixer.ChannelType = AudioChannel.ChannelType.SoundEffect;
+                AudioMixer.ChannelType = AudioChannel.ChannelType.Effects;
                 mHelper = new SoundEffectPlayer(this, AudioMixer, mAudioClipsByGameObject, owningTimeline);
             }
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.Unity.Timelines;
 using Dalvevio.Unity.Timelines.Interfaces;
-using RENSAREN.Client.Visualization.Core;
 using RENSAREN.Content.Utilities;
 using RENSAREN.Content.TechArt;
 using RENSAREN.Core.Compability.Logging;

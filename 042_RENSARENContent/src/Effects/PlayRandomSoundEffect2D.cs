@@ -16,17 +16,17 @@ namespace RENSAREN.Content.Effects
 	{
 		public AudioClip[] AudioClips;
 
-        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.Commentary);
+        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.Commentator);
 
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
 		{
             // Clips on the commentary channel go to the commentator; all other channels play
             // through SoundManager.
-            if (AudioMixer.ChannelType == AudioChannel.ChannelType.Commentary)
+            if (AudioMixer.ChannelType == AudioChannel.ChannelType.Commentator)
             {
                 // Random.Range with int arguments excludes the upper bound, so every index is
                 // valid as long as the array is not empty.
-                CommentatorFactory.Instance.Speak(AudioClips[Random.Range(0, AudioClips.Length)], 0);
+                CommentatorFactory.Instance.Speak(AudioClips[Random.Range(0, AudioClips.Length)], 0, 0);
             }
             else
             {

@@ -25,7 +25,7 @@ namespace RENSAREN.Content.Effects
             var audioClip = AudioClips[Random.Range( 0, AudioClips.Length )];
 
             if( AudioMixer.ChannelType == AudioChannel.ChannelType.Commentator )
-                CommentatorFactory.Instance.Speak(audioClip);
+                CommentatorFactory.Instance.Speak(audioClip, 0, 0);
             else
                 SoundManager.PlaySound( audioClip, AudioMixer );
         }

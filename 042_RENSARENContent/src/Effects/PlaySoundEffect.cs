@@ -16,7 +16,7 @@ namespace RENSAREN.Content.Effects {
 	public class PlaySoundEffect : MonoBehaviour, IVisualEffect  {
 
         public AudioClip AudioClip;
-        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.Game);
+        public AudioMixer AudioMixer = new AudioMixer(AudioChannel.ChannelType.Effects);
         public EffectTargetType Target = EffectTargetType.Source;
 	    public string VisualizationHint = "AllEntities";
 

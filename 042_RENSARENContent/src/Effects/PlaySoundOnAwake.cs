@@ -16,7 +16,7 @@ namespace RENSAREN.Content.Effects
         private void Awake()
         {
             if( AudioMixer.ChannelType == AudioChannel.ChannelType.Commentator )
-                CommentatorFactory.Instance.Speak( AudioClip );
+                CommentatorFactory.Instance.Speak( AudioClip, 0, 0 );
             else
                 SoundManager.PlaySound( AudioClip, AudioMixer, new Dalvevio.Core.Unity.GameObject(gameObject));
         }

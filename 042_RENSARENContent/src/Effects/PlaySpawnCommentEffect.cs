@@ -33,7 +33,7 @@ namespace RENSAREN.Content.Effects
                 }
                 else
                 {
-                    CommentatorFactory.Instance.Speak(sounds[CharacterSoundType.SpawnCommentator]);
+                    CommentatorFactory.Instance.Speak(sounds[CharacterSoundType.SpawnCommentator], 0, 0);
                     owningTimeline.EffectFinished(this);
                 }
             }

@@ -57,7 +57,7 @@ namespace RENSAREN.Content.Effects
 		{
 			foreach (var keyValuePair in this.mAudioClipsByGameObject)
 			{
-				var key = new GameObject(originalComponent: keyValuePair.Key);
+				var key = new GameObject(gameObject: keyValuePair.Key);
 				var clips = keyValuePair.Value.ToList();
 
 				this.mAudioClipsByGameObjectWrapped.Add(key: key, value: clips);
@@ -76,7 +76,7 @@ namespace RENSAREN.Content.Effects
 				{
 					// Finish is called once per clip, but the count below rises once per object,
 					// so an object with several clips decrements more often than it increments.
-					SoundManager.PlaySound(clip: clip, mixer: this.mAudioMixer, gameObject: keyValuePair.Key, callback: this.Finish);
+					SoundManager.PlaySound(audioClip: clip, audioMixer: this.mAudioMixer, gameObject: keyValuePair.Key, callback: this.Finish);
 				}
 
 				this.mFinishCnt++;
@@ -109,7 +109,7 @@ namespace RENSAREN.Content.Effects
 			{
 				this.mFinishedPlaying.Set(true);
 				// Only mark the effect as completed after all audio clips have played
-				this.mTimelineToFinishWhenDone.EffectFinished(effectToFinish: this.mVisualEffect);
+				this.mTimelineToFinishWhenDone.EffectFinished(triggeringEffect: this.mVisualEffect);
 			}
 		}
 

@@ -121,7 +121,7 @@ namespace RENSAREN.Content.Effects
 
 		private void FinishEffect()
 		{
-			this.mOwningTimeline.EffectFinished(effectToFinish: this);
+			this.mOwningTimeline.EffectFinished(triggeringEffect: this);
 			this.enabled = false;
 		}
 

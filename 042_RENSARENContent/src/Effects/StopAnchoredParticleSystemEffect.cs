@@ -49,7 +49,7 @@ namespace RENSAREN.Content.Effects
 			}
 
 			agents.Apply(action: this.StopParticleSystem);
-			this.mOwningTimeline.EffectFinished(effectToFinish: this);
+			this.mOwningTimeline.EffectFinished(triggeringEffect: this);
 		}
 
 		private void StopParticleSystem(ITimelineEntity target)
@@ -59,7 +59,7 @@ namespace RENSAREN.Content.Effects
 			var anchors = target.GameObject.GetComponentsInChildren<CharacterAnchorPoints>(includeInactive: true);
 			var anchorPoints = anchors.FirstOrDefaultAotCompatible();
 	
-			var anchor = anchorPoints.FindAnchor(anchorName: this.TargetAnchor);
+			var anchor = anchorPoints.FindAnchor(search: this.TargetAnchor);
 			var childSystems = anchor.GetComponentsInChildren<ParticleSystem>(includeInactive: true);
 
 			if (childSystems != null)

@@ -115,7 +115,7 @@ namespace RENSAREN.Content.Effects
 			// Resetting first destroys the projectile before the timeline is told the effect is
 			// done.
 			this.ResetAndDeactivate();
-			this.mOwningTimeline.EffectFinished(effectToFinish: this);
+			this.mOwningTimeline.EffectFinished(triggeringEffect: this);
 		}
 
 		public void ResetAndDeactivate()

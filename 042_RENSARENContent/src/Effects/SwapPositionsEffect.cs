@@ -16,7 +16,7 @@ namespace RENSAREN.Content.Effects
 			parameters.Source.GameObject.transform.position = parameters.MainTarget.GameObject.transform.position;
 			parameters.MainTarget.GameObject.transform.position = pos;
 
-			owningTimeline.EffectFinished(effectToFinish: this);
+			owningTimeline.EffectFinished(triggeringEffect: this);
 			this.enabled = false;
 		}
 

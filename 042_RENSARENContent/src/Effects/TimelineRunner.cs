@@ -171,7 +171,7 @@ namespace RENSAREN.Content.Effects
 
                 // Every target gets one direct damage feedback under its own ID, using the shared
                 // DamageContext.
-                source.AddLogicEffectFeedback(feedbackIndex, new DamageEffectFeedback("DirectDamage", 1.0f,  1, StatisticsDamageReason.NONE, DamageContext));
+                source.AddLogicEffectFeedback(feedbackIndex, new DamageEffectFeedback("DirectDamage", 1.0f,  1, StatisticsDamageReason.DirectDamage, DamageContext));
             }
             if (TestScene)
             {

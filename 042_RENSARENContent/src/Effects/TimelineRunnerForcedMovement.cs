@@ -118,7 +118,7 @@ namespace RENSAREN.Content.Effects
 													new DamageEffectFeedback("DirectDamage",
 															  1.0f,
 															  1,
-															  StatisticsDamageReason.Basic, DamageContext))
+															  StatisticsDamageReason.DirectDamage, DamageContext))
                                            .WithAgentTargetId(21)
                                            .WithAgentSourceId(12)
                                            .Build();
@@ -159,7 +159,7 @@ namespace RENSAREN.Content.Effects
             // Here end - nVec is the target position minus one unit toward the source. For
             // example, with the source at (0,0) and the target at (4,0), the point is (3,0). If
             // the two positions are equal, the direction has length zero.
-            forcedMovementConfiguration.Movements.Add(0.0f, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end - nVec, String.Empty));
+            forcedMovementConfiguration.Movements.Add(0, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end - nVec, String.Empty));
 
             mVisualActivityParameterBuilder.WithEnvironmentParameter(forcedMovementConfiguration);
             mTimeline.ProgrammingEnvironment = mVisualActivityParameterBuilder.Build();
@@ -178,7 +178,7 @@ namespace RENSAREN.Content.Effects
             // position, back toward the source.
             var forcedMovementConfiguration = new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.ForcedMovementConfiguration(21);
 
-            forcedMovementConfiguration.Movements.Add(0.0f, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end - nVec, String.Empty));
+            forcedMovementConfiguration.Movements.Add(0, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end - nVec, String.Empty));
 
             mVisualActivityParameterBuilder.WithEnvironmentParameter(forcedMovementConfiguration);
             mTimeline.ProgrammingEnvironment = mVisualActivityParameterBuilder.Build();
@@ -204,7 +204,7 @@ namespace RENSAREN.Content.Effects
 
             // The target is pushed one unit further away from the source. For example, with the
             // source at (0,0) and the target at (4,0), it ends at (5,0).
-            forcedMovementConfiguration.Movements.Add(0.0f, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end + nVec * 1.0f, String.Empty));
+            forcedMovementConfiguration.Movements.Add(0, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines.TimelineEntityMovement(end + nVec * 1.0f, String.Empty));
             return forcedMovementConfiguration;
         }
 

@@ -41,9 +41,9 @@ namespace RENSAREN.Content.Effects
             hpDelta -= damages.Heal;
             // Damage and heal each get their own number, so both can show in one update.
             if(damages.Damage!=0)
-                FloatingTextUtilities.CreateFloatingText(target, damages.Damage);
+                FloatingTextUtilities.CreateFloatingText(target, damages.Damage, UnityCommons.Interfaces.Visualization.Utilities.FloatingTextStyle.Damage);
             if(damages.Heal!=0)
-                FloatingTextUtilities.CreateFloatingText(target, damages.Heal, UnityCommons.Interfaces.Visualization.Utilities.FloatingTextStyle.Healing);
+                FloatingTextUtilities.CreateFloatingText(target, damages.Heal, UnityCommons.Interfaces.Visualization.Utilities.FloatingTextStyle.Heal);
             target.ApplyDamage(hpDelta);
         }
 

@@ -13,8 +13,6 @@ namespace RENSAREN.Content.Effects
     #region using Framework
 
     using System;
-    using RENSAREN.UnityProject.Visualization.Effects;
-    using RENSAREN.UnityProject.Visualization.Projectiles;
 
     #endregion
 
@@ -149,7 +147,6 @@ namespace RENSAREN.Content.Effects
 
     using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines;
     using RENSAREN.UnityCommons.Interfaces.Visualization;
-    using RENSAREN.UnityProject.Visualization.Projectiles;
 
     #endregion
 
@@ -300,7 +297,6 @@ namespace RENSAREN.Content.Effects
 
     using System;
 
-    using RENSAREN.UnityProject.Visualization.Effects;
 
     #endregion
 

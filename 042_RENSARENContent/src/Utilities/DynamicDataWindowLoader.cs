@@ -1,11 +1,9 @@
-using Dalvevio.CSharpExtensions.ReSharperAnnotations;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.ResourceLoading;
 using RENSAREN.Client.UserInterface;
-using RENSAREN.Core.Compability.Disposables;
 using RENSAREN.Core.Compability.Time;
 using RENSAREN.Core.Compability.Timing;
 using RENSAREN.ServerClientCommons;

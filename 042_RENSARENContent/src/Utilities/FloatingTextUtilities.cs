@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.AoT;
-using RENSAREN.Core.Compability.Disposables;
 using RENSAREN.Core.Compability.Time;
 using RENSAREN.Core.Compability.Timing;
-using RENSAREN.Core.Compability.UserInterface.Controller;
-using RENSAREN.Core.Compability.UserInterface.DataBindings;
-using RENSAREN.Core.Compability.Visualization;
 using RENSAREN.UnityCommons.Effects;
 using RENSAREN.UnityCommons.Interfaces;
 using RENSAREN.UnityCommons.Interfaces.Visualization;

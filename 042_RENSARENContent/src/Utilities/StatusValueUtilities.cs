@@ -3,7 +3,6 @@ using RENSAREN.UnityCommons.Interfaces;
 using RENSAREN.UnityCommons.Interfaces.Visualization;
 using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
 using RENSAREN.UnityCommons.Effects;
-using RENSAREN.Content.UIElements;
 using RENSAREN.Content.TechArt;
 
 namespace RENSAREN.Content.Utilities
