@@ -23,7 +23,11 @@ namespace RENSAREN.Client.Debugging.Modules
             mAvailableParameters.Sort();
         }
 
-        public void CheckKeyboardInput()
+        public void Start()
+        {
+        }
+
+        public void Update()
         {
         }
 

@@ -75,7 +75,11 @@ namespace RENSAREN.Client.Debugging.Modules
             }
         }
 
-        public void CheckKeyboardInput()
+        public void Start()
+        {
+        }
+
+        public void Update()
         {
         }
 

@@ -12,7 +12,11 @@ namespace RENSAREN.Client.Debugging.Modules
         /// </summary>
         private const float MIN_SPEED = 0.005f;
         private const float MAX_SPEED = 4f;
-        public void CheckKeyboardInput()
+        public void Start()
+        {
+        }
+
+        public void Update()
         {
         }
 

@@ -15,7 +15,11 @@ namespace RENSAREN.Client.Debugging.Modules
             mDebugMenu = debugMenu;
         }
         
-        public void CheckKeyboardInput()
+        public void Start()
+        {
+        }
+
+        public void Update()
         {
         }
 
