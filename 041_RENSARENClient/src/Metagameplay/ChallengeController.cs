@@ -26,7 +26,7 @@ namespace RENSAREN.Client.Metagameplay
         private readonly IObservableVariable<int> mIncomingRequestCount;
         private readonly IUpdateDispatcher mUpdateDispatcher;
         private readonly IChallengeRequestFactory mChallengeRequestFactory;
-        private readonly ObservableChallengeRequest mOutgoingRequest;
+        private readonly ObservableVariable<IChallengeRequest> mOutgoingRequest;
 
 
         public IObservableCollection<IChallengeRequest> IncomingRequests
@@ -62,7 +62,7 @@ namespace RENSAREN.Client.Metagameplay
             this.mChallengeRequestFactory = challengeRequestFactory;
             this.mMaxIncomingRequests = maxIncomingRequests;
             this.mIncomingRequestCount = new ObservableInt(0);
-            this.mOutgoingRequest = new ObservableChallengeRequest(null);
+            this.mOutgoingRequest = new ObservableVariable<IChallengeRequest>(null);
             this.mIncomingRequests = new ObservableCollection<IChallengeRequest>(new List<IChallengeRequest>());
             this.mObserverList = new List<IChallengeRequestObserver>();
 
@@ -262,7 +262,7 @@ namespace RENSAREN.Client.Metagameplay
             {
                 // The abort code travels to the challenger as the decline reason, formatted as its
                 // integer value in a string.
-                invitation.Decline(((int)ChallengeRequestAbortCode.MaxChallengesReceived).ToString());
+                invitation.Decline(((int)ChallengeRequestAbortCode.TooManyRequests).ToString());
                 // A refused request was never registered or subscribed, so disposing it is the
                 // only cleanup needed.
                 challengeRequest.Dispose();

@@ -48,7 +48,7 @@ namespace RENSAREN.Client.Metagameplay
             }
         }
 
-        public ObservableInventoryController(Inventory inventory, IUniqueItemMetadataExtractor metadataExtractor, IEnumerable<ulong> staticShellData)
+        public ObservableInventoryController(RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Inventory inventory, IUniqueItemMetadataExtractor metadataExtractor, IEnumerable<ulong> staticShellData)
         {
             mMetadataExtractor = metadataExtractor;
             mStaticShellData = staticShellData;
@@ -81,7 +81,17 @@ namespace RENSAREN.Client.Metagameplay
 
         IEnumerable<ulong> IInventoryController.Items { get { return mItems; } }
 
-        private List<IObservableInventoryItem> ToObservable(Inventory inventory)
+        /// <summary>
+        /// A fresh inventory of the current items; changes to it do not reach this controller.
+        /// </summary>
+        RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Inventory IInventoryController.Inventory { get { return new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Inventory { Items = mItems.ToList() }; } }
+
+        public void AddItem(ulong itemId)
+        {
+            mItems.Add(itemId);
+        }
+
+        private List<IObservableInventoryItem> ToObservable(RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Inventory inventory)
         {
             // Owned items that are also static shell ids become shells, each with amount 1,
             // whatever duplicates the inventory held.

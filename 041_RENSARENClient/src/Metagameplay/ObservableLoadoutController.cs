@@ -174,6 +174,22 @@ namespace RENSAREN.Client.Metagameplay
 			mShip.Value.SkinId.Value = (int)skin;
 		}
 
+		/// <summary>
+		/// Builds a loadout from the current ship, characters and shells.
+		/// </summary>
+		public Loadout ___TemporarilyExposedLoadout___
+		{
+			get
+			{
+				return new Loadout
+				{
+					Core = Core,
+					Characters = ((ILoadoutController)this).Characters.ToList(),
+					AetherShellIds = mShells.Where(s => s.Amount.Value > 0).Select(s => s.Id).ToList()
+				};
+			}
+		}
+
 		public bool IsValid
 		{
 			get { return mIsValid.Value; }
