@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Dalvevio.Unity.UnityUI;
 using Dalvevio.Unity.ThirdPartyIntegration;
+using GameObject = UnityEngine.GameObject;
 
 namespace RENSAREN.Client.UserInterface
 {

@@ -59,7 +59,7 @@ namespace RENSAREN.Client.UserInterface
 		public bool HasInputFieldFocus()
 		{
 			return mUnityEventSystem.CurrentSelectedUIElement != null
-				&& mUnityEventSystem.CurrentSelectedUIElement.GetComponent<UnityEngine.Input>() != null;
+				&& mUnityEventSystem.CurrentSelectedUIElement.GetComponent<UnityEngine.UI.InputField>() != null;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace RENSAREN.Client.UserInterface {
                 // Both plain interface hits and blocker hits block input; only NotOverGui lets it
                 // through.
                 case OverGuiCheckResult.OverGui:
-                case OverGuiCheckResult.OverGuiBlocker:
+                case OverGuiCheckResult.OverGuiPreventMouseEvent:
                     return true;
                 default:
                     // Any value outside the three handled cases throws instead of silently

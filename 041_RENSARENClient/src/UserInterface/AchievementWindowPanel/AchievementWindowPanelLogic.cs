@@ -88,14 +88,14 @@ namespace RENSAREN.Client.UserInterface.AchievementWindowPanel
             // plays, and passes 0.25 for the outro instead of the intro.
             if (showUnlock)
                 mAnimations.BindBasicShowHideAnimation("Sound/UI/Item_unlocked_0001", 
-                    new AudioMixer(AudioChannel.ChannelType.Message,
+                    new AudioMixer(AudioChannel.ChannelType.UserInterface,
                         new AudioChannelDucker(AudioChannel.ChannelType.MasterAll, 0.2f, 0.2f, 0.1f)),
-                    "Sound/UI/Hide_Items_0000", new AudioMixer(AudioChannel.ChannelType.Message),
+                    "Sound/UI/Hide_Items_0000", new AudioMixer(AudioChannel.ChannelType.UserInterface),
                     IntroTween, 0f, OutroTween, 0.25f, this);
             else
                 mAnimations.BindBasicShowHideAnimation("Sound/UI/Achievement_Gained_0001", 
-                    new AudioMixer(AudioChannel.ChannelType.Message),
-                    "Sound/UI/Hide_Items_0000", new AudioMixer(AudioChannel.ChannelType.Message), 
+                    new AudioMixer(AudioChannel.ChannelType.UserInterface),
+                    "Sound/UI/Hide_Items_0000", new AudioMixer(AudioChannel.ChannelType.UserInterface), 
                     IntroTween, 0f, OutroTween, 0f, this);
 
             // Bindings first so the content is filled before any show animation can start.

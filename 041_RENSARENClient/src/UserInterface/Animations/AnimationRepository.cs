@@ -12,6 +12,7 @@ using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
+using Dalvevio.Core.Compatibility.Functional;
 
 namespace RENSAREN.Client.UserInterface.Animations
 {
@@ -73,7 +74,7 @@ namespace RENSAREN.Client.UserInterface.Animations
         public void PlaySoundIf(IObservableValue<bool> observable, Predicate<bool> condition, string sound)
         {
             // play sound using default sound channel
-            mBindings.Add(new ConditionSatisfiedBinding<bool>(observable, condition, v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.EFFECTS)));
+            mBindings.Add(new ConditionSatisfiedBinding<bool>(observable, condition, v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.Effects)));
         }
 
         /// <summary>
@@ -96,7 +97,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 
             // play sound using default sound channel
             mBindings.Add(new ConditionSatisfiedBinding<float>(observable, conditionWrapper,
-                                                               v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.EFFECTS)));
+                                                               v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.Effects)));
         }
 
         public IAnimationChain TriggerOn(IObservableValue<string> observable, Predicate<string> condition)
@@ -491,9 +492,9 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// </summary>
         public void Dispose()
         {
-            mAnimations.Dispose();
+            mAnimations.Apply(animation => animation.Dispose());
             mAnimations.Clear();
-            mBindings.Dispose();
+            mBindings.Apply(binding => binding.Dispose());
             mBindings.Clear();
         }
 
@@ -521,8 +522,8 @@ namespace RENSAREN.Client.UserInterface.Animations
                                                ILogicTweener outroTween, float outroWait, AParsedUserInterfaceBase panel)
         {
             // Each side gets its own mixer on the effects channel.
-            this.BindBasicShowHideAnimation(audioClipShow, new AudioMixer(AudioChannel.ChannelType.EFFECTS),
-                                            audioClipHide, new AudioMixer(AudioChannel.ChannelType.EFFECTS),
+            this.BindBasicShowHideAnimation(audioClipShow, new AudioMixer(AudioChannel.ChannelType.Effects),
+                                            audioClipHide, new AudioMixer(AudioChannel.ChannelType.Effects),
                                             introTween, introWait, outroTween, outroWait, panel);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client.UserInterface.Animations
 {
@@ -13,39 +14,35 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// <summary>
         /// Simple animator for variables.
         /// </summary>
+        /// <param name="updateDispatcher">Dispatcher that steps the animation.</param>
         /// <param name="action">The action which shall be called during animation.</param>
         /// <param name="from">Start value.</param>
         /// <param name="to">End value.</param>
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(Action<T> action, T from, T to, Func<T, T, float, T> interpolator, float duration)
+        public FromToAnimator(IUpdateDispatcher updateDispatcher, Action<T> action, T from, T to, float duration, Func<T, T, float, T> interpolator)
+            : base(duration, t => action(interpolator(from, to, t)), updateDispatcher)
         {
             // Start and end are captured once at construction, so later changes to the source
             // values are not seen.
-            Action<float> animationDelegate = t => action(interpolator(from, to, t));
-
-            // CurveType is read during construction, so only its value at that moment shapes the
-            // animation.
-            Initialize(ConcreteAnimation.CreateAnimation(duration, animationDelegate, CurveType));
         }
 
         /// <summary>
         /// Simple animator for variables that need update on animation.
         /// </summary>
+        /// <param name="updateDispatcher">Dispatcher that steps the animation.</param>
         /// <param name="action">The action which shall be called during animation.</param>
         /// <param name="from">Provider for start value.</param>
         /// <param name="to">Provider for end value.</param>
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(Action<T> action, Func<T> from, Func<T> to, Func<T, T, float, T> interpolator, float duration)
+        public FromToAnimator(IUpdateDispatcher updateDispatcher, Action<T> action, Func<T> from, Func<T> to, float duration, Func<T, T, float, T> interpolator)
+            : base(duration, t => action(interpolator(from(), to(), t)), updateDispatcher)
         {
             // The providers are called on every step, so the animation follows a moving start or
             // target.
-            Action<float> animationDelegate = t => action(interpolator(from(), to(), t));
-
-            Initialize(ConcreteAnimation.CreateAnimation(duration, animationDelegate, CurveType));
         }
     }
 }

@@ -50,7 +50,7 @@ namespace RENSAREN.Client.UserInterface.CombatSettingsScene
         /// only for anchors and attachment.
         /// </summary>
         public CombatSettingsSceneLogic(ILogicRoot logicRoot)
-            : this(logicRoot, new InfoOverlayBlackScreenPanelLogic(default(ILogicRoot)), new CombatSettingsDialogPanelLogic(default(ILogicRoot)))
+            : this(logicRoot, new InfoOverlayBlackScreenPanelLogic(null), new CombatSettingsDialogPanelLogic(null))
         {
         }
 

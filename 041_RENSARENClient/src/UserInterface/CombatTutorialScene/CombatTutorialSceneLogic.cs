@@ -49,7 +49,7 @@ namespace RENSAREN.Client.UserInterface.CombatTutorialScene
         /// Creates default panel logic objects with a default logic root, as in the settings scene.
         /// </summary>
         public CombatTutorialSceneLogic(ILogicRoot logicRoot)
-            : this(logicRoot, new CombatTutorialWindowPanelLogic(default(ILogicRoot)), new InfoOverlayBlackScreenPanelLogic(default(ILogicRoot)))
+            : this(logicRoot, new CombatTutorialWindowPanelLogic(null), new InfoOverlayBlackScreenPanelLogic(null))
         {
         }
 

@@ -46,12 +46,12 @@ namespace RENSAREN.Client.UserInterface.GeneralBackgroundScene
 		{
 			// Zero relative and pixel offsets place the anchor exactly at the top edge.
 			Anchor_GeneralBackground0 = logicRoot.CreateAnchor(
-				name: "Anchor_GeneralBackground0",
+				anchorName: "Anchor_GeneralBackground0",
 				side: UIAnchor.Side.Top,
 				relativeOffset: new Vector2(0.0f, 0.0f),
-				pixelOffset: new Vector2(0.0f, 0.0f),
+				absoluteOffset: new Vector2(0.0f, 0.0f),
 				widgetContainer: null,
-				depthOffset: 0.0f
+				zOffset: 0.0f
 			);
 			
 			GeneralBackgroundPanel = generalbackgroundpanel;

@@ -380,7 +380,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             // straight to hiding them.
             if (newTier.LowerLeaguePointsBound > oldTier.LowerLeaguePointsBound)
                 animation = animation
-                    .Do(() => SoundManager.PlaySound("Sound/UI/Skill_activated_0001", AudioChannel.ChannelType.UI))
+                    .Do(() => SoundManager.PlaySound("Sound/UI/Skill_activated_0001", AudioChannel.ChannelType.UserInterface))
                     .Do(() => mStarPanels.Apply(p => p.FlashStar()))
                     .Wait(delay: 0.5f);
 
@@ -392,7 +392,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             if (oldTier.TierIconResourcePath != newTier.TierIconResourcePath)
                 animation = animation
                     .Do(() => TierTextureNew.Visible = true)
-                    .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UI))
+                    .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface))
                     .Tween(TweenTextureNewIntro);
 
             // Stars are removed only after they have been hidden and the icon intro has run, so
@@ -421,7 +421,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                     .Do(() => SetupStars(newTier, false))
                     .Do(() => AetherMasterRankGroup.Visible = false)
                     .Do(() => TierNumberGroup.Visible = true)
-                    .Do(() => SoundManager.PlaySound(oldTier.LowerLeaguePointsBound < newTier.LowerLeaguePointsBound ? "Sound/UI/Promote_Tier_0000" : "Sound/UI/Demote_Tier_0000", AudioChannel.ChannelType.UI))
+                    .Do(() => SoundManager.PlaySound(oldTier.LowerLeaguePointsBound < newTier.LowerLeaguePointsBound ? "Sound/UI/Promote_Tier_0000" : "Sound/UI/Demote_Tier_0000", AudioChannel.ChannelType.UserInterface))
                     .Parallel(c => c.Tween(TweenNumberAlphaOut),
                               c =>
                               c.Wait(delay: 0.24f)
@@ -453,7 +453,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                 aetherMasterRankLabel.Text = string.Format("{0}.", newAethermasterRank.Value.ToString(CultureInfo.InvariantCulture));
                 CalculatingLabel.Visible = false;
                 if (mCheer)
-                    SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Cheer_02_0001", AudioChannel.ChannelType.UI);
+                    SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Cheer_02_0001", AudioChannel.ChannelType.UserInterface);
             }
             else
             {
@@ -464,7 +464,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                                               aetherMasterRankLabel.Text = v.ToString(CultureInfo.InvariantCulture);
                                               CalculatingLabel.Visible = false;
                                               if (mCheer)
-                                                  SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Cheer_02_0001", AudioChannel.ChannelType.UI);
+                                                  SoundManager.PlaySound("Sound/Crowd/Ambience_Crowd_Cheer_02_0001", AudioChannel.ChannelType.UserInterface);
                                           };
                 newAethermasterRank.ValueChanged += valueChange;
                 // The handler is removed only through Dispose, so it keeps firing across later

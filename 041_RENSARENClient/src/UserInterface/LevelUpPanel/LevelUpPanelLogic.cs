@@ -308,12 +308,12 @@ namespace RENSAREN.Client.UserInterface.LevelUpPanel
                 .Parallel(
                     c => c.Tween(LevelUpPanelDoorLeftShowTween),
                     c => c.Tween(LevelUpPanelDoorRightShowTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Wait(1.0f)
                 .Parallel(
                     c => c.Tween(LevelUpPanelPlayerProfileGroupShowTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Move_Player_Panel_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Move_Player_Panel_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Do(() =>
                 {
@@ -335,13 +335,13 @@ namespace RENSAREN.Client.UserInterface.LevelUpPanel
                         viewModel.OldExperienceRelative, 1.0f,
                         oldRelativeSpeed
                     ),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/XP_Bar_Filling_Up_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/XP_Bar_Filling_Up_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Parallel(
                     c => c.Tween(LevelUpPanelLightOnTween),
                     c => c.Do(() => SoundManager.PlaySound(
                         "Sound/UI/Level_Up_0001",
-                        new AudioMixer(AudioChannel.ChannelType.UI, new AudioChannelDucker(
+                        new AudioMixer(AudioChannel.ChannelType.UserInterface, new AudioChannelDucker(
                             AudioChannel.ChannelType.Music, 0.2f, 0.2f, 0.1f))))
                 )
                 .Parallel(
@@ -360,7 +360,7 @@ namespace RENSAREN.Client.UserInterface.LevelUpPanel
                     c => c.Do(() => showRewardTitle.Value = true),
                     c => c.Tween(LevelUpPanelDoorLeftOpenTween),
                     c => c.Tween(LevelUpPanelDoorRightOpenTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Do(() => Button.IsEnabled = true)
                 .Do(ShowFinished);
@@ -382,7 +382,7 @@ namespace RENSAREN.Client.UserInterface.LevelUpPanel
                 .Parallel(
                     c => c.Tween(LevelUpPanelDoorLeftCloseTween),
                     c => c.Tween(LevelUpPanelDoorRightCloseTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Do(() => Button.IsEnabled = true);
         }
@@ -397,7 +397,7 @@ namespace RENSAREN.Client.UserInterface.LevelUpPanel
                 .Parallel(
                     c => c.Tween(LevelUpPanelDoorLeftHideTween),
                     c => c.Tween(LevelUpPanelDoorRightHideTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Do(HideFinished);
         }

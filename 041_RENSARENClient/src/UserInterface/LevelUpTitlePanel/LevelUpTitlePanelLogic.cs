@@ -137,7 +137,7 @@ namespace RENSAREN.Client.UserInterface.LevelUpTitlePanel
             // together, and calls ShowFinished only after both branches complete.
             mAnimations.OnShow(this).Wait(0.5f).Parallel(
                 c => c.Tween(LevelUpTitlePanelTitleIntroTween),
-                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UI)))
+                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface)))
                 .Do(ShowFinished);
 
             // The predicate accepts every value, so any change to the observable, true or false,
@@ -158,7 +158,7 @@ namespace RENSAREN.Client.UserInterface.LevelUpTitlePanel
             // after the hide tween and the sound branch both finish.
             mAnimations.OnHide(this).Wait(1.25f).Parallel(
                 c => c.Tween(LevelUpTitlePanelTitleHideTween),
-                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Window_Head_0000", AudioChannel.ChannelType.UI)))
+                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Window_Head_0000", AudioChannel.ChannelType.UserInterface)))
                 .Do(HideFinished);
         }
 

@@ -253,10 +253,10 @@ namespace RENSAREN.Client.UserInterface.LoadingImagePanel
                 {
                     c => c.Tween(IntroTweenOwnPlayer),
                     c => c.Tween(IntroTweenOpponentPlayer),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Deselect_Item_0000", AudioChannel.ChannelType.UINGUI)),
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Deselect_Item_0000", AudioChannel.ChannelType.UserInterface)),
                     c => c.Tween(IntroTweenOwnRank),
                     c => c.Tween(IntroTweenOpponentRank),
-                    c => c.Wait(0.25f).Do(() => SoundManager.PlaySound("Sound/UI/Hide_Items_0000", AudioChannel.ChannelType.UINGUI))
+                    c => c.Wait(0.25f).Do(() => SoundManager.PlaySound("Sound/UI/Hide_Items_0000", AudioChannel.ChannelType.UserInterface))
                 }
 
                 :
@@ -265,7 +265,7 @@ namespace RENSAREN.Client.UserInterface.LoadingImagePanel
                 {
                     c => c.Tween(IntroTweenOwnPlayer),
                     c => c.Tween(IntroTweenOpponentPlayer),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Deselect_Item_0000", AudioChannel.ChannelType.UINGUI)),
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Deselect_Item_0000", AudioChannel.ChannelType.UserInterface)),
                 }
 
                 )
@@ -333,7 +333,7 @@ namespace RENSAREN.Client.UserInterface.LoadingImagePanel
                 .Parallel(
                     c => c.Tween(DoorLeftOutroTween),
                     c => c.Tween(DoorRightOutroTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UINGUI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Open_Gates_0000", AudioChannel.ChannelType.UserInterface))
                 )
 
                 .Do(() => DoorLeft.Visible = false)
@@ -343,7 +343,7 @@ namespace RENSAREN.Client.UserInterface.LoadingImagePanel
                 .Parallel(
                     c => c.Tween(DoorLeftIntroTween),
                     c => c.Tween(DoorRightIntroTween),
-                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.UINGUI))
+                    c => c.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.UserInterface))
                 )
                 .Do(HideFinished);
 

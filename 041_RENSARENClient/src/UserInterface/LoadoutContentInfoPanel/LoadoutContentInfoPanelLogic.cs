@@ -197,14 +197,14 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentInfoPanel
                 .Wait(0.250f)
                 .Tween(IntroAlphaTween)
                 .Do(() => mInfoPanels.Apply(p => p.Panel.Alpha = 1.0f))
-                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UI))
+                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UserInterface))
                 .Tween(IntroMetaTween)
                 .Do(ShowFinished);
 
             // Hide plays the same sound as show before the outro slide, then reports the hide as
             // finished.
             mAnimations.OnHide(this)
-                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UI))
+                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UserInterface))
                 .Tween(OutroMetaTween)
                 .Do(HideFinished);
 
@@ -235,12 +235,12 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentInfoPanel
                 .Wait(0.05f)
                 .Tween(IntroAlphaTween)
                 .Do(() => mInfoPanels.Apply(p => p.Panel.Alpha = 1.0f))
-                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UI))
+                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UserInterface))
                 .Tween(IntroCombatTween)
                 .Do(ShowFinished);
 
             mAnimations.OnHide(this)
-                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UI))
+                .Do(() => SoundManager.PlaySound("Sound/UI/XP_Gained_0001", AudioChannel.ChannelType.UserInterface))
                 .Tween(OutroCombatTween)
                 .Do(HideFinished);
 

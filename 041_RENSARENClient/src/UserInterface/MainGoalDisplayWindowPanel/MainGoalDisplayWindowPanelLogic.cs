@@ -150,21 +150,21 @@ namespace RENSAREN.Client.UserInterface.MainGoalDisplayWindowPanel
 			mBindings.Click(Button, mainGoalDisplayViewModel.ClaimActiveAchievement);
 			// On show, waits before playing the commentator line and the sound, then runs the
 			// intro tween.
-			mAnimations.OnShow(this).Wait(0.35f).Do(MetaCommentatorAction).Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.MetaUI)).Tween(IntroTween).Do(ShowFinished);
-			mAnimations.OnHide(this).Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.MetaUI)).Tween(OutroTween).Do(HideFinished);
+			mAnimations.OnShow(this).Wait(0.35f).Do(MetaCommentatorAction).Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.UserInterface)).Tween(IntroTween).Do(ShowFinished);
+			mAnimations.OnHide(this).Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.UserInterface)).Tween(OutroTween).Do(HideFinished);
 			// Runs each time the active goal becomes non-null after a claim: the claim button is
 			// disabled first so it cannot be pressed twice, and the outro hides the old goal
 			// before the shown achievement is swapped. Claiming is only cleared after the intro
 			// has finished.
 			mAnimations.TriggerOn(mainGoalDisplayViewModel.ActiveAchievementViewModelObservable, Is<IAchievementViewModel>.NotNullPredicate)
 				.Do(() => Button.IsEnabled = false)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Item_unlocked_0001", AudioChannel.ChannelType.MetaUI))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Item_unlocked_0001", AudioChannel.ChannelType.UserInterface))
 				.Wait(0.25f)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.MetaUI))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.UserInterface))
 				.Tween(OutroTween)
 				.Do(() => mCurrentAchievement.Value = mainGoalDisplayViewModel.ActiveAchievementViewModelObservable.Value)
 				.Wait(1.7f)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.MetaUI))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.UserInterface))
 				.Tween(IntroTween)
 				.Do(() => mIsClaiming.Value = false);
 

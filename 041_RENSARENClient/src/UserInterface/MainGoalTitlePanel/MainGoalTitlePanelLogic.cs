@@ -76,7 +76,7 @@ namespace RENSAREN.Client.UserInterface.MainGoalTitlePanel
             // On each non-null change the sequence is: wait 1.6 s, play the hide sound, run the
             // outro, wait 1 s, play the show sound, run the intro. That is at least 2.6 s plus the
             // tween durations before the panel is back.
-            mAnimations.TriggerOn(mainGoalDisplayViewModel.ActiveAchievementViewModelObservable,Is<IAchievementViewModel>.NotNullPredicate).Wait(1.6f).Do(() => SoundManager.PlaySound(@"Sound/UI/Hide_Window_Head_0000", AudioChannel.ChannelType.UI)).Tween(OutroTween).Wait(1f).Do(() => SoundManager.PlaySound(@"Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UI)).Tween(IntroTween);
+            mAnimations.TriggerOn(mainGoalDisplayViewModel.ActiveAchievementViewModelObservable,Is<IAchievementViewModel>.NotNullPredicate).Wait(1.6f).Do(() => SoundManager.PlaySound(@"Sound/UI/Hide_Window_Head_0000", AudioChannel.ChannelType.UserInterface)).Tween(OutroTween).Wait(1f).Do(() => SoundManager.PlaySound(@"Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface)).Tween(IntroTween);
 
             // Bindings are initialized before animations, matching the rewards panel.
             mBindings.Initialize();

@@ -198,7 +198,7 @@ namespace RENSAREN.Client.UserInterface.MatchesPlayedDialogPanel
                 // screen comes after this panel has finished hiding.
                 mAnimations.OnHide(this)
                     .Do(() => ClaimButton.IsEnabled = false)
-                    .Parallel(_ => _.Do(() => SoundManager.PlaySound("Sound/UI/Value_Highlighted_0002", AudioChannel.ChannelType.LOGIC)))
+                    .Parallel(_ => _.Do(() => SoundManager.PlaySound("Sound/UI/Value_Highlighted_0002", AudioChannel.ChannelType.UserInterface)))
                     .Wait(1.0f)
                     .Do(() => base.HideFinished())
                     .Do(() => mContinueAction(null, null));
@@ -213,7 +213,7 @@ namespace RENSAREN.Client.UserInterface.MatchesPlayedDialogPanel
                 mContinueButton.Visible = true;
 
                 mAnimations.OnHide(this)
-                    .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.LOGIC))
+                    .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface))
                     .Tween(OutroTween)
                     .Do(base.HideFinished);
             }
@@ -221,7 +221,7 @@ namespace RENSAREN.Client.UserInterface.MatchesPlayedDialogPanel
             SetupStars();
 
             mAnimations.OnShow(this)
-                .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.LOGIC))
+                .Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface))
                 .Tween(IntroTween)
                 .Do(base.ShowFinished);
 

@@ -274,9 +274,9 @@ namespace RENSAREN.Client.UserInterface.MetaAchievementWindowPanel
 			// The show sound starts before the four intro tweens, which run together; ShowFinished
 			// is signalled only after all four end.
 			mAnimations.OnShow(this)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Item_unlocked_0001", new AudioMixer(AudioChannel.ChannelType.UI)
+				.Do(() => SoundManager.PlaySound("Sound/UI/Item_unlocked_0001", new AudioMixer(AudioChannel.ChannelType.UserInterface)
 				{
-					ChannelDucker = new AudioChannelDucker(AudioChannel.ChannelType.SFX, 0.2f, 0.2f, 0.1f)
+					ChannelDucker = new AudioChannelDucker(AudioChannel.ChannelType.Effects, 0.2f, 0.2f, 0.1f)
 				}))
 				.Parallel(
 					c => c.Tween(AchievementIconIntroTween),
@@ -288,7 +288,7 @@ namespace RENSAREN.Client.UserInterface.MetaAchievementWindowPanel
 			// The hide sound plays, then all four outro tweens run together, and HideFinished is
 			// only reached once every one has finished.
 			mAnimations.OnHide(this)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Items_0000", AudioChannel.ChannelType.UI))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Hide_Items_0000", AudioChannel.ChannelType.UserInterface))
 				.Parallel(
 					c => c.Tween(AchievementIconOutroTween),
 					c => c.Tween(BackgroundOutroTween),

@@ -164,7 +164,7 @@ namespace RENSAREN.Client.UserInterface.RewardDialogPanel
 
 		private void BindOutroAnimation() {
 			mAnimations.OnHide(this)
-					.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UI))
+					.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface))
 					.Tween(OutroTween)
 					.Do(HideFinished);
 		}
@@ -172,7 +172,7 @@ namespace RENSAREN.Client.UserInterface.RewardDialogPanel
 		private void BindIntroAnimation(bool isRankedMatch) {
 			IAnimationChain chain = mAnimations.OnShow(this)
 					.Wait(0.35f)
-					.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UI));
+					.Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface));
 
 			// For a ranked match the panel is shown manually and animated with a single tweener
 			if (isRankedMatch) {
@@ -267,7 +267,7 @@ namespace RENSAREN.Client.UserInterface.RewardDialogPanel
 			IAnimationChain chain = mAnimations.OnShow(this)
 				.Wait(1.0f)
 				.Do(() => { PlayerLevel.Text = levelUpContext.OldLevel.ToString(CultureInfo.InvariantCulture); })
-				.Do(() => SoundManager.PlaySound("Sound/UI/XP_Bar_Filling_Up_0000", AudioChannel.ChannelType.UI))
+				.Do(() => SoundManager.PlaySound("Sound/UI/XP_Bar_Filling_Up_0000", AudioChannel.ChannelType.UserInterface))
 				.Linear (Utilities.ProgressBar.Value(PlayerExperience), oldExperiencePercentage, experienceTargetAfterLevelUp, toFromStart);
 
 			if (didLevelUp) {
@@ -276,7 +276,7 @@ namespace RENSAREN.Client.UserInterface.RewardDialogPanel
 						.Do(() => SoundManager.PlaySound (
 							"Sound/UI/Level_Up_0001", 
 							new AudioMixer (
-								AudioChannel.ChannelType.UI,
+								AudioChannel.ChannelType.UserInterface,
 								new AudioChannelDucker (AudioChannel.ChannelType.Music, 0.2f, 0.2f, 0.1f))));
 				// Carried-over experience of 0 skips the second fill and leaves the bar empty
 				// after the level-up sound.

@@ -190,20 +190,20 @@ namespace RENSAREN.Client.UserInterface.RotationJoinPanel
             // the panel is shown, plus the tween times.
             mAnimations.OnShow(this)
                 .Wait (0.35f)
-                .Do (() => SoundManager.PlaySound ("Sound/UI/Show_Dialogue_0001", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Sfx))
+                .Do (() => SoundManager.PlaySound ("Sound/UI/Show_Dialogue_0001", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                 .Tween(IntroPanelTween)
                 .Wait (0.15f)
-                .Do (() => SoundManager.PlaySound ("Sound/UI/Select_Item_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Sfx))
+                .Do (() => SoundManager.PlaySound ("Sound/UI/Select_Item_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                 .Tween(IntroBubbleTween)
                 .Wait (0.15f)
-                .Do (() => SoundManager.PlaySound ("Sound/UI/Show_Window_Head_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Sfx))
+                .Do (() => SoundManager.PlaySound ("Sound/UI/Show_Window_Head_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                 .Tween(IntroDecisionTween)
                 .Do(ShowFinished);
 
             // On hide, the sound plays at once, without a delay, and HideFinished is deferred
             // until the outro panel tween has run.
             mAnimations.OnHide(this)
-                .Do (() => SoundManager.PlaySound ("Sound/UI/Hide_Dialogue_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Sfx))
+                .Do (() => SoundManager.PlaySound ("Sound/UI/Hide_Dialogue_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                 .Tween(OutroPanelTween)
                 .Do(HideFinished);
         }

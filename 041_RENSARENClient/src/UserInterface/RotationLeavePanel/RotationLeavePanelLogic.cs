@@ -265,13 +265,13 @@ namespace RENSAREN.Client.UserInterface.RotationLeavePanel
       // front only after the badge tween, and ShowFinished must stay last so the show is reported
       // complete after everything has played.
       mAnimations.OnShow(this)
-                 .Wait(0.35f).Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.STATIC_GUI))
+                 .Wait(0.35f).Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", AudioChannel.ChannelType.UserInterface))
                  .Tween(IntroPanelTween)
-                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000", AudioChannel.ChannelType.STATIC_GUI))
+                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000", AudioChannel.ChannelType.UserInterface))
                  .Tween(IntroBubbleTween)
-                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.STATIC_GUI))
+                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Show_Window_Head_0000", AudioChannel.ChannelType.UserInterface))
                  .Tween(IntroDecisionTween)
-                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000", AudioChannel.ChannelType.STATIC_GUI))
+                 .Wait(0.15f).Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000", AudioChannel.ChannelType.UserInterface))
                  .Tween(IntroBadgeTween)
                  .Do(mBalanceViewModels.MoveToFront)
                  .Do(ShowFinished);
@@ -281,7 +281,7 @@ namespace RENSAREN.Client.UserInterface.RotationLeavePanel
       // the outro tween.
       mAnimations.OnHide(this)
                  .Do(mBalanceViewModels.MoveToBack)
-                 .Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.STATIC_GUI))
+                 .Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", AudioChannel.ChannelType.UserInterface))
                  .Tween(OutroPanelTween)
                  .Do(HideFinished);
     }

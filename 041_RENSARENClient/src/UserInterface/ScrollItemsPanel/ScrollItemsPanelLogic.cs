@@ -92,7 +92,7 @@ namespace RENSAREN.Client.UserInterface.ScrollItemsPanel {
 
 			// Trigger actions and animations for pressing the previous button
 			mAnimations.TriggerOn(changeContentPrevious, prev => prev)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Switch_Info_Content_Right_0000", AudioChannel.ChannelType.FX))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Switch_Info_Content_Right_0000", AudioChannel.ChannelType.Effects))
 				.Do(() => changeContentPrevious.Value = false)
 				.Do(() => pagingButtonsEnabled.Value = false)
 				.Tween(PreviousTweenHide)
@@ -102,7 +102,7 @@ namespace RENSAREN.Client.UserInterface.ScrollItemsPanel {
 
 			// Trigger actions and animations for pressing the next button
 			mAnimations.TriggerOn(changeContentNext, next => next)
-				.Do(() => SoundManager.PlaySound("Sound/UI/Switch_Info_Content_Right_0000", AudioChannel.ChannelType.FX))
+				.Do(() => SoundManager.PlaySound("Sound/UI/Switch_Info_Content_Right_0000", AudioChannel.ChannelType.Effects))
 				.Do(() => changeContentNext.Value = false)
 				.Do(() => pagingButtonsEnabled.Value = false)
 				.Tween(NextTweenHide)

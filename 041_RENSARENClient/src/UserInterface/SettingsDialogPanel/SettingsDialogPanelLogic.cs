@@ -401,8 +401,8 @@ namespace RENSAREN.Client.UserInterface.SettingsDialogPanel
             // view model, and each change is sent straight back through the setter.
             mBindings.BindSlider(SliderVolume00, f => mViewModel.SetMasterVolume(f), mViewModel.GetMasterVolume());
             mBindings.BindSlider(SliderVolume01, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.Music, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.Music));
-		    mBindings.BindSlider(SliderVolume02, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.Sound, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.Sound));
-		    mBindings.BindSlider(SliderVolume03, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.Announcer, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.Announcer));
+		    mBindings.BindSlider(SliderVolume02, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.Effects, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.Effects));
+		    mBindings.BindSlider(SliderVolume03, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.Commentator, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.Commentator));
 		    mBindings.BindSlider(SliderVolume04, f => mViewModel.SetChannelVolume(AudioController.AudioChannel.ChannelType.UserInterface, f), mViewModel.GetChannelVolume(AudioController.AudioChannel.ChannelType.UserInterface));
 
 		    // The show and hide sounds play together with the intro and outro tweens. The paths

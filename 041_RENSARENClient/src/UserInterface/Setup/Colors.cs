@@ -48,13 +48,13 @@ namespace RENSAREN.Client.UserInterface.Setup
       switch (state)
       {
         case SkillButtonState.Normal:
-          return ColorManager.Get(skillType == SkillType.Hero ? ColorManager.Scheme.SkillButtonHeroNormal : ColorManager.Scheme.SkillButtonDefaultNormal);
+          return ColorManager.Get(skillType == SkillType.HeroSkill ? ColorManager.Scheme.SkillButtonHeroNormal : ColorManager.Scheme.SkillButtonDefaultNormal);
         case SkillButtonState.Selected:
-          return ColorManager.Get(skillType == SkillType.Hero ? ColorManager.Scheme.SkillButtonHeroSelected : ColorManager.Scheme.SkillButtonDefaultSelected);
+          return ColorManager.Get(skillType == SkillType.HeroSkill ? ColorManager.Scheme.SkillButtonHeroSelected : ColorManager.Scheme.SkillButtonDefaultSelected);
         case SkillButtonState.Inactive:
-          return ColorManager.Get(skillType == SkillType.Hero ? ColorManager.Scheme.SkillButtonHeroInactive : ColorManager.Scheme.SkillButtonDefaultInactive);
+          return ColorManager.Get(skillType == SkillType.HeroSkill ? ColorManager.Scheme.SkillButtonHeroInactive : ColorManager.Scheme.SkillButtonDefaultInactive);
         case SkillButtonState.InactiveHighlight:
-          return ColorManager.Get(skillType == SkillType.Hero ? ColorManager.Scheme.SkillButtonHeroInactiveHighlight : ColorManager.Scheme.SkillButtonDefaultInactiveHighlight);
+          return ColorManager.Get(skillType == SkillType.HeroSkill ? ColorManager.Scheme.SkillButtonHeroInactiveHighlight : ColorManager.Scheme.SkillButtonDefaultInactiveHighlight);
         default:
           throw new ArgumentOutOfRangeException(nameof (state), (object) state, (string) null);
       }

@@ -20,7 +20,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
 
         public static Func<bool, AnimationDirection> BoolToDirection()
         {
-            return (v) => v ? AnimationDirection.In : AnimationDirection.Out;
+            return (v) => v ? AnimationDirection.Forward : AnimationDirection.Backward;
         }
     }
 }

@@ -499,7 +499,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
     .Parallel(c => c.Linear(Element.Text(numberGain), Anim.Delta, (o, n) => 0, 0.5f, v => LocalizationManager.Instance.TranslateText(numberGainFormat, v)),
      c => c.Wait(0.4f).Alpha(numberGain, 1, 0, 0.1f),
      c => c.Linear(Element.Text(numberDisplay), 0.5f, converter),
-     c => c.Do(() => handle = Dalvevio.Unity.Audio.SoundManager.PlaySound(sfxName, new AudioMixer(AudioChannel.ChannelType.Sfx){ Loop = true})))
+     c => c.Do(() => handle = Dalvevio.Unity.Audio.SoundManager.PlaySound(sfxName, new AudioMixer(AudioChannel.ChannelType.Effects){ Loop = true})))
     .Do(() => StopSound(handle));
    // Stops a loop that is still playing if the bindings are disposed in the middle of the
    // animation.
@@ -531,7 +531,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
     .Wait(0.25f)
     .Parallel(c => c.Tween(outroGainScaleTween), c => c.Tween(outroGainAlphaTween))
     .Parallel(c => c.Tween(currencyIconTween), c => c.Linear(Element.Text(numberDisplay), 0.444f, converter),
-     c => c.Do(() => handle = Dalvevio.Unity.Audio.SoundManager.PlaySound(sfxName, new AudioMixer(AudioChannel.ChannelType.Sfx){ Loop = true }))
+     c => c.Do(() => handle = Dalvevio.Unity.Audio.SoundManager.PlaySound(sfxName, new AudioMixer(AudioChannel.ChannelType.Effects){ Loop = true }))
      )
     .Do(() => StopSound(handle))
     .Do(moveToBack);

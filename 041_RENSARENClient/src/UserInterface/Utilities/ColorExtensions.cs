@@ -12,9 +12,9 @@ namespace RENSAREN.Client.UserInterface.Utilities
         /// </summary>
         public static string ToHex(this Color self)
         {
-            int red = (int)(self.R.Clamp(0.0f, 1.0f) * 255.0f);
-            int green = (int)(self.G.Clamp(0.0f, 1.0f) * 255.0f);
-            int blue = (int)(self.B.Clamp(0.0f, 1.0f) * 255.0f);
+            int red = (int)(Math.Clamp(self.R, 0.0f, 1.0f) * 255.0f);
+            int green = (int)(Math.Clamp(self.G, 0.0f, 1.0f) * 255.0f);
+            int blue = (int)(Math.Clamp(self.B, 0.0f, 1.0f) * 255.0f);
             return String.Format("{0:X2}{1:X2}{2:X2}", red, green, blue);
         }
 

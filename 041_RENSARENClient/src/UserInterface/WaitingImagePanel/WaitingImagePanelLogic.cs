@@ -138,7 +138,7 @@ namespace RENSAREN.Client.UserInterface.WaitingImagePanel
         .Parallel(
           c => c.Tween(DoorLeftIntroTween),
           c => c.Tween(DoorRightIntroTween),
-          c => c.Do(() => SoundManager.PlaySound(@"Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UI)))
+          c => c.Do(() => SoundManager.PlaySound(@"Sound/UI/Close_Gates_0000", AudioChannel.ChannelType.UserInterface)))
         .Do(ShowFinished);
       
       // Hide runs the outro tweens, hides doors and backdrop, then replays the intro tweens so the
