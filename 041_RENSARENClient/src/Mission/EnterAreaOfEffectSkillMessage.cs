@@ -3,6 +3,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Mission
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// An area skill of the active entity is aimed at the anchor cell; sent again whenever the
     /// anchor moves.

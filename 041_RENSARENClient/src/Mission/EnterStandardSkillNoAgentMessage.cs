@@ -3,6 +3,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Mission
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// A skill is aimed without an agent of its own; the skill comes with the message instead of
     /// the entity's default skill.

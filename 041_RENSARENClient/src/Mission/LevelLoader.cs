@@ -16,7 +16,7 @@ namespace RENSAREN.Client.Mission
     /// <remarks>
     ///     DONT MODIFY WITHOUT REVIEW
     /// </remarks>
-    public class LevelLoader : ILevelLoader
+    public class LevelLoader : Interfaces.Mission.ILevelLoader
     {
         #region Fields
 
@@ -41,9 +41,9 @@ namespace RENSAREN.Client.Mission
 
         #region Methods
 
-        #region Implementation of ILevelLoader
+        #region Implementation of Interfaces.Mission.ILevelLoader
 
-        public void LoadLevel(LevelDataDefinition levelDataDefinition, Action<LoadResult<ILevel>> callback)
+        public void LoadLevel(Interfaces.Mission.LevelDataDefinition levelDataDefinition, Action<LoadResult<ILevel>> callback)
         {
             // A fresh state per call keeps results of concurrent loads for different levels apart.
             var loadingState = new LevelLoadingState(callback, levelDataDefinition, mCoroutineService);
@@ -63,7 +63,7 @@ namespace RENSAREN.Client.Mission
         private class LevelLoadingState
         {
             private readonly Action<LoadResult<ILevel>> mCallback;
-            private readonly LevelDataDefinition mLevelDataDefinition;
+            private readonly Interfaces.Mission.LevelDataDefinition mLevelDataDefinition;
             private readonly ICoroutineService mCoroutineService;
             private bool mCallbackInvoked;
 
@@ -73,7 +73,7 @@ namespace RENSAREN.Client.Mission
             private System.Collections.Generic.IEnumerable<SpawnPointDefinition> mSpawnPoints;
             private System.Collections.Generic.IEnumerable<SpawnPointDefinition> mCoreSpawnPoints;
 
-            public LevelLoadingState(Action<LoadResult<ILevel>> callback, LevelDataDefinition levelDataDefinition,
+            public LevelLoadingState(Action<LoadResult<ILevel>> callback, Interfaces.Mission.LevelDataDefinition levelDataDefinition,
                 ICoroutineService coroutineService)
             {
                 mCallback = callback;

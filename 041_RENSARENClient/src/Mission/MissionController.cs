@@ -27,9 +27,9 @@ namespace RENSAREN.Client.Mission
     /// Drives a mission from matchmaking result through the loading screen to shutdown, and raises
     /// OnMissionShutdown once the mission is disposed.
     /// </summary>
-    public class MissionController: IMissionController, IMissionHost
+    public class MissionController: Interfaces.Mission.IMissionController, IMissionHost
     {
-        public IMissionInstance Mission { get; private set; }
+        public Interfaces.Mission.IMissionInstance Mission { get; private set; }
         
         #region Fields
         
@@ -38,8 +38,8 @@ namespace RENSAREN.Client.Mission
         /// <summary>
         /// Builds the controller with the default season calculator.
         /// </summary>
-        public static IMissionController Create(
-            IMissionInstanceFactory missionInstanceFactory,
+        public static Interfaces.Mission.IMissionController Create(
+            Interfaces.Mission.IMissionInstanceFactory missionInstanceFactory,
             LoadingScreenManager loadingScreenManager,
             IServiceFactory serviceFactory,
             League currentLeague)
@@ -52,7 +52,7 @@ namespace RENSAREN.Client.Mission
         #endregion
         #region Members
 
-        private readonly IMissionInstanceFactory mMissionInstanceFactory;
+        private readonly Interfaces.Mission.IMissionInstanceFactory mMissionInstanceFactory;
         private readonly ILoadingScreenManager mLoadingScreenManager;
         private readonly IServiceFactory mServiceFactory;
         private readonly ILeagueSeasonCalculator mLeagueSeasonCalculator;
@@ -97,7 +97,7 @@ namespace RENSAREN.Client.Mission
         }
 
         public void StartMission(
-            MissionInstanceData missionInstanceData,
+            Interfaces.Mission.MissionInstanceData missionInstanceData,
             IMetaUserinterfaceController metaUserinterface,
             IClientMasterImageViewModel clientMasterImageViewModel)
         {
@@ -140,7 +140,7 @@ namespace RENSAREN.Client.Mission
         }
 
         private void OnLoadingReady(
-            MissionInstanceData missionInstanceData,
+            Interfaces.Mission.MissionInstanceData missionInstanceData,
             IPromise<IChatChannelViewModel> channelPromise,
             IMetaUserinterfaceController metaUserinterface)
         {
@@ -150,7 +150,7 @@ namespace RENSAREN.Client.Mission
             mMissionInstanceFactory.CreateMissionInstance(missionInstanceData, mChatViewModel, channelPromise, OnMissionReady, mUserInterfaceContext);
         }
 
-        private void OnMissionReady(IMissionInstance missionInstance)
+        private void OnMissionReady(Interfaces.Mission.IMissionInstance missionInstance)
         {
             Mission = missionInstance;
             // Subscribed here and unsubscribed in ShutdownCurrentMission, so each mission instance
@@ -203,7 +203,7 @@ namespace RENSAREN.Client.Mission
 
         #region Constructor
 
-        public MissionController(IMissionInstanceFactory missionInstanceFactory,
+        public MissionController(Interfaces.Mission.IMissionInstanceFactory missionInstanceFactory,
                                  ILoadingScreenManager loadingScreenManager,
                                  IServiceFactory serviceFactory,
                                  ILeagueSeasonCalculator leagueSeasonCalculator,

@@ -16,7 +16,8 @@ using RENSAREN.UnityCommons.Messaging;
 using RENSAREN.UnityCommons.Utilities;
 
 namespace RENSAREN.Client.Mission {
-    public class MissionInstance : IMissionInstance {
+    using IVisualizationManager = RENSAREN.Client.Interfaces.Visualization.IVisualizationManager;
+    public class MissionInstance : Interfaces.Mission.IMissionInstance {
         public static IMessagingSystem Messaging {
             get { return sMessaging; }
         }

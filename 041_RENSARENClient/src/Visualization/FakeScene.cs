@@ -15,7 +15,7 @@ namespace RENSAREN.Client.Visualization
 	/// NotImplementedException, and every property stays null or false because its private setter
 	/// is never called.
 	/// </summary>
-	public class FakeScene : IScene, ITimelineScene
+	public class FakeScene : Interfaces.Visualization.IScene, ITimelineScene
 	{
 		public ITimelineEntity GetCoreForAgentId(int agentId)
 		{
@@ -57,7 +57,7 @@ namespace RENSAREN.Client.Visualization
 
 		private System.EventHandler<TurnTimerEventArgs> mOnTurnTimerTickDelegate;
 
-		public void SelectAgent(IVisualEntity newSelectedCharacter)
+		public void SelectAgent(Interfaces.Visualization.Agents.IVisualEntity newSelectedCharacter)
 		{
 			throw new System.NotImplementedException();
 		}
@@ -67,7 +67,7 @@ namespace RENSAREN.Client.Visualization
 			throw new System.NotImplementedException();
 		}
 
-		public bool IsEntityControlledByPlayer(IVisualEntity character)
+		public bool IsEntityControlledByPlayer(Interfaces.Visualization.Agents.IVisualEntity character)
 		{
 			throw new System.NotImplementedException();
 		}
@@ -80,13 +80,13 @@ namespace RENSAREN.Client.Visualization
 
 		private IVisualEntityManager mSceneEntityManager;
 
-		public ISelection Selection
+		public Interfaces.Visualization.ISelection Selection
 		{
 			get { return mSelection; }
 			private set { mSelection = value; }
 		}
 
-		private ISelection mSelection;
+		private Interfaces.Visualization.ISelection mSelection;
 
 		public IGridCoordinateMapper GridCoordinateMapper
 		{
@@ -132,7 +132,7 @@ namespace RENSAREN.Client.Visualization
 			throw new System.NotImplementedException();
 		}
 
-		public bool IsEntityACore(IVisualEntity visualEntity)
+		public bool IsEntityACore(Interfaces.Visualization.Agents.IVisualEntity visualEntity)
 		{
 			throw new System.NotImplementedException();
 		}

@@ -17,14 +17,14 @@ namespace RENSAREN.Client.Visualization
 /// Battle scene state seen from the local player: selection, which agents that player controls,
 /// core lookup and the turn timer.
 /// </summary>
-public class Scene : IScene, ITimelineScene
+public class Scene : Interfaces.Visualization.IScene, ITimelineScene
 {
   /// <summary>
   /// Pause reason this scene passes to the turn timer; resuming with the same reason releases only
   /// the pause this scene placed.
   /// </summary>
   private const string VISUALIZATION_PAUSE_REASON = "visualization";
-  private readonly ISelection mSelection;
+  private readonly Interfaces.Visualization.ISelection mSelection;
   private readonly IVisualEntityManager mVisualEntityManager;
   private readonly IVisualTileManager mTileManager;
   private readonly IGridCoordinateMapper mGridCoordinateMapper;
@@ -35,7 +35,7 @@ public class Scene : IScene, ITimelineScene
   private readonly ITurnPauseHandler mTurnPauseHandler;
 
   public Scene(
-    ISelection selection,
+    Interfaces.Visualization.ISelection selection,
     IVisualEntityManager visualEntityManager,
     IVisualTileManager tileManager,
     IGridCoordinateMapper gridCoordinateMapper,
@@ -66,7 +66,7 @@ public class Scene : IScene, ITimelineScene
   /// </summary>
   public int GetPlayerIndex => mPlayerInfos.ToList().IndexOf( mPlayerInfos.First( m => m.ID == mPlayerID ) );
 
-  public ISelection Selection => mSelection;
+  public Interfaces.Visualization.ISelection Selection => mSelection;
 
   public IVisualEntityManager VisualEntityManager => mVisualEntityManager;
 
@@ -85,7 +85,7 @@ public class Scene : IScene, ITimelineScene
     remove { mTimeoutHandler.TurnTimer.OnTurnTimerTick -= value; }
   }
 
-  public void SelectAgent( IVisualEntity newSelectedCharacter )
+  public void SelectAgent( Interfaces.Visualization.Agents.IVisualEntity newSelectedCharacter )
   {
     // Before switching, the previous active entity is remembered only if it belonged to the local
     // player; with nothing active, nothing is recorded.
@@ -97,7 +97,7 @@ public class Scene : IScene, ITimelineScene
     mSelection.SelectDefaultSkill();
   }
 
-  public bool IsEntityControlledByPlayer( IVisualEntity character )
+  public bool IsEntityControlledByPlayer( Interfaces.Visualization.Agents.IVisualEntity character )
   {
     return character.PlayerID == mPlayerID;
   }
@@ -107,12 +107,12 @@ public class Scene : IScene, ITimelineScene
   /// </summary>
   public bool IsSelectedAgentControlledByPlayer => mSelection.ActiveEntity == null || IsEntityControlledByPlayer( Selection.ActiveEntity );
 
-  public bool IsEntityACore( IVisualEntity visualEntity )
+  public bool IsEntityACore( Interfaces.Visualization.Agents.IVisualEntity visualEntity )
   {
     return visualEntity.IsCore;
   }
 
-  public IVisualEntity LastSelectedEntityControlledByPlayer { get; private set; }
+  public Interfaces.Visualization.Agents.IVisualEntity LastSelectedEntityControlledByPlayer { get; private set; }
 
   public bool IsOwnPlayer( ulong playerId )
   {
@@ -127,7 +127,7 @@ public class Scene : IScene, ITimelineScene
     mSelection.SelectDefaultSkill();
   }
 
-  public IEnumerable<IVisualEntity> GetVisualEntitiesOfPlayer()
+  public IEnumerable<Interfaces.Visualization.Agents.IVisualEntity> GetVisualEntitiesOfPlayer()
   {
     return mVisualEntityManager.GetEntitiesControlledByPlayer( mPlayerID );
   }

@@ -12,17 +12,18 @@ using RENSAREN.Core.Compability.Logging;
 
 namespace RENSAREN.Client.Visualization
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
     /// <summary>
     /// Routes every input to the current selection state and owns the state transitions.
     /// </summary>
-    public class Selection : ISelection, ISelectionStateOwner
+    public class Selection : Interfaces.Visualization.ISelection, ISelectionStateOwner
     {
-        private event Action<IVisualEntity> mOnActiveAgentChanged;
+        private event Action<Interfaces.Visualization.Agents.IVisualEntity> mOnActiveAgentChanged;
         private readonly ISelectionStateManager mSelectionStateManager;
-        private IVisualEntity mActiveEntity;
+        private Interfaces.Visualization.Agents.IVisualEntity mActiveEntity;
         private EventHandler<OnFloatingTextEventArgs> mOnShowFloatingTextDelegate;
 
-        public static ISelection CreateSelection(IMissionInstance missionInstance, IActionVerificator actionVerificator, IAreaOfEffectAnchorController aoeController)
+        public static Interfaces.Visualization.ISelection CreateSelection(IMissionInstance missionInstance, IActionVerificator actionVerificator, IAreaOfEffectAnchorController aoeController)
         {
             return new Selection(new SelectionStateManager(missionInstance, actionVerificator, aoeController));
         }
@@ -33,7 +34,7 @@ namespace RENSAREN.Client.Visualization
                 mOnShowFloatingTextDelegate(this, new OnFloatingTextEventArgs(text));
         }
 
-        #region ISelection Members
+        #region Interfaces.Visualization.ISelection Members
 
         public event EventHandler<OnFloatingTextEventArgs> OnShowFloatingText
         {
@@ -41,7 +42,7 @@ namespace RENSAREN.Client.Visualization
             remove { mOnShowFloatingTextDelegate -= value; }
         }
 
-        public event Action<IVisualEntity> OnActiveAgentChanged
+        public event Action<Interfaces.Visualization.Agents.IVisualEntity> OnActiveAgentChanged
         {
             add { mOnActiveAgentChanged += value; }
             remove { mOnActiveAgentChanged -= value; }
@@ -58,7 +59,7 @@ namespace RENSAREN.Client.Visualization
 
         public ISelectionState CurrentSelectionState { get; private set; }
 
-        public IVisualEntity ActiveEntity
+        public Interfaces.Visualization.Agents.IVisualEntity ActiveEntity
         {
             get { return mActiveEntity; }
             private set
@@ -73,9 +74,9 @@ namespace RENSAREN.Client.Visualization
             }
         }
 
-        #region ISelection Members
+        #region Interfaces.Visualization.ISelection Members
 
-        public void SetActiveAgent(IVisualEntity entity, bool isAgentControlledByPlayer)
+        public void SetActiveAgent(Interfaces.Visualization.Agents.IVisualEntity entity, bool isAgentControlledByPlayer)
         {
             ActiveEntity = entity;
             // The manager gets the new agent before the current state reacts, so the state sees
@@ -147,7 +148,7 @@ namespace RENSAREN.Client.Visualization
             CurrentSelectionState.SelectCell(cellPosition);
         }
 
-        public void SelectAgent(IVisualEntity targetEntity)
+        public void SelectAgent(Interfaces.Visualization.Agents.IVisualEntity targetEntity)
         {
             CurrentSelectionState.SelectAgent(targetEntity);
         }

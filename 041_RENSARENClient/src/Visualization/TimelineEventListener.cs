@@ -37,7 +37,7 @@ namespace RENSAREN.Client.Visualization
 
         private readonly HashSet<string> mReceivedEvents = new HashSet<string>(new AotCompatibleComparer<string>());
 
-        public TimelineEventListener(ITimeline owningTimeline, IVisualEntity visualEntity)
+        public TimelineEventListener(ITimeline owningTimeline, Interfaces.Visualization.Agents.IVisualEntity visualEntity)
         {
             mOwningTimeline = owningTimeline;
             // An entity without a character event handler leaves this listener unsubscribed, and

@@ -21,7 +21,7 @@ namespace RENSAREN.Client.Visualization
     /// </summary>
     public class TimelineScope
     {
-        private readonly IVisualEntity mVisualEntity;
+        private readonly Interfaces.Visualization.Agents.IVisualEntity mVisualEntity;
         private readonly IAsyncTimelineFactory<string> mTimelineFactory;
         private readonly int mTimeout;
         private ITimeline mTimeline;
@@ -38,7 +38,7 @@ namespace RENSAREN.Client.Visualization
             Logger.Info("TimelineScope.cs:{0}", message);
         }
 
-        public TimelineScope(IVisualEntity visualEntity, IAsyncTimelineFactory<string> timelineFactory, int timeout)
+        public TimelineScope(Interfaces.Visualization.Agents.IVisualEntity visualEntity, IAsyncTimelineFactory<string> timelineFactory, int timeout)
         {
             mVisualEntity = visualEntity;
             mTimelineFactory = timelineFactory;
@@ -75,7 +75,7 @@ namespace RENSAREN.Client.Visualization
             mTimeline = mTimelineController.CreateTimeline(mGuid, visualActivityParameters, timelinePrefabPath, ActuallyDestroyTimeline);
 
             if (!(mVisualEntity is IVisualAgent) && !(mVisualEntity is IVisualCore))
-                Logger.Warning("The IVisualEntity named {0} is not an IVisualAgent! It is instead {1}", mVisualEntity.Name, mVisualEntity.GetType());
+                Logger.Warning("The Interfaces.Visualization.Agents.IVisualEntity named {0} is not an IVisualAgent! It is instead {1}", mVisualEntity.Name, mVisualEntity.GetType());
 
             mTimelineEventListener = new TimelineEventListener(mTimeline, mVisualEntity);
 			// The entity is given the timeline before it starts, so it is already attached when

@@ -24,11 +24,13 @@ using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 
 namespace RENSAREN.Client.Visualization
 {
+	using IStoryboardFactory = RENSAREN.Client.Interfaces.Visualization.Storyboards.IStoryboardFactory;
+	using IVisualEntityFactory = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityFactory;
 	/// <summary>
 	/// Turns battle events into entries on the continuous visualization queue, so animations play
 	/// one after another in the order the events arrive rather than when they are received.
 	/// </summary>
-	public class VisualizationManager : IVisualizationManager
+	public class VisualizationManager : Interfaces.Visualization.IVisualizationManager
 	{
 		private readonly ICameraController mCameraController;
 		private readonly IStoryboardFactory mStoryboardFactory;
@@ -41,9 +43,9 @@ namespace RENSAREN.Client.Visualization
 		private readonly IReactiveTutorialSystem mTutorialSystem2;
 		private readonly IGameworldPresentationSystem mBattleStateBookKeeper;
 
-		public IScene Scene { get; private set; }
+		public Interfaces.Visualization.IScene Scene { get; private set; }
 
-		public VisualizationManager(ICameraController cameraController, IVisualEntityFactory visualEntityFactory, IStoryboardFactory storyboardFactory, IScene scene, IContinuosVisualizationItemQueue continuosVisualizationItemQueue, IDisposable gridPicker, ISelectionVisualization selectionVisualization, ITimeManager timeManager, ITutorialSystem tutorialSystem, IReactiveTutorialSystem tutorialSystem2, IGameworldPresentationSystem battleStateBookKeeper)
+		public VisualizationManager(ICameraController cameraController, IVisualEntityFactory visualEntityFactory, IStoryboardFactory storyboardFactory, Interfaces.Visualization.IScene scene, IContinuosVisualizationItemQueue continuosVisualizationItemQueue, IDisposable gridPicker, ISelectionVisualization selectionVisualization, ITimeManager timeManager, ITutorialSystem tutorialSystem, IReactiveTutorialSystem tutorialSystem2, IGameworldPresentationSystem battleStateBookKeeper)
 		{
 			mCameraController = cameraController;
 			mVisualEntityFactory = visualEntityFactory;

@@ -7,7 +7,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     /// Base for one build step; the step that follows is set through SetFollowingState and called
     /// via OnFinishedCallback.
     /// </summary>
-    public abstract class AMissionBuildStep : IMissionBuildStep
+    public abstract class AMissionBuildStep : Interfaces.Mission.ResourceLoading.IMissionBuildStep
     {
         #region Properties
 
@@ -25,7 +25,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 
         #endregion
 
-        #region Implementation of IMissionBuildStep
+        #region Implementation of Interfaces.Mission.ResourceLoading.IMissionBuildStep
 
         /// <summary>
         /// Must be called before Execute, or the step ends with a null callback.

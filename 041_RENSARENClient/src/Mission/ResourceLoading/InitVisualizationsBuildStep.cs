@@ -55,6 +55,9 @@ using RENSAREN.Client.Mission.Player;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
+	using IMovementRangeVisualizationPart = RENSAREN.Client.Interfaces.Visualization.Picker.IMovementRangeVisualizationPart;
+	using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+	using IVisualEntityRegistry = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityRegistry;
 	public class InitVisualizationsBuildStep : AMissionBuildStep
 	{
 		public InitVisualizationsBuildStep(IMissionBuilderContext context, IPresentationData presentationData, IStaticData staticData, IClientPlayerInfoCollection playerInfos, string levelName, IMetaGameplayCommunicationAdapter metaGameplayCommunication, ITutorialSystem tutorialSystem, RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType matchType, IMatchSpecificData matchSpecificData, IMetaGameplayInstance metaGameplayInstance, IUpdateDispatcher updateDispatcher, IMissionEndTransitionController missionEndTransitionController, IServiceFactory serviceFactory)

@@ -5,6 +5,8 @@ using RENSAREN.Core.Compability.Logging;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
+    using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
+    using LevelDataDefinition = RENSAREN.Client.Interfaces.Mission.LevelDataDefinition;
     public class LevelLoadingMissionBuildStep : AMissionBuildStep
     {
         private readonly ILevelLoader mLoader;
@@ -22,7 +24,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 
         #endregion
 
-        #region Implementation of IMissionBuildStep
+        #region Implementation of Interfaces.Mission.ResourceLoading.IMissionBuildStep
 
         /// <summary>
         /// The heartbeat is paused while the level loads, since loading can stall the connection

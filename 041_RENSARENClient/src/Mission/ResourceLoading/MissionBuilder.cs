@@ -10,21 +10,21 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     /// Runs the loading steps as a chain; each step calls the next, and the last calls the finish
     /// callback.
     /// </summary>
-    public class MissionBuilder : IMissionBuilder
+    public class MissionBuilder : Interfaces.Mission.ResourceLoading.IMissionBuilder
     {
         private readonly Action mOnFinishedCallback;
-        private readonly List<IMissionBuildStep> mLoadingStages;
+        private readonly List<Interfaces.Mission.ResourceLoading.IMissionBuildStep> mLoadingStages;
 
         public MissionBuilder(Action onBuilderFinished, IMissionBuilderContext context)
         {
             mOnFinishedCallback = onBuilderFinished;
-            mLoadingStages = new List<IMissionBuildStep>();
+            mLoadingStages = new List<Interfaces.Mission.ResourceLoading.IMissionBuildStep>();
             Context = context;
         }
 
         #region IsMissionBuilder implementation
 
-        public void AddStep(IMissionBuildStep missionBuildStep)
+        public void AddStep(Interfaces.Mission.ResourceLoading.IMissionBuildStep missionBuildStep)
         {
             // The previous last step is rewired from the finish callback to the new step, keeping
             // the chain linear in insertion order.

@@ -17,6 +17,7 @@ using RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
     /// <summary>
     /// Shared state for one mission build. Services passed to the constructor can't be replaced
     /// afterwards. Members with public setters start null and are filled by later build steps, so

@@ -22,6 +22,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// One character on the battlefield. Displayed health, aether and position can drift during
     /// animations, while the expected values hold the server's state until SyncToExpectedState

@@ -31,6 +31,8 @@ using AetherValue = RENSAREN.ServerClientCommons.Interfaces.AetherValue;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+	using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	public class VisualCore : IVisualCore, IComponentController
 	{
 		private readonly IMecanimManager mMecanimManager;

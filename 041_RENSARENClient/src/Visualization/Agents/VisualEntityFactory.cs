@@ -28,7 +28,7 @@ namespace RENSAREN.Client.Visualization.Agents
   /// Builds visual cores and characters, caching one instantiated game object per player and skin
   /// so repeated spawns reuse the same object.
   /// </summary>
-  public class VisualEntityFactory : IVisualEntityFactory, IDisposable
+  public class VisualEntityFactory : Interfaces.Visualization.Agents.IVisualEntityFactory, IDisposable
   {
     private readonly IComponentManager mComponentManager;
     private readonly IUpdateDispatcher mUpdateDispatcher;

@@ -8,8 +8,9 @@ using System.Linq;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 
-    public class VisualEntityRegistry : IVisualEntityRegistry
+    public class VisualEntityRegistry : Interfaces.Visualization.Agents.IVisualEntityRegistry
     {
         private readonly Dictionary<int, IVisualEntity> mAgents = new Dictionary<int, IVisualEntity>(new AotCompatibleComparer<int>());
 

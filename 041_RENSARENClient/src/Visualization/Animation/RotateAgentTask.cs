@@ -7,6 +7,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Animation
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Turns an entity to face a target direction at a fixed angular speed, using scaled game time.
     /// </summary>

@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 
 namespace RENSAREN.Client.Visualization.Messages
 {
+	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	/// <summary>
 	/// Snapshot of a skill start: the source entity and the entities it affects.
 	/// </summary>

@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.Movement;
 
 namespace RENSAREN.Client.Visualization.Movement
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     public class MoveAgentOnPathTask : IUpdatableTask
     {
         private readonly IVisualEntity                                mVisualEntity;

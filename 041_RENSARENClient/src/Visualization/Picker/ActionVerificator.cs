@@ -14,6 +14,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     public class ActionVerificator : IActionVerificator
     {
         private readonly IMapRepresentation                                     mMapRepresentation;

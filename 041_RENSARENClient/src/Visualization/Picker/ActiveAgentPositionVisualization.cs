@@ -8,7 +8,7 @@ namespace RENSAREN.Client.Visualization.Picker
 	/// Marks a single agent cell with one prefab across movement, attack, area and opponent views;
 	/// which prefab is used depends on the constructor argument.
 	/// </summary>
-	public class ActiveAgentPositionVisualization : IMovementRangeVisualizationPart, IAttackRangeVisualizationPart, IAoESkillSelectionVisualizationPart,
+	public class ActiveAgentPositionVisualization : Interfaces.Visualization.Picker.IMovementRangeVisualizationPart, IAttackRangeVisualizationPart, IAoESkillSelectionVisualizationPart,
 		IOpponentVisualizationPart
 	{
 		/// <summary>

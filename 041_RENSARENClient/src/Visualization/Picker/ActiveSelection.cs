@@ -12,6 +12,9 @@ using RENSAREN.Client.Interfaces.Visualization.Spawning;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Selection state for the player's turn that delegates input to a nested sub-state, such as
     /// skill, target, cell or spawn choice.

@@ -7,6 +7,8 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Creates the sub-states for ActiveSelection and binds each one to the agent that is current
     /// when it is created.

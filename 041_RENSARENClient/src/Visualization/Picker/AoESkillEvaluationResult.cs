@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Dry run of an area skill from one anchor: the entities it affects, the cells of its area
     /// and whether the run succeeded. The areas are kept even when it did not.

@@ -10,6 +10,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	/// <summary>
 	/// Tracks the cell an area skill is aimed at and sends its position while the player drags it.
 	/// </summary>

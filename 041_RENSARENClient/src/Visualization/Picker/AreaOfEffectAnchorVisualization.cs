@@ -15,7 +15,7 @@ namespace RENSAREN.Client.Visualization.Picker
     public class AreaOfEffectAnchorVisualization : IAoESkillSelectionVisualizationPart
     {
         private readonly ICellDragController mDragController;
-        private readonly IPrefabFactory mPrefabFactory;
+        private readonly Interfaces.Visualization.Picker.IPrefabFactory mPrefabFactory;
         private readonly IRuntimeGrid mGrid;
 
         private GameObject mCursor;
@@ -25,7 +25,7 @@ namespace RENSAREN.Client.Visualization.Picker
         /// </summary>
         private bool Enabled => mCursor != null;
 
-        public AreaOfEffectAnchorVisualization(ICellDragController dragController, IPrefabFactory prefabFactory, IRuntimeGrid grid)
+        public AreaOfEffectAnchorVisualization(ICellDragController dragController, Interfaces.Visualization.Picker.IPrefabFactory prefabFactory, IRuntimeGrid grid)
         {
             mDragController = dragController;
             mPrefabFactory = prefabFactory;

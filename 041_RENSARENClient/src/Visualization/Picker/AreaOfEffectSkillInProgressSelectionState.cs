@@ -10,6 +10,9 @@ using RENSAREN.Client.Mission;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Selection state that is active while an area skill runs. Cell, agent, skill and character
     /// selections are ignored until OnReady.

@@ -13,6 +13,9 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Selection state while an area skill is being aimed with no agent targeted yet. A cell or
     /// agent pick is checked twice, first by the entity's scripted verificator and then by the

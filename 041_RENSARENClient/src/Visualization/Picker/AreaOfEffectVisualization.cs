@@ -6,6 +6,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Combines the camera zoom with the visualization parts of an area skill. The zoom is entered
     /// once per aiming session, not once per anchor change.
@@ -14,13 +15,13 @@ namespace RENSAREN.Client.Visualization.Picker
     {
         private readonly IMapRepresentation mMapRepresentation;
         private readonly ISkillCameraController mCameraController;
-        private readonly ITargetEvaluator mTargetEvaluator;
+        private readonly Interfaces.Visualization.Picker.ITargetEvaluator mTargetEvaluator;
         private readonly IAoESkillSelectionVisualizationPart[] mVisualizationParts;
 
         private bool mEnabled;
 
         public AreaOfEffectVisualization(IMapRepresentation mapRepresentation, ISkillCameraController cameraController,
-                                         ITargetEvaluator targetEvaluator, params IAoESkillSelectionVisualizationPart[] visualizationParts)
+                                         Interfaces.Visualization.Picker.ITargetEvaluator targetEvaluator, params IAoESkillSelectionVisualizationPart[] visualizationParts)
         {
             mMapRepresentation = mapRepresentation;
             mCameraController = cameraController;

@@ -7,6 +7,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Shows the targets a non-area skill can hit. Unlike the area version, it does not touch the
     /// camera.
@@ -14,10 +15,10 @@ namespace RENSAREN.Client.Visualization.Picker
     public class AttackRangeVisualization : IAttackRangeVisualization
     {
         private readonly IMapRepresentation mMapRepresentation;
-        private readonly ITargetEvaluator mTargetEvaluator;
+        private readonly Interfaces.Visualization.Picker.ITargetEvaluator mTargetEvaluator;
         private readonly IAttackRangeVisualizationPart[] mVisualizationParts;
 
-        public AttackRangeVisualization(IMapRepresentation mapRepresentation, ITargetEvaluator targetEvaluator,
+        public AttackRangeVisualization(IMapRepresentation mapRepresentation, Interfaces.Visualization.Picker.ITargetEvaluator targetEvaluator,
                                         params IAttackRangeVisualizationPart[] visualizationParts)
         {
             mMapRepresentation = mapRepresentation;

@@ -7,7 +7,7 @@ namespace RENSAREN.Client.Visualization.Picker
     /// Marks reachable cells for both movement and spawning. Both use the same prefab, height and
     /// object group.
     /// </summary>
-    public class AvailableCellsVisualizer : IMovementRangeVisualizationPart, ISpawnRangeVisualizationPart
+    public class AvailableCellsVisualizer : Interfaces.Visualization.Picker.IMovementRangeVisualizationPart, ISpawnRangeVisualizationPart
     {
         private readonly ICellVisualization mCellVisualization;
         private readonly string mDefaultPrefab;

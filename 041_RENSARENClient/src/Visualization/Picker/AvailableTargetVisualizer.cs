@@ -11,6 +11,7 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Marks the cells of each available target. It serves both single-target and area skills,
     /// which is why there are two Visualize overloads.

@@ -19,14 +19,14 @@ namespace RENSAREN.Client.Visualization.Picker
     public class CellVisualization : ICellVisualization
     {
         private readonly IMapRepresentation mMapRepresentation;
-        private readonly IPrefabFactory mPrefabFactory;
+        private readonly Interfaces.Visualization.Picker.IPrefabFactory mPrefabFactory;
         /// <summary>
         /// The comparer is supplied explicitly for AOT platforms, where the default equality
         /// comparer for the struct key may not be available.
         /// </summary>
         private readonly IDictionary<IntVector2D, IDictionary<string, GameObject>> mVisualizationObjects;
 
-        public CellVisualization(IMapRepresentation mapRepresentation, IPrefabFactory prefabFactory)
+        public CellVisualization(IMapRepresentation mapRepresentation, Interfaces.Visualization.Picker.IPrefabFactory prefabFactory)
         {
             mMapRepresentation = mapRepresentation;
             mPrefabFactory = prefabFactory;

@@ -11,6 +11,8 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// The state used while the player may not act; picks are ignored until a player-controlled
     /// agent becomes active or selection is enabled.

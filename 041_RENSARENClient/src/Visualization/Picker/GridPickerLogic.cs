@@ -13,6 +13,8 @@ using RENSAREN.Core.Compability.Logging;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+  using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+  using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
   /// <summary>
   /// Maps a picked world point to a grid cell and selects either the unit there or the empty cell.
   /// </summary>

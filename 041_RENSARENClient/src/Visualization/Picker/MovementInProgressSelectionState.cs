@@ -10,6 +10,9 @@ using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// The state while the active entity walks to the chosen cell; player input is turned off from
     /// Enter until Leave.

@@ -3,18 +3,19 @@ using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 
 namespace RENSAREN.Client.Visualization.Picker;
+using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 
 /// <summary>
 /// Fans one set of reachable cells out to every movement-range part, so all parts always show the
 /// same cells for the same agent.
 /// </summary>
-public class MovementRangeVisualization : IMovementRangeVisualization
+public class MovementRangeVisualization : Interfaces.Visualization.Picker.IMovementRangeVisualization
 {
     private readonly IMapRepresentation mMapRepresentation;
-    private readonly IMovementRangeVisualizationPart[] mMovementRangeVisualizationParts;
+    private readonly Interfaces.Visualization.Picker.IMovementRangeVisualizationPart[] mMovementRangeVisualizationParts;
 
     public MovementRangeVisualization(IMapRepresentation mapRepresentation,
-        params IMovementRangeVisualizationPart[] visualizationParts)
+        params Interfaces.Visualization.Picker.IMovementRangeVisualizationPart[] visualizationParts)
     {
         mMapRepresentation = mapRepresentation;
         mMovementRangeVisualizationParts = visualizationParts;
@@ -29,7 +30,7 @@ public class MovementRangeVisualization : IMovementRangeVisualization
         // Reachable cells are computed once per call and shared by all parts, not once per part.
         MovementRangeVisualizationParameters visualizationParameters = CreateVisualizationParameters(activeEntity);
 
-        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        foreach (Interfaces.Visualization.Picker.IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
         {
             visualizationPart.Visualize(visualizationParameters);
         }
@@ -47,7 +48,7 @@ public class MovementRangeVisualization : IMovementRangeVisualization
 
     public void TurnOff()
     {
-        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        foreach (Interfaces.Visualization.Picker.IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
         {
             visualizationPart.Clear();
         }
@@ -58,7 +59,7 @@ public class MovementRangeVisualization : IMovementRangeVisualization
     /// </summary>
     public void Dispose()
     {
-        foreach (IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
+        foreach (Interfaces.Visualization.Picker.IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
         {
             visualizationPart.Dispose();
         }

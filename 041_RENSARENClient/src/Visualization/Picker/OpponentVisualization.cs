@@ -4,6 +4,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Fans the opponent's map cell out to every visualization part.
     /// </summary>

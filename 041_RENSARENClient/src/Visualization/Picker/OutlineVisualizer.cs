@@ -8,10 +8,12 @@ using Dalvevio.Unity.ResourceLoading;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IContouringGrid = RENSAREN.Client.Interfaces.Visualization.Picker.MarchingSquares.IContouringGrid;
+    using IContouringGridVisualizer = RENSAREN.Client.Interfaces.Visualization.Picker.MarchingSquares.IContouringGridVisualizer;
     /// <summary>
     /// One outline drawer serves movement, attack, area and spawn ranges.
     /// </summary>
-    public class OutlineVisualizer : IMovementRangeVisualizationPart, IAttackRangeVisualizationPart, IAoESkillSelectionVisualizationPart, ISpawnRangeVisualizationPart
+    public class OutlineVisualizer : Interfaces.Visualization.Picker.IMovementRangeVisualizationPart, IAttackRangeVisualizationPart, IAoESkillSelectionVisualizationPart, ISpawnRangeVisualizationPart
     {
         private readonly IContouringGrid mContouringGrid;
         private readonly IContouringGridVisualizer mContouringGridVisualizer;

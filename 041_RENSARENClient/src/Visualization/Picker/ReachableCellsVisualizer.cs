@@ -8,7 +8,7 @@ namespace RENSAREN.Client.Visualization.Picker;
 /// <summary>
 /// Marks every reachable cell except the one the active agent stands on.
 /// </summary>
-public class ReachableCellsVisualizer : IMovementRangeVisualizationPart
+public class ReachableCellsVisualizer : Interfaces.Visualization.Picker.IMovementRangeVisualizationPart
 {
     private readonly ICellVisualization mCellVisualization;
 

@@ -5,13 +5,14 @@ using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.ServerClientCommons.Interfaces;
 
 namespace RENSAREN.Client.Visualization.Picker;
+using IVisualEntityRegistry = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityRegistry;
 
 /// <summary>
 /// One hover highlight shared by movement, spawn and attack selection; the last Visualize call
 /// decides which cell set the mouse is checked against.
 /// </summary>
 public class SelectedTileVisualization : 
-    IMovementRangeVisualizationPart, 
+    Interfaces.Visualization.Picker.IMovementRangeVisualizationPart, 
     ISpawnRangeVisualizationPart, 
     IAttackRangeVisualizationPart
 {

@@ -3,6 +3,8 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 
 namespace RENSAREN.Client.Visualization.Picker;
+using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 
 /// <summary>
 /// Holds one active and one disabled selection state and keeps both pointed at the same agent.

@@ -10,14 +10,14 @@ namespace RENSAREN.Client.Visualization.Picker;
 public class SelectionVisualization : ISelectionVisualization
 {
     private readonly IAttackRangeVisualization mAttackRangeVisualization;
-    private readonly IMovementRangeVisualization mMovementRangeVisualization;
+    private readonly Interfaces.Visualization.Picker.IMovementRangeVisualization mMovementRangeVisualization;
     private readonly IAreaOfEffectVisualization mAreaOfEffectVisualization;
     private readonly ISpawnVisualization mSpawnVisualization;
     private readonly IOpponentVisualization mOpponentVisualization;
 
     public SelectionVisualization(
         IAttackRangeVisualization attackRangeVisualization,
-        IMovementRangeVisualization movementRangeVisualization,
+        Interfaces.Visualization.Picker.IMovementRangeVisualization movementRangeVisualization,
         IAreaOfEffectVisualization areaOfEffectVisualization, 
         ISpawnVisualization spawnVisualization,
         IOpponentVisualization opponentVisualization)

@@ -11,6 +11,9 @@ using RENSAREN.Client.Mission;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Waits for a requested spawn to finish, with input disabled; cell, agent, skill and character
     /// picks are dropped until OnReady.

@@ -15,6 +15,9 @@ using RENSAREN.Client.Mission;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Selection state where the player picks a spawn candidate and a cell to place it; it starts
     /// on the first candidate in the set.

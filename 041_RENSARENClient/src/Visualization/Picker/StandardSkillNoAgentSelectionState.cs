@@ -12,6 +12,9 @@ using RENSAREN.Client.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
+    using ISelection = RENSAREN.Client.Interfaces.Visualization.ISelection;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Aims a chosen skill at a cell or an agent; no agent is selected for input here beyond the
     /// active entity that uses the skill.

@@ -11,10 +11,12 @@ using RENSAREN.Client.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
+    using IVisualEntityRegistry = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityRegistry;
     /// <summary>
     /// Previews skills by dry-running them, without running them for real.
     /// </summary>
-    public class TargetEvaluator : ITargetEvaluator
+    public class TargetEvaluator : Interfaces.Visualization.Picker.ITargetEvaluator
     {
         private readonly IVisualEntityRegistry mVisualEntitySource;
 

@@ -20,6 +20,7 @@ using RENSAREN.UnityCommons.Effects;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Builds the visual sequence for a tile effect triggered by an agent stepping on it: the
     /// timeline, an event, a wait, then an optional tutorial hint.

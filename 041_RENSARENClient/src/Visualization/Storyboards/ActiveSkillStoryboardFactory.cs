@@ -26,6 +26,8 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     public class ActiveSkillStoryboardFactory
     {
         private readonly IScene mScene;

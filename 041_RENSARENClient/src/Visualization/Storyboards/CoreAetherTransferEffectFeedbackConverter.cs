@@ -15,6 +15,7 @@ using RENSAREN.UnityCommons.Effects;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Turns aether transfers into a timeline on the target, followed by one event chosen by
     /// whether source and target are cores and whether they are the same entity.

@@ -16,6 +16,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Converts one DamageEffectFeedback into a queue that updates the target's expected health,
     /// plays its death once, and fires tutorial hints.

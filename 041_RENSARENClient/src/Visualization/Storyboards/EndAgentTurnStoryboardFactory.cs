@@ -8,6 +8,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Builds the playback run when a unit's turn ends and it is deselected.
     /// </summary>

@@ -15,6 +15,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Builds the end-of-match sequence: freezes combat input and timers, plays the losing core's
     /// death, shows the result screen, then starts the outro camera.

@@ -12,6 +12,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Builds the storyboard that opens a spawn phase: the camera moves to the spot in front of the
     /// core, then the timer and the next turn start.

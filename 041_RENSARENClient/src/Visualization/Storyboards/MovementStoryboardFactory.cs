@@ -22,6 +22,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Camera;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     public class MovementStoryboardFactory
     {
         private readonly IScene mScene;

@@ -15,6 +15,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Shows an aether gain: plays the gain timeline on agents, updates the expected value, and
     /// fires tutorial hints by entity kind and gain context.

@@ -16,6 +16,7 @@ using RENSAREN.UnityCommons.Effects;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Converts a ShipActivityExecutedEffectFeedback into a queue that starts the activity's visual
     /// timeline on the ship and then waits for it to finish playing.

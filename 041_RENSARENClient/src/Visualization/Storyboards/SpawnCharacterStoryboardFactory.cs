@@ -11,6 +11,7 @@ using RENSAREN.UnityCommons.Effects;
  
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Builds the item sequences shown when a character appears: an animated one for spawns during
     /// play and a plain one for initial placement.

@@ -10,6 +10,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     public class SpawnCoreStoryboardFactory
     {
         private readonly IScene mScene;

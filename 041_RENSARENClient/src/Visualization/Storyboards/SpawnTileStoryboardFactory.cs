@@ -6,6 +6,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
  
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     public class SpawnTileStoryboardFactory
     {
         private readonly IScene mScene;

@@ -10,6 +10,7 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Camera;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     public class StartAgentTurnStoryboardFactory
     {
         private readonly IScene mScene;

@@ -14,6 +14,8 @@ using System.Collections.Generic;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     public class StartMissionStoryboardFactory
     {
         private readonly IScene mScene;

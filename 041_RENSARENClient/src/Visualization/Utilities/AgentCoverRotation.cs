@@ -4,6 +4,7 @@ using RENSAREN.Core.Compability.Interfaces.Math;
 
 namespace RENSAREN.Client.Visualization.Utilities
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Picks a turn direction that brings the entity's look direction toward a given direction.
     /// </summary>

@@ -5,7 +5,7 @@ using RENSAREN.ServerClientCommons.Interfaces;
 
 namespace RENSAREN.Client.Visualization.Picker.MarchingSquares
 {
-    public class ContouringGrid : IContouringGrid
+    public class ContouringGrid : Interfaces.Visualization.Picker.MarchingSquares.IContouringGrid
     {
         /// <summary>
         /// The grid starts one cell up and left of the bounding box so the contouring cells

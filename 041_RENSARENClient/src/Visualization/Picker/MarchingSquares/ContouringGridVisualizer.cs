@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace RENSAREN.Client.Visualization.Picker.MarchingSquares
 {
-    public class ContouringGridVisualizer : IContouringGridVisualizer
+    public class ContouringGridVisualizer : Interfaces.Visualization.Picker.MarchingSquares.IContouringGridVisualizer
     {
         private readonly IOutlinePainterRepository mContourPainterRepository;
         private readonly IGridCoordinateMapper mGridCoordinateMapper;

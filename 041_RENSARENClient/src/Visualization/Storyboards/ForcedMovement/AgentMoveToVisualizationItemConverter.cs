@@ -11,6 +11,7 @@ using RENSAREN.Client.Interfaces.Tutorial;
  
 namespace RENSAREN.Client.Visualization.Storyboards.ForcedMovement
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
     /// <summary>
     /// Converts forced-movement feedback. Squash triggers only a tutorial step.
     /// AgentMoveEffectFeedback updates the expected position. Any other feedback yields an empty

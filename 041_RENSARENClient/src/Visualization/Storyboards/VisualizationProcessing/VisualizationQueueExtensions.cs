@@ -15,6 +15,8 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 
 namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
 {
+    using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Fluent helpers that append steps to a visualization queue; each returns the same queue so
     /// calls can be chained.
