@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
-using RENSAREN.Client.Interfaces.Management;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;

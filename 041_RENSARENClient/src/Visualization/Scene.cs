@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RENSAREN.Client.Interfaces.Mission.Entities;
 using RENSAREN.Client.Interfaces.Mission.Player;
 using RENSAREN.Client.Interfaces.Mission.Timer;
 using RENSAREN.Client.Interfaces.Visualization;

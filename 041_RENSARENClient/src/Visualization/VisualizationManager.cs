@@ -6,7 +6,6 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
-using RENSAREN.Client.Interfaces.VisualizationFeedback;
 using RENSAREN.ServerClientCommons;
 using RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;

@@ -16,7 +16,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
-using RENSAREN.Client.Interfaces.Visualization.Selection.Visualizer;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Mission.Timer;
 using RENSAREN.Client.Tutorial;

@@ -6,7 +6,6 @@ using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.ClientConnectionState;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.Mission.ResourceLoading;
-using RENSAREN.Client.Interfaces.Mission.ResourceLoading.Messages;
 using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;

@@ -6,6 +6,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+    using ITurnSlot = RENSAREN.Client.Interfaces.Visualization.Agents.ITurnSlot;
     internal class TurnSlots : ITurnSlots
     {
         #region Instance fields

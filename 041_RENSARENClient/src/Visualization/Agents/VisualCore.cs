@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.Interfaces.Utilities;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
