@@ -54,10 +54,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             {
                 var l = link.Value;
 
-                // Full cover survives only if its top rises at least MinObstacleHeight above this
+                // Cover survives only if its top rises at least MinObstacleHeight above this
                 // cell; e.g. cover 1.2 on a cell at 0.5 with a threshold of 1.0 gives 0.7 and is
                 // dropped to NoCover.
-                if (l.Cover == CellCoverType.Full && (l.CoverHeight - cell.Height) < minObstacleHeight)
+                if (l.Cover == CellCoverType.Cover && (l.CoverHeight - cell.Height) < minObstacleHeight)
                     l.Cover = CellCoverType.NoCover;
             }
         }
@@ -71,9 +71,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 var l = link.Value;
 
                 // Same threshold rule as cover: concealment lower than MinObstacleHeight above the
-                // cell becomes Visible.
-                if (l.Concealment == CellConcealmentType.Concealed && (l.ConcealmentHeight - cell.Height) < minObstacleHeight)
-                    l.Concealment = CellConcealmentType.Visible;
+                // cell becomes None.
+                if (l.Concealment == CellConcealmentType.Concealment && (l.ConcealmentHeight - cell.Height) < minObstacleHeight)
+                    l.Concealment = CellConcealmentType.None;
             }
         }
 
@@ -101,13 +101,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private void SetCutCornerNotWalkable(LinkViewModel l, NeighbourRelation relation)
         {
-            l.Walkability = CellWalkableType.NotAllowed;
+            l.Walkability = CellWalkableType.NotWalkable;
         }
 
         private void SetCutCornerWalkable(LinkViewModel l, NeighbourRelation relation)
         {
             // recalculate height
-            l.Walkability = CellWalkableType.Allowed;
+            l.Walkability = CellWalkableType.Walkable;
 
             var centeredHeight = relation.Cell.Height - relation.FromCell.Height;
             // Puts the link at the midpoint between both cells; e.g. heights 2 and 4 give 1 / 2 +
@@ -117,7 +117,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         /// <summary>
         /// Two open detours always allow the corner and none always forbid it; with one, only a
-        /// Corner link stays walkable while a Cutthrough link is blocked. Any other count or type
+        /// link whose cut corner is Allowed stays walkable while a NotAllowed one is blocked. Any other count or type
         /// is logged and leaves the link unchanged.
         /// </summary>
         private void EvaluateAlternativeRoutes(int alternativeRouteCount, NeighbourRelation relation, LinkViewModel link, System.Action<LinkViewModel, NeighbourRelation> setAllowed, System.Action<LinkViewModel, NeighbourRelation> setNotAllowed)
@@ -130,10 +130,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 case 1:
                     switch (link.CutCorner)
                     {
-                        case CellCutCornerType.Corner:
+                        case CellCutCornerType.Allowed:
                             setAllowed(link, relation);
                             break;
-                        case CellCutCornerType.Cutthrough:
+                        case CellCutCornerType.NotAllowed:
                             setNotAllowed(link, relation);
                             break;
                         default:
@@ -167,13 +167,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private bool IsWalkableAndSameHeight(CellViewModel cell, DirectionType direction)
         {
-            // A missing neighbour or a NotAllowed link makes the step fail.
+            // A missing neighbour or a NotWalkable link makes the step fail.
             var relation = cell.NeighbourLinks.Keys.FirstOrDefault(r => r.Direction == direction);
             if (relation == null)
                 return false;
 
             var link = cell.NeighbourLinks[relation];
-            if (link.Walkability == CellWalkableType.NotAllowed)
+            if (link.Walkability == CellWalkableType.NotWalkable)
                 return false;
 
             var index = CalculateIndex(relation.Position);
@@ -195,7 +195,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
 
         private bool IsSightVisible(CellViewModel model, DirectionType direction)
         {
-            return model.GetLogicParameters(direction).LineOfSight == CellLoSBlockingType.NoCover;
+            return model.GetLogicParameters(direction).LineOfSight == CellLoSBlockingType.IsNotBlocking;
         }
 
         private bool IsRouteOkay(CellViewModel from, DirectionType dir1, DirectionType dir2, System.Func<CellViewModel, DirectionType, bool> predicate)
