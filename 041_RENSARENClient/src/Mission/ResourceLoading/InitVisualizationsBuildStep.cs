@@ -16,7 +16,6 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
-using RENSAREN.Client.Interfaces.Visualization.Selection.Visualizer;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Mission.Timer;
 using RENSAREN.Client.Tutorial;
@@ -55,6 +54,9 @@ using RENSAREN.Client.Mission.Player;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
+	using IMovementRangeVisualizationPart = RENSAREN.Client.Interfaces.Visualization.Picker.IMovementRangeVisualizationPart;
+	using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+	using IVisualEntityRegistry = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityRegistry;
 	public class InitVisualizationsBuildStep : AMissionBuildStep
 	{
 		public InitVisualizationsBuildStep(IMissionBuilderContext context, IPresentationData presentationData, IStaticData staticData, IClientPlayerInfoCollection playerInfos, string levelName, IMetaGameplayCommunicationAdapter metaGameplayCommunication, ITutorialSystem tutorialSystem, RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType matchType, IMatchSpecificData matchSpecificData, IMetaGameplayInstance metaGameplayInstance, IUpdateDispatcher updateDispatcher, IMissionEndTransitionController missionEndTransitionController, IServiceFactory serviceFactory)

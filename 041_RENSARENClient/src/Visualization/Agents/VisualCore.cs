@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.UserInterface;
-using RENSAREN.Client.Interfaces.Utilities;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Picker;
@@ -31,6 +30,8 @@ using AetherValue = RENSAREN.ServerClientCommons.Interfaces.AetherValue;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+	using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	public class VisualCore : IVisualCore, IComponentController
 	{
 		private readonly IMecanimManager mMecanimManager;
