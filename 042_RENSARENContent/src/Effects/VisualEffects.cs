@@ -487,10 +487,11 @@ namespace RENSAREN.Content.Effects
             IterateBehaviours(b => b.Update(normalizedTime));
 
             // The behaviours get a final End call so that entities snap to their end positions
-            // even if the last frame fell short.
+            // even if the last frame fell short; the effect then stops, so it finishes once.
             if (mCurrentTime >= Duration)
             {
                 IterateBehaviours(b => b.End());
+                mReady = false;
                 Exit("");
             }
         }

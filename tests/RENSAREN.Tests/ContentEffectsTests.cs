@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.Unity.Timelines.Interfaces;
+using Dalvevio.Unity.Timelines.Interfaces.Debugging;
+using RENSAREN.Content.Effects;
+using RENSAREN.Content.TechArt;
+using RENSAREN.Core.Compatibility.Math;
+using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Timelines;
+using RENSAREN.UnityCommons.Effects;
+using RENSAREN.UnityCommons.Interfaces.Animation;
+using RENSAREN.UnityCommons.Interfaces.Visualization;
+using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
+using UnityEngine;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    [Collection("Engine")]
+    public class ContentEffectsTests
+    {
+        private class Entity : ITimelineEntity
+        {
+            public GameObject GameObject { get; set; }
+            public IMecanimManager MecanimManager { get { return null; } }
+            public int ID { get; set; }
+            public bool IsCore { get; set; }
+            public RENSAREN.Core.Compatibility.Math.Vector2D WorldPosition { get; set; }
+            public int TeamID { get; set; }
+            public ulong FactionID { get { return 0; } }
+            public ulong GameLogicId { get { return 0; } }
+            public void ApplyDamage(int damage) { }
+            public void ApplyAetherGain(int aetherGainToApply) { }
+            public void ShowFloatingText(FloatingTextData data) { }
+        }
+
+        private class RecordingTimeline : ITimeline
+        {
+            public readonly List<IVisualEffect> FinishedEffects = new List<IVisualEffect>();
+            public IDebugEventStream DebugEvents { get { return null; } }
+            public IEnumerable<string> AvailableEvents { get { return new string[0]; } }
+            public void StartTimeline() { }
+            public void FireEvent(string tag) { }
+            public void EffectFinished(IVisualEffect triggeringEffect) { FinishedEffects.Add(triggeringEffect); }
+            public void Finished() { }
+            public void ResetAndDeactivate() { }
+            public T Get<T>() where T : class { return null; }
+        }
+
+        private static Entity At(int id, int team, UnityEngine.Vector3 position, bool core = false)
+        {
+            var go = new GameObject("entity" + id);
+            go.transform.position = position;
+            return new Entity { GameObject = go, ID = id, TeamID = team, IsCore = core };
+        }
+
+        [Fact]
+        public void ForcedMovementRunsItsKeysOverTheDurationAndFinishesOnceAtTheEndPosition()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var pushed = At(2, 2, UnityEngine.Vector3.zero);
+                var configuration = new ForcedMovementConfiguration(2);
+                configuration.Movements.Add(1, new TimelineEntityMovement(new RENSAREN.Core.Compatibility.Math.Vector2D(4, 0), "push"));
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source).WithTarget(pushed)
+                    .WithEnvironmentParameter(configuration).Build();
+
+                var effect = new GameObject("effect").AddComponent<ForcedMovementEffect>();
+                effect.Duration = 1f;
+                effect.VisualizationHint = "push";
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, parameters);
+
+                // Keys 1..2 over one second: playback starts at key 1 (0.5 s), so a quarter
+                // second later the entity is halfway.
+                PlayerLoop.RunFrames(15);
+                Assert.Equal(2f, pushed.GameObject.transform.position.x, 1);
+                Assert.Empty(timeline.FinishedEffects);
+
+                PlayerLoop.RunFrames(20);
+                Assert.Equal(4f, pushed.GameObject.transform.position.x, 3);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void ButcherHookFliesToTheTargetAnchorSticksAndIsRecalledToItsRestingPlace()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var hook = new GameObject("anchor_hook");
+                hook.transform.parent = source.GameObject.transform;
+                hook.transform.localPosition = new UnityEngine.Vector3(0, 1, 0);
+                var harpoon = hook.AddComponent<ButcherHarpoon>();
+                harpoon.enabled = false;
+                source.GameObject.AddComponent<CharacterAnchorPoints>();
+
+                var target = At(2, 2, new UnityEngine.Vector3(6, 0, 0));
+                var body = new GameObject("anchor_body");
+                body.transform.parent = target.GameObject.transform;
+                body.transform.localPosition = new UnityEngine.Vector3(0, 1, 0);
+                target.GameObject.AddComponent<CharacterAnchorPoints>();
+
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source).WithMainTarget(target).Build();
+                var timeline = new RecordingTimeline();
+                var shot = new GameObject("shot").AddComponent<ButcherHookProjectileEffect>();
+                shot.targetAnchor = "anchor_body";
+                shot.duration = 0.5f;
+                shot.Execute(timeline, parameters);
+
+                PlayerLoop.RunFrames(15);
+                Assert.Equal(3f, hook.transform.position.x, 1);
+                Assert.Empty(timeline.FinishedEffects);
+
+                PlayerLoop.RunFrames(20);
+                Assert.Equal(ButcherHarpoon.ButcherHarpoonPhase.stuck, harpoon.phase);
+                Assert.Equal(new UnityEngine.Vector3(6, 1, 0), hook.transform.position);
+                Assert.Equal(new IVisualEffect[] { shot }, timeline.FinishedEffects);
+
+                // The target moves on; the stuck hook goes with it until it is recalled.
+                target.GameObject.transform.position = new UnityEngine.Vector3(5, 0, 0);
+                var recall = new GameObject("recall").AddComponent<ButcherHookProjectileEffect>();
+                recall.shootOrRecall = false;
+                recall.targetAnchor = "anchor_body";
+                recall.duration = 0.5f;
+                recall.Execute(timeline, parameters);
+                PlayerLoop.RunFrames(40);
+
+                Assert.Equal(new UnityEngine.Vector3(0, 1, 0), hook.transform.localPosition);
+                Assert.False(harpoon.enabled);
+                Assert.Equal(new IVisualEffect[] { shot, recall }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void FilteredAgentSplitsTheTargetsBySelfTeamAndCore()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var ally = At(2, 1, UnityEngine.Vector3.zero);
+                var enemy = At(3, 2, UnityEngine.Vector3.zero);
+                var enemyCore = At(4, 2, UnityEngine.Vector3.zero, core: true);
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source)
+                    .WithTarget(source).WithTarget(ally).WithTarget(enemy).WithTarget(enemyCore).Build();
+
+                int[] Ids(TargetType type) => FilteredAgent.FilterTarget(parameters, type).Select(e => e.ID).ToArray();
+
+                Assert.Equal(new[] { 2, 3, 4 }, Ids(TargetType.AllTargetsWithoutSelf));
+                Assert.Equal(new[] { 3, 4 }, Ids(TargetType.AllEnemyTargets));
+                Assert.Equal(new[] { 4 }, Ids(TargetType.EnemyCoreFromTargets));
+                // Nothing set as main target: the result is empty rather than holding null.
+                Assert.Empty(Ids(TargetType.MainTarget));
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+    }
+}
