@@ -3,6 +3,7 @@ using System;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using System.Linq;
+using System.Collections.Generic;
 
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
@@ -47,6 +48,27 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 
 			var initiative = squadInit + leader + role + hasLastKnownPositions + hasPois;
 			return initiative;
+		}
+
+		/// <summary>
+		/// The squad last chosen keeps the turn while it has agents that can act; otherwise the
+		/// squad with the highest initiative takes it. Within the squad the agent with the highest
+		/// initiative acts; ties keep the order of the list. Null when no agent can act.
+		/// </summary>
+		public IAIAgent GetActingAgent(List<IAIAgent> activatableAgents)
+		{
+			if (activatableAgents == null || activatableAgents.Count == 0)
+			{
+				return null;
+			}
+			var squads = activatableAgents.Where(a => a.AISquad != null).Select(a => a.AISquad).Distinct().ToList();
+			AISquad squad = Last.Squad != null && squads.Contains(Last.Squad)
+				? Last.Squad
+				: squads.OrderByDescending(GetSquadInitiative).FirstOrDefault();
+			var candidates = squad != null ? activatableAgents.Where(a => a.AISquad == squad).ToList() : activatableAgents;
+			Last.Squad = squad;
+			Last.Agent = candidates.OrderByDescending(GetAgentInitiative).First();
+			return Last.Agent;
 		}
 
 		public void Clear()
