@@ -1,5 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA;
+using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments;
+using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
+using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Planner;
+using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Results;
+using Dalvevio.ArtificalIntelligence.QUATAZA.RuntimeDataEvents;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.RoleModifier;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
@@ -70,6 +79,56 @@ namespace RENSAREN.Tests
                 : (AnActivityAssessmentRoleModifier)new ActivityAssessmentRoleOverrideModifier(role, 2f);
 
             Assert.Equal(expected, modifier.Apply(3f));
+        }
+
+        private static AIAgent NewAgent()
+        {
+            var entitySystem = new EntitySystem();
+            var gameworld = new GameworldInstance { MetaSystemsContext = new MetaSystemsContext { EntitySystem = entitySystem }, EnvironmentEntity = new Entity(0) };
+            return new AIAgent(entitySystem.CreateEntity(), gameworld, new AgentActionPlanner(), null, null);
+        }
+
+        [Fact]
+        public void ThePlannerChoosesTheCheapestActionWhoseEffectReachesTheGoal()
+        {
+            var agent = NewAgent();
+            agent.SetRole(AIAgentRoles.Civilian);
+            var goal = new AIAgentGoalBuilder(1, agent).WithGoalValue(AIAgentStateValueDefinitions.AuthorityClose == 1f).Build();
+            var result = new AIActionPlannerResult();
+
+            var plan = new AgentActionPlanner().SolveForGoal(goal, new ProgressiveAgentPlannerUtilities(agent), new DefaultActionPlannerDebugStatisticsListener(), result);
+
+            // Walking and running both bring the authority close; running costs less.
+            Assert.True(result.Solution.Success);
+            Assert.Equal(new[] { "RunToAuthority" }, plan.Select(a => a.Name));
+        }
+
+        [Fact]
+        public void TheAdapterBuilderKeepsOneAssessmentPerTypeWithTheMandatoryOnesFirst()
+        {
+            var definition = new AIAgentActionDefinitionBuilder().WithName("Test").BeginAssessments()
+                .WithCoverAgainstEnemies(1f).WithEnemyAvoidance(2f, mandatory: true).WithCoverAgainstEnemies(5f)
+                .BuildReachablePositionsActivityAssessmentAdapter(false).Build();
+
+            var assessments = definition.AssessmentAdapter.ActivityAssessments;
+
+            Assert.Equal(2, assessments.Count);
+            Assert.IsType<EnemyAvoidanceActivityAssessment>(assessments[0]);
+            Assert.Equal(5f, assessments.OfType<CoverAgainstEnemiesActivityAssessment>().Single().Weight);
+        }
+
+        [Fact]
+        public void TheCommanderHearsTheAlarmsSinceTheAgentsLastReportFirst()
+        {
+            var agent = NewAgent();
+            var events = agent.AIAgentContext.AIAgentRuntimeEventDataComponent;
+            events.AddRuntimeDataEvent(AIAgentRuntimeDataEventType.ALARMED.WithHint(AIAgentRuntimeDataHint.DAMAGE_TAKEN));
+            events.AddRuntimeDataEvent(AIAgentRuntimeDataEventType.REPORTED);
+            events.AddRuntimeDataEvent(AIAgentRuntimeDataEventType.PROMOTED.WithHint(AIAgentRuntimeDataHint.COMMANDER));
+            events.AddRuntimeDataEvent(AIAgentRuntimeDataEventType.ALARMED.WithHint(AIAgentRuntimeDataHint.SMOKE));
+
+            Assert.Equal(new[] { AIAgentRuntimeDataHint.SMOKE, AIAgentRuntimeDataHint.COMMANDER },
+                agent.GetMostImportantEventsSinceLastReport().Select(a => a.DataHint));
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
                 agentAction.Definition
                            .Effects
                            .Where(a => a.AIAgentStateValueDefinition == stateValue.AIAgentStateValueDefinition)
-                           .Apply(a => a.Apply(stateValue));
+                           .Apply(a => stateValue.Value = a.Apply(stateValue));
             }
             
         }
