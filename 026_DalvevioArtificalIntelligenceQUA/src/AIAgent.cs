@@ -84,7 +84,6 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
         public void ProcessPreTurn(IAITurnResult turnResult, int currentRound)
         {
             turnResult.RoundCount = currentRound;
-            AIAgentStateController.PrepareTurnUpdate(currentRound);
             AIAgentStateController.PreTurnUpdate(turnResult, currentRound);
             AIAgentContext.PatrolRouteHelper.UpdateAgentPosition(GridPosition);
 

@@ -116,9 +116,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Components
                 this[AIAgentStateValueDefinitions.VisibleTeamEnemyCount] = team.AITeamMemory.VisibleEnemySnapshots.Count;
                 this[AIAgentStateValueDefinitions.TeamMinimumAwarenessState] = team.AwarenessStateMinumum;
                 this[AIAgentStateValueDefinitions.PointsOfInterestAssigned] = team.PointOfInterestManagement.PointsOfInterest.Count(a => a.AssignedAgent == entity);
-                if (squad != null && team.AITeamMemory.VisibleSquadThreatSnapshots.TryGetValue(squad, out List<IAgentSnapshot> squadThreats))
+                if (squad != null)
                 {
-                    this[AIAgentStateValueDefinitions.VisibleSquadThreatCount] = squadThreats.Count;
+                    team.AITeamMemory.UpdateVisibleSquadThreatSnapshots(squad);
+                    this[AIAgentStateValueDefinitions.VisibleSquadThreatCount] = team.AITeamMemory.VisibleSquadThreatSnapshots[squad].Count;
                 }
             }
 

@@ -89,7 +89,12 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 			AITeamMemory.UpdateDynamicLists(currentRound);
 			if (isPreTurnUpdate)
 			{
+				// Once a round, at the start of the team's turn.
 				InitiativeManagement.Clear();
+				foreach (IAIAgent aiAgent in mAIAgents)
+				{
+					aiAgent.PrepareTurnUpdate(currentRound);
+				}
 			}
 			mAITeamCommander.Update(currentRound);
 			foreach (AISquad squad in GetSquads(true))
