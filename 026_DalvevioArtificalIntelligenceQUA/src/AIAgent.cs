@@ -216,15 +216,14 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
         }
 
         /// <summary>
-        /// The events since the last report that carry a hint, alarms before other events and the
+        /// The events since the last report, alarms first, then events that carry a hint, the
         /// newest first among equals.
         /// </summary>
         public List<AIAgentRuntimeDataEvent> GetMostImportantEventsSinceLastReport()
         {
             List<AIAgentRuntimeDataEvent> events = GetEventsSinceLastReport();
             events.Reverse();
-            return events.Where(a => a.DataHint != AIAgentRuntimeDataHint.NONE)
-                         .OrderBy(a => a.EventType == AIAgentRuntimeDataEventType.ALARMED ? 0 : 1)
+            return events.OrderBy(a => a.EventType == AIAgentRuntimeDataEventType.ALARMED ? 0 : a.DataHint != AIAgentRuntimeDataHint.NONE ? 1 : 2)
                          .ToList();
         }
 
@@ -252,8 +251,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
         }
 
         /// <summary>
-        /// The entity keeps its saved AI data, but no longer points at this agent, and the guard
-        /// point it held is free again.
+        /// The entity no longer points at this agent, and the guard point it held is free for
+        /// other agents again (its progress there is cleared).
         /// </summary>
         public void Dispose()
         {
