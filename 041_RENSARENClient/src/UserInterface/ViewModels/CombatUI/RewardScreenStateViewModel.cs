@@ -194,16 +194,16 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
         {
             switch (matchOutcomeType)
             {
-                case MatchOutcomeType.Victory:
+                case MatchOutcomeType.Win:
                     return "GUI/Textures/General/victory_01";
 
-                case MatchOutcomeType.Defeat:
+                case MatchOutcomeType.Loss:
                     return "GUI/Textures/General/defeat_01";
 
-                case MatchOutcomeType.VictoryDropOut:
+                case MatchOutcomeType.DropoutEnemy:
                     return "GUI/Textures/General/victory_dropout_01";
 
-                case MatchOutcomeType.DefeatDropOut:
+                case MatchOutcomeType.DropoutYou:
                     return "GUI/Textures/General/defeat_dropout_01";
             }
             throw new ArgumentOutOfRangeException("matchOutcomeType");
