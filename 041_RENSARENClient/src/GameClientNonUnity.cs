@@ -152,7 +152,7 @@ namespace RENSAREN.Client
 
             var serviceFactory = new ServiceFactory(baseConfiguration, synchronizationContext, WebRequestFactory);
             ITutorialSystem tutorialSystem = new TutorialSystem(new PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials);
-            var loadingScreenManager = new LoadingScreenManager(loadingScene);
+            var loadingScreenManager = new LoadingScreenManager(loadingScene, uiFactory, instrumentation);
             IMissionController missionController = CreateMissionController(baseConfiguration, uiFactory, staticData, tutorialSystem, loadingScreenManager, new MissionMetaDataContainer(), serviceFactory);
 
             IAchievementService achievementService = baseConfiguration.FakeAchievementService
