@@ -32,5 +32,14 @@ namespace Dalvevio.Platform
         UserDataCorrupted,
         CampaignDataCorrupted,
         SettingsCorrupted,
+        SavegamesCorrupted,
+        SavegameDataCorrupted,
+        AchievementsDataCorrupted,
+        NetworkNotAvailable,
+        MultiplayerConnectionLost,
+        MultiplayerDisabled,
+        MultiplayerNotAvailable,
+        LobbyMemberDisconnected,
+        LobbyClosed,
     }
 }
