@@ -7,14 +7,21 @@ namespace RENSAREN.UnityCommons.Logging
     /// <summary>
     /// use this class only in the Unity3D project
     /// </summary>
-    public class UnityLogger : ALogger
+    public class UnityLogger : ALogger, RENSAREN.Core.Compability.Interfaces.Logging.ILogger
     {
+        private readonly bool mLogsDebug = true;
+
         #region constructor
 
         public UnityLogger()
         {
             // Logging is on from construction; every level returns early while disabled.
             IsEnabled = true;
+        }
+
+        public UnityLogger(bool logsDebug) : this()
+        {
+            this.mLogsDebug = logsDebug;
         }
 
         #endregion
@@ -51,7 +58,7 @@ namespace RENSAREN.UnityCommons.Logging
 
         public override void Debug(LogMessage message)
         {
-            if (!IsEnabled)
+            if (!IsEnabled || !mLogsDebug)
             {
                 return;
             }
