@@ -194,7 +194,7 @@ namespace RENSAREN.Client.Mission {
             mLevel.Dispose();
             if (World != null) { World.Dispose(); }
             ResetMessaging();
-            mDisposables.Dispose();
+            mDisposables.DisposeAll();
             mDisposables.Clear();
         }
 

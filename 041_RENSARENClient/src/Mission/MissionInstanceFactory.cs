@@ -33,7 +33,7 @@ namespace RENSAREN.Client.Mission
     /// Builds a mission in three steps: load the level, create the game world, then set up visuals.
     /// It reports the finished mission through a callback.
     /// </summary>
-    public class MissionInstanceFactory : IMissionInstanceFactory
+    public class MissionInstanceFactory : Interfaces.Mission.IMissionInstanceFactory
     {
         private readonly IUserInterfaceElementFactory mUiFactory;
         private readonly ILevelLoader mLevelLoader;
@@ -43,7 +43,7 @@ namespace RENSAREN.Client.Mission
         private readonly ITutorialSystem mTutorialSystem;
 
         private readonly IComponentManager mComponentManager;
-        private Action<IMissionInstance> mOnMissionReady;
+        private Action<Interfaces.Mission.IMissionInstance> mOnMissionReady;
         private MissionBuilder mMissionBuilder;
         private readonly MissionMetaDataContainer mMetaData;
         private readonly IServiceFactory mServiceFactory;
@@ -76,10 +76,10 @@ namespace RENSAREN.Client.Mission
         /// mission's result.
         /// </summary>
         public void CreateMissionInstance(
-            MissionInstanceData missionInstanceData,
+            Interfaces.Mission.MissionInstanceData missionInstanceData,
             IChatViewModel chatViewModel,
             IPromise<IChatChannelViewModel> channelPromise,
-            Action<IMissionInstance> onMissionReady,
+            Action<Interfaces.Mission.IMissionInstance> onMissionReady,
             IMissionUserInterfaceContext userInterfaceContext)
         {
             var levelDataDefinition = new LevelDataDefinition(mBaseConfiguration.BasePath, missionInstanceData.LevelName);
@@ -119,7 +119,7 @@ namespace RENSAREN.Client.Mission
         /// Steps are added in dependency order: the level, then the mission instance, then the
         /// visualizations built on both.
         /// </summary>
-        private void RunMissionBuilder(LevelDataDefinition levelDataDefinition, IMissionBuilderContext context, MissionInstanceData mission, MatchType matchType)
+        private void RunMissionBuilder(LevelDataDefinition levelDataDefinition, IMissionBuilderContext context, Interfaces.Mission.MissionInstanceData mission, MatchType matchType)
         {
             mMissionBuilder = new MissionBuilder(OnBuilderFinished, context);
             mMissionBuilder.AddStep(new LevelLoadingMissionBuildStep(context, mLevelLoader, levelDataDefinition));
