@@ -41,6 +41,7 @@ using UnityPlayerPrefsDeviceIdentifier = RENSAREN.Client.AccountSystem.UnityPlay
 using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
 using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
 using IConsoleInputMapping = RENSAREN.Client.Interfaces.UserInterface.IConsoleInputMapping;
+using IInputController = RENSAREN.UnityCommons.Interfaces.Input.IInputController;
 using ILevelLoader = RENSAREN.Client.Interfaces.Mission.ILevelLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms

@@ -52,11 +52,11 @@ namespace RENSAREN.Client.UserInterface
         {
             switch (paymentModelName)
             {
-                case PaymentModel.PayToPlay:
+                case PaymentModel.Pay2Play:
                     return new PayToPlayPaymentModelConfigFactory().Create();
-                case PaymentModel.FreeToPlay:
+                case PaymentModel.Free2Play:
                     return new FreeToPlayPaymentModelConfigFactory().Create();
-                case PaymentModel.MobilePayToPlay_OFF:
+                case PaymentModel.MobilePay2Play:
                     return new MobilePayToPlayPaymentModelConfigFactory().Create();
                 default:
                     throw new System.ArgumentOutOfRangeException("paymentModelName");
@@ -70,15 +70,15 @@ namespace RENSAREN.Client.UserInterface
         {
             PaymentModel paymentModelType;
             // Enum.Parse is case-sensitive here, so "freetoplay" or a null name ends up in the
-            // catch and falls back to FreeToPlay.
+            // catch and falls back to Free2Play.
             try
             {
                 paymentModelType = (PaymentModel)(System.Enum.Parse(typeof (PaymentModel), paymentModelName));
             }
             catch (System.Exception)
             {
-                Logger.Error("Error parsing PaymentModelType from Config. paymentModelName: {0}. Set to default value of: {1}", paymentModelName, PaymentModel.FreeToPlay);
-                paymentModelType = PaymentModel.FreeToPlay;
+                Logger.Error("Error parsing PaymentModelType from Config. paymentModelName: {0}. Set to default value of: {1}", paymentModelName, PaymentModel.Free2Play);
+                paymentModelType = PaymentModel.Free2Play;
             }
             Logger.Info("stringToParse {0}, result: {1}", paymentModelName, paymentModelType);
             return paymentModelType;

@@ -70,7 +70,7 @@ namespace RENSAREN.Client.UserInterface.Animations
         {
             if (mFollowUps != null)
             {
-                mFollowUps.Dispose();
+                mFollowUps.DisposeAll();
             }
         }
     }

@@ -251,14 +251,14 @@ namespace RENSAREN.Client.UserInterface.Animations
 		public static IAnimationBinding Tween(this IAnimationChain chain, ILogicTweener tween,
 			AnimationDirection desiredDirection)
 		{
-			var animator = new TweenerAnimator(tween, chain.UpdateDispatcher, desiredDirection);
+			var animator = new TweenerAnimator(() => tween, chain.UpdateDispatcher, desiredDirection);
 			chain.Add(animator);
 			return animator;
 		}
 
 		public static IAnimationBinding Tween(this IAnimationChain chain, ILogicTweener tween)
 		{
-			var animator = new TweenerAnimator(tween, chain.UpdateDispatcher);
+			var animator = new TweenerAnimator(() => tween, chain.UpdateDispatcher, null);
 			chain.Add(animator);
 			return animator;
 		}
@@ -276,7 +276,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 					getTween);
 				variableChanged = null;
 			}
-			var animator = new TweenerAnimator(() => getTween(variableChanged), chain.UpdateDispatcher);
+			var animator = new TweenerAnimator(() => getTween(variableChanged), chain.UpdateDispatcher, null);
 			chain.Add(animator);
 			return animator;
 		}

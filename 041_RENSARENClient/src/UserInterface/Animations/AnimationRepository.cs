@@ -73,7 +73,7 @@ namespace RENSAREN.Client.UserInterface.Animations
         public void PlaySoundIf(IObservableValue<bool> observable, Predicate<bool> condition, string sound)
         {
             // play sound using default sound channel
-            mBindings.Add(new ConditionSatisfiedBinding<bool>(observable, condition, v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.EFFECTS)));
+            mBindings.Add(new ConditionSatisfiedBinding<bool>(observable, condition, v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.Effects)));
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 
             // play sound using default sound channel
             mBindings.Add(new ConditionSatisfiedBinding<float>(observable, conditionWrapper,
-                                                               v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.EFFECTS)));
+                                                               v => SoundManager.PlaySound(sound, AudioChannel.ChannelType.Effects)));
         }
 
         public IAnimationChain TriggerOn(IObservableValue<string> observable, Predicate<string> condition)
@@ -491,9 +491,9 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// </summary>
         public void Dispose()
         {
-            mAnimations.Dispose();
+            mAnimations.DisposeAll();
             mAnimations.Clear();
-            mBindings.Dispose();
+            mBindings.DisposeAll();
             mBindings.Clear();
         }
 
@@ -521,8 +521,8 @@ namespace RENSAREN.Client.UserInterface.Animations
                                                ILogicTweener outroTween, float outroWait, AParsedUserInterfaceBase panel)
         {
             // Each side gets its own mixer on the effects channel.
-            this.BindBasicShowHideAnimation(audioClipShow, new AudioMixer(AudioChannel.ChannelType.EFFECTS),
-                                            audioClipHide, new AudioMixer(AudioChannel.ChannelType.EFFECTS),
+            this.BindBasicShowHideAnimation(audioClipShow, new AudioMixer(AudioChannel.ChannelType.Effects),
+                                            audioClipHide, new AudioMixer(AudioChannel.ChannelType.Effects),
                                             introTween, introWait, outroTween, outroWait, panel);
         }
 

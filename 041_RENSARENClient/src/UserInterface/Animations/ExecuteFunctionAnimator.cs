@@ -7,7 +7,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 	/// <summary>
 	/// Runs the action once per Start and then starts the follow-ups in the same direction.
 	/// </summary>
-	public class ExecuteFunctionAnimator : AChainAnimator
+	public class ExecuteFunctionAnimator : AChainAnimator, IAnimationBinding
 	{
 		private readonly Action mAction;
 		private bool mWasExecuted;
@@ -39,7 +39,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 	/// <summary>
 	/// Same as the plain version, but passes the chain Context, cast to T, to the action.
 	/// </summary>
-	public class ExecuteFunctionAnimator<T> : AChainAnimator
+	public class ExecuteFunctionAnimator<T> : AChainAnimator, IAnimationBinding
 	{
 		private readonly Action<T> mAction;
 		private bool mWasExecuted;

@@ -1,4 +1,5 @@
 using System;
+using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client.UserInterface.Animations
 {
@@ -19,15 +20,11 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(Action<T> action, T from, T to, Func<T, T, float, T> interpolator, float duration)
-        {
+        public FromToAnimator(IUpdateDispatcher dispatcher, Action<T> action, T from, T to, float duration, Func<T, T, float, T> interpolator)
             // Start and end are captured once at construction, so later changes to the source
             // values are not seen.
-            Action<float> animationDelegate = t => action(interpolator(from, to, t));
-
-            // CurveType is read during construction, so only its value at that moment shapes the
-            // animation.
-            Initialize(ConcreteAnimation.CreateAnimation(duration, animationDelegate, CurveType));
+            : base(duration, t => action(interpolator(from, to, t)), dispatcher)
+        {
         }
 
         /// <summary>
@@ -39,13 +36,11 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(Action<T> action, Func<T> from, Func<T> to, Func<T, T, float, T> interpolator, float duration)
-        {
+        public FromToAnimator(IUpdateDispatcher dispatcher, Action<T> action, Func<T> from, Func<T> to, float duration, Func<T, T, float, T> interpolator)
             // The providers are called on every step, so the animation follows a moving start or
             // target.
-            Action<float> animationDelegate = t => action(interpolator(from(), to(), t));
-
-            Initialize(ConcreteAnimation.CreateAnimation(duration, animationDelegate, CurveType));
+            : base(duration, t => action(interpolator(from(), to(), t)), dispatcher)
+        {
         }
     }
 }

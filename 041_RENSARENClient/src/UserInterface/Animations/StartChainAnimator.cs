@@ -6,7 +6,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 	/// <summary>
 	/// Starts its follow-ups without any animation of its own, marking the head of a chain.
 	/// </summary>
-	public class StartChainAnimator : AChainAnimator
+	public class StartChainAnimator : AChainAnimator, IAnimationBinding
 	{
 		private bool mWasExecuted;
 

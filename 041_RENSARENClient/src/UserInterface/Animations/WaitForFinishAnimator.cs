@@ -7,7 +7,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 	/// <summary>
 	/// Does not execute followups automatically. Use the WaitForAnimationFinish method to register another one.
 	/// </summary>
-	public class WaitForFinishAnimator : AChainAnimator
+	public class WaitForFinishAnimator : AChainAnimator, IAnimationBinding
 	{
 		/// <summary>
 		/// Counts pending finish callbacks; follow-ups run when the count reaches zero.

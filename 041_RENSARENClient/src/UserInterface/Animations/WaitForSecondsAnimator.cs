@@ -8,7 +8,7 @@ namespace RENSAREN.Client.UserInterface.Animations
 	/// <summary>
 	/// Animation in which one can wait for a finite amount of time before igniting follow up animations.
 	/// </summary>
-	public class WaitForSecondsAnimator : AChainAnimator, IUpdatableSystem
+	public class WaitForSecondsAnimator : AChainAnimator, IAnimationBinding, IUpdatableSystem
 	{
 		/// <summary>
 		/// The delay is read at each Start, so the lazy form can return a different value each

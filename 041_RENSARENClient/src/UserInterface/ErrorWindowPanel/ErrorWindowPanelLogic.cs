@@ -55,7 +55,7 @@ namespace RENSAREN.Client.UserInterface.ErrorWindowPanel
 		public ErrorWindowPanelLogic( ILogicRoot logicRoot ) : this( (AssetBundle)null )
 		{
 			mLogicRoot = logicRoot;
-			mLogicRoot.AttachPanelToAnchor( this, mLogicRoot.CreateAnchor( Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, Vector2.zero, null, Vector2.zero ) );
+			mLogicRoot.AttachPanelToAnchor( this, mLogicRoot.CreateAnchor( UIAnchor.Side.Center, Vector2.zero, null, Vector2.zero ) );
 		}
 
 		/// <summary>

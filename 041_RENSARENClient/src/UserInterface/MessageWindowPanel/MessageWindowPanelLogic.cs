@@ -43,7 +43,7 @@ namespace RENSAREN.Client.UserInterface.MessageWindowPanel
 		public MessageWindowPanelLogic( ILogicRoot logicRoot ) : this( (AssetBundle)null )
 		{
 			mLogicRoot = logicRoot;
-			mLogicRoot.AttachPanelToAnchor( this, mLogicRoot.CreateAnchor( Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, Vector2.zero, null, Vector2.zero ) );
+			mLogicRoot.AttachPanelToAnchor( this, mLogicRoot.CreateAnchor( UIAnchor.Side.Center, Vector2.zero, null, Vector2.zero ) );
 		}
 
 		protected override void InitializeLogicClass()

@@ -1,4 +1,5 @@
 using System;
+using Dalvevio.Core.Compatibility.Numeric;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 

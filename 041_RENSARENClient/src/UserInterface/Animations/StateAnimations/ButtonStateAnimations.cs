@@ -7,7 +7,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 	/// Drives three manual chains for a button: inactive, mouse over and pressed. Flags keep each
 	/// chain from starting twice in the same direction.
 	/// </summary>
-	public class ButtonStateAnimations : IButtonStateAnimations
+	public class ButtonStateAnimations : IButtonStateAnimations, IBinding
 	{
 		private readonly BindingRepository mBindings;
 		private readonly ManualAnimationChain mInactive;

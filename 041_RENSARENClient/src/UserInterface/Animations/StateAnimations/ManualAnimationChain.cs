@@ -7,7 +7,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 	/// Has no animation of its own; Start only runs the follow-ups in the given direction, and Stop
 	/// does nothing.
 	/// </summary>
-	public class ManualAnimationChain : AChainAnimator
+	public class ManualAnimationChain : AChainAnimator, IAnimationBinding
 	{
 		public ManualAnimationChain(IUpdateDispatcher updateDispatcher) : base(updateDispatcher)
 		{
