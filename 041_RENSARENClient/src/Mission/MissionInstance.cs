@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
-using RENSAREN.Client.Interfaces.Management;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;
@@ -16,7 +15,8 @@ using RENSAREN.UnityCommons.Messaging;
 using RENSAREN.UnityCommons.Utilities;
 
 namespace RENSAREN.Client.Mission {
-    public class MissionInstance : IMissionInstance {
+    using IVisualizationManager = RENSAREN.Client.Interfaces.Visualization.IVisualizationManager;
+    public class MissionInstance : Interfaces.Mission.IMissionInstance {
         public static IMessagingSystem Messaging {
             get { return sMessaging; }
         }

@@ -6,7 +6,6 @@ using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.ClientConnectionState;
 using RENSAREN.Client.Interfaces.Mission;
 using RENSAREN.Client.Interfaces.Mission.ResourceLoading;
-using RENSAREN.Client.Interfaces.Mission.ResourceLoading.Messages;
 using RENSAREN.Client.Interfaces.Tutorial;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
@@ -17,6 +16,7 @@ using RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
     /// <summary>
     /// Shared state for one mission build. Services passed to the constructor can't be replaced
     /// afterwards. Members with public setters start null and are filled by later build steps, so

@@ -12,6 +12,7 @@ using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
+using Dalvevio.Core.Compatibility.Functional;
 
 namespace RENSAREN.Client.UserInterface.Animations
 {
@@ -491,9 +492,9 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// </summary>
         public void Dispose()
         {
-            mAnimations.DisposeAll();
+            mAnimations.Apply(animation => animation.Dispose());
             mAnimations.Clear();
-            mBindings.DisposeAll();
+            mBindings.Apply(binding => binding.Dispose());
             mBindings.Clear();
         }
 

@@ -14,33 +14,35 @@ namespace RENSAREN.Client.UserInterface.Animations
         /// <summary>
         /// Simple animator for variables.
         /// </summary>
+        /// <param name="updateDispatcher">Dispatcher that steps the animation.</param>
         /// <param name="action">The action which shall be called during animation.</param>
         /// <param name="from">Start value.</param>
         /// <param name="to">End value.</param>
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(IUpdateDispatcher dispatcher, Action<T> action, T from, T to, float duration, Func<T, T, float, T> interpolator)
+        public FromToAnimator(IUpdateDispatcher updateDispatcher, Action<T> action, T from, T to, float duration, Func<T, T, float, T> interpolator)
+            : base(duration, t => action(interpolator(from, to, t)), updateDispatcher)
+        {
             // Start and end are captured once at construction, so later changes to the source
             // values are not seen.
-            : base(duration, t => action(interpolator(from, to, t)), dispatcher)
-        {
         }
 
         /// <summary>
         /// Simple animator for variables that need update on animation.
         /// </summary>
+        /// <param name="updateDispatcher">Dispatcher that steps the animation.</param>
         /// <param name="action">The action which shall be called during animation.</param>
         /// <param name="from">Provider for start value.</param>
         /// <param name="to">Provider for end value.</param>
         /// <param name="interpolator">Interpolation function.</param>
         /// <param name="duration">Duration of the animation.</param>
         /// <remarks>All parameters are required!</remarks>
-        public FromToAnimator(IUpdateDispatcher dispatcher, Action<T> action, Func<T> from, Func<T> to, float duration, Func<T, T, float, T> interpolator)
+        public FromToAnimator(IUpdateDispatcher updateDispatcher, Action<T> action, Func<T> from, Func<T> to, float duration, Func<T, T, float, T> interpolator)
+            : base(duration, t => action(interpolator(from(), to(), t)), updateDispatcher)
+        {
             // The providers are called on every step, so the animation follows a moving start or
             // target.
-            : base(duration, t => action(interpolator(from(), to(), t)), dispatcher)
-        {
         }
     }
 }
