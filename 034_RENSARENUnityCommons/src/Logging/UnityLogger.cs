@@ -11,8 +11,19 @@ namespace RENSAREN.UnityCommons.Logging
     {
         #region constructor
 
+        private readonly bool mLogsDebug;
+
         public UnityLogger()
+            : this(true)
         {
+        }
+
+        /// <summary>
+        /// logsDebug false drops the Debug level; the other levels are written either way.
+        /// </summary>
+        public UnityLogger(bool logsDebug)
+        {
+            mLogsDebug = logsDebug;
             // Logging is on from construction; every level returns early while disabled.
             IsEnabled = true;
         }
@@ -51,7 +62,7 @@ namespace RENSAREN.UnityCommons.Logging
 
         public override void Debug(LogMessage message)
         {
-            if (!IsEnabled)
+            if (!IsEnabled || !mLogsDebug)
             {
                 return;
             }

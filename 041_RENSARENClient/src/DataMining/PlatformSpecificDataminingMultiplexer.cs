@@ -7,7 +7,7 @@ namespace RENSAREN.Client.DataMining
     /// <summary>
     /// Forwards each datamining call to every added tracker, in the order they were added.
     /// </summary>
-    public class PlatformSpecificDataminingMultiplexer : IPlatformSpecificDataminingMultiplexer
+    public class PlatformSpecificDataminingMultiplexer : IPlatformSpecificDataminingMultiplexer, IPlatformSpecificDatamining
     {
         private readonly List<IPlatformSpecificDatamining> mPlatformSpecificDataminings;
 

@@ -191,7 +191,7 @@ return true;
 			ConsoleButtonUILogic consoleInputButton = new ConsoleButtonUILogic(null);
 			// Anchors the button to the bottom-right corner with a small negative offset of 0.05
 			// on both axes.
-			logicRoot.AttachPanelToAnchor(consoleInputButton, logicRoot.CreateAnchor(Side.BottomRight, new Vector2(-0.05f, -0.05f), null, Vector2.zero));
+			logicRoot.AttachPanelToAnchor(consoleInputButton, logicRoot.CreateAnchor(UIAnchor.Side.BottomRight, new Vector2(-0.05f, -0.05f), null, Vector2.zero));
 			consoleInputButton.Show();
             return consoleInputButton;
 		}

@@ -13,9 +13,9 @@ namespace RENSAREN.UnityCommons.Utilities
     public class LocalStreamedFileLoader : IRemoteFileLoader, IFileLoader
     {
         private readonly String mBaseUrl;
-        private readonly ICoroutineService mCoroutineService;
+        private readonly Interfaces.ICoroutineService mCoroutineService;
 
-        public LocalStreamedFileLoader(String baseUrl, ICoroutineService coroutineService)
+        public LocalStreamedFileLoader(String baseUrl, Interfaces.ICoroutineService coroutineService)
         {
             this.mBaseUrl = baseUrl;
             this.mCoroutineService = coroutineService;
