@@ -13,22 +13,15 @@ namespace RENSAREN.UnityCommons.Logging
 
         #region constructor
 
-        private readonly bool mLogsDebug;
-
         public UnityLogger()
-            : this(true)
         {
+            // Logging is on from construction; every level returns early while disabled.
+            IsEnabled = true;
         }
 
         /// <summary>
         /// logsDebug false drops the Debug level; the other levels are written either way.
         /// </summary>
-        public UnityLogger(bool logsDebug)
-        {
-            mLogsDebug = logsDebug;
-            // Logging is on from construction; every level returns early while disabled.
-            IsEnabled = true;
-        }
 
         public UnityLogger(bool logsDebug) : this()
         {
