@@ -37,5 +37,48 @@ namespace RENSAREN.Tests
                 PlayerLoop.Reset();
             }
         }
+            private sealed class RecordingEffect : MonoBehaviour, Dalvevio.Unity.Timelines.Interfaces.IVisualEffect
+        {
+            public System.Collections.Generic.List<string> Log;
+            public void Execute(Dalvevio.Unity.Timelines.Interfaces.ITimeline owningTimeline, object programmingEnvironment) { Log.Add(name + "@" + Time.time.ToString("0.00")); }
+            public void ResetAndDeactivate() { }
+        }
+
+        [Fact]
+        public void TimelineStartsItsTimedEffectsInOffsetOrderAndItsEventEffectsOnTheirEvent()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var log = new System.Collections.Generic.List<string>();
+                var root = new GameObject("timeline");
+                foreach (var (name, offset) in new[] { ("late", 0.5f), ("early", 0.1f) })
+                {
+                    var child = new GameObject(name);
+                    child.transform.parent = root.transform;
+                    child.AddComponent<RecordingEffect>().Log = log;
+                    child.AddComponent<Dalvevio.Unity.Timelines.Triggers.TimeoffsetTrigger>().OffsetInSeconds = offset;
+                }
+                var onEvent = new GameObject("onHit");
+                onEvent.transform.parent = root.transform;
+                onEvent.AddComponent<RecordingEffect>().Log = log;
+                onEvent.AddComponent<Dalvevio.Unity.Timelines.Triggers.EventReachedTrigger>().Event = "hit";
+                // Awake scans the children for effects, as on a timeline prefab.
+                var timeline = root.AddComponent<Dalvevio.Unity.Timelines.Timeline>();
+
+                timeline.FireEvent("hit");
+                Assert.Empty(log);
+                timeline.StartTimeline();
+                PlayerLoop.RunFrames(60);
+                timeline.FireEvent("hit");
+
+                Assert.Equal(new[] { "early", "late", "onHit" }, log.ConvertAll(entry => entry.Split('@')[0]));
+                Assert.True(float.Parse(log[1].Split('@')[1], System.Globalization.CultureInfo.InvariantCulture) >= 0.5f);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+            }
+        }
     }
 }
