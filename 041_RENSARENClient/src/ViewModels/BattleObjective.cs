@@ -182,9 +182,9 @@ namespace RENSAREN.Client.ViewModels
         /// Publishes event to update the viewModel.
         /// </summary>
         /// <param name="battleObjectiveStateDefinition">The new current state.</param>
-        private void SetCurrentState(BattleObjectiveStateDefinition battleObjectiveStateDefinition)
+        private void SetCurrentState(IStateDefinition battleObjectiveStateDefinition)
         {
-            mCurrentState = battleObjectiveStateDefinition;
+            mCurrentState = (BattleObjectiveStateDefinition)battleObjectiveStateDefinition;
             
             // Text, style and visibility are all refreshed before the event, so subscribers see a
             // consistent objective.

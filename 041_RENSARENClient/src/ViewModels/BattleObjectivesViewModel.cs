@@ -16,6 +16,7 @@ namespace RENSAREN.Client.ViewModels
     using RENSAREN.UnityCommons.Gameplay;
     using RENSAREN.UnityCommons.ResourceLoading;
     using RENSAREN.UnityCommons.Utilities;
+    using IResourceLoader = RENSAREN.UnityCommons.ResourceLoading.IResourceLoader;
 
     /// <summary>
     /// Binding class of the UI.
