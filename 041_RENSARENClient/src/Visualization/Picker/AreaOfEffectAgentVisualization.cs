@@ -14,7 +14,6 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
-	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	/// <summary>
 	/// Highlights every target an area skill could hit by fading in material effects on the target
 	/// objects.
