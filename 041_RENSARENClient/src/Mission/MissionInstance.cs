@@ -16,7 +16,7 @@ using RENSAREN.UnityCommons.Utilities;
 
 namespace RENSAREN.Client.Mission {
     using IVisualizationManager = RENSAREN.Client.Interfaces.Visualization.IVisualizationManager;
-    public class MissionInstance : Interfaces.Mission.IMissionInstance {
+    public class MissionInstance : Interfaces.Mission.IMissionInstance, Interfaces.Mission.IMissionInstanceCommunicationTarget {
         public static IMessagingSystem Messaging {
             get { return sMessaging; }
         }

@@ -36,7 +36,7 @@ namespace RENSAREN.Client.Mission
     public class MissionInstanceFactory : Interfaces.Mission.IMissionInstanceFactory
     {
         private readonly IUserInterfaceElementFactory mUiFactory;
-        private readonly ILevelLoader mLevelLoader;
+        private readonly Interfaces.Mission.ILevelLoader mLevelLoader;
         private readonly BaseConfiguration mBaseConfiguration;
         private readonly IStaticData mStaticData;
         private readonly IUpdateDispatcher mUpdateDispatcher;
@@ -50,7 +50,7 @@ namespace RENSAREN.Client.Mission
 
         public MissionInstanceFactory(
             IUserInterfaceElementFactory uiFactory,
-            ILevelLoader levelLoader,
+            Interfaces.Mission.ILevelLoader levelLoader,
             IComponentManager componentManager,
             BaseConfiguration baseConfiguration,
             IStaticData staticData,
@@ -82,7 +82,7 @@ namespace RENSAREN.Client.Mission
             Action<Interfaces.Mission.IMissionInstance> onMissionReady,
             IMissionUserInterfaceContext userInterfaceContext)
         {
-            var levelDataDefinition = new LevelDataDefinition(mBaseConfiguration.BasePath, missionInstanceData.LevelName);
+            var levelDataDefinition = new Interfaces.Mission.LevelDataDefinition(mBaseConfiguration.BasePath, missionInstanceData.LevelName);
 
             var metaGameplayController = new MetaMissionGameplayController(missionInstanceData.MetaGameplayInstance.AccountMetaDataController, missionInstanceData.MetaGameplayInstance.InventoryController, missionInstanceData.MetaGameplayInstance.LoadoutController);
             var playerInfoCollection = missionInstanceData.PlayerInfos.AsGamelogicCollection(metaGameplayController, missionInstanceData.PlayerInfo.ID);
@@ -119,7 +119,7 @@ namespace RENSAREN.Client.Mission
         /// Steps are added in dependency order: the level, then the mission instance, then the
         /// visualizations built on both.
         /// </summary>
-        private void RunMissionBuilder(LevelDataDefinition levelDataDefinition, IMissionBuilderContext context, Interfaces.Mission.MissionInstanceData mission, MatchType matchType)
+        private void RunMissionBuilder(Interfaces.Mission.LevelDataDefinition levelDataDefinition, IMissionBuilderContext context, Interfaces.Mission.MissionInstanceData mission, MatchType matchType)
         {
             mMissionBuilder = new MissionBuilder(OnBuilderFinished, context);
             mMissionBuilder.AddStep(new LevelLoadingMissionBuildStep(context, mLevelLoader, levelDataDefinition));
