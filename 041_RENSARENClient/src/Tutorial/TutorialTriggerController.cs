@@ -221,8 +221,8 @@ namespace RENSAREN.Client.Tutorial
             }
 
             // Reloading the save point already reached is a no-op unless its trigger is marked
-            // CallOnLoad.
-            if (HasSavepointFlag(TutorialTriggerFlag.CallOnLoad) == false && mCurrentlyReachedSavepoint == savePointId)
+            // AllowDuplicateSavepointLoads.
+            if (HasSavepointFlag(TutorialTriggerFlag.AllowDuplicateSavepointLoads) == false && mCurrentlyReachedSavepoint == savePointId)
             {
                 if(onFinishedCallback != null)
                     onFinishedCallback();

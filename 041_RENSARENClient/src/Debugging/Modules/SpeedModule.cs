@@ -1,4 +1,5 @@
 using Dalvevio.Unity.Implementations.Utilities;
+using Dalvevio.Core.Compatibility.Numeric;
 using RENSAREN.Core.Compatibility.Coverage;
 using UnityEngine;
 
