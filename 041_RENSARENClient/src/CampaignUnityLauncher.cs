@@ -69,7 +69,7 @@ namespace RENSAREN.Client
         {
             Logger.Default.Info(string.Format("{0}.{1}(): Starting campaign game", nameof(CampaignUnityLauncher), nameof(Start)));
             mPlatform = FindObjectOfType<PlatformUnityLauncher>().Platform;
-            mRuntimePlatform = ClientRuntimePlatform.Instance;
+            mRuntimePlatform = CampaignRuntimePlatform.Instance;
             mRuntimePlatform.CreateConfigurationLoader().Load(OnConfigurationLoaded);
         }
 

@@ -132,7 +132,7 @@ namespace RENSAREN.Client
         private void QuickStart()
         {
             // Wait for one frame so that all UIScenes get created before closing the main menu
-            ClientRuntimePlatform.Instance.CoroutineService.StartCoroutine(StartDelayed());
+            RuntimePlatforms.CampaignRuntimePlatform.Instance.CoroutineService.StartCoroutine(StartDelayed());
         }
 
         private IEnumerator StartDelayed()

@@ -85,9 +85,9 @@ namespace RENSAREN.Client
             Logger.Default.Info(string.Format("{0}.{1}(): Starting Platform", "PlatformUnityLauncher", "Awake"));
 
             // The runtime platform must exist before GameApplication, which reads
-            // ClientRuntimePlatform.Instance.
-            ClientRuntimePlatform.Initialize(new RuntimePlatformFactory(this, AnApplicationEnvironment.Current));
-            mAppliation = new GameApplication(ClientRuntimePlatform.Instance, this);
+            // CampaignRuntimePlatform.Instance.
+            RuntimePlatforms.CampaignRuntimePlatform.Initialize(new RuntimePlatforms.RuntimePlatformFactory(this, AnApplicationEnvironment.Current));
+            mAppliation = new GameApplication(RuntimePlatforms.CampaignRuntimePlatform.Instance, this);
             mPlatform = new Dalvevio.Platform.Platform(mAppliation);
             // Error messages depend on the platform name, so this runs only after the platform is
             // built.

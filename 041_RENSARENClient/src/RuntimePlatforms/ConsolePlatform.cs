@@ -5,6 +5,7 @@ using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.UnityCommons;
 using RENSAREN.UnityCommons.ResourceLoading;
 using RENSAREN.UnityCommons.Utilities;
+using LocalResourceLoader = RENSAREN.UnityCommons.ResourceLoading.LocalResourceLoader;
 
 namespace RENSAREN.Client.RuntimePlatforms
 {
