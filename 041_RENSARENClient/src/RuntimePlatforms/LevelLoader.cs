@@ -3,6 +3,7 @@ using System.IO;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using ProtoBuf;
+using Level = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Level;
 using RENSAREN.Client.Mission;
 using RENSAREN.UnityCommons;
 using RENSAREN.UnityCommons.Utilities;

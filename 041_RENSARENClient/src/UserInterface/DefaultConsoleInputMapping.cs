@@ -8,7 +8,7 @@ namespace RENSAREN.Client.UserInterface
     /// <summary>
     /// Raises OnToggleConsole when the Home key is released.
     /// </summary>
-    public class DefaultConsoleInputMapping : Interfaces.UserInterface.IConsoleInputMapping
+    public class DefaultConsoleInputMapping : Interfaces.UserInterface.IConsoleInputMapping, IConsoleInputMapping
     {
         private readonly IInputController mInputController;
         
@@ -18,6 +18,14 @@ namespace RENSAREN.Client.UserInterface
 
             // Subscribes to deactivation, so the toggle fires on key release, not on key press.
             mInputController.Keyboard[KeyCode.Home].OnDeactivate += OnKeyCDeactivate;
+        }
+
+        /// <summary>
+        /// The campaign game's input controller (034) gives the same keyboard.
+        /// </summary>
+        public DefaultConsoleInputMapping(RENSAREN.UnityCommons.Input.IInputController inputController)
+        {
+            inputController.Keyboard[KeyCode.Home].OnDeactivate += OnKeyCDeactivate;
         }
 
         public event EventHandler OnToggleConsole;
