@@ -12,7 +12,7 @@ namespace RENSAREN.UnityCommons.Input
 	/// Routes per-frame input to the mouse and keyboard controllers, but only while the application
 	/// has focus.
 	/// </summary>
-	public class InputController : IInputController, IUpdatableSystem
+	public class InputController : IInputController, IUpdatableSystem, Interfaces.Input.IInputController
 	{
 	    /// <summary>
 	    /// Starts false, so no input is processed until SetApplicationFocus(true) is called.
@@ -26,12 +26,45 @@ namespace RENSAREN.UnityCommons.Input
             Keyboard = keyboardInputController;
         }
 
+        /// <summary>
+        /// The online client's form: mouse, keyboard and gestures, pumped by ProcessInputEvents.
+        /// </summary>
+        public InputController(Interfaces.Input.Mouse.IMouseInputController mouseInputController, Interfaces.Input.Keyboard.IKeyboardInputController keyboardInputController, Interfaces.Input.Gesture.IGestureInputController gestureInput)
+        {
+            mUtilityMouse = mouseInputController;
+            mUtilityKeyboard = keyboardInputController;
+            GestureInput = gestureInput;
+        }
+
+        private readonly Interfaces.Input.Mouse.IMouseInputController mUtilityMouse;
+        private readonly Interfaces.Input.Keyboard.IKeyboardInputController mUtilityKeyboard;
+
+        Interfaces.Input.Mouse.IMouseInputController Interfaces.Input.IInputController.Mouse => mUtilityMouse;
+        Interfaces.Input.Keyboard.IKeyboardInputController Interfaces.Input.IInputController.Keyboard => mUtilityKeyboard;
+        public Interfaces.Input.Gesture.IGestureInputController GestureInput { get; private set; }
+
+        public void ProcessInputEvents(float dT)
+        {
+            mUtilityMouse.ProcessMouseClicks(dT);
+            mUtilityKeyboard.ProcessKeyDowns(dT);
+
+            GestureInput.ProcessTouches(dT);
+        }
+
         public IInputUnityFunctionWrapper InputUnityFunctionWrapper { get; }
         public IMouseInputController Mouse { get; set; }
         public IKeyboardInputController Keyboard { get; }
 
         public void Dispose()
         {
+            if (GestureInput != null)
+            {
+                mUtilityMouse.Dispose();
+                mUtilityKeyboard.Dispose();
+                GestureInput.Dispose();
+                return;
+            }
+
             Mouse.Dispose();
             Keyboard.Dispose();
         }

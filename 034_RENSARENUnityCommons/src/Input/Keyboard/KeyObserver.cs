@@ -8,12 +8,13 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
     /// Keeps the pressed state and raises events only on changes, plus a held event every update
     /// while active.
     /// </summary>
-    public class KeyObserver : IModifyableKeyObserver
+    public class KeyObserver : IModifyableKeyObserver, Interfaces.Input.Keyboard.IModifyableKeyObserver
     {
         private bool mIsActive;
         private Action mOnActivateDelegate;
         private Action mOnDeactivateDelegate;
         private EventHandler<MouseActionEventArgs> mOnIsActiveDelegate;
+        private EventHandler<DragEventArgs> mOnIsActiveDragDelegate;
 
         public void ToggleOn()
         {
@@ -47,8 +48,27 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
             }
         }
 
+        /// <summary>
+        /// The online client's form: raises OnIsActive with no pointer offset and the frame's delta.
+        /// </summary>
+        public void Update(float delta)
+        {
+            if (mIsActive)
+            {
+                mOnIsActiveDragDelegate?.Invoke(this, new DragEventArgs(Core.Compatibility.Math.Vector2D.Zero, delta));
+            }
+        }
+
         public void Dispose()
         {
+        }
+
+        event EventHandler<DragEventArgs> Interfaces.Input.Keyboard.IKeyObserver.OnIsActive
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { mOnIsActiveDragDelegate += value; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { mOnIsActiveDragDelegate -= value; }
         }
 
         public event EventHandler<MouseActionEventArgs> OnIsActive

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
     /// <summary>
     /// Keeps one observer per key, created on first lookup, plus a single observer for any key.
     /// </summary>
-    public class KeyboardInputController : IKeyboardInputController
+    public class KeyboardInputController : IKeyboardInputController, Interfaces.Input.Keyboard.IKeyboardInputController
     {
         private readonly IModifyableKeyObserver mAnyKeyObserver;
 
@@ -22,11 +22,54 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
         private readonly IKeyObserverFactory mObserverFactory;
         private readonly IInputUnityFunctionWrapper mUnityFunctionWrapper;
 
+        // The online client's observers, made by its factory and polled through its utility.
+        private readonly Dictionary<KeyCode, Interfaces.Input.Keyboard.IModifyableKeyObserver> mUtilityKeyObserverDictionary =
+            new Dictionary<KeyCode, Interfaces.Input.Keyboard.IModifyableKeyObserver>(new AotCompatibleComparer<KeyCode>());
+        private readonly Interfaces.Input.Keyboard.IKeyObserverFactory mUtilityObserverFactory;
+        private readonly Interfaces.Input.Utility.IInputUtility mUtility;
+
         public KeyboardInputController(IInputUnityFunctionWrapper unityFunctionWrapper, IKeyObserverFactory observerFactory)
         {
             mUnityFunctionWrapper = unityFunctionWrapper;
             mObserverFactory = observerFactory;
             mAnyKeyObserver = new KeyObserver();
+        }
+
+        public KeyboardInputController(Interfaces.Input.Utility.IInputUtility utility, Interfaces.Input.Keyboard.IKeyObserverFactory observerFactory) : this((IInputUnityFunctionWrapper)null, null)
+        {
+            mUtility = utility;
+            mUtilityObserverFactory = observerFactory;
+        }
+
+        public bool Enabled { get; set; }
+
+        /// <summary>
+        /// When disabled, observers get no Update call at all, so no time accumulates for them
+        /// while the controller is off.
+        /// </summary>
+        public void ProcessKeyDowns(float delta)
+        {
+            if (!Enabled) return;
+            foreach (var keyValuePair in mUtilityKeyObserverDictionary)
+            {
+                // The observer is updated before the toggles, as in UpdateObserver.
+                keyValuePair.Value.Update(delta);
+                if (mUtility.IsKeyPressed(keyValuePair.Key))
+                    keyValuePair.Value.ToggleOn();
+                if (mUtility.IsKeyReleased(keyValuePair.Key))
+                    keyValuePair.Value.ToggleOff();
+            }
+        }
+
+        Interfaces.Input.Keyboard.IKeyObserver Interfaces.Input.Keyboard.IKeyboardInputController.this[KeyCode key]
+        {
+            get
+            {
+                if (!mUtilityKeyObserverDictionary.ContainsKey(key))
+                    mUtilityKeyObserverDictionary[key] = mUtilityObserverFactory.CreateObserver();
+
+                return mUtilityKeyObserverDictionary[key];
+            }
         }
 
         /// <summary>
@@ -70,6 +113,7 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
         public void UnregisterAction(KeyCode key)
         {
             mKeyObserverDictionary.Remove(key);
+            mUtilityKeyObserverDictionary.Remove(key);
         }
 
         public void Dispose()
@@ -80,6 +124,8 @@ namespace RENSAREN.UnityCommons.Input.Keyboard
             }
 
             mAnyKeyObserver.Dispose();
+            foreach (var keyValuePair in mUtilityKeyObserverDictionary)
+                keyValuePair.Value.Dispose();
         }
 
         /// <summary>

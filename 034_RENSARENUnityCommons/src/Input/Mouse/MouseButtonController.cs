@@ -10,7 +10,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
     /// Tracks one mouse button through Up and Down states, raising down, up and drag events from
     /// the input manager's button queries once per frame.
     /// </summary>
-    public class MouseButtonController : IMouseButtonController
+    public class MouseButtonController : IMouseButtonController, Interfaces.Input.Mouse.IMouseButtonController
     {
         private readonly int mButtonId;
         private readonly IInputManager mInputManager;
@@ -21,6 +21,30 @@ namespace RENSAREN.UnityCommons.Input.Mouse
         {
             mInputManager = inputManager;
             mButtonId = buttonId;
+        }
+
+        public MouseButtonController(int index)
+        {
+            mButtonId = index;
+        }
+
+        /// <summary>
+        /// The online client's form: edges come from the utility; a press and a release in the same
+        /// frame leave the state Up, so no drag is raised.
+        /// </summary>
+        public void ProcessMouseClicks(float dT, Interfaces.Input.Utility.IInputUtility utility)
+        {
+            if (utility.IsMouseButtonPressed(mButtonId))
+                SetMouseButtonState(MouseButtonStates.Down, utility.MousePosition, FireOnButtonDown);
+
+            if (utility.IsMouseButtonReleased(mButtonId))
+                SetMouseButtonState(MouseButtonStates.Up, utility.MousePosition, FireOnButtonUp);
+
+            if (mMouseButtonState == MouseButtonStates.Down)
+            {
+                FireOnButtonDrag(this, new DragEventArgs(utility.MousePosition - mLastPosition, dT));
+                mLastPosition = utility.MousePosition;
+            }
         }
 
         public void ProcessMouseClicks(float dT, IInputUnityFunctionWrapper unityFunctionWrapper)
@@ -83,6 +107,34 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             }
         }
         #region Events
+        private Interfaces.Input.Mouse.OnButtonDownEventHandler mUtilityOnButtonDownInvoker;
+        private Interfaces.Input.Mouse.OnButtonUpEventHandler mUtilityOnButtonUpInvoker;
+        private Interfaces.Input.Mouse.OnButtonDragEventHandler mUtilityOnButtonDragInvoker;
+
+        event Interfaces.Input.Mouse.OnButtonDownEventHandler Interfaces.Input.Mouse.IMouseButtonController.OnButtonDown
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            add { mUtilityOnButtonDownInvoker += value; }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            remove { mUtilityOnButtonDownInvoker -= value; }
+        }
+
+        event Interfaces.Input.Mouse.OnButtonUpEventHandler Interfaces.Input.Mouse.IMouseButtonController.OnButtonUp
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            add { mUtilityOnButtonUpInvoker += value; }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            remove { mUtilityOnButtonUpInvoker -= value; }
+        }
+
+        event Interfaces.Input.Mouse.OnButtonDragEventHandler Interfaces.Input.Mouse.IMouseButtonController.OnButtonDrag
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            add { mUtilityOnButtonDragInvoker += value; }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            remove { mUtilityOnButtonDragInvoker -= value; }
+        }
+
         private OnButtonDownEventHandler mOnButtonDownInvoker;
 
         public event OnButtonDownEventHandler OnButtonDown
@@ -112,6 +164,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             // null between the check and the call.
             var invoker = this.mOnButtonDownInvoker;
             if (invoker != null) invoker.Invoke(logicElement, mouseActionEventArgs);
+            this.mUtilityOnButtonDownInvoker?.Invoke(this, mouseActionEventArgs);
         }
         private OnButtonUpEventHandler mOnButtonUpInvoker;
 
@@ -136,6 +189,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
         {
             var invoker = this.mOnButtonUpInvoker;
             if (invoker != null) invoker.Invoke(logicElement, mouseActionEventArgs);
+            this.mUtilityOnButtonUpInvoker?.Invoke(this, mouseActionEventArgs);
         }
 
         private OnButtonDragEventHandler mOnButtonDragInvoker;
@@ -161,6 +215,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
         {
             var invoker = this.mOnButtonDragInvoker;
             if (invoker != null) invoker.Invoke(logicElement, empty);
+            this.mUtilityOnButtonDragInvoker?.Invoke(this, empty);
         }
         #endregion
     }

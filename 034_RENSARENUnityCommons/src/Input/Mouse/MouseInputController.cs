@@ -12,7 +12,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
     /// Dispatches per-button processing, mouse move and wheel callbacks each frame, and publishes
     /// the cursor position to shaders.
     /// </summary>
-    public class MouseInputController : IMouseInputController
+    public class MouseInputController : IMouseInputController, Interfaces.Input.Mouse.IMouseInputController
     {
         /// <summary>
         /// Wheel values at or below this magnitude count as no movement, which filters tiny axis
@@ -42,10 +42,80 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             img.enabled = false;
         }
 
+        /// <summary>
+        /// The online client's form: three buttons read through the utility, the wheel and moves
+        /// raised as events.
+        /// </summary>
+        public MouseInputController(Interfaces.Input.Utility.IInputUtility utility, Interfaces.Input.Mouse.IMouseButtonController leftButton,
+            Interfaces.Input.Mouse.IMouseButtonController rightButton, Interfaces.Input.Mouse.IMouseButtonController middleButton)
+        {
+            mUtility = utility;
+            LeftButton = leftButton;
+            RightButton = rightButton;
+            MiddleButton = middleButton;
+        }
+
+        private readonly Interfaces.Input.Utility.IInputUtility mUtility;
+
+        public Interfaces.Input.Mouse.IMouseButtonController LeftButton { get; private set; }
+
+        public Interfaces.Input.Mouse.IMouseButtonController RightButton { get; private set; }
+
+        public Interfaces.Input.Mouse.IMouseButtonController MiddleButton { get; private set; }
+
+        public event EventHandler<DragEventArgs> OnMouseWheel;
+
+        public event EventHandler<DragEventArgs> OnMouseMove;
+
+        public event EventHandler<MouseActionEventArgs> OnMouseMoveStart;
+
+        public event EventHandler<MouseActionEventArgs> OnMouseMoveEnd;
+
+        public bool Enabled { get; set; }
+
+        void Interfaces.Input.Mouse.IMouseInputController.ProcessMouseClicks(float dT)
+        {
+            // While disabled, mLastPosition is not refreshed. The first frame after re-enabling
+            // compares against the position from before.
+            if (!Enabled) return;
+
+            LeftButton.ProcessMouseClicks(dT, mUtility);
+            RightButton.ProcessMouseClicks(dT, mUtility);
+            MiddleButton.ProcessMouseClicks(dT, mUtility);
+
+            var zoomValue = mUtility.MouseWheelAmount;
+            if (OnMouseWheel != null && MouseWheelDidMove(zoomValue))
+                OnMouseWheel(this, new DragEventArgs(Vector2D.One * -zoomValue, dT));
+
+            var mousePosition = mUtility.MousePosition;
+            var isMoving = mousePosition != mLastPosition;
+            // The end event is raised on every frame the pointer is still, not only once after
+            // motion; start fires only on the first moving frame after a still one.
+            if (!isMoving)
+                OnMouseMoveEnd?.Invoke(this, new MouseActionEventArgs(mousePosition));
+            else
+            {
+                if (!mWasMoving)
+                    OnMouseMoveStart?.Invoke(this, new MouseActionEventArgs(mousePosition));
+                OnMouseMove?.Invoke(this, new DragEventArgs(mousePosition - mLastPosition, dT));
+            }
+
+            mWasMoving = isMoving;
+            mLastPosition = mousePosition;
+        }
+
         public IMouseInputBehavior MouseInputBehavior { get; private set; }
 
         public void Dispose()
         {
+            if (MouseInputBehavior == null)
+            {
+                LeftButton.Dispose();
+                RightButton.Dispose();
+                MiddleButton.Dispose();
+                return;
+            }
+
             foreach (var button in MouseInputBehavior.Buttons)
             {
                 button.Dispose();

@@ -1,3 +1,4 @@
+#define UNITY_5
 #if UNITY_5
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using RENSAREN.Core.Compability.Interfaces.Math;

@@ -1,3 +1,4 @@
+#define UNITY_5
 #if UNITY_5
 using RENSAREN.UnityCommons.Interfaces.Input.Gesture;
 using UnityEngine;

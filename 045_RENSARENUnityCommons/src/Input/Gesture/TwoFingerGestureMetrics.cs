@@ -1,3 +1,4 @@
+#define UNITY_5
 using System.Linq;
 using RENSAREN.Core.Compability.Interfaces.Math;
 using RENSAREN.UnityCommons.Interfaces.Input.Gesture;
