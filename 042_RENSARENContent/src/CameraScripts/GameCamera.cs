@@ -100,9 +100,9 @@ namespace RENSAREN.Content.CameraScripts
             var cameraSnappingModule = new CameraSnappingInputModule(camLogic, inputMapping, new CameraSnapAngle[]
                 {
                     new CameraSnapAngle(){ Angle = 0.0f,   PreferredPlayerIndex = 0},
-                    new CameraSnapAngle(){ Angle = 90.0f,  PreferredPlayerIndex = null},
+                    new CameraSnapAngle(){ Angle = 90.0f,  PreferredPlayerIndex = -1},
                     new CameraSnapAngle(){ Angle = 180.0f, PreferredPlayerIndex = 1},
-                    new CameraSnapAngle(){ Angle = 270.0f, PreferredPlayerIndex = null}
+                    new CameraSnapAngle(){ Angle = 270.0f, PreferredPlayerIndex = -1}
                 });
             var cameraZoomModule = new CameraZoomInputModule(camLogic, inputMapping, ZoomSensitivity);
             // The move, rotate, zoom and snap modules are passed together with the count 3 to one

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Visualization.Camera.Unity
 	/// Drives the Unity camera component from the move, rotation and zoom modules and the
 	/// saved-view stack.
 	/// </summary>
-	public class UnityCameraController : IUnityCameraController
+	public class UnityCameraController : IUnityCameraController, IComponentController
 	{
 		public Vector2D GroundPosition
 		{
