@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUIUtility,
+// Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUIUtility, TextEditor,
 // Gizmos, Font): nothing is drawn and no device is pressed, so buttons return false and editing
 // controls return the value they were given; colours and skins hold what is set.
 using System;
@@ -368,5 +368,22 @@ namespace UnityEngine
         public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
         public static void DrawFrustum(Vector3 center, float fov, float maxRange, float minRange, float aspect) { }
         public static void DrawGUITexture(Rect screenRect, Texture texture) { }
+    }
+
+    // The editing state of a text field: its text, the caret (pos) and the selection's other end
+    // (selectPos); Copy puts the selected text on GUIUtility.systemCopyBuffer.
+    public class TextEditor
+    {
+        public GUIContent content = new GUIContent("");
+        public int pos;
+        public int selectPos;
+        public string text { get { return content.text; } set { content.text = value ?? ""; } }
+        public void SelectAll() { selectPos = 0; pos = text.Length; }
+        public void MoveTextEnd() { pos = selectPos = text.Length; }
+        public void Copy()
+        {
+            int from = Mathf.Clamp(Mathf.Min(pos, selectPos), 0, text.Length), to = Mathf.Clamp(Mathf.Max(pos, selectPos), 0, text.Length);
+            if (to > from) GUIUtility.systemCopyBuffer = text.Substring(from, to - from);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's older platform classes that the parts still call: the legacy
-// UnityEngine.Profiler (now UnityEngine.Profiling.Profiler), Network.player (this machine's own
+// UnityEngine.Profiler (now UnityEngine.Profiling.Profiler; sizes from the runtime's GC), Network.player (this machine's own
 // address) and iPhone (no iOS device here, so ad tracking is off).
 using System.Linq;
 using System.Net;
@@ -10,6 +10,10 @@ namespace UnityEngine
     public static class Profiler
     {
         public static int GetRuntimeMemorySize(Object o) { return (int)Profiling.Profiler.GetRuntimeMemorySizeLong(o); }
+        public static uint GetMonoHeapSize() { return (uint)System.Math.Min(uint.MaxValue, Profiling.Profiler.GetMonoHeapSizeLong()); }
+        public static uint GetMonoUsedSize() { return (uint)System.Math.Min(uint.MaxValue, Profiling.Profiler.GetMonoUsedSizeLong()); }
+        // The whole process's memory in use (the managed heap is only part of it).
+        public static uint usedHeapSize { get { return (uint)System.Math.Min(uint.MaxValue, System.Environment.WorkingSet); } }
     }
 
     public struct NetworkPlayer

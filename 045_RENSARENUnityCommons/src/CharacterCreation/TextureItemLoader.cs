@@ -102,7 +102,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 
         private static IUVRegion ResolveRegionReference(TextureItem item, RegionReference reference, IUVTemplate template)
         {
-            if (reference[template] == null)
+            if (template[reference.RegionId] == null)
             {
                 // The lookup is done twice, once for the check and once for the return, so the
                 // indexer must give the same answer both times.
@@ -110,12 +110,12 @@ namespace RENSAREN.UnityCommons.CharacterCreation
                 return null;
             }
 
-            return reference[template];
+            return template[reference.RegionId];
         }
 
         private static ICombineLayer ResolveLayerReference(TextureItem item, LayerReference reference, IUVTemplate template)
         {
-            if (reference[template] == null)
+            if (template.CombineLayers[reference.LayerId] == null)
             {
                 // The message says "region" although this checks a layer; the index printed is the
                 // layer id.
@@ -123,7 +123,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
                 return null;
             }
 
-            return reference[template];
+            return template.CombineLayers[reference.LayerId];
         }
 
         public IEnumerable<TextureInfo> GetTypedTextureNames(string group, string baseName, BlendType type)
