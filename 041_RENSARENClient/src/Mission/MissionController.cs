@@ -116,7 +116,7 @@ namespace RENSAREN.Client.Mission
 
             // The match channel is joined only when every player has one of these match types;
             // otherwise the promise stays null and is passed on as null.
-            if (players.All(a => a.MatchType == MatchType.Friend || a.MatchType == MatchType.Casual || a.MatchType == MatchType.Tournament))
+            if (players.All(a => a.MatchType == MatchType.FriendlyChallenge || a.MatchType == MatchType.Unranked))
             {
                 channelPromise = mChatViewModel.JoinChannel(channelUniqueIdentifier);
             }
