@@ -14,6 +14,7 @@ using RENSAREN.Client.Configuration;
 using RENSAREN.Client.DataMining;
 using RENSAREN.Client.GamingPlatform;
 using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.PushNotifications;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.DataMining;

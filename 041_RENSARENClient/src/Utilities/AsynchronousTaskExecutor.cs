@@ -45,7 +45,7 @@ namespace RENSAREN.Client.Utilities
                                   {
                                       work();
                                       return null;
-                                  });
+                                  }, BackgroundThreadNullContext.Instance);
 
             coroutineService.StartCoroutine(WaitForThreadFinished());
         }

@@ -144,8 +144,7 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
             if (
                 eventArgs.PlayerInfos.All(
                     a =>
-                    a.MatchType != MatchType.Matchmaking && a.MatchType != MatchType.RankedMatchmaking &&
-                    a.MatchType != MatchType.RankedMatchmakingBonusQuest))
+                    a.MatchType != MatchType.Unranked && a.MatchType != MatchType.Ranked))
                 return;
 
             // The local player is found by comparing the account hash's string form with
@@ -202,9 +201,9 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
         /// <param name="avatarImage">The user's avatar image.</param>
         public void MakeMatch(string avatarImage, IMetaGameplayController metagameplayController)
         {
-            // Local PvE uses only this account, with zero wait time. MatchType.PvE skips the
+            // Local PvE uses only this account, with zero wait time. MatchType.VsArtificialIntelligence skips the
             // MATCH_FOUND logging in the overload.
-            MakeMatch(new[] {AccountHash}, MatchType.PvE, avatarImage, TimeSpan.Zero, metagameplayController);
+            MakeMatch(new[] {AccountHash}, MatchType.VsArtificialIntelligence, avatarImage, TimeSpan.Zero, metagameplayController);
         }
 
         public void MakeMatch(string[] accounts, MatchType matchType, string masterimage, TimeSpan timeWaiting,
@@ -236,10 +235,9 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
                         accounts.Length));
             }
 
-            // MATCH_FOUND is logged and the match-made time is stamped only for the three
+            // MATCH_FOUND is logged and the match-made time is stamped only for the two
             // matchmaking types. For the other types, mMatchMadeTime keeps its previous value.
-            if (matchType != MatchType.Matchmaking && matchType != MatchType.RankedMatchmaking &&
-                matchType != MatchType.RankedMatchmakingBonusQuest)
+            if (matchType != MatchType.Unranked && matchType != MatchType.Ranked)
                 return;
 
             var matchFoundEvent = new StatisticsMessage
@@ -272,7 +270,7 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
         {
             string request = mJsonFxSerializer.Serialize(new ScriptedMissionRequest
                                                              {
-                                                                 MatchType = MatchType.Tutorial,
+                                                                 MatchType = MatchType.Scripted,
                                                                  AvatarName = avatarImage,
                                                                  ScriptedMissionId = challengeId
                                                              });
@@ -602,9 +600,9 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
             try
             {
                 MessageResponse responseMessage = mJsonFxSerializer.Deserialize<MessageResponse>(response);
-                // Any status other than WasOK fails the promise with a SendMessageException that
+                // Any status other than OK fails the promise with a SendMessageException that
                 // carries the whole response, so callers can inspect the status.
-                if (responseMessage.Status != MessageResponse.StatusCodes.WasOK)
+                if (responseMessage.Status != MessageResponse.StatusCodes.OK)
                     throw new SendMessageException(
                         string.Format("MetaGameplayCommunicationAdapter.OnSendMessageRepsonse(): The server returned status code '{0}'.",
                                       responseMessage.Status), responseMessage);

@@ -95,7 +95,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
         StaticStartMissionAcceptedEvent(new MissionInfo(missionInfo__.MatchConfiguration, ((missionInfo__.GameworldChannel == null)?
               null:(IGameworldCommunicationObject)missionInfo__.GameworldChannel.__GetExternGameworldCommunicationObject()), ((missionInfo__.MissionInstanceChannel == null)?
               null:(IMissionInstanceCommunicationObject)missionInfo__.MissionInstanceChannel.__GetExternMissionInstanceCommunicationObject()), ((missionInfo__.MissionCommandChannel == null)?
-              null:(IMissionCommandCommunicationObject)missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())), this);
+              null:(IMissionCommandCommunicationObject)missionInfo__.MissionCommandChannel.__GetExternMissionCommandCommunicationObject())), (IMetaGameplayCommunicationObject)this);
       }
       else
       {
