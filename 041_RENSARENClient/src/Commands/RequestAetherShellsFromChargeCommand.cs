@@ -1,3 +1,4 @@
+using RENSAREN.Client.Interfaces.Commands;
 using RENSAREN.Core.Compability.CommandProcessing;
 using RENSAREN.Core.Compability.Interfaces.CommandProcessing;
 
@@ -10,8 +11,7 @@ namespace RENSAREN.Client.Commands
     {
         public override void Execute(ICommandContext context)
         {
-            // This casts to ClientCommandContext, not to the interface the other commands use.
-            var clientContext = (ClientCommandContext) context;
+            var clientContext = (IClientCommandContext) context;
             var promise = clientContext.APlayContainment.MetaGameplayCommunicationAdapter.RequestAetherShellsFromCharge();
             // Only the success path is handled. A failed promise produces no log here.
             promise.Then(v => RENSAREN.Core.Compability.Logging.Logger.Debug("Got shells: {0}", v.Value));

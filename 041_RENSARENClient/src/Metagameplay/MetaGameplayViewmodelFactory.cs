@@ -40,7 +40,6 @@ using RENSAREN.Client.UserInterface.ViewModels.MetaUI.HardCurrency;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression;
-using RENSAREN.Client.UserInterface.ViewModels.MetaUI.ShowHide;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;

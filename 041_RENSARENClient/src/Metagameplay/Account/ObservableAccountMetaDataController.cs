@@ -66,6 +66,12 @@ namespace RENSAREN.Client.Metagameplay.Account
             get { return clientAppKeyHasChanged; }
             set { clientAppKeyHasChanged = value; }
         }
+
+        /// <summary>
+        /// The app key name of the client; the account data does not carry it, so it stays null
+        /// until whoever knows it sets it.
+        /// </summary>
+        public string ClientAppKeyName { get; set; }
         IObservableCollection<AccountDailyQuestSlotData> IAccountMetaDataViewModel.ActiveDailyQuests { get { return mActiveDailyQuests; } }
         IObservableCollection<int> IAccountMetaDataViewModel.TriggeredRateDialogueAchievements { get { return mTriggeredRateDialogueAchievements; } }
 

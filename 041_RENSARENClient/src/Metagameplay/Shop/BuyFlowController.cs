@@ -16,7 +16,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
     using RENSAREN.Client.Interfaces.Metagameplay.HardCurrency;
     using RENSAREN.Client.Interfaces.Metagameplay.Shop;
     using RENSAREN.Client.Interfaces.Tutorial;
-    using RENSAREN.Client.UserInterface.LeagueTierScene;
+    using RENSAREN.Client.Interfaces.UserInterface.LeagueTierScene;
     using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogScene;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
     using RENSAREN.Client.Localization;
