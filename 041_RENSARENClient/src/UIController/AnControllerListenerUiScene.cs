@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using Dalvevio.Unity.Interfaces.Wrapper;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Mouse;
@@ -45,7 +46,7 @@ namespace RENSAREN.Client.UIController
             // The device swap registration is kept in the list so Dispose can release it.
             mInputActionList.Add(mInputManager.Register(new[]
             {
-                new InputActionDelegate(InputAction.SwapInputDevice, data => SwapInput())
+                new InputActionDelegate(RewiredConsts.Action.Debug_SwapMouseInput, data => SwapInput())
             }));
 
             mInputManager.ActiveControllerChanged += OnActiveControllerChanged;
@@ -59,12 +60,38 @@ namespace RENSAREN.Client.UIController
         /// <param name="type">The new controller type.</param>
         private void OnActiveControllerChanged(InputType type)
         {
-            if (type == InputType.Gamepad)
+            if (type == InputType.Joystick)
             {
                 SetupGamepadController();
                 return;
             }
             SetupMouse();
+        }
+
+        /// <summary>
+        /// These scenes are drawn by the Unity UI under the ui manager's root, so they hold no NGUI
+        /// anchors or panels.
+        /// </summary>
+        public IEnumerable<IAnchorWrapper> Anchors { get { return new IAnchorWrapper[0]; } }
+        public IEnumerable<IUserInterfaceBase> Panels { get { return new IUserInterfaceBase[0]; } }
+
+        public event Action Hidden;
+
+        /// <summary>
+        /// Shows the ui manager's root; Init of the ui manager must have run, which sets the root.
+        /// </summary>
+        public void Show()
+        {
+            mControllerUiManager.Root.SetActive(true);
+        }
+
+        /// <summary>
+        /// Hides the ui manager's root and then raises Hidden.
+        /// </summary>
+        public void Hide()
+        {
+            mControllerUiManager.Root.SetActive(false);
+            Hidden?.Invoke();
         }
 
         /// <summary>

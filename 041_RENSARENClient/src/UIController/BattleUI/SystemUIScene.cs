@@ -1,9 +1,11 @@
 #region
 
 using System;
+using System.Collections.Generic;
 using Dalvevio.Audio;
 using Dalvevio.Platform;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using Dalvevio.Unity.Interfaces.Wrapper;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
@@ -26,11 +28,13 @@ namespace RENSAREN.Client.UIController.BattleUI
         private readonly LoadingScreenUIController mLoadingScreenController;
         private readonly SplashScreenUiController mSplashScreenController;
         private readonly SystemUIView mView;
+        private readonly Scene mScene;
 
         public SystemUIScene(Scene scene, ISystemUIViewModel systemUiViewModel, IInputManager inputManager,
             IPlatform platform, IAudioEngine audioEngine)
         {
             mView = new SystemUIView(scene);
+            mScene = scene;
 
             // Every root of the scene is kept across scene loads, so the loading and splash
             // screens stay alive while other scenes load.
@@ -44,6 +48,35 @@ namespace RENSAREN.Client.UIController.BattleUI
             mSplashScreenController =
                 new SplashScreenUiController(mView.SplashScreen, systemUiViewModel, inputManager, platform);
             mBindings.Initialize();
+        }
+
+        /// <summary>
+        /// The screens are drawn by the Unity UI of the scene's roots, so the scene holds no NGUI
+        /// anchors or panels.
+        /// </summary>
+        public IEnumerable<IAnchorWrapper> Anchors { get { return new IAnchorWrapper[0]; } }
+        public IEnumerable<IUserInterfaceBase> Panels { get { return new IUserInterfaceBase[0]; } }
+
+        public event Action Hidden;
+
+        public void Show()
+        {
+            foreach (var root in mScene.GetRootGameObjects())
+            {
+                root.SetActive(true);
+            }
+        }
+
+        /// <summary>
+        /// Deactivates every root of the scene and then raises Hidden.
+        /// </summary>
+        public void Hide()
+        {
+            foreach (var root in mScene.GetRootGameObjects())
+            {
+                root.SetActive(false);
+            }
+            Hidden?.Invoke();
         }
 
         /// <summary>

@@ -149,16 +149,8 @@ namespace RENSAREN.Client.UIController.MenuUI
                         UnityEventSystem.Instance.SetSelectedUIElement(firstActiveAgent.Value.GetToggle().gameObject);
 					}
 					break;
-				case InputType.Gamepad:
+				case InputType.Joystick:
                     UnityEventSystem.Instance.SetSelectedUIElement(null);
-					break;
-				case InputType.Touch:
-
-					if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
-					{
-						KeyValuePair<ICharacterSelectionAgentViewModel, CharacterSelectionAgentUIController> firstActiveAgent = mAvailableMercenaries.FirstOrDefault(kvp => kvp.Key.CanSelect.Value);
-						UnityEventSystem.Instance.SetSelectedUIElement(firstActiveAgent.Value.GetToggle().gameObject);
-					}
 					break;
 			}
 		}

@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UIController.MenuUI
 			// a stop at 10.0 does not replay.
 			if (!easyEndCredits.IsPlaying && UnityEngine.Time.time - mTimeEnded > .5f)
 			{
-				mInputAction = new InputActionDelegate(InputStates.AnyButton, (IInputEventArgs data) => OnAnyKeyPressed());
+				mInputAction = new InputActionDelegate(RewiredConsts.Action.Default_AnyKey, (IInputEventArgs data) => OnAnyKeyPressed());
 				mInputActionList = mInputManager.Register(mInputAction);
 				easyEndCredits.mFinishCallback += ()=> Continue();
 				easyEndCredits?.Play();

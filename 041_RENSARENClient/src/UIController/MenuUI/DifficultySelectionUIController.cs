@@ -117,7 +117,7 @@ namespace RENSAREN.Client.UIController.MenuUI
 			{
 				// Gamepad and mouse keep the current selection if it is visible, otherwise focus
 				// Start; keyboard clears the selection.
-				case InputType.GamePad:
+				case InputType.Joystick:
 					if (UnityEventSystem.Instance.CurrentSelectedUIElement == null ||
 					    UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy == false)
 					{

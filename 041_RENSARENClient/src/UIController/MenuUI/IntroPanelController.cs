@@ -97,7 +97,7 @@ namespace RENSAREN.Client.UIController.MenuUI
 
 				Cursor.visible = false;
 
-                mAudioEngine?.Push(AudioParameters.global, AudioParameters.GlobalState.MainMenu);
+                mAudioEngine?.Push(AudioParameters.global, AudioParameters.GlobalState.menu);
                 mGameIntroPanelView.VideoPlayer.Play();
                 
                 // Any voice language other than the four listed, including an unknown one, gets

@@ -102,7 +102,7 @@ public class MainMenuPanelController : AnUIController
 	{
 		switch (type)
 		{
-		case InputType.Gamepad:
+		case InputType.Joystick:
 			if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
 			{
 				UnityEventSystem.Instance.SetSelectedUIElement(mView.StartCampaignButton.gameObject);

@@ -78,9 +78,9 @@ namespace RENSAREN.Client.UIController.MenuUI {
         /// instances and the callbacks handed to the controllers read the state fields only when
         /// invoked later.
         /// </summary>
-        public MainMenuUIScene(Scene scene, IMainMenuViewModel mainMenuViewModel, IMainMenuManager mainMenuManager, IRuntimePlatform runtime, IPlatform platform, IInputManager inputManager, IInputController inputController, BaseConfiguration baseConfiguration, ISettingsViewModel settingsViewModel, ISystemUIViewModel systemUiViewModel) : base(mainMenuManager.UIManager, inputManager, inputController) {
+        public MainMenuUIScene(Scene scene, IMainMenuViewModel mainMenuViewModel, IMainMenuManager mainMenuManager, IRuntimePlatform runtime, IPlatform platform, IInputManager inputManager, IInputController inputController, BaseConfiguration baseConfiguration, ISettingsViewModel settingsViewModel, ISystemUIViewModel systemUiViewModel) : base(mainMenuManager.UIManager, inputManager, inputController, null) {
             
-            Logger.Default.Info("{0}.{1}(): ".Format("MainMenuUIScene", "MainMenuUIScene"));
+            Logger.Default.Info(string.Format("{0}.{1}(): ", "MainMenuUIScene", "MainMenuUIScene"));
             mSystemUiViewModel = systemUiViewModel;
 
             mMainMenuViewModel = mainMenuViewModel;
@@ -125,15 +125,15 @@ namespace RENSAREN.Client.UIController.MenuUI {
 
             // A new campaign is reached through the intro: once the intro finishes, character
             // selection opens, and backing out of it pops both the selection and the intro.
-            mIntroPanelController = new IntroPanelController(mMainMenuView.GameIntroPanel, scene, mInputManager, GotoCharacterSelectionState((difficulty, mercenaries, skipTutorial) => mMainMenuManager.StartNewCampaign(difficulty, mercenaries, skipTutorial), GoToMainMenuSkipIntro));
-            mCreditsPanelController = new CreditsPanelController(mMainMenuView.Credits, scene, mInputManager, GoToMainMenu);
+            mIntroPanelController = new IntroPanelController(mMainMenuView.GameIntroPanel, mainMenuManager.UIManager, mInputManager, GotoCharacterSelectionState((difficulty, mercenaries, skipTutorial) => mMainMenuManager.StartNewCampaign(difficulty, mercenaries, skipTutorial), GoToMainMenuSkipIntro));
+            mCreditsPanelController = new CreditsPanelController(mMainMenuView.Credits, mainMenuManager.UIManager, mInputManager, GoToMainMenu);
 
             mCharacterSelectionController = new CharacterSelectionUIController(	mMainMenuView.CharacterSelection,
                                                                                 mainMenuViewModel.CharacterSelection,
 																				mInputManager,
                 GoToDifficultySelection);
 
-			mSavegamePanelController = new SavegamePanelController(	scene,
+			mSavegamePanelController = new SavegamePanelController(	mainMenuManager.UIManager,
 																	mInputManager,
 																	mMainMenuView.SavegamePanel,
 																	mainMenuViewModel.LoadGameViewModel,
@@ -154,7 +154,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
 			var optionsPanelView = new OptionsPanelView();
 			optionsPanelView.gameObject.transform.SetParent(mMainMenuView.OptionsPanel.gameObject.transform.parent, false);
 			UnityEngine.Object.Destroy(mMainMenuView.OptionsPanel.gameObject);
-			mSettingsPanelController = new SettingsUIController(platform, optionsPanelView, scene, mInputManager, settingsViewModel, GoToMainMenu);
+			mSettingsPanelController = new SettingsUIController(platform, optionsPanelView, mainMenuManager.UIManager, mInputManager, settingsViewModel, GoToMainMenu);
  
 			mMultiplayerPanelController = new MultiplayerPanelController(mMainMenuView.MultiplayerPanel, mainMenuViewModel, mInputManager,
                 GotoCharacterSelectionState(
@@ -178,7 +178,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
 			        SetLoading(true);
 			        // Loading stays on the stack until the reset promise resolves, after which the
 			        // stack is unwound to the default menu.
-			        mMainMenuManager.MultiplayerManager.Reset("{0}()".Format(nameof(MainMenuUIScene))).Then(action => {
+			        mMainMenuManager.MultiplayerManager.Reset(string.Format("{0}()", nameof(MainMenuUIScene))).Then(action => {
 			            SetLoading(false);
 			            PopToDefaultState();
 			        });				 					 
@@ -189,11 +189,11 @@ namespace RENSAREN.Client.UIController.MenuUI {
             mMultiplayerLobbyPanelController = new MultiplayerLobbyPanelController(mMainMenuView.MultiplayerLobbyPanel,
                 mainMenuViewModel.MultiplayerLobbyPanel,
                 mPlatform,
-                scene,
+                mainMenuManager.UIManager,
                 mInputManager,
                 () => {
                     SetLoading(true);
-                    mMainMenuManager.MultiplayerManager.Reset("{0}()".Format(nameof(MainMenuUIScene))).Then(action => {
+                    mMainMenuManager.MultiplayerManager.Reset(string.Format("{0}()", nameof(MainMenuUIScene))).Then(action => {
                         SetLoading(false);
                         PopToDefaultState();
                     });
@@ -216,7 +216,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
 
 			// Event handlers are attached last, so none can fire before the state machine exists;
 			// Dispose detaches the same three.
-			mPlatform.CurrentPresence = RichPresence.InMenu.ToString();
+			mPlatform.CurrentPresence = RichPresence.MainMenu.ToString();
             mMultiplayerManager.MultiplayerRequested += OnMultiplayerRequested;
             mMultiplayerManager.MultiplayerServiceDisconnected += OnMultiplayerServiceDisconnected;
             platform.OnlineStateChanged += OnOnlineStateChanged;
@@ -258,9 +258,9 @@ namespace RENSAREN.Client.UIController.MenuUI {
             mShowLoadingState = loading;
             if (mStateMachine != null) {
                 if (mShowLoadingState) {
-                    mStateMachine.PushState(mStateLoading, "{0} ({1})".Format("SetLoading", debugInfo));
+                    mStateMachine.PushState(mStateLoading, string.Format("{0} ({1})", "SetLoading", debugInfo));
                 } else {
-                    mStateMachine.PopState("{0} ({1})".Format("SetLoading", debugInfo));
+                    mStateMachine.PopState(string.Format("{0} ({1})", "SetLoading", debugInfo));
                 }
             }
         }
@@ -352,9 +352,9 @@ namespace RENSAREN.Client.UIController.MenuUI {
             mStateMachine.PopState("GoToMainMenuSkipIntro");
 			mStateMachine.PopState("GoToMainMenuSkipIntro");
 
-            var audioEngine = new AudioEngine(mCoroutineService);
+            var audioEngine = new AudioEngine();
             if (audioEngine != null)
-                audioEngine.Push<AudioParameters.GlobalState>(AudioParameters.@global, AudioParameters.GlobalState.Default);
+                audioEngine.Push<AudioParameters.GlobalState>(AudioParameters.@global, AudioParameters.GlobalState.menu);
 
             if (audioEngine != null)
                 audioEngine.Trigger(AudioParameters.stop_charselection_loop);            
@@ -410,7 +410,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
 		private void GotoMultiplayerState() {
 		    if (mMultiplayerManager.IsActive) {
                 SetLoading(true);
-                mMultiplayerManager.Reset("{0}()".Format(nameof(MainMenuUIScene))).Then(
+                mMultiplayerManager.Reset(string.Format("{0}()", nameof(MainMenuUIScene))).Then(
                         action => {							                            
                             SetLoading(false);
                             PopToDefaultState();
@@ -422,7 +422,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
             }
             else if (mMultiplayerManager.IsEnabled) {
                 SetLoading(true);
-                mPlatform.CheckPrivilege(PlatformPriviledge.MultiplayerSession).Then(result => {
+                mPlatform.CheckPrivilege(PlatformPriviledge.Multiplayer).Then(result => {
                     SetLoading(false);
                     if (!mPlatform.IsOnline) {
                         mPlatform.ShowNotification(PlatformError.NetworkNotAvailable);
@@ -431,7 +431,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
                         mSettingsPanelController.Show(false);
                         mStateMachine.PushState(mStateMultiplayer, "GotoMultiplayerState");
                     }
-                }).OnError(action => Logger.Default.Error("mPlatform.CheckPrivilege errpr {0}".Format(action.Error)));
+                }).OnError(action => Logger.Default.Error(string.Format("mPlatform.CheckPrivilege errpr {0}", action.Error)));
             }
             else {
                 mPlatform.ShowNotification(PlatformError.MultiplayerDisabled);
@@ -451,7 +451,7 @@ namespace RENSAREN.Client.UIController.MenuUI {
             SetMatchmaking(false);
             SetLoading(true);
 
-            mMultiplayerManager.Reset("{0}.{1} error: {2}".Format(nameof(MainMenuUIScene), "Disconnect", error)).Then(
+            mMultiplayerManager.Reset(string.Format("{0}.{1} error: {2}", nameof(MainMenuUIScene), "Disconnect", error)).Then(
                         action => {
                             SetLoading(false);
                             mPlatform.ShowNotification(error, () => {
@@ -541,8 +541,8 @@ namespace RENSAREN.Client.UIController.MenuUI {
 
                 SetMatchmaking(false);
                 SetLoading(true);
-                mMultiplayerManager.Reset("{0}.{1}".Format(nameof(MainMenuUIScene), "HandleMultiplayerRequest")).Then(action => {
-                    mPlatform.CheckPrivilege(PlatformPriviledge.MultiplayerSession).Then(result => {
+                mMultiplayerManager.Reset(string.Format("{0}.{1}", nameof(MainMenuUIScene), "HandleMultiplayerRequest")).Then(action => {
+                    mPlatform.CheckPrivilege(PlatformPriviledge.Multiplayer).Then(result => {
                         if (!mPlatform.IsOnline) {
                             SetLoading(false);
                             mPlatform.ShowNotification(PlatformError.NetworkNotAvailable);

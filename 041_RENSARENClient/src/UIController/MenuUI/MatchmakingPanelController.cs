@@ -97,7 +97,7 @@ public class MatchmakingPanelController : AnUIController
 	{
 		switch (inputType)
 		{
-		case InputType.Gamepad:
+		case InputType.Joystick:
 			// Gamepad players cancel through the glyph, so the on-screen button is hidden in
 			// favour of the glyph bar.
 			mView.CancelButton.gameObject.SetActive(false);

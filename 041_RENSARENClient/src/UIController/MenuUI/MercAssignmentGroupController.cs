@@ -6,6 +6,7 @@ using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using UnityEngine;
 using UnityEngine.UI;
+using static RENSAREN.Client.UserInterface.MainMenuUIView.MultiplayerLobbyPanelView.PlayerManagementPanelView;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {

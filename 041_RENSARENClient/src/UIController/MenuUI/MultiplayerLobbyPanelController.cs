@@ -181,7 +181,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 	{
 		switch (inputType)
 		{
-		case InputType.Gamepad:
+		case InputType.Joystick:
 			((Component)mView.MainButtonGroup).gameObject.SetActive(false);
 			((Component)mView.GlyphsAnchor).gameObject.SetActive(true);
 			UpdateSelectedButton();

@@ -96,22 +96,12 @@ namespace RENSAREN.Client.UIController.MenuUI
         {
             switch (type)
             {
-                case InputType.MouseMovement:
-                    // Focus is restored only when nothing is selected or the selection is hidden.
-                    // This keeps the player's current choice.
-                    if (UnityEventSystem.Instance.CurrentSelectedUIElement == null ||
-                        !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
-                    {
-                        UnityEventSystem.Instance.SetSelectedUIElement(mView.NewGameButton.gameObject);
-                    }
-
-                    break;
-                case InputType.MouseAnyButton:
+                case InputType.Mouse:
                     // A mouse click clears focus so no button keeps its highlight under the
                     // pointer.
                     UnityEventSystem.Instance.SetSelectedUIElement(null);
                     break;
-                case InputType.Gamepad:
+                case InputType.Joystick:
                     if (UnityEventSystem.Instance.CurrentSelectedUIElement == null ||
                         !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
                     {

@@ -12,6 +12,7 @@ using System;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using RENSAREN.UnityCommons.Input;
+using static RENSAREN.Client.UserInterface.MainMenuUIView.MultiplayerLobbyPanelView.PlayerManagementPanelView;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {

@@ -13,6 +13,7 @@ using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
+using static RENSAREN.Client.UserInterface.MainMenuUIView.MultiplayerLobbyPanelView.PlayerManagementPanelView;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {
@@ -86,8 +87,8 @@ namespace RENSAREN.Client.UIController.MenuUI
 
             var glyphBindings = new List<GlyphBinding>
             {
-                new GlyphBinding(ActionId.MenuButtonDown, "Settings.Apply"),
-                new GlyphBinding(ActionId.MenuButtonRight, "Settings.Cancel")
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_ApplySettings, "Settings.Apply"),
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, "Settings.Cancel")
             };
             
             mMenuGlyphBarUiController = new MenuGlyphBarUiController(mView.MultiplayerLobbyPanel.GlyphsAnchor, mInputManager, glyphBindings);
@@ -108,25 +109,19 @@ namespace RENSAREN.Client.UIController.MenuUI
         }
 
         /// <summary>
-        /// The mouse and X360 layouts keep the on-screen buttons and hide the glyph bar; only the
-        /// Xbox layout swaps them. Any other input type changes nothing.
+        /// The mouse and keyboard layouts keep the on-screen buttons and hide the glyph bar; only
+        /// the gamepad layout swaps them. Any other input type changes nothing.
         /// </summary>
         private void OnActiveControllerChanged(InputType inputType)
         {
             switch (inputType)
             {
-                case InputType.MouseAndKeyboard:
+                case InputType.Mouse:
+                case InputType.Keyboard:
                     mView.MultiplayerLobbyPanel.MainButtonGroup.gameObject.SetActive(true);
                     mView.MultiplayerLobbyPanel.GlyphsAnchor.gameObject.SetActive(false);
                     break;
-                case InputType.X360Controller:
-                    mView.MultiplayerLobbyPanel.MainButtonGroup.gameObject.SetActive(true);
-                    mView.MultiplayerLobbyPanel.GlyphsAnchor.gameObject.SetActive(false);
-                    // The input change is not forced, so a still-active selection is kept and
-                    // focus only moves when nothing usable is selected.
-                    UpdateSelectedButton();
-                    break;
-                case InputType.XboxController:
+                case InputType.Joystick:
                     mView.MultiplayerLobbyPanel.MainButtonGroup.gameObject.SetActive(false);
                     mView.MultiplayerLobbyPanel.GlyphsAnchor.gameObject.SetActive(true);
                     UpdateSelectedButton();
@@ -141,7 +136,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             if (active)
             {
                 mInputActionDelegates = mInputManager.Register(
-                    new InputActionDelegate(ActionId.MenuButtonRight, _ =>
+                    new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, _ =>
                     {
                         mBackAction?.Invoke();
                     })

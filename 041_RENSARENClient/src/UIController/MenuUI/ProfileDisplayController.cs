@@ -42,7 +42,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             if (active && mInputActionList == null)
             {
                 mInputActionList = mInputManager.Register(
-                    new InputActionDelegate(ActionId.SwitchProfile, data =>
+                    new InputActionDelegate(RewiredConsts.Action.OptionsMenu_SwitchProfile, data =>
                     {
                         SwitchProfile();
                     })
@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UIController.MenuUI
                 if(mGlyphBindings == null)
                 {
                     mGlyphBindings = mInputManager.Glyphs.Bind(
-                        UIExtensions.CreateDefaultButtonGlyph(ActionId.SwitchProfile, mView.SwichtProfileText.GlyphAnchor)
+                        UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.OptionsMenu_SwitchProfile, mView.SwichtProfileText.GlyphAnchor)
                     );   
                 }
              }

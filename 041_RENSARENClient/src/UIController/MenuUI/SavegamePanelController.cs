@@ -69,9 +69,9 @@ namespace RENSAREN.Client.UIController.MenuUI
             
             var glyphBindings = new List<GlyphBinding>
             {
-                new GlyphBinding(ActionId.UIButtonPush, "Misc.Select"),
-                new GlyphBinding(ActionId.DeleteGame, "MainMenu.DeleteSavegame"),
-                new GlyphBinding(ActionId.MenuButtonRight, "Settings.Cancel")
+                new GlyphBinding(RewiredConsts.Action.Default_UISubmit, "Misc.Select"),
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_DeleteSavegame, "MainMenu.DeleteSavegame"),
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, "Settings.Cancel")
             };
             
             mMenuGlyphBarUiController = new MenuGlyphBarUiController(mPanelView.GlyphsAnchor, mInputManager, glyphBindings);
@@ -85,7 +85,7 @@ namespace RENSAREN.Client.UIController.MenuUI
         {
             switch (type)
             {
-                case InputType.XboxController:
+                case InputType.Joystick:
                     mPanelView.BackButton.gameObject.SetActive(false);
                     mMenuGlyphBarUiController.Show(true);
                     SetSelectedUIElement();
@@ -98,14 +98,11 @@ namespace RENSAREN.Client.UIController.MenuUI
                         savegame.DeleteButton.gameObject.SetActive(false);
                     }
                     break;
-                case InputType.MouseAndKeyboard:
+                case InputType.Mouse:
+                case InputType.Keyboard:
                     SetMouseAndKeyboardSettings();
                     // Clears gamepad focus so no entry looks selected under the mouse.
                     UnityEventSystem.Instance.SetSelectedUIElement(null);
-                    break;
-                case InputType.X360Controller:
-                    SetMouseAndKeyboardSettings();
-                    SetSelectedUIElement();
                     break;
             }
         }
@@ -187,11 +184,11 @@ namespace RENSAREN.Client.UIController.MenuUI
                 if (mInputDelegates == null)
                 {
                     mInputDelegates = mInputManager.Register(
-                        new InputActionDelegate(ActionId.MenuButtonRight, data =>
+                        new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, data =>
                         {
                             OnBackAction();
                         }),
-                        new InputActionDelegate(ActionId.DeleteGame, data =>
+                        new InputActionDelegate(RewiredConsts.Action.OptionsMenu_DeleteSavegame, data =>
                         {
                             OnDeleteSelectedSaveGame();
                         })

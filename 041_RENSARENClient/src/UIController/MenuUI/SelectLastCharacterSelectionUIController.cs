@@ -9,6 +9,7 @@ using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Visualization.Utilities;
+using Dalvevio.Unity.NGUI.DataBinding;
 
 #endregion
 

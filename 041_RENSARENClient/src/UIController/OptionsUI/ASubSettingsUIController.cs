@@ -93,15 +93,16 @@ namespace RENSAREN.Client.UIController.OptionsUI
         }
 
         /// <summary>
-        /// Mouse shows the on-screen buttons and clears selection; touch and gamepad keep a
-        /// settings row selected so axis input has a target. Only the gamepad hides the buttons in
-        /// favour of glyphs.
+        /// Mouse and keyboard show the on-screen buttons and clear selection; the gamepad keeps a
+        /// settings row selected so axis input has a target, and hides the buttons in favour of
+        /// glyphs.
         /// </summary>
         private void OnActiveControllerChanged(InputType inputType)
         {
             switch (inputType)
             {
-                case InputType.KeyboardMouse:
+                case InputType.Mouse:
+                case InputType.Keyboard:
 
                     mView.CancelButton.gameObject.SetActive(true);
                     mView.ApplyButton.gameObject.SetActive(true);
@@ -111,23 +112,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
                     UnityEventSystem.Instance.SetSelectedUIElement(null);
                     break;
 
-                case InputType.TouchScreen:
-
-                    // If no row exists, FirstOrDefault yields a null key and selection is cleared.
-                    if (UnityEventSystem.Instance.CurrentSelectedUIElement == null ||
-                        !mSettingsInfoDictionary.ContainsKey(UnityEventSystem.Instance.CurrentSelectedUIElement))
-                    {
-                        UnityEventSystem.Instance.SetSelectedUIElement(mSettingsInfoDictionary.FirstOrDefault().Key);
-                    }
-
-                    mView.CancelButton.gameObject.SetActive(true);
-                    mView.ApplyButton.gameObject.SetActive(true);
-                    mView.RestoreButton.gameObject.SetActive(true);
-                    mView.GlyphsAnchor.gameObject.SetActive(false);
-
-                    break;
-
-                case InputType.Gamepad:
+                case InputType.Joystick:
 
                     if (UnityEventSystem.Instance.CurrentSelectedUIElement == null ||
                         !mSettingsInfoDictionary.ContainsKey(UnityEventSystem.Instance.CurrentSelectedUIElement))
@@ -161,9 +146,9 @@ namespace RENSAREN.Client.UIController.OptionsUI
 
             // && binds tighter than ||: left/right rows act only on button-up, so one press steps
             // once, while sliders act on every repeat.
-            if (settingInfo.ActionEventType == InputActionEventType.ButtonJustPressedRepeating &&
+            if (settingInfo.ActionEventType == InputActionEventType.ButtonRepeating &&
 (data.EventData.GetButtonUp() || data.EventData.GetNegativeButtonUp()) ||
-                    settingInfo.ActionEventType == InputActionEventType.AxisActiveRepeating)
+                    settingInfo.ActionEventType == InputActionEventType.AxisActive)
             {
                 // The sign picks the direction; zero does nothing.
                 float value = data.GetAxis();
@@ -265,7 +250,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
 
         /// <summary>
         /// Empty or null platform list means every platform. Otherwise the running platform must be
-        /// listed and the hardware must match, unless the hardware is Unknown, which accepts any
+        /// listed and the hardware must match, unless the hardware is Default, which accepts any
         /// hardware on a listed platform.
         /// </summary>
         protected bool IsValidForPlatform(RuntimePlatform[] validPlatforms, HardwareVersion hardware)
@@ -280,7 +265,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
                 return true;
             }
 
-            if (hardware == HardwareVersion.Unknown && validPlatforms.Contains(Application.platform))
+            if (hardware == HardwareVersion.Default && validPlatforms.Contains(Application.platform))
             {
                 return true;
             }
@@ -325,7 +310,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
                 LeftAction = value => leftAction(),
                 RightAction = value => rightAction(),
                 SelectAction = onSelect,
-                ActionEventType = InputActionEventType.ButtonJustPressedRepeating
+                ActionEventType = InputActionEventType.ButtonRepeating
             };
 
             // Throws if the same GameObject is added twice.
@@ -375,7 +360,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
                 LeftAction = value => panelView.Slider.value += value * 0.05f,
                 RightAction = value => panelView.Slider.value += value * 0.05f,
                 SelectAction = onSelect,
-                ActionEventType = InputActionEventType.AxisActiveRepeating
+                ActionEventType = InputActionEventType.AxisActive
             };
 
             mSettingsInfoDictionary.Add(panelView.gameObject, settings);

@@ -43,21 +43,12 @@ namespace RENSAREN.Client.UIController.OptionsUI
         {
             switch (type)
             {
-                case InputType.UIMouse:
-                    // With a UIMouse controller the selection is kept when still visible;
-                    // otherwise on consoles it falls to Audio, because Video is hidden on one
-                    // console.
-                    if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
-                    {
-                        UnityEventSystem.Instance.SetSelectedUIElement(Application.isConsolePlatform ? mView.AudioButton.gameObject : mView.VideoButton.gameObject);
-                    }
-
-                    break;
-                case InputType.MouseKeyboard:
+                case InputType.Mouse:
+                case InputType.Keyboard:
                     // Mouse and keyboard clear the selection so no button stays highlighted.
                     UnityEventSystem.Instance.SetSelectedUIElement(null);
                     break;
-                case InputType.GamePad:
+                case InputType.Joystick:
                     if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
                     {
                         UnityEventSystem.Instance.SetSelectedUIElement(mView.VideoButton.gameObject);
@@ -71,7 +62,7 @@ namespace RENSAREN.Client.UIController.OptionsUI
             base.Show(active);
             if (active)
             {
-                mInputActionDelegates = mInputManager.Register(new InputActionDelegate(InputActionType.Menu_Back, args =>
+                mInputActionDelegates = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, args =>
                 {
                     mBackAction?.Invoke();
                 }));
