@@ -27,7 +27,7 @@ namespace RENSAREN.Client.Visualization.Picker
 			mPrefab = prefab;
 		}
 
-		public void Visualize(MovementRangeVisualizationParameters visualizationParameters)
+		public void Visualize(Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters)
 		{
 			Visualize(visualizationParameters.ActiveAgentPosition);
 		}

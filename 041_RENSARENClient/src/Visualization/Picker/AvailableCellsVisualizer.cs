@@ -18,7 +18,7 @@ namespace RENSAREN.Client.Visualization.Picker
             mDefaultPrefab = defaultPrefab;
         }
 
-        public void Visualize(MovementRangeVisualizationParameters visualizationParameters)
+        public void Visualize(Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters)
         {
             mCellVisualization.ClearAll();
             // A new prefab description is built for each cell; all of them have the same contents.

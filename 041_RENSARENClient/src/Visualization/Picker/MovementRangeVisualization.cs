@@ -28,7 +28,7 @@ public class MovementRangeVisualization : Interfaces.Visualization.Picker.IMovem
         if (activeEntity == null) return;
 
         // Reachable cells are computed once per call and shared by all parts, not once per part.
-        MovementRangeVisualizationParameters visualizationParameters = CreateVisualizationParameters(activeEntity);
+        Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters = CreateVisualizationParameters(activeEntity);
 
         foreach (Interfaces.Visualization.Picker.IMovementRangeVisualizationPart visualizationPart in mMovementRangeVisualizationParts)
         {
@@ -36,13 +36,13 @@ public class MovementRangeVisualization : Interfaces.Visualization.Picker.IMovem
         }
     }
 
-    private MovementRangeVisualizationParameters CreateVisualizationParameters(IVisualEntity activeEntity)
+    private Interfaces.Visualization.Picker.MovementRangeVisualizationParameters CreateVisualizationParameters(IVisualEntity activeEntity)
     {
         // The origin is the cell under the agent's world position, so the agent's own cell is
         // included in the reachable set passed on.
         var origin = mMapRepresentation.GetCellCoordinates(activeEntity.WorldPosition);
         var reachableCells = mMapRepresentation.GetReachableCells(origin, activeEntity.MovementRange);
-        var visualizationParameters = new MovementRangeVisualizationParameters(reachableCells, origin);
+        var visualizationParameters = new Interfaces.Visualization.Picker.MovementRangeVisualizationParameters(reachableCells, origin);
         return visualizationParameters;
     }
 

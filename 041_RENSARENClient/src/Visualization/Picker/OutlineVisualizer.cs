@@ -34,7 +34,7 @@ namespace RENSAREN.Client.Visualization.Picker
             mContouringGridVisualizer = contouringGridVisualizer;
         }
 
-        public void Visualize(MovementRangeVisualizationParameters visualizationParameters)
+        public void Visualize(Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters)
         {
             Visualize(visualizationParameters.ReachableCells);
         }

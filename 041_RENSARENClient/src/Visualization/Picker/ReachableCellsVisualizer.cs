@@ -21,7 +21,7 @@ public class ReachableCellsVisualizer : Interfaces.Visualization.Picker.IMovemen
         new VisualizationPrefab(@"GUI\Prefabs\GridWalkRange_UI_Prefab",
             .1f, "gridplane");
 
-    public void Visualize(MovementRangeVisualizationParameters visualizationParameters)
+    public void Visualize(Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters)
     {
         // The agent's own cell is removed here because the reachable set includes the origin; the
         // AoT comparer keeps Except working where generic comparers cannot be created at runtime.

@@ -56,7 +56,7 @@ public class SelectedTileVisualization :
         UpdateSelection();
     }
 
-    public void Visualize(MovementRangeVisualizationParameters visualizationParameters)
+    public void Visualize(Interfaces.Visualization.Picker.MovementRangeVisualizationParameters visualizationParameters)
     {
         mReachableCells = visualizationParameters.ReachableCells;
         UpdateSelection();

@@ -7,7 +7,7 @@ namespace RENSAREN.Client.Visualization.Picker;
 /// Routes mission messages to the five highlight kinds; each handler first turns off the kinds it
 /// does not show, so only one selection mode is visible at a time.
 /// </summary>
-public class SelectionVisualization : ISelectionVisualization
+public class SelectionVisualization : Interfaces.Visualization.Picker.ISelectionVisualization
 {
     private readonly IAttackRangeVisualization mAttackRangeVisualization;
     private readonly Interfaces.Visualization.Picker.IMovementRangeVisualization mMovementRangeVisualization;

@@ -1,5 +1,5 @@
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
-using RENSAREN.UnityCommons.Interfaces.Utilities.ComponentSystem;
+using RENSAREN.UnityCommons.Utilities.ComponentSystem;
 
 namespace RENSAREN.Client.Interfaces.Visualization.Picker
 {
