@@ -10,6 +10,7 @@ namespace Dalvevio.Platform
     {
         None             = 0,
         UseSystemDialog = 1 << 0,
+        Json = 1 << 1,
         DisableCorruptMsg = 1 << 2
     }
 }

@@ -158,7 +158,7 @@ namespace RENSAREN.Client
 
             if (skipTutorial)
             {
-                audioEngine?.Push(AudioParameters.global, AudioParameters.GlobalState.worldmap_in_game_global);
+                audioEngine?.Push(AudioParameters.global, AudioParameters.GlobalState.worldmap);
             }
 
             // Each new local campaign gets a fresh seed from GenerateNewSeed.

@@ -84,7 +84,7 @@ namespace RENSAREN.Client
             // this, a game started with no gamepad would show no warning.
             if (!mPlatform.HasController)
             {
-                Logger.Debug.Info($"[{typeof(GameClientNonUnity)}] Show missing controller");
+                Logger.Debug.Info($"[{typeof(ProfileLayer)}] Show missing controller");
                 mMissingController = new UIController.Misc.ControllerNotificationController("Profile.GamePadPluggedOut");
             }
 
@@ -176,7 +176,7 @@ namespace RENSAREN.Client
             // the earlier notification.
             if (!mPlatform.HasController)
             {
-                Logger.Debug.Info($"[{typeof(GameClientNonUnity)}] Show missing controller");
+                Logger.Debug.Info($"[{typeof(ProfileLayer)}] Show missing controller");
                 mMissingController = new UIController.Misc.ControllerNotificationController("Profile.GamePadPluggedOut");
             }
             else if (mMissingController != null)

@@ -147,7 +147,7 @@ namespace RENSAREN.Client
             AudioEngine = new AudioEngine();
 
             SettingsSystem = new SettingsSystem(mSavegameStorage, Platform);
-            Logger.Default.Info($"{nameof(GameClientUnityLauncher)}.start loading settings");
+            Logger.Default.Info($"{nameof(SystemLayer)}.start loading settings");
             // The rest of the setup continues in the callback, because the view models need loaded
             // settings.
             SettingsSystem.Load(() => SettingsLoaded(completed));
@@ -180,7 +180,7 @@ namespace RENSAREN.Client
             AudioEngine.LoadAsync("ExternalVoiceovers");
             AudioEngine.LoadAsync("Music");
             AudioEngine.LoadAsync("UI");
-            AudioEngine.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.Default);
+            AudioEngine.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.menu);
 
             RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.ShowDebugString = BaseConfiguration.DebugMode;
 

@@ -172,7 +172,7 @@ namespace RENSAREN.Client.Savegames {
                 Logger.Debug.Info("[SavegameManager] SavegameList: " + savegame);
                 // A failed read still adds an entry, flagged as corrupt, so it can be shown and
                 // deleted. A file whose contents fail to parse is logged and left out of the list.
-                mStorage.Read(savegame, null, StorageOperationFlags.IsJson).Then(savegameResult => {
+                mStorage.Read(savegame, null, StorageOperationFlags.Json).Then(savegameResult => {
                     try {
                         Logger.Debug.Info("[SavegameManager] ReadSavegame: " + savegame);
                         // The autosave match is passed along so that only autosave names get an
@@ -263,7 +263,7 @@ namespace RENSAREN.Client.Savegames {
             }
 
             Logger.Debug.Info(string.Format("[{0}] load MetaData...", typeof(SavegameManager).Name));
-            mStorage.Read(META_DATA_PATH, META_DATA_EXTENSION, StorageOperationFlags.IsJson).Then(promise => {
+            mStorage.Read(META_DATA_PATH, META_DATA_EXTENSION, StorageOperationFlags.Json).Then(promise => {
                 Logger.Debug.Info(string.Format("[{0}] load MetaData done", typeof(SavegameManager).Name));
                 using (var stream = promise.Value) {
                     using (var streamReader = new StreamReader(stream)) {
@@ -310,7 +310,7 @@ namespace RENSAREN.Client.Savegames {
             var achievementData = new AchievementData();
             var userDataCorrupted = false;
 
-            mStorage.Read(ACHIEVEMENT_DATA_PATH, ACHIEVEMENT_DATA_EXTENSION, StorageOperationFlags.IsJson)
+            mStorage.Read(ACHIEVEMENT_DATA_PATH, ACHIEVEMENT_DATA_EXTENSION, StorageOperationFlags.Json)
                 .Then(promise => {
                     using (var stream = promise.Value) {
                         using (var streamReader = new StreamReader(stream)) {
@@ -368,7 +368,7 @@ namespace RENSAREN.Client.Savegames {
                     Detail = ""
                 };
 
-                mStorage.Write(storageParams, codeStream, StorageOperationFlags.IsJson)
+                mStorage.Write(storageParams, codeStream, StorageOperationFlags.Json)
                     .OnError(action => {
                         Logger.Default.Error(string.Format("{0}.{1}: Metadata file is corrupted",
                             typeof(SavegameManager).Name, "WriteMetaData"));
@@ -782,7 +782,7 @@ namespace RENSAREN.Client.Savegames {
                             Detail = ""
                         };
 
-                        return mStorage.Write(storageParams, outputStream, StorageOperationFlags.IsJson);
+                        return mStorage.Write(storageParams, outputStream, StorageOperationFlags.Json);
                     }
                 }
             }

@@ -42,7 +42,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsIntEntry : ASettingsEntry<int>
   {
     public SettingsIntEntry(int value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -51,7 +51,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsBoolEntry : ASettingsEntry<bool>
   {
     public SettingsBoolEntry(bool value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -60,7 +60,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsFloatEntry : ASettingsEntry<float>
   {
     public SettingsFloatEntry(float value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -69,7 +69,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsQualityLevelEntry : ASettingsEntry<SettingsQualityDefinition.DefinitionType>
   {
     public SettingsQualityLevelEntry(SettingsQualityDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -78,7 +78,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsAntialiasingEntry : ASettingsEntry<AntiAliasingDefinition.DefinitionType>
   {
     public SettingsAntialiasingEntry(AntiAliasingDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -87,7 +87,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsLanguageEntry : ASettingsEntry<LanguageDefinition.DefinitionType>
   {
     public SettingsLanguageEntry(LanguageDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -96,7 +96,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsWindowModeEnumEntry : ASettingsEntry<WindowModeDefinition.DefinitionType>
   {
     public SettingsWindowModeEnumEntry(WindowModeDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -105,11 +105,11 @@ namespace RENSAREN.Client.Settings
   public class XboxResolutionEnumEntry : ASettingsEntry<XboxResolutionDefinition.DefinitionType>
   {
     /// <summary>
-    /// This is the only entry whose hardware is not DEFAULT. IsValidForPlatform then also demands a
+    /// This is the only entry whose hardware is not Default (the 2K/4K choice is the Xbox One X's). IsValidForPlatform then also demands a
     /// matching hardware version.
     /// </summary>
     public XboxResolutionEnumEntry(XboxResolutionDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.XBOX_ON_PS4, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.XboxOneX, platforms)
     {
     }
   }
@@ -118,7 +118,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsEnabledEnumEntry : ASettingsEntry<SettingsEnabledDefinition.DefinitionType>
   {
     public SettingsEnabledEnumEntry(SettingsEnabledDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -127,7 +127,7 @@ namespace RENSAREN.Client.Settings
   public class SettingsResolutionEntry : ASettingsEntry<Resolution>
   {
     public SettingsResolutionEntry(Resolution value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }
@@ -136,7 +136,7 @@ namespace RENSAREN.Client.Settings
   public class ControllerEnabledEntry : ASettingsEntry<ControllerEnabledDefinition.DefinitionType>
   {
     public ControllerEnabledEntry(ControllerEnabledDefinition.DefinitionType value, string nameLoca, string tooltipLoca, params RuntimePlatform[] platforms)
-      : base(value, nameLoca, tooltipLoca, HardwareVersion.DEFAULT, platforms)
+      : base(value, nameLoca, tooltipLoca, HardwareVersion.Default, platforms)
     {
     }
   }

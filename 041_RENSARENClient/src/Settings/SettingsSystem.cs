@@ -152,14 +152,14 @@ namespace RENSAREN.Client.Settings
               {
                 mSettings = UnityEngine.Object.Instantiate(mDefaultSettings);
                 Logger.Default.Info($"[{nameof(SettingsSystem)}] parsing Settings failed");
-                mPlatform.ShowNotification(PlatformError.SaveError);
+                mPlatform.ShowNotification(PlatformError.SavegameError);
                 settingsLoadError = true;
               }
             }
             else
             {
               // When parsing fails, mSettings is not replaced and keeps its earlier values.
-              mPlatform.ShowNotification(PlatformError.SaveError);
+              mPlatform.ShowNotification(PlatformError.SavegameError);
               settingsLoadError = true;
             }
             Logger.Default.Info($"[{nameof(SettingsSystem)}] parsing Settings done");
@@ -177,7 +177,7 @@ namespace RENSAREN.Client.Settings
       }).OnError(delegate
       {
         Logger.Default.Warning($"[{nameof(SettingsSystem)}] Cannot load settings.");
-        mPlatform.ShowNotification(PlatformError.SaveError);
+        mPlatform.ShowNotification(PlatformError.SavegameError);
         mSavegameStorage.Delete(SETTINGS_DATA_PATH, SETTINGS_DATA_PATH_EXTENSION);
         // On a read error mSettings is not reset to the defaults; only the window mode and the
         // voice language list are set.
@@ -270,7 +270,7 @@ namespace RENSAREN.Client.Settings
           mSavegameStorage.Write(param, stream, StorageOperationFlags.Json).OnError(delegate
           {
             Logger.Default.Warning($"[{nameof(SettingsSystem)}] Cannot write settings.");
-            mPlatform.ShowNotification(PlatformError.SaveError);
+            mPlatform.ShowNotification(PlatformError.SavegameError);
             mSavegameStorage.Delete(param.Path, param.CustomExtension);
           });
           return;
@@ -299,14 +299,15 @@ namespace RENSAREN.Client.Settings
       bool enableFXAA = Application.isConsolePlatform ? true : mSettings.GraphicsSettings.AntiAliasing.Value == AntiAliasingDefinition.DefinitionType.Fast ? false : true;
       // Relies on the enum order of SettingsQualityDefinition: Low 0, Medium 1, High 2.
       int fxaaQuality = (int)mSettings.GraphicsSettings.FastAntiAliasingQuality.Value;
-      postProcessingAccess.SetAntiAliasing(mSettings.GraphicsSettings.AntiAliasing.Value != AntiAliasingDefinition.DefinitionType.Off, enableFXAA, fxaaQuality);
+      // The method is given as a number: 1 for FXAA, 0 for the other anti-aliasing.
+      postProcessingAccess.SetAntiAliasing(mSettings.GraphicsSettings.AntiAliasing.Value != AntiAliasingDefinition.DefinitionType.Off, enableFXAA ? 1 : 0, fxaaQuality);
 
       postProcessingAccess.SetLUTContribution(mSettings.VideoSettings.GammaCorrection.Value);
     }
 
     /// <summary>
     /// Valid when the list is empty or null. Otherwise the current platform must be in the list,
-    /// and the hardware must either be DEFAULT or match the device's hardware version.
+    /// and the hardware must either be Default or match the device's hardware version.
     /// </summary>
     public bool IsValidForPlatform(RuntimePlatform[] validPlatforms, HardwareVersion hardware)
     {
@@ -318,7 +319,7 @@ namespace RENSAREN.Client.Settings
       {
         return true;
       }
-      if (hardware == HardwareVersion.DEFAULT && validPlatforms.Contains(Application.platform))
+      if (hardware == HardwareVersion.Default && validPlatforms.Contains(Application.platform))
       {
         return true;
       }
