@@ -105,9 +105,9 @@ namespace RENSAREN.Client.Transitioning.MainMenu
                                              context.MetaGameplayViewmodelFactory.GetPlayerViewModel(),
                                              context.MasterImageViewModel, levelUpHandler.LevelUpContext,
                                              levelPresentationData,
-                                             onProgressionLoadedCallback: () => context.MetaGameplayInstance.DelayedRewardRepository
+                                             finishedAnimationCallback: () => context.MetaGameplayInstance.DelayedRewardRepository
                                                  .DelayedRewards.ApplyAndDeleteAll(accountMetaDataRewardVisitor),
-                                             onFinishedLevelUpCallback: 
+                                             onCloseCallback: 
                                              (ILevelUpScene l) =>
                                              {
                                                      l.Dispose();
