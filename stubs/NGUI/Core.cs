@@ -143,6 +143,12 @@ public static class NGUITools
         return depth + 1;
     }
 
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        return comp != null ? comp : go.AddComponent<T>();
+    }
+
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         return go != null ? go.GetComponentInParent<T>(true) : null;

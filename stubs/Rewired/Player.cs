@@ -160,6 +160,8 @@ namespace Rewired
                 case InputActionEventType.AxisActive: return s.value != 0f;
                 case InputActionEventType.AxisInactive: return s.value == 0f;
                 case InputActionEventType.ButtonRepeating:
+                case InputActionEventType.ButtonJustPressedRepeating:
+                case InputActionEventType.AxisActiveRepeating:
                     if (s.pressed && !s.wasPressed) return true;
                     if (s.pressed && now - s.lastRepeat >= ReInput.ButtonRepeatInterval) { s.lastRepeat = now; return true; }
                     return false;

@@ -25,6 +25,8 @@ namespace Rewired
         AxisInactive = 9,
         AxisHoldingForTime = 10,
         AxisHoldingForTimeEnded = 11,
+        ButtonJustPressedRepeating = 12,
+        AxisActiveRepeating = 13,
     }
 
     public class ControllerStatusChangedEventArgs : EventArgs
