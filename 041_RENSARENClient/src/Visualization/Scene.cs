@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Client.Interfaces.Mission.Player;
 using RENSAREN.Client.Interfaces.Mission.Timer;
+using RENSAREN.Client.Mission.Timer;
 using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Tiles;

@@ -70,7 +70,7 @@ namespace RENSAREN.Client.Mission.State
             mCoreEvents.Apply(mBattle.SpawnCore);
         }
 
-        public void SpawnTile(IntVector2D position, TileEffect tileEffect) {}
+        public void SpawnTile(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect) {}
 
         public void InitiateSpawnAgent(InitiateSpawnVisualizationEvent @event)
         {

@@ -24,7 +24,6 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 using Component = UnityEngine.Component;
-using ContextUtils = RENSAREN.UnityCommons.Animation.ContextUtils;
 using Dalvevio.Unity.Timelines.Interfaces;
 using AetherValue = RENSAREN.ServerClientCommons.Interfaces.AetherValue;
 
@@ -143,6 +142,15 @@ namespace RENSAREN.Client.Visualization.Agents
 		}
 
 		public ISkillLoadout SkillLoadout { get; private set; }
+
+		/// <summary>
+		/// A core has no character data naming its default skill, so the first loadout slot, where
+		/// agents keep theirs, stands for it; null for an empty loadout.
+		/// </summary>
+		public RuntimeSkillData DefaultSkill
+		{
+			get { return SkillLoadout.IsEmpty(0) ? null : SkillLoadout[0]; }
+		}
 
 		public int ID { get; private set; }
 

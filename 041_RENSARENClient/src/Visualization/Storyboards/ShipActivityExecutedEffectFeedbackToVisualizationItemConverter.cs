@@ -6,6 +6,7 @@ using RENSAREN.Client.Interfaces.Visualization;
 using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Interfaces.Visualization.Effects;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
+using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;
