@@ -27,6 +27,7 @@ using RENSAREN.Core.Compability.Time;
 using UnityEngine;
 using Timing = RENSAREN.Core.Compability.Timing;
 using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using IConfigurationLoader = RENSAREN.Client.Interfaces.ResourceLoading.IConfigurationLoader;
 
 namespace RENSAREN.Client
 {
@@ -259,14 +260,14 @@ namespace RENSAREN.Client
                     new DebugMemoryModule(mGameClient.InfoStorage),
                     new DebugUiInfoModule(mGameClient.InfoStorage),
                     new DebugProxyModule(mGameClient.WebRequestFactory),
-                    new DebugDisableComponentsModule(fpsDisplay, debugger, DebugMenu as MonoBehaviour),
-                    new DebugStaticInfoModule(
+                    new DebugDisableComponentsModule(new MonoBehaviour[] { fpsDisplay, debugger, DebugMenu as MonoBehaviour }),
+                    new DebugStaticInfoModule(new[] {
                         "Version: " + baseConfiguration.Version,
                         baseConfiguration.ServerAddress,
                         baseConfiguration.AccountServiceAddress,
                         baseConfiguration.FakeAchievementService ? "<fake achievement>" : baseConfiguration.DataMining.UrlAsString,
                         baseConfiguration.Chat.UseFakeChatService ? "<fake chat>" : baseConfiguration.Chat.Url,
-                        baseConfiguration.FakeCatalogue ? "<fake catalogue>" : baseConfiguration.CatalogueServiceUrl),
+                        baseConfiguration.FakeCatalogue ? "<fake catalogue>" : baseConfiguration.CatalogueServiceUrl }),
 					new DebugRuntimeSpeedControllerModule(),
                     new DebugConfigModule(ClientRuntimePlatform.Instance)
                 });
