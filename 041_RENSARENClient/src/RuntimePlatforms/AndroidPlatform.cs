@@ -140,7 +140,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 		/// build number of its own.
 		/// </summary>
 		public IConfigurationLoader CreateConfigurationLoader() {
-			return new DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig",
+			return new ResourceLoading.DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig",
 												  new LocalFileLoader(),
 												  new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching),
 												  null,
@@ -151,7 +151,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 			// Without an external bundle path, levels load only through the injected remote
 			// loader.
 			if (string.IsNullOrEmpty(baseConfiguration.ExternalLevelAssetBundlePath)) {
-				return new LevelLoader(mCoroutineService, mRemoteFileLoader);
+				return new Mission.LevelLoader(mCoroutineService, mRemoteFileLoader);
 			}
 
 			RemoteFileLoader loader = new RemoteFileLoader(baseConfiguration.ExternalLevelAssetBundlePath,
@@ -160,7 +160,7 @@ namespace RENSAREN.Client.RuntimePlatforms {
 														   UseAssetBundleCaching);
 			// Levels are looked up in the local streaming assets and in the external bundle
 			// location.
-			return new LevelLoader(mCoroutineService, new MultiLocationFileLoader(StreamingAssetLoader, loader));
+			return new Mission.LevelLoader(mCoroutineService, new MultiLocationFileLoader(StreamingAssetLoader, loader));
 		}
 
 		public IConsoleInputMapping CreateConsoleInputMapping(IInputController inputController,

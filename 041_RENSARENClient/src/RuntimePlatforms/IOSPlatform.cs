@@ -164,7 +164,7 @@ return true;
 		/// </summary>
 		public IConfigurationLoader CreateConfigurationLoader()
 		{
-			return new DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig", new LocalFileLoader(), new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching), null, null);
+			return new ResourceLoading.DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig", new LocalFileLoader(), new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching), null, null);
 		}
 
 		/// <summary>
@@ -174,14 +174,14 @@ return true;
 		{
 			if (string.IsNullOrEmpty(baseConfiguration.ExternalLevelAssetBundlePath))
 			{
-				return new LevelLoader(mCoroutineService, mRemoteFileLoader);
+				return new Mission.LevelLoader(mCoroutineService, mRemoteFileLoader);
 			}
 
 			RemoteFileLoader externalLevels = new RemoteFileLoader(baseConfiguration.ExternalLevelAssetBundlePath, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching);
 			// The streaming assets loader is listed before the external one, so its place in the
 			// array decides which location comes first.
 			MultiLocationFileLoader remoteFileLoader = new MultiLocationFileLoader(new IRemoteFileLoader[] { StreamingAssetLoader, externalLevels });
-			return new LevelLoader(mCoroutineService, remoteFileLoader);
+			return new Mission.LevelLoader(mCoroutineService, remoteFileLoader);
 		}
 
 		public IConsoleInputMapping CreateConsoleInputMapping(IInputController inputController, ILogicRoot logicRoot)

@@ -121,7 +121,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public IConfigurationLoader CreateConfigurationLoader()
         {
-            return new DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig", new LocalFileLoader(),
+            return new ResourceLoading.DefaultConfigurationLoader("Mobile_Access_TMP/clientBaseConfig", new LocalFileLoader(),
                                                   new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching), "clientBaseConfig.xml",
                                                   new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, 0, UseAssetBundleCaching));
         }
@@ -131,7 +131,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public ILevelLoader CreateLevelLoader(BaseConfiguration baseConfiguration)
         {
-            return new LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching));
+            return new Mission.LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching));
         }
 
         public IConsoleInputMapping CreateConsoleInputMapping(IInputController inputController, ILogicRoot logicRoot)

@@ -113,7 +113,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 			// Uses build number zero because the configuration holding the real build number has
 			// not loaded yet; the second loader has an empty base URL, so it takes whatever URLs
 			// it is given as they stand.
-			return new DefaultConfigurationLoader(
+			return new ResourceLoading.DefaultConfigurationLoader(
 				"clientBaseConfig.xml",
 				new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, 0, UseAssetBundleCaching),
 				new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching));
@@ -122,7 +122,7 @@ namespace RENSAREN.Client.RuntimePlatforms
 		public ILevelLoader CreateLevelLoader(BaseConfiguration baseConfiguration)
 		{
 			// The level loader uses the configured build number, unlike the configuration loader.
-			return new LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching));
+			return new Mission.LevelLoader(mCoroutineService, new RemoteFileLoader(mRemoteFileLoaderBaseUrl, mCoroutineService, baseConfiguration.BuildNumber, UseAssetBundleCaching));
 		}
 
 		public IConsoleInputMapping CreateConsoleInputMapping(IInputController inputController, ILogicRoot logicRoot)

@@ -167,7 +167,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public IConfigurationLoader CreateConfigurationLoader()
         {
-            return new DefaultConfigurationLoader(
+            return new ResourceLoading.DefaultConfigurationLoader(
                 "Mobile_Access_TMP/clientBaseConfig",
                 new LocalFileLoader(),
                 new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching),
@@ -181,7 +181,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public ILevelLoader CreateLevelLoader(BaseConfiguration baseConfiguration)
         {
-            return new LevelLoader(
+            return new Mission.LevelLoader(
                 mCoroutineService,
                 new RemoteFileLoader(
                     mRemoteFileLoaderBaseUrl,
