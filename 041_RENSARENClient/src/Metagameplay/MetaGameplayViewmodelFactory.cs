@@ -217,7 +217,7 @@ namespace RENSAREN.Client.Metagameplay
 
         public IMatchMakingViewModel CreateMatchmakingViewModel(IMetaGameplayController metagameplayController, IMatchmakingSearchViewModelFactory matchmakingFactory, Action closeLoadout, bool shouldRetryMatchMaking, Action onCancelMatch)
         {
-            return new MatchMakingViewModel(mMetaGameplayCommunicationAdapter, metagameplayController, mErrorView, closeLoadout, matchmakingFactory, MasterImageViewModel, new TimeProvider(), shouldRetryMatchMaking, onCancelMatch);
+            return new MatchMakingViewModel(mMetaGameplayCommunicationAdapter, metagameplayController, mErrorView, closeLoadout, matchmakingFactory, MasterImageViewModel, new Dalvevio.Core.Compatibility.TimeProvider(), shouldRetryMatchMaking, onCancelMatch);
         }
 
         public IDailyQuestOverviewViewModel CreateDailyQuestOverview()

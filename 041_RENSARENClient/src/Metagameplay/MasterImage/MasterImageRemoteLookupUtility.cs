@@ -55,7 +55,7 @@ namespace RENSAREN.Client.Metagameplay.MasterImage
         public IPromise<string> SetMasterImage(long id) {
             // Unknown ids fail right away without calling the server.
             var imagePathPromise = new Promise<string>(false);
-            if(mMasterImageData.All(i => i.Id != id)) {
+            if(mMasterImageData.All(i => (long)i.Id != id)) {
                 imagePathPromise.Set(MasterImageIdNotFoundError(id));
                 return imagePathPromise;
             }
@@ -158,7 +158,7 @@ namespace RENSAREN.Client.Metagameplay.MasterImage
 
         bool TryGetMasterImage(long masterImageId, out string path) {
             // SingleOrDefault throws if two entries share an id.
-            var masterImageData = mMasterImageData.SingleOrDefault(i => i.Id == masterImageId);
+            var masterImageData = mMasterImageData.SingleOrDefault(i => (long)i.Id == masterImageId);
             // Path is always set, falling back to the default image; the return value only says
             // whether the id was found.
             path = (masterImageData ?? GetDefaultMasterImage()).Icon;

@@ -155,7 +155,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
             this.OpenTransactionInProgressPanel();
             this.mCommunications.BuyWithSoftCurrency(data)
                    .Then(p => this.mShopTransactionService.BuyMasterImageWithSoftCurrency(viewModel.ShopData.Identifier))
-                   .Then(p => this.mClientMasterImageViewModel.SetMasterImage(data.Id))
+                   .Then(p => this.mClientMasterImageViewModel.SetMasterImage((long)data.Id))
                    .Then(p => this.CloseTransactionInProgressPanel())
                    .Then(p => onFinishedCallback())
                    .OnError(this.HandleError);
@@ -312,7 +312,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
             // onFinishedCallback directly.
             this.mCommunications.BuyWithHardCurrency(data)
                 .Then(p => this.mShopTransactionService.BuyMasterImageWithHardCurrency(viewModel.ShopData.Identifier))
-                .Then(p => this.mClientMasterImageViewModel.SetMasterImage(data.Id))
+                .Then(p => this.mClientMasterImageViewModel.SetMasterImage((long)data.Id))
                 .Then(p => this.CloseTransactionInProgressPanel())
                 .Then(p => this.InvokeOnHardCurrencyBalanceUpdated())
                 .Then(p => onFinishedCallback())
