@@ -7,6 +7,7 @@ using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface;
 using static RENSAREN.Client.UserInterface.SkillsView;
 using UnityEngine;
+using InventoryItemContextSkill = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
 
 namespace RENSAREN.Client.UIController
 {

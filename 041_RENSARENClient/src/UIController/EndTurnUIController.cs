@@ -141,7 +141,7 @@ namespace RENSAREN.Client.UIController
 			}
 			
 			mButton.SetVisible(
-				type != InputType.Gamepad &&
+				type != InputType.Joystick &&
 				HasAuthority());
 		}
 

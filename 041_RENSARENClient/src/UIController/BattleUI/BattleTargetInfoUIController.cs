@@ -12,7 +12,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.Core.Compatibility.Math;
-using IntVector3D = RENSAREN.Core.Compatibility.Math.IntVector3D;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;

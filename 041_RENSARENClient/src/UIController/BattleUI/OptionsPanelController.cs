@@ -25,8 +25,6 @@ using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using UnityEngine.UI;
-using EventType = RENSAREN.Core.Compatibility.Events.EventType;
-using Vector3 = RENSAREN.Core.Compatibility.Math.Vector3;
 using RENSAREN.Client.ViewModels;
 using Transform = UnityEngine.Transform;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
@@ -123,7 +121,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
 			switch (type)
 			{
-				case InputType.Controller:
+				case InputType.Joystick:
 					// Only re-targets focus when nothing live is selected, so an existing gamepad
 					// focus inside the panel is kept.
 					if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
@@ -133,12 +131,6 @@ namespace RENSAREN.Client.UIController.BattleUI
 					break;
 				case InputType.Mouse:
 					UnityEventSystem.Instance.SetSelectedUIElement(null);
-					break;
-				case InputType.TouchScreen:
-					if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
-					{
-						UnityEventSystem.Instance.SetSelectedUIElement(mView.CloseButton.JANButton.gameObject);
-					}
 					break;
 			}
 		}
@@ -162,12 +154,12 @@ namespace RENSAREN.Client.UIController.BattleUI
 				{
 					var list = new List<InputActionDelegate>
 					{
-                        new InputActionDelegate(Core.Compatibility.Input.InputActions.InputAction.ToggleOptionsMenu, e => mCloseOptionsMenu())
+                        new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, e => mCloseOptionsMenu())
                     };
                     
                     if (mViewModel.IsMultiplayerGame)
                     {
-                        list.Add(new InputActionDelegate(RENSAREN.Core.Compatibility.Input.InputActions.InputAction.UnitCycling, e =>
+                        list.Add(new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMultiplayer, e =>
 						{
 							// The count is checked at press time, because players may join or
 							// leave while the panel is open.
@@ -181,7 +173,7 @@ namespace RENSAREN.Client.UIController.BattleUI
                         // so they are created once.
                         if (mGlyphBindings == null)
                         {
-                            mGlyphBindings = mInputManager.Glyphs.Bind( UIExtensions.CreateDefaultButtonGlyph(RENSAREN.Core.Compatibility.Input.InputActions.InputAction.UnitCycling, mView.MultiplayerButton.GlyphAnchor));
+                            mGlyphBindings = mInputManager.Glyphs.Bind( UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.OptionsMenu_OptionsMultiplayer, mView.MultiplayerButton.GlyphAnchor));
                         }
 					}
 

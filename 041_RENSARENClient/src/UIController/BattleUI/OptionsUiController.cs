@@ -21,7 +21,6 @@ using RENSAREN.UnityCommons.Input.UINavigation;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
-using PointerEventData = RENSAREN.Client.Input.PointerEventData;
 using RENSAREN.Client.Audio;
 using JetBrains.Annotations;
 using RENSAREN.Client.Multiplayer;
@@ -123,8 +122,8 @@ namespace RENSAREN.Client.UIController.BattleUI
 			// registered states.
 			mStateMachine.Init();
 
-			mView.DefaultUiNavigationComponent.HorizontalInputAxisId = RENSAREN.Core.Compatibility.Input.InputActions.InputAction.UIHorizontal;
-			mView.DefaultUiNavigationComponent.VerticalInputAxisId = RENSAREN.Core.Compatibility.Input.InputActions.InputAction.UIVertical;
+			mView.DefaultUiNavigationComponent.HorizontalInputAxisId = RewiredConsts.Action.Default_UIHorizontal;
+			mView.DefaultUiNavigationComponent.VerticalInputAxisId = RewiredConsts.Action.Default_UIVertical;
 			mView.DefaultUiNavigationComponent.Initialize(mInputManager, null);
 
 			BindingRepository.Initialize();

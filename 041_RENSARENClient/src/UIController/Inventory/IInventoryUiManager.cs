@@ -13,6 +13,7 @@ using RENSAREN.UnityCommons.Input;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using InventoryItemContextSkill = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
 
 namespace RENSAREN.Client.UIController.Inventory
 {

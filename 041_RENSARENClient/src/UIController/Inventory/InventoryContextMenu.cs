@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Dalvevio.RENSAREN.ServerClientCommons.Activities.SkillAdvanced;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection;
@@ -16,6 +15,7 @@ using RENSAREN.Client.Visualization;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
 using UnityEngine;
+using InventoryItemContextSkill = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
 
 namespace RENSAREN.Client.UIController.Inventory
 {
@@ -66,9 +66,8 @@ namespace RENSAREN.Client.UIController.Inventory
                 {
                     if (mGameworldInstance.SkillSystem.IsSkillUnlocked(skill, agentEntity, containerEntity))
                     {
-                        // Special case, to avoid players unpack empty loaded bags that they don't own, and then re-pack with their loot in them
-                        if (!(skillEntry.ExecuteFromOwnInventoryOnly && !mGameworldInstance.MetaSystemsContext.InventorySystem.OwnsItem(agentEntity, containerEntity)))
-                        {
+                        // The skills carry no own-inventory flag here; an unpack skill checks ownership
+                        // in its own calculation (SpawnExecutingEntityItemIfOwnedBySource).
                             ContextMenuEntry contextMenuEntry = CreateMenuEntry(selectedItem, skillEntry, skill);
                             // A null entry means the skill's conditions failed, so it is not
                             // listed.
@@ -76,7 +75,6 @@ namespace RENSAREN.Client.UIController.Inventory
                             {
                                 contextMenuEntries.Add(contextMenuEntry);
                             }
-                        }
                     }
                 }
             }

@@ -19,6 +19,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using InventoryItemContextSkill = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
 
 namespace RENSAREN.Client.UIController.Inventory
 {

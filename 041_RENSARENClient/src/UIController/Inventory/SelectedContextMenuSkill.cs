@@ -4,6 +4,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
+using InventoryItemContextSkill = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
 
 namespace RENSAREN.Client.UIController.Inventory {
     /// <summary>

@@ -58,12 +58,12 @@ namespace RENSAREN.Client.UIController.Inventory
             {
                 // Mouse users edit the value in the field or on the slider, so the accept and
                 // cancel buttons only show for gamepads.
-                case InputType.MouseAndKeyboard:
+                case InputType.Mouse:
+                case InputType.Keyboard:
                     mSplitItemScreenView.AcceptButton.gameObject.SetActive(false);
                     mSplitItemScreenView.CancelButton.gameObject.SetActive(false);
                     break;
-                case InputType.Controller:
-                case InputType.CustomizedController:
+                case InputType.Joystick:
                     mSplitItemScreenView.AcceptButton.gameObject.SetActive(true);
                     mSplitItemScreenView.CancelButton.gameObject.SetActive(true);
                     break;

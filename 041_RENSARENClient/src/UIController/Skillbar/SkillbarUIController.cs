@@ -38,7 +38,7 @@ namespace RENSAREN.Client.UIController.Skillbar
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using RENSAREN.Client.ViewModels.Inventory;
+    using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 
     [IgnoreForCoverage]
     public class SkillbarUIController : AnUIController, ISkillbarController
@@ -57,8 +57,8 @@ namespace RENSAREN.Client.UIController.Skillbar
         private readonly IDisposable mInputActionList;
         private readonly Skillbar mSkillbar = new Skillbar();
         private readonly SkillsView mSkillsView;
-        private readonly Color mColorDescriptionDefault;
-        private readonly Color mColorDescriptionInvalid;
+        private readonly UnityEngine.Color mColorDescriptionDefault;
+        private readonly UnityEngine.Color mColorDescriptionInvalid;
         private readonly IInputManager mInputManager;
         private readonly Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills.ISkillSystem mSkillSystem;
         private readonly Dalvevio.RENSAREN.ServerClientCommons.Gameworld.IGameworldInstance mGameWorldInstance;
@@ -1165,7 +1165,7 @@ namespace RENSAREN.Client.UIController.Skillbar
             return SkillModus.SkillModeRequiresTargets(mode);
         }
 
-        private void SetSkillDescription(string text, Color color)
+        private void SetSkillDescription(string text, UnityEngine.Color color)
         {
             this.mSkillsView.SkillDescription.Text = text;
             this.mSkillsView.SkillDescription.Color = color;

@@ -1,13 +1,10 @@
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items.ItemInfo;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using RENSAREN.Client.Visualization;
-using RENSAREN.Client.Visualization.Client;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;

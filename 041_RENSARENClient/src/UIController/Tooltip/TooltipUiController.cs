@@ -1,6 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Items;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UIController.Animator;
 using RENSAREN.Client.UserInterface;

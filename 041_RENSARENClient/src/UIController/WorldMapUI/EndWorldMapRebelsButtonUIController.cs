@@ -42,8 +42,8 @@ namespace RENSAREN.Client.UIController.WorldMapUI
                 return;
             }
 
-            // The button is hidden for touch input and shown for mouse or controller.
-            mButton.SetVisible(type != InputType.Touch);
+            // The button is shown for mouse, keyboard and controller.
+            mButton.SetVisible(true);
         }
 
         public override void Setup()

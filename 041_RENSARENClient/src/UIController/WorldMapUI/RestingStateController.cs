@@ -102,36 +102,20 @@ namespace RENSAREN.Client.UIController.WorldMapUI
                 }
             }
 
-            // The blocker is used only with touch; other input types hide it.
-            if (mInputManager.GetLastActiveControllerType() != InputType.Touch)
-            {
-                mSceneBlockerView.gameObject.SetActive(false);
-            }
+            // The blocker is used only with touch, which no input type here stands for, so it is
+            // hidden.
+            mSceneBlockerView.gameObject.SetActive(false);
         }
 
         public override void Show(Boolean active)
         {
             // Without touch the blocker stays hidden whatever is requested.
-            if (mInputManager.GetLastActiveControllerType() != InputType.Touch)
-            {
-                base.Show(false);
-                return;
-            }
-            
-            base.Show(active);
+            base.Show(false);
         }
 
         private void ActiveControllerChanged(InputType type)
         {
-            if (type == InputType.Touch)
-            {
-                // With touch the blocker follows whether this controller is active.
-                mSceneBlockerView.gameObject.SetActive(IsControllerActive);
-            }
-            else
-            {
-                mSceneBlockerView.gameObject.SetActive(false);
-            }
+            mSceneBlockerView.gameObject.SetActive(false);
         }
 
         public override void Dispose()

@@ -55,8 +55,8 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             
             // Authority can change, so glyph visibility is checked again on each input change.
             mGlyphBarUiController.UpdateGlyphVisibility((int) GameActions.Resting);
-            // Hidden for touch input and for players without authority.
-            mButton.SetVisible(type != InputType.Touch && mMultiplayerManager.HasAuthority);
+            // Hidden for players without authority.
+            mButton.SetVisible(mMultiplayerManager.HasAuthority);
         }
 
         public override void Setup()

@@ -29,7 +29,6 @@ using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
-using RENSAREN.Client.ViewModels.Grid;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Picker;
@@ -42,7 +41,6 @@ using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Glyphs;
 using RENSAREN.UnityCommons.Input.InputMaps;
 using RENSAREN.UnityCommons.Input.Mouse;
-using RENSAREN.UnityCommons.Misc;
 using RENSAREN.UnityCommons.Paperdolls;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using RENSAREN.UnityCommons.Visualization.Utilities;
@@ -188,42 +186,42 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 		private void SetupInputActions()
 		{
 			mInputActionList.Add(mInputManager.Register(
-				new InputActionDelegate(InputActionEnum.OpenOptionsMenu, data => ToggleOptionsMenu()),
-				new InputActionDelegate(InputActionEnum.InventoryOpen, data => OpenInventory()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayEnterResting, data => mRestingButtonUiController.EnterRestingMode()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayGotoLocation, data => Confirm()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayEnterRebelMenu, data => mRebelSquadPanelUIController.SwitchToRebelMenu()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayEndTurn, data => mEndTurnUiController?.EndTurn()),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectNextResting, data => mRestingSkillUIController.ChangeSkill(1)),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectPreviousResting, data => mRestingSkillUIController.ChangeSkill(-1)),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectRestingSkill, data => mRestingSkillUIController.ExecuteCurrentSkill()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayEndResting, data => mEndRestingUiController?.EndTurn()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayLeaveRestingSkillSelection, data => mRestingSkillUIController.SwitchToInventory()),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectNextCharacter, data => mSelection.SelectNextControllableAgent(true)),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectPreviousCharacter, data => mSelection.SelectPreviousControllableAgent(true)),
-				new InputActionDelegate(InputActionEnum.MetaGameplayCancelSkill, data => mMetaSkillTargetSelectionUIController.CancelSkill()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayExecuteSkill, data => mMetaSkillTargetSelectionUIController.ExecuteSkill()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayNextTarget, data => mMetaSkillTargetSelectionUIController.NextTarget()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayPreviousTarget, data => mMetaSkillTargetSelectionUIController.PreviousTarget()),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectNextRebelSkill, data => mRebelSkillUiController.ChangeSkill(1)),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectPreviousRebelSkill, data => mRebelSkillUiController.ChangeSkill(-1)),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectRebelSkill, data => mRebelSkillUiController.SelectRebelSkill()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayLeaveRebelMenu, data => GoBackToDefault()),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectNextRebelGroup, data => mRebelSquadPanelUIController.NextRebelSquad()),
-				new InputActionDelegate(InputActionEnum.MetaGameplaySelectPreviousRebelGroup, data => mRebelSquadPanelUIController.PreviousRebelSquad()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayGotoLocationMouse, data => Confirm()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayActivateRebelSkill, data => mRebelSkillUiController.RemoveAllInputMaps()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayLeaveRestingFromInventory, data => LeaveRestingFromInventoryTrade()),
-				new InputActionDelegate(InputActionEnum.MetaGameplayEnterRestingSkillSelection, data => mRestingSkillUIController.SwitchToRestingSkillSelection()),
-				new InputActionDelegate(InputActionEnum.InventoryClose, data => CloseWorldMapInventory()),
-				new InputActionDelegate(InputActionEnum.WorldMapSkipSequence, data => FastForward()),
-				new InputActionDelegate(InputActionEnum.WorldMapQuickSave, data => {
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_OpenMenu0, data => ToggleOptionsMenu()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_OpenInventory1, data => OpenInventory()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_SwitchToResting, data => mRestingButtonUiController.EnterRestingMode()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_Confirm1, data => Confirm()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_SwitchToRebelMenu, data => mRebelSquadPanelUIController.SwitchToRebelMenu()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_EndTurn0, data => mEndTurnUiController?.EndTurn()),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_NextRestingSkill, data => mRestingSkillUIController.ChangeSkill(1)),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_PreviousRestingSkill, data => mRestingSkillUIController.ChangeSkill(-1)),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_Confirm2, data => mRestingSkillUIController.ExecuteCurrentSkill()),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_EndResting, data => mEndRestingUiController?.EndTurn()),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_LeaveRestingSkillSelection, data => mRestingSkillUIController.SwitchToInventory()),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_NextMerc0, data => mSelection.SelectNextControllableAgent(true)),
+				new InputActionDelegate(RewiredConsts.Action.RestingSkillSelection_PreviousMerc0, data => mSelection.SelectPreviousControllableAgent(true)),
+				new InputActionDelegate(RewiredConsts.Action.RestingTargetSelection_CancelSkill, data => mMetaSkillTargetSelectionUIController.CancelSkill()),
+				new InputActionDelegate(RewiredConsts.Action.RestingTargetSelection_Confirm3, data => mMetaSkillTargetSelectionUIController.ExecuteSkill()),
+				new InputActionDelegate(RewiredConsts.Action.RestingTargetSelection_NextTarget, data => mMetaSkillTargetSelectionUIController.NextTarget()),
+				new InputActionDelegate(RewiredConsts.Action.RestingTargetSelection_PreviousTarget, data => mMetaSkillTargetSelectionUIController.PreviousTarget()),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_NextRebelSkill, data => mRebelSkillUiController.ChangeSkill(1)),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_PreviousRebelSkill, data => mRebelSkillUiController.ChangeSkill(-1)),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_SelectSkill, data => mRebelSkillUiController.SelectRebelSkill()),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_LeaveRebelMenu, data => GoBackToDefault()),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_NextRebelSquad, data => mRebelSquadPanelUIController.NextRebelSquad()),
+				new InputActionDelegate(RewiredConsts.Action.RebelMenu_PreviousRebelSquad, data => mRebelSquadPanelUIController.PreviousRebelSquad()),
+				new InputActionDelegate(RewiredConsts.Action.RebelSkillExecution_Confirm4, data => Confirm()),
+				new InputActionDelegate(RewiredConsts.Action.RebelSkillExecution_DeselectSkill0, data => mRebelSkillUiController.RemoveAllInputMaps()),
+				new InputActionDelegate(RewiredConsts.Action.InventoryTradeResting_EndResting0, data => LeaveRestingFromInventoryTrade()),
+				new InputActionDelegate(RewiredConsts.Action.InventoryTradeResting_SwitchToRestingSkills, data => mRestingSkillUIController.SwitchToRestingSkillSelection()),
+				new InputActionDelegate(RewiredConsts.Action.InventoryGeneral_CloseInventory, data => CloseWorldMapInventory()),
+				new InputActionDelegate(RewiredConsts.Action.BattleCinemaScope_FastForwardDialogue, data => FastForward()),
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_QuickSave0, data => {
 					// The "game saved" alert is shown right after SaveQuick returns, without
 					// checking whether the save succeeded.
 					mWorldMapViewModel.CampaignViewModel.SaveQuick();
 					mGameworldInstance.MetaSystemsContext.DialogueSystem.ShowAlert(mGameworldInstance, Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Translate("Alerts.GameSaved"));
 				}),
-				new InputActionDelegate(InputActionEnum.WorldMapQuickLoad, data => {
+				new InputActionDelegate(RewiredConsts.Action.WorldMap_QuickLoad0, data => {
 					var campaignViewModel = mWorldMapViewModel.CampaignViewModel;
 					// Quick load uses the newest savegame of the profile, whatever kind it is. The
 					// campaign is quit first, and loading happens in the quit callback.
@@ -364,29 +362,29 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
 			var glyphbindings = new List<GlyphBinding>()
 			{
-				new GlyphBinding(InputActionEnum.InventoryClickUseItem, "InputActions.Inventory.PickItem"),
-				new GlyphBinding(InputActionEnum.InventoryClickInteract, "InputActions.Inventory.Interact"),
-				new GlyphBinding(InputActionEnum.InventoryClickTransferItem, "InputActions.Inventory.TakeSendItem"),
-				new GlyphBinding(InputActionEnum.MetaGameplayLeaveRestingFromInventory, "InputActions.Inventory.EndResting"),
-				new GlyphBinding(InputActionEnum.InventoryClose, "InputActions.Inventory.CloseInventory"),
-				new GlyphBinding(InputActionEnum.MetaGameplayEnterRestingSkillSelection, "InputActions.Metagameplay.EnterRestingSkillSelection"),
-				new GlyphBinding(InputActionEnum.InventoryDropItem, "InputActions.SelectedItem.DropItem"),
-				new GlyphBinding(InputActionEnum.InventoryCancelSelection, "InputActions.SelectedItem.Cancel"),
-				new GlyphBinding(InputActionEnum.BattleDefaultStateConfirmActiveSkill, "InputActions.BattleDefaultState.ConfirmSkill"),
-				new GlyphBinding(InputActionEnum.SplitItemCancel, "InputActions.SplitItem.Cancel"),
-				new GlyphBinding(InputActionEnum.MetaGameplayExecuteSkill, "InputActions.BattleDefaultState.ConfirmSkill"),
-				new GlyphBinding(InputActionEnum.MetaGameplayCancelSkill, "InputActions.SplitItem.Cancel"),
-				new GlyphBinding(InputActionEnum.MetaGameplayGotoLocationMouse, "InputActions.BattleDefaultState.ConfirmSkill"),
-				new GlyphBinding(InputActionEnum.MetaGameplayActivateRebelSkill, "InputActions.SplitItem.Cancel"),
-				new GlyphBinding(InputActionEnum.MetaGameplaySelectRebelSkill, "InputActions.Metagameplay.SelectRebelSkill"),
-				new GlyphBinding(InputActionEnum.MetaGameplaySelectRestingSkill, "InputActions.Metagameplay.SelectRebelSkill"),
-				new GlyphBinding(InputActionEnum.MetaGameplayLeaveRestingSkillSelection, "InputActions.Metagameplay.LeaveRestingSkillSelection"),
-				new GlyphBinding(InputActionEnum.MetaGameplayEndResting, "InputActions.Inventory.EndResting"),
-				new GlyphBinding(InputActionEnum.MetaGameplayEndTurn, "InputActions.Metagameplay.EndTurn", () => mMultiplayerManager?.HasAuthority == true),
-				new GlyphBinding(InputActionEnum.MetaGameplayEnterResting, "InputActions.Metagameplay.Rest", () => mMultiplayerManager?.HasAuthority == true),
-				new GlyphBinding(InputActionEnum.MetaGameplayLeaveRebelMenu, "InputActions.Metagameplay.LeaveRebelMenu"),
-				new GlyphBinding(InputActionEnum.MetaGameplayEnterRebelMenu, "InputActions.Metagameplay.EnterRebelMenu", () => mMultiplayerManager?.HasAuthority == true),
-				new GlyphBinding(InputActionEnum.MetaGameplayGotoLocation, "InputActions.WorldMap.GotoLocation", () => mMultiplayerManager?.HasAuthority == true),
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_PickItem, "InputActions.Inventory.PickItem"),
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_InteractWithItem, "InputActions.Inventory.Interact"),
+				new GlyphBinding(RewiredConsts.Action.InventoryTrade_TransferItem, "InputActions.Inventory.TakeSendItem"),
+				new GlyphBinding(RewiredConsts.Action.InventoryTradeResting_EndResting0, "InputActions.Inventory.EndResting"),
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_CloseInventory, "InputActions.Inventory.CloseInventory"),
+				new GlyphBinding(RewiredConsts.Action.InventoryTradeResting_SwitchToRestingSkills, "InputActions.Metagameplay.EnterRestingSkillSelection"),
+				new GlyphBinding(RewiredConsts.Action.InventoryPickedItem_DropItem, "InputActions.SelectedItem.DropItem"),
+				new GlyphBinding(RewiredConsts.Action.InventoryPickedItem_Cancel, "InputActions.SelectedItem.Cancel"),
+				new GlyphBinding(RewiredConsts.Action.ContextMenu_ContextMenuConfirm, "InputActions.BattleDefaultState.ConfirmSkill"),
+				new GlyphBinding(RewiredConsts.Action.InventorySplitItem_CloseSplit, "InputActions.SplitItem.Cancel"),
+				new GlyphBinding(RewiredConsts.Action.RestingTargetSelection_Confirm3, "InputActions.BattleDefaultState.ConfirmSkill"),
+				new GlyphBinding(RewiredConsts.Action.RestingTargetSelection_CancelSkill, "InputActions.SplitItem.Cancel"),
+				new GlyphBinding(RewiredConsts.Action.RebelSkillExecution_Confirm4, "InputActions.BattleDefaultState.ConfirmSkill"),
+				new GlyphBinding(RewiredConsts.Action.RebelSkillExecution_DeselectSkill0, "InputActions.SplitItem.Cancel"),
+				new GlyphBinding(RewiredConsts.Action.RebelMenu_SelectSkill, "InputActions.Metagameplay.SelectRebelSkill"),
+				new GlyphBinding(RewiredConsts.Action.RestingSkillSelection_Confirm2, "InputActions.Metagameplay.SelectRebelSkill"),
+				new GlyphBinding(RewiredConsts.Action.RestingSkillSelection_LeaveRestingSkillSelection, "InputActions.Metagameplay.LeaveRestingSkillSelection"),
+				new GlyphBinding(RewiredConsts.Action.RestingSkillSelection_EndResting, "InputActions.Inventory.EndResting"),
+				new GlyphBinding(RewiredConsts.Action.WorldMap_EndTurn0, "InputActions.Metagameplay.EndTurn", () => mMultiplayerManager?.HasAuthority == true),
+				new GlyphBinding(RewiredConsts.Action.WorldMap_SwitchToResting, "InputActions.Metagameplay.Rest", () => mMultiplayerManager?.HasAuthority == true),
+				new GlyphBinding(RewiredConsts.Action.RebelMenu_LeaveRebelMenu, "InputActions.Metagameplay.LeaveRebelMenu"),
+				new GlyphBinding(RewiredConsts.Action.WorldMap_SwitchToRebelMenu, "InputActions.Metagameplay.EnterRebelMenu", () => mMultiplayerManager?.HasAuthority == true),
+				new GlyphBinding(RewiredConsts.Action.WorldMap_Confirm1, "InputActions.WorldMap.GotoLocation", () => mMultiplayerManager?.HasAuthority == true),
 			};
 
 			var skillsView = new SkillsView();

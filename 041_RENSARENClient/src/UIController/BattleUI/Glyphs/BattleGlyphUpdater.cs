@@ -2,7 +2,6 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 {
     using System;
     using System.Linq;
-    using Dalvevio.RENSAREN.ServerClientCommons.Character;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;

@@ -76,7 +76,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RebelSkills
         {
             if (CanCurrentSkillBeExecuted())
             {
-                PushInputMap(new KeyValuePair<InputType, InputMap[]>(InputType.GameplayMainMenu,
+                PushInputMap(new KeyValuePair<InputType, InputMap[]>(InputType.All,
                     new[] { WorldMapInputMaps.RebelSkillExecution}));
                 // The current skill may be null; the null is passed on to SelectSkill unchanged.
                 mSelection.SelectSkill(mCurrentSkill?.Definition, null, false);
@@ -103,7 +103,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RebelSkills
             // the method always reports true.
             if (!base.Execute(skill))
             {
-                PushInputMap(new KeyValuePair<InputType, InputMap[]>(InputType.GameplayMainMenu,
+                PushInputMap(new KeyValuePair<InputType, InputMap[]>(InputType.All,
                     new[] { WorldMapInputMaps.RebelSkillExecution}));
                 mInputManager.SetSimulatedCursorVisible(mInputManager.LastControllerWasJoystick());
             }

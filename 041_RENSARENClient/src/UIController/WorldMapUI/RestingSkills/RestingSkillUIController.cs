@@ -27,14 +27,14 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
 
         public void SwitchToRestingSkillSelection()
         {
-            // The same resting map is pushed for UI and GameplayUI, and SwitchToInventory pops
+            // The same resting map is pushed for joystick and keyboard, and SwitchToInventory pops
             // them as one entry.
             PushInputMap(
-                new KeyValuePair<InputType, InputMap[]>(InputType.GameplayMainMenu,
+                new KeyValuePair<InputType, InputMap[]>(InputType.All,
                     new[] { WorldMapInputMaps.RestingSkillSelection }),
-                new KeyValuePair<InputType, InputMap[]>(InputType.UI,
+                new KeyValuePair<InputType, InputMap[]>(InputType.Joystick,
                     new[] { InventoryInputMaps.Resting }),
-                new KeyValuePair<InputType, InputMap[]>(InputType.GameplayUI,
+                new KeyValuePair<InputType, InputMap[]>(InputType.Keyboard,
                     new[] { InventoryInputMaps.Resting }));
             GamepadSelectFirstSkill();
         }
