@@ -20,6 +20,7 @@ using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using static RENSAREN.Client.UserInterface.WorldMapUIView.MetaSkillTargetSelectionPanelView.MetaSkillTargetPanelEntriesView;
 
 namespace RENSAREN.Client.UIController {
     /// <summary>

@@ -12,6 +12,8 @@ using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using static RENSAREN.Client.UserInterface.WorldMapUIView.RebelPanelView;
+using static RENSAREN.Client.UserInterface.WorldMapUIView.RebelPanelView.FullGroupEntryView.GroupEntryView;
 
 namespace RENSAREN.Client.UIController
 {

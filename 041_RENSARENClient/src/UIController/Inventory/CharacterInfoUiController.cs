@@ -12,6 +12,7 @@ using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
+using static RENSAREN.Client.UserInterface.CharacterInfoPanelView;
 
 namespace RENSAREN.Client.UIController.Inventory
 {
