@@ -39,7 +39,7 @@ namespace RENSAREN.Client.UserInterface
         /// owns its lifetime.
         /// </summary>
         public CharacterPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Meta/Inventory/CharacterPanel")))
+          : this((UnityEngine.GameObject) UnityEngine.Object.Instantiate(Resources.Load<UnityEngine.GameObject>("UI/Meta/Inventory/CharacterPanel")))
         {
         }
 

@@ -8,6 +8,7 @@ using RENSAREN.UnityCommons.Interfaces.Input.Gesture;
 using RENSAREN.UnityCommons.Interfaces.Input.Keyboard;
 using RENSAREN.UnityCommons.Interfaces.Input.Mouse;
 using RENSAREN.UnityCommons.Interfaces.Input.Utility;
+using IInputController = RENSAREN.UnityCommons.Interfaces.Input.IInputController;
 
 namespace RENSAREN.Client.UserInterface
 {

@@ -29,7 +29,7 @@ namespace RENSAREN.Client.UserInterface.AchievementWindowPanel
         public ILogicTweener IntroTween { get; private set; }
         public ILogicTweener OutroTween { get; private set; }
 
-        public AchievementWindowPanelLogic(AssetBundle source)
+        public AchievementWindowPanelLogic(AssetBundle source = null)
             : base("UserInterface/MetaUI/Panels/AchievementWindowPanel", source)
         {
             CreateLogicInstances();
@@ -84,12 +84,12 @@ namespace RENSAREN.Client.UserInterface.AchievementWindowPanel
             mBindings.BindOnce(achievementPopupViewModel.Title, Element.Text(Name), 
                 v => LocalizationManager.Instance.TranslateText(v));
 
-            // The unlock variant ducks all other audio with the listed values while its sound
+            // The unlock variant ducks the music with the listed values while its sound
             // plays, and passes 0.25 for the outro instead of the intro.
             if (showUnlock)
                 mAnimations.BindBasicShowHideAnimation("Sound/UI/Item_unlocked_0001", 
                     new AudioMixer(AudioChannel.ChannelType.UserInterface,
-                        new AudioChannelDucker(AudioChannel.ChannelType.MasterAll, 0.2f, 0.2f, 0.1f)),
+                        new AudioChannelDucker(AudioChannel.ChannelType.Music, 0.2f, 0.2f, 0.1f)),
                     "Sound/UI/Hide_Items_0000", new AudioMixer(AudioChannel.ChannelType.UserInterface),
                     IntroTween, 0f, OutroTween, 0.25f, this);
             else

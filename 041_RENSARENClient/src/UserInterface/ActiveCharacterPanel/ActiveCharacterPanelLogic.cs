@@ -65,7 +65,7 @@ namespace RENSAREN.Client.UserInterface.ActiveCharacterPanel
         /// <summary>
         /// Initializes a new instance of the <see cref="ActiveCharacterPanelLogic"/> class.
         /// </summary>
-        public ActiveCharacterPanelLogic(AssetBundle source) : base("UserInterface/CombatUI/Panels/ActiveCharacterPanel", source)
+        public ActiveCharacterPanelLogic(AssetBundle source = null) : base("UserInterface/CombatUI/Panels/ActiveCharacterPanel", source)
         {
             // Only builds the logic element tree; it stays empty of data until SetData is called.
             CreateLogicInstances();

@@ -60,9 +60,9 @@ namespace RENSAREN.Client.UserInterface.Animations
 			return animator;
 		}
 
-		public static IAnimationBinding Wait(this IAnimationChain chain, float timeInSeconds)
+		public static IAnimationBinding Wait(this IAnimationChain chain, float delay)
 		{
-			var animator = new WaitForSecondsAnimator(chain.UpdateDispatcher, timeInSeconds);
+			var animator = new WaitForSecondsAnimator(chain.UpdateDispatcher, delay);
 			chain.Add(animator);
 			return animator;
 		}

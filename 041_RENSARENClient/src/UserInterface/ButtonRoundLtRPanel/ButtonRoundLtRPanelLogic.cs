@@ -33,7 +33,7 @@ namespace RENSAREN.Client.UserInterface.ButtonRoundLtRPanel
         private IUIContext mUiContext;
         
         
-        public ButtonRoundLtRPanelLogic(AssetBundle source) : base(@"UserInterface/MetaUI/Panels/ButtonRoundLtRPanel", source)
+        public ButtonRoundLtRPanelLogic(AssetBundle source = null) : base(@"UserInterface/MetaUI/Panels/ButtonRoundLtRPanel", source)
         {
             CreateLogicInstances();
         }
@@ -127,7 +127,7 @@ namespace RENSAREN.Client.UserInterface.ButtonRoundLtRPanel
         private void SetButtonSkin(UIButtonConfig buttonConfig)
         {
             // Skin values are applied once and do not follow later config changes.
-            mBindings.BindOnce(buttonConfig.Icon, Sprite.Texture(Icon));
+            mBindings.BindOnce(buttonConfig.Icon, Utilities.Sprite.Texture(Icon));
             mBindings.BindOnce(buttonConfig.Normal.ToUnity(), Button.NormalColor());
             mBindings.BindOnce(buttonConfig.Hover.ToUnity(), Button.HoverColor());
             mBindings.BindOnce(buttonConfig.Pressed.ToUnity(), Button.PressedColor());

@@ -42,7 +42,7 @@ namespace RENSAREN.Client.UserInterface.CaptainPanel
     /// <summary>
     /// The path names the panel prefab inside the given asset bundle.
     /// </summary>
-    public CaptainPanelLogic(AssetBundle source) : base("UserInterface/CombatUI/Panels/CaptainPanel", source)
+    public CaptainPanelLogic(AssetBundle source = null) : base("UserInterface/CombatUI/Panels/CaptainPanel", source)
     {
       CreateLogicInstances();
     }

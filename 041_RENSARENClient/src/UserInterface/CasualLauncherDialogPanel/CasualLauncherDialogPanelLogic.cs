@@ -175,7 +175,7 @@ namespace RENSAREN.Client.UserInterface.CasualLauncherDialogPanel
 			if ( mStartMatchClicked )
 				return;
 			mStartMatchClicked = true;
-			mShowLoadout.Invoke(MatchType.NormalMatch)
+			mShowLoadout.Invoke(MatchType.Unranked)
 				.Then(p => 
 				{
 					// The dialog is closed before the flag is reset. A click that arrives after

@@ -48,7 +48,7 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 
 		private readonly BindingRepository mBindings = new BindingRepository();
 
-		public CharacterPanelLogic(AssetBundle source)
+		public CharacterPanelLogic(AssetBundle source = null)
 			: base("UserInterface/CombatUI/Panels/CharacterPanel", source)
 		{
 			this.CreateLogicInstances();

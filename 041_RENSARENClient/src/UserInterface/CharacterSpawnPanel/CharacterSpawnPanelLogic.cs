@@ -35,7 +35,7 @@ namespace RENSAREN.Client.UserInterface.CharacterSpawnPanel
 	    #endregion
 
 	    #region Constructors
-		public CharacterSpawnPanelLogic(UnityEngine.AssetBundle source) : base("UserInterface/CombatUI/Panels/CharacterSpawnPanel", source)
+		public CharacterSpawnPanelLogic(UnityEngine.AssetBundle source = null) : base("UserInterface/CombatUI/Panels/CharacterSpawnPanel", source)
 		{
 			CreateLogicInstances();
 		}

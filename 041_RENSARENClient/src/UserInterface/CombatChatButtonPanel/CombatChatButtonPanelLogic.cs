@@ -30,7 +30,7 @@ namespace RENSAREN.Client.UserInterface.CombatChatButtonPanel
         /// </summary>
         private readonly ObservableBool mChatRunning = new ObservableBool(false);
 
-        public CombatChatButtonPanelLogic(UnityEngine.AssetBundle source)
+        public CombatChatButtonPanelLogic(UnityEngine.AssetBundle source = null)
             : base("UserInterface/CombatUI/Panels/CombatChatButtonPanel", source)
         {
             CreateLogicInstances();

@@ -45,7 +45,7 @@ namespace RENSAREN.Client.UserInterface.CombatChatWindowPanel
         public ILogicGameObject ButtonAnchor04 { get; private set; }
         public ILogicGameObject ButtonAnchor05 { get; private set; }
 
-        public CombatChatWindowPanelLogic(AssetBundle source)
+        public CombatChatWindowPanelLogic(AssetBundle source = null)
             : base("UserInterface/CombatUI/Panels/CombatChatWindowPanel", source)
         {
             CreateLogicInstances();

@@ -25,7 +25,7 @@ namespace RENSAREN.Client.UserInterface.CombatSkipTutorialButtonPanel
 
 		public ILogicButton Button { get; private set; }
 
-		public CombatSkipTutorialButtonPanelLogic(UnityEngine.AssetBundle source) : base("UserInterface/CombatUI/Panels/CombatSkipTutorialButtonPanel", source)
+		public CombatSkipTutorialButtonPanelLogic(UnityEngine.AssetBundle source = null) : base("UserInterface/CombatUI/Panels/CombatSkipTutorialButtonPanel", source)
 		{
 			CreateLogicInstances();
 		}

@@ -14,7 +14,7 @@ namespace RENSAREN.Client.UserInterface.ConsoleButtonUI
 	/// <para>Generated Logic Code for GUI\Prefabs\ConsoleButton.prefab!ConsoleButton (Prefab)</para>
 	/// <para>All methods and properties of this class will be overriden by the logic generator.</para>
 	/// </summary>
-	public class ConsoleButtonUILogic : AParsedUserInterfaceBase, IConsoleButtonUI, IConsoleInputMapping
+	public class ConsoleButtonUILogic : AParsedUserInterfaceBase, IConsoleButtonUI, Interfaces.UserInterface.IConsoleInputMapping
 	{
 		public ILogicPanel ConsoleButtonUI { get; private set; }
 		public ILogicButton Button0 { get; private set; }

@@ -17,6 +17,7 @@ namespace RENSAREN.Client.UserInterface.DailyQuestEntryPanel
     using RENSAREN.Client.UserInterface.Animations;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
     using RENSAREN.Client.UserInterface.Utilities;
+using RENSAREN.Client.UserInterface.Observables;
 
     /// <summary>
     /// Panel for one daily quest slot. Call SetData before use; it creates the animation repository

@@ -112,5 +112,19 @@ namespace RENSAREN.Client.UserInterface.EulaScene
 		private void InitializeLogic()
 		{
 		}
+		/// <summary>
+		/// content must be an EulaWindowData. The accept button and scroll bar are shared between
+		/// the panels, and the panel's continuation runs once the whole scene is hidden and
+		/// disposed.
+		/// </summary>
+		public void SetData(RENSAREN.Core.Compability.Interfaces.Trigger.ITriggerableElement triggerableElement, object content, Interfaces.UserInterface.IUIContext uiContext)
+		{
+			var data = (Interfaces.Metagameplay.EulaWindowData) content;
+			EulaPanel.SetData(data, triggerableElement, action => Utilities.UserInterfaceBaseExtensions.HideAndExecute(this, Dispose + action), uiContext);
+			BlackScreenEulaPanel.SetData(uiContext);
+			ScrollEulaScrollBarPanel.SetData(uiContext);
+			ScrollEulaPanel.SetData(data, ScrollEulaScrollBarPanel.ScrollBar, EulaPanel.Button, uiContext);
+			EulaBackgroundDraggerPanel.SetData(ScrollEulaPanel.DraggablePanel, uiContext);
+		}
 	}
 }

@@ -17,7 +17,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesBackgroundPanel {
 		/// The path names the panel asset inside the given bundle; the logic elements are created
 		/// right after the base constructor has run.
 		/// </summary>
-		public FactionTrophiesBackgroundPanelLogic( UnityEngine.AssetBundle source ) : base( "UserInterface/MetaUI/Panels/FactionTrophiesBackgroundPanel" , source) {
+		public FactionTrophiesBackgroundPanelLogic( UnityEngine.AssetBundle source = null ) : base( "UserInterface/MetaUI/Panels/FactionTrophiesBackgroundPanel" , source) {
 			CreateLogicInstances( );
 		}
 	}

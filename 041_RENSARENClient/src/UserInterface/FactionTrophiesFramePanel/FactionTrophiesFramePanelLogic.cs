@@ -15,6 +15,7 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Progression;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
+using Factions = RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs.Factions;
 
 namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 {
@@ -84,7 +85,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 		#region iniialization
 
-		public FactionTrophiesFramePanelLogic(AssetBundle source)
+		public FactionTrophiesFramePanelLogic(AssetBundle source = null)
 			: base("UserInterface/MetaUI/Panels/FactionTrophiesFramePanel", source)
 		{
 			CreateLogicInstances ();
@@ -213,13 +214,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			FactionBorderGroup.Visible = false;
 			// Pairs each faction id with its border object. Add throws on a repeated id, so each
 			// faction may appear only once.
-			mFactionBorders.Add( (ulong)EFaction.GEN , BorderGENGroup );
-			mFactionBorders.Add( (ulong)EFaction.AEU , BorderAEJGroup );
-			mFactionBorders.Add( (ulong)EFaction.Chinese , BorderAPGroup );
-			mFactionBorders.Add( (ulong)EFaction.CLA , BorderCLAGroup );
-			mFactionBorders.Add( (ulong)EFaction.COG , BorderCOGGroup );
-			mFactionBorders.Add( (ulong)EFaction.ESS , BorderESSGroup );
-			mFactionBorders.Add( (ulong)EFaction.Jawa , BorderINCGroup );   
+			mFactionBorders.Add( (ulong)Factions.FactionAErena , BorderGENGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionAetherJunkies , BorderAEJGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionAirPirates , BorderAPGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionClankers , BorderCLAGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionCOG , BorderCOGGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionESS , BorderESSGroup );
+			mFactionBorders.Add( (ulong)Factions.FactionInquisition , BorderINCGroup );   
 		}   
 
 		public void SetData(IAchievementListViewModel achievementListViewModel, IPagingViewModel<IAchievementViewModel> pagingViewModel, ILogicGrid layoutGrid, IUIContext uiContext)
@@ -275,13 +276,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 		private void SetupOverview( BindingRepository bindings )
 		{
-			BindOverviewSlider( bindings, (ulong)EFaction.GEN, SliderGen, LabelGen );
-			BindOverviewSlider( bindings, (ulong)EFaction.AEU, SliderAej, LabelAej );
-			BindOverviewSlider( bindings, (ulong)EFaction.Chinese, SliderAp, LabelAp );
-			BindOverviewSlider( bindings, (ulong)EFaction.CLA, SliderCla, LabelCla );
-			BindOverviewSlider( bindings, (ulong)EFaction.COG, SliderCog, LabelCog );
-			BindOverviewSlider( bindings, (ulong)EFaction.ESS, SliderEss, LabelEss );
-			BindOverviewSlider( bindings, (ulong)EFaction.Jawa, SliderInc, LabelInc );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionAErena, SliderGen, LabelGen );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionAetherJunkies, SliderAej, LabelAej );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionAirPirates, SliderAp, LabelAp );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionClankers, SliderCla, LabelCla );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionCOG, SliderCog, LabelCog );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionESS, SliderEss, LabelEss );
+			BindOverviewSlider( bindings, (ulong)Factions.FactionInquisition, SliderInc, LabelInc );
 
 		}
 
@@ -401,13 +402,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 			var faction = "GUI/Textures/Factions/";
 
-			SetupFactionTab( faction + "gen_button", (ulong)EFaction.GEN);
-			SetupFactionTab( faction +"aej_button", (ulong)EFaction.AEU );
-			SetupFactionTab( faction +"ap_button", (ulong)EFaction.Chinese);
-			SetupFactionTab( faction +"cla_button", (ulong)EFaction.CLA );
-			SetupFactionTab( faction +"cog_button", (ulong)EFaction.COG );
-			SetupFactionTab( faction +"ess_button", (ulong)EFaction.ESS );
-			SetupFactionTab( faction +"inc_button", (ulong)EFaction.Jawa );
+			SetupFactionTab( faction + "gen_button", (ulong)Factions.FactionAErena);
+			SetupFactionTab( faction +"aej_button", (ulong)Factions.FactionAetherJunkies );
+			SetupFactionTab( faction +"ap_button", (ulong)Factions.FactionAirPirates);
+			SetupFactionTab( faction +"cla_button", (ulong)Factions.FactionClankers );
+			SetupFactionTab( faction +"cog_button", (ulong)Factions.FactionCOG );
+			SetupFactionTab( faction +"ess_button", (ulong)Factions.FactionESS );
+			SetupFactionTab( faction +"inc_button", (ulong)Factions.FactionInquisition );
 
 			// Repositioning once after all eight tabs are added lays out the table in a single
 			// pass.

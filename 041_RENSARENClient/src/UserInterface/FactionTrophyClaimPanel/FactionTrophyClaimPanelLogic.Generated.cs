@@ -12,6 +12,7 @@ using UnityEngine;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.Client.UserInterface.Utilities;
 using Dalvevio.Unity.LocalizationManagment;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.FactionTrophyClaimPanel
 {

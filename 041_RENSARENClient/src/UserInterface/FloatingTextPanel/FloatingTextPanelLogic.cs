@@ -38,7 +38,7 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 
 		#region Constructors
 
-		public FloatingTextPanelLogic(UnityEngine.AssetBundle source)
+		public FloatingTextPanelLogic(UnityEngine.AssetBundle source = null)
 			: base("UserInterface/CombatUI/Panels/FloatingTextPanel", source)
 		{
 			// Every element property is assigned here, before InitializeLogicClass reads the three

@@ -35,7 +35,7 @@ namespace RENSAREN.Client.UserInterface.HelpMessagePanel
 
 		#region Initialization
 
-		public HelpMessagePanelLogic(AssetBundle source)
+		public HelpMessagePanelLogic(AssetBundle source = null)
 			: base("UserInterface/CombatUI/Panels/HelpMessagePanel", source)
 		{
 			this.CreateLogicInstances();

@@ -651,14 +651,14 @@ namespace RENSAREN.Client.UserInterface.InfoPanel {
             // ShowFinished into the parallel step would signal completion before the slide-in
             // ends.
             mAnimations.OnShow(this)
-                       .Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001"))
+                       .Do(() => SoundManager.PlaySound("Sound/UI/Show_Dialogue_0001", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                        .Parallel(c => c.Tween(IntroLeftTween), c => c.Tween(IntroRightTween))
                        .Do(ShowFinished);
 
             // Hide sequence mirrors the show sequence. HideFinished runs only after both outro
             // tweens have finished.
             mAnimations.OnHide(this)
-                       .Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000"))
+                       .Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects))
                        .Parallel(c => c.Tween(OutroLeftTween), c => c.Tween(OutroRightTween))
                        .Do(HideFinished);
 

@@ -9,6 +9,7 @@ using RENSAREN.Client.Interfaces.UserInterface.NavigationTitlePanel;
 using RENSAREN.Client.Interfaces.UserInterface.BackButtonPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ScrollLadderPanel;
 using RENSAREN.Client.Interfaces.UserInterface.ScrollListScrollBarPanel;
+using RENSAREN.Client.UserInterface.LeaderboardBackgroundDraggerPanel;
 using RENSAREN.Client.UserInterface.LeaderboardPanel;
 using RENSAREN.Client.UserInterface.TierHeaderBackgroundPanel;
 using RENSAREN.Client.UserInterface.NavigationTitlePanel;
@@ -169,8 +170,8 @@ namespace RENSAREN.Client.UserInterface.LeaderboardScene
             // Each item in Entries gets one entry panel from AddLeaderboardEntry, and
             // RemoveLeaderboardEntry detaches it again.
             mBindings
-                .Template(mLeagueBoardViewModel.Entries, AddLeaderboardEntry, RemoveLeaderboardEntry)
-                .Click(BackButtonPanel.Button, () => mCloseCallback(this));
+                .Template<LeagueBoardEntry, IUserInterfaceBase, int>(mLeagueBoardViewModel.Entries, AddLeaderboardEntry, RemoveLeaderboardEntry, new int[] { });
+            mBindings.Click(BackButtonPanel.Button, () => mCloseCallback(this));
                 
             // All four header parts take the same tier colour, so the gradients and lines always
             // match.

@@ -97,7 +97,7 @@ namespace RENSAREN.Client.UserInterface.LeagueActionButtonPanel
 			if(mStartMatchClicked) return;
 
 			mStartMatchClicked = true;
-			mShowLoadoutAndMakeMatch(MatchType.Competitive)
+			mShowLoadoutAndMakeMatch(MatchType.Ranked)
 				.Then(p =>
 				{
 					// The screen is closed before the flag is cleared, so a click that arrives in

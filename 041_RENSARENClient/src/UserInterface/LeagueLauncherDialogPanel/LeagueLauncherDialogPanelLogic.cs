@@ -284,7 +284,7 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherDialogPanel
             if (updateTask == null)
                 return;
 
-            updateTask.Cancel();
+            updateTask.Abort();
             mUiContext.UpdateDispatcher.Unschedule(updateTask);
             updateTask = null;
         }
@@ -297,7 +297,7 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherDialogPanel
 
             // The dialog closes only after the loadout promise resolves. On error the dialog stays
             // open and shows a message.
-            mShowLoadout(MatchType.RankedLeagueMatch)
+            mShowLoadout(MatchType.Ranked)
                 .Then(p =>
                 {
                     mCloseCallback();

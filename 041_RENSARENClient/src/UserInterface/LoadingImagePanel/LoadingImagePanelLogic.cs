@@ -339,7 +339,7 @@ namespace RENSAREN.Client.UserInterface.LoadingImagePanel
                 .Do(() => DoorLeft.Visible = false)
                 .Do(() => DoorRight.Visible = false);
 
-            mAnimations.OnHideFinished(this)
+            hideFlow
                 .Parallel(
                     c => c.Tween(DoorLeftIntroTween),
                     c => c.Tween(DoorRightIntroTween),

@@ -75,7 +75,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutActionButtonPanel
         {
             switch (matchType)
             {
-                case MatchType.Practice:
+                case MatchType.VsArtificialIntelligence:
                     return "LoadoutActionButtonPanel_ButtonLoadout";
                 default:
                     return "LoadoutActionButtonPanel_ButtonMatchmaking";

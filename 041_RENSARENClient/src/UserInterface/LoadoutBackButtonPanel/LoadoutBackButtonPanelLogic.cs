@@ -44,7 +44,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutBackButtonPanel
         /// The panel layout is loaded from the given asset bundle under this resource path. The
         /// logic elements are created right away, but animations and bindings wait until SetData.
         /// </summary>
-        public LoadoutBackButtonPanelLogic(AssetBundle source)
+        public LoadoutBackButtonPanelLogic(AssetBundle source = null)
             : base("UserInterface/MetaUI/Panels/LoadoutBackButtonPanel", source)
         {
             CreateLogicInstances();

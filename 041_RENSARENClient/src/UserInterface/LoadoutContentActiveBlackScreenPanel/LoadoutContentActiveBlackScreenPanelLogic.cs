@@ -97,6 +97,22 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentActiveBlackScreenPanel
         private IUserHistoryEntry mUserInputAction;
 
         /// <summary>
+        /// Showing adds a history entry, so going back closes the content like a click on the
+        /// overlay; the entry is dropped again once the hide has finished.
+        /// </summary>
+        private void ChangeVisibility(bool visible)
+        {
+            if (visible)
+            {
+                Show();
+                if (mUserInputAction == null)
+                    mUserInputAction = mUiContext.UserInputHistory.CreateEntry(CloseScreen, () => Button.IsEnabled, "LoadoutContentActiveBlackScreen.Close");
+            }
+            else
+                Hide();
+        }
+
+        /// <summary>
         /// Disposes at most once; the field is nulled so a second hide does nothing.
         /// </summary>
         private void RemoveUserInputAction()

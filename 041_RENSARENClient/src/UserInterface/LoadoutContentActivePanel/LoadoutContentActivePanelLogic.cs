@@ -20,6 +20,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using UnityEngine;
 using Dalvevio.Unity.ResourceLoading;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.LoadoutContentActivePanel
 {
@@ -506,7 +507,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentActivePanel
         {
             DisposeTextureRenderStudio();
 
-            mRenderTextureStudio = new RenderTextureStudio(skinPresentationData, UnityResources.Instance, new AgentPrefabInstantiator(UnityResources.Instance));
+            mRenderTextureStudio = new RenderTextureStudio(UnityResources.Instance, () => new AgentPrefabInstantiator(UnityResources.Instance).InstantiateAgent(skinPresentationData), skinPresentationData.RenderTextureStudioPrefabPath);
             RenderTexture.Visible = true;
         }
 

@@ -64,7 +64,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentInfoPanel
         #endregion
 
 
-        public LoadoutContentInfoPanelLogic(UnityEngine.AssetBundle source) : base("UserInterface/MetaUI/Panels/LoadoutContentInfoPanel", source)
+        public LoadoutContentInfoPanelLogic(UnityEngine.AssetBundle source = null) : base("UserInterface/MetaUI/Panels/LoadoutContentInfoPanel", source)
         {
             CreateLogicInstances();
         }

@@ -30,7 +30,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutPagingButtonPanel
         public ILogicTweener IntroTween { get; private set; }
         public ILogicTweener OutroTween { get; private set; }
         
-        public LoadoutPagingButtonPanelLogic(AssetBundle source) : base("UserInterface/MetaUI/Panels/LoadoutPagingButtonPanel", source)
+        public LoadoutPagingButtonPanelLogic(AssetBundle source = null) : base("UserInterface/MetaUI/Panels/LoadoutPagingButtonPanel", source)
         {
             CreateLogicInstances();
         }

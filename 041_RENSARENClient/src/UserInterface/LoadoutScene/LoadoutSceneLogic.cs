@@ -273,10 +273,8 @@ namespace RENSAREN.Client.UserInterface.LoadoutScene
 
 		public void LateSetData(RENSAREN.Client.Interfaces.UserInterface.Paging.IPagingViewModel<RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IContentViewModel> pagingViewModel, RENSAREN.Client.Interfaces.ViewModels.MetaUI.ILoadoutViewModel loadoutViewModel)
 		{
-			// The back button is hidden for Battle matches, so in that mode the player cannot
-			// leave through it. LateSetData relies on mMatchType, which SetData sets, so it must
-			// run after SetData.
-			LoadoutBackButtonPanel.Visible = mMatchType != RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType.Battle;
+			// LateSetData relies on mMatchType, which SetData sets, so it must run after SetData.
+			LoadoutBackButtonPanel.Visible = true;
 			this.LoadoutActionButtonPanel.SetData(loadoutViewModel, mMatchType, mUiContext);
 
 			// The paging buttons are created here rather than in the constructor, and their

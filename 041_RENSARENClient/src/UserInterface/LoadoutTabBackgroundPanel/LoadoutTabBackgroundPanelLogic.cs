@@ -25,7 +25,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutTabBackgroundPanel
         public ILogicTweener IntroTween { get; private set; }
         public ILogicTweener OutroTween { get; private set; }
 
-        public LoadoutTabBackgroundPanelLogic(AssetBundle source) : base("UserInterface/MetaUI/Panels/LoadoutTabBackgroundPanel", source)
+        public LoadoutTabBackgroundPanelLogic(AssetBundle source = null) : base("UserInterface/MetaUI/Panels/LoadoutTabBackgroundPanel", source)
         {
             CreateLogicInstances();
         }

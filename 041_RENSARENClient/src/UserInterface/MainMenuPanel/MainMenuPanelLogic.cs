@@ -498,7 +498,7 @@ namespace RENSAREN.Client.UserInterface.MainMenuPanel
             mBindings.Bind(mInventoryNotificationViewModel.HasInventoryChanges, Element.Enabled(LoadoutNotificationGroup));
             SetUpMainMenuButton(LoadoutButton, null, null,
                                 mMainMenuViewModel.GetSavePointWorldMapButtonViewModel(1572886,
-                                                                                       () => mMainMenuViewModel.OpenLoadoutScreen(ServerClientCommons.Interfaces.Metagameplay.MatchType.NoMatch),
+                                                                                       () => mMainMenuViewModel.OpenLoadoutScreen(ServerClientCommons.Interfaces.Metagameplay.MatchType.Invalid),
                                                                                        mMainMenuViewModel.ShowAchievementRequiredScreen));
         }
 
@@ -896,7 +896,7 @@ namespace RENSAREN.Client.UserInterface.MainMenuPanel
             if (mNextMapTransitionTask != null)
             {
                 mUiContext.UpdateDispatcher.Unschedule(mNextMapTransitionTask);
-                mNextMapTransitionTask.Cancel();
+                mNextMapTransitionTask.Abort();
                 mNextMapTransitionTask = null;
             }
         }

@@ -163,7 +163,7 @@ namespace RENSAREN.Client.UserInterface.MainMenuScene
 			// Unused memory is released and collected only after the base show has run, so the
 			// call happens once the scene is already visible.
 			base.Show();
-			global::Memory.ReleaseUnusedAndGc();
+			Memory.ReleaseUnusedAndGc();
 		}
 
 		private void InitializeLogic()

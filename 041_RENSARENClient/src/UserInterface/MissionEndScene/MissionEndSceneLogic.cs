@@ -71,11 +71,11 @@ namespace RENSAREN.Client.UserInterface.MissionEndScene
         public IRankedProgressionDialogPanel RankedProgressionDialogPanel { get; private set; }
 
         /// <summary>
-        /// Builds every panel with its own logic object, each given a null ILogicRoot, then hands
+        /// Builds every panel with its own logic object, each given a null asset bundle, then hands
         /// them to the full constructor. Only the scene itself receives logicRoot.
         /// </summary>
         public MissionEndSceneLogic(ILogicRoot logicRoot)
-          : this(logicRoot, (IDebriefingBlackScreenPanel) new DebriefingBlackScreenPanelLogic((ILogicRoot) null), (IShellsGeneratorDialogPanel) new ShellsGeneratorDialogPanelLogic((ILogicRoot) null), (IStatisticsCenterDialog) new StatisticsCenterDialogLogic((ILogicRoot) null), (IStatisticsPlayerDialog) new StatisticsPlayerDialogLogic((ILogicRoot) null), (IRewardDialogPanel) new RewardDialogPanelLogic((ILogicRoot) null), (IMatchesPlayedDialogPanel) new MatchesPlayedDialogPanelLogic((ILogicRoot) null), (ISelectMatchRewardDialogPanel) new SelectMatchRewardDialogPanelLogic((ILogicRoot) null), (IRankedProgressionDialogPanel) new RankedProgressionDialogPanelLogic((ILogicRoot) null))
+          : this(logicRoot, (IDebriefingBlackScreenPanel) new DebriefingBlackScreenPanelLogic(null), (IShellsGeneratorDialogPanel) new ShellsGeneratorDialogPanelLogic(null), (IStatisticsCenterDialog) new StatisticsCenterDialogLogic(null), (IStatisticsPlayerDialog) new StatisticsPlayerDialogLogic(null), (IRewardDialogPanel) new RewardDialogPanelLogic(null), (IMatchesPlayedDialogPanel) new MatchesPlayedDialogPanelLogic(null), (ISelectMatchRewardDialogPanel) new SelectMatchRewardDialogPanelLogic(null), (IRankedProgressionDialogPanel) new RankedProgressionDialogPanelLogic(null))
         {
         }
 

@@ -221,7 +221,7 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
                 mUiContext));
 
             // This flag is what the reward screen receives as its isRankedMatch argument.
-            var isPvpMatch = mMatchType == MatchType.PvP;
+            var isPvpMatch = mMatchType == MatchType.Ranked;
 
             mMissionEndScreenStateManager.Add(new RewardScreenState(
                 MissionEndSceneLogic,
@@ -292,7 +292,7 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
         {
             MatchOutcomeType matchOutcomeType = isWon ? MatchOutcomeType.Win : MatchOutcomeType.Loss;
             if (!wasMatchCompleted)
-                matchOutcomeType = matchOutcomeType == MatchOutcomeType.Win ? MatchOutcomeType.ForfeitWin : MatchOutcomeType.ForfeitLoss;
+                matchOutcomeType = matchOutcomeType == MatchOutcomeType.Win ? MatchOutcomeType.DropoutEnemy : MatchOutcomeType.DropoutYou;
 
             return matchOutcomeType;
         }

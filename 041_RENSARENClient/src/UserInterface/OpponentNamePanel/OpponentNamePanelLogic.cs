@@ -28,7 +28,7 @@ namespace RENSAREN.Client.UserInterface.OpponentNamePanel
             private set;
         }
 
-        public OpponentNamePanelLogic(U.AssetBundle source) : base("UserInterface/CombatUI/Panels/OpponentNamePanel", source)
+        public OpponentNamePanelLogic(U.AssetBundle source = null) : base("UserInterface/CombatUI/Panels/OpponentNamePanel", source)
         {
             CreateLogicInstances();
         }

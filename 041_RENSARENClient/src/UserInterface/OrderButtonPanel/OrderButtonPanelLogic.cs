@@ -37,7 +37,7 @@ namespace RENSAREN.Client.UserInterface.OrderButtonPanel
         private AnimationRepository mAnimations;
         private IUIContext mUiContext;
 
-        public OrderButtonPanelLogic(AssetBundle source)
+        public OrderButtonPanelLogic(AssetBundle source = null)
             : base("UserInterface/CombatUI/Panels/OrderButtonPanel", source)
         {
             CreateLogicInstances();

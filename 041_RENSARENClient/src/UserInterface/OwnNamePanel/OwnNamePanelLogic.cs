@@ -20,7 +20,7 @@ namespace RENSAREN.Client.UserInterface.OwnNamePanel
 
 		#region Constructors
 
-		public OwnNamePanelLogic(AssetBundle source)
+		public OwnNamePanelLogic(AssetBundle source = null)
 			: base("UserInterface/CombatUI/Panels/OwnNamePanel", source)
 		{
 			CreateLogicInstances();

@@ -71,7 +71,7 @@ namespace RENSAREN.Client.UserInterface.OwnShipPanel
       /// The prefab path and the element paths in CreateLogicInstances have to match the asset
       /// hierarchy.
       /// </summary>
-      public OwnShipPanelLogic(AssetBundle source) : base("UserInterface/CombatUI/Panels/OwnShipPanel", source)
+      public OwnShipPanelLogic(AssetBundle source = null) : base("UserInterface/CombatUI/Panels/OwnShipPanel", source)
       {
          CreateLogicInstances();
       }

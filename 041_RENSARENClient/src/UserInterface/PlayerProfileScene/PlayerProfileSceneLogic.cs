@@ -27,6 +27,7 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileScene
     using RENSAREN.Client.UserInterface.ScrollPlayerProfilePanel;
     using RENSAREN.Core.Compability.Logging;
     using UnityEngine;
+using RENSAREN.Client.UserInterface.Observables;
 
     /// <summary>
     /// Screen that places the profile panels on fixed anchors and fixes their draw depths. The

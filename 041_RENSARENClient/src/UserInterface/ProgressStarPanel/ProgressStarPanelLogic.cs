@@ -149,7 +149,7 @@ namespace RENSAREN.Client.UserInterface.ProgressStarPanel
             {
                 // When we want to animate, wait briefly, then run the highlight and color animations together.
                 mAnimations.TriggerImmediate().Wait(0.5f).Parallel(
-                    c => c.Do(() => SoundManager.PlaySound("Sound/Effects/Basic_Aether_0000")),
+                    c => c.Do(() => SoundManager.PlaySound("Sound/Effects/Basic_Aether_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects)),
                     c => c.Do(() => Glow.Visible = true),
                     c => c.Tween(TweenHighlightEffectColorOn),
                     c => c.Tween(TweenHighlightEffectScaleOn),
@@ -186,7 +186,7 @@ namespace RENSAREN.Client.UserInterface.ProgressStarPanel
             // from 1 to 3 active stars, it fires because 2 < 3 and not 2 < 1. Stars 0 and 1 are
             // already lit and do not replay.
             mAnimations.TriggerOn(activeStars, (oldStars, newStars) => newStars > oldStars && starIndex < newStars && !(starIndex < oldStars)).Parallel(
-                c => c.Do(() => SoundManager.PlaySound("Sound/Effects/Basic_Aether_0000")),
+                c => c.Do(() => SoundManager.PlaySound("Sound/Effects/Basic_Aether_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects)),
                 c => c.Tween(TweenHighlightEffectColorOn),
                 c => c.Tween(TweenHighlightEffectScaleOn),
                 c => c.Tween(TweenColorOn),
@@ -197,7 +197,7 @@ namespace RENSAREN.Client.UserInterface.ProgressStarPanel
             // With starIndex 1 and a change from 3 to 1, it fires because 1 < 3 and not 1 < 1. It
             // plays the same tweens backward and hides the glow.
             mAnimations.TriggerOn(activeStars, (oldStars, newStars) => newStars < oldStars && starIndex < oldStars && !(starIndex < newStars)).Parallel(
-                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000")),
+                c => c.Do(() => SoundManager.PlaySound("Sound/UI/Select_Item_0000", Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects)),
                 c => c.Tween(TweenHighlightEffectColorOn, AnimationDirection.Backward),
                 c => c.Tween(TweenHighlightEffectScaleOn, AnimationDirection.Backward),
                 c => c.Tween(TweenColorOn, AnimationDirection.Backward),

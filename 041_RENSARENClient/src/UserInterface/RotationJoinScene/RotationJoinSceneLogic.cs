@@ -106,8 +106,8 @@ namespace RENSAREN.Client.UserInterface.RotationJoinScene
 		/// </summary>
 		public RotationJoinSceneLogic(ILogicRoot logicRoot, IBlackScreenPanel blackscreenpanel, IRotationJoinPanel rotationjoinpanel) : base(logicRoot)
 		{
-			Anchor_ThankYouDialog0 = logicRoot.CreateAnchor("Anchor_ThankYouDialog0", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(0f, 0f), null, 0.0f);
-			Anchor_BlackScreen1 = logicRoot.CreateAnchor("Anchor_BlackScreen1", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(0f, 0f), null, 0.0f);
+			Anchor_ThankYouDialog0 = logicRoot.CreateAnchor("Anchor_ThankYouDialog0", UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(0f, 0f), null, 0.0f);
+			Anchor_BlackScreen1 = logicRoot.CreateAnchor("Anchor_BlackScreen1", UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(0f, 0f), null, 0.0f);
             BlackScreenPanel = blackscreenpanel;
             logicRoot.AttachPanelToAnchor(BlackScreenPanel, Anchor_BlackScreen1);
             // Only the z coordinate is pinned to 0 here; x and y keep whatever offset the anchor
@@ -115,7 +115,7 @@ namespace RENSAREN.Client.UserInterface.RotationJoinScene
             BlackScreenPanel.Position = new Vector3(BlackScreenPanel.Position.x, BlackScreenPanel.Position.y, 0f);
 			// This anchor is shifted by (-180, -36) from center, unlike the other two, so the join
 			// panel sits off-center above the backdrop.
-			Anchor_RotationJoin2 = logicRoot.CreateAnchor("Anchor_RotationJoin2", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(-180f, -36f), null, 0.0f);
+			Anchor_RotationJoin2 = logicRoot.CreateAnchor("Anchor_RotationJoin2", UIAnchor.Side.Center, new Vector2(0, 0f), new Vector2(-180f, -36f), null, 0.0f);
             RotationJoinPanel = rotationjoinpanel;
             logicRoot.AttachPanelToAnchor(RotationJoinPanel, Anchor_RotationJoin2);
             RotationJoinPanel.Position = new Vector3(RotationJoinPanel.Position.x, RotationJoinPanel.Position.y, 0f);
@@ -150,7 +150,7 @@ namespace RENSAREN.Client.UserInterface.RotationJoinScene
 				// The preview uses the skin selected at this moment; a later change to CurrentSkin
 				// is not picked up until SetData runs again.
 				ISkinContentViewModel skinContentViewModel = characterContentViewModel.CurrentSkin.Value;
-				mRenderTextureStudio = new RenderTextureStudio(skinContentViewModel.SkinPresentationData, Dalvevio.Unity.ResourceLoading.UnityResources.Instance, new AgentPrefabInstantiator(Dalvevio.Unity.ResourceLoading.UnityResources.Instance));
+				mRenderTextureStudio = new RenderTextureStudio(Dalvevio.Unity.ResourceLoading.UnityResources.Instance, () => new AgentPrefabInstantiator(Dalvevio.Unity.ResourceLoading.UnityResources.Instance).InstantiateAgent(skinContentViewModel.SkinPresentationData), skinContentViewModel.SkinPresentationData.RenderTextureStudioPrefabPath);
 				RotationJoinPanel.RenderTexture.Visible = true;
 			}
 		}

@@ -151,7 +151,7 @@ namespace RENSAREN.Client.UserInterface.RotationLeaveScene
                 // The preview uses the skin current at this moment. If CurrentSkin changes later,
                 // this studio is not rebuilt.
                 var skinViewModel = characterContentViewModel.CurrentSkin.Value;
-                mRenderTextureStudio = new RenderTextureStudio(skinViewModel.SkinPresentationData, Dalvevio.Unity.ResourceLoading.UnityResources.Instance, new AgentPrefabInstantiator(Dalvevio.Unity.ResourceLoading.UnityResources.Instance));
+                mRenderTextureStudio = new RenderTextureStudio(Dalvevio.Unity.ResourceLoading.UnityResources.Instance, () => new AgentPrefabInstantiator(Dalvevio.Unity.ResourceLoading.UnityResources.Instance).InstantiateAgent(skinViewModel.SkinPresentationData), skinViewModel.SkinPresentationData.RenderTextureStudioPrefabPath);
                 RotationLeavePanel.RenderTexture.Visible = true;
             }
         }

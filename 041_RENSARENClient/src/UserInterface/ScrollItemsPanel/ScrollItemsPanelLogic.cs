@@ -34,7 +34,7 @@ namespace RENSAREN.Client.UserInterface.ScrollItemsPanel {
 		public ILogicTweener NextTweenShow { get; private set; }
 		#endregion
 
-		public ScrollItemsPanelLogic(AssetBundle source)
+		public ScrollItemsPanelLogic(AssetBundle source = null)
 			: base("UserInterface/MetaUI/Panels/ScrollItemsPanel",
 				   source) {
 			CreateLogicInstances();

@@ -109,10 +109,10 @@ namespace RENSAREN.Client.UserInterface.ScrollLeagueLauncherPanel
             // MoreAvailable value already exist when the template and handlers first run.
             OnPageChange();
 
-            mBindings.Template(
+            mBindings.Template<LeagueBoardEntry, IUserInterfaceBase, int>(
                 mSimpleLeaderBoardViewModel.Entries, 
                 AddLeaderboardEntry,
-                RemoveLeaderboardEntry);
+                RemoveLeaderboardEntry, new int[] { });
             mBindings.Bind(mSimpleLeaderBoardViewModel.MoreAvailable, HandleNextPageChange);
             mBindings.Bind(mHasPreviousPage, HandlePreviousPageChange);
             mBindings.Initialize();

@@ -76,7 +76,7 @@ namespace RENSAREN.Client.UserInterface.ScrollLeaguePanel
         {
             if (updateTask != null)
             {
-                updateTask.Cancel();
+                updateTask.Abort();
                 updateTask = null;
             }
         }
@@ -167,6 +167,26 @@ namespace RENSAREN.Client.UserInterface.ScrollLeaguePanel
             // When the season ends the content is rebuilt with the overview flag's current value,
             // which may by then show the tier list.
             ScheduleUpdateTask(ref mPanelUpdateTask, currentSeason.EndDate, () => UpdateContent(mIsShowingOverview.Value));
+        }
+
+        /// <summary>
+        /// Between seasons the map that comes next is shown, and the content is rebuilt when the
+        /// next season starts. Nothing is shown while no next season is announced.
+        /// </summary>
+        private void ShowInactiveState(ILeagueViewModel viewModel)
+        {
+            var nextSeason = viewModel.NextSeason;
+            if (nextSeason == null || viewModel.NextMap == null)
+                return;
+
+            var mapTitle = new LeagueTitlePanelLogic(null);
+            ContentTable.Add(mapTitle);
+            var mapImage = new LeagueImagePanelLogic(null);
+            ContentTable.Add(mapImage);
+            mapTitle.SetData(LocalizationManager.Instance.TranslateText("LeagueScreen_MapTitle"), LocalizationManager.Instance.TranslateText(viewModel.NextMap.Name));
+            mapImage.SetData(viewModel.NextMap.Icon);
+
+            ScheduleUpdateTask(ref mPanelUpdateTask, nextSeason.StartDate, () => UpdateContent(mIsShowingOverview.Value));
         }
 
         private void UpdateMapUi(ILeagueViewModel viewModel, LeagueTitlePanelLogic mapTitle, LeagueImagePanelLogic mapImage)

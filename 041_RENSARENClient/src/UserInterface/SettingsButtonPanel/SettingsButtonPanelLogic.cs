@@ -22,7 +22,7 @@ namespace RENSAREN.Client.UserInterface.SettingsButtonPanel
 
         public ILogicSprite Icon { get; private set; }
 
-        public SettingsButtonPanelLogic(AssetBundle source) : base("UserInterface/CombatUI/Panels/SettingsButtonPanel", source)
+        public SettingsButtonPanelLogic(AssetBundle source = null) : base("UserInterface/CombatUI/Panels/SettingsButtonPanel", source)
         {
             this.CreateLogicInstances();
         }

@@ -11,6 +11,7 @@ using RENSAREN.Client.Interfaces.UserInterface.SettingsDialogPanel;
 using RENSAREN.Client.Interfaces.ViewModels;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Utilities;
+using AudioController = Dalvevio.Unity.AudioController;
 
 //#####################
 // IMPORTANT

@@ -26,6 +26,7 @@ namespace RENSAREN.Client.UserInterface.ShopScene
     using RENSAREN.Client.Interfaces.UserInterface.ShopScene;
     using Dalvevio.Unity.NGUI.Internal;
     using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
+using RENSAREN.Client.UserInterface.Observables;
 
 
     /// <summary>

@@ -40,7 +40,7 @@ namespace RENSAREN.Client.UserInterface.SkillButtonPanel
 
         public ILogicLabel SkillCosts { get; private set; }
 
-        public SkillButtonPanelLogic(AssetBundle source) : base(@"UserInterface/CombatUI/Panels/SkillButtonPanel", source)
+        public SkillButtonPanelLogic(AssetBundle source = null) : base(@"UserInterface/CombatUI/Panels/SkillButtonPanel", source)
         {
             CreateLogicInstances();
         }

@@ -20,7 +20,7 @@ namespace RENSAREN.Client.UserInterface.SpawnPanel {
     public class SpawnPanelLogic : AParsedUserInterfaceBase, ISpawnPanel {
         public ILogicPanel SpawnPanel { get; private set; }
 
-        public SpawnPanelLogic(AssetBundle source)
+        public SpawnPanelLogic(AssetBundle source = null)
             : base("UserInterface/CombatUI/Panels/SpawnPanel", source) {
             CreateLogicInstances();
         }

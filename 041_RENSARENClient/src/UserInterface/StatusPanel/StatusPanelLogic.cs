@@ -101,14 +101,12 @@ namespace RENSAREN.Client.UserInterface.StatusPanel
             // The context is kept because OnCurrentSearchChanged reads colours from its config.
             mUiContext = uiContext;
             mAnimations = new RENSAREN.Client.UserInterface.Animations.AnimationRepository(uiContext.UpdateDispatcher);
-            // The panel is shown only while a search exists and is not a tutorial, HQ tutorial or
-            // return-from-battle search; a null search hides it.
+            // The panel is shown only while a search exists and is not a scripted (tutorial)
+            // search; a null search hides it.
             mBindings.Bind(matchMakingViewModel.CurrentSearch,
                 RENSAREN.Client.UserInterface.Utilities.Panel.Visible(this),
                 currentSearch => currentSearch != null
-                && currentSearch.MatchType != MatchType.Tutorial
-                && currentSearch.MatchType != MatchType.HQTutorial
-                && currentSearch.MatchType != MatchType.ReturnFromBattle);
+                && currentSearch.MatchType != MatchType.Scripted);
 
             // Each non-null search gets its own bindings and animations, so the handler below
             // wires one search at a time.
@@ -141,17 +139,17 @@ namespace RENSAREN.Client.UserInterface.StatusPanel
 
             // Pings once for each whole second that TimeLeft passes below WARNING_TIME, so the
             // last ten seconds tick audibly.
-            animations.PlaySoundIf(match.TimeLeft, Trigger.EachFullNumberSmaller(WARNING_TIME), @"Sound/UI/UI_TurnTimerAlarmPing_0000");
+            animations.PlaySoundIf(match.TimeLeft, Utilities.Trigger.EachFullNumberSmaller(WARNING_TIME), @"Sound/UI/UI_TurnTimerAlarmPing_0000");
             // A separate end sound plays when TimeLeft becomes null.
-            animations.PlaySoundIf(match.TimeLeft, Trigger.IsNull, @"Sound/UI/UI_TurnTimerAlarmEnd_0000");
+            animations.PlaySoundIf(match.TimeLeft, Utilities.Trigger.IsNull, @"Sound/UI/UI_TurnTimerAlarmEnd_0000");
 
             // Defaults to a no-op so the sequence below can always call it, even when no
             // announcement should play.
             System.Action OpponentFoundSound = () =>
             {};
 
-            // The commentator stays silent for tutorial and HQ tutorial searches.
-            if (match.MatchType != MatchType.Tutorial && match.MatchType != MatchType.HQTutorial)
+            // The commentator stays silent for scripted (tutorial) searches.
+            if (match.MatchType != MatchType.Scripted)
                 OpponentFoundSound = () => MetaCommentatorFactory.Instance.Speak(@"Sound/Commentator/Commentator_Matchfound_0000");
 
             // Fires at once if the match is already found and again on each change to found:

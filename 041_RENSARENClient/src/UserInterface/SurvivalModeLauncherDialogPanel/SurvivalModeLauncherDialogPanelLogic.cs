@@ -161,7 +161,7 @@ namespace RENSAREN.Client.UserInterface.SurvivalModeLauncherDialogPanel
         {
             if (updateTask != null)
             {
-                updateTask.Cancel();
+                updateTask.Abort();
                 mUiContext.UpdateDispatcher.Unschedule(updateTask);
                 updateTask = null;
             }
@@ -178,7 +178,7 @@ namespace RENSAREN.Client.UserInterface.SurvivalModeLauncherDialogPanel
             // the error path clear it again, so the button works after a failure.
             mStartMatchClicked = true;
             mShowLoadout
-                .Invoke(MatchType.League)
+                .Invoke(MatchType.Ranked)
                 .Then(p =>
                 {
                     // Closes the dialog only after the loadout promise resolves. On error the

@@ -31,7 +31,7 @@ namespace RENSAREN.Client.UserInterface.SystemMessagePanel
         /// The layout path is resolved inside the given bundle by the base class; element paths
         /// below must match the hierarchy of that layout.
         /// </summary>
-        public SystemMessagePanelLogic(AssetBundle source)
+        public SystemMessagePanelLogic(AssetBundle source = null)
 			:base("UserInterface/CombatUI/Panels/SystemMessagePanel", source)
         {
 			CreateLogicInstances();

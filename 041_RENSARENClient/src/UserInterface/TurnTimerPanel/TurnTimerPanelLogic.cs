@@ -42,7 +42,7 @@ namespace RENSAREN.Client.UserInterface.TurnTimerPanel
 
         public ILogicSprite Highlight { get; private set; }
 
-        public TurnTimerPanelLogic(AssetBundle source) : base("UserInterface/CombatUI/Panels/TurnTimerPanel", source)
+        public TurnTimerPanelLogic(AssetBundle source = null) : base("UserInterface/CombatUI/Panels/TurnTimerPanel", source)
         {
             CreateLogicInstances();
         }

@@ -69,7 +69,7 @@ namespace RENSAREN.Client.UserInterface.TutorialArrowMoveCameraScene
         {
             // Center side with zero offsets puts the arrow's anchor point in the middle of the
             // screen.
-            this.Anchor_TutorialArrowMoveCamera0 = logicRoot.CreateAnchor("Anchor_TutorialArrowMoveCamera0", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(0f, 0f), null, 0f);
+            this.Anchor_TutorialArrowMoveCamera0 = logicRoot.CreateAnchor("Anchor_TutorialArrowMoveCamera0", UIAnchor.Side.Center, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(0f, 0f), null, 0f);
             this.TutorialArrowMoveCameraPanel = tutorialarrowmovecamerapanel;
             // The anchor must exist before attaching, so the panel is created or received first
             // and attached second.

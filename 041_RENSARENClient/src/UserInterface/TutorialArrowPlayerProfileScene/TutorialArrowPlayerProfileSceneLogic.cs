@@ -69,7 +69,7 @@ namespace RENSAREN.Client.UserInterface.TutorialArrowPlayerProfileScene
         {
             // Top side with a y offset of -115 places the arrow 115 units below the top edge,
             // pointing at the profile area.
-            this.Anchor_TutorialArrowPlayerProfile0 = logicRoot.CreateAnchor("Anchor_TutorialArrowPlayerProfile0", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Top, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(0f, -115f), null, 0f);
+            this.Anchor_TutorialArrowPlayerProfile0 = logicRoot.CreateAnchor("Anchor_TutorialArrowPlayerProfile0", UIAnchor.Side.Top, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(0f, -115f), null, 0f);
             this.TutorialArrowPlayerProfile = tutorialarrowplayerprofile;
             // Attaching needs the anchor created just above, so this order must be kept.
             logicRoot.AttachPanelToAnchor(this.TutorialArrowPlayerProfile, Anchor_TutorialArrowPlayerProfile0);

@@ -103,7 +103,7 @@ namespace RENSAREN.Client.UserInterface.TutorialChatBubbleRightPanel
                 if (dialogData.PauseGame) Time.timeScale = 0.0f;
                 // Mobile text is used only on mobile and only when it has non-whitespace content;
                 // otherwise the regular text is shown.
-                var spokenText = !ClientRuntimePlatform.Instance.IsMobile || StringExtensions.IsNullOrWhitespace(dialogData.SpokenTextMobile) ? dialogData.SpokenText : dialogData.SpokenTextMobile;
+                var spokenText = !ClientRuntimePlatform.Instance.IsMobile || RENSAREN.Core.Compability.Utilities.StringExtensions.IsNullOrWhitespace(dialogData.SpokenTextMobile) ? dialogData.SpokenText : dialogData.SpokenTextMobile;
                 // Label text and portrait are set before the fade-in tween so the bubble never
                 // fades in with stale content.
                 this.mAnimations.TriggerImmediate()

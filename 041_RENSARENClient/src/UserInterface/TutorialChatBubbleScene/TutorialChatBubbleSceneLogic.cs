@@ -91,16 +91,16 @@ namespace RENSAREN.Client.UserInterface.TutorialChatBubbleScene
             : base(logicRoot)
         {
             // The panel is anchored to this top-left anchor before its position is adjusted below.
-            _Anchor_TutorialChatBubble0 = logicRoot.CreateAnchor("_Anchor_TutorialChatBubble0", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.TopLeft, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(110, -110), null, 0f);
+            _Anchor_TutorialChatBubble0 = logicRoot.CreateAnchor("_Anchor_TutorialChatBubble0", UIAnchor.Side.TopLeft, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(110, -110), null, 0f);
 
             TutorialChatBubblePanel = tutorialchatbubblepanel;
             logicRoot.AttachPanelToAnchor(TutorialChatBubblePanel, _Anchor_TutorialChatBubble0);
             // Keeps the x and y the anchor gave the panel and only resets depth to 0.
             TutorialChatBubblePanel.Position = new Vector3(TutorialChatBubblePanel.Position.x, TutorialChatBubblePanel.Position.y, 0);
 
-            BubbleGroup1 = logicRoot.CreateAnchor("BubbleGroup1", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Right, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(150, -30), null, 0f);
+            BubbleGroup1 = logicRoot.CreateAnchor("BubbleGroup1", UIAnchor.Side.Right, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(150, -30), null, 0f);
 
-            Button2 = logicRoot.CreateAnchor("Button2", Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(0, 0), null, 0f);
+            Button2 = logicRoot.CreateAnchor("Button2", UIAnchor.Side.Center, new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(0, 0), null, 0f);
 
             InitializeLogic();
         }

@@ -65,7 +65,7 @@ namespace RENSAREN.Client.UserInterface.TutorialScene
             // its second vector.
             _Anchor_BlackScreen0 = logicRoot.CreateAnchor(
                 "_Anchor_BlackScreen0",
-                Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center,
+                UIAnchor.Side.Center,
                 new UnityEngine.Vector2(0f, 0f),
                 new UnityEngine.Vector2(0f, 0f),
                 null,
@@ -80,7 +80,7 @@ namespace RENSAREN.Client.UserInterface.TutorialScene
 
             _Anchor_TutorialWindow1 = logicRoot.CreateAnchor(
                 "_Anchor_TutorialWindow1",
-                Dalvevio.Unity.NGUI.UI.UIAnchor.Side.Center,
+                UIAnchor.Side.Center,
                 new UnityEngine.Vector2(0f, 0f),
                 new UnityEngine.Vector2(0f, 260f),
                 null,

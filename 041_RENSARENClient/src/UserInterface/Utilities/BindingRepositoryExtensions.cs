@@ -582,6 +582,29 @@ namespace RENSAREN.Client.UserInterface.Utilities
    }
   }
 
+  /// <summary>
+  /// The portrait counterpart of BindConversationSpeechBubble: a hidden portrait gets the speaker's
+  /// icon and fades in, a shown one either swaps the icon at once (changeWithoutFadeOut) or fades
+  /// out, swaps and fades in again, and an entry without a speaker fades a shown portrait out.
+  /// </summary>
+  public static void BindConversationCharacter(this BindingRepository binding, AnimationRepository animations, ILogicPanel characterPanel, ILogicSimpleTexture character,
+    string iconSpeaker, bool changeWithoutFadeOut, ILogicTweener introTween, ILogicTweener outroTween)
+  {
+   bool isVisible = characterPanel.Alpha > FloatingPoint.IosCompatibleEpsilon;
+   bool hasSpeaker = !string.IsNullOrEmpty(iconSpeaker);
+   if (!hasSpeaker)
+   {
+    if (isVisible)
+     animations.TriggerImmediate().Tween(outroTween);
+   }
+   else if (!isVisible)
+    animations.TriggerImmediate().Do(() => Image.Texture(character)(iconSpeaker)).Tween(introTween);
+   else if (changeWithoutFadeOut)
+    Image.Texture(character)(iconSpeaker);
+   else
+    animations.TriggerImmediate().Tween(outroTween).Do(() => Image.Texture(character)(iconSpeaker)).Tween(introTween);
+  }
+
   public static void BindFriendButton(this BindingRepository bindings, IFriendshipViewModel friendship, ILogicButton addButton, ILogicButton removeButton)
   {
    // Both buttons call the same ChangeState. Visibility below decides which one is shown, and

@@ -10,8 +10,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
     public class MissionEndScreenExtensions
     {
         /// <summary>
-        /// A defeat in a Revenge match gets its own title key; a win always uses the victory key,
-        /// whatever the outcome type.
+        /// A win uses the victory key and a defeat the defeat key, whatever the outcome type.
         /// </summary>
         public static void SetupVictoryDefeatTitleElement(bool isWon, ILogicSimpleTexture background,
             MatchOutcomeType matchOutcomeType, ILogicLabel title, IUiConfiguration uiConfig)
@@ -20,8 +19,6 @@ namespace RENSAREN.Client.UserInterface.Utilities
             Element.Color(background)(color);
 
             string key = isWon ? "RewardDialog_Victory" : "RewardDialog_Defeat";
-            if (!isWon && matchOutcomeType == MatchOutcomeType.Revenge)
-                key = "RewardDialog_Shamefull";
             Element.Text(title)(LocalizationManager.Instance.TranslateText(key));
         }
     }

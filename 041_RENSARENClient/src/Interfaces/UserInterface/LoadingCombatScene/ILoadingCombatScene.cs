@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.LoadingCombatScene
 {
     /// <summary>
-    /// The Loading Combat Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Loading Combat Scene; the loading screen manager drives it as its ILoadingScreen.
     /// </summary>
-    public interface ILoadingCombatScene : IUserInterfaceScene
+    public interface ILoadingCombatScene : ILoadingScreen
     {
     }
 }

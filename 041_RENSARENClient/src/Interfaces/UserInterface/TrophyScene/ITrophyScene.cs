@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TrophyScene
 {
     /// <summary>
-    /// The Trophy Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Trophy Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITrophyScene : IUserInterfaceScene
+    public interface ITrophyScene : IDynamicWindowScene
     {
     }
 }

@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowEnemyShipScene
 {
     /// <summary>
-    /// The Tutorial Arrow Enemy Ship Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Enemy Ship Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowEnemyShipScene : IUserInterfaceScene
+    public interface ITutorialArrowEnemyShipScene : IDynamicWindowScene
     {
     }
 }

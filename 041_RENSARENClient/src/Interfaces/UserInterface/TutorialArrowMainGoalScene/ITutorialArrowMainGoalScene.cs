@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowMainGoalScene
 {
     /// <summary>
-    /// The Tutorial Arrow Main Goal Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Main Goal Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowMainGoalScene : IUserInterfaceScene
+    public interface ITutorialArrowMainGoalScene : IDynamicWindowScene
     {
     }
 }

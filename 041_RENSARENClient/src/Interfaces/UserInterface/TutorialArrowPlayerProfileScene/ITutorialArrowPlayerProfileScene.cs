@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowPlayerProfileScene
 {
     /// <summary>
-    /// The Tutorial Arrow Player Profile Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Player Profile Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowPlayerProfileScene : IUserInterfaceScene
+    public interface ITutorialArrowPlayerProfileScene : IDynamicWindowScene
     {
     }
 }

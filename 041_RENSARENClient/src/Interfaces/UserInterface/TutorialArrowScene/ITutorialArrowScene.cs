@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowScene
 {
     /// <summary>
-    /// The Tutorial Arrow Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowScene : IUserInterfaceScene
+    public interface ITutorialArrowScene : IDynamicWindowScene
     {
     }
 }

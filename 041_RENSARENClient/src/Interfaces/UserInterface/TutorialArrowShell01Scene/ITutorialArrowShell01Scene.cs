@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowShell01Scene
 {
     /// <summary>
-    /// The Tutorial Arrow Shell01 Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Shell01 Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowShell01Scene : IUserInterfaceScene
+    public interface ITutorialArrowShell01Scene : IDynamicWindowScene
     {
     }
 }

@@ -3,9 +3,9 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 namespace RENSAREN.Client.Interfaces.UserInterface.TutorialArrowSuperSkillScene
 {
     /// <summary>
-    /// The Tutorial Arrow Super Skill Scene; its callers use only the members of IUserInterfaceScene.
+    /// The Tutorial Arrow Super Skill Scene; its callers use only the members of IDynamicWindowScene.
     /// </summary>
-    public interface ITutorialArrowSuperSkillScene : IUserInterfaceScene
+    public interface ITutorialArrowSuperSkillScene : IDynamicWindowScene
     {
     }
 }

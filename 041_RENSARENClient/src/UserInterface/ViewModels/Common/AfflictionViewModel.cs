@@ -83,7 +83,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Common
         /// </summary>
         public string ItemNameSuffix
         {
-            get { return LocalizationManagment.LocalizationManager.Translate("ItemInfo.Stats.Stage") + " " + Stage; }
+            get { return RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Translate("ItemInfo.Stats.Stage") + " " + Stage; }
         }
 
         public string ItemName { get; }

@@ -308,7 +308,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             }
 
             // Same flow as OpenLoadoutScreen with a fixed VsAi match type.
-            mShowLoadoutPromise = ShowLoadout(MatchType.VsAi);
+            mShowLoadoutPromise = ShowLoadout(MatchType.VsArtificialIntelligence);
             mShowLoadoutPromise
                 .Then(_ => mShowLoadoutPromise = null)
                 .OnError(promise =>
@@ -331,7 +331,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             }
 
             // Same flow as OpenLoadoutScreen with a fixed VsAiScripted match type.
-            mShowLoadoutPromise = ShowLoadout(MatchType.VsAiScripted);
+            mShowLoadoutPromise = ShowLoadout(MatchType.Scripted);
             mShowLoadoutPromise
                 .Then(_ => mShowLoadoutPromise = null)
                 .OnError(promise =>

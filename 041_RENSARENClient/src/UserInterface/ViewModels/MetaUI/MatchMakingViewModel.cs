@@ -108,7 +108,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
         /// </summary>
         public void StartMatchmaking(MatchType matchType)
         {
-            if (matchType == MatchType.Unset)
+            if (matchType == MatchType.Invalid)
                 return;
 
             mMatchType = matchType;
@@ -116,7 +116,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             // stop or abort any running search first.
             mCurrentSearch.Value = mMatchmakingSearchViewModelFactory.Create(matchType, mMetagameplayController);
                         
-            if (matchType == MatchType.SinglePlayer)
+            if (matchType == MatchType.VsArtificialIntelligence)
                 mMetaGameplayCommunicationAdapter.MakeMatch(mMasterImageViewModel.MasterImagePath.Value, mMetagameplayController);
             else if (matchType == MatchType.Scripted)
                 mMetaGameplayCommunicationAdapter.MakeScriptedMission(1245197, mMasterImageViewModel.MasterImagePath.Value);
@@ -179,7 +179,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             var teamIdentifiers = matchMakingResult.Teams.Select(t => t.PlayerIds.First()).ToArray();
             Logger.Info("Found match with {0}", string.Join(",", teamIdentifiers));
             mMetaGameplayCommunicationAdapter.MakeMatch(teamIdentifiers
-                                                      , mCurrentSearch.Value != null ? mCurrentSearch.Value.MatchType : MatchType.SinglePlayer
+                                                      , mCurrentSearch.Value != null ? mCurrentSearch.Value.MatchType : MatchType.VsArtificialIntelligence
                                                       , mMasterImageViewModel.MasterImagePath.Value
                                                       , mTimeProvider.UtcNow - mLastSearchStartedAt
                                                       , mMetagameplayController);

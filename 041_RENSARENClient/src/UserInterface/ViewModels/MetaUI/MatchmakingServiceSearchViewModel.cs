@@ -49,7 +49,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             mMatchFound.Value = true;
             // Only 1v1 match types run the countdown; other types keep TimeLeft at its starting
             // value.
-            if (MatchType == MatchType.Online1v1 || MatchType == MatchType.TrainingOnline1v1 || MatchType == MatchType.TrainingOffline1v1)
+            if (MatchType == MatchType.Ranked || MatchType == MatchType.Unranked || MatchType == MatchType.VsArtificialIntelligence)
                 mUpdateDispatcher.Register(this);
             StartMatchIfAllDataAvailable();
         }

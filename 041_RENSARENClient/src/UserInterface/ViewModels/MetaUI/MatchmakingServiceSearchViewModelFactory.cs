@@ -32,9 +32,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 
         public IMatchmakingSearchViewModel Create(MatchType matchType, IMetaGameplayController metaGameplayController)
         {
-            // Survival mode and level adventure skip creating a real matchmaking client, so no
+            // Matches against the AI and scripted ones skip creating a real matchmaking client, so no
             // service connection is opened for them.
-            var matchmakingClient = matchType == MatchType.SurvivalMode || matchType == MatchType.LevelAdventure ?
+            var matchmakingClient = matchType == MatchType.VsArtificialIntelligence || matchType == MatchType.Scripted ?
                 new NullMatchmakingClient() :
                 mServiceFactory.CreateMatchmakingClient(mCommunication.AccountHash, mBaseConfig);
             // The search timeout comes from the UI configuration in seconds and applies to every

@@ -94,7 +94,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
         /// <summary>
         /// Throws when the item has no required achievement; check HasRequirement first.
         /// </summary>
-        public long AchievementPresentationId => ShopItem.RequiredAchievement.Id;
+        public long AchievementPresentationId => (long) ShopItem.RequiredAchievement.Id;
 
         private void UpdateAffordabilitySC(int softCurrency)
         {

@@ -18,6 +18,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
+using RENSAREN.Client.UserInterface.Observables;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 {

@@ -17,6 +17,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MasterImages;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
+using Categories = RENSAREN.ServerClientCommons.Interfaces.Gameworld.GameLogicIDs.Categories;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 {
@@ -199,13 +200,13 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
         /// Each filtered view gets its own cached manager; the filter is applied once, when that
         /// manager is first built.
         /// </summary>
-        public IContentViewModelManager<IShellContentViewModel> AttackShells => GetShells(ref mAttackShells, s => s.Category.Id == (int) SkillCategories.AttackShell);
+        public IContentViewModelManager<IShellContentViewModel> AttackShells => GetShells(ref mAttackShells, s => s.Category.Id == (int) Categories.AetherShellAttack);
 
-        public IContentViewModelManager<IShellContentViewModel> SupportShells => GetShells(ref mSupportShells, s => s.Category.Id == (int) SkillCategories.SupportShell);
+        public IContentViewModelManager<IShellContentViewModel> SupportShells => GetShells(ref mSupportShells, s => s.Category.Id == (int) Categories.AetherShellSupport);
 
-        public IContentViewModelManager<IShellContentViewModel> AetherShells => GetShells(ref mAetherShells, s => s.Category.Id == (int) SkillCategories.AetherShell);
+        public IContentViewModelManager<IShellContentViewModel> AetherShells => GetShells(ref mAetherShells, s => s.Category.Id == (int) Categories.AetherShellAether);
 
-        public IContentViewModelManager<IShellContentViewModel> TrickShells => GetShells(ref mTrickShells, s => s.Category.Id == (int) SkillCategories.TrickShell);
+        public IContentViewModelManager<IShellContentViewModel> TrickShells => GetShells(ref mTrickShells, s => s.Category.Id == (int) Categories.AetherShellTrick);
 
         /// <summary>
         /// shells is passed by ref so the new manager is stored in the caller's field; a later call

@@ -89,7 +89,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
         {
             // An avatar id with no matching master image yields an empty icon string rather than
             // null.
-            MasterImageData masterImageData = mStaticMetagameplaydata.MasterImages.FirstOrDefaultAotCompatible(i => i.Id == playerInfo.AvatarImage);
+            MasterImageData masterImageData = mStaticMetagameplaydata.MasterImages.FirstOrDefaultAotCompatible(i => i.Id == (ulong) playerInfo.AvatarImage);
             return masterImageData != null ? masterImageData.Icon : String.Empty;
         }
     }

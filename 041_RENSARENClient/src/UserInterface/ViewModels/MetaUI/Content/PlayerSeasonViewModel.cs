@@ -195,7 +195,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 		{
 			if (updateTask != null)
 			{
-				updateTask.Cancel();
+				updateTask.Abort();
 				updateTask = null;
 			}
 		}

@@ -170,7 +170,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
         {
             if (delayTask != null)
             {
-                delayTask.Cancel();
+                delayTask.Abort();
                 mUpdateDispatcher.Unschedule(delayTask);
                 delayTask = null;
             }
