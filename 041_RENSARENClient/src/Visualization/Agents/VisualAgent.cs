@@ -28,7 +28,7 @@ namespace RENSAREN.Client.Visualization.Agents
     /// animations, while the expected values hold the server's state until SyncToExpectedState
     /// applies them.
     /// </summary>
-    public class VisualAgent : IVisualAgent, IHoverableEntity
+    public class VisualAgent : IVisualAgent, IHoverableEntity, IComponentController
     {
         /// <summary>
         /// Calls, including their argument formatting, are removed from builds that do not define
@@ -200,7 +200,7 @@ namespace RENSAREN.Client.Visualization.Agents
         {
             // First throws InvalidOperationException when the loadout holds no skill with the
             // default skill's Id.
-            get { return SkillLoadout.First(s => s.Id == CharacterData.DefaultSkill.Id); }
+            get { return SkillLoadout.First(s => (ulong)s.Id == CharacterData.DefaultSkill.Id); }
         }
 
         private int mFloatingTextSelector = 0;
@@ -281,7 +281,7 @@ namespace RENSAREN.Client.Visualization.Agents
 
         public Vector2D LookDirection
         {
-            get {return AgentComponent.ForwardDirection.ToVector2D().Normalized(); }
+            get {return Vector2D.Normalized(AgentComponent.ForwardDirection.ToVector2D()); }
             set
             {
                 AgentComponent.ForwardDirection = value.ToVector3();

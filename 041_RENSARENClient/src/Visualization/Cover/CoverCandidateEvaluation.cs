@@ -31,7 +31,7 @@ namespace RENSAREN.Client.Visualization.Cover
                 if (mMapRepresentation.GameGrid.IsPositionOnGrid(candidate))
                 {
                     var coveredness = mMapRepresentation.LineOfSightDetectionSystem.DetectCover(position, candidate).CoverAtSource;
-                    if (coveredness.CoverType == CellCoverType.None)
+                    if (coveredness.CoverType == CellCoverType.NoCover)
                         continue;
 
                     // Yields the offset, not the absolute cell, so callers get directions.
@@ -53,10 +53,10 @@ namespace RENSAREN.Client.Visualization.Cover
 
             // A side is free unless it is off the grid or blocked by high cover; low cover still
             // counts as free.
-            if (mMapRepresentation.GameGrid.IsPositionOnGrid(leftSide) && mMapRepresentation.GameGrid[leftSide].CoverType != CellCoverType.HighCover)
+            if (mMapRepresentation.GameGrid.IsPositionOnGrid(leftSide) && mMapRepresentation.GameGrid[leftSide].CoverType != CellCoverType.FullCover)
                 freeSides.Add(leftRotated);
                 
-            if (mMapRepresentation.GameGrid.IsPositionOnGrid(rightSide) && mMapRepresentation.GameGrid[rightSide].CoverType != CellCoverType.HighCover)
+            if (mMapRepresentation.GameGrid.IsPositionOnGrid(rightSide) && mMapRepresentation.GameGrid[rightSide].CoverType != CellCoverType.FullCover)
                 freeSides.Add(leftRotated * -1);
 
             return freeSides;

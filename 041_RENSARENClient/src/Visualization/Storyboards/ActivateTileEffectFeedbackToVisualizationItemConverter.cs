@@ -60,7 +60,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             // effect plays centred on it.
             var activatingAgent = mScene.VisualEntityManager[castedEffect.SteppingAgentID];
 
-            var scope = new TimelineScope(activatingAgent, mTimelineFactory, VisualizationAffectedAgents.ForcedMovementSource | VisualizationAffectedAgents.ForcedMovementTarget);
+            var scope = new TimelineScope(activatingAgent, mTimelineFactory, 7);
 
             var activityParameters = new VisualActivityParameterBuilder(mScene)
                     .WithSource(activatingAgent)
@@ -79,7 +79,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
 
             // The presentation entry is found by matching its Id to the status effect ID; only the
             // first match is used.
-            var presentationData = mTileEffectPresentationData.FirstOrDefaultAotCompatible(t => t.Id == castedEffect.StatusEffectId);
+            var presentationData = mTileEffectPresentationData.FirstOrDefaultAotCompatible(t => t.Id == (ulong)castedEffect.StatusEffectId);
             var prefabPath = presentationData != null ? presentationData.PrefabPath : null;
             // A missing prefab is only a warning; the timeline is still started with a null path.
             if (prefabPath == null) Logger.Warning("TileEffectPrefabPath not defined for id: {0}", castedEffect.StatusEffectId);

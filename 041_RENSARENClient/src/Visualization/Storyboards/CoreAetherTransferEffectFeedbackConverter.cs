@@ -67,7 +67,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             if (source == null || target == null) return finishedStoryboard;
             
             // The timeline runs on the target, which is where the aether ends up.
-            var timelineScope = new TimelineScope(target, mTimelineFactory, TimelineExtension.PlayOnFirstFrame);
+            var timelineScope = new TimelineScope(target, mTimelineFactory, 7);
             var activityParameter = new VisualActivityParameterBuilder(mScene)
                 .WithSource(source)
                 .WithTarget(target)

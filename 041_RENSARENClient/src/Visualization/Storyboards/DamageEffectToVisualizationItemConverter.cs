@@ -58,7 +58,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             visualizationQueue.ThenIf(damageEffectFeedback.CurrentHealth == 0 &&
                                       (!parameters.TargetEntity.IsCore || parameters.TargetEntity.HasDied),
                 () => CreateDeathItems(parameters, damageEffectFeedback));
-            visualizationQueue.ThenIf(damageEffectFeedback.Reason == StatisticsDamageReason.Gunfire,
+            visualizationQueue.ThenIf(damageEffectFeedback.Reason == StatisticsDamageReason.DirectDamage,
             new ActionAsVisualizationItem(() => mTutorialSystem.Trigger("kill_champion")));
             visualizationQueue.ThenIf(parameters.TargetEntity.IsCore && mScene.IsEntityControlledByPlayer(parameters.TargetEntity) && mScene.IsEntityACore(parameters.TargetEntity),
             new ParallelVisualizationQueue().Enqueue(new ActionAsVisualizationItem(() => mTutorialSystem.Trigger("damage_player_ship"))));
@@ -109,7 +109,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 .WithStatuesValueChanges(2, 0, aetherGain, 0)
                 .Build();
 
-            var timelineScope = new TimelineScope(visualEntity, mTimelineFactory, DomainFlags.ActivityParameter | DomainFlags.Entity | DomainFlags.Timeline);
+            var timelineScope = new TimelineScope(visualEntity, mTimelineFactory, 7);
 
             var deathItem = new VisualizationQueue()
                 .Then(timelineScope.CreateAndStartTimeline(visualActivityParameters, visualEntity.VisualizationData.DeathTimeline))

@@ -64,7 +64,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             var timeline = new TimelineScope(agent, mTimelineFactory, 7);
             // Parameters are built later with Build(), after the builder chain is set up.
             var movementParameters = new VisualActivityParameterBuilder(mScene).WithSource(agent).WithVisualActivityParameterSource(
-                new VisualActivityParameterSource(new []{@event.AgentId}, @event.AgentId));
+                new VisualActivityParameterSource(new []{@event.AgentId}, @event.AgentId, null));
 
             // PauseTimer here is matched by ResumeTimer at the end, and OnBusy by OnReady; steps
             // added between must keep both pairs intact.

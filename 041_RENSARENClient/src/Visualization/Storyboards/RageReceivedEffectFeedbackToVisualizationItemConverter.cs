@@ -64,8 +64,8 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 .ThenDo(() => targetEntity.UpdateExpectedAether(feedback.CurrentAether))
                 .ThenDoIf(targetEntity is VisualCore, () => mTutorialSystem.Trigger("gain_ship_aether"))
                 .ThenDoIf(targetEntity is VisualAgent, () => mTutorialSystem.Trigger("gain_champion_aether"))
-                .ThenDoIf(feedback.Context == AetherContext.Turn, () => mTutorialSystem.Trigger("gain_champion_turn_aether"))
-                .ThenDoIf(feedback.Context == AetherContext.Action && mScene.IsEntityControlledByPlayer(targetEntity) && !mScene.IsEntityACore(targetEntity), () => mTutorialSystem.Trigger("gain_champion_skill_aether"))
+                .ThenDoIf(feedback.Context == AetherContext.TurnStart, () => mTutorialSystem.Trigger("gain_champion_turn_aether"))
+                .ThenDoIf(feedback.Context == AetherContext.ExecuteSkill && mScene.IsEntityControlledByPlayer(targetEntity) && !mScene.IsEntityACore(targetEntity), () => mTutorialSystem.Trigger("gain_champion_skill_aether"))
                 .Then(new UpdatableTaskVisualizationItem(mUpdateDispatcher, new DelayTask(0.3f)));
 
             return queue;

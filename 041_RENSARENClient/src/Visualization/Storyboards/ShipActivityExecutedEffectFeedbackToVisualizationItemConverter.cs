@@ -57,7 +57,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
 
             // The timeline scope is anchored on the ship itself because the ship is the source,
             // the main target and the world position of the activity.
-            var source = new TimelineScope(shipEntity, mTimelineFactory, TimelineExtension.PlayOnFirstFrame);
+            var source = new TimelineScope(shipEntity, mTimelineFactory, 15);
             var activityParameters = new VisualActivityParameterBuilder(this.mScene)
                 .WithSource(shipEntity)
                 .WithMainTarget(shipEntity)

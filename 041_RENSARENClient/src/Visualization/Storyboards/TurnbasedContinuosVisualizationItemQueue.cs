@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards;
 using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessing;
+using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Core.Compability.Interfaces.Time;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Core.Compability.Logging;
