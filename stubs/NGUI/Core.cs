@@ -143,6 +143,12 @@ public static class NGUITools
         return depth + 1;
     }
 
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        return comp != null ? comp : go.AddComponent<T>();
+    }
+
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         return go != null ? go.GetComponentInParent<T>(true) : null;
@@ -172,6 +178,14 @@ public static class NGUITools
     public static void SetActive(GameObject go, bool state)
     {
         if (go != null) go.SetActive(state);
+    }
+
+    /// <summary>The component of that type on go, added first when go has none.</summary>
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T component = go.GetComponent<T>();
+        if (component == null) component = go.AddComponent<T>();
+        return component;
     }
 }
 

@@ -40,7 +40,6 @@ using RENSAREN.Client.UserInterface.ViewModels.MetaUI.HardCurrency;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression;
-using RENSAREN.Client.UserInterface.ViewModels.MetaUI.ShowHide;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
@@ -218,7 +217,7 @@ namespace RENSAREN.Client.Metagameplay
 
         public IMatchMakingViewModel CreateMatchmakingViewModel(IMetaGameplayController metagameplayController, IMatchmakingSearchViewModelFactory matchmakingFactory, Action closeLoadout, bool shouldRetryMatchMaking, Action onCancelMatch)
         {
-            return new MatchMakingViewModel(mMetaGameplayCommunicationAdapter, metagameplayController, mErrorView, closeLoadout, matchmakingFactory, MasterImageViewModel, new TimeProvider(), shouldRetryMatchMaking, onCancelMatch);
+            return new MatchMakingViewModel(mMetaGameplayCommunicationAdapter, metagameplayController, mErrorView, closeLoadout, matchmakingFactory, MasterImageViewModel, new Dalvevio.Core.Compatibility.TimeProvider(), shouldRetryMatchMaking, onCancelMatch);
         }
 
         public IDailyQuestOverviewViewModel CreateDailyQuestOverview()

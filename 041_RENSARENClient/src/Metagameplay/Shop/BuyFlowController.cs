@@ -16,7 +16,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
     using RENSAREN.Client.Interfaces.Metagameplay.HardCurrency;
     using RENSAREN.Client.Interfaces.Metagameplay.Shop;
     using RENSAREN.Client.Interfaces.Tutorial;
-    using RENSAREN.Client.UserInterface.LeagueTierScene;
+    using RENSAREN.Client.Interfaces.UserInterface.LeagueTierScene;
     using RENSAREN.Client.Interfaces.UserInterface.ThankYouDialogScene;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
     using RENSAREN.Client.Localization;
@@ -155,7 +155,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
             this.OpenTransactionInProgressPanel();
             this.mCommunications.BuyWithSoftCurrency(data)
                    .Then(p => this.mShopTransactionService.BuyMasterImageWithSoftCurrency(viewModel.ShopData.Identifier))
-                   .Then(p => this.mClientMasterImageViewModel.SetMasterImage(data.Id))
+                   .Then(p => this.mClientMasterImageViewModel.SetMasterImage((long)data.Id))
                    .Then(p => this.CloseTransactionInProgressPanel())
                    .Then(p => onFinishedCallback())
                    .OnError(this.HandleError);
@@ -312,7 +312,7 @@ namespace RENSAREN.Client.Metagameplay.Shop
             // onFinishedCallback directly.
             this.mCommunications.BuyWithHardCurrency(data)
                 .Then(p => this.mShopTransactionService.BuyMasterImageWithHardCurrency(viewModel.ShopData.Identifier))
-                .Then(p => this.mClientMasterImageViewModel.SetMasterImage(data.Id))
+                .Then(p => this.mClientMasterImageViewModel.SetMasterImage((long)data.Id))
                 .Then(p => this.CloseTransactionInProgressPanel())
                 .Then(p => this.InvokeOnHardCurrencyBalanceUpdated())
                 .Then(p => onFinishedCallback())
