@@ -47,7 +47,6 @@ using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
 using RENSAREN.UnityCommons.Visualization.Camera;
 using RENSAREN.UnityCommons.Visualization.Camera.Unity;
 using RENSAREN.UnityCommons.Visualization.Utilities;
-using Input = RENSAREN.UnityCommons.Input.Input;
 using RENSAREN.UnityCommons.KeyframeAnimation;
 using RENSAREN.Core.Compability.Interfaces.Timing;
 using RENSAREN.Client.Mission.Player;
