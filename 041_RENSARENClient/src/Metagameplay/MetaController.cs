@@ -60,6 +60,7 @@ using RENSAREN.Core.Compability.Logging;
 using RENSAREN.Client.Metagameplay.Shop;
 using Logger = RENSAREN.Core.Compability.Logging.Logger;
 using IMissionController = RENSAREN.Client.Interfaces.Mission.IMissionController;
+using MissionInstanceData = RENSAREN.Client.Interfaces.Mission.MissionInstanceData;
 using IUserInterfaceElementFactory = RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory;
 
 namespace RENSAREN.Client.Metagameplay
@@ -548,7 +549,7 @@ namespace RENSAREN.Client.Metagameplay
             // A tutorial that starts from the beginning handles entering on its own, so the main
             // menu is entered only otherwise. The argument true marks the first entry, and
             // OnMainMenuSceneLoaded passes false.
-            if (!mTutorialSystem.HasSavepointFlag(TutorialTriggerFlag.StartsFromTheBeginning))
+            if (!mTutorialSystem.HasSavepointFlag(TutorialTriggerFlag.SkipMainMenuOnLogin))
                 mMetaUserinterfaceController.StartMainMenuEntering(true);
 
             mMissionController.OnServicesInitialized(mChatViewModel, mFriendsList, mOtherPlayerViewModelFactory, mAccountSystemCommunication, mMetaUserinterfaceController.AchievementPopupController);
@@ -724,7 +725,7 @@ namespace RENSAREN.Client.Metagameplay
         {
             mClientConnectionStateDispatcher.PauseHeartBeat();
             mTutorialSystem.Load((ulong) mMetaGameplayInstance.AccountMetaDataController.LastTutorialSavePoint);
-            if (!mTutorialSystem.HasSavepointFlag(TutorialTriggerFlag.StartsFromTheBeginning)) 
+            if (!mTutorialSystem.HasSavepointFlag(TutorialTriggerFlag.SkipMainMenuOnLogin)) 
                 mLevelStarter.Run("DefaultScene", OnMainMenuSceneLoaded);
 
             Memory.ReleaseUnusedAndGc();

@@ -5,7 +5,7 @@ namespace RENSAREN.Client.Tutorial.Actions {
 	using RENSAREN.Client.Interfaces.Tutorial;
 
 	/// <summary>
-	/// Plays the resource on the talking-head channel, so it is routed like character speech rather
+	/// Plays the resource on the commentator channel, so it is routed like character speech rather
 	/// than effects.
 	/// </summary>
 	public class PlaySoundAction : IExecutableTutorialAction {
@@ -20,7 +20,7 @@ namespace RENSAREN.Client.Tutorial.Actions {
 
 
 		public void Execute() {
-			SoundManager.PlaySound(this.mResourcePath, AudioChannel.ChannelType.TalkingHead);
+			SoundManager.PlaySound(this.mResourcePath, AudioChannel.ChannelType.Commentator);
 		}
 
 	}
