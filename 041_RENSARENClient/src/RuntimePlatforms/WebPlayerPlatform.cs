@@ -14,6 +14,7 @@ using RENSAREN.Client.Configuration;
 using RENSAREN.Client.DataMining;
 using RENSAREN.Client.GamingPlatform;
 using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.PushNotifications;
 using RENSAREN.Client.Interfaces.APlayLibraries.Containment;
 using RENSAREN.Client.Interfaces.Configuration;
 using RENSAREN.Client.Interfaces.DataMining;
@@ -166,7 +167,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public IConfigurationLoader CreateConfigurationLoader()
         {
-            return new DefaultConfigurationLoader(
+            return new ResourceLoading.DefaultConfigurationLoader(
                 "Mobile_Access_TMP/clientBaseConfig",
                 new LocalFileLoader(),
                 new RemoteFileLoader(string.Empty, mCoroutineService, 0, UseAssetBundleCaching),
@@ -180,7 +181,7 @@ namespace RENSAREN.Client.RuntimePlatforms
         /// </summary>
         public ILevelLoader CreateLevelLoader(BaseConfiguration baseConfiguration)
         {
-            return new LevelLoader(
+            return new Mission.LevelLoader(
                 mCoroutineService,
                 new RemoteFileLoader(
                     mRemoteFileLoaderBaseUrl,
