@@ -36,7 +36,7 @@ namespace RENSAREN.Client.Debugging
             // The tab template stays inactive so only its clones show; it is never itself a tab.
             mDebugPanelView.DebugTab.gameObject.SetActive(false);
 
-            inputManager.Register(new InputActionDelegate(InputActions.DebugUIToggle, data => Toggle()));
+            inputManager.Register(new InputActionDelegate(RewiredConsts.Action.Debug_Toggle_UI, data => Toggle()));
         }
 
         public void AddTab(string name, IDebugTab debugTab)

@@ -9,6 +9,7 @@ using RENSAREN.Core.Compatibility.Coverage;
 using RENSAREN.Core.Compatibility.Logging;
 using UnityEngine;
 using Logger=RENSAREN.Core.Compatibility.Logging.Logger;
+using CommandException = RENSAREN.Core.Compability.CommandProcessing.CommandException;
 
 namespace RENSAREN.Client.Debugging.Modules
 {
@@ -54,7 +55,7 @@ namespace RENSAREN.Client.Debugging.Modules
             // closed.
             Application.logMessageReceived += OnLogMessageReceived;
             mInputActions = mInputManager.Register(
-                new InputActionDelegate((int)ERewiredInputs.ToggleDebugMenu, data => Toggle())
+                new InputActionDelegate(RewiredConsts.Action.Debug_OpenDebugMenuOnPC, data => Toggle())
                 );
             mInputManager.ActiveInputMapChanged += OnActiveInputMapChanged;
         }
