@@ -130,7 +130,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		public BattleUIScene(
 			IBattleViewModel battleViewModel,
 			IUnityCameraController cameraController,
-			Scene scene,
+			UnityEngine.SceneManagement.Scene scene,
 			IChanceForSuccessData chanceForSuccessData,
 			IInputController inputController,
 			IInputManager inputManager,
