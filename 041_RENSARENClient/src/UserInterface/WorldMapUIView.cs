@@ -52,7 +52,7 @@ namespace RENSAREN.Client.UserInterface
 				// Without this clear, the second root would re-add the first root's entries, and
 				// Dictionary.Add would throw on the duplicate name.
 				nodeCodeAccess.Clear();
-				Utilities.FindImmediateCodeAccessComponents(go.transform, nodeCodeAccess);
+				Codify.Utilities.FindImmediateCodeAccessComponents(go.transform, nodeCodeAccess);
 				foreach (CodeAccess codeAccess in nodeCodeAccess)
 				{
 					// Dictionary.Add throws ArgumentException when two collected CodeAccess

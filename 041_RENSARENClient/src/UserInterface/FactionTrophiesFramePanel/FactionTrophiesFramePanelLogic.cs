@@ -422,7 +422,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			var factionTabPanelLogic = new FactionTabPanel.FactionTabPanelLogic(null);
 			TabsTable.Add( factionTabPanelLogic );
 			// Hovering the overview tab hides every faction border.
-			factionTabPanelLogic.SetSpriteData( "icon_info", OpenOverViewTab, SetBorderAEJ: true, OnHover: () => ShowFactionBorder ( false ) );
+			factionTabPanelLogic.SetSpriteData( "icon_info", OpenOverViewTab, isActive: true, tabAction: () => ShowFactionBorder ( false ) );
 
 			mBindings.BindOnce( false, PagingText.Enabled() );
 		}
@@ -468,7 +468,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			TabsTable.Add( factionTabPanelLogic );
 			// The lambdas capture the factionID parameter, so each tab opens and highlights its
 			// own faction.
-			factionTabPanelLogic.SetTextureData( texturePath, onShow: () => OpenFactionTab( factionID ), SetBorderAEJ: false, OnHover: () => SetFactionBorder( factionID ) );
+			factionTabPanelLogic.SetTextureData( texturePath, onClickAction: () => OpenFactionTab( factionID ), isActive: false, tabAction: () => SetFactionBorder( factionID ) );
 
 			// Add throws if the same faction id is set up twice.
 			mFactionTabPanels.Add( factionID, factionTabPanelLogic );

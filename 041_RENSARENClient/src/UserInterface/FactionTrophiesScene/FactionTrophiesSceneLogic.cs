@@ -226,8 +226,8 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesScene
             // Both buttons and the scroll list get the same three observables, so a press on
             // either button is seen by the scroll list, and toggling mPagingButtonsEnabled affects
             // both buttons together.
-            mLeftButton.SetData(mPagingViewModel, isRightButton: false, buttonsEnabled: mPagingButtonsEnabled, previousPageEvent: mChangeContentPrevious, nextPageEvent: mChangeContentNext, UIContext: mUiContext);
-            mRightButton.SetData(mPagingViewModel, isRightButton: true, buttonsEnabled: mPagingButtonsEnabled, previousPageEvent: mChangeContentPrevious, nextPageEvent: mChangeContentNext, UIContext: mUiContext);
+            mLeftButton.SetData(mPagingViewModel, isRightButton: false, pagingButtonsEnabled: mPagingButtonsEnabled, changeContentPrevious: mChangeContentPrevious, changeContentNext: mChangeContentNext, uiContext: mUiContext);
+            mRightButton.SetData(mPagingViewModel, isRightButton: true, pagingButtonsEnabled: mPagingButtonsEnabled, changeContentPrevious: mChangeContentPrevious, changeContentNext: mChangeContentNext, uiContext: mUiContext);
 
             // The scroll list receives mPagingViewModel and mUiContext as they are when Show runs;
             // nothing in this class assigns them, so they are still null unless set elsewhere

@@ -269,6 +269,16 @@ namespace RENSAREN.Client.UserInterface.MetaAchievementWindowPanel
 			BindAnimations();
 		}
 
+		/// <summary>
+		/// A plain achievement only shows its title and icon; it gets no close click and no
+		/// animations.
+		/// </summary>
+		private void AchievementSetData(IAchievementPopupViewModel achievement)
+		{
+			mBindings.BindOnce(achievement.Title, Element.Text(Name), t => LocalizationManager.Instance.TranslateText(t));
+			mBindings.BindOnce(achievement.IconTexturePath, Image.Texture(AchievementIcon));
+		}
+
 		private void BindAnimations()
 		{
 			// The show sound starts before the four intro tweens, which run together; ShowFinished

@@ -19,6 +19,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.ServerClientCommons.Metagameplay.Progression;
 
 #pragma warning disable 109
 

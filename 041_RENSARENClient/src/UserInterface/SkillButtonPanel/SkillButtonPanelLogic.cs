@@ -145,8 +145,8 @@ namespace RENSAREN.Client.UserInterface.SkillButtonPanel
             // ones stay white.
             var colorUnavailable = new Color(230.0f / 255.0f, 75.0f / 255.0f, 60.0f / 255.0f);
 
-            bindings.Bind<bool>(mIsAvailable, SkillCosts.Color(), available => available ? colorAvailable : colorUnavailable);
-            bindings.Bind<bool>(mIsAvailable, IconAether.Color(), available => available ? colorAvailable : colorUnavailable);
+            bindings.Bind<bool, Color>(mIsAvailable, SkillCosts.Color(), available => available ? colorAvailable : colorUnavailable);
+            bindings.Bind<bool, Color>(mIsAvailable, IconAether.Color(), available => available ? colorAvailable : colorUnavailable);
 
             // The sound plays when the requirements flag becomes true, not on every update.
             animations.PlaySoundIf(skill.AreRequirementsFullfilled, Is.True, "Sound/UI/UI_Activated_0000");

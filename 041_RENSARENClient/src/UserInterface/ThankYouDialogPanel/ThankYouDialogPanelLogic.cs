@@ -9,6 +9,10 @@ using RENSAREN.Client.UserInterface.Animations;
 using UnityEngine;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
+using Dalvevio.Unity.LocalizationManagment;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+using RENSAREN.Client.UserInterface.Utilities;
+using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
 {
@@ -84,7 +88,7 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
         {
             OnHidden -= mCloseCallback;
 
-            // mAnimations is only created in InitializeLogicClass, so it can still be null here.
+            // mAnimations is only created in SetData, so it can still be null here.
             if (mAnimations != null)
                 mAnimations.Dispose();
 
@@ -98,43 +102,46 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
         #region logicMethods
         protected override void InitializeLogicClass()
         {
-        #region InjectedCode
+        }
 
-            // Two mixers are used: the purchase sound goes through the ducking mixer and the
-            // closing sound through the plain SFX mixer.
+        /// <summary>
+        /// The text is the content's thank-you text, translated with the content's parameters. The
+        /// purchase sound goes through the ducking mixer as the dialog shows, the closing sound
+        /// through the plain SFX mixer as it hides; the rays and the text tween in together and
+        /// play backward for the exit. A click on the button hides the dialog, and closeCallback
+        /// runs once it is hidden.
+        /// </summary>
+        public void SetData(IContentViewModel content, Action closeCallback, IUpdateDispatcher updateDispatcher)
+        {
+            mCloseCallback = closeCallback;
+            OnHidden += mCloseCallback;
+
             var mixer = Dalvevio.Unity.AudioController.AudioMixerProvider.Instance.GetAudioMixerInstance(Dalvevio.Unity.AudioController.AudioMixerType.SfxMixer);
             var mixerDucker = Dalvevio.Unity.AudioController.AudioMixerProvider.Instance.GetAudioMixerInstance(Dalvevio.Unity.AudioController.AudioMixerType.DuckingSfx);
-            // Fires only when the text is non-empty, not the missing-key message, and the dialog
-            // is not visible, so an untranslated or empty text plays no purchase sound.
-            AddPropertyWatcher(o => o.Text.Text, c => !String.IsNullOrEmpty(c) && !Text.Text.Equals(uiKeyNotFoundMsgString))
-                .AddPropertyWatcher(o=>o.IsVisible).AddFilter(a=>!a)
-                .OnChange(() =>
-                {
-                    SoundManager.PlaySound("Sound/UI/Item_purchased_0001", mixerDucker);
-                });
-            // Plays the closing sound when the label's string changes as tracked by this binding.
-            var changeBinding = new BindingForLabelStringChange(this.Text, "_500x_0");
-            changeBinding.OnChange(() =>
-            {
-                SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", mixer);
-            });
-            // Registering ties the binding's lifetime to the panel's binding handling.
-            RegisterBinding(changeBinding);             
-            mAnimations = new AnimationRepository();
-            {
-                // Each registration lists all three intro tweeners as participants and runs one of
-                // them.
-                mAnimations.Register(IntroRayGroupAlphaTween,IntroRayGroupScaleTween,IntroTextAlphaTween, c =>c.Tween(this.IntroRayGroupAlphaTween));
-                mAnimations.Register(IntroRayGroupAlphaTween, IntroRayGroupScaleTween,IntroTextAlphaTween, c => c.Tween(this.IntroRayGroupScaleTween));
-                mAnimations.Register(IntroRayGroupAlphaTween, IntroRayGroupScaleTween,IntroTextAlphaTween, c => c.Tween(this.IntroTextAlphaTween));
-                // The last three entries repeat the first three played Backward, reversing the
-                // rays and text for the exit.
-                mAnimations.Register(IntroRayGroupAlphaTween, IntroRayGroupScaleTween,IntroTextAlphaTween, c => c.Tween(this.IntroRayGroupAlphaTween, AnimationDirection.Backward));
-                mAnimations.Register(IntroRayGroupAlphaTween, IntroRayGroupScaleTween,IntroTextAlphaTween, c => c.Tween(this.IntroRayGroupScaleTween, AnimationDirection.Backward));
-                mAnimations.Register(IntroRayGroupAlphaTween, IntroRayGroupScaleTween,IntroTextAlphaTween, c => c.Tween(this.IntroTextAlphaTween, AnimationDirection.Backward));
-            }
-            
-        #endregion  
+
+            mBindings.BindOnce(content.ThankYouData.Text, Element.Text(Text), t => LocalizationManager.Instance.TranslateText(t, content.ThankYouDataParameter));
+            mBindings.Click(Button, Hide);
+            // The button cannot be clicked while a show or hide animation runs.
+            mBindings.Bind(IsShowHideAnimating, Element.Enabled(Button), (bool a) => !a);
+
+            mAnimations = new AnimationRepository(updateDispatcher);
+            mAnimations.OnShow(this)
+                .Do(() => SoundManager.PlaySound("Sound/UI/Item_purchased_0001", mixerDucker))
+                .Parallel(
+                    c => c.Tween(IntroRayGroupAlphaTween),
+                    c => c.Tween(IntroRayGroupScaleTween),
+                    c => c.Tween(IntroTextAlphaTween))
+                .Do(ShowFinished);
+            mAnimations.OnHide(this)
+                .Do(() => SoundManager.PlaySound("Sound/UI/Hide_Dialogue_0000", mixer))
+                .Parallel(
+                    c => c.Tween(IntroRayGroupAlphaTween, AnimationDirection.Backward),
+                    c => c.Tween(IntroRayGroupScaleTween, AnimationDirection.Backward),
+                    c => c.Tween(IntroTextAlphaTween, AnimationDirection.Backward))
+                .Do(HideFinished);
+
+            mBindings.Initialize();
+            mAnimations.Initialize();
         }
         #endregion
 

@@ -404,7 +404,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
   }
 
   public static void BindCurrencyGroup(this BindingRepository bindingRepository, IContentViewModel content, ILogicGameObject priceGroup, ILogicGameObject scGroup, ILogicGameObject hcGroup,
-    ILogicLabel scPrice, ILogicLabel hcPrice, bool shouldHide, ILogicSimpleTexture icon, ILogicSimpleTexture badgeIcon, ILogicLabel badgeLabel, bool isDismissalScreen)
+    ILogicLabel scPrice, ILogicLabel hcPrice, bool shouldHide, ILogicSimpleTexture icon, ILogicSimpleTexture badgeIcon, ILogicLabel badgeLabel, bool isDismissalScreen = false)
   {
    // shouldHide or missing shop data disables the price group once, directly, and adds no
    // bindings. The group is then not updated later.

@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-      mLastMouseX = Input.mousePosition.x;
+      mLastMouseX = UnityEngine.Input.mousePosition.x;
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -61,12 +61,12 @@ namespace RENSAREN.Client.UserInterface.Utilities
       var mouseDelta = 0f;
       // The first drag event without a recorded position rotates by zero.
       if (mLastMouseX > -9999.9f)
-        mouseDelta = mLastMouseX - Input.mousePosition.x;
+        mouseDelta = mLastMouseX - UnityEngine.Input.mousePosition.x;
 
       var rotation = mouseDelta * MouseDragRotationSpeed * Time.deltaTime;
       mPaperdollSceneData.PaperdollRoot.Rotate(Vector3.up, rotation);
 
-      mLastMouseX = Input.mousePosition.x;
+      mLastMouseX = UnityEngine.Input.mousePosition.x;
     }
 
     public void OnEndDrag(PointerEventData eventData)

@@ -7,6 +7,7 @@ using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Metagameplay;
+using RENSAREN.ServerClientCommons.Metagameplay.Progression;
 
 namespace RENSAREN.Client.UserInterface.WindowTesting
 {

@@ -17,6 +17,7 @@ using RENSAREN.Core.Compability.Time;
 using RENSAREN.Core.Compability.Timing;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
+using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression;
 using RENSAREN.ServerClientCommons.Metagameplay;
@@ -43,7 +44,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 		/// <summary>
 		/// Holds an observable variable representing the player's current league tier
 		/// </summary>
-		private readonly IObservableVariable<LeagueTier> mCurrentTier= new OberservableLeagueTier(); 
+		private readonly IObservableVariable<LeagueTier> mCurrentTier= new ObservableLeagueTier(); 
 
 		/// <summary>
 		/// Holds an observable variable representing the player's league points

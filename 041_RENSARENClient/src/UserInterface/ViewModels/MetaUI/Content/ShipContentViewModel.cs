@@ -104,7 +104,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             {
                 // The ship counts as unlocked once its shop requirements are met or it is owned.
                 // Without shop data it stays unlocked from the constructor default.
-                mBindingRepository.MultiBind(shopData.RequirementsFullfilled, mIsOwned, mIsUnlocked.SetValue, (achieved, owned) => achieved || owned);
+                mBindingRepository.MultiBind(shopData.RequirementsFullfilled, mIsOwned, mIsUnlocked.SetValue(), (achieved, owned) => achieved || owned);
             }
             // Initialize comes after all bindings are registered.
             mBindingRepository.Initialize();
