@@ -106,8 +106,8 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
 
         /// <summary>
         /// The text is the content's thank-you text, translated with the content's parameters. The
-        /// purchase sound goes through the ducking mixer as the dialog shows, the closing sound
-        /// through the plain SFX mixer as it hides; the rays and the text tween in together and
+        /// purchase sound ducks the effects as the dialog shows, the closing sound plays plain on
+        /// the interface channel as it hides; the rays and the text tween in together and
         /// play backward for the exit. A click on the button hides the dialog, and closeCallback
         /// runs once it is hidden.
         /// </summary>
@@ -116,8 +116,8 @@ namespace RENSAREN.Client.UserInterface.ThankYouDialogPanel
             mCloseCallback = closeCallback;
             OnHidden += mCloseCallback;
 
-            var mixer = Dalvevio.Unity.AudioController.AudioMixerProvider.Instance.GetAudioMixerInstance(Dalvevio.Unity.AudioController.AudioMixerType.SfxMixer);
-            var mixerDucker = Dalvevio.Unity.AudioController.AudioMixerProvider.Instance.GetAudioMixerInstance(Dalvevio.Unity.AudioController.AudioMixerType.DuckingSfx);
+            var mixer = new Dalvevio.Unity.AudioController.AudioMixer(Dalvevio.Unity.AudioController.AudioChannel.ChannelType.UserInterface);
+            var mixerDucker = new Dalvevio.Unity.AudioController.AudioMixer(Dalvevio.Unity.AudioController.AudioChannel.ChannelType.UserInterface) { ChannelDucker = new Dalvevio.Unity.AudioController.AudioChannelDucker(Dalvevio.Unity.AudioController.AudioChannel.ChannelType.Effects, 0.2f, 0.2f, 0.1f) };
 
             mBindings.BindOnce(content.ThankYouData.Text, Element.Text(Text), t => LocalizationManager.Instance.TranslateText(t, content.ThankYouDataParameter));
             mBindings.Click(Button, Hide);
