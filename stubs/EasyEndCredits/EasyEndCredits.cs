@@ -1,6 +1,6 @@
 // Stand-in for the Easy End Credits asset (an outside Unity asset, global namespace): a component on
 // the credits view that rolls the credits once when played. Nothing is drawn here; the roll lasts
-// Duration seconds of the engine's clock, then it stops by itself and calls mFinishCallback. Stop
+// Duration seconds of the engine's clock, then it calls mFinishCallback (still playing) and stops. Stop
 // ends a roll early without the callback.
 using System;
 using UnityEngine;
@@ -36,9 +36,9 @@ public class EasyEndCredits : MonoBehaviour
         mElapsed += Time.deltaTime;
         if (mElapsed >= Duration)
         {
-            IsPlaying = false;
             if (mFinishCallback != null)
                 mFinishCallback();
+            IsPlaying = false;
         }
     }
 }
