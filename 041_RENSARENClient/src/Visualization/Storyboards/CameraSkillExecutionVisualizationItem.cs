@@ -8,7 +8,6 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
-using IGrid = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.IGrid;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 
 namespace RENSAREN.Client.Visualization.Storyboards

@@ -20,6 +20,7 @@ using RENSAREN.UnityCommons.Visualization.Camera;
 namespace RENSAREN.Client.Visualization.Storyboards
 {
     using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Dispatches each effect feedback to the converter registered for its exact runtime type.
     /// </summary>

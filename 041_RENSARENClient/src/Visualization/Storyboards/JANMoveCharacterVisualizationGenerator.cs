@@ -11,6 +11,7 @@ using RENSAREN.UnityCommons.Utilities;
 using UnityEngine;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
