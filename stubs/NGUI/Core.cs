@@ -179,14 +179,6 @@ public static class NGUITools
     {
         if (go != null) go.SetActive(state);
     }
-
-    /// <summary>The component of that type on go, added first when go has none.</summary>
-    public static T AddMissingComponent<T>(this GameObject go) where T : Component
-    {
-        T component = go.GetComponent<T>();
-        if (component == null) component = go.AddComponent<T>();
-        return component;
-    }
 }
 
 public static class NGUIMath
