@@ -2,6 +2,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Functional;
 
+using RENSAREN.Client.Mission.ResourceLoading;
+
 namespace RENSAREN.Client.Gameplay
 {
 	/// <summary>

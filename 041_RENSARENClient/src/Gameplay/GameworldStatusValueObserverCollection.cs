@@ -2,6 +2,9 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using System.Collections.Generic;
 using RENSAREN.UnityCommons.Gameplay;
 using RENSAREN.Core.Compatibility.Math;
+using AoTIntComparer = RENSAREN.Core.Compatibility.Math.AoTIntComparer;
+
+using RENSAREN.Client.Mission.ResourceLoading;
 
 namespace RENSAREN.Client.Gameplay
 {

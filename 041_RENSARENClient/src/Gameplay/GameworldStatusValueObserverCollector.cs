@@ -3,6 +3,8 @@ using UnityEngine;
 using RENSAREN.UnityCommons.Gameplay;
 using RENSAREN.Core.Compatibility.Logging;
 
+using RENSAREN.Client.Mission.ResourceLoading;
+
 namespace RENSAREN.Client.Gameplay
 {
 	public class GameworldStatusValueObserverCollector : IGameworldStatusValueObserverCollector
