@@ -22,7 +22,7 @@ namespace RENSAREN.Client.UserInterface {
 
 			// Mouse input is created but disabled, so on mobile only touch and keyboard drive the
 			// controller.
-			var mouseInputController = new MouseInputController(inputUtility, new MouseButtonController(MouseButton.Left), new MouseButtonController(MouseButton.Right), new MouseButtonController(MouseButton.Middle)) {Enabled = false};
+			var mouseInputController = new MouseInputController(inputUtility, new MouseButtonController(0), new MouseButtonController(1), new MouseButtonController(2)) {Enabled = false};
 			var keyboardInputController = new KeyboardInputController(inputUtility, new KeyObserverFactory()) {Enabled = true};
 
 			// One balancer is shared by rotation, zoom and snapping so they are weighed against
