@@ -4,6 +4,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.InputMaps;
+using RENSAREN.UnityCommons.ResourceLoading;
+using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +73,48 @@ namespace RENSAREN.Tests
             button.isEnabled = true;
             Assert.True(collider.enabled);
             Assert.True(button.isEnabled);
+        }
+
+        private sealed class Bundle : IAssetBundle
+        {
+            public readonly System.Collections.Generic.Dictionary<string, object> Assets = new System.Collections.Generic.Dictionary<string, object>();
+            public AssetBundle AssetBundle { get { return null; } }
+            public object Load(string name, System.Type type) { object asset; return Assets.TryGetValue(name, out asset) ? asset : null; }
+            public void Unload(bool unload) { }
+        }
+
+        private sealed class LocalClips : IResourceLoader
+        {
+            public readonly System.Collections.Generic.Dictionary<string, AudioClip> Clips = new System.Collections.Generic.Dictionary<string, AudioClip>();
+            public T LoadResource<T>(string path) where T : Object { return null; }
+            public Dalvevio.Core.Unity.Interfaces.IAudioClip LoadAudioClip(string path) { AudioClip clip; return Clips.TryGetValue(path, out clip) ? new Dalvevio.Core.Unity.AudioClip(clip) : null; }
+            public void LoadText(string path, System.Action<RENSAREN.UnityCommons.Utilities.LoadResult<string>> callback) { }
+        }
+
+        [Fact]
+        public void AudioComesFromLocalResourcesFirstThenTheCommonBundleThenTheLocalizedOne()
+        {
+            AudioClip local = AudioClip.Create("local", 1, 1, 44100, false), common = AudioClip.Create("common", 1, 1, 44100, false), localized = AudioClip.Create("localized", 1, 1, 44100, false);
+            var localClips = new LocalClips();
+            localClips.Clips["a"] = local;
+            var commonBundle = new Bundle();
+            commonBundle.Assets["a"] = common;
+            commonBundle.Assets["b"] = common;
+            var localizedBundle = new Bundle();
+            localizedBundle.Assets["b"] = localized;
+            localizedBundle.Assets["c"] = localized;
+            var bundleLoader = new LocalizedLocalizedAssetBundleResourceLoader();
+            var provider = new LocalizedAssetsProvider(null, bundleLoader, localClips);
+
+            // Before the bundles are set, a clip missing locally can't be had.
+            Assert.Null(provider.LoadAudioClip("b"));
+            bundleLoader.SetAssetBundle(localizedBundle);
+            bundleLoader.SetCommonAssetBundle(commonBundle);
+
+            Assert.Same(local, provider.LoadAudioClip("a").EngineObject);
+            Assert.Same(common, provider.LoadAudioClip("b").EngineObject);
+            Assert.Same(localized, provider.LoadAudioClip("c").EngineObject);
+            Assert.Null(provider.LoadAudioClip("d"));
         }
     }
 }
