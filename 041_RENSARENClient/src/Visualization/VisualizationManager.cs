@@ -69,7 +69,7 @@ namespace RENSAREN.Client.Visualization
 			Scene.VisualEntityManager.InitializeTurnSlots(slotAssignmentInfo);
 		}
 
-		public void SpawnTile(IntVector2D position, TileEffect tileEffect)
+		public void SpawnTile(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect)
 		{
 			// Update the scene after the storyboard is over
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => mStoryboardFactory.CreateSpawnTileStoryboard(position, tileEffect));

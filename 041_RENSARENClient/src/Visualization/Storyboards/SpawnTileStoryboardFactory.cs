@@ -20,7 +20,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
         /// The tile transition is deferred, so it happens when the queue runs, not when this
         /// storyboard is created.
         /// </summary>
-        public IVisualizationItem CreateStoryboard(IntVector2D position, TileEffect tileEffect)
+        public IVisualizationItem CreateStoryboard(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect)
         {
             return new VisualizationQueue()
                 .ThenDo(()=>mScene.TileManager.TransitionTo(position, tileEffect));

@@ -28,7 +28,7 @@ namespace RENSAREN.Client.Visualization.Tiles {
                 mTiles.Add(position, tileFactory.Create(position));
         }
 
-        public void TransitionTo(IntVector2D position, TileEffect tileEffect) {
+        public void TransitionTo(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect) {
             IVisualTile tile = GetTileAt(position);
 
             if (tile == null) {

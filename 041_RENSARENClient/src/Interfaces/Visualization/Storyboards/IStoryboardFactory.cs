@@ -18,7 +18,7 @@ namespace RENSAREN.Client.Interfaces.Visualization.Storyboards
     /// </summary>
     public interface IStoryboardFactory
     {   
-        IVisualizationItem CreateSpawnTileStoryboard(IntVector2D position, TileEffect tileEffect);
+        IVisualizationItem CreateSpawnTileStoryboard(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect);
         IVisualizationItem CreateSpawnCoreStoryboard(IVisualCore core, CoreSpawnVisualizationEvent coreSpawnVisualizationEvent);
         IVisualizationItem CreateSpawnCharacterStoryboard(IVisualAgent agent, CharacterSpawnVisualizationEvent perceptionUpdates);
         IVisualizationItem CreateMovementStoryboard(AgentMovementVisualizationEvent path);

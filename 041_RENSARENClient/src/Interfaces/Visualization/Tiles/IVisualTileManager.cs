@@ -8,7 +8,7 @@ namespace RENSAREN.Client.Interfaces.Visualization.Tiles
     /// </summary>
     public interface IVisualTileManager
     {
-        void TransitionTo(IntVector2D position, TileEffect tileEffect);
+        void TransitionTo(IntVector2D position, global::RENSAREN.ServerClientCommons.Interfaces.Gameworld.TileEffect tileEffect);
         void Activate(IntVector2D position);
     }
 }
