@@ -53,13 +53,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesClaimScene {
 			: base(logicRoot) {
 			// The backdrop sits on a centred anchor with no offset or padding, so it is centred on
 			// the screen.
-			Anchor_BlackScreen0 = logicRoot.CreateAnchor( name: "Anchor_BlackScreen0", side: UIAnchor.Side.Center, relativeOffset: new UnityEngine.Vector2( 0f, 0f ), absoluteOffset: new UnityEngine.Vector2( 0f, 0f ), relativeTo: null, padding: 0f );
+			Anchor_BlackScreen0 = logicRoot.CreateAnchor( "Anchor_BlackScreen0", UIAnchor.Side.Center, new UnityEngine.Vector2( 0f, 0f ), new UnityEngine.Vector2( 0f, 0f ), null, 0f );
 			this.BlackScreenPanel = blackscreenpanel;
 			logicRoot.AttachPanelToAnchor( BlackScreenPanel, Anchor_BlackScreen0 );
 			// Only z is reset to 0; x and y stay as they were after attaching. The same is done
 			// for the other two panels.
 			BlackScreenPanel.Position = new UnityEngine.Vector3( BlackScreenPanel.Position.x, BlackScreenPanel.Position.y, 0f );
-			Anchor_FactionTrophyClaim1 = logicRoot.CreateAnchor( name: "Anchor_FactionTrophyClaim1", side: UIAnchor.Side.Top, relativeOffset: new UnityEngine.Vector2( 0f, 0f ), absoluteOffset: new UnityEngine.Vector2( 0f, 0f ), relativeTo: null, padding: 0f );
+			Anchor_FactionTrophyClaim1 = logicRoot.CreateAnchor( "Anchor_FactionTrophyClaim1", UIAnchor.Side.Top, new UnityEngine.Vector2( 0f, 0f ), new UnityEngine.Vector2( 0f, 0f ), null, 0f );
 			this.FactionTrophyClaimTitlePanel = factiontrophyclaimtitlepanel;
 			logicRoot.AttachPanelToAnchor( FactionTrophyClaimTitlePanel, Anchor_FactionTrophyClaim1 );
 			FactionTrophyClaimTitlePanel.Position = new UnityEngine.Vector3( FactionTrophyClaimTitlePanel.Position.x, FactionTrophyClaimTitlePanel.Position.y, 0f );
