@@ -88,6 +88,22 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
         }
 
         /// <summary>
+        /// Sets the flag of the achievement with that alias: nothing is stored.
+        /// </summary>
+        public IPromise<Nothing> SetFlag(string entityId, string achievementAlias, string flag)
+        {
+            return new Promise<Nothing>().Set(new Nothing());
+        }
+
+        /// <summary>
+        /// Gets the achievements of the entity by their aliases: none.
+        /// </summary>
+        public IPromise<IEnumerable<Achievement>> GetAchievementsForEntity(string entityId, params string[] achievementAliases)
+        {
+            return new Promise<IEnumerable<Achievement>>().Set(System.Linq.Enumerable.Empty<Achievement>());
+        }
+
+        /// <summary>
         /// Disposes the null achievement service.
         /// </summary>
         public void Dispose()
