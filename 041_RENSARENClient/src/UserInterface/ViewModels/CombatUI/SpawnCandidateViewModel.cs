@@ -12,7 +12,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {
-	public class SpawnCandidateViewModel : ISpawnCandidateViewModel
+	public class SpawnCandidateViewModel : ISpawnCandidateViewModel, ICharacterViewModel
 	{
 		public SpawnCandidateViewModel(CharacterSpawnCandidate info, Action<ISpawnCandidateViewModel> selectCandidate, ICharacterSelectionViewModel characterSelection)
 		{
