@@ -131,7 +131,7 @@ namespace RENSAREN.Client.IntroManager
                 IntroFinished = true;
                 OnIntroFinished?.Invoke();
 
-                mAudioEngine?.Push(global, GlobalState.StartMainMenu);
+                mAudioEngine?.Push(global, GlobalState.menu);
                 RENSAREN.Core.Compatibility.Logging.Logger.Default.Info($"{nameof(IntroManager)}.{nameof(SetNextIntro)}(): Starting campaign after last intro video.");
                 CampaignStarter?.StartCampaign();
                 return;
@@ -166,7 +166,7 @@ namespace RENSAREN.Client.IntroManager
             VideoPlayer.clip = screenEntry.VideoClip;
             VideoPlayer.Prepare();
 
-            mAudioEngine?.Push(global, GlobalState.PlayCutscene);
+            mAudioEngine?.Push(global, GlobalState.cutscene);
         }
 
         private void StopCurrentAudioEvent()
