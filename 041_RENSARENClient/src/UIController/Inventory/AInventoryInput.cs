@@ -1,3 +1,4 @@
+using TriggerActivity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;

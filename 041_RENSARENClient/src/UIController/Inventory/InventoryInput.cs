@@ -1,3 +1,4 @@
+using TriggerActivity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using System;
 using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons;

@@ -1,3 +1,4 @@
+using TriggerActivity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 {
     using System;
