@@ -19,6 +19,7 @@ using AetherValue = RENSAREN.ServerClientCommons.Interfaces.AetherValue;
 
 namespace RENSAREN.Client.Visualization.Agents
 {
+	using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 	/// <summary>
 	/// Placeholder entity without character data, view or scene: test harnesses fill in the game
 	/// object, mecanim manager and ids they need, and selection code uses it until a real agent is
