@@ -5,9 +5,9 @@ namespace RENSAREN.Client.RuntimePlatforms
 {
     /// <summary>
     /// Creates the campaign game's runtime platform for the environment it runs in: the console
-    /// platform on consoles, the desktop platform everywhere else. Both read their files through
-    /// one streaming asset loader. The online client's factory of the same name is
-    /// RENSAREN.Client.RuntimePlatformFactory.
+    /// platform on consoles, the desktop platform (the same, but able to quit) everywhere else.
+    /// Both read their files through one streaming asset loader. The online client's factory of
+    /// the same name is RENSAREN.Client.RuntimePlatformFactory.
     /// </summary>
     public class RuntimePlatformFactory
     {
