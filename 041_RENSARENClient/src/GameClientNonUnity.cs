@@ -39,6 +39,7 @@ using Dalvevio.Unity.LocalizationManagment;
 using Dalvevio.Unity.NGUI.DataBinding;
 using Dalvevio.UnityWeb;
 using Dalvevio.Core.Compatibility.Diagnostic;
+using RENSAREN.ServerClientCommons;
 using RENSAREN.ServerClientCommons.DynamicWindows;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.Client.Interfaces.Instrumentations;
@@ -91,7 +92,7 @@ namespace RENSAREN.Client
         public GameClientNonUnity(IRuntimePlatform runtimePlatform, IAPlayContainment aPlayContainment, BaseConfiguration baseConfiguration,
             UnityCommons.Interfaces.ICoroutineService coroutineService, TormeTo.Logging.IExternLogger aplayLogger,
             IApplicationPauseRegistry applicationPauseRegistry, IApplicationFocusRegistry applicationFocusRegistry,
-            Dalvevio.Unity.Facebook.Core.IFacebookProvider facebookProvider, IInstrumentation instrumentation,
+            Dalvevio.Unity.Facebook.Core.IFacebookFacadeProvider facebookFacadeProvider, IInstrumentation instrumentation,
             IUserInterfaceRootHolder userInterfaceRootHolder, IUpdateDispatcher updateDispatcher,
             Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit loadingScene)
         {
@@ -114,7 +115,8 @@ namespace RENSAREN.Client
             var uiContext = new UiContext(mUpdateDispatcher, baseConfiguration.UI, mErrorView, userInputHistory);
             mErrorView.UiContext = uiContext;
 
-            var staticData = ServerClientCommons.Metagameplay.StaticGameData.Instance;
+            // Loading the static data also fills the global StaticGameData.Instance.
+            var staticData = StaticDataInstance.Load(StaticDataLoader.CreateForClient(new ResourceLoading.JsonCompositeResourceAdapter("staticData"))).StaticData;
             UserInterfaceElementFactory uiFactory = CreateUiFactory(baseConfiguration, new DynamicWindowDataCollection(), userInterfaceRootHolder, userInputHistory, staticData);
             var commandContextFactory = new UnityClientCommandContextFactory(aPlayContainment);
             SetupConsole(baseConfiguration, uiFactory, commandContextFactory);
@@ -125,7 +127,7 @@ namespace RENSAREN.Client
 
             IAccountSystemService accountSystemService = CreateAccountSystemService(baseConfiguration, WebRequestFactory, synchronizationContext);
             var gamingPlatformDataProvider = new DefaultDataProvider();
-            mAccountSystemCommunication = runtimePlatform.CreateLoginManager(accountSystemService, gamingPlatformDataProvider, baseConfiguration, facebookProvider, instrumentation);
+            mAccountSystemCommunication = runtimePlatform.CreateLoginManager(accountSystemService, gamingPlatformDataProvider, baseConfiguration, CreateFacebookProvider(facebookFacadeProvider), instrumentation);
 
             IChatAndFriendsService chatService = new ChatAndFriendsService(new ChatAndFriendsArgs
                 {
@@ -157,7 +159,7 @@ namespace RENSAREN.Client
 
             IAchievementService achievementService = baseConfiguration.FakeAchievementService
                 ? (IAchievementService)new NullAchievementService()
-                : new AchievementService(baseConfiguration.DataMining.Url, TimeSpan.FromMilliseconds(baseConfiguration.AchievementUpdateIntervalInMs), WebRequestFactory, synchronizationContext, Logger.LoggerInstance);
+                : new AchievementService(baseConfiguration.DataMining.Url, TimeSpan.FromMilliseconds(baseConfiguration.AchievementUpdateIntervalInMs), WebRequestFactory, synchronizationContext, new LoggerAdapter(Logger.LoggerInstance));
             IItemShopController itemShopController = ItemShopServiceFactory.CreateService(baseConfiguration.CatalogueServiceUrl, baseConfiguration.CatalogueGameName,
                 baseConfiguration.FakeCatalogue, staticData, WebRequestFactory, synchronizationContext, uiContext.PaymentModelConfig.UsePayToPlayService);
 
@@ -243,7 +245,7 @@ namespace RENSAREN.Client
             {
                 Logger.LoggerInstance = new UnityCommons.Logging.UnityLogger(false) { IsEnabled = true };
                 // Outside debug mode null-logger output is discarded.
-                Logger.NullLoggerInstance = new NullLogger();
+                Logger.NullLoggerInstance = new Core.Compability.Logging.NullLogger();
             }
         }
 
@@ -291,6 +293,19 @@ namespace RENSAREN.Client
             // The logger adapter uses the given synchronization context and prefixes each account
             // system line with "[AccountSystem]".
             return factory.Create(config, uniWebRequestFactory, "AErena", new SynchronizingLoggerAdapter(Logger.LoggerInstance, synchronizationContext) { PrefixFormat = "[AccountSystem] {0}" });
+        }
+
+        /// <summary>
+        /// The provider for this platform is built from the facades on the launcher's object; a
+        /// scene without the SDK facade has no Facebook login, as with no provider at all.
+        /// </summary>
+        private Dalvevio.Unity.Facebook.Core.IFacebookProvider CreateFacebookProvider(Dalvevio.Unity.Facebook.Core.IFacebookFacadeProvider facadeProvider)
+        {
+            if (facadeProvider.FacebookSdkFacade == null)
+            {
+                return new Dalvevio.Unity.Facebook.Core.NotSupportedFacebookProvider();
+            }
+            return Dalvevio.Unity.Facebook.Core.FacebookProviderFactory.CreateDefaultProvider(new LoggerAdapter(Logger.LoggerInstance), UnityEngine.Application.platform, facadeProvider);
         }
 
         private ISteamController CreateSteamProvider(BaseConfiguration config, IObservableValue<IAPlayGameClient> jalroRix)

@@ -1,8 +1,8 @@
 using Dalvevio.Core.Compatibility.Threading;
 using Dalvevio.Core.Unity;
 using RENSAREN.Core.Compatibility.Coverage;
-using RENSAREN.Core.Compatibility.Time;
-using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.Core.Compability.Interfaces.Time;
+using RENSAREN.Core.Compability.Interfaces.Timing;
 
 namespace RENSAREN.Client
 {

@@ -168,16 +168,16 @@ namespace RENSAREN.Client.UserInterface.CaptainPanel
       mAnimations
         .TriggerOn(ship.Aether, (o, v) => o.CurrentAether != v.CurrentAether)
         .Parallel(
-          c => c.Linear(
+          c => c.Linear<ServerClientCommons.Interfaces.AetherValue>(
             Aether.Text(),
-            o => o.CurrentAether,
-            v => v.CurrentAether,
+            (o, v) => o.CurrentAether,
+            (o, v) => v.CurrentAether,
             VALUE_CHANGE_DURATION,
             v => LocalizationManager.Instance.TranslateText("CaptainPanel_Aether", v)),
-          c => c.Linear(
+          c => c.Linear<ServerClientCommons.Interfaces.AetherValue>(
             AetherIndicator.FillAmount(),
-            o => (float)o.CurrentAether / o.MaxAether,
-            v => (float)v.CurrentAether / v.MaxAether,
+            (o, v) => (float)o.CurrentAether / o.MaxAether,
+            (o, v) => (float)v.CurrentAether / v.MaxAether,
             VALUE_CHANGE_DURATION),
           c => c.Tween(AetherHighlightObjectTween))
         .Do(() => Aether.Text = LocalizationManager.Instance.TranslateText("Captain_CurrentAether", ship.Aether.Value.CurrentAether.ToString(System.Globalization.CultureInfo.InvariantCulture)));

@@ -22,6 +22,10 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 	using System.Collections.Generic;
 	using System.Linq;
 	using UnityEngine;
+	using CharacterLeftPanel;
+	using CharacterRightPanel;
+	using ChatBubbleLeftPanel;
+	using ChatBubbleRightPanel;
 	/// <summary>
 	/// Dialogue window that steps through the lines of a ConversationData, one per button click,
 	/// and can freeze game time while open.

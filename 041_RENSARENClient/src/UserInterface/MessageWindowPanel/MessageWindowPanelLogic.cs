@@ -2,6 +2,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements;
+using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.MessageWindowPanel;
 using UnityEngine;
 
@@ -10,7 +11,7 @@ namespace RENSAREN.Client.UserInterface.MessageWindowPanel
 	/// <summary>
 	/// Centred panel that shows a single text message and has no buttons.
 	/// </summary>
-	public class MessageWindowPanelLogic : AParsedUserInterfaceBase, IMessageWindowPanel
+	public class MessageWindowPanelLogic : AParsedUserInterfaceBase, IMessageWindowPanel, IMessageView
 	{
 		private readonly ILogicRoot mLogicRoot;
 

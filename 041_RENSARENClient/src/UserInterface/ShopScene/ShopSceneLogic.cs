@@ -22,6 +22,13 @@ namespace RENSAREN.Client.UserInterface.ShopScene
     using RENSAREN.Client.Interfaces.UserInterface.LoadoutTabBackgroundPanel;
     using ShopHardCurrencyButtonPanel;
     using ScrollItemsPanel;
+    using LoadoutBackButtonPanel;
+    using LoadoutBackgroundPanel;
+    using LoadoutContentActivePanel;
+    using LoadoutContentActiveBlackScreenPanel;
+    using LoadoutContentInfoPanel;
+    using LoadoutFramePanel;
+    using LoadoutTabBackgroundPanel;
     using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
     using RENSAREN.Client.Interfaces.UserInterface.ShopScene;
     using Dalvevio.Unity.NGUI.Internal;
