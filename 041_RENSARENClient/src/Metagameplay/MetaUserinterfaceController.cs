@@ -76,6 +76,7 @@ using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.AoT;
 using Dalvevio.Core.Compatibility.Promises;
 using RENSAREN.Client;
+using RENSAREN.Client.UserInterface.InfoScene;
 using RENSAREN.Client.UserInterface.Observables;
 using RENSAREN.ServerClientCommons.Metagameplay;
 using RENSAREN.UnityCommons.Interfaces.Utilities;
@@ -982,7 +983,7 @@ namespace RENSAREN.Client.Metagameplay
 
 		private void CreateSurvivalModeLauncher()
 		{
-			ISurvivalModeLauncherScene ui = mMetaGameplayUserInterfaceFactory.CreateSurvivalModeLauncher(mMetaGameplayViewmodelFactory.CreateSurvivalModeLeaderBoardViewModel(), mMetaGameplayViewmodelFactory.CreateLeagueViewModel(), matchType => CreateLoadoutUi(MatchType.TrainingMatch, LocalizationManager.Instance.TranslateText("Loadout_ShipSelection_BackButton"), () =>
+			ISurvivalModeLauncherScene ui = mMetaGameplayUserInterfaceFactory.CreateSurvivalModeLauncher(mMetaGameplayViewmodelFactory.CreateSurvivalModeLeaderBoardViewModel(), mMetaGameplayViewmodelFactory.CreateLeagueViewModel(), matchType => CreateLoadoutUi(MatchType.VsArtificialIntelligence, LocalizationManager.Instance.TranslateText("Loadout_ShipSelection_BackButton"), () =>
 				{
 					CreateSurvivalModeLauncher();
 					OnCloseFullscreenWindow();
@@ -997,7 +998,7 @@ namespace RENSAREN.Client.Metagameplay
 					OnCloseFullscreenWindow();
 					CreateLeagueLauncher();
 				};
-			CreateLoadoutUi(MatchType.FriendlyMatch, LocalizationManager.Instance.TranslateText("FriendlyChallenge_Loadout_Backbutton"), backButtonAction, matchmakingFactory, OnFriendlyMatchDeclined, false);
+			CreateLoadoutUi(MatchType.FriendlyChallenge, LocalizationManager.Instance.TranslateText("FriendlyChallenge_Loadout_Backbutton"), backButtonAction, matchmakingFactory, OnFriendlyMatchDeclined, false);
 		}
 
 		private void OnFriendlyMatchDeclined()

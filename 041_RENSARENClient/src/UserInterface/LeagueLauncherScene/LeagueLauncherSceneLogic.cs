@@ -18,6 +18,12 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherScene
 	using RENSAREN.Client.UserInterface.ScrollLeagueLauncherPanel;
 	using RENSAREN.Client.UserInterface.ScrollLeagueLauncherScrollBarPanel;
 	using Dalvevio.Unity.NGUI.Internal;
+	using System;
+	using Dalvevio.Core.Compatibility.Promises;
+	using RENSAREN.Client.Interfaces.Metagameplay;
+	using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+	using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
+	using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 	using UnityEngine;
 
 	/// <summary>
@@ -127,6 +133,22 @@ namespace RENSAREN.Client.UserInterface.LeagueLauncherScene
 			}
 			// The base class is disposed last, after this scene has released what it holds itself.
 			base.Dispose();
+		}
+
+		/// <summary>
+		/// Hands the league and the launcher's callbacks to the panels. The dialog's cancel, a click
+		/// on the backdrop and back input all close the screen; back input only while no outgoing
+		/// challenge request is pending. Panels the dialog shows at runtime join this scene.
+		/// </summary>
+		public void SetData(ILeagueViewModel leagueViewModel, Func<MatchType, IPromise<Nothing>> showLoadout, IChallengeController challengeController, string entityId, IPlayerViewModel playerViewModel, IUIContext uiContext)
+		{
+			BlackScreenPanel.SetData(CloseScreen);
+			LeagueLauncherDialogPanel.SetData(leagueViewModel, showLoadout, CloseScreen, AddPanel, playerViewModel, RemoveAndDisposePanel, uiContext);
+			// Drags on the backdrop scroll the list, which follows the scroll bar panel's bar.
+			LeagueLauncherBackgroundDraggerPanel.SetData(ScrollLeagueLauncherPanel.DraggablePanel, uiContext);
+			ScrollLeagueLauncherScrollBarPanel.SetData(uiContext);
+			ScrollLeagueLauncherPanel.SetData(leagueViewModel, ScrollLeagueLauncherScrollBarPanel.ScrollBar, challengeController, entityId, uiContext);
+			mUserInputAction = uiContext.UserInputHistory.CreateEntry(CloseScreen, () => challengeController.OutgoingRequest.Value == null, "LeagueLauncher.Close");
 		}
 
 		/// <summary>

@@ -309,6 +309,24 @@ using RENSAREN.Client.UserInterface.Observables;
         }
 		
 		/// <summary>
+		/// The loadout panels in shop mode: the back button and back input close the shop, back
+		/// input only while the frame is not animating. Content picked in the frame shows in the
+		/// active panel, which buys with the given balances; the shop is no loadout, so the
+		/// active panel offers no equipping.
+		/// </summary>
+		public void SetData(IPagingViewModel<IContentViewModel> pagingViewModel, IContentViewModelPool contentViewModelPool, IBalanceViewModels balanceViewModels)
+		{
+			mUserInputAction = mUiContext.UserInputHistory.CreateEntry(CloseWindow, () => !LoadoutFramePanel.IsShowHideAnimating.Value, "ShopScene.Close");
+			LoadoutBackButtonPanel.SetData(CloseWindow, mUiContext);
+			LoadoutBackgroundPanel.SetData(mUiContext);
+			LoadoutTabBackgroundPanel.SetData(mUiContext);
+			ShopHardCurrencyButtonPanel.SetData(mOpenHardCurrencyShop, mUiContext);
+			LoadoutFramePanel.SetData(ScrollItemsPanel.LayoutGrid, mCharacterLoadoutManagment, mShipLoadoutManagment, mShellLoadoutManagment, mSelectedContent, pagingViewModel, contentViewModelPool, LoadoutContentActivePanel, LoadoutContentInfoPanel, mUiContext);
+			this.SetupLoadoutActivePanel(LoadoutContentActivePanel, LoadoutContentActiveBlackScreenPanel, mSelectedContent, LoadoutContentInfoPanel, false, mCharacterLoadoutManagment, balanceViewModels, mUiContext);
+			mBindings.Initialize();
+		}
+
+		/// <summary>
 		/// Called once the item pages are known. Each call adds two more paging button panels, so
 		/// calling it twice stacks duplicate buttons on the same anchors.
 		/// </summary>

@@ -138,6 +138,21 @@ namespace RENSAREN.Client.UserInterface.SurvivalModeLauncherScene
             base.Dispose();
         }
 
+        /// <summary>
+        /// As the league launcher's SetData, for the survival mode: its dialog also gets the own
+        /// player's identity.
+        /// </summary>
+        public void SetData(RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues.ISurvivalModeViewModel survivalModeViewModel, System.Func<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType, Dalvevio.Core.Compatibility.Promises.IPromise<Dalvevio.Core.Compatibility.Promises.Nothing>> showLoadout,
+            RENSAREN.Client.Interfaces.Metagameplay.IChallengeController challengeController, string entityId, RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IPlayerViewModel playerViewModel, RENSAREN.Client.Interfaces.UserInterface.IUIContext uiContext)
+        {
+            BlackScreenPanel.SetData(CloseScreen);
+            SurvivalModeLauncherDialogPanel.SetData(survivalModeViewModel, showLoadout, CloseScreen, AddPanel, playerViewModel, RemoveAndDisposePanel, uiContext, entityId);
+            LeagueLauncherBackgroundDraggerPanel.SetData(ScrollLeagueLauncherPanel.DraggablePanel, uiContext);
+            ScrollLeagueLauncherScrollBarPanel.SetData(uiContext);
+            ScrollLeagueLauncherPanel.SetData(survivalModeViewModel, ScrollLeagueLauncherScrollBarPanel.ScrollBar, challengeController, entityId, uiContext);
+            mUserInputAction = uiContext.UserInputHistory.CreateEntry(CloseScreen, () => challengeController.OutgoingRequest.Value == null, "SurvivalModeLauncher.Close");
+        }
+
         private void CloseScreen()
         {
             Hide();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 
 namespace RENSAREN.Client.UserInterface.Utilities
@@ -10,6 +12,18 @@ namespace RENSAREN.Client.UserInterface.Utilities
         public static void DisposeOnHide(this IUserInterfaceScene scene)
         {
             scene.Hidden += scene.Dispose;
+        }
+
+        /// <summary>
+        /// Disposes each scene from a copy of the collection, so scenes that take themselves out
+        /// of it while they are disposed don't break the walk.
+        /// </summary>
+        public static void DisposeChangeSafe(this IEnumerable<IUserInterfaceScene> scenes)
+        {
+            foreach (IUserInterfaceScene scene in scenes.ToList())
+            {
+                scene.Dispose();
+            }
         }
     }
 }
