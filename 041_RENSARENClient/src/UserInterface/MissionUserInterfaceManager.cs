@@ -93,7 +93,7 @@ namespace RENSAREN.Client.UserInterface
 
         public void CreateCombatUserInterface(IScene scene, ICombatUserInterfaceData data)
         {
-            CombatUserInterface = mUiFactory.CreateCombatUserInterface(scene, data, mReactiveTutorialSystem, this);
+            CombatUserInterface = (ICombatUI)mUiFactory.CreateCombatUserInterface(scene, data, mReactiveTutorialSystem, this);
             mNotificationCenter = mUiFactory.CreateNotificationScene(new NotificationCenterViewModel(mUserInterfaceContext.FriendsList, mUserInterfaceContext.AccountSystem, mUserInterfaceContext.OtherPlayerViewModelFactory));
         }
 

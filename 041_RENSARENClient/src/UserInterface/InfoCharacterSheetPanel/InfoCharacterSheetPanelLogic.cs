@@ -3,6 +3,7 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+using RENSAREN.Client.UserInterface.Utilities;
 using UnityEngine;
 
 namespace RENSAREN.Client.UserInterface.InfoCharacterSheetPanel
