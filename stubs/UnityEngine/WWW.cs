@@ -79,13 +79,22 @@ namespace UnityEngine
             Task.Run(() => Fetch(url, postData, headers));
         }
 
+        /// <summary>The disk path of a file:// address. As in the player, "file:///" + an absolute path
+        /// (one slash more on Linux and macOS, "file:////tmp/x") names that path, not a network share.</summary>
+        private static string FilePath(string address)
+        {
+            var path = Uri.UnescapeDataString(address.Substring("file://".Length));
+            if (path.Length > 2 && path[0] == '/' && path[2] == ':') return path.Substring(1);
+            return path.StartsWith("//") ? path.Substring(1) : path;
+        }
+
         private async Task Fetch(string address, byte[] postData, Dictionary<string, string> headers)
         {
             try
             {
                 if (address.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || File.Exists(address))
                 {
-                    var path = address.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(new Uri(address).LocalPath) : address;
+                    var path = address.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? FilePath(address) : address;
                     if (File.Exists(path)) mBytes = File.ReadAllBytes(path);
                     else mError = "Couldn't open file " + path;
                     return;
