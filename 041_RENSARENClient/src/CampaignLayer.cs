@@ -52,7 +52,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client
 {
-	public class CampaignLayer : AnEventPublisher, ICampaignLayer, IEventListener<StartLevelEvent>, IEventListener<ClientMissionReadyEvent>, IEventListener<WorldMapBattleEvent>, IEventListener<BattleReadyForTurnEvent>
+	public class CampaignLayer : AnEventPublisher, ICampaignLayer, IGameStateController, IEventListener<StartLevelEvent>, IEventListener<ClientMissionReadyEvent>, IEventListener<WorldMapBattleEvent>, IEventListener<BattleReadyForTurnEvent>
 	{
 		private const string LogTag = "CampaignLayer";
 
@@ -455,7 +455,7 @@ namespace RENSAREN.Client
 
 			// Snapshots are applied last, because ApplySnapshot looks up nodes through the node
 			// graph system built just above.
-			loadingScope.Result.ApplySnapshots(this.MetaSystemsContext.GameStateController);
+			loadingScope.Result.ApplySnapshots<IGameStateController, GameStateControllerSnapshot>(this.MetaSystemsContext.GameStateController);
 		}
 
 		/// <summary>
@@ -539,9 +539,9 @@ namespace RENSAREN.Client
 
 			if (this.MissionController != null)
 			{
-				// A running mission is left as Cancelled, so tearing down never records a win or a
+				// A running mission is left as aborted, so tearing down never records a win or a
 				// loss.
-				this.MissionController.Mission?.LeaveMission(MissionOutcome.Cancelled);
+				this.MissionController.Mission?.LeaveMission(MissionOutcome.Abort);
 			}
 
 			if (this.mEntitySystem != null)
@@ -640,7 +640,7 @@ namespace RENSAREN.Client
 			WorldMapBattle battle;
 			// The battle is stored before the level loads and WorldMapBattleEvent is published, so
 			// the outcome can later be written back to it.
-			if (node.GetWorldMapBattle(null, null, outputType: out battle))
+			if (node.GetWorldMapBattle(null, null, MissionOutcome.Victory, out battle))
 			{
 				this.mLastBattle = battle;
 
@@ -662,7 +662,7 @@ namespace RENSAREN.Client
 			{
 				// Setting the tutorial trigger to 1 marks tutorials as handled before the
 				// remaining battle is picked.
-				statusValueContainer.SetModifiedValue(GameLogicIDs.StatusValueIDs.TRIGGER_TUTORIALS, 1f);
+				statusValueContainer.SetModifiedValue(GameLogicIDs.CampaignStatusValues.SkipTutorial, 1f);
 			}
 
 			IGraphNode node = this.mNodeGraphSystem.GetGraphNodeFromId(nodeId);
@@ -676,7 +676,7 @@ namespace RENSAREN.Client
 			}
 
 			WorldMapBattle battle;
-			if (node.GetWorldMapBattle(outputType: out battle))
+			if (node.GetWorldMapBattle(null, null, MissionOutcome.Victory, out battle))
 			{
 				this.mLastBattle = battle;
 
@@ -739,7 +739,7 @@ namespace RENSAREN.Client
 			// active at a time.
 			if (this.MissionController.Mission != null)
 			{
-				this.MissionController.Mission.LeaveMission(MissionOutcome.Cancelled);
+				this.MissionController.Mission.LeaveMission(MissionOutcome.Abort);
 			}
 
 			this.Publish(new StartLevelEvent(levelName, false, new NullSavegameSnapshotStorage()));
@@ -1116,7 +1116,7 @@ namespace RENSAREN.Client
 
 		void OnKickedOut ()
 		{
-			DisconnectMultiplayerGame(PlatformError.MultiplayerKickedOut, true);
+			DisconnectMultiplayerGame(PlatformError.KickedOut, true);
 		}
 
 		/// <summary>
@@ -1133,11 +1133,11 @@ namespace RENSAREN.Client
 				// cannot continue without the host and is sent back to the main menu.
 				if (MultiplayerManager.IsHost)
 				{
-					DisconnectMultiplayerGame(PlatformError.MultiplayerGuestDisconnectedShow, false);
+					DisconnectMultiplayerGame(PlatformError.ClientDisconnected, false);
 				}
 				else
 				{
-					DisconnectMultiplayerGame(PlatformError.MultiplayerHostDisconnected, true);
+					DisconnectMultiplayerGame(PlatformError.HostDisconnected, true);
 				}
 			}
 			mDisconnectRequested = false;
@@ -1148,7 +1148,7 @@ namespace RENSAREN.Client
 		/// </summary>
 		void OnServiceDisconnected()
 		{
-			DisconnectMultiplayerGame(PlatformError.MultiplayerServiceDisconnected, true);
+			DisconnectMultiplayerGame(PlatformError.ServiceDisconnected, true);
 		}
 
 		void OnPlayerUnresponsive()
@@ -1195,12 +1195,12 @@ namespace RENSAREN.Client
 				if (mPlatform.IsNetworkConnected)
 				{
 					// disconnect to the internet but still in local network
-					DisconnectMultiplayerGame(PlatformError.MultiplayerServiceDisconnected, true);
+					DisconnectMultiplayerGame(PlatformError.ServiceDisconnected, true);
 				}
 				else
 				{
 					// disconnected from internet and local network
-					DisconnectMultiplayerGame(PlatformError.MultiplayerOfflineError, true);
+					DisconnectMultiplayerGame(PlatformError.NetworkDisconnected, true);
 				}
 			}
 		}

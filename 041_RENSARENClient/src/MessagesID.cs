@@ -9,6 +9,9 @@ namespace RENSAREN.Client
     public enum MessagesID : short
     {
         StartNewCampaign = MultiplayerMsgType.HIGHEST + 1,
-        LoadSavegame
+        LoadSavegame,
+        GameworldDialogueAnswer,
+        RequestSkillMessage,
+        ActivateSkillMessage
     }
 }

@@ -187,7 +187,7 @@ namespace RENSAREN.Client
             ScreenshotManager = new ScreenshotManager(InputManager, UnityCommons.Wrapper.ApplicationWrapper.Instance, mOverGuiCheck);
 
             SceneLoader = new SceneLoader(mGameClientUnityLauncher.CoroutineService);
-            UIFactory = new UserInterfaceElementFactory(RuntimePlatform, Platform, InputController, InputManager, SystemUIViewModel, 
+            UIFactory = new CampaignUserInterfaceElementFactory(RuntimePlatform, Platform, InputController, InputManager, SystemUIViewModel, 
                 AudioEngine, BaseConfiguration, mOverGuiCheck);
             
             // The splash screen is shown only after the system UI exists, and the promise is

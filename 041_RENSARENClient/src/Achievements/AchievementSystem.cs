@@ -103,7 +103,7 @@ namespace RENSAREN.Client.Achievements
             // ones stay in the list so Save and Load still cover them.
             foreach (var ach in mAchievements)
             {
-                if (mAchievementStorage.GetAchievementState(ach) != AchievementState.Unlocked)
+                if (mAchievementStorage.GetAchievementState(ach) != AchievementState.Achieved)
                 {
                     mMercenaryAchievement.MissingAchievements.Add(ach);
                     mEventSystem.Register(ach);

@@ -351,23 +351,23 @@ namespace RENSAREN.Client.Audio
             LevelState? levelState;
             if (battleGoesOn)
             {
-                levelState = LevelState.Combat;
+                levelState = LevelState.combat;
             }
             else if (numberGroups > 0)
             {
-                levelState = LevelState.GroupCombat;
+                levelState = LevelState.aware;
             }
             else if (numberCombatants > 0)
             {
-                levelState = LevelState.CloseCombat;
+                levelState = LevelState.suspicious;
             }
             else if (mBattleObjectivesSystem.IsBattlePacified)
             {
-                levelState = LevelState.Music;
+                levelState = LevelState.peace;
             }
             else
             {
-                levelState = LevelState.Ambient;
+                levelState = LevelState.unaware;
             }
 
             // Only a changed level is published, so repeated events cost no engine call.

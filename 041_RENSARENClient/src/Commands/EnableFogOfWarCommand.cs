@@ -23,9 +23,9 @@ namespace RENSAREN.Client.Commands
 
         public override void Execute(RENSAREN.Core.Compatibility.CommandProcessing.ICommandContext context)
         {
-            // The cast requires the context to be an IUnityClientCommandContext; any other context
+            // The cast requires the context to be a CampaignCommandContext; any other context
             // type throws.
-            var unityClientContext = (IUnityClientCommandContext) context;
+            var unityClientContext = (CampaignCommandContext) context;
             IMissionInstance mission = unityClientContext.Mission;
 
             var visualizationContext = mission.InteractionServices.MainCameraController.FieldOfViewRenderer;

@@ -47,7 +47,7 @@ namespace RENSAREN.Client.Commands
 
             // The item name is looked up in the item section of the game logic ID table; an
             // unknown name fails the parse.
-            IGameLogicIDsLookup lookup = GameLogicIDs.GetLookup(typeof(GameLogicIDs.Items));
+            var lookup = GameLogicIDs.GetLookup(typeof(GameLogicIDs.Items));
             if (!lookup.TryGetValue(item, out mItemId))
             {
                 Logger.Default.Error($"Couldn't find item '{item}'");

@@ -25,7 +25,7 @@ namespace RENSAREN.Client.Commands
 
             var skill = arguments[0];
 
-            IGameLogicIDsLookup lookup = GameLogicIDs.GetLookup(typeof(GameLogicIDs.Skills));
+            var lookup = GameLogicIDs.GetLookup(typeof(GameLogicIDs.Skills));
             // The skill name is looked up in the skill section of the game logic ID table; an
             // unknown name fails the parse.
             if (!lookup.TryGetValue(skill, out mSkillId))

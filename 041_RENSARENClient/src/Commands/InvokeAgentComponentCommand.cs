@@ -9,6 +9,7 @@ using RENSAREN.Client.Interfaces.Visualization.Agents;
 using RENSAREN.Client.Mission;
 using System.Reflection;
 using Dalvevio.Core.Compatibility.AoT;
+using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
 
 namespace RENSAREN.Client.Commands
 {

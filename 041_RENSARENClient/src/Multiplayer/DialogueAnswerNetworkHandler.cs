@@ -31,7 +31,7 @@ namespace RENSAREN.Client.Multiplayer
 
             // The handler stays registered until Dispose; creating a second instance before
             // disposing the first would register the same message id twice.
-            mMultiplayerManager.RegisterHandler((short)MessageIDName.GameworldDialogueAnswer, OnAnswerReceived);
+            mMultiplayerManager.RegisterHandler((short)MessagesID.GameworldDialogueAnswer, OnAnswerReceived);
         }
 
         #endregion Constructors
@@ -48,7 +48,7 @@ namespace RENSAREN.Client.Multiplayer
             var conversation = DialogueManager.DatabaseManager.MasterDatabase.GetConversation(dialogue.Title);
             dialogueAnswer.ConversationId = conversation.id;
             dialogueAnswer.DialogueId = selectedResponseId;
-            mMultiplayerManager.SendToAll((short)MessageIDName.GameworldDialogueAnswer, dialogueAnswer);
+            mMultiplayerManager.SendToAll((short)MessagesID.GameworldDialogueAnswer, dialogueAnswer);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace RENSAREN.Client.Multiplayer
         public void Dispose()
         {
             // Only the handler is removed; the callback and layer references are kept.
-            mMultiplayerManager.UnregisterHandler((short)MessageIDName.GameworldDialogueAnswer);
+            mMultiplayerManager.UnregisterHandler((short)MessagesID.GameworldDialogueAnswer);
         }
     }
 }

@@ -84,10 +84,10 @@ namespace RENSAREN.Client.Multiplayer
             if (mMultiplayerManager.IsHost)
             {
                 // Only the host orders requests, so clients never register for request messages.
-                mMultiplayerManager.RegisterHandler((short)MessageIDName.RequestSkillMessage, OnRequestSkill);
+                mMultiplayerManager.RegisterHandler((short)MessagesID.RequestSkillMessage, OnRequestSkill);
             }
 
-            mMultiplayerManager.RegisterHandler((short)MessageIDName.ActivateSkillMessage, OnActivateSkill);
+            mMultiplayerManager.RegisterHandler((short)MessagesID.ActivateSkillMessage, OnActivateSkill);
             mSynchronizationHelper.Start();
             mGameworldController.Gameworld.Simulation.AddTurnPhaseListener(this);
             // Autosave-blocking levels keep gameplay marked inactive in the multiplayer manager.
@@ -98,8 +98,8 @@ namespace RENSAREN.Client.Multiplayer
         {
             base.Stop();
             mMultiplayerManager.IsGamePlayActive = false;
-            mMultiplayerManager.UnregisterHandler((short)MessageIDName.RequestSkillMessage);
-            mMultiplayerManager.UnregisterHandler((short)MessageIDName.ActivateSkillMessage);
+            mMultiplayerManager.UnregisterHandler((short)MessagesID.RequestSkillMessage);
+            mMultiplayerManager.UnregisterHandler((short)MessagesID.ActivateSkillMessage);
 
             mSynchronizationHelper.Stop();
             mGameworldController.Gameworld.Simulation.RemoveTurnPhaseListener(this);
@@ -132,7 +132,7 @@ namespace RENSAREN.Client.Multiplayer
                 ExpectedCommandCounter = expectedCommandCounter
             };
 
-            mMultiplayerManager?.SendToHost((short)MessageIDName.RequestSkillMessage, data);
+            mMultiplayerManager?.SendToHost((short)MessagesID.RequestSkillMessage, data);
         }
 
         private void OnRequestSkill(MultiplayerMessage msg)
@@ -148,7 +148,7 @@ namespace RENSAREN.Client.Multiplayer
 
             mSkillCounter++;
 
-            mMultiplayerManager?.SendToAll((short)MessageIDName.ActivateSkillMessage, skillData);
+            mMultiplayerManager?.SendToAll((short)MessagesID.ActivateSkillMessage, skillData);
         }
 
         private void OnActivateSkill(MultiplayerMessage msg)

@@ -21,7 +21,7 @@ namespace RENSAREN.Client.Debugging.Modules
 
         protected override List<string> GetAvailableParameters()
         {
-            var searchDirectory = Path.Combine(Application.streamingAssetsPath, string.Format("levels/{0}/", ClientRuntimePlatform.Instance.Platform));
+            var searchDirectory = Path.Combine(Application.streamingAssetsPath, string.Format("levels/{0}/", RuntimePlatforms.CampaignRuntimePlatform.Instance.Platform));
             // Only top-level *.unity3d files are listed, without their extension; GetFiles throws
             // if the platform folder does not exist.
             var allMissions = Directory.GetFiles(searchDirectory, "*.unity3d", SearchOption.TopDirectoryOnly).

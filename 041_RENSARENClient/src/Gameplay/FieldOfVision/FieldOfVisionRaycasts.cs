@@ -271,12 +271,12 @@ namespace RENSAREN.Client.Gameplay.FieldOfVision
                 {
                     var gameLogicParameterHolder = hitCollider.GetComponentInParent<GameLogicParametersHolder>();
 
-                    blockingType = gameLogicParameterHolder == null ? CellLoSBlockingType.None : gameLogicParameterHolder.LineOfSight;
+                    blockingType = gameLogicParameterHolder == null ? CellLoSBlockingType.IsNotBlocking : gameLogicParameterHolder.LineOfSight;
 
                     mBlockingTypeCache.Add(hitCollider, blockingType);
                 }
 
-                if (blockingType == CellLoSBlockingType.BlocksLoS)
+                if (blockingType == CellLoSBlockingType.IsBlocking)
                 {
                     hasWall = true;
                     break;

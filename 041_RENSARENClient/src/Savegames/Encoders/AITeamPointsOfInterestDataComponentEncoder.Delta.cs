@@ -56,10 +56,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
               savedAdditional = noiseAdditional;
             }
             break;
-          case PointOfInterestType.Event:
-            savedAdditional = CreateSavedValue(valueFactory, utilities, typeof(Entity), (Entity)poi.Additional);
-            break;
-          case PointOfInterestType.ThreatLocation:
+          case PointOfInterestType.FarVisibleEnemy:
             savedAdditional = CreateSavedValue(valueFactory, utilities, typeof(Entity), (Entity)poi.Additional);
             break;
           case PointOfInterestType.LastKnownPosition:
@@ -72,12 +69,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
             lkpAdditional.Store("Entity", CreateSavedValue(valueFactory, utilities, typeof(Entity), lastKnownPosition.Entity));
             savedAdditional = lkpAdditional;
             break;
-          case PointOfInterestType.None:
-            break;
-          case PointOfInterestType.Investigation:
-            break;
-          case PointOfInterestType.TakeTheBomb:
-            savedAdditional = CreateSavedValue(valueFactory, utilities, typeof(Entity), (Entity)poi.Additional);
+          case PointOfInterestType.NONE:
             break;
           default:
             // Any enum value not listed above stops the save, so a new PointOfInterestType needs a
@@ -133,9 +125,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
           // save side skipping null extras.
           if (loadedPoI.TryGet("Additional", out additional)) {
             switch (poi.Type) {
-            case PointOfInterestType.None:
-              break;
-            case PointOfInterestType.Investigation:
+            case PointOfInterestType.NONE:
               break;
             case PointOfInterestType.Noise:
               // All the plain noise fields are read before the callback, because NoiseData is only
@@ -154,13 +144,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
                 poi.Additional = noise;
               });
               break;
-            case PointOfInterestType.Event:
-              utilities.ResolveReference<Entity>(additional, e => poi.Additional = (Entity)e);
-              break;
-            case PointOfInterestType.ThreatLocation:
-              utilities.ResolveReference<Entity>(additional, e => poi.Additional = (Entity)e);
-              break;
-            case PointOfInterestType.TakeTheBomb:
+            case PointOfInterestType.FarVisibleEnemy:
               utilities.ResolveReference<Entity>(additional, e => poi.Additional = (Entity)e);
               break;
             case PointOfInterestType.LastKnownPosition:

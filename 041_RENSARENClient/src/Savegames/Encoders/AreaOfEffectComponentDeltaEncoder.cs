@@ -9,6 +9,8 @@ using System.Collections.Generic;
 
 namespace RENSAREN.Client.Savegames.Encoders
 {
+    using TileEffect = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.TileEffect;
+
     public class AreaOfEffectComponentDeltaEncoder : DefaultComponentDeltaEncoder<AreaOfEffectComponent>
     {
         /// <summary>

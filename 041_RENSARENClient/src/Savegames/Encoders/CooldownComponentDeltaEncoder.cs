@@ -61,7 +61,7 @@ namespace RENSAREN.Client.Savegames.Encoders
             foreach (var val in loadedArray)
             {
                 LoadedObject jsonCooldown;
-                if (!val.TryCast<LoadedObject>(out jsonCooldown))
+                if (!val.TryCast(out jsonCooldown))
                 {
                     throw new LoadGameException(string.Format("{0}.{1}: couldn't cast member of {2} to object", nameof(CooldownComponentDeltaEncoder), "Load", COOLDOWNS_FIELD));
                 }

@@ -149,7 +149,7 @@ namespace RENSAREN.Client.Savegames.Encoders
         /// <summary>
         /// Always returns true or throws; the bool result never reports failure.
         /// </summary>
-        public static bool LoadActivityRefs(LoadedValue loadedValue, string fieldName, string callerName, out ActivityRef[] result)
+        public static bool LoadActivityRefs(this LoadedValue loadedValue, string fieldName, string callerName, out ActivityRef[] result)
         {
             LoadedArray data;
             if(!loadedValue.TryCast(out data))
@@ -160,7 +160,7 @@ namespace RENSAREN.Client.Savegames.Encoders
             return LoadActivityRefs(data, fieldName, callerName, out result);
         }
 
-        public static bool LoadActivityRefs(LoadedArray data, string fieldName, string callerName, out ActivityRef[] result)
+        public static bool LoadActivityRefs(this LoadedArray data, string fieldName, string callerName, out ActivityRef[] result)
         {
             // Every ActivityRef needs ActivityId, Context and StringContext; an empty context
             // array yields an empty array, not null.

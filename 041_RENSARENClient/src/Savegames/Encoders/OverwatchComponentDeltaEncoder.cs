@@ -67,7 +67,7 @@ namespace RENSAREN.Client.Savegames.Encoders
         {
             // Accepts OverwatchArea with the type given here; any other member goes to the default
             // check.
-            if(this.CheckAllowedMembers(memberInfo, new AllowedMember("OverwatchArea", typeof(IEnumerable<IntVector2D>))))
+            if(this.CheckAllowedMembers<OverwatchComponent>(memberInfo, new AllowedMember("OverwatchArea", typeof(IEnumerable<IntVector2D>))))
             {
                 return DeltaEncoderSupportedMemberResult.Success;
             }

@@ -55,7 +55,7 @@ namespace RENSAREN.Client.Savegames.Encoders
 
                 foreach (var contextEntry in activityRef.Context)
                 {
-                    ISavedObject triggerActivityContextFloatEntrySave = valueFactory.CreateObject();
+                    SavedObject triggerActivityContextFloatEntrySave = valueFactory.CreateObject();
                     triggerActivityContextFloatEntrySave.Store("Id", valueFactory.CreateString(contextEntry.Id));
                     triggerActivityContextFloatEntrySave.Store("Value", valueFactory.CreateFloat(contextEntry.Value));
                     contextArraySave.Add(triggerActivityContextFloatEntrySave);
@@ -66,7 +66,7 @@ namespace RENSAREN.Client.Savegames.Encoders
 
                 foreach (var stringContextEntry in activityRef.StringContext)
                 {
-                    ISavedObject triggerActivityContextStringEntrySave = valueFactory.CreateObject();
+                    SavedObject triggerActivityContextStringEntrySave = valueFactory.CreateObject();
                     triggerActivityContextStringEntrySave.Store("Id", valueFactory.CreateString(stringContextEntry.Id));
                     triggerActivityContextStringEntrySave.Store("Value", valueFactory.CreateString(stringContextEntry.Value));
                     stringContextArraySave.Add(triggerActivityContextStringEntrySave);

@@ -106,8 +106,8 @@ namespace RENSAREN.Client.Savegames.Encoders
                     "mModifiersMax",
                     "mInitialMax", 
                     "mInitialMin",
-                    nameof(StatusValue.MaxCapsAtOne),
-                    nameof(StatusValue.Modifiers)
+                    "MaxCapsAtOne",
+                    "Modifiers"
                 });
             }
             // Any other member of the container is reported as unsupported.

@@ -136,11 +136,11 @@ namespace RENSAREN.Client.Savegames.Encoders
         {
             if (CheckAllowedMembers<TeamInfoComponent>(memberInfo,
                 new AllowedMember(
-                    memberName: "mFriendFoeRelations",
-                    memberType: typeof(Dictionary<int, Dictionary<int, Relationship>>)),
+                    name: "mFriendFoeRelations",
+                    type: typeof(Dictionary<int, Dictionary<int, Relationship>>)),
                 new AllowedMember(
-                    memberName: "mTeams",
-                    memberType:typeof(List<Team>))))
+                    name: "mTeams",
+                    type:typeof(List<Team>))))
             {
                 return DeltaEncoderSupportedMemberResult.Success;
             }

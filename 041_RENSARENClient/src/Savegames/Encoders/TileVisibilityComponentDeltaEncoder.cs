@@ -76,12 +76,12 @@ namespace RENSAREN.Client.Savegames.Encoders
                     float height;
                     // Height must load as a float and DidAddTile as a bool; any other stored type
                     // fails the member.
-                    if (!modificationObject.TryGet<float>(HEIGHT_NAME, out height))
+                    if (!modificationObject.TryGet(HEIGHT_NAME, out height))
                     {
                         return false;
                     }
                     bool didAddTile;
-                    if (!modificationObject.TryGet<bool>(DID_ADD_TILE_NAME, out didAddTile))
+                    if (!modificationObject.TryGet(DID_ADD_TILE_NAME, out didAddTile))
                     {
                         return false;
                     }
