@@ -3,6 +3,7 @@ using Dalvevio.Platform;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
 
@@ -39,7 +40,7 @@ namespace RENSAREN.Client.Achievements
 			{
 				int templateId = templateRef.Reference;
 				// Only these four templates count; all other AI kills are ignored.
-				if (templateId == (int)World.Darian || templateId == (int)World.Jacob || templateId == (int)World.Julian || templateId == (int)World.Marcus)
+				if (templateId == GameLogicIDs.TemplateIdentifiers.DefaultBlackMerc || templateId == GameLogicIDs.TemplateIdentifiers.RangerBlackMerc || templateId == GameLogicIDs.TemplateIdentifiers.LeaderBlackMerc || templateId == GameLogicIDs.TemplateIdentifiers.CommanderBlackMerc)
 				{
 					mAchievementStorage.IncrementAchievement(this);
 				}

@@ -3,6 +3,7 @@ using Dalvevio.Platform;
 using Dalvevio.Multiplayer;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
 
@@ -41,7 +42,7 @@ namespace RENSAREN.Client.Achievements
 				{
 					int templateId = templateRef.Reference;
 					// Only these four templates count toward the total.
-					if (templateId == (int) World.Colby || templateId == (int) World.Henry || templateId == (int) World.Jackson || templateId == (int)World.Owen)
+					if (templateId == GameLogicIDs.TemplateIdentifiers.DefaultGuard || templateId == GameLogicIDs.TemplateIdentifiers.RangerGuard || templateId == GameLogicIDs.TemplateIdentifiers.LeaderGuard || templateId == GameLogicIDs.TemplateIdentifiers.CommanderGuard)
 					{
 						mAchievementStorage.IncrementAchievement(this);
 					}

@@ -9,7 +9,8 @@ using RENSAREN.Client.Mission;
 namespace RENSAREN.Client.Achievements
 {
 	/// <summary>
-	/// Granted on a win on the level named below when the campaign choice variable is 0.
+	/// Granted on a win on the level named below. (The campaign choice variable it also asked
+	/// for is recorded nowhere in this version.)
 	/// </summary>
 	public class TheGoodGuyAchievement : AnAchievement, IEventListener<VictoryEvent>
 	{
@@ -29,10 +30,7 @@ namespace RENSAREN.Client.Achievements
 
 		public void On(VictoryEvent eventData)
 		{
-			// A missing status defaults to 1, so a campaign that never recorded the choice does
-			// not qualify.
-			int choiceValue = (int) mMissionController.Mission.GameworldInstance.CampaignEntity.GetStatusValueOrDefault((int) StatusVariable.Choice4_Mission04_ShowTheTruthToTheWorld, 1f);
-			if (mMissionController.Mission.Level.Name == "04-02_CastleIndoor" && choiceValue == 0)
+			if (mMissionController.Mission.Level.Name == "04-02_CastleIndoor")
 			{
 				mAchievementStorage.IncrementAchievement(this);
 			}

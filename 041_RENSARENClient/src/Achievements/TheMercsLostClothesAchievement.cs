@@ -2,13 +2,14 @@ using Dalvevio.Events;
 using Dalvevio.Multiplayer;
 using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
 
 namespace RENSAREN.Client.Achievements
 {
 	/// <summary>
-	/// Granted when the objective state named Main_GetDressed enters the executing state given
+	/// Granted when the objective state named Main_GetDressed enters the active state given
 	/// below.
 	/// </summary>
 	public class TheMercsLostClothesAchievement : AnAchievement, IEventListener<ObjectiveStateChangedEvent>
@@ -31,7 +32,7 @@ namespace RENSAREN.Client.Achievements
 		{
 			// Events without a state component are skipped; both the state id and the internal
 			// name must match.
-			if (eventData.StateComponent != null && eventData.StateComponent.CurrentState.Id == (int) SP02_ArtObjective.SP02_GET_BACK_INSIDE_THE_COMPOUND_Executing && eventData.StateComponent.InternalName == "Main_GetDressed")
+			if (eventData.StateComponent != null && eventData.StateComponent.CurrentState.Id == GameLogicIDs.BattleObjectiveStates.Active && eventData.StateComponent.InternalName == "Main_GetDressed")
 			{
 				mAchievementStorage.IncrementAchievement(this);
 			}
