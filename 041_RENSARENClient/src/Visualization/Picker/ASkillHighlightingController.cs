@@ -92,7 +92,7 @@ namespace RENSAREN.Client.Visualization.Picker
                 // always set fresh for the current cell.
                 bool targetWithinMargin = ActiveEntity.SelectionWithinBounds(LastPosition.CellCoordinate);
                 ActivityEvaluationResult evaluatorResult = lastEvaluatorResult ??
-                                                           ActiveEntity.ActiveSkill.EvaluateTargetPosition(LastPosition.CellCoordinate);
+                                                           ActiveEntity.ActiveSkill.EvaluateTargetPosition(LastPosition.CellCoordinate, null);
                 // This writes into the cached result object itself, so it also changes what
                 // LastMousePositionEvaluatorResult holds.
                 evaluatorResult.SelectionWithinBounds = targetWithinMargin;

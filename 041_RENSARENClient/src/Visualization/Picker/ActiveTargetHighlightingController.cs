@@ -190,7 +190,7 @@ namespace RENSAREN.Client.Visualization.Picker
                 if (mLastPosition.IsOnGrid)
                 {
                     var selectionWithinBounds = activeEntity.SelectionWithinBounds(mLastPosition.CellCoordinate);
-                    var lastMousePositionEvaluatorResult = activeEntity.ActiveSkill.EvaluateTargetPosition(mLastPosition.CellCoordinate);
+                    var lastMousePositionEvaluatorResult = activeEntity.ActiveSkill.EvaluateTargetPosition(mLastPosition.CellCoordinate, null);
                     lastMousePositionEvaluatorResult.SelectionWithinBounds = selectionWithinBounds;
                     return lastMousePositionEvaluatorResult;
                 }

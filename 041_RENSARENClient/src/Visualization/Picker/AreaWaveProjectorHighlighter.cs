@@ -12,6 +12,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using AreaOfEffectVisualization = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization;
     /// <summary>
     /// Draws an expanding wave cone around the source agent; each cycle lasts DURATION_PER_CELL
     /// seconds per cell of radius.
@@ -88,7 +89,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
         /// <summary>
         /// Shows only for a successful last evaluation of a skill whose AoE visualization is
-        /// CircleWithPreview.
+        /// Wave.
         /// </summary>
         protected override bool SuppressHighlighting(IntVector2D cellPosition, ActivityEvaluationResult activityEvaluationResult)
         {
@@ -97,7 +98,7 @@ namespace RENSAREN.Client.Visualization.Picker
                 return true;
 
             return mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.AreaOfEffect !=
-                   AreaOfEffectVisualization.CircleWithPreview;
+                   AreaOfEffectVisualization.Wave;
         }
 
         public override void Dispose()

@@ -196,21 +196,21 @@ namespace RENSAREN.Client.Visualization.Picker
             {
                 case DirectionType.West:
                     link0 = cell.Links.GetByDirection(DirectionType.SouthWest);
-                    link1 = cell.Links.GetByDirection(DirectionType.WestNorth);
+                    link1 = cell.Links.GetByDirection(DirectionType.NorthWest);
                     break;
                 case DirectionType.North:
                     link0 = cell.Links.GetByDirection(DirectionType.NorthEast);
-                    link1 = cell.Links.GetByDirection(DirectionType.WestNorth);
+                    link1 = cell.Links.GetByDirection(DirectionType.NorthWest);
                     break;
                 case DirectionType.East:
-                    link0 = cell.Links.GetByDirection(DirectionType.EastSouth);
+                    link0 = cell.Links.GetByDirection(DirectionType.SouthEast);
                     link1 = cell.Links.GetByDirection(DirectionType.NorthEast);
                     break;
                 case DirectionType.South:
                     link0 = cell.Links.GetByDirection(DirectionType.SouthWest);
-                    link1 = cell.Links.GetByDirection(DirectionType.EastSouth);
+                    link1 = cell.Links.GetByDirection(DirectionType.SouthEast);
                     break;
-                case DirectionType.WestNorth:
+                case DirectionType.NorthWest:
                     link0 = cell.Links.GetByDirection(DirectionType.North);
                     link1 = cell.Links.GetByDirection(DirectionType.West);
                     break;
@@ -218,7 +218,7 @@ namespace RENSAREN.Client.Visualization.Picker
                     link0 = cell.Links.GetByDirection(DirectionType.North);
                     link1 = cell.Links.GetByDirection(DirectionType.East);
                     break;
-                case DirectionType.EastSouth:
+                case DirectionType.SouthEast:
                     link0 = cell.Links.GetByDirection(DirectionType.South);
                     link1 = cell.Links.GetByDirection(DirectionType.East);
                     break;
@@ -296,11 +296,11 @@ namespace RENSAREN.Client.Visualization.Picker
             }
             if (pos.x < 0 && pos.z < 0)
             {
-                return DirectionType.WestNorth;
+                return DirectionType.NorthWest;
             }
             if (pos.x > 0 && pos.z > 0)
             {
-                return DirectionType.EastSouth;
+                return DirectionType.SouthEast;
             }
             if (pos.x < 0 && pos.z > 0)
             {

@@ -11,7 +11,7 @@ using UnityEngine;
 namespace RENSAREN.Client.Visualization.Picker {
 	/// <summary>
 	/// Marks every cell of the active skill's target area with a pooled tile prefab, skipping cells
-	/// that are not walkable or must be occupied.
+	/// that are not walkable.
 	/// </summary>
 	public class GridTileTargetAreaHighlighter : IPositionHighlighter {
 		private static readonly TileHighlighterSetup sTilePrefab =
@@ -31,7 +31,7 @@ namespace RENSAREN.Client.Visualization.Picker {
 		                      ActivityEvaluationResult activityEvaluationResult) {
 			// Prefers the cached mouse evaluation over the passed-in result; it evaluates afresh
 			// only when nothing is cached.
-			ActivityEvaluationResult activityResult = mActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition);
+			ActivityEvaluationResult activityResult = mActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition, null);
 
 			// Suppression also covers a null cached result, so the fallback evaluation above is
 			// not drawn.
@@ -47,10 +47,8 @@ namespace RENSAREN.Client.Visualization.Picker {
 			foreach (IntVector2D coordinate in coordinates) {
 				IGridCoordinateMapper mapper = grid;
 
-				// Non-walkable and must-be-occupied cells get no marker and do not use up a pool
-				// slot.
-				if (!(grid[coordinate].GameGridCell.Walkability == CellWalkableType.NotWalkable
-				      || grid[coordinate].GameGridCell.Walkability == CellWalkableType.MustBeOccupied)) {
+				// Non-walkable cells get no marker and do not use up a pool slot.
+				if (!(grid[coordinate].GameGridCell.Walkability == CellWalkableType.NotWalkable)) {
 					GameObject gameObject;
 					if (createIndex < mCreatedPrefabs.Count) {
 						gameObject = mCreatedPrefabs[createIndex];
@@ -101,7 +99,7 @@ namespace RENSAREN.Client.Visualization.Picker {
 			// Only skills whose area-of-effect visualization asks for the grid mask marker are
 			// drawn here.
 			return mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.AreaOfEffect !=
-			       Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization.ShowGridMaskMarker;
+			       Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization.Tiles;
 		}
 	}
 }

@@ -108,8 +108,8 @@ namespace RENSAREN.Client.Visualization.Picker
                 return true;
             }
 
-            return mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.AreaOfEffect
-                   != AreaOfEffectVisualization.Ground;
+            // AreaOfEffectVisualization has no ground projection value, so no skill asks for it.
+            return true;
         }
 
         public override void Dispose()

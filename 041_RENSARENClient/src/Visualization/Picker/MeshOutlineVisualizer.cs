@@ -74,21 +74,21 @@ namespace RENSAREN.Client.Visualization.Picker
 
             foreach (IntVector2D reachableCell in outlinedArea.ReachableCells)
             {
-                if (IsOutline(outlinedArea, reachableCell, DirectionType.DirectionSouth))
+                if (IsOutline(outlinedArea, reachableCell, DirectionType.South))
                 {
-                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.DirectionSouth));
+                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.South));
                 }
-                if (IsOutline(outlinedArea, reachableCell, DirectionType.DirectionNorth))
+                if (IsOutline(outlinedArea, reachableCell, DirectionType.North))
                 {
-                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.DirectionNorth));
+                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.North));
                 }
-                if (IsOutline(outlinedArea, reachableCell, DirectionType.DirectionWest))
+                if (IsOutline(outlinedArea, reachableCell, DirectionType.West))
                 {
-                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.DirectionWest));
+                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.West));
                 }
-                if (IsOutline(outlinedArea, reachableCell, DirectionType.DirectionEast))
+                if (IsOutline(outlinedArea, reachableCell, DirectionType.East))
                 {
-                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.DirectionEast));
+                    mOutlineSet.Add(new KeyValuePair<IntVector2D, DirectionType>(reachableCell, DirectionType.East));
                 }
             }
 
@@ -140,10 +140,10 @@ namespace RENSAREN.Client.Visualization.Picker
                             break;
                         }
 
-                        IntVector2D north = first + DirectionType.DirectionNorth.ToVector();
-                        IntVector2D south = first + DirectionType.DirectionSouth.ToVector();
-                        IntVector2D west = first + DirectionType.DirectionWest.ToVector();
-                        IntVector2D east = first + DirectionType.DirectionEast.ToVector();
+                        IntVector2D north = first + DirectionType.North.ToVector();
+                        IntVector2D south = first + DirectionType.South.ToVector();
+                        IntVector2D west = first + DirectionType.West.ToVector();
+                        IntVector2D east = first + DirectionType.East.ToVector();
 
                         IsPositionValid(outlinedArea, subClosed, north, toDo);
                         IsPositionValid(outlinedArea, subClosed, south, toDo);
@@ -474,13 +474,13 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (direction)
             {
-                case DirectionType.DirectionNorth:
+                case DirectionType.North:
                     return new Vector3(lastAddedOutlinePoint.x, 0.0f, linkPreCenterPos.z);
-                case DirectionType.DirectionWest:
+                case DirectionType.West:
                     return new Vector3(linkPreCenterPos.x, 0.0f, lastAddedOutlinePoint.z);
-                case DirectionType.DirectionEast:
+                case DirectionType.East:
                     return new Vector3(linkPreCenterPos.x, 0.0f, lastAddedOutlinePoint.z);
-                case DirectionType.DirectionSouth:
+                case DirectionType.South:
                     return new Vector3(lastAddedOutlinePoint.x, 0.0f, linkPreCenterPos.z);
                 default:
                     return Vector3.zero;
@@ -551,14 +551,8 @@ namespace RENSAREN.Client.Visualization.Picker
                     orientation += position;
                     vertices.Add(orientation);
 
+                    // SkillMode has no rage mode, so the outline keeps the normal color.
                     Color color = mColorNormal;
-                    // Color is read per vertex from the active skill at build time; a later mode
-                    // change only shows after the next Visualize. ActiveSkill and its Skill must
-                    // be non-null here.
-                    if (mActiveEntity.ActiveSkill.Skill.SkillMode == SkillMode.SkillModeRage)
-                    {
-                        color = mColorRage;
-                    }
                     colors.Add(color);
                 }
             }
@@ -767,14 +761,14 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (direction)
             {
-                case DirectionType.DirectionNorth:
-                    return DirectionType.DirectionEast;
-                case DirectionType.DirectionEast:
-                    return DirectionType.DirectionSouth;
-                case DirectionType.DirectionSouth:
-                    return DirectionType.DirectionWest;
-                case DirectionType.DirectionWest:
-                    return DirectionType.DirectionNorth;
+                case DirectionType.North:
+                    return DirectionType.East;
+                case DirectionType.East:
+                    return DirectionType.South;
+                case DirectionType.South:
+                    return DirectionType.West;
+                case DirectionType.West:
+                    return DirectionType.North;
                 default:
                     return direction;
             }
@@ -788,21 +782,21 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (direction)
             {
-                case DirectionType.DirectionNorth:
+                case DirectionType.North:
                     return new Vector3(0.0f, 0.0f, -0.5f);
-                case DirectionType.DirectionEast:
+                case DirectionType.East:
                     return new Vector3(0.5f, 0.0f, 0.0f);
-                case DirectionType.DirectionSouth:
+                case DirectionType.South:
                     return new Vector3(0.0f, 0.0f, 0.5f);
-                case DirectionType.DirectionWest:
+                case DirectionType.West:
                     return new Vector3(-0.5f, 0.0f, 0.0f);
-                case DirectionType.DirectionNorthWest:
+                case DirectionType.NorthWest:
                     return new Vector3(-0.5f, 0.0f, -0.5f);
-                case DirectionType.DirectionNorthEast:
+                case DirectionType.NorthEast:
                     return new Vector3(0.5f, 0.0f, -0.5f);
-                case DirectionType.DirectionSouthEast:
+                case DirectionType.SouthEast:
                     return new Vector3(0.5f, 0.0f, 0.5f);
-                case DirectionType.DirectionSouthWest:
+                case DirectionType.SouthWest:
                     return new Vector3(-0.5f, 0.0f, 0.5f);
                 default:
                     throw new ArgumentOutOfRangeException("direction", direction, null);
@@ -816,14 +810,14 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (direction)
             {
-                case DirectionType.DirectionNorth:
-                    return DirectionType.DirectionNorthEast;
-                case DirectionType.DirectionEast:
-                    return DirectionType.DirectionSouthEast;
-                case DirectionType.DirectionSouth:
-                    return DirectionType.DirectionSouthWest;
-                case DirectionType.DirectionWest:
-                    return DirectionType.DirectionNorthWest;
+                case DirectionType.North:
+                    return DirectionType.NorthEast;
+                case DirectionType.East:
+                    return DirectionType.SouthEast;
+                case DirectionType.South:
+                    return DirectionType.SouthWest;
+                case DirectionType.West:
+                    return DirectionType.NorthWest;
                 default:
                     return direction;
             }
@@ -837,14 +831,14 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (direction)
             {
-                case DirectionType.DirectionNorth:
-                    return DirectionType.DirectionNorthWest;
-                case DirectionType.DirectionEast:
-                    return DirectionType.DirectionNorthEast;
-                case DirectionType.DirectionSouth:
-                    return DirectionType.DirectionSouthEast;
-                case DirectionType.DirectionWest:
-                    return DirectionType.DirectionSouthWest;
+                case DirectionType.North:
+                    return DirectionType.NorthWest;
+                case DirectionType.East:
+                    return DirectionType.NorthEast;
+                case DirectionType.South:
+                    return DirectionType.SouthEast;
+                case DirectionType.West:
+                    return DirectionType.SouthWest;
                 default:
                     return direction;
             }
@@ -858,37 +852,37 @@ namespace RENSAREN.Client.Visualization.Picker
         {
             switch (diagonalDirection)
             {
-                case DirectionType.DirectionNorthWest:
+                case DirectionType.NorthWest:
                     {
-                        if (direction == DirectionType.DirectionWest)
+                        if (direction == DirectionType.West)
                         {
-                            return DirectionType.DirectionSouth;
+                            return DirectionType.South;
                         }
-                        return DirectionType.DirectionEast;
+                        return DirectionType.East;
                     }
-                case DirectionType.DirectionNorthEast:
+                case DirectionType.NorthEast:
                     {
-                        if (direction == DirectionType.DirectionNorth)
+                        if (direction == DirectionType.North)
                         {
-                            return DirectionType.DirectionWest;
+                            return DirectionType.West;
                         }
-                        return DirectionType.DirectionSouth;
+                        return DirectionType.South;
                     }
-                case DirectionType.DirectionSouthEast:
+                case DirectionType.SouthEast:
                     {
-                        if (direction == DirectionType.DirectionSouth)
+                        if (direction == DirectionType.South)
                         {
-                            return DirectionType.DirectionWest;
+                            return DirectionType.West;
                         }
-                        return DirectionType.DirectionNorth;
+                        return DirectionType.North;
                     }
-                case DirectionType.DirectionSouthWest:
+                case DirectionType.SouthWest:
                     {
-                        if (direction == DirectionType.DirectionSouth)
+                        if (direction == DirectionType.South)
                         {
-                            return DirectionType.DirectionEast;
+                            return DirectionType.East;
                         }
-                        return DirectionType.DirectionNorth;
+                        return DirectionType.North;
                     }
                 default:
                     return direction;

@@ -64,8 +64,8 @@ namespace RENSAREN.Client.Visualization.Picker
             mSelection.CurrentTarget.OnTargetChanged += OnTargetChanged;
             // The enemy freezer matches hostile skills and the friendly freezer matches friendly
             // skills.
-            mEnemyFreezer = new HighlightFreezer(skillMode => skillMode == SkillMode.Hostile);
-            mFriendlyFreezer = new HighlightFreezer(skillMode => skillMode == SkillMode.Friendly);
+            mEnemyFreezer = new HighlightFreezer(skillMode => skillMode == SkillMode.Attack);
+            mFriendlyFreezer = new HighlightFreezer(skillMode => skillMode == SkillMode.SelectFriendly);
             mFriendlyFreezer.Initialize(selection);
             mEnemyFreezer.Initialize(selection);
         }

@@ -65,7 +65,7 @@ namespace RENSAREN.Client.Visualization.Picker
             {
                 return null;
             }
-            return entityController.Component.CharacterView;
+            return (IVisualEntity)entityController.Component.CharacterView;
         }
     }
 }

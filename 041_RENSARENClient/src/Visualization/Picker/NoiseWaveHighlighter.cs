@@ -87,13 +87,13 @@ namespace RENSAREN.Client.Visualization.Picker {
 
 			// A missing sound entry or an empty list both clear markers and tints; only the empty
 			// list reports false.
-			if (activityEvaluationResult.NoiseInformation.TryGetValue(NoiseType.Sound, out List<NoiseInfo> noiseInfosList)) {
+			if (activityEvaluationResult.NoiseInformation.TryGetValue(NoiseType.Local, out List<NoiseInfo> noiseInfosList)) {
 				if (noiseInfosList.Count == 0) {
 					Clear();
 					return false;
 				}
 
-				for (int i = 0; i < activityEvaluationResult.NoiseInformation[NoiseType.Sound].Count; i++) {
+				for (int i = 0; i < activityEvaluationResult.NoiseInformation[NoiseType.Local].Count; i++) {
 					NoiseInfo noiseInfo = noiseInfosList[i];
 					NoiseMarker marker;
 					// Markers are pooled by index, so the i-th noise reuses the i-th marker and
@@ -257,7 +257,7 @@ namespace RENSAREN.Client.Visualization.Picker {
 				// Detection alone is not enough; only agents with hearing that the noise system
 				// says hear the sound are tinted.
 				if (detectableAgent.HasComponent<HearingComponent>() &&
-				    noiseSystem.DoesEntityHear(detectableAgent, noisePosition, NoiseType.Sound, noiseRadius)) {
+				    noiseSystem.DoesEntityHear(detectableAgent, noisePosition, NoiseType.Local, noiseRadius)) {
 					if (!mAffectedEntities.Contains(detectableAgent)) {
 						mAffectedEntities.Add(detectableAgent);
 					}

@@ -56,7 +56,7 @@ namespace RENSAREN.Client.Visualization.Picker {
             }
 
             // This dereferences ActiveSkill.Skill, so it throws if there is no active skill.
-            bool pathInfoVisible = mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.PathInfo;
+            bool pathInfoVisible = mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.PathInfo.Enabled;
             ConcealmentComponent concealmentComponentOfActiveEntity;
             if (mActiveEntity.Entity.TryGetComponent(out concealmentComponentOfActiveEntity) && !concealmentComponentOfActiveEntity.IsInStealthMode) {
                 return false;
@@ -93,7 +93,7 @@ namespace RENSAREN.Client.Visualization.Picker {
             // Get sample radius for noise
             var calculationRadius = 0;
             if (path.Parameters.NoiseActivity != 0) {
-                LocalNoiseCalculation calculation = mGameworldInstance.StaticData.Globals.Activities[path.Parameters.NoiseActivity].Calculation.RetrieveFirst<LocalNoiseCalculation>();
+                LocalNoiseCalculation calculation = mGameworldInstance.StaticData.Globals.Activities[(ulong)path.Parameters.NoiseActivity].Calculation.RetrieveFirst<LocalNoiseCalculation>();
                 if (calculation != null) {
                     calculationRadius = calculation.Radius;
                 }
@@ -134,7 +134,7 @@ namespace RENSAREN.Client.Visualization.Picker {
                     }
 
                     // Hearing feedback
-                    if (agent.HasComponent<HearingComponent>() && noiseSystem.DoesEntityHear(agent, pathPosition.Position, NoiseType.Stealth, calculationRadius)) {
+                    if (agent.HasComponent<HearingComponent>() && noiseSystem.DoesEntityHear(agent, pathPosition.Position, NoiseType.Local, calculationRadius)) {
                         isHearingRelative = true;
                         if (hearingEntities.Contains(agent) == false) {
                             hearingEntities.Add(agent);

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Core.Compatibility.Coverage;
+using RENSAREN.Core.Compatibility.Math;
 using UnityEngine;
 using Color = RENSAREN.Core.Compatibility.Color;
 

@@ -110,7 +110,7 @@ namespace RENSAREN.Client.Visualization.Picker
             ICellHighlightInfo highlightInfo = d.GetHighlightInfo(entity, coverSystem, concealmentSystem);
             // Combines flags; a case with neither flag (0) has no entry and yields null, so no
             // marker is shown.
-            var highlightCase = (highlightInfo.Cover is FullCover ? HighlightCase.Cover : 0) | (highlightInfo.Concealment != CellConcealmentType.NoConcealment ? HighlightCase.Concealment : 0);
+            var highlightCase = (highlightInfo.Cover is FullCover ? HighlightCase.Cover : 0) | (highlightInfo.Concealment != CellConcealmentType.None ? HighlightCase.Concealment : 0);
             List<string> paths;
             if (sPrefabMapping.TryGetValue(highlightCase, out paths))
             {

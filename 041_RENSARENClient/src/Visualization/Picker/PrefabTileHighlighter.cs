@@ -112,7 +112,7 @@ namespace RENSAREN.Client.Visualization.Picker
             // Prefers the result cached from the last mouse evaluation and only evaluates the tile
             // when none exists, so the cached result may belong to a different tile.
             var skillEvaluationResult = activeEntity.ActiveSkill.LastMousePositionEvaluatorResult
-                                        ?? activeEntity.ActiveSkill.EvaluateTargetPosition(tileCoordinate);
+                                        ?? activeEntity.ActiveSkill.EvaluateTargetPosition(tileCoordinate, null);
             mRadius = skillEvaluationResult.TargetArea.Radius;
 
             return skillEvaluationResult.SkillWasSuccessful;

@@ -5,6 +5,7 @@ using RENSAREN.Core.Compatibility.Coverage;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
     /// <summary>
     /// Skill targets that can be chosen, together with the area the attack pattern covers.
     /// </summary>

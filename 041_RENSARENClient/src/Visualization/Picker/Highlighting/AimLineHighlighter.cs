@@ -75,7 +75,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
         void OnSkillModeChanged(SkillMode skillMode)
         {
-            if (skillMode == SkillMode.Target)
+            if (skillMode == SkillMode.Attack)
             {
                 // Entering target mode reapplies the zone that is already chosen, because the zone
                 // binding fires only when the zone changes.
@@ -100,7 +100,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
             // A zone is only taken while an entity is highlighted and the skill is in target mode;
             // clearing the previous zone marks the choice as new.
-            if (mCurrentHighlightedEntity != null && mSelection.SkillMode.Value == SkillMode.Target)
+            if (mCurrentHighlightedEntity != null && mSelection.SkillMode.Value == SkillMode.Attack)
             {
                 mPreviousTargetZone = null;
                 currentTargetZone = targetZone;
@@ -113,7 +113,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
         void Setup(TargetHitAreaComponent targetZone)
         {
             // Outside target mode the line and the aiming position are left as they are.
-            if (mVisualEntity == null || mSelection.SkillMode.Value != SkillMode.Target)
+            if (mVisualEntity == null || mSelection.SkillMode.Value != SkillMode.Attack)
             {
                 return;
             }

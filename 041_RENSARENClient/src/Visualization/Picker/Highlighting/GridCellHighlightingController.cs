@@ -62,10 +62,10 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
             selection.CurrentTarget.OnTargetChanged += OnTargetChanged;
             selection.ActiveEntity.ActiveSkill.OnActiveSkillUpdated += OnActiveSkillUpdated;
 
-            // Each freezer is keyed to one skill mode. Hostile base attacks freeze the enemy marks
-            // and item usage freezes the friendly marks.
-            mEnemyFreezer = new HighlightFreezer(s => s == SkillMode.BaseAttackHostile);
-            mFriendlyFreezer = new HighlightFreezer(s => s == SkillMode.ItemUsage);
+            // Each freezer is keyed to one skill mode. Attacks freeze the enemy marks; SkillMode
+            // has no item usage mode, so the friendly marks are never frozen.
+            mEnemyFreezer = new HighlightFreezer(s => s == SkillMode.Attack);
+            mFriendlyFreezer = new HighlightFreezer(s => false);
 
             mFriendlyFreezer.Initialize(selection);
             mEnemyFreezer.Initialize(selection);
@@ -203,8 +203,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
         }
 
         /// <summary>
-        /// A true result means draw nothing. Clicking-mode skills and the quick action skill always
-        /// draw, even when paused or busy.
+        /// A true result means draw nothing. The quick action skill always draws, even when paused
+        /// or busy.
         /// </summary>
         private bool SuppressHighlighting()
         {
@@ -214,8 +214,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
             if (mActiveEntity != null && mActiveEntity.ActiveSkill != null && mActiveEntity.ActiveSkill.Skill != null)
             {
-                if (mActiveEntity.ActiveSkill.Skill.SkillMode == SkillMode.Clicking ||
-                    mActiveEntity.ActiveSkill.Skill.Id == QuickActionSkillId)
+                if (mActiveEntity.ActiveSkill.Skill.Id == QuickActionSkillId)
                 {
                     return false;
                 }
@@ -249,7 +248,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
                 bool selectionWithinBounds = mActiveEntity.SelectionWithinBounds(mLastPosition.CellCoordinate);
                 // A stored result is reused here, and its SelectionWithinBounds flag is
                 // overwritten with the current pointer cell's bounds check.
-                var result = evaluationResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(mLastPosition.CellCoordinate);
+                var result = evaluationResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(mLastPosition.CellCoordinate, null);
                 result.SelectionWithinBounds = selectionWithinBounds;
                 return result;
             }

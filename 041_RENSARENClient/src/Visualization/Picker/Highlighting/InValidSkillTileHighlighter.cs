@@ -21,7 +21,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
         protected override bool SuppressHighlighting(IntVector2D cellPosition, ActivityEvaluationResult activityEvaluationResult)
         {
-            var evaluationResult = activityEvaluationResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition);
+            var evaluationResult = activityEvaluationResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition, null);
             // With no result, a successful result or no selected skill, there is nothing invalid
             // to show.
             return evaluationResult == null || evaluationResult.SkillWasSuccessful || mActiveEntity.ActiveSkill.Skill == null;

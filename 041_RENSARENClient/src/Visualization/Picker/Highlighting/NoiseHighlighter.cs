@@ -65,14 +65,6 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
                 var entityHearsActivity = false;
                 foreach (var noiseEvents in activityResult.NoiseInformation)
                 {
-                    // Any footstep noise at all counts as heard by every visible enemy, with no
-                    // range check.
-                    if (noiseEvents.Key == NoiseType.Footsteps && noiseEvents.Value.Count > 0)
-                    {
-                        entityHearsActivity = true;
-                        break;
-                    }
-
                     foreach (var noiseEvent in noiseEvents.Value)
                     {
                         if (mGameworldInstance.NoiseSystem.DoesEntityHear(entity, noiseEvent.Position, noiseEvents.Key, noiseEvent.NoiseRange))
@@ -138,7 +130,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
             // This stores the result as a side effect, and Highlight reads that stored result
             // afterwards. The cell is evaluated again only when there is no stored mouse-position
             // result.
-            var highlightEvaluationResult = mActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition);
+            var highlightEvaluationResult = mActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition, null);
             mActivityEvaluationResult = highlightEvaluationResult;
             if (highlightEvaluationResult == null)
             {

@@ -734,7 +734,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
         /// </summary>
         private int GetSprintNoiseRadius(int noiseActivity, Entity entity) {
             if (noiseActivity != 0) {
-                var calculation = mGameworldInstance.StaticData.Globals.Activities[noiseActivity].Calculation.RetrieveFirst<SprintNoiseCalculation>();
+                var calculation = mGameworldInstance.StaticData.Globals.Activities[(ulong)noiseActivity].Calculation.RetrieveFirst<SprintNoiseCalculation>();
                 if (calculation != null) {
                     var calcParameters = new ActivityParametersBuilder().WithSource(entity).Build();
                     return calculation.Radius.Evaluate(calcParameters);
@@ -749,7 +749,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
         /// </summary>
         private int GetJumpDownNoiseRadius(int noiseActivity) {
             if (noiseActivity != 0) {
-                var calculation = mGameworldInstance.StaticData.Globals.Activities[noiseActivity].Calculation.RetrieveFirst<LocalNoiseCalculation>();
+                var calculation = mGameworldInstance.StaticData.Globals.Activities[(ulong)noiseActivity].Calculation.RetrieveFirst<LocalNoiseCalculation>();
                 if (calculation != null) {
                     return calculation.Radius;
                 }
@@ -760,7 +760,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
 
         private bool HasLocalNoiseReaction(Entity entity) {
             if (entity.TryGetComponent<NoiseReactionComponent>(out var noiseReactionComponent)) {
-                var first = noiseReactionComponent.Reactions.FirstOrDefault(p => p.NoiseType == NoiseType.Local);
+                // Reactions are keyed by noise id, not by noise type, so any reaction counts.
+                var first = noiseReactionComponent.Reactions.Values.FirstOrDefault(p => p.Count > 0);
                 return first != null;
             }
 

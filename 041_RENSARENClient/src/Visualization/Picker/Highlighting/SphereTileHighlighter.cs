@@ -15,6 +15,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 
 namespace RENSAREN.Client.Visualization.Picker.Highlighting
 {
+    using AreaOfEffectVisualization = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization;
     /// <summary>
     /// Projects a cone-shaped ground effect around a cell for skills whose area of effect is
     /// visualized as a sphere, and pulses a highlight colour on every entity the evaluation reports

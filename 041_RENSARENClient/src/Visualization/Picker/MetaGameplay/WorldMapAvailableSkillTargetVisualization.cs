@@ -33,7 +33,7 @@ namespace RENSAREN.Client.Visualization.Picker.MetaGameplay
 		{
 			foreach (IVisualWorldMapNodeEntity item in mVisualEntityRegistry.OfType<IVisualWorldMapNodeEntity>())
 			{
-				item.SetIsReachable(isReachable: false);
+				item.SetIsReachable(reachable: false);
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace RENSAREN.Client.Visualization.Picker.MetaGameplay
 				.Select((KeyValuePair<IGenericVisualEntity, ActivityEvaluationResult> a) => a.Key)
 				.OfType<IVisualWorldMapNodeEntity>().ToList())
 			{
-				item.SetIsReachable(isReachable: true);
+				item.SetIsReachable(reachable: true);
 			}
 		}
 	}

@@ -73,7 +73,7 @@ namespace RENSAREN.Client.Visualization.Picker.MetaGameplay
 			{
 				switch (component.Faction.GetRelationshipTo(component2.Faction))
 				{
-				case FactionRelationship.Friend:
+				case FactionRelationship.Ally:
 					return FriendEntityColor;
 				case FactionRelationship.Enemy:
 					return EnemyEntityColor;
