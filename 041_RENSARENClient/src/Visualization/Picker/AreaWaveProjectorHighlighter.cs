@@ -12,7 +12,6 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Picker
 {
-    using AreaOfEffectVisualization = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization;
     /// <summary>
     /// Draws an expanding wave cone around the source agent; each cycle lasts DURATION_PER_CELL
     /// seconds per cell of radius.
@@ -98,7 +97,7 @@ namespace RENSAREN.Client.Visualization.Picker
                 return true;
 
             return mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.AreaOfEffect !=
-                   AreaOfEffectVisualization.Wave;
+                   Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization.Wave;
         }
 
         public override void Dispose()
