@@ -25,6 +25,7 @@ namespace RENSAREN.Tests
     /// loader's error and goes on. (The main menu itself, CampaignUnityLauncher, waits on
     /// pending.txt with its chain.)
     /// </summary>
+    [Collection("Engine")]
     public class CampaignStartTests
     {
         [Theory]
