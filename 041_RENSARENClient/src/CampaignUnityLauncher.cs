@@ -113,10 +113,12 @@ namespace RENSAREN.Client
             mProfileLayer.Instantiate().Then(p =>
             {
                 // The campaign layer is only built here; the main menu instantiates it when a
-                // campaign starts.
-                mProfileLayer.MainMenuManager.CampaignLayer = new CampaignLayer(mSystemLayer, mProfileLayer,
+                // campaign starts. The screens of the world map reach it through the UI factory.
+                var campaignLayer = new CampaignLayer(mSystemLayer, mProfileLayer,
                     () => Logger.Default.Info(string.Format("{0}: campaign layer instantiated", nameof(CampaignUnityLauncher))),
                     mOverGuiCheck, mPlatform, mSavegameStorage);
+                mSystemLayer.UIFactory.CampaignLayerCreated(campaignLayer);
+                mProfileLayer.MainMenuManager.CampaignLayer = campaignLayer;
                 mProfileLayer.MainMenuManager.LoadMainMenu(() => Logger.Default.Info(string.Format("{0}: main menu loaded", nameof(CampaignUnityLauncher))));
             });
         }

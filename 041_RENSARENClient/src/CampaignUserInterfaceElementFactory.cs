@@ -59,7 +59,6 @@ namespace RENSAREN.Client
         private readonly IOverGuiCheck mOverGuiCheck;
 
         private ICampaignLayer mCampaignLayer;
-        private IUnityUIManager mUnityUIManager;
 
         public CampaignUserInterfaceElementFactory(IRuntimePlatform runtimePlatform, IPlatform platform, IInputController inputController,
             IInputManager inputManager, ISystemUIViewModel systemUIViewModel, IAudioEngine audioEngine, BaseConfiguration baseConfiguration,
@@ -126,18 +125,18 @@ namespace RENSAREN.Client
         }
 
         /// <summary>
-        /// The inventories draw on the UI manager created last.
+        /// Each inventory manager draws on a UI manager of its own, which the scene built on it
+        /// initializes and disposes.
         /// </summary>
         public IInventoryUiManager CreateInventoryManager(IInventorySystem inventorySystem, IInputController inputController,
             IMissionViewModel sceneMissionViewModel, IGameworldInstance gameworldInstance)
         {
-            return new InventoryUiManager(mUnityUIManager, inventorySystem, inputController, sceneMissionViewModel, gameworldInstance);
+            return new InventoryUiManager(CreateUnityUiManager(), inventorySystem, inputController, sceneMissionViewModel, gameworldInstance);
         }
 
         public IUnityUIManager CreateUnityUiManager()
         {
-            mUnityUIManager = new PrivivioUIManager();
-            return mUnityUIManager;
+            return new PrivivioUIManager();
         }
 
         /// <summary>

@@ -293,8 +293,8 @@ namespace RENSAREN.Client.Audio
         }
 
         /// <summary>
-        /// Priority is Combat, then GroupCombat, then CloseCombat, then Music when pacified, else
-        /// Ambient; e.g. one entity in 1441795 and two in 1441794 gives GroupCombat.
+        /// Priority is combat, then aware, then suspicious, then peace when pacified, else
+        /// unaware; e.g. one entity in 1441795 and two in 1441794 gives aware.
         /// </summary>
         private void UpdateLevelState()
         {
