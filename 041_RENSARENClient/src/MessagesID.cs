@@ -12,6 +12,8 @@ namespace RENSAREN.Client
         LoadSavegame,
         GameworldDialogueAnswer,
         RequestSkillMessage,
-        ActivateSkillMessage
+        ActivateSkillMessage,
+        EntitySnapshot,
+        RequestStartCompositing
     }
 }

@@ -90,7 +90,7 @@ namespace RENSAREN.Client.Multiplayer
         return;
       // Message id 16 must match the id ActivateSkill sends with. Clearing drops snapshots from an
       // earlier session so they are not paired with new ones.
-      this.mMultiplayerManager.RegisterHandler((short) 16, new MultiplayerMessageDelegate(this.OnEntitySnapshot));
+      this.mMultiplayerManager.RegisterHandler((short) MessagesID.EntitySnapshot, new MultiplayerMessageDelegate(this.OnEntitySnapshot));
       this.mServerSnapshots.Clear();
       this.mClientSnapshots.Clear();
     }
@@ -134,7 +134,7 @@ namespace RENSAREN.Client.Multiplayer
         using (MemoryStream memoryStream = new MemoryStream())
         {
                     Serializer.Serialize<SynchronizationValidator.Snapshot>((Stream) memoryStream, snapshot);
-                    this.mMultiplayerManager.NetworkTransmitter.SendToAll((short)16, memoryStream.ToArray());
+                    this.mMultiplayerManager.NetworkTransmitter.SendToAll((short)MessagesID.EntitySnapshot, memoryStream.ToArray());
         }
       }
       this.mClientSnapshots.Enqueue(snapshot);
