@@ -352,7 +352,7 @@ namespace RENSAREN.Client.Selection
 
 		public void Dispose()
 		{
-			this.mActiveEntity.Dispose();
+			(this.mActiveEntity as System.IDisposable)?.Dispose();
 			this.mHighlightingController.Dispose();
 			this.mTwoWaySkillConfirmation.Dispose();
 			this.CurrentTarget.OnTargetResultChanged -= this.OnTargetResultsChanged;
@@ -426,7 +426,7 @@ namespace RENSAREN.Client.Selection
 		{
 			if (moveCameraToPosition && newActiveEntity != null)
 			{
-				MoveCameraToEntity(newActiveEntity.Entity, newActiveEntity.Entity, CameraMovementType.Fast);
+				MoveCameraToEntity(newActiveEntity.Entity, newActiveEntity.Entity, CameraMovementType.MoveTo);
 			}
 
 			// Only a null entity or one owned by this player becomes active. Selecting another
@@ -580,7 +580,7 @@ namespace RENSAREN.Client.Selection
 			{
 				if (this.mActiveEntity.VisualEntity != null)
 				{
-					this.MoveCameraToEntity(this.mActiveEntity.VisualEntity.Entity, this.mActiveEntity.VisualEntity.Entity, CameraMovementType.Fast);
+					this.MoveCameraToEntity(this.mActiveEntity.VisualEntity.Entity, this.mActiveEntity.VisualEntity.Entity, CameraMovementType.MoveTo);
 				}
 				return;
 			}
@@ -696,7 +696,7 @@ namespace RENSAREN.Client.Selection
 			// A target counts as unavailable only when the skill mode needs targets and the
 			// current target is dead, despawned, unconscious or in shock. A missing target does
 			// not count.
-			bool skillModeRequiresTargets = SkillModeRequiresTargets(activeSkill.Skill.SkillMode);
+			bool skillModeRequiresTargets = SkillModus.SkillModeRequiresTargets(activeSkill.Skill.SkillMode);
 			bool currentTargetIsDead = CurrentTarget.Entity != null && CurrentTarget.Entity.IsAgentDeadOrDespawnedOrUnconsciousOrInShock();
 			return skillModeRequiresTargets && currentTargetIsDead;
 		}
@@ -800,7 +800,7 @@ namespace RENSAREN.Client.Selection
 
 			while (nextIndex != currentIndex && !this.SkillIsPositionOrAoE(skillLoadOutSelectableSkills[nextIndex]))
 			{
-				if (this.ActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skillLoadOutSelectableSkills[nextIndex].Id))
+				if (this.ActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skillLoadOutSelectableSkills[nextIndex].Id, 0))
 				{
 					break;
 				}
@@ -881,9 +881,9 @@ namespace RENSAREN.Client.Selection
 			}
 
 			SkillDefinition skill = skillLoadout.AvailableSkills[skillIndex];
-			if (this.SkillIsPositionOrAoE(skill) || this.mActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skill.Id))
+			if (this.SkillIsPositionOrAoE(skill) || this.mActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skill.Id, 0))
 			{
-				this.mActiveEntity.UpdateActiveSkill(skillIndex);
+				this.mActiveEntity.UpdateActiveSkill(skillIndex, null);
 				this.SetDefaultActiveTarget();
 				this.mSelectionVisualization.Update();
 			}
@@ -923,9 +923,9 @@ namespace RENSAREN.Client.Selection
 				SkillDefinition skill = this.ActiveEntity.SelectSkillFor(target.Entity.GetAgentGridPosition(), target.Entity);
 				if (this.Targets.HasSuccessfullTargetResults(target))
 				{
-					// Skill mode is entered only for a skill with a real mode. Undefined and Rest
-					// keep the current state.
-					if (skill.SkillMode != GameSkillMode.Undefined && skill.SkillMode != GameSkillMode.Rest)
+					// Skill mode is entered only for a skill with a real mode. Undefined keeps the
+					// current state.
+					if (skill.SkillMode != GameSkillMode.Undefined)
 					{
 						this.SetCurrentTarget(target);
 						this.SelectSkill(skill);
@@ -941,9 +941,9 @@ namespace RENSAREN.Client.Selection
 
 		public void SetCurrentSkillMode(SkillMode mode)
 		{
-			// Border scrolling is turned off while aiming in Attack or Spot mode so the camera
-			// stays on the target.
-			bool borderScrollingCanBeEnabled = mode != GameSkillMode.Attack && mode != GameSkillMode.Spot;
+			// Border scrolling is turned off while aiming in Attack mode so the camera stays on
+			// the target.
+			bool borderScrollingCanBeEnabled = mode != GameSkillMode.Attack;
 			this.EnableBorderScrolling(borderScrollingCanBeEnabled);
 
 			this.mCurrentSkillMode.Value = mode;
@@ -999,7 +999,7 @@ namespace RENSAREN.Client.Selection
 
 		public void PushCameraSnapshop()
 		{
-			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393527, new NullTriggerActivityContext(), this.ActiveEntity.Entity, this.ActiveEntity.Entity);
+			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393527, new NullTriggerActivityContext(), this.ActiveEntity.Entity, this.ActiveEntity.Entity, new[] { this.ActiveEntity.Entity });
 
 			if (visItem != null)
 			{
@@ -1042,7 +1042,7 @@ namespace RENSAREN.Client.Selection
 			contextData.AddNumber(ContextEntries.SnapshotZoom, executeZoom.ToInt());
 			contextData.AddNumber(ContextEntries.SnapshotRotate, executeRotate.ToInt());
 
-			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393528, contextData, entity, entity);
+			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393528, contextData, entity, entity, new[] { entity });
 
 			if (visItem != null)
 			{
@@ -1279,11 +1279,9 @@ namespace RENSAREN.Client.Selection
 			// Without a target, the camera returns to the acting character in the aiming modes,
 			// and the method returns false in the other modes.
 			if (this.mCurrentSkillMode.Value == GameSkillMode.Attack
-				|| this.mCurrentSkillMode.Value == GameSkillMode.Spot
-				|| this.mCurrentSkillMode.Value == GameSkillMode.SkillRange
-				|| this.mCurrentSkillMode.Value == GameSkillMode.Location)
+				|| this.mCurrentSkillMode.Value == GameSkillMode.AoE)
 			{
-				MoveCameraToEntity(this.mActiveEntity.Entity, this.mActiveEntity.Entity, CameraMovementType.Fast);
+				MoveCameraToEntity(this.mActiveEntity.Entity, this.mActiveEntity.Entity, CameraMovementType.MoveTo);
 				return true;
 			}
 
@@ -1292,25 +1290,7 @@ namespace RENSAREN.Client.Selection
 
 		private CameraMovementType GetMovementType()
 		{
-			switch (this.mCurrentSkillMode.Value)
-			{
-				case GameSkillMode.Attack:
-					// Aiming that includes a movement path uses a fast camera, and aiming in place
-					// a slow one.
-					if (this.ActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult?.SourceWorkspace.MovementPath != null)
-					{
-						return CameraMovementType.Fast;
-					}
-					return CameraMovementType.Slow;
-				case GameSkillMode.Spot:
-					if (this.ActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult?.SourceWorkspace.MovementPath != null)
-					{
-						return CameraMovementType.Fast;
-					}
-					return CameraMovementType.Slow;
-				default:
-					return CameraMovementType.Fast;
-			}
+			return CameraMovementType.MoveTo;
 		}
 
 		public void SelectPreviousTarget()
@@ -1676,7 +1656,7 @@ namespace RENSAREN.Client.Selection
 
 		public bool CanSkillModeInteractWithTargets(SkillMode skillMode)
 		{
-			return SkillModeRequiresTargets(skillMode);
+			return SkillModus.SkillModeRequiresTargets(skillMode);
 		}
 
 		public bool CanCurrentSkillModeInteractWithTargets()

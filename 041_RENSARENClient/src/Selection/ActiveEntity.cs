@@ -221,7 +221,7 @@ namespace RENSAREN.Client.Selection
             }
             else if (mActiveSkill.Skill != null && Entity.HasComponent<IPositionComponent>())
             {
-                parameters = mActiveSkill.EvaluateTargetPosition(Entity.GetAgentGridPosition()).LocomotionParameters;
+                parameters = mActiveSkill.EvaluateTargetPosition(Entity.GetAgentGridPosition(), null).LocomotionParameters;
                 // Parameters evaluated from the entity's own cell are a fresh object every time,
                 // so the cache check would miss anyway; forcing makes that explicit.
                 forceUpdate = true;
@@ -332,7 +332,7 @@ namespace RENSAREN.Client.Selection
             TeamComponent teamComponent;
             if (Entity.TryGetComponent(out teamComponent))
             {
-                var entitiesAround = teamComponent.Team.Members;
+                IEnumerable<Entity> entitiesAround = teamComponent.Team.Members;
                 DetectionComponent detection;
                 if (Entity.TryGetComponent(out detection))
                 {
@@ -397,7 +397,7 @@ namespace RENSAREN.Client.Selection
             ISelectionInformationSource preCalc = ActiveSkill.Skill.Activity.PreCalculation as ISelectionInformationSource;
 
             if (preCalc != null && preCalc.UseSourceEntityAsSkillCenter())
-                return ActiveSkill.EvaluateTargetPosition(casterPos).TargetArea.Contains(target);
+                return ActiveSkill.EvaluateTargetPosition(casterPos, null).TargetArea.Contains(target);
             return true;
         }
 
@@ -412,7 +412,7 @@ namespace RENSAREN.Client.Selection
 
         public void Dispose()
         {
-            mActiveSkill.Dispose();
+            (mActiveSkill as IDisposable)?.Dispose();
             mActiveSkill.OnActiveSkillChanged -= OnActiveSkillChanged;
             mActiveSkill.OnConfigurationChanged -= OnSkillConfigurationChanged;
             mActiveSkill.OnMousePositionSkillResultChanged -= OnMousePositionSkillResultChanged;

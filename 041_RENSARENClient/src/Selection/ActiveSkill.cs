@@ -239,7 +239,7 @@ namespace RENSAREN.Client.Selection
                 //IF SOURCE IS A CHARACTER:
                 if (newSource.Entity.HasComponent<IPositionComponent>() || (newSource != null && newSource.Entity.HasComponent<NodeGraphPositionComponent>()))
                 {
-                    if (newSkill.Activity.FindTargetSelection().SelectionType.IsSelectionTypeEntityBased())
+                    if (ActivityExtensions.IsSelectionTypeEntityBased(ActivityExtensions.FindTargetSelection(newSkill.Activity).SelectionType))
                     {
                         this.TargetResults = mTargetEvaluator.GetAvailableTargetResults(newSource, newSkill, newSkillConfigurationIndex);
                     }
@@ -408,7 +408,7 @@ namespace RENSAREN.Client.Selection
 
         private ActivityEvaluationResult DryRun(IGenericVisualEntity currentVisualEntity, IntVector2D cellCoordinates, Entity targetEntity, SkillDefinition skillDefinition, ITriggerActivityContext activityContext)
         {
-            ActivityParameters parameters = mGameworldInstance.ActivitySystem.CreateParametersWithExecutingEntity(skillDefinition.Activity, currentVisualEntity.Entity, cellCoordinates, activityContext, ActivityUsage.Evaluate, targetEntity);
+            ActivityParameters parameters = mGameworldInstance.ActivitySystem.CreateParametersWithExecutingEntity(skillDefinition.Activity, currentVisualEntity.Entity, cellCoordinates, activityContext, ActivityUsage.DryRun, targetEntity);
             return mGameworldInstance.ActivitySystem.DryRunActivityWithParameters(parameters, skillDefinition.Activity);
         }
 
@@ -491,7 +491,7 @@ namespace RENSAREN.Client.Selection
                 this.mSource.Entity,
                 movementSkill.Id,
                 nextSkillConfigurationIndex,
-                new ActionCost()).ConditionsFailed;
+                new ActionCost(), null).ConditionsFailed;
 
             if(conditionFailed)
             {
@@ -703,25 +703,6 @@ namespace RENSAREN.Client.Selection
                 return;
             }
 
-            if (Skill != null)
-            {
-                // MouseEveryFrame skills keep an existing result for the same activity and are not
-                // re-evaluated on pointer moves.
-                if (Skill.SkillMode == SkillMode.MouseEveryFrame)
-                {
-                    if (LastMousePositionEvaluatorResult != null)
-                    {
-                        if (Skill.Activity != null)
-                        {
-                            if (Skill.Activity.Id == LastMousePositionEvaluatorResult.ActivityId)
-                            {
-                                return;
-                            }
-                        }
-                    }
-                }
-            }
-
             IntVector2D cellCoordinates;
             Entity targetEntity;
             // Off both grid and world map, the last target is reused only if the pointer is not
@@ -730,7 +711,7 @@ namespace RENSAREN.Client.Selection
             if((!this.PreviousPointerPosition.IsOnGrid) && (!this.PreviousPointerPosition.IsOnWorldMap))
             {
                 bool rememberPreviousPosition = false;
-                if(this.PreviousPointerPosition.OverGuiCheckResult == OverGuiCheckResult.Nothing)
+                if(this.PreviousPointerPosition.OverGuiCheckResult == UserInterface.OverGuiCheckResult.NotOverGui)
                 {
                     rememberPreviousPosition = Skill?.Activity.VisualizationFlags.RememberPreviousPositionIfOutOfGrid ?? false;
                 }

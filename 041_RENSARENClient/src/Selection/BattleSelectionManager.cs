@@ -156,7 +156,7 @@ namespace RENSAREN.Client.Selection
 			// ContextEntries.Value.
 			context.AddNumber(ContextEntries.Value, (int)cameraMovementType);
 			var visualizationItem = mActivitySystem.RunTriggerActivityClientSide(MoveCameraToActivityId, context, sourceEntity,
-			                                                                     sourceEntity, targetEntity);
+			                                                                     sourceEntity, new[] { targetEntity });
 			if (visualizationItem != null)
 			{
 				// The running camera motion is stopped before the new move is queued, so the two
@@ -196,8 +196,8 @@ namespace RENSAREN.Client.Selection
 				// block ends.
 				using (new VisualizationUnitPublisher(mGameworldInstance))
 				{
-					var activity = StaticData.Globals.Activities.GetById(activityId);
-					MissionCommands.ActivateSkill(activity, source.GetAgentGridPosition(), source);
+					var activity = StaticData.Globals.Activities.GetById((ulong)activityId);
+					MissionCommands.ActivateSkill(activity, source.GetAgentGridPosition(), source, null);
 				}
 			}
 		}
@@ -230,7 +230,7 @@ namespace RENSAREN.Client.Selection
 			// Throws DivideByZeroException if the loadout has no available skills.
 			var next = (index + 1) % skillDefinitions.Count;
 			var runStart = next;
-			while (!ActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skillDefinitions[next].Id))
+			while (!ActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skillDefinitions[next].Id, 0))
 			{
 				// Position and AoE skills have no entity target for the dry run to test, so they
 				// are accepted as they are.

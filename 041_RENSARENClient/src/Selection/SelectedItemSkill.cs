@@ -98,7 +98,7 @@ namespace RENSAREN.Client.Selection
             TargetResults.Clear();
 
             // Only targets can be evaluated
-            if (skill != null && source != null && source.Entity.HasComponent<IPositionComponent>() && skill.Activity.FindTargetSelection().SelectionType.IsSelectionTypeEntityBased())
+            if (skill != null && source != null && source.Entity.HasComponent<IPositionComponent>() && ActivityExtensions.IsSelectionTypeEntityBased(ActivityExtensions.FindTargetSelection(skill.Activity).SelectionType))
             {
                 TargetResults = mTargetEvaluator.GetAvailableTargetResults(source, skill, newSkillConfigurationIndex);
             }

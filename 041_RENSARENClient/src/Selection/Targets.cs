@@ -232,8 +232,8 @@ public class Targets : ITargets
 		// Other target modes leave the selection's mode unchanged.
 		switch (skill.SkillTargetMode)
 		{
-			case SkillTargetMode.Active: selection.SetTargetMode(TargetMode.Active); break;
-			case SkillTargetMode.SelectedItem: selection.SetTargetMode(TargetMode.SelectedItem); break;
+			case SkillTargetMode.ActiveSkill: selection.SetTargetMode(TargetMode.Active); break;
+			case SkillTargetMode.SelectedItemSkill: selection.SetTargetMode(TargetMode.SelectedItem); break;
 		}
 	}
 

@@ -1,3 +1,4 @@
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
@@ -95,10 +96,9 @@ namespace RENSAREN.Client.Selection
 			ReEvauluateIsControlledByMyPlayer();
 			HealthStateComponent healthStateComponent = Entity.GetComponent<HealthStateComponent>();
 			ConsciousnessStateComponent consciousnessStateComponent = Entity.GetComponent<ConsciousnessStateComponent>();
-			// Either a dead health state or a dying consciousness state counts as dead; an entity
-			// with neither component falls through to the action point check.
-			if (Entity.TryGetComponent(out healthStateComponent) && healthStateComponent.CurrentState.Id == (int) CoreState.Dead ||
-				Entity.TryGetComponent(out consciousnessStateComponent) && consciousnessStateComponent.CurrentState.Id == (int) CoreState.Dying)
+			// A dead health state counts as dead; an entity without it falls through to the action
+			// point check.
+			if (Entity.IsAgentDead())
 			{
 				mSelectable.Value = false;
 				// IsDead is only ever set to true here, never back to false, so a dead entity

@@ -21,6 +21,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
     using RENSAREN.Core.Compatibility.Timing;
     using RENSAREN.UnityCommons;
 
+    using Activity = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Activity;
+
     /// <summary>
     /// Keeps several skill lists for one entity: the loadout's available skills, a per-skill flag
     /// for whether its costs and conditions can be met, and the subsets that fail on conditions or
@@ -135,7 +137,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 
         private ISkillViewModel CreateSkillViewModel(SkillDefinition skillDefinition, BindingRepository bindingRepository)
         {
-            var viewModel = new SkillViewModel(skillDefinition);
+            var viewModel = new global::RENSAREN.Client.ViewModels.SkillViewModel(skillDefinition);
             this.AvailableSkillViewModels.Add(viewModel);
 
             return viewModel;
@@ -189,7 +191,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             foreach (SkillDefinition skillDefinition in this.mAvailableSkills)
             {
                 Activity activity = skillDefinition.Activity;
-                BaseCostsAndConditionsEvaluationResult evaluationResult = this.mActiveEntity.AreBaseCostsAndConditionsAffordable(activity.Cost, activity.Condition, skillDefinition.Id);
+                BaseCostsAndConditionsEvaluationResult evaluationResult = this.mActiveEntity.AreBaseCostsAndConditionsAffordable(activity.Cost, activity.Condition, skillDefinition.Id, 0, null, null);
                 bool isValid = evaluationResult.WasSuccessful;
 
                 this.mSkillResults.Add(skillDefinition, evaluationResult);

@@ -4,6 +4,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
     using System.Linq;
 
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
+    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.Unity.NGUI.DataBinding;
 
@@ -74,10 +75,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             {
                 switch (pair.Key)
                 {
-                    case (int)SlotTypes.Head:
+                    case GameLogicIDs.SlotIdentifiers.Head:
                         this.mHeadSlotEntity.Value = pair.Value.Items.FirstOrDefault();
                         break;
-                    case (int)SlotTypes.Chest:
+                    case GameLogicIDs.SlotIdentifiers.Body:
                         this.mBodySlotEntity.Value = pair.Value.Items.FirstOrDefault();
 
                         // With an empty chest slot, durability and protection are reset to zero
@@ -106,7 +107,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
                         }
 
                         break;
-                    case (int)SlotTypes.Legs:
+                    case GameLogicIDs.SlotIdentifiers.Leg:
                         this.mLegSlotEntity.Value = pair.Value.Items.FirstOrDefault();
                         break;
                 }

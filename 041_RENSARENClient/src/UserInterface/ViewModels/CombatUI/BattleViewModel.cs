@@ -21,7 +21,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
   /// </summary>
   public class BattleViewModel : AMissionViewModel, IBattleViewModel
   {
-    private readonly IObservableVariable<BattleOutcome> mBattleOutcome = new ObservableVariable<BattleOutcome>(BattleOutcome.NoOutcome);
+    private readonly IObservableVariable<BattleOutcome> mBattleOutcome = new ObservableVariable<BattleOutcome>(BattleOutcome.Undefined);
     private BindingRepository mBindings = new BindingRepository();
     private ObservableBool mIsHoveringOverEntity = new ObservableBool(false);
 
@@ -120,7 +120,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
       base.EndMission(hasWon);
       // Set after the base call, so observers of BattleResult see the outcome only once the base
       // end-of-mission work has run.
-      mBattleOutcome.Value = hasWon ? BattleOutcome.Won : BattleOutcome.Lost;
+      mBattleOutcome.Value = hasWon ? BattleOutcome.Victory : BattleOutcome.Defeat;
     }
 
     public override void Dispose()

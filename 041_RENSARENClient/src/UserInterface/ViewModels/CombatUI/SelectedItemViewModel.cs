@@ -162,7 +162,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             InventoryItemTypeComponent itemType;
             if (mCurrentItem.Value != null && mCurrentItem.Value.TryGetComponent(out itemType))
             {
-                IsConsumableItem = (itemType.Type == InventoryItemType.Consumable);
+                IsConsumableItem = (itemType.Type == InventoryItemType.Item);
             }
             // An item with no type component, or no current item, goes to the weapon branch, which
             // leaves the count at zero when there is no weapon definition.

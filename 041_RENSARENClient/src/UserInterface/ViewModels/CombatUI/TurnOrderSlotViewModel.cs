@@ -38,7 +38,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             mEntityManager.OnEntityDespawned += OnEntityDespawned;
         }
 
-        private void OnEntityDespawned(object sender, RENSAREN.Client.Visualization.VisualEntityDespawnedEventArgs e)
+        private void OnEntityDespawned(object sender, VisualEntityDespawnedEventArgs e)
         {
             UpdateSlotContent();
         }

@@ -116,7 +116,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             // Unsubscribe first so a turn change during teardown does not reach disposed slot view
             // models.
             this.mTurnSlots.OnTurnChanged -= OnTurnChanged;
-            this.mSlots.Dispose();
+            this.mSlots.DisposeAll();
         }
     }
 

@@ -5,6 +5,7 @@ using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
 using Entity = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity;
 using IGameworldInstance = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.IGameworldInstance;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using ArmorVisualStateComponent = RENSAREN.Client.Mission.State.ArmorVisualStateComponent;
 using ItemVisualStateComponent = RENSAREN.Client.Mission.State.ItemVisualStateComponent;
 
@@ -22,7 +23,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
         public IObservableValue<float> Durability => mDurability;
         private readonly IObservableValue<float> mDurability = new ObservableFloat(-1);
 
-        private readonly IObservableValue<int> mDurabilityState = new ObservableVariable<int>(IconIds.ITEM_DURABILITY_NORMAL);
+        private readonly IObservableValue<int> mDurabilityState = new ObservableVariable<int>(GameLogicIDs.States.DurabilityIntact);
         private readonly IObservableVariable<string> mDurabilityIconPath = new ObservableVariable<string>("");
 
         private StatusValueModifierObserver mReliabilityObserver;
@@ -37,7 +38,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             if (entity.TryGetComponent<ItemVisualStateComponent>(out var itemVisualState))
             {
                 // additional space
-                mAdditionalSpaceObserver = new StatusValueModifierObserver(entity, instance.StaticData, EntityAttributesIds.ADDITIONAL_SPACE, StatusValueModifierObserverPolicy.Default, itemVisualState.AdditionalSpaceModifier);
+                mAdditionalSpaceObserver = new StatusValueModifierObserver(entity, instance.StaticData, GameLogicIDs.ItemStatusValues.AdditionalInventorySpace, StatusValueModifierObserverPolicy.Default, itemVisualState.AdditionalSpaceModifier);
 
                 // durability
                 mDurability = base.Durability;
@@ -54,10 +55,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             if (entity.TryGetComponent<ArmorVisualStateComponent>(out var armorVisualState))
             {
                 // reliability
-                mReliabilityObserver = new StatusValueModifierObserver(entity, instance.StaticData, EntityAttributesIds.RELIABILITY, StatusValueModifierObserverPolicy.Default, armorVisualState.ReliabilityModifiers);
+                mReliabilityObserver = new StatusValueModifierObserver(entity, instance.StaticData, GameLogicIDs.ItemStatusValues.Durability, StatusValueModifierObserverPolicy.Default, armorVisualState.ReliabilityModifiers);
 
                 // protection
-                mProtectionObserver = new StatusValueModifierObserver(entity, instance.StaticData, EntityAttributesIds.PROTECTION, StatusValueModifierObserverPolicy.Default, armorVisualState.ProtectionModifiers);
+                mProtectionObserver = new StatusValueModifierObserver(entity, instance.StaticData, GameLogicIDs.ItemStatusValues.ArmorProtection, StatusValueModifierObserverPolicy.Default, armorVisualState.ProtectionModifiers);
             }
 
             // Stays an empty list when the entity has no slots component, so views never get null.

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 using ItemVisualStateComponent = RENSAREN.Client.Mission.State.ItemVisualStateComponent;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
@@ -40,11 +41,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
 
         private IObservableCollection<StatusValueModifier> mSkillCostModifier;
         private readonly IObservableVariable<bool> mHasMods = new ObservableVariable<bool>(false);
-        private readonly IObservableValue<int> mDurabilityState = new ObservableVariable<int>(IconIds.ITEM_DURABILITY_NORMAL);
+        private readonly IObservableValue<int> mDurabilityState = new ObservableVariable<int>(GameLogicIDs.States.DurabilityIntact);
         private readonly IObservableVariable<string> mDurabilityIconPath = new ObservableVariable<string>("");
         private IObservableValue<float> mDurability = new ObservableVariable<float>(-1);
 
-        private readonly InventoryItemType mType = InventoryItemType.None;
+        private readonly InventoryItemType mType = InventoryItemType.Undefined;
         public IObservableValue<float> Durability => mDurability;
 
         public IObservableCollection<int> SelectedItemSkills { get; }
@@ -198,9 +199,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
                 switch (mType)
                 {
                     case InventoryItemType.Weapon:
-                    case InventoryItemType.Explosive:
+                    case InventoryItemType.Explosives:
                         return "UI/Textures/Inventory/ItemBg_Weapon";
-                    case InventoryItemType.Armor:
+                    case InventoryItemType.Gear:
                         return "UI/Textures/Inventory/ItemBg_Gear";
                 }
 
@@ -245,12 +246,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
                     // An entity with no item info shows the empty single-slot texture.
                     return "UI/Textures/Misc/SingleSlot_Empty";
                 }
-                if (string.IsNullOrEmpty(comp.InventoryIconPath))
+                if (string.IsNullOrEmpty(comp.GameIconPath))
                 {
                     // An empty icon path falls back to a default icon sized for one or two slots.
                     return GetDefaultIconPath();
                 }
-                return comp.InventoryIconPath;
+                return comp.GameIconPath;
             }
         }
 
@@ -317,11 +318,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             {
                 // The normal state has no icon and falls through to the empty path, as do unknown
                 // states.
-                case IconIds.ITEM_DURABILITY_NORMAL:
+                case GameLogicIDs.States.DurabilityIntact:
                 break;
-                case IconIds.ITEM_DURABILITY_DAMAGED:
+                case GameLogicIDs.States.DurabilityDamaged:
                     return "UI/Textures/Inventory/Icon_Durability_Damaged";
-                case IconIds.ITEM_DURABILITY_BROKEN:
+                case GameLogicIDs.States.DurabilityBroken:
                     return "UI/Textures/Inventory/Icon_Durability_Broken";
             }
 

@@ -1,6 +1,7 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.Unity.NGUI.DataBinding;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
 {
@@ -29,15 +30,15 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             // carry a weapon visual state.
             if (entity.TryGetComponent<RENSAREN.Client.Mission.State.WeaponVisualStateComponent>(out var weaponState) && !entity.HasComponent<RENSAREN.Client.Mission.State.ExplosivesVisualStateComponent>())
             {
-                mDamageMaxObserver = new StatusValueModifierObserver(entity, staticData, EntityAttributesIds.MAXPHYSICALDMG, StatusValueModifierObserverPolicy.Default, weaponState.DamageModifiers);
-                mDamageMinObserver = new StatusValueModifierObserver(entity, staticData, EntityAttributesIds.MINPHYSICALDMG, StatusValueModifierObserverPolicy.Default, weaponState.DamageModifiers);
+                mDamageMaxObserver = new StatusValueModifierObserver(entity, staticData, GameLogicIDs.ItemStatusValues.DamageMaximum, StatusValueModifierObserverPolicy.Default, weaponState.DamageModifiers);
+                mDamageMinObserver = new StatusValueModifierObserver(entity, staticData, GameLogicIDs.ItemStatusValues.DamageMinimum, StatusValueModifierObserverPolicy.Default, weaponState.DamageModifiers);
             }
             else if (entity.TryGetComponent<RENSAREN.Client.Mission.State.ExplosivesVisualStateComponent>(out var explosiveState))
             {
                 // Both minimum and maximum are built from the explosive's maximum damage
                 // attribute, so the view shows the same value for each.
-                mDamageMinObserver = new StatusValueModifierObserver(entity, staticData, EntityAttributesIds.MAXPHYSICALDMG, StatusValueModifierObserverPolicy.Default, explosiveState.DamageModifiers);
-                mDamageMaxObserver = new StatusValueModifierObserver(entity, staticData, EntityAttributesIds.MAXPHYSICALDMG, StatusValueModifierObserverPolicy.Default, explosiveState.DamageModifiers);
+                mDamageMinObserver = new StatusValueModifierObserver(entity, staticData, GameLogicIDs.ItemStatusValues.DamageMaximum, StatusValueModifierObserverPolicy.Default, explosiveState.DamageModifiers);
+                mDamageMaxObserver = new StatusValueModifierObserver(entity, staticData, GameLogicIDs.ItemStatusValues.DamageMaximum, StatusValueModifierObserverPolicy.Default, explosiveState.DamageModifiers);
             }
         }
 

@@ -70,7 +70,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
         {
             // Changes to modifiers with any other tag leave CurrentValue alone, because
             // CalcCurrentValue ignores them.
-            if(statusValue != null && statusValue.Tag == StatusValueModifierType.Item)
+            if(statusValue != null && statusValue.Tag == StatusValueModifierType.ItemModification)
             {
                 CurrentValue.Value = CalcCurrentValue();
             }
@@ -78,7 +78,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
 
         private void OnModifierRemoved(StatusValueModifier statusValue)
         {
-            if (statusValue != null && statusValue.Tag == StatusValueModifierType.Item)
+            if (statusValue != null && statusValue.Tag == StatusValueModifierType.ItemModification)
             {
                 CurrentValue.Value = CalcCurrentValue();
             }
@@ -92,7 +92,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
         {
             float currentValue = TemplateValue;
 
-            foreach(var modifier in mModifiers.Where(p => p.Tag == StatusValueModifierType.Item))
+            foreach(var modifier in mModifiers.Where(p => p.Tag == StatusValueModifierType.ItemModification))
             {
                 currentValue += GetValueFromModifier(modifier);
             }

@@ -91,7 +91,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
                 {
                    // Loading runs as a coroutine, so Apply returns before the lip-sync files are
                    // in place.
-                   ClientRuntimePlatform.Instance.CoroutineService.StartCoroutine(LocalizationManager.Instance.LoadLipSyncFiles(mPlatform.PlatformName));
+                   RuntimePlatforms.CampaignRuntimePlatform.Instance.CoroutineService.StartCoroutine(LocalizationManager.Instance.LoadLipSyncFiles(mPlatform.PlatformName));
                 }
 
                 // Controller input is turned on only for the Controller type; every other entry

@@ -451,7 +451,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         private void OnPlayerConnectionFailed(MultiplayerUserId player)
         {
-            OnConnectionError.Value?.Invoke(PlatformError.FriendInMultiplayerRole);
+            OnConnectionError.Value?.Invoke(PlatformError.ConnectionError);
         }
 
         /// <summary>
@@ -462,17 +462,17 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
         {
             if (!mMultiplayerManager.IsHost)
             {
-                OnConnectionError.Value?.Invoke(PlatformError.MpHostMigrated);
+                OnConnectionError.Value?.Invoke(PlatformError.HostDisconnected);
             }
             else
             {
-                OnConnectionError.Value?.Invoke(PlatformError.MpClientLeft);
+                OnConnectionError.Value?.Invoke(PlatformError.ClientDisconnected);
             }
         }
 
         private void OnKickedOut()
         {
-            OnConnectionError.Value?.Invoke(PlatformError.MpKickedOut);
+            OnConnectionError.Value?.Invoke(PlatformError.KickedOut);
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
             {
                 // While online, the button also shows when multiplayer initialization failed, so
                 // choosing it can surface that error rather than hiding multiplayer.
-                mShowPlayMultiplayer.Value = mMultiplayerManager.IsEnabled || mMultiplayerManager.InitializationError != MultiplayerError.Undefined;
+                mShowPlayMultiplayer.Value = mMultiplayerManager.IsEnabled || mMultiplayerManager.InitializationError != PlatformError.NoError;
             }
             else
             {
@@ -104,7 +104,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         public void HostGame(bool newGame)
         {
-            mGameType.Value = newGame ? MultiplayerGameType.HostGame : MultiplayerGameType.LoadGame;
+            mGameType.Value = newGame ? MultiplayerGameType.NewGame : MultiplayerGameType.ExistingGame;
 
             // An existing lobby is reused; only the game type changes between new and loaded
             // games.
@@ -151,8 +151,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         public void FindMatch()
         {
-            // Matchmaking starts only from Idle, so repeated clicks while searching do nothing.
-            if (mMultiplayerManager.CurrentState == MultiplayerState.Idle)
+            // Matchmaking starts only from Initialized, so repeated clicks while searching do nothing.
+            if (mMultiplayerManager.CurrentState == MultiplayerState.Initialized)
             {
                 mIsMatchmaking.Value = true;
                 mMultiplayerManager.StartMatchmaking()

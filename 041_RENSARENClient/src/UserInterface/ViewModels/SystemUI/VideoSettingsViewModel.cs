@@ -226,7 +226,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 					foreach (var fixer in UnityEngine.Object.FindObjectsOfType<ScreenRatioFixer>())
 						fixer.AdjustRatio();
 
-					if (mInputManager.GetLastActiveControllerType() == InputType.Gamepad)
+					if (mInputManager.GetLastActiveControllerType() == InputType.Joystick)
 					{
 						Cursor.visible = false;
 						if (width != 0 && height != 0)
@@ -264,7 +264,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 				}
 			}
 
-			if( mInputManager.GetLastActiveControllerType() == InputType.Gamepad )
+			if( mInputManager.GetLastActiveControllerType() == InputType.Joystick )
 			{
 				Cursor.visible = false;
 				if( width != 0 && height != 0 )
@@ -375,7 +375,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 				}
 			}
 
-			if (mInputManager.GetLastActiveControllerType() == InputType.Gamepad)
+			if (mInputManager.GetLastActiveControllerType() == InputType.Joystick)
 			{
 				Cursor.visible = false;
 				if (width != 0 && height != 0)

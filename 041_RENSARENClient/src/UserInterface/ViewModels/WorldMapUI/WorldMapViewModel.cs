@@ -224,7 +224,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.WorldMapUI
 
         private void SetupRebelSupportBinding(BindingRepository bindingRepository)
         {
-            bindingRepository.Bind(
+            bindingRepository.BindHierarchical(
                 mRebelSupportSystem.RebelSquads,
                 OnRebelSquadAdded,
                 OnRebelSquadRemoved);
@@ -243,7 +243,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.WorldMapUI
             mUpdateDispatcher.Unregister((IUpdatableSystem) viewmodel);
         }
 
-        private IRebelSquadViewModel OnRebelSquadAdded(Entity rebelSquadEntity)
+        private IRebelSquadViewModel OnRebelSquadAdded(Entity rebelSquadEntity, BindingRepository squadBindings)
         {
             // The squad is added to the collection and registered for updates; the binding keeps
             // the returned view model for the later removal callback.
