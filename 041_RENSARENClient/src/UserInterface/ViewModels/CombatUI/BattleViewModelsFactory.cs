@@ -13,7 +13,6 @@ using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Picker;
-using VisualEnvironmentContext = RENSAREN.Client.Visualization.VisualEnvironmentContext;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {
