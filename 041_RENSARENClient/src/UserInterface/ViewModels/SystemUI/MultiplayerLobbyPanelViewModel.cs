@@ -84,12 +84,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
             mMultiplayerManager.PlayerDisconnected += OnPlayerDisconnected;
             mMultiplayerManager.KickedOut += OnKickedOut;
 
-            mMultiplayerManager.RegisterHandler((short) MultiplayerMessageType.RequestStartCompositing, OnAssignPlayer);
+            mMultiplayerManager.RegisterHandler((short) MessagesID.RequestStartCompositing, OnAssignPlayer);
         }
 
         public virtual void Dispose()
         {
-            mMultiplayerManager.UnregisterHandler((short) MultiplayerMessageType.RequestStartCompositing);
+            mMultiplayerManager.UnregisterHandler((short) MessagesID.RequestStartCompositing);
 
             mMultiplayerManager.GameInitiated -= OnGameInitiated;
             mMultiplayerManager.GameStarted -= OnGameStarted;
@@ -205,7 +205,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
             // Clients never change assignments themselves. The request goes to the host, which
             // applies it in OnAssignPlayer.
-            mMultiplayerManager.SendToHost((short) MultiplayerMessageType.RequestStartCompositing, new PlayerAssignment { PlayerIndex = playerIndex, PlayerId = playerId });
+            mMultiplayerManager.SendToHost((short) MessagesID.RequestStartCompositing, new PlayerAssignment { PlayerIndex = playerIndex, PlayerId = playerId });
         }
 
         private void OnMemberChanged(Lobby lobby)
