@@ -191,7 +191,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             foreach (SkillDefinition skillDefinition in this.mAvailableSkills)
             {
                 Activity activity = skillDefinition.Activity;
-                BaseCostsAndConditionsEvaluationResult evaluationResult = this.mActiveEntity.AreBaseCostsAndConditionsAffordable(activity.Cost, activity.Condition, skillDefinition.Id, 0, null, null);
+                BaseCostsAndConditionsEvaluationResult evaluationResult = this.mActiveEntity.AreBaseCostsAndConditionsAffordable(activity.Cost, activity.Condition, skillDefinition.Id, 0, new ActionCost(), null);
                 bool isValid = evaluationResult.WasSuccessful;
 
                 this.mSkillResults.Add(skillDefinition, evaluationResult);
