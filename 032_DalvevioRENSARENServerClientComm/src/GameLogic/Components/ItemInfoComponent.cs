@@ -19,6 +19,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         [IgnoreInSavegame]
         public string GameIconPath { get; set; }
 
+        [IgnoreInSavegame]
+        public string Tooltip { get; set; }
+
         /// <summary>
         /// True for items that cover two cells.
         /// </summary>
@@ -39,7 +42,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
             return new ItemInfoComponent
             {
                 ItemMask = ItemMask,
-                GameIconPath = GameIconPath
+                GameIconPath = GameIconPath,
+                Tooltip = Tooltip
             };
         }
     }

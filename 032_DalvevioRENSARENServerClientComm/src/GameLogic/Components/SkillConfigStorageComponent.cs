@@ -15,12 +15,29 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         [IncludeInSavegame]
         private Dictionary<int, int> mConfigs = new Dictionary<int, int>();
 
+        // The definitions stored in this run, by id, so the entries can be handed out by skill.
+        private Dictionary<int, SkillDefinition> mDefinitions = new Dictionary<int, SkillDefinition>();
+
         [UsedImplicitly]
         public SkillConfigStorageComponent() {}
 
         public void StoreConfig(SkillDefinition definition, int entry)
         {
             mConfigs[definition.Id] = entry;
+            mDefinitions[definition.Id] = definition;
+        }
+
+        /// <summary>
+        /// The stored configuration of each skill whose definition was stored in this run.
+        /// </summary>
+        public Dictionary<SkillDefinition, int> GetEntries()
+        {
+            var entries = new Dictionary<SkillDefinition, int>();
+            foreach (var definition in mDefinitions.Values)
+            {
+                entries[definition] = mConfigs[definition.Id];
+            }
+            return entries;
         }
 
         /// <summary>
