@@ -97,7 +97,7 @@ namespace RENSAREN.Client.Mission
         public ActivityEvaluationResult ActivateSkill(int activityId, ITriggerActivityContext activityContext)
         {
             var source = mActiveEntity.VisualEntity.Entity;
-            return ActivateSkill(mStaticData.Globals.Activities[activityId],
+            return ActivateSkill(mStaticData.Globals.Activities[(ulong)activityId],
                 activityContext,
                 source,
                 IntVector2D.InvalidVector, null, source, 0);
@@ -363,8 +363,7 @@ namespace RENSAREN.Client.Mission
             {
                 if (!mStaticData.GameData.CommandSequences.TryGet(id, out sequence))
                 {
-                    $"Couldn't find command sequence '{GameLogicIDs.GetShortPropertyName(id)}'"
-                        .Error(GetType(), nameof(ApplySnapshot));
+                    Logger.Default.Error($"{GetType().Name}.{nameof(ApplySnapshot)}(): Couldn't find command sequence '{GameLogicIDs.GetShortPropertyName(id)}'");
 
                     // Stops at the first unknown id, leaving earlier sequences added and the
                     // remaining count untrimmed.

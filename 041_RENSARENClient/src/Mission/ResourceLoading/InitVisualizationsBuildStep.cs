@@ -209,7 +209,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 			var gamelogicController = new CoreHelperComponent(Context.GameworldBootstrapper.GameworldController.Gameworld.EntitySystem);
 			var anchorInitializer = new AreaOfEffectAnchorInitializer(cellHandler, gamelogicController);
 			var anchorController = new AreaOfEffectAnchorController(cellDragController, anchorInitializer);
-			var selection = Selection.CreateSelection(Context.Result, actionVerificator, anchorController);
+			var selection = Visualization.Selection.CreateSelection(Context.Result, actionVerificator, anchorController);
 			VisualTileManager visualTiles = new VisualTileManager();
 			// Tile prefabs are loaded from the "Tiles" group and laid out over the mission grid.
 			VisualTileFactory visualTileFactory = new VisualTileFactory(mPresentationData.Mission.TilePrefab, new PrefabFactory("Tiles"), map);

@@ -1,5 +1,6 @@
 namespace RENSAREN.Client.Mission.State
 {
+    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
     using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
     using Dalvevio.Unity.NGUI.DataBinding;
     using RENSAREN.Core.Compatibility.Components;
@@ -42,10 +43,10 @@ namespace RENSAREN.Client.Mission.State
         {
             // Protection and reliability have no maximum and pass null for it, carrying a modifier
             // list instead; durability pairs current with maximum and carries no modifiers.
-            AddObservable((int) eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_PROTECTION, mProtection, null,
+            AddObservable(GameLogicIDs.ItemStatusValues.ArmorProtection, mProtection, null,
                 mProtectionModifiers);
-            AddObservable((int) eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_DURABILITY, mCurrentDurability, mMaxDurability);
-            AddObservable((int) eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_RELIABILITY, mCurrentReliability, null,
+            AddObservable(GameLogicIDs.ItemStatusValues.Durability, mCurrentDurability, mMaxDurability);
+            AddObservable(GameLogicIDs.ItemStatusValues.DurabilityLossPerUse, mCurrentReliability, null,
                 mReliabilityModifiers);
         }
 

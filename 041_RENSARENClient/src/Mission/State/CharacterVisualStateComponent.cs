@@ -2,6 +2,7 @@ namespace RENSAREN.Client.Mission.State
 {
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
     using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
+    using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
     using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
     using Dalvevio.Unity.NGUI.DataBinding;
     using RENSAREN.Core.Compatibility.Components;
@@ -106,29 +107,29 @@ namespace RENSAREN.Client.Mission.State
             mIsInOverwatch.Value = isInOverwatch;
             // Values are registered after the initial updates, so bindings pick up the
             // already-filled fields.
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_HEALTH, mCurrentHealth, mMaximalHealth);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_CHARACTER_MAX_HEALTH,
+            AddObservable(GameLogicIDs.AgentStatusValues.Health, mCurrentHealth, mMaximalHealth);
+            AddObservable(GameLogicIDs.AgentStatusValues.CharacterMaxHealth,
                 mCharacterMaxHealth);
 
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_CURRENT_RAGE, mCurrentRage,
+            AddObservable(GameLogicIDs.AgentStatusValues.Rage, mCurrentRage,
                 mMaximumRage);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_CUR_AWARENESS_CHANCE, mCurrentSuspicion,
+            AddObservable(GameLogicIDs.AgentStatusValues.SuspicionLevel, mCurrentSuspicion,
                 mMaximumSuspicion);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_ACP, mStandardActions,
+            AddObservable(GameLogicIDs.AgentStatusValues.StandardActions, mStandardActions,
                 mMaxStandardActions);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_MAX_MOVE_ACP, mMovementActions,
+            AddObservable(GameLogicIDs.AgentStatusValues.MovementActions, mMovementActions,
                 mMaxMovementActions);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_MAX_REST_ACP, mRestingActions,
+            AddObservable(GameLogicIDs.AgentStatusValues.RestingActions, mRestingActions,
                 mMaxRestingActions);
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_THIRST_LEVEL, mCurrentHydrationLevel,
+            AddObservable(GameLogicIDs.AgentStatusValues.Hydration, mCurrentHydrationLevel,
                 mMaxHydrationLevel);
             // Immune system and character max health are registered without a maximum, unlike
             // health, which pairs current with maximum.
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_IMMUNE_SYSTEM, mCurrentImmuneSystem);
+            AddObservable(GameLogicIDs.AgentStatusValues.ImmuneSystem, mCurrentImmuneSystem);
 
             // Natural armor is registered under the same protection key that the armor component
             // uses for an armor piece.
-            AddObservable((int)eNGUI_CHARACTERS_INFO.eNGUI_CHARACTERS_INFO_PROTECTION, mNaturalArmor);
+            AddObservable(GameLogicIDs.ItemStatusValues.ArmorProtection, mNaturalArmor);
 
 
             // Every unit starts untargetable; only SetTargetable changes this.

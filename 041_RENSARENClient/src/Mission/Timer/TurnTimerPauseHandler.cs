@@ -6,6 +6,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.Client.Mission.Timer
 {
+    using IMissionInstance = RENSAREN.Client.Interfaces.Mission.IMissionInstance;
     /// <summary>
     /// Pauses the turn timer while this client has lost its connection and while another player
     /// tries to reconnect to the mission, and resumes it when they are back. Each cause pauses
