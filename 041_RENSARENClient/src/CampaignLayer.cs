@@ -39,6 +39,8 @@ using RENSAREN.Client.Dialogue;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Mission.ResourceLoading;
+using MissionController = RENSAREN.Client.Mission.ResourceLoading.MissionController;
+using MissionInstanceFactory = RENSAREN.Client.Mission.ResourceLoading.MissionInstanceFactory;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Savegames;
 using RENSAREN.Client.Savegames.Loading;
@@ -329,7 +331,7 @@ namespace RENSAREN.Client
 				systemViewModel: systemUI,
 				levelLoader: levelLoader,
 				platform: this.mPlatform,
-				coroutineRunner: ClientRuntimePlatform.Instance,
+				coroutineRunner: this.mSystemLayer.RuntimePlatform,
 				inputManager: this.mSystemLayer.InputManager,
 				mainMenuManager: this.mProfileLayer.MainMenuManager
 			);

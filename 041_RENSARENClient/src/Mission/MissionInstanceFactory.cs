@@ -44,7 +44,7 @@ namespace RENSAREN.Client.Mission
 
         private readonly IComponentManager mComponentManager;
         private Action<Interfaces.Mission.IMissionInstance> mOnMissionReady;
-        private MissionBuilder mMissionBuilder;
+        private ResourceLoading.MissionBuilder mMissionBuilder;
         private readonly MissionMetaDataContainer mMetaData;
         private readonly IServiceFactory mServiceFactory;
 
@@ -92,7 +92,7 @@ namespace RENSAREN.Client.Mission
             // any build step runs.
             missionInstanceData.MatchSpecificData.SetupMetaGameplay(playerInfoCollection);
 
-            var context = new MissionBuilderContext(
+            var context = new ResourceLoading.MissionBuilderContext(
                 missionInstanceData.MissionCommunicationAdapter,
                 mUiFactory,
                 mBaseConfiguration,
@@ -121,10 +121,10 @@ namespace RENSAREN.Client.Mission
         /// </summary>
         private void RunMissionBuilder(Interfaces.Mission.LevelDataDefinition levelDataDefinition, IMissionBuilderContext context, Interfaces.Mission.MissionInstanceData mission, MatchType matchType)
         {
-            mMissionBuilder = new MissionBuilder(OnBuilderFinished, context);
+            mMissionBuilder = new ResourceLoading.MissionBuilder(OnBuilderFinished, context);
             mMissionBuilder.AddStep(new LevelLoadingMissionBuildStep(context, mLevelLoader, levelDataDefinition));
             // Gives the mission its own child dispatcher instead of the shared update dispatcher.
-            mMissionBuilder.AddStep(new CreateMissionInstanceBuildStep(context, mUpdateDispatcher.CreateChildDispatcher(), mTutorialSystem, mission.PlayerInfos.AsGamelogicCollection(), mStaticData.AgentData));
+            mMissionBuilder.AddStep(new ResourceLoading.CreateMissionInstanceBuildStep(context, mUpdateDispatcher.CreateChildDispatcher(), mTutorialSystem, mission.PlayerInfos.AsGamelogicCollection(), mStaticData.AgentData));
             mMissionBuilder.AddStep(new InitVisualizationsBuildStep(
                 context,
                 mStaticData.PresentationData,

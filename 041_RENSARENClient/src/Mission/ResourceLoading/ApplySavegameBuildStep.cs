@@ -10,9 +10,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     /// <summary>
     /// Applies a savegame, described through the snapshots
     /// </summary>
-    public class ApplySavegameBuildStep : AMissionBuildStep
+    public class ApplySavegameBuildStep : Mission.AMissionBuildStep
     {
-        public ApplySavegameBuildStep(MissionBuilderContext context)
+        public ApplySavegameBuildStep(Mission.MissionBuilderContext context)
             : base(context)
         {
         }

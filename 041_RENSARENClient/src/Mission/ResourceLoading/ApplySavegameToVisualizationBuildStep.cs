@@ -9,10 +9,10 @@ using RENSAREN.Client.Visualization.Agents;
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
     //--------------------------------------------------------------------------
-    public class ApplySavegameToVisualizationBuildStep : AMissionBuildStep
+    public class ApplySavegameToVisualizationBuildStep : Mission.AMissionBuildStep
     {
         //--------------------------------------------------------------------------
-        public ApplySavegameToVisualizationBuildStep(MissionBuilderContext context)
+        public ApplySavegameToVisualizationBuildStep(Mission.MissionBuilderContext context)
             : base(context)
         {
         }

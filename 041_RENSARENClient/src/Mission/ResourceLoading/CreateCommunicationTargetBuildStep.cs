@@ -1,4 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Commands;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Client.Multiplayer;
@@ -9,9 +10,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 	/// Chooses and stores the command link for the mission; it needs the gameworld controller, so
 	/// it must run after the controller step.
 	/// </summary>
-	public class CreateCommunicationTargetBuildStep : AMissionBuildStep
+	public class CreateCommunicationTargetBuildStep : Mission.AMissionBuildStep
 	{
-		public CreateCommunicationTargetBuildStep(MissionBuilderContext context) : base(context)
+		public CreateCommunicationTargetBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 

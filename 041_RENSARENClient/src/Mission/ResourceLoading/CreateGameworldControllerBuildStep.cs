@@ -7,9 +7,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 	/// Builds the gameworld controller from match settings, static data, level and the shared
 	/// random number generator.
 	/// </summary>
-	public class CreateGameworldControllerBuildStep : AMissionBuildStep
+	public class CreateGameworldControllerBuildStep : Mission.AMissionBuildStep
 	{
-		public CreateGameworldControllerBuildStep(MissionBuilderContext context) : base(context)
+		public CreateGameworldControllerBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 

@@ -7,9 +7,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 	/// Creates the mission screen manager from the UI factory and static data and stores it on the
 	/// context.
 	/// </summary>
-	public class CreateMissionUserInterfaceManagerBuildStep : AMissionBuildStep
+	public class CreateMissionUserInterfaceManagerBuildStep : Mission.AMissionBuildStep
 	{
-		public CreateMissionUserInterfaceManagerBuildStep(MissionBuilderContext context) : base(context)
+		public CreateMissionUserInterfaceManagerBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 

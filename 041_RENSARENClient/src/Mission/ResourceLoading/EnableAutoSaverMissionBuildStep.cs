@@ -9,7 +9,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     /// <summary>
     ///     A mission build step that creates the auto saver and registers it as turn phase listener of the simulation.
     /// </summary>
-    public class EnableAutoSaverMissionBuildStep : AMissionBuildStep
+    public class EnableAutoSaverMissionBuildStep : Mission.AMissionBuildStep
     {
         /// <summary>
         /// Interval handed to AutoSaveListener: every turn on the world map, every 5 on battle
@@ -18,7 +18,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
         private const int WORLDMAP_AUTOSAVE_INTERVAL = 1;
         private const int BATTLEMAP_AUTOSAVE_INTERVAL = 5;
 
-        public EnableAutoSaverMissionBuildStep(MissionBuilderContext context) : base(context)
+        public EnableAutoSaverMissionBuildStep(Mission.MissionBuilderContext context) : base(context)
         {
         }
 

@@ -8,9 +8,9 @@ using RENSAREN.Core.Compatibility.Logging;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
-	public class InitAIBuildStep : AMissionBuildStep
+	public class InitAIBuildStep : Mission.AMissionBuildStep
 	{
-		public InitAIBuildStep(MissionBuilderContext context) : base(context)
+		public InitAIBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 

@@ -14,10 +14,10 @@ using RENSAREN.Client.Savegames;
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
     //--------------------------------------------------------------------------
-    public class RestoreCarriedBodiesBuildStep : AMissionBuildStep
+    public class RestoreCarriedBodiesBuildStep : Mission.AMissionBuildStep
     {
         //--------------------------------------------------------------------------
-        public RestoreCarriedBodiesBuildStep(MissionBuilderContext context)
+        public RestoreCarriedBodiesBuildStep(Mission.MissionBuilderContext context)
             : base(context)
         {
         }

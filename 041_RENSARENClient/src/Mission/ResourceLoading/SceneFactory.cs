@@ -6,6 +6,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
+using RENSAREN.Client.Gameplay;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.CombatUI;

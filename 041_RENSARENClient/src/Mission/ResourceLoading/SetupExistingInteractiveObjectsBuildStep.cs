@@ -8,9 +8,9 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
     // This Build Step takes all entities with an UniqueIdComponent and configures the entity according to its corresponding interactive object description
-    public class SetupExistingInteractiveObjectsBuildStep : AMissionBuildStep
+    public class SetupExistingInteractiveObjectsBuildStep : Mission.AMissionBuildStep
     {
-        public SetupExistingInteractiveObjectsBuildStep(MissionBuilderContext context)
+        public SetupExistingInteractiveObjectsBuildStep(Mission.MissionBuilderContext context)
             : base(context)
         {
         }

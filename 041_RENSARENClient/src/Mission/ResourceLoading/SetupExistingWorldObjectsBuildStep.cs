@@ -10,9 +10,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 	/// Attaches the loot table of each placed world object to the entity that carries the same
 	/// unique id.
 	/// </summary>
-	public class SetupExistingWorldObjectsBuildStep : AMissionBuildStep
+	public class SetupExistingWorldObjectsBuildStep : Mission.AMissionBuildStep
 	{
-		public SetupExistingWorldObjectsBuildStep(MissionBuilderContext context) : base(context)
+		public SetupExistingWorldObjectsBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 

@@ -9,9 +9,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 	/// Announces the gameworld, starts the mission and the command link, then announces that the
 	/// mission is ready.
 	/// </summary>
-	public class StartMissionBuildStep : AMissionBuildStep
+	public class StartMissionBuildStep : Mission.AMissionBuildStep
 	{
-		public StartMissionBuildStep(MissionBuilderContext context) : base(context)
+		public StartMissionBuildStep(Mission.MissionBuilderContext context) : base(context)
 		{
 		}
 
