@@ -88,7 +88,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
         /// <summary>
         /// Shows only for a successful last evaluation of a skill whose AoE visualization is
-        /// CircleWithPreview.
+        /// Wave.
         /// </summary>
         protected override bool SuppressHighlighting(IntVector2D cellPosition, ActivityEvaluationResult activityEvaluationResult)
         {
@@ -97,7 +97,7 @@ namespace RENSAREN.Client.Visualization.Picker
                 return true;
 
             return mActiveEntity.ActiveSkill.Skill.Activity.VisualizationFlags.AreaOfEffect !=
-                   AreaOfEffectVisualization.CircleWithPreview;
+                   Dalvevio.RENSAREN.ServerClientCommons.GameLogic.AreaOfEffectVisualization.Wave;
         }
 
         public override void Dispose()
