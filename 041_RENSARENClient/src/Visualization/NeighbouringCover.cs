@@ -64,7 +64,7 @@ namespace RENSAREN.Client.Visualization
         public ICellHighlightInfo GetHighlightInfo(Entity entity, ICoverSystem coverSystem, IConcealmentSystem concealmentSystem)
         {
             var concealmentType = concealmentSystem.IsConcealedOnMapAtPosition(entity, mGridCell, mCoverRelation.Direction)
-                                        ? CellConcealmentType.Concealed : CellConcealmentType.Unconcealed;
+                                        ? CellConcealmentType.Concealment : CellConcealmentType.None;
             // All three queries use this cell and the stored direction, so the result describes
             // one side of the entity's own cell.
             var losBlockingType = mGridCell.GetLosBlockingType(mCoverRelation.Direction, entity);

@@ -226,9 +226,9 @@ namespace RENSAREN.Client.Visualization
 
             foreach (var visualEntity in mVisualEntityRegistry.OfType<IVisualEntity>())
             {
-                var visibility = visibleEntities.Contains(visualEntity) ? VisualEntityVisibility.Visible : VisualEntityVisibility.Hidden;
+                var visibility = visibleEntities.Contains(visualEntity) ? VisualEntityVisibility.Visible : VisualEntityVisibility.Invisible;
                 // if not in the immediate seen entities but inside the field of view of an own agent
-                if (visibility == VisualEntityVisibility.Hidden && IsInAnyOwnEntitySeenTiles(visualEntity.Entity, ownAgents))
+                if (visibility == VisualEntityVisibility.Invisible && IsInAnyOwnEntitySeenTiles(visualEntity.Entity, ownAgents))
                 {
                     visibility = VisualEntityVisibility.InFieldOfView;
                 }

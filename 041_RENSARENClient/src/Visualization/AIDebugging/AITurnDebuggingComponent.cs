@@ -292,7 +292,7 @@ namespace RENSAREN.Client.Visualization.AIDebugging
                 else if (pointOfInterest.Type == PointOfInterestType.Corpse) {
                     pointOfInterestMarker = AIAgentTurnDebugVisualization.InstantiatePoICorpsePrefab();
                 }
-                else if (pointOfInterest.Type == PointOfInterestType.FarEnemy) {
+                else if (pointOfInterest.Type == PointOfInterestType.FarVisibleEnemy) {
                     pointOfInterestMarker = AIAgentTurnDebugVisualization.InstantiatePoIFarEnemyrefab();
                 }
                 else if (pointOfInterest.Type == PointOfInterestType.LastKnownPosition) {
@@ -304,10 +304,9 @@ namespace RENSAREN.Client.Visualization.AIDebugging
                         continue;
                     }
 
-                    // Only dead-agent positions can count as privately visible. They count when
-                    // the agent's private list holds an entry for the same reference entity.
+                    // A position counts as privately visible when the agent's private list holds
+                    // an entry for the same reference entity.
                     bool isPrivateVisible = 
-                        pointOfInterest.GetData<LastKnownPositionData>().Type == LastKnownPositionType.DeadAgent &&
                         agentLastKnownPositionsResult.PrivateVisibleLastKnownPositions.Any(a => a.PointOfInterest.ReferenceEntity == pointOfInterest.ReferenceEntity);
 
                     CreateLastKnownPositionMarker(pointOfInterest, mAITurnResult.RoundCount, isPrivateVisible);

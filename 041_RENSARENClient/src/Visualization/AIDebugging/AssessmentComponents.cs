@@ -99,7 +99,7 @@ namespace RENSAREN.Client.Visualization.AIDebugging
             // Action points appear only if the agent carries a standard action point state value;
             // otherwise the row is left out.
             var apState = agent.StateValues.FirstOrDefault(
-                a => a.AIAgentStateValueDefinition == StateValueLogic.AIAgentStateValueDefinitions.StandardActionPoints);
+                a => a.AIAgentStateValueDefinition == Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic.AIAgentStateValueDefinitions.StandardActionPoints);
             if (apState != null)
             {
                 AIAgentTurnDebugVisualization.AddInfoText(transform, "AP", apState.Value.ToString());

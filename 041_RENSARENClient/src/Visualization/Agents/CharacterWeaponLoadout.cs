@@ -104,7 +104,7 @@ namespace RENSAREN.Client.Visualization.Agents
             if (weapon.TryGetComponent<SlotsComponent>(out var slotsComponent))
             {
                 return slotsComponent.Slots.SelectMany(s => s.Value.Items)
-                                     .Where(i =>    i.IsInventoryItemOfType(InventoryItemType.ClientPlayerWeaponMod))
+                                     .Where(i =>    i.IsInventoryItemOfType(InventoryItemType.Modification))
                                      .ToArray();
             }
 

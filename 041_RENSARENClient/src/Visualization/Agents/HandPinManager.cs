@@ -32,12 +32,13 @@ namespace RENSAREN.Client.Visualization.Agents
         {
             mCharacterController = characterController;
             mBodyType = bodyTypeComponent;
-            // Any change to aiming, health, stance or weapon recomputes whether the hand should be
-            // pinned.
-            mBindingRepository.MultiBind<bool, int, int, CharacterWeapon>(mIsAiming, mHealthState, mStanceState, mCurrentEquippedItem, UpdateIsHandPinned);
+            // Any change to aiming, health or stance recomputes whether the hand should be
+            // pinned (the weapon takes no part in that decision).
+            mBindingRepository.MultiValue<bool, int, int>(mIsAiming, mHealthState, mStanceState, (aiming, health, stance) => UpdateIsHandPinned(aiming, health, stance, mCurrentEquippedItem.Value));
             // The graphical state reacts both to the computed flag and to weapon swaps, since a
             // new weapon may not want the hand pinned.
-            mBindingRepository.MultiBind<bool, CharacterWeapon>(mShouldHandBePinned, mCurrentEquippedItem, UpdateGraphicalPinState);
+            mBindingRepository.MultiValue<bool, CharacterWeapon>(mShouldHandBePinned, mCurrentEquippedItem, UpdateGraphicalPinState);
+
             // Initialize runs the bindings once, so the initial state is applied on construction.
             mBindingRepository.Initialize();
         }

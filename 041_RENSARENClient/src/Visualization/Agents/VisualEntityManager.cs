@@ -15,10 +15,11 @@ namespace RENSAREN.Client.Visualization.Agents
     /// </summary>
     public class VisualEntityManager : IVisualEntityManager
     {
-        private readonly IVisualEntityRegistry mRegistry;
+        private readonly Interfaces.Visualization.Agents.IVisualEntityRegistry mRegistry;
         private TurnSlots mTurnSlots;
 
-        public VisualEntityManager(IVisualEntityRegistry registry)
+        public VisualEntityManager(Interfaces.Visualization.Agents.IVisualEntityRegistry registry)
+
         {
             mRegistry = registry;
         }

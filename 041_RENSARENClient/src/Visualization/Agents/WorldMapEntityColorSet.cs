@@ -27,7 +27,7 @@ namespace RENSAREN.Client.Visualization.Agents
 		};
 
 		/// <summary>
-		/// Only Enemy, Neutral and Self have entries, so an indexer lookup with any other
+		/// Only Enemy, Neutral and Ally have entries, so an indexer lookup with any other
 		/// relationship throws KeyNotFoundException; use TryGetValue when the value might fall
 		/// outside these three.
 		/// </summary>
@@ -52,7 +52,7 @@ namespace RENSAREN.Client.Visualization.Agents
 				}
 			},
 			{
-				FactionRelationship.Self,
+				FactionRelationship.Ally,
 				new WorldMapEntityColorSet
 				{
 					Normal = Color.yellow,

@@ -27,7 +27,7 @@ namespace RENSAREN.Client.Visualization.Debugging
                     offset = 0.4f;
                     break;
 
-                case MarkerType.Rectangle:
+                case MarkerType.Field:
                     gameobject = BulletDistributionDebugVisualization.InstantiateFieldPrefab();
                     offset = 0.3f;
                     break;

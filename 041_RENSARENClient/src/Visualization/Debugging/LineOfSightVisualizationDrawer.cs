@@ -119,7 +119,7 @@ namespace RENSAREN.Client.Visualization.Debugging
         /// </summary>
         public void CreateAndShowLine(LosDrawerContext context, SingleLosVisualizationResult singleLos, LosDrawerResult drawerResult)
         {
-            var singleResultDescription = SingleResultDescription.Unknown;
+            SingleResultDescription singleResultDescription;
             LineOfSightResultHeight.DebugInfo debugInfo;
 
             var breakingPosition = Vector3D.InvalidVector;
@@ -150,7 +150,7 @@ namespace RENSAREN.Client.Visualization.Debugging
         /// <summary>
         /// Order matters: concealment wins over squad sight, squad sight over near detection, and
         /// near detection over a failed enhanced check. With no debug info or a failed check, the
-        /// result is always NoSight.
+        /// result is always Broken.
         /// </summary>
         private SingleResultDescription DescriptionFromDebugInfo(LineOfSightResultHeight.DebugInfo debugInfo, Entity source, Entity target,
             bool enhancedSightWorked, bool isInNearSight, IEnhancedSight enhancedSight)
@@ -161,23 +161,23 @@ namespace RENSAREN.Client.Visualization.Debugging
             {
                 if (isConcealedFromTarget)
                 {
-                    return SingleResultDescription.TargetIsConcealed;
+                    return SingleResultDescription.Concealed;
                 }
                 if (enhancedSightWorked)
                 {
-                    return SingleResultDescription.SquadSightWorked;
+                    return SingleResultDescription.SquadSight;
                 }
                 if (isInNearSight)
                 {
-                    return SingleResultDescription.TargetIsInDetectionRange;
+                    return SingleResultDescription.Ok;
                 }
                 if (enhancedSight != null)
                 {
-                    return SingleResultDescription.EnhancedCheckFailed;
+                    return SingleResultDescription.SquadSightNotSpotted;
                 }
             }
 
-            return SingleResultDescription.NoSight;
+            return SingleResultDescription.Broken;
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace RENSAREN.Client.Visualization.Debugging
             if (result.Links != null && result.Links.Count > 0)
             {
                 var worldLinks = new List<LosWorldPosition>();
-                debugInfo = result.CreateDebugWorldLinks(out worldLinks);
+                debugInfo = result.CreateDebugWorldLinks(ref worldLinks);
                 var path = new List<Vector3D>();
                 // In detail mode the start point is left out, so the path holds only the end cell.
                 if (!showDetail)
@@ -201,7 +201,7 @@ namespace RENSAREN.Client.Visualization.Debugging
                 }
 
                 // The end point uses zero entity height at the last link's cell.
-                var lastPoint = LosWorldPosition.PositionToVector3D(EntityHeight.Zero(), result.Links.Last().Cell.Position, grid);
+                var lastPoint = LosWorldPosition.PositionToVector3D(EntityHeight.Zero, result.Links.Last().Cell.Position, grid);
                 path.Add(lastPoint);
                 losLine = new LosLine(path, mPrefabFactory);
             }
@@ -242,8 +242,8 @@ namespace RENSAREN.Client.Visualization.Debugging
         public ILineOfSightResult LineOfSightResult { get { return Result; } }
 
         /// <summary>
-        /// SquadSightWorked and TargetIsInDetectionRange share blue. EnhancedCheckFailed and
-        /// Unknown fall through to grey.
+        /// SquadSight and Ok share blue. SquadSightNotSpotted and OutOfRange fall through to
+        /// grey.
         /// </summary>
         public Color GetColor()
         {
@@ -251,16 +251,16 @@ namespace RENSAREN.Client.Visualization.Debugging
 
             switch (Description)
             {
-                case SingleResultDescription.NoSight:
+                case SingleResultDescription.Broken:
                     uC = UnityEngine.Color.red;
                     break;
-                case SingleResultDescription.TargetIsConcealed:
+                case SingleResultDescription.Concealed:
                     uC = UnityEngine.Color.cyan;
                     break;
-                case SingleResultDescription.SquadSightWorked:
+                case SingleResultDescription.SquadSight:
                     uC = UnityEngine.Color.blue;
                     break;
-                case SingleResultDescription.TargetIsInDetectionRange:
+                case SingleResultDescription.Ok:
                     uC = UnityEngine.Color.blue;
                     break;
                 default:
@@ -277,11 +277,12 @@ namespace RENSAREN.Client.Visualization.Debugging
         }
 
         /// <summary>
-        /// A sphere marker is only placed for NoSight, at half its default scale.
+        /// A sphere marker is only placed for Broken, at half its default scale.
         /// </summary>
         public void ShowLosBreakingPosition()
         {
-            if ( Description == SingleResultDescription.NoSight )
+            if ( Description == SingleResultDescription.Broken )
+
             {
                 mLosBreakingObject = GameObject.CreatePrimitive(PrimitiveType.Sphere);
                 mLosBreakingObject.transform.position = LosBreakingPosition.ToVector3();

@@ -50,7 +50,7 @@ namespace RENSAREN.Client.Visualization.Debugging
                 return;
             }
 
-            if (eventData.Type == NoiseType.Vocal)
+            if (eventData.Type == NoiseType.Local)
             {
                 IntVector2D vocalSource = eventData.Position;
                 Vector2D position = mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(vocalSource);

@@ -216,7 +216,7 @@ namespace RENSAREN.Client.Visualization.Debugging
 
             mTrajectoryResult = TrajectoryLogger.TrajectoryResults.TrajectoryResult;
 
-            ThrowStyle = mTrajectoryResult.ThrowStyleID.GetShortPropertyName();
+            ThrowStyle = GameLogicIDs.GetShortPropertyName(mTrajectoryResult.ThrowStyleID);
             Angle = mTrajectoryResult.Angle;
             Speed = mTrajectoryResult.Speed;
             BlockType = mTrajectoryResult.BlockType;
@@ -229,7 +229,7 @@ namespace RENSAREN.Client.Visualization.Debugging
             mBounceTrajectoryResult = TrajectoryLogger.TrajectoryResults.TrajectoryResult.BounceTrajectory;
             if (mBounceTrajectoryResult != null)
             {
-                BounceThrowStyle = mBounceTrajectoryResult.ThrowStyleID.GetShortPropertyName();
+                BounceThrowStyle = GameLogicIDs.GetShortPropertyName(mBounceTrajectoryResult.ThrowStyleID);
                 BounceAngle = mBounceTrajectoryResult.Angle;
                 BounceSpeed = mBounceTrajectoryResult.Speed;
                 BounceBlockType = mBounceTrajectoryResult.BlockType;

@@ -53,7 +53,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
         {
             // The step finishes when the camera controller calls the finish callback after the
             // transition.
-            mUnityCameraController.FindFittingFrustum(mSourcePosition, mTargetPosition, mMovementType, CameraConfiguration.PositionTransitionTime, mIsInterruptable, GetFinishCallback());
+            mUnityCameraController.FindFittingFrustum(mSourcePosition, mTargetPosition, mMovementType, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, mIsInterruptable, GetFinishCallback());
         }
     }
 }

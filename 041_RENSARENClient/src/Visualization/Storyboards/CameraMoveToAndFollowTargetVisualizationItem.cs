@@ -39,7 +39,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 mTarget = mVisualEntity.CharacterController;
             }
 
-            mUnityCameraController.MoveToTargetAndFollow(mTarget, CameraConfiguration.PositionTransitionTime, mInterruptable, GetFinishCallback());
+            mUnityCameraController.MoveToTargetAndFollow(mTarget, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, mInterruptable, GetFinishCallback());
         }
 
         public override string ToString()

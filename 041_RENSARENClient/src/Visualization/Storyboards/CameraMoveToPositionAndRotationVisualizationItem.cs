@@ -62,8 +62,8 @@ namespace RENSAREN.Client.Visualization.Storyboards {
             // Only the Y rotation is replaced; the other axes keep the current camera rotation.
             camerapos.y = mOrientation.Y;
             // The rotation gets an empty callback; the step's finish depends only on the move.
-            mUnityCameraController.RotateTo(camerapos, CameraConfiguration.RotationTime, () => { });
-            mUnityCameraController.MoveToTarget(movetarget, CameraConfiguration.PositionTransitionTime, mIsInterruptible, GetFinishCallback(), mEarlyExitDistance);
+            mUnityCameraController.RotateTo(camerapos, GameCameraUnityComponent.CameraConfiguration.RotationTime, () => { });
+            mUnityCameraController.MoveToTarget(movetarget, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, mIsInterruptible, GetFinishCallback(), mEarlyExitDistance);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace RENSAREN.Client.Visualization.Storyboards {
                 }
             }
 
-            mUnityCameraController.MoveToTarget(mTarget, CameraConfiguration.PositionTransitionTime, mIsInterruptable, GetFinishCallback(), mEarlyExitDistance);
+            mUnityCameraController.MoveToTarget(mTarget, GameCameraUnityComponent.CameraConfiguration.PositionTransitionTime, mIsInterruptable, GetFinishCallback(), mEarlyExitDistance);
         }
     }
 }

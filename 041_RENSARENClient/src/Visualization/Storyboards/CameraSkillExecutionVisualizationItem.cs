@@ -14,7 +14,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
 {
 
     /// <summary>
-    /// Moves the camera in the middle of the skills source an target (if skill has CameraMovement MiddleOfSkillSourceAndTarget)
+    /// Moves the camera in the middle of the skills source an target (if skill has CameraMovement CenterBetweenActors)
     /// </summary>
     public class CameraSkillExecutionVisualizationItem : AVisualizationItem
     {
@@ -39,8 +39,8 @@ namespace RENSAREN.Client.Visualization.Storyboards
 
         public override void Execute()
         {
-	        // No skill or CameraMovement.None means no camera work at all.
-	        if (mSkill == null || mSkill.CameraMovement == CameraMovement.None)
+	        // No skill means no camera work at all.
+	        if (mSkill == null)
 	        {
 		        return;
 	        }
@@ -51,7 +51,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 mTargetPosition = mTarget.GetAgentGridPosition();    
             }
 
-            if (mSkill.CameraMovement == CameraMovement.MiddleOfSkillSourceAndTarget)
+            if (mSkill.CameraMovement == CameraMovement.CenterBetweenActors)
             {
                 var sourcePosition = mSource.GetAgentGridPosition();
                 // Midpoint in grid space, e.g. source (2,2) and target (6,4) give offset (4,2) and

@@ -39,7 +39,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 {
                     mScene.EntitySystem.AddComponent(e, new ArmorVisualStateComponent(statusValues));
                 }
-                else if (e.IsInventoryItemOfType(InventoryItemType.Explosive) && !e.HasComponent<ExplosivesVisualStateComponent>())
+                else if (e.IsInventoryItemOfType(InventoryItemType.Explosives) && !e.HasComponent<ExplosivesVisualStateComponent>())
                 {
                     mScene.EntitySystem.AddComponent(e, new ExplosivesVisualStateComponent(statusValues));
                 }

@@ -87,7 +87,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             {
                 for (var i = 0; i < visibility.Length; i++)
                 {
-                    visibility[i] = MovementVisibilityState.CompletelyHidden;
+                    visibility[i] = MovementVisibilityState.InstantMove;
                 }
                 return visibility;
             }
@@ -108,16 +108,16 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 else if (initialVisibleToOwnedEntityCount > 0 || oldVisibleToOwnedEntityCount > 0 ||
                          mVisualDetectionSystem.HasOwnEntitiesWithFieldOfViewAt(entry.GridPosition))
                 {
-                    visibility[index] = MovementVisibilityState.Visible;
+                    visibility[index] = MovementVisibilityState.NormalMove;
                 }
                 else
                 {
-                    visibility[index] = MovementVisibilityState.CompletelyHidden;
+                    visibility[index] = MovementVisibilityState.InstantMove;
                 }
             }
 
             // -1 when nothing is visible; mFirstIndex and mLastIndex then stay -1.
-            mFirstVisible = Array.FindIndex(visibility, state => state == MovementVisibilityState.Visible);
+            mFirstVisible = Array.FindIndex(visibility, state => state == MovementVisibilityState.NormalMove);
             mFirstIndex = mLastIndex = -1;
             if (mFirstVisible >= 0)
             {
@@ -127,7 +127,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 // 5 on a 7-entry path become 2 to 6; on a 4-entry path they become 2 to 3.
                 mFirstVisible = Mathf.Max(mFirstVisible - 1, 0);
                 var lastVisible =
-                    Array.FindLastIndex(visibility, state => state == MovementVisibilityState.Visible);
+                    Array.FindLastIndex(visibility, state => state == MovementVisibilityState.NormalMove);
                 mLastIndex = lastVisible;
 
                 lastVisible = Mathf.Min(lastVisible + 1, mPath.Count - 1);
@@ -135,7 +135,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 // the first and last visible ones into Visible.
                 for (var index = mFirstVisible; index <= lastVisible; index++)
                 {
-                    visibility[index] = MovementVisibilityState.Visible;
+                    visibility[index] = MovementVisibilityState.NormalMove;
                 }
             }
 

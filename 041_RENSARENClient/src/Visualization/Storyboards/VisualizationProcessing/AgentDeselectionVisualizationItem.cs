@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessi
 
 namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
 {
+  using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
   /// <summary>
   /// Marks the active agent inactive at the end of its turn; the selection keeps it until the
   /// next agent is selected.

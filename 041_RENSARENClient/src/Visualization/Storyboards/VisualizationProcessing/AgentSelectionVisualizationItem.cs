@@ -5,6 +5,8 @@ using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessi
 
 namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
 {
+  using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
+  using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
   /// <summary>
   /// Makes the agent the active one: the agent before it is marked inactive, the new one active,
   /// and the selection is told whether the local player controls it.

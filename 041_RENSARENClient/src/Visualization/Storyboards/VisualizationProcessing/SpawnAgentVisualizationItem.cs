@@ -4,6 +4,7 @@ using RENSAREN.Client.Interfaces.Visualization.Storyboards.VisualizationProcessi
 
 namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
 {
+  using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
   /// <summary>
   /// Shows a freshly spawned core or champion; the entity factory creates every figure hidden.
   /// </summary>

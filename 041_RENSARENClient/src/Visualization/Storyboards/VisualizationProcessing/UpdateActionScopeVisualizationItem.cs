@@ -5,6 +5,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 
 namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
 {
+  using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
   /// <summary>
   /// Hands the entity the actions it has left, at the point of the storyboard where the change
   /// becomes visible.
