@@ -23,6 +23,7 @@ using Input = UnityEngine.Input;
 
 namespace RENSAREN.Client.Visualization.Items
 {
+    using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
     /// <summary>
     /// Data the dialogue step needs about who speaks to whom and which text to show.
     /// </summary>
@@ -144,7 +145,7 @@ namespace RENSAREN.Client.Visualization.Items
                 mPreviousLockState = mVisualizationManager.InputManager.IsLocked;
                 mVisualizationManager.InputManager.UnlockMapStack();
                 mInputMapObject = mVisualizationManager.InputManager.PushMap(InputMaps.DialogSelection);
-                mInputDelegates = mVisualizationManager.InputManager.Register(new InputActionDelegate(InputActionId.UI_SUBMIT, args =>
+                mInputDelegates = mVisualizationManager.InputManager.Register(new InputActionDelegate(RewiredConsts.Action.Default_UISubmit, args =>
                 {
                     // Submit is forwarded to whichever UI element is selected, so gamepad confirm
                     // presses the highlighted answer.
@@ -185,7 +186,7 @@ namespace RENSAREN.Client.Visualization.Items
             mVisualizationManager?.InputManager.PopMap(mInputMapObject);
             if (mPreviousLockState)
             {
-                mVisualizationManager.InputManager.LockMapStack(BattleInputMaps.BattleCinemaScope);
+                mVisualizationManager.InputManager.LockMapStack(new[] { BattleInputMaps.BattleCinemaScope });
             }
             mInputMapObject = null;
             mInputDelegates?.Dispose();

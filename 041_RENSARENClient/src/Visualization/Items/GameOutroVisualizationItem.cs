@@ -10,6 +10,7 @@ using UnityEngine.Video;
 
 namespace RENSAREN.Client.Visualization.Items
 {
+    using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
     /// <summary>
     /// Plays the closing video full screen, then quits the campaign and switches the audio state to
     /// the main menu.
@@ -61,7 +62,7 @@ namespace RENSAREN.Client.Visualization.Items
             mGameOutroPanelView.VideoPlayer.loopPointReached += VideoFinished;
             mGameOutroPanelView.VideoPlayer.Prepare();
 
-            mAudioManager?.Push(AudioParameters.global, AudioParameters.GlobalState.InGameOutro);
+            mAudioManager?.Push(AudioParameters.global, AudioParameters.GlobalState.cutscene);
         }
 
         private void OnPrepareVideoComplete(VideoPlayer source) {
@@ -84,7 +85,7 @@ namespace RENSAREN.Client.Visualization.Items
             mGameOutroPanelView = null;
             mFinishCallback?.Invoke();
             mMissionViewModel.CampaignViewModel.OptionsMenu.QuitCampaign(null);
-            mAudioManager?.Push(AudioParameters.global, AudioParameters.GlobalState.InMainMenu);
+            mAudioManager?.Push(AudioParameters.global, AudioParameters.GlobalState.menu);
         }
 
         private void TriggerAudioEvent() {

@@ -149,12 +149,12 @@ namespace RENSAREN.Client.Visualization.Items
 
 
             // The back action dismisses the panel just like the continue button.
-            mInputDelegates = mInputManager.Register(new InputActionDelegate(InputActionId.UI_BACK, data =>
+            mInputDelegates = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.Default_UICancel, data =>
             {
                 OnContinue();
             }));
 
-            mGlyphBinding = mInputManager.Glyphs.Bind(new GlyphBindingDelegate(InputActionId.UI_BACK, UpdateGlyph));
+            mGlyphBinding = mInputManager.Glyphs.Bind(new GlyphBindingDelegate(RewiredConsts.Action.Default_UICancel, UpdateGlyph));
             mInputManager.ActiveControllerChanged += OnControllerChanged;
 
             UnityEventSystem.Instance.SetSelectedUIElement(continueButtonView.gameObject);
@@ -164,7 +164,7 @@ namespace RENSAREN.Client.Visualization.Items
 
         void OnControllerChanged(InputType controllerType)
         {
-            if (controllerType == InputType.Gamepad)
+            if (controllerType == InputType.Joystick)
             {
                 mTutorialMessageContainerView.GlyphText.gameObject.SetActive(true);
                 mTutorialMessageContainerView.ContinueButton.gameObject.SetActive(false);
@@ -219,7 +219,7 @@ namespace RENSAREN.Client.Visualization.Items
             if (mPreviousLockState)
             {
                 // Only the cinema-scope map is locked again, whatever map was locked before.
-                mInputManager.LockMapStack(BattleInputMaps.BattleCinemaScope);
+                mInputManager.LockMapStack(new[] { BattleInputMaps.BattleCinemaScope });
             }
             mInputManager.SetSimulatedCursorVisible(true);
             mFinishCallback?.Invoke();

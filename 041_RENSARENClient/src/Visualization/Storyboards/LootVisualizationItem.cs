@@ -16,6 +16,7 @@ using RENSAREN.Client.UIController;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Logging;
@@ -30,6 +31,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 namespace RENSAREN.Client.Visualization.Storyboards {
+    using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
     /// <summary>
     /// Visual step that opens the looter's inventory beside the loot target's inventory and tears
     /// both down again when the inventory close action fires.
@@ -51,7 +53,7 @@ namespace RENSAREN.Client.Visualization.Storyboards {
         private bool mClosing;
         private IDisposable mInventoryControllerLooted;
         private ICanSelectFirstUiElement mInventoryControllerLootedSelectable;
-        private IHeinzUILayer mOldSquadPanelLayer;
+        private IPrivivioUILayer mOldSquadPanelLayer;
         private GameObject mSquadPanelObject;
         private CharacterInventoryUI mCharacterInventoryControllerLooter;
         private GameObject mLayout;
@@ -104,14 +106,14 @@ namespace RENSAREN.Client.Visualization.Storyboards {
                 mInputManager = mVisualizationManager.InputManager;
                 var inventoryUiManager = mVisualizationManager.InventoryUiManager;
                 var uiManager = inventoryUiManager.UiManager;
-                var high = uiManager.GetLayer(HeinzUILayerId.High);
+                var high = uiManager.GetLayer(PrivivioUILayerId.High);
 
-                mSceneBlocker = uiManager.CreateSceneBlocker(HeinzUILayerId.High);
+                mSceneBlocker = uiManager.CreateSceneBlocker(PrivivioUILayerId.High);
                 // Subscribed here and unsubscribed in CloseInventory, so a close is needed to
                 // avoid a stale handler on the input manager.
                 mInputManager.ActiveInputMapChanged += OnActiveInputMapChanged;
                 mLayout = new InventoryLayoutView().gameObject;
-                mCharacterInventoryControllerLooter = new CharacterInventoryUI("LooterInventory", high, mVisualEntity, mLayout, mSelection, mGameworldInstance, mPaperdollManager, inventoryUiManager, mInputManager, mAudioManager, false);
+                mCharacterInventoryControllerLooter = new CharacterInventoryUI("LooterInventory", high, mVisualEntity, mLayout, mSelection, mGameworldInstance, mPaperdollManager, inventoryUiManager, mInputManager, mAudioManager, false, false);
 
                 // A player agent with health and consciousness states gets a full character
                 // inventory; any other target uses the generic container inventory.
@@ -220,7 +222,8 @@ namespace RENSAREN.Client.Visualization.Storyboards {
 
             var dialogueSystem = mGameworldInstance.MetaSystemsContext.DialogueSystem;
             foreach (var lootDialogueComponent in distinctLootDialogues) {
-                IDialogue dialogue = dialogueSystem.CreateConversation(mGameworldInstance, mLooter, mLooter.GetAgentGridPosition(), null, lootDialogueComponent.DialogueId, false);
+                IDialogue dialogue = dialogueSystem.CreateConversation(mGameworldInstance, mLooter, mLooter.GetAgentGridPosition(), null, lootDialogueComponent.DialogueId, false, null);
+
                 dialogueSystem.StartConversation(dialogue);
             }
         }

@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.InputMaps;
@@ -15,6 +16,7 @@ using UnityEngine;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
     /// <summary>
     /// Shows a modal screen where the controlling player picks a last character, built from the
     /// templates of all player agents.
@@ -65,7 +67,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             mSelectLastCharacterSelectionViewModel = new SelectLastCharacterSelectionViewModel(mGameworldInstance, templateIds);
             mBackgroundView = new MainMenuBackgroundPanelView();
             var characterSelectionView = new CharacterSelectionView();
-            var high = mVisualizationManager.InventoryUiManager.UiManager.GetLayer(HeinzUILayerId.High);
+            var high = mVisualizationManager.InventoryUiManager.UiManager.GetLayer(PrivivioUILayerId.High);
             // The background is moved to the front before the selection view, so the selection
             // view ends up on top.
             high.TransferObject(mBackgroundView.gameObject);

@@ -1,0 +1,97 @@
+using System;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.UIController.Inventory;
+using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.Client.Visualization.Storyboards;
+using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.UnityCommons.Input;
+
+namespace RENSAREN.Client.Visualization.Campaign
+{
+	/// <summary>
+	/// Visual layer of the campaign game (the online client's manager of the same name stands in
+	/// RENSAREN.Client.Visualization). Gameworld items wait in one continuous queue and play one
+	/// after another once Start has been called with the mission; the modal items (dialogue, loot,
+	/// outro, last-mercenary selection) take the input and inventory UI managers from here.
+	/// </summary>
+	public class VisualizationManager : IVisualizationManager, IUpdatableSystem
+	{
+		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
+		private IMissionInstance mMissionInstance;
+
+		public VisualizationManager(IVisualEntityFactory visualEntityFactory, IInputManager inputManager, IInventoryUiManager inventoryUiManager)
+		{
+			VisualEntityFactory = visualEntityFactory;
+			InputManager = inputManager;
+			InventoryUiManager = inventoryUiManager;
+			VisualizationFlags = new DebugVisualizationFlags();
+			mVisualizationItemQueue = new ContinuousVisualizationItemQueue();
+		}
+
+		public IVisualEntityFactory VisualEntityFactory { get; private set; }
+
+		/// <summary>
+		/// One instance for the mission, so a debug command that switches a flag reaches every
+		/// storyboard factory that was handed these flags.
+		/// </summary>
+		public DebugVisualizationFlags VisualizationFlags { get; private set; }
+
+		public IInputManager InputManager { get; private set; }
+
+		public IInventoryUiManager InventoryUiManager { get; private set; }
+
+		/// <summary>
+		/// Set while a modal item (loot window, last-mercenary selection) keeps the turn open; the
+		/// step that continues or ends the turn waits until it is cleared.
+		/// </summary>
+		public bool IsContinueEndTurnBlocked { get; private set; }
+
+		/// <summary>
+		/// Items queued before this call wait and play from here on, in the order they came.
+		/// </summary>
+		public void Start(IMissionInstance missionInstance)
+		{
+			mMissionInstance = missionInstance;
+			mVisualizationItemQueue.Start();
+		}
+
+		public void EnqueueVisualizationItem(IVisualizationItem visItem)
+		{
+			mVisualizationItemQueue.Enqueue(visItem);
+		}
+
+		/// <summary>
+		/// Advances the queue; the mission updates this every frame.
+		/// </summary>
+		public void Update(IDeltaTime delta)
+		{
+			mVisualizationItemQueue.Update(delta);
+		}
+
+		public void BlockContinueEndTurn(bool block)
+		{
+			IsContinueEndTurnBlocked = block;
+		}
+
+		/// <summary>
+		/// Plays the conversation as a bark of the entity through the mission's gameworld; before
+		/// Start there is no mission and nothing is played.
+		/// </summary>
+		public void Bark(Entity entity, string conversation)
+		{
+			mMissionInstance?.GameworldInstance.VisualizationItemFactory.Bark(entity, conversation);
+		}
+
+		/// <summary>
+		/// Stops the queue, so no item queued before disposal plays afterwards.
+		/// </summary>
+		public void Dispose()
+		{
+			mVisualizationItemQueue.Stop();
+			(VisualEntityFactory as IDisposable)?.Dispose();
+		}
+	}
+}
