@@ -30,7 +30,7 @@ namespace RENSAREN.Client.Visualization
 	/// Turns battle events into entries on the continuous visualization queue, so animations play
 	/// one after another in the order the events arrive rather than when they are received.
 	/// </summary>
-	public class VisualizationManager : Interfaces.Visualization.IVisualizationManager
+	public class VisualizationManager : Interfaces.Visualization.IVisualizationManager, IGameworldPresentationSystem
 	{
 		private readonly ICameraController mCameraController;
 		private readonly IStoryboardFactory mStoryboardFactory;
