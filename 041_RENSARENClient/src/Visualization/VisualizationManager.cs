@@ -25,7 +25,7 @@ namespace RENSAREN.Client.Visualization
 {
 	using IStoryboardFactory = RENSAREN.Client.Interfaces.Visualization.Storyboards.IStoryboardFactory;
 	using IVisualEntityFactory = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityFactory;
-	using ISelectionVisualization = RENSAREN.Client.Visualization.Picker.ISelectionVisualization;
+	using ISelectionVisualization = RENSAREN.Client.Interfaces.Visualization.Picker.ISelectionVisualization;
 	/// <summary>
 	/// Turns battle events into entries on the continuous visualization queue, so animations play
 	/// one after another in the order the events arrive rather than when they are received.
