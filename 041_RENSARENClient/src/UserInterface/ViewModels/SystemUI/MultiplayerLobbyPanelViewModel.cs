@@ -84,12 +84,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
             mMultiplayerManager.PlayerDisconnected += OnPlayerDisconnected;
             mMultiplayerManager.KickedOut += OnKickedOut;
 
-            mMultiplayerManager.RegisterHandler((short) MultiplayerMessageType.RequestStartCompositing, OnAssignPlayer);
+            mMultiplayerManager.RegisterHandler((short) MessagesID.RequestStartCompositing, OnAssignPlayer);
         }
 
         public virtual void Dispose()
         {
-            mMultiplayerManager.UnregisterHandler((short) MultiplayerMessageType.RequestStartCompositing);
+            mMultiplayerManager.UnregisterHandler((short) MessagesID.RequestStartCompositing);
 
             mMultiplayerManager.GameInitiated -= OnGameInitiated;
             mMultiplayerManager.GameStarted -= OnGameStarted;
@@ -205,7 +205,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
             // Clients never change assignments themselves. The request goes to the host, which
             // applies it in OnAssignPlayer.
-            mMultiplayerManager.SendToHost((short) MultiplayerMessageType.RequestStartCompositing, new PlayerAssignment { PlayerIndex = playerIndex, PlayerId = playerId });
+            mMultiplayerManager.SendToHost((short) MessagesID.RequestStartCompositing, new PlayerAssignment { PlayerIndex = playerIndex, PlayerId = playerId });
         }
 
         private void OnMemberChanged(Lobby lobby)
@@ -451,7 +451,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         private void OnPlayerConnectionFailed(MultiplayerUserId player)
         {
-            OnConnectionError.Value?.Invoke(PlatformError.FriendInMultiplayerRole);
+            OnConnectionError.Value?.Invoke(PlatformError.ConnectionError);
         }
 
         /// <summary>
@@ -462,17 +462,17 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
         {
             if (!mMultiplayerManager.IsHost)
             {
-                OnConnectionError.Value?.Invoke(PlatformError.MpHostMigrated);
+                OnConnectionError.Value?.Invoke(PlatformError.HostDisconnected);
             }
             else
             {
-                OnConnectionError.Value?.Invoke(PlatformError.MpClientLeft);
+                OnConnectionError.Value?.Invoke(PlatformError.ClientDisconnected);
             }
         }
 
         private void OnKickedOut()
         {
-            OnConnectionError.Value?.Invoke(PlatformError.MpKickedOut);
+            OnConnectionError.Value?.Invoke(PlatformError.KickedOut);
         }
 
         /// <summary>
