@@ -198,7 +198,7 @@ namespace RENSAREN.Client.UIController
 				BindingRepository.Bind(entity.SceneTypeViewModel.RagePoints,
 					UpdateRagePoints);
 
-				BindingRepository.MultiBind(entity.SceneTypeViewModel.ActionPoints,
+				BindingRepository.MultiValue(entity.SceneTypeViewModel.ActionPoints,
 					entity.SkillsViewModel.CurrentSkillActionCost,
 					UpdateActionPoints);
 

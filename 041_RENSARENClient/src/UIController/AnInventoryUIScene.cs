@@ -276,7 +276,7 @@ namespace RENSAREN.Client.UIController
                 mSceneBlocker = mUiManager.CreateSceneBlocker(PrivivioUILayerId.High);
             }
 
-            mCharacterInventoryUI = new CharacterInventoryUI("Inventory", highLayer, entity, mInventoryLayout, mSelection, mGameworldInstance, mPaperdollManager, mInventoryManager, mInputManager, mAudioManager, isResting);
+            mCharacterInventoryUI = new CharacterInventoryUI("Inventory", highLayer, entity, mInventoryLayout, mSelection, mGameworldInstance, mPaperdollManager, mInventoryManager, mInputManager, mAudioManager, isResting, true);
 
             // find the squad panel and put it above the scene blocker (if it exists)
             mSquadPanelObject = mUiManager.GetGameObject(SquadPanelUIController.NAME);
@@ -496,9 +496,8 @@ namespace RENSAREN.Client.UIController
                     mSelection.MissionCommands.ActivateSkill(99962,
                         user,
                         user.GetAgentGridPosition(),
-                        target: null,
-                        vehicle: null,
-                        affectedMask: SkillExecutionMask.None);
+                        targetEntity: null,
+                        executingEntity: null);
                 }
 			}
         }
@@ -517,9 +516,8 @@ namespace RENSAREN.Client.UIController
                     mSelection.MissionCommands.ActivateSkill(99963,
                         user,
                         user.GetAgentGridPosition(),
-                        target: null,
-                        vehicle: null,
-                        affectedMask: SkillExecutionMask.None);
+                        targetEntity: null,
+                        executingEntity: null);
                 }
             }
         }

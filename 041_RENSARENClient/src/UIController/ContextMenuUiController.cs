@@ -60,8 +60,8 @@ namespace RENSAREN.Client.UIController
             // a remembered one.
             mView.ContextMenuUiNavigationComponent.RememberLastSelectedEntry = false;
             mView.ContextMenuUiNavigationComponent.DisablePointerImageIfIdle = true;
-            mView.ContextMenuUiNavigationComponent.HorizontalInputAxisId = (int)InputActions.HUD.NavigationRight;
-            mView.ContextMenuUiNavigationComponent.VerticalInputAxisId = (int)InputActions.HUD.NavigationUp;
+            mView.ContextMenuUiNavigationComponent.HorizontalInputAxisId = RewiredConsts.Action.ContextMenu_ContextMenuHorizontal;
+            mView.ContextMenuUiNavigationComponent.VerticalInputAxisId = RewiredConsts.Action.ContextMenu_ContextMenuVertical;
 
 
             // Colours are recomputed on every navigation change so the highlight follows pad or
@@ -81,8 +81,8 @@ namespace RENSAREN.Client.UIController
             mInputHandle = mInputManager.PushMap(InputMaps.ContextMenu);
 
             // Both registrations go into mInputActionList so Dispose can release them together.
-            mInputActionList.Add(mInputManager.Register(new InputActionDelegate((int)InputActions.ContextMenu.Cancel, Data => Close()),
-                                 new InputActionDelegate((int)InputActions.ContextMenu.Confirm, Data => ConfirmSelection())));
+            mInputActionList.Add(mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.ContextMenu_ContextMenuClose, Data => Close()),
+                                 new InputActionDelegate(RewiredConsts.Action.ContextMenu_ContextMenuConfirm, Data => ConfirmSelection())));
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace RENSAREN.Client.UIController
 		{
 			if (show)
 			{
-				mButton.View.Text.Text = mViewModel.ItemName.Translate();
+				mButton.View.Text.Text = LocalizationManager.Translate(mViewModel.ItemName);
 			}
 
 			mButton.View.ToolTip.gameObject.SetActive(show);
@@ -199,7 +199,7 @@ namespace RENSAREN.Client.UIController
 			}
 			else
 			{
-				controller.DisplayItemToolTip(viewModel);
+				controller.DisplayItemToolTip((RENSAREN.Client.UserInterface.ViewModels.Common.INavigableViewModel)viewModel);
 			}
 		}
 

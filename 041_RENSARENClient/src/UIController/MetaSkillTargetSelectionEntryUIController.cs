@@ -90,7 +90,7 @@ namespace RENSAREN.Client.UIController {
             var canPerformSkill = false;
             var skillDefinition = mSelection.ActiveEntity.ActiveSkill.Skill;
             if (skillDefinition != null) {
-                var context = mGameworldInstance.SkillSystem.GetSkillConfigurationActivityContext(skillDefinition.Id);
+                var context = mGameworldInstance.SkillSystem.GetSkillConfigurationActivityContext(skillDefinition.Id, mSelection.ActiveEntity.ActiveSkill.SkillConfigurationIndex);
                 canPerformSkill = mGameworldInstance.ActivityDryRunner.DryRunActivity(skillDefinition.Id, context,
                     mSelection.ActiveEntity.Entity,
                     mCharacterViewModel.VisualEntity.Entity.GetAgentGridPosition(),
@@ -124,13 +124,13 @@ namespace RENSAREN.Client.UIController {
                 BindingRepository.Bind(visualEntity.SceneTypeViewModel.ActionPoints,
                     actionPoints => { View.ActionPoints.Text = $"{actionPoints}"; });
 
-            BindingRepository.MultiBind(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth,
+            BindingRepository.MultiValue(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth,
                 UpdateHealth);
             // Updates the health bar at once with the current values, so it does not wait for the
             // first change notification.
             UpdateHealth(mCharacterViewModel.MaximumHealth.Value, mCharacterViewModel.CurrentHealth.Value);
 
-            BindingRepository.MultiBind(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
+            BindingRepository.MultiValue(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
 
             // This fills the hidden template bar, not the visible clones. When MaximumRage is
             // zero, the division yields NaN or infinity rather than throwing.
@@ -354,7 +354,7 @@ namespace RENSAREN.Client.UIController {
 
             if (mCharacterViewModel.VisualEntity != null) {
                 mSelection.MoveCameraToEntity(mCharacterViewModel.VisualEntity.Entity,
-                    mCharacterViewModel.VisualEntity.Entity, CameraMovementType.NONE);
+                    mCharacterViewModel.VisualEntity.Entity, CameraMovementType.MoveTo);
             }
         }
 

@@ -89,9 +89,9 @@ namespace RENSAREN.Client.UIController
 				mSquadPanel.MetaSkillTargetPanelEntries.Entry.gameObject.SetActive(false);
 
 				mGlyphBinding = inputManager.Glyphs.Bind(
-					UIExtensions.CreateDefaultButtonGlyph(ButtonId.ActionButtonTriggerRight,
+					UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RestingTargetSelection_NextTarget,
 						mSquadPanel.Anchor_TopRight),
-					UIExtensions.CreateDefaultButtonGlyph(ButtonId.ActionButtonTriggerLeft,
+					UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RestingTargetSelection_PreviousTarget,
 						mSquadPanel.Anchor_TopLeft));
 
 				IUnityUIManager uiManager = mInventoryManager.UiManager;
@@ -135,7 +135,7 @@ namespace RENSAREN.Client.UIController
 						new PointerEventData(EventSystem.current));
 				}
 
-				ItemViewModel hoveredItem = mInventoryManager.HoveredItem.Controller.ViewModel;
+				var hoveredItem = mInventoryManager.HoveredItem.Controller.ViewModel;
 
 				mInventoryManager.SetHoveredItem(mInventoryManager.HoveredItem.Controller);
 			}

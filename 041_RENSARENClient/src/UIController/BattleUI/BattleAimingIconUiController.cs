@@ -75,7 +75,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		{
 			// The icon is shown only when the selection is idle, Update found something to show,
 			// and the owner asked for it.
-			BindingRepository.MultiBind<bool, bool, bool>(mSelection.IsBusy, mIsActive, mIsShown, OnVisibilityChanged);
+			BindingRepository.MultiValue<bool, bool, bool>(mSelection.IsBusy, mIsActive, mIsShown, OnVisibilityChanged);
 			BindingRepository.BindHierarchical<IGenericVisualEntity>(mSelection.ActiveEntity.ObservableVisualEntity, OnActiveEntityChanged);
 			BindingRepository.Initialize();
 		}
@@ -86,7 +86,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 			if (visualEntity != null)
 			{
 				// Rebinds per active entity so the icon follows that entity's chosen target zone.
-				bindings.MultiBind(mTargetVisualEntity, visualEntity.TargetZonesViewModel.CurrentTargetZone, OnTargetChanged);
+				bindings.MultiValue(mTargetVisualEntity, visualEntity.TargetZonesViewModel.CurrentTargetZone, OnTargetChanged);
 			}
 		}
 

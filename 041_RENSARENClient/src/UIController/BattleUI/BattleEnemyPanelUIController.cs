@@ -188,18 +188,10 @@ namespace RENSAREN.Client.UIController.BattleUI
                 {
                     float cth = -1;
 
-                    // Aimed attacks always show as a certain hit (1). Other skills use the
-                    // evaluated chance, or -1 when it is missing.
-                    if (mSelection.ActiveEntity.ActiveSkill.Skill != null && mSelection.ActiveEntity.ActiveSkill.Skill.SkillMode == SkillMode.AimedAttack)
-                    {
-                        cth = 1;
-                    }
-                    else
-                    {
+                    // Skills use the evaluated chance, or -1 when it is missing.
                         // Here the result is dereferenced without a null check, unlike in the
                         // entry controller.
                         cth = result.SourceWorkspace.ChanceForSuccess.HasValue ? result.SourceWorkspace.ChanceForSuccess.Value : -1;
-                    }
 
                     visualState.SetCurrentCth(cth);
                     visualState.SetTargetable(true);

@@ -87,14 +87,14 @@ namespace RENSAREN.Client.UIController.BattleUI
         }
 
         /// <summary>
-        /// Continue hides the overlay. Lose shows the defeat panel with its voice line and the
-        /// lost-mission music. Win shows only the victory message.
+        /// Undefined (still ongoing) hides the overlay. Defeat shows the defeat panel with its voice line and the
+        /// lost-mission music. Victory shows only the victory message.
         /// </summary>
         public void Show(BattleOutcome outcome)
         {
             switch (outcome)
             {
-                case BattleOutcome.Lose:
+                case BattleOutcome.Defeat:
                     mView.VictoryMessage.gameObject.SetActive(false);
                     mView.BattleEndDefeatPanel.gameObject.SetActive(true);
                     PlayVoiceOver("MercGenerics/Misc/LevelLost");
@@ -102,8 +102,8 @@ namespace RENSAREN.Client.UIController.BattleUI
                     UnityEventSystem.Instance.SetSelectedUIElement(mView.BattleEndDefeatPanel.LoadButton.JANButton.gameObject);
                     mAudioManager.Trigger(AudioParameters.Music.play_music_missionlost);
                     break;
-                case BattleOutcome.Win:
-                    // When the level disallows autosave, a win changes nothing on this overlay.
+                case BattleOutcome.Victory:
+                    // When the level disallows autosave, a victory changes nothing on this overlay.
                     if (!mGameWorldInstance.LevelInformations.DisallowAutosave)
                     {
                         mView.VictoryMessage.gameObject.SetActive(true);
@@ -112,7 +112,7 @@ namespace RENSAREN.Client.UIController.BattleUI
                         mAudioManager.Trigger(AudioParameters.Music.play_music_missionwon);
                     }
                     break;
-                case BattleOutcome.Continue:
+                case BattleOutcome.Undefined:
                     Show(false);   // Hide overlay when battle is still ongoing.
                     break;
             }

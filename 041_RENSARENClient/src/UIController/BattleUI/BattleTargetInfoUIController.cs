@@ -91,11 +91,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         private void OnSkillModeChanged(SkillMode skillMode)
         {
-            // UnknownOrAll does not trigger a refresh; the panel keeps its current state.
-            if (skillMode != SkillMode.UnknownOrAll)
-            {
                 Update();
-            }
         }
 
         private void UpdateActive()
@@ -253,7 +249,7 @@ namespace RENSAREN.Client.UIController.BattleUI
                 }
                 // Each entry is wrapped in a rich-text colour tag and prefixed with "+ " for a
                 // bonus or "- " for a malus.
-                Color color = component.IsBonus ? ColorManager.Scheme.CTHBonus : ColorManager.Scheme.CTHMalus;
+                var color = component.IsBonus ? ColorManager.Scheme.CTHBonus : ColorManager.Scheme.CTHMalus;
                 string hexColor = ColorManager.GetHexColor(color);
                 modifierText += "<color=" + hexColor + ">";
                 modifierText += component.IsBonus ? "+ " : "- ";

@@ -7,6 +7,7 @@ using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
@@ -184,8 +185,8 @@ namespace RENSAREN.Client.UIController.BattleUI
 					       !mSelection.ActiveEntity.Entity.IsAgentDeadOrUnconscious();
 				})
 				, // Aim
-				new GlyphBinding(233, "InputActions.BattleModeInteraction.CycleMovement", availability: GlyphAvailability.NoConfirmationNeeded), // CycleMovementModel
-				new GlyphBinding(264, "InputActions.BattleModeInteraction.EndTurn", availability: GlyphAvailability.NoConfirmationNeeded),
+				new GlyphBinding(233, "InputActions.BattleModeInteraction.CycleMovement"), // CycleMovementModel
+				new GlyphBinding(264, "InputActions.BattleModeInteraction.EndTurn"),
 				new GlyphBinding(236, "InputActions.BattleAllSkillModes.Confirm"), // ConfirmAiming
 				new GlyphBinding(235, "InputActions.BattleAllSkillModes.CycleSkillConfig"), // CycleTargetZone
 				new GlyphBinding(248, "InputActions.AimSelection.ChangeTargetZone"), // ChangeHitLocation,
@@ -221,7 +222,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
 			mInventoryManager.CreateInput(mGameworldInstance, mSelection, mInputManager, mCombatUI.SplitItemScreen);
 			// Pushed here and popped in Dispose; the two calls must stay paired.
-			mAudioManager.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.@global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.InCombat);
+			mAudioManager.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.@global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.game);
 
 			mRightMouseDrag = new MouseButtonDragController(inputController, inputController.Mouse.MouseInputBehavior.RightButton,
 				OnRightMouseClick); 
@@ -376,7 +377,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 			)) as InputActionCollection;
 			
 			mInputActionList.Add(mInputManager.Register(
-				new InputActionDelegate(220, data => mSelection.MoveCameraToEntity(mSelection.ActiveEntity.Entity, mSelection.ActiveEntity.Entity)),
+				new InputActionDelegate(220, data => mSelection.MoveCameraToEntity(mSelection.ActiveEntity.Entity, mSelection.ActiveEntity.Entity, CameraMovementType.MoveTo)),
 				new InputActionDelegate(238, data => ExitSkillModeAndOpenInventory()),
 				new InputActionDelegate(245, data => ExitSkillModeAndOpenMenu()),
 				new InputActionDelegate(263, data => {}),
@@ -633,7 +634,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		private void Interact()
 		{
 			if (mInputManager.HasMouseController()
-			    && (!mInteractClicked || mSelection.SkillMode.Value != SkillMode.Default))
+			    && (!mInteractClicked || mSelection.SkillMode.Value != SkillMode.Undefined))
 			{
 				return;
 			}
@@ -845,7 +846,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 				// together on disable; unlocking only one would leave input or state stuck in
 				// cinema mode.
 				mStateMachine.SetLockStateMachine(mStateCinemaScope, "OnCinematicScopeChanged");
-				mInputManager.LockMapStack(BattleInputMaps.BattleCinemaScope);
+				mInputManager.LockMapStack(new[] { BattleInputMaps.BattleCinemaScope });
 				postProcessingAccess?.SetVignette(false);
 				postProcessingAccess?.SetVignetteColorTween(false);
 			}
@@ -1035,12 +1036,12 @@ namespace RENSAREN.Client.UIController.BattleUI
 		}
 
 		/// <summary>
-		/// Invalid means no result yet and is ignored. The defeat state is pushed for both
+		/// Undefined means no result yet and is ignored. The defeat state is pushed for both
 		/// outcomes; the victory state is then only shown or hidden on top of it, by outcome.
 		/// </summary>
 		private void OnBattleOutcome(BattleOutcome outcome)
 		{
-			if (outcome == BattleOutcome.Invalid)
+			if (outcome == BattleOutcome.Undefined)
 			{
 				return;
 			}

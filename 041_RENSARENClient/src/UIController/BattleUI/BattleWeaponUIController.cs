@@ -10,6 +10,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.ViewModels;
@@ -82,7 +83,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             mNormalButtonSprite = mWeaponPanelView.gameObject.GetComponent<Image>().sprite;
             mSelection.ActiveEntity.OnActiveEntityChanged += OnActiveEntityChanged;
 
-            mGlyphBinding = inputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(UserActions.UI_TooltipNextItem, mWeaponPanelView.Anchor_TopRight), UIExtensions.CreateDefaultButtonGlyph(UserActions.UI_TooltipPreviousItem, mWeaponPanelView.Anchor_TopRight));
+            mGlyphBinding = inputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.BattleModeInteraction_CycleWeapons0, mWeaponPanelView.Anchor_TopRight));
         }
 
         private void OnPointerClickEvent()
@@ -106,11 +107,11 @@ namespace RENSAREN.Client.UIController.BattleUI
                 if (visualEntity != null)
                 {
                     ISelectedItemViewModel itemViewModel = visualEntity.SelectedItemViewModel;
-                    BindingRepository.MultiBind(itemViewModel.MaxAmmo, itemViewModel.CurrentAmmo, itemViewModel.AvailableAmmoInInventory, DisplayCurrentAmmo);
+                    BindingRepository.MultiValue(itemViewModel.MaxAmmo, itemViewModel.CurrentAmmo, itemViewModel.AvailableAmmoInInventory, DisplayCurrentAmmo);
                     BindingRepository.Bind(itemViewModel.CurrentItem, OnItemChanged);
                     // Cycling is enabled only while the item can cycle and the selection is not
                     // busy; either value changing updates the button.
-                    BindingRepository.MultiBind(visualEntity.SelectedItemViewModel.CanCycle, mSelection.IsBusy, EnableSkillCycleButtons);
+                    BindingRepository.MultiValue(visualEntity.SelectedItemViewModel.CanCycle, mSelection.IsBusy, EnableSkillCycleButtons);
                     // A decoy item, when set, is displayed in place of the current item.
                     BindingRepository.Bind(itemViewModel.CurrentDecoyItem, OnCurrentItemDecoyChanged);
                 }
@@ -191,22 +192,6 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         private void DisplayCurrentAmmo(int maxAmmo, int currentAmmo, int availalbeInventoryAmmo)
         {
-            IVisualEntity visualEntity = mSelection.ActiveEntity.VisualEntity as IVisualEntity;
-            if (visualEntity != null)
-            {
-                ISelectedItemViewModel itemViewModel = visualEntity.SelectedItemViewModel;
-
-                InventoryItemTypeComponent inventoryItemType;
-                // For ammo items the count available in inventory is shown, e.g. "12x", rather
-                // than a magazine count.
-                if (itemViewModel.CurrentItem.Value != null && itemViewModel.CurrentItem.Value.TryGetComponent(out inventoryItemType) && inventoryItemType.Type == InventoryItemType.Ammo)
-                {
-                    mWeaponPanelView.AmmoText.Text = $"{availalbeInventoryAmmo}x";
-                    mWeaponPanelView.AmmoIcon.enabled = false;
-                    return;
-                }
-            }
-
             // Zero max ammo means the item uses no ammo, so the ammo text and icon are hidden.
             if (maxAmmo == 0)
             {
@@ -276,13 +261,13 @@ namespace RENSAREN.Client.UIController.BattleUI
                     item.TryGetComponent(out weaponDefinition);
                     // Hand weapons add the fighter's own MinDamage and MaxDamage status values to
                     // the weapon's.
-                    if (weaponDefinition?.WeaponType == Armour.Hand)
+                    if (weaponDefinition?.WeaponType == GameLogicIDs.WeaponTypes.MeleeWeapon)
                     {
                         var handEffects = executingEntity.GetComponent<StatusValueContainer>();
                         if (handEffects != null)
                         {
-                            addMinDamage += handEffects.GetByIdOrReturnDefault(Status.MinDamage);
-                            addMaxDamage += handEffects.GetByIdOrReturnDefault(Status.MaxDamage);
+                            addMinDamage += handEffects.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.DamageMinimum);
+                            addMaxDamage += handEffects.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.DamageMaximum);
                         }
                     }
 
@@ -310,7 +295,7 @@ namespace RENSAREN.Client.UIController.BattleUI
         {
             // The stored value is negated for display, e.g. a status of -15 shows as "15"; zero
             // hides the penetration display.
-            int penetrationValue = (int)(-entity.GetStatusValueOrDefault(Status.Penetration));
+            int penetrationValue = (int)(-entity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.ArmorPiercing));
 
             if (penetrationValue != 0)
             {
@@ -351,8 +336,8 @@ namespace RENSAREN.Client.UIController.BattleUI
             {
                 // -1 is the sentinel for a missing status; if either is missing the previous
                 // damage text stays.
-                float minDamage = evaluationResult.ExecutingEntity.GetStatusValueOrDefault(Status.MinDamage, -1f);
-                float maxDamage = evaluationResult.ExecutingEntity.GetStatusValueOrDefault(Status.MaxDamage, -1f);
+                float minDamage = evaluationResult.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.DamageMinimum, -1f);
+                float maxDamage = evaluationResult.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.DamageMaximum, -1f);
                 if (minDamage == -1f || maxDamage == -1f)
                 {
                     return;
@@ -374,8 +359,8 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         private void UpdateDamageForWeapon(Entity entity, float addMinDamage, float addMaxDamage)
         {
-            float minDamage = entity.GetStatusValueOrDefault(Status.MinDamage, -1f);
-            float maxDamage = entity.GetStatusValueOrDefault(Status.MaxDamage, -1f);
+            float minDamage = entity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.DamageMinimum, -1f);
+            float maxDamage = entity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.DamageMaximum, -1f);
 
             // The bonuses are added before the sentinel check, so a missing status plus a nonzero
             // bonus no longer equals -1 and gets displayed.

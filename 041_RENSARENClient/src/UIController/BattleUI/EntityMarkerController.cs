@@ -132,7 +132,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
             mBindings.Bind(mViewModel.IsCharacterVisible, mView.gameObject.SetActive);
 
-            mBindings.MultiBind(mViewModel.CurrentCth, mSelection.SkillMode, UpdateCth);
+            mBindings.MultiValue(mViewModel.CurrentCth, mSelection.SkillMode, UpdateCth);
 
             mOverwatchMarker = CreateIconView("Overwatch", MARKER_OVERWATCH);
             mBindings.Bind(mViewModel.IsInOverwatch, ShowOverwatchIcon);
@@ -144,12 +144,14 @@ namespace RENSAREN.Client.UIController.BattleUI
             {
                 mLayer.MoveToBack(mView.gameObject);
                 mSuspicionIconView = CreateIconView("Suspicious", null);
-                mBindings.MultiBind(mViewModel.CurrentSuspicion, mViewModel.MaximumSuspicion, mViewModel.IsControlledByMyPlayer, mViewModel.AwarenessStateId, mViewModel.IsDeadOrUnconsciousOrShock,
-                    UpdateSuspicion);
+                // The binding takes three values at most: both bindings redraw from all five current values.
+                Action updateSuspicion = () => UpdateSuspicion(mViewModel.CurrentSuspicion.Value, mViewModel.MaximumSuspicion.Value, mViewModel.IsControlledByMyPlayer.Value, mViewModel.AwarenessStateId.Value, mViewModel.IsDeadOrUnconsciousOrShock.Value);
+                mBindings.MultiValue(mViewModel.CurrentSuspicion, mViewModel.MaximumSuspicion, mViewModel.IsControlledByMyPlayer, (s, m, c) => updateSuspicion());
+                mBindings.MultiValue(mViewModel.AwarenessStateId, mViewModel.IsDeadOrUnconsciousOrShock, (a, d) => updateSuspicion());
             }
 
             mHealthIconView = CreateHealthIconView("HealthIcon");
-            mBindings.MultiBind(mViewModel.CurrentHealth, mViewModel.CharacterMaxHealth, UpdateHealth);
+            mBindings.MultiValue(mViewModel.CurrentHealth, mViewModel.CharacterMaxHealth, UpdateHealth);
             mBindings.Bind(mViewModel.IsTargetable, ShowHealth);
             mBindings.Bind(mViewModel.IsInStealthMode, UpdateStealth);
 
@@ -206,13 +208,13 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         private void UpdateCth(float chanceToHit, SkillMode skillMode)
         {
-            // Chance to hit is shown only when it is above zero, and only for multi-shot without
+            // Chance to hit is shown only when it is above zero, and only for attacks without
             // target zones. The other listed skill modes always fall through and hide it.
             if (chanceToHit > 0.00001f)
             {
-                if (skillMode == SkillMode.ShotSingle || skillMode == SkillMode.HealHeal || skillMode == SkillMode.ShotMultiple)
+                if (skillMode == SkillMode.Attack || skillMode == SkillMode.SelectFriendly)
                 {
-                    if (skillMode == SkillMode.ShotMultiple && !mSelection.ActiveEntity.ActiveSkill.CurrentConfiguration.UseTargetZones)
+                    if (skillMode == SkillMode.Attack && !mSelection.ActiveEntity.ActiveSkill.CurrentConfiguration.UseTargetZones)
                     {
                         mView.CTHDisplay.gameObject.SetActive(true);
                         // For example, 0.75 shows as "75 %". The "##" format gives an empty number

@@ -123,8 +123,8 @@ namespace RENSAREN.Client.UIController.BattleUI
 
             // The dead flag is seeded from the current state, since the binding below only reports
             // later changes.
-            mIsDead = healthComponent.CurrentState.Id == (int)StateMachineIds.AIStateMachineStates.HealthDead;
-            mBindings.MultiBind(viewModel.MaximumHealth, viewModel.CurrentHealth, UpdateHealth);
+            mIsDead = healthComponent.CurrentState.Id == Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.States.Dead;
+            mBindings.MultiValue(viewModel.MaximumHealth, viewModel.CurrentHealth, UpdateHealth);
             mBindings.Bind(viewModel.HealthState, UpdateHealthState);
             // Initialize runs after both bindings exist, so UpdateHealth and UpdateHealthState get
             // their first values before the panel becomes visible.
@@ -136,7 +136,7 @@ namespace RENSAREN.Client.UIController.BattleUI
         private void UpdateHealthState(int healthState)
         {
             // Only the dead state is handled; other states leave the health group as it is.
-            if (healthState == (int)StateMachineIds.AIStateMachineStates.HealthDead)
+            if (healthState == Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.States.Dead)
             {
                 mIsDead = true;
                 mView.HealthGroup.gameObject.SetActive(false);

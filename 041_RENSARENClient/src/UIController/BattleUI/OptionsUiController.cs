@@ -192,9 +192,9 @@ namespace RENSAREN.Client.UIController.BattleUI
 				.Then(result => mStateMachine.ChangeState(mStateDefault, ""))
 				.OnError(result =>
 				{
-					// Errors that are not PlatformExceptions count as Unknown, which gets no
+					// Errors that are not PlatformExceptions count as SavegameError, which gets no
 					// dialog in OnSaveError.
-					var error = (result.Error as PlatformException)?.PlatformError ?? PlatformError.Unknown;
+					var error = (result.Error as PlatformException)?.PlatformError ?? PlatformError.SavegameError;
 					OnSaveError(brief, error);
 				});
 		}
@@ -203,7 +203,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		{
 			// Only corrupted data is handled, by offering to delete the broken savegame. Other
 			// errors are ignored here.
-			if (error == PlatformError.CorruptedData)
+			if (error == PlatformError.StorageCorrupted)
 			{
 				new ConfirmOrCancelDialogController(mUiManager, mInputManager, "ConfirmOrCancelDialog.Description.DeleteCorruptedSavegame", () => mViewModel.SaveGameViewModel.DeleteSavegame(brief), null, PrivivioUILayerId.Overlay, null);
 			}
@@ -297,7 +297,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		{
 			// Active means a map was pushed and a mode is set. Instant mode pushes no map, so it
 			// never counts as active.
-			return mMapObject != null && mSelection.SkillMode.Value != SkillMode.None;
+			return mMapObject != null && mSelection.SkillMode.Value != SkillMode.Undefined;
 		}
 
 		private void OnSkillConfigurationChanged(object sender, EventArgs e)
@@ -319,7 +319,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         public static bool SkillModeRequiresTargets(SkillMode mode)
         {
-            return mode == SkillMode.Attack || mode == SkillMode.Heal;
+            return mode == SkillMode.Attack || mode == SkillMode.SelectFriendly;
         }
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 					map = BattleInputMaps.BattleSkillModeOverwatch;
 					break;
 
-				case SkillMode.Movement:
+				case SkillMode.SelfSelection:
 					map = BattleInputMaps.BattleSkillModeSelfSelection;
 					// selection is needed for ui - but we do not need showing the normal selection then
 					mSelection.SetTargetMode(TargetMode.Active);
@@ -383,7 +383,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 					map = BattleInputMaps.BattleSkillModeAoE;
 					break;
 
-				case SkillMode.Heal:
+				case SkillMode.SelectFriendly:
 					map = BattleInputMaps.BattleSkillModeFriendly;
 					mSelection.SetActiveTargetAndMoveCamera(newActiveTarget);
 					break;
@@ -392,10 +392,10 @@ namespace RENSAREN.Client.UIController.BattleUI
 					map = BattleInputMaps.BattleSkillModeShadowwalk;
 					break;
 
-				case SkillMode.Instant:
+				case SkillMode.ConfirmInstant:
 					break;
 
-				case SkillMode.Invalid:
+				case SkillMode.InvalidSkill:
 					map = BattleInputMaps.BattleSkillModeInvalid;
 					break;
 
@@ -457,7 +457,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 				mMapObject = null;
                 if (setMode)
                 {
-                    mSelection.SetCurrentSkillMode(SkillMode.None);
+                    mSelection.SetCurrentSkillMode(SkillMode.Undefined);
                 }
                 mSelection.SetDefaultTargetMode();
                 mSelection.SetCurrentTarget(null);

@@ -39,9 +39,9 @@ namespace RENSAREN.Client.UIController.BattleUI
             mView.PressAnyKey.Text = LocalizationManager.Translate("Misc.PressAnyKeyId");
             // Visibility and the continue prompt each depend on all three flags, so a change to
             // any one of them re-evaluates the combined state.
-            mBindings.MultiBind(mViewModel.Visibility, mSystemUIViewModel.StaticDataLoaded,
+            mBindings.MultiValue(mViewModel.Visibility, mSystemUIViewModel.StaticDataLoaded,
                 mSystemUIViewModel.SplashScreenFinished, UpdateVisibility);
-            mBindings.MultiBind(mViewModel.ShowContinueText, mSystemUIViewModel.StaticDataLoaded,
+            mBindings.MultiValue(mViewModel.ShowContinueText, mSystemUIViewModel.StaticDataLoaded,
                 mSystemUIViewModel.SplashScreenFinished,
                 (showText, staticDataLoaded, splashScreenFinished) =>
                     mView.PressAnyKey.gameObject.SetActive(showText & staticDataLoaded & splashScreenFinished));
@@ -80,7 +80,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             {
                 // Registered each time all three flags are true; the input stays live only while
                 // the screen is shown.
-                mInputActionList = mInputManager.Register(new InputActionDelegate(RENSARENActionMap.InputEvents.AnyKey,
+                mInputActionList = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.Default_AnyKey,
                     data => { OnAnyKeyPressed(); }));
             }
             else

@@ -113,8 +113,8 @@ namespace RENSAREN.Client.UIController.BattleUI
             // Disposed before reinitialising, because Setup runs on every selection change and
             // would otherwise stack handlers.
             navigation.Dispose();
-            navigation.HorizontalInputAxisId = (int) RENSARENActionMap.InputEvents.MenuNavigateHorizontal;
-            navigation.VerticalInputAxisId = (int) RENSARENActionMap.InputEvents.MenuNavigateVertical;
+            navigation.HorizontalInputAxisId = RewiredConsts.Action.BattleSkillModeAttack_TargetZoneHorizontal;
+            navigation.VerticalInputAxisId = RewiredConsts.Action.BattleSkillModeAttack_TargetZoneVertical;
             navigation.RememberLastSelectedEntry = true;
             navigation.AlwaysHaveOneSelectedElement = true;
             navigation.Initialize(mInputManager, OnGamepadEntrySelected);
@@ -156,7 +156,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
             if (visualEntity != null)
             {
-                mBindingRepository.MultiBind(visualEntity.TargetZonesViewModel.ShowTargetZones, mSelection.SkillMode,
+                mBindingRepository.MultiValue(visualEntity.TargetZonesViewModel.ShowTargetZones, mSelection.SkillMode,
                     DrawTargetZones);
                 // Redraws when the busy state changes, using the current values, since
                 // DrawTargetZones itself does not take the busy flag.
@@ -237,11 +237,11 @@ namespace RENSAREN.Client.UIController.BattleUI
             }
             contextMenuButtonView.ArmorTextObject.gameObject.SetActive(true);
             contextMenuButtonView.ArmorImageObject.gameObject.SetActive(true);
-            bindingRepository.Bind(kvp.Value.Armor, ShouldShowArmor, active =>
+            bindingRepository.Bind(kvp.Value.Armor, active =>
             {
                 contextMenuButtonView.ArmorTextObject.gameObject.SetActive(active);
                 contextMenuButtonView.ArmorImageObject.gameObject.SetActive(active);
-            });
+            }, ShouldShowArmor);
             // ChanceToHit is a fraction; for example, 0.755 becomes "76%" and 0.05 becomes "05%",
             // because of the two-digit format.
             bindingRepository.Bind(kvp.Value.ChanceToHit, value => contextMenuButtonView.Text.Text = $"{value * 100:##00}%");

@@ -99,8 +99,8 @@ namespace RENSAREN.Client.UIController.BattleUI
         {
             var skill = mSelection.ActiveEntity.ActiveSkill.Skill;
             var activity = (Activity<ActivityParameters>)skill.Activity;
-            var selection = activity.FindTargetSelection();
-            return selection.SelectionType.IsSelectionTypeEntityBased();
+            var selection = ActivityExtensions.FindTargetSelection(activity);
+            return ActivityExtensions.IsSelectionTypeEntityBased(selection.SelectionType);
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
             // Default-mode skills have no separate mode, so the click confirms at once. Returning
             // null tells callers not to push anything.
-            if (currentSkill.SkillMode == SkillMode.Default)
+            if (currentSkill.SkillMode == SkillMode.Undefined)
             {
                 Confirm();
                 return null;

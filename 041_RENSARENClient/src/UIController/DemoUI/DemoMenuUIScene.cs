@@ -31,7 +31,7 @@ namespace RENSAREN.Client.UIController.DemoUI
         public DemoMenuUIScene(UnityEngine.SceneManagement.Scene scene, IMainMenuManager mainMenuManager, 
             IInputManager inputManager, IInputController inputController, 
             BaseConfiguration baseConfiguration, ICampaignLayer campaignLayer)
-            : base(mainMenuManager.UIManager as IUIManager, inputManager, inputController, null)
+            : base(mainMenuManager.UIManager, inputManager, inputController, null)
         {
             mMainMenuManager = mainMenuManager;
             mCampaignLayer = campaignLayer;

@@ -61,7 +61,9 @@ namespace RENSAREN.Client.UIController.MenuUI
 				if (BackAction != null) BackAction();
 			});
 
-			mAvailableMercenaries = BindingRepository.BindHierarchical(characterSelectionViewModel.AvailableAgents, OnAvailableMercenaryAdded, OnAvailableMercenaryRemoved);
+			var availableMercenariesBinding = new HierarchicalCollectionBinding<ICharacterSelectionAgentViewModel, CharacterSelectionAgentUIController>(characterSelectionViewModel.AvailableAgents, OnAvailableMercenaryAdded, OnAvailableMercenaryRemoved);
+			BindingRepository.Add(availableMercenariesBinding);
+			mAvailableMercenaries = availableMercenariesBinding.CustomData;
 
 			//Character info box
 			CharacterDetailsView characterDetailsView = new CharacterDetailsView();

@@ -131,7 +131,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 			// value hides it.
 			mShowLoading(arg1: value != default(GameState), arg2: "GameState");
 		});
-		BindingRepository.MultiBind(mViewModel.HasLobbyData, mViewModel.Lobby, delegate(bool hasData, Lobby lobby)
+		BindingRepository.MultiValue(mViewModel.HasLobbyData, mViewModel.Lobby, delegate(bool hasData, Lobby lobby)
 		{
 			// Without lobby data, an existing lobby means the other player has not sent settings
 			// yet, while no lobby means there is no session at all.

@@ -61,7 +61,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             BindingRepository.Click(mView.BackButton.JANButton, OnBackButton);
             // Runs when either the lobby flag or the game type changes. A host or join action is
             // invoked only once a lobby exists, and any other game type does nothing.
-            BindingRepository.MultiBind(mViewModel.HasLobby, mViewModel.GameType, (lobby, gameType) =>
+            BindingRepository.MultiValue(mViewModel.HasLobby, mViewModel.GameType, (lobby, gameType) =>
             {
                 if (lobby)
                 {

@@ -63,11 +63,13 @@ namespace RENSAREN.Client.UIController.MenuUI
             });
             // Adds and removes one agent controller per entry in AvailableAgents. The returned
             // list pairs each view model with its controller.
-            mAvailableMercenaries =
-                BindingRepository.BindHierarchical<ICharacterSelectionAgentViewModel,
+            var availableMercenariesBinding =
+                new HierarchicalCollectionBinding<ICharacterSelectionAgentViewModel,
                     CharacterSelectionAgentUIController>(
                     selectLastCharacterSelectionViewModel.AvailableAgents, OnAvailableMercenaryAdded,
                     OnAvailableMercenaryRemoved);
+            BindingRepository.Add(availableMercenariesBinding);
+            mAvailableMercenaries = availableMercenariesBinding.CustomData;
             var characterInfoView = new CharacterDetailsView();
             characterInfoView.gameObject.transform.SetParent(mView.CharacterDetailsAnchor.gameObject.transform, false);
             mCharacterInfoUIController =

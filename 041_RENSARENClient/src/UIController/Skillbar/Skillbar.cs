@@ -120,13 +120,13 @@ namespace RENSAREN.Client.UIController.Skillbar
 		}
 
 		/// <summary>
-		/// Right-click switches to the default skill, enters casting mode and then re-runs the
+		/// Right-click switches to the default skill, leaves skill mode and then re-runs the
 		/// hover preview so the cost display matches the cursor still over this button.
 		/// </summary>
 		private void OnRightClick()
 		{
 			mUiController.SelectDefaultSkill();
-			mSelection.SetCurrentSkillMode(SkillMode.EnterCasting);
+			mSelection.SetCurrentSkillMode(SkillMode.Undefined);
 			mSelection.LeaveSideStepping();
 			OnMouseOver();
 		}
@@ -248,7 +248,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 		private void EnterInvalidMode()
 		{
 			mSelection.SelectSkill(Definition, null, false);
-			mSelection.EnterSkillMode(SkillMode.EnterCastingFailed);
+			mSelection.EnterSkillMode(SkillMode.InvalidSkill);
 			mSelection.SetActiveTargetAndMoveCamera(null);
 
 			mUiController.SetSkillInfo(this);
@@ -258,7 +258,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 		{
 			// Evaluated with configuration index 0 and a fresh cost, not the stored configuration
 			// used by the hover preview.
-			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Id, 0, new ActionCost());
+			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Id, 0, new ActionCost(), null);
 			Update(result);
 		}
 
@@ -319,7 +319,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 			Definition = skillDefinition;
 
 			var skillCost = new ActionCost();
-			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Id, 0, skillCost);
+			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Id, 0, skillCost, null);
 
 			Update(result);
 		}
@@ -337,7 +337,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 		private void UpdateActionPointCostWithBaseSkillCost()
 		{
 			var cfgIndex = Definition.SkillConfigurationSelection.GetStoredConfig(Definition, mSelection.ActiveEntity.Entity);
-			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Activity.Id, cfgIndex);
+			var result = mSelection.ActiveEntity.AreBaseCostsAndConditionsAffordable(Definition.Activity.Cost, Definition.Activity.Condition, Definition.Activity.Id, cfgIndex, null, null);
 			if (result.WasSuccessful)
 			{
 				UpdateApOfActiveSkill(result.ActionCost, true);

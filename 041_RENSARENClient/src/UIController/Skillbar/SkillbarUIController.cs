@@ -36,6 +36,7 @@ namespace RENSAREN.Client.UIController.Skillbar
     using RENSAREN.Client.Visualization;
     using RENSAREN.Client.Visualization.Agents;
     using System;
+    using Array = System.Array;
     using System.Collections.Generic;
     using System.Linq;
     using RENSAREN.Client.UserInterface.ViewModels.Inventory;
@@ -918,7 +919,7 @@ namespace RENSAREN.Client.UIController.Skillbar
             }
 
             SkillDefinition skillDefinition2 = this.mSelection.ActiveEntity.ActiveSkill.Skill;
-            if (skillDefinition2.SkillMode == SkillMode.Throwing)
+            if (skillDefinition2.SkillMode == SkillMode.AoE)
             {
                 return false;
             }
@@ -965,7 +966,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                 // icons are shown. The last affordable configuration in list order sets how far
                 // hollow icons stay in the affordable colour. This assumes configurations are
                 // listed in rising cost.
-                for (int i = 0; i < this.mSkillbar.GetSkillByDefinition(skillDefinition).View.AllConfigs.Count; i++)
+                for (int i = 0; i < skillDefinition.Configurations.Count; i++)
                 {
                     SkillConfiguration contextConfig = this.GetSkillConfigurationByIndex(i);
                     int addBonus = contextConfig.ActivityContext.GetNumberAsInt(SkillParameters.AdditionalBullets);
@@ -1141,7 +1142,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                 else if(failedConditions > 0)
                 {
                     // Area skills never show the generic not applicable text.
-                    if (skillDefinition.SkillMode != SkillMode.Area)
+                    if (skillDefinition.SkillMode != SkillMode.AoE)
                     {
                         this.SetNotApplicableDescription();
                     }
@@ -1154,7 +1155,7 @@ namespace RENSAREN.Client.UIController.Skillbar
             this.SetSkillInfoFromActiveSkill();
 
             // Leaving skill mode also clears every toggle.
-            if (mode == SkillMode.None)
+            if (mode == SkillMode.Undefined)
             {
                 this.mToggleGroupHandler.SetAllTogglesOff();
             }
@@ -1180,7 +1181,7 @@ namespace RENSAREN.Client.UIController.Skillbar
         private void SetNotEnoughCostsDescription(SkillDefinition skillDefinition)
         {
             string notEnoughCosts = string.Empty;
-            if (skillDefinition.SkillType == SkillType.Rage)
+            if (skillDefinition.SkillType == SkillType.HeroSkill)
             {
                 notEnoughCosts = LocalizationManager.Translate("Misc.NotEnoughAdrenaline");
             }
@@ -1211,10 +1212,10 @@ namespace RENSAREN.Client.UIController.Skillbar
         private void UpdateSkillConfirmButton(SkillMode mode, bool hasTargets)
         {
             // The confirm button is shown only when a mouse controller is absent, there are
-            // targets and neither mode is None or Move.
+            // targets and neither mode is Undefined.
             bool hasMouse = !this.mInputManager.HasMouseController();
             SkillMode currentMode = this.mSelection.SkillMode.Value;
-            if (hasMouse || !hasTargets || mode == SkillMode.None || currentMode == SkillMode.None || currentMode == SkillMode.Move || mode == SkillMode.Move)
+            if (hasMouse || !hasTargets || mode == SkillMode.Undefined || currentMode == SkillMode.Undefined)
             {
                 this.SetSkillConfirmationButtonActive(false);
             }
@@ -1457,7 +1458,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 
             this.mSkillbar.Update();
 
-            if (this.mSelection.SkillMode.Value == SkillMode.None)
+            if (this.mSelection.SkillMode.Value == SkillMode.Undefined)
             {
                 ActiveSkill activeSkill = sender as ActiveSkill;
 

@@ -167,16 +167,16 @@ namespace RENSAREN.Client.UIController.Tooltip
 
                 switch (indicatorType)
                 {
-                    case ItemInfoStatRangeEntryView.IndicatorType.Indicator:
+                    case 2: // RangeMap stage 2: a plain indicator
                         // A plain indicator keeps its image but loses the sprite and takes the
                         // default color.
                         indicator.Image.sprite = null;
                         indicator.Image.color = ColorManager.Get(ColorManager.Scheme.DefaultColor);
                         break;
-                    case ItemInfoStatRangeEntryView.IndicatorType.Full:
+                    case 3: // RangeMap stage 3: full
                         indicator.Image.color = ColorManager.Get(ColorManager.Scheme.DefaultColor);
                         break;
-                    case ItemInfoStatRangeEntryView.IndicatorType.Empty:
+                    case 1: // RangeMap stage 1: empty
                         indicator.Image.sprite = null;
                         // Empty slots are fully transparent, so they keep their spacing in the
                         // layout without drawing anything.

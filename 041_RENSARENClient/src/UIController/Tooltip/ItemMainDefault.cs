@@ -235,7 +235,7 @@ namespace RENSAREN.Client.UIController.Tooltip
                 // A missing cost or condition is replaced by a null cost or always-true condition,
                 // so the dry run can still proceed.
                 IActivityCost<ActivityParameters> cost = skill.Activity.Cost ?? new NullActivityCost<ActivityParameters>();
-                ICondition<ActivityParameters> condition = skill.Activity.Condition ?? new TrueCondition<ActivityParameters>();
+                ICondition<ActivityParameters> condition = (ICondition<ActivityParameters>)skill.Activity.Condition ?? new TrueCondition<ActivityParameters>();
 
                 BaseCostsAndConditionsEvaluationResult tempResult =
                     dryRunner.EvaluateBaseCostsAndConditions(

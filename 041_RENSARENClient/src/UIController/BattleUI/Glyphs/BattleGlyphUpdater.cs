@@ -42,10 +42,10 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 
             // The predicates read live selection state; the glyph bar calls them again when
             // UpdateGlyphVisibility runs for that action.
-            mGlyphBar.SetVisibilityPredicate((int)GameAction.BattleAllSkillModes.ContextSkillMenu, HasAnyContextSkills);
-            mGlyphBar.SetVisibilityPredicate((int)GameAction.BattleAllSkillModes.Activate, IsSkillSuccessfull);
-            mGlyphBar.SetVisibilityPredicate((int)GameAction.BattleWithMap.Move, IsDefaultSkillSelected);
-            mGlyphBar.SetVisibilityPredicate((int)GameAction.BattleAllSkillModes.CycleSkillConfig, HasAnySkillConfigsToCycle);
+            mGlyphBar.SetVisibilityPredicate(RewiredConsts.Action.BattleModeInteraction_Interact, HasAnyContextSkills);
+            mGlyphBar.SetVisibilityPredicate(RewiredConsts.Action.BattleAllSkillModes_Confirm, IsSkillSuccessfull);
+            mGlyphBar.SetVisibilityPredicate(RewiredConsts.Action.BattleAll_CycleMovementMode, IsDefaultSkillSelected);
+            mGlyphBar.SetVisibilityPredicate(RewiredConsts.Action.BattleAllSkillModes_CycleSkillConfig, HasAnySkillConfigsToCycle);
 
             // These subscriptions are made on the ActiveEntity objects seen at construction;
             // Dispose removes them from the same objects.
@@ -61,7 +61,7 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 
         private void UpdateGlyphLocalization(InputType type)
         {
-            mGlyphBar.UpdateGlyphLocalization((int)GameAction.BattleWithMap.Move, GetPlayerMoveConfigName());
+            mGlyphBar.UpdateGlyphLocalization(RewiredConsts.Action.BattleAll_CycleMovementMode, GetPlayerMoveConfigName());
         }
 
         public void Dispose()
@@ -94,7 +94,7 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 
         private void OnSkillConfigChanged(object sender, EventArgs e)
         {
-            mGlyphBar.UpdateGlyphLocalization((int)GameAction.BattleWithMap.Move, GetPlayerMoveConfigName());
+            mGlyphBar.UpdateGlyphLocalization(RewiredConsts.Action.BattleAll_CycleMovementMode, GetPlayerMoveConfigName());
         }
 
         private string GetPlayerMoveConfigName()
@@ -107,7 +107,7 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
             SkillDefinition skillDefinition;
             // The move glyph shows the setting you switch to, not the current one: a stored config
             // of 0 gives the name of config 1, and any other value gives the name of config 0.
-            if(mStaticData.GameData.Skills.TryGet((int)TriggerActivity.TriggerActivityIDWhichAreNotTriggerActivities.Move, out skillDefinition ))
+            if(mStaticData.GameData.Skills.TryGet(Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.Activities.PlayerMove, out skillDefinition ))
             {
                 var selectedMove = skillDefinition.SkillConfigurationSelection.GetStoredConfig(skillDefinition, playerEntity);
                 selectedMove = selectedMove == 0 ? 1 : 0;
@@ -126,10 +126,10 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
         private void OnActiveSkillChanged(object sender, EventArgs e)
         {
             UpdateGlyphLocalizationFromActiveSkill(ACTIVE_SKILL_NAME_ACTION_ID, false);
-            mGlyphBar.UpdateGlyphVisibility((int) GameAction.BattleWithMap.Move);
+            mGlyphBar.UpdateGlyphVisibility(RewiredConsts.Action.BattleAll_CycleMovementMode);
             // The settings glyph label depends on the skill, so it is rebuilt whenever the skill
             // changes.
-            UpdateSkillConfigLocalization((int)GameAction.BattleAllSkillModes.CycleSkillConfig);
+            UpdateSkillConfigLocalization(RewiredConsts.Action.BattleAllSkillModes_CycleSkillConfig);
         }
 
         private void UpdateSkillConfigLocalization(int actionId)
@@ -191,13 +191,13 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
             UpdateGlyphLocalizationFromActiveSkill(ACTIVE_SKILL_NAME_ACTION_ID, false);
             // A new entity may have a different stored move config, so the move label is
             // recomputed.
-            mGlyphBar.UpdateGlyphLocalization((int) GameAction.BattleWithMap.Move, GetPlayerMoveConfigName());
-            UpdateSkillConfigLocalization((int)GameAction.BattleAllSkillModes.CycleSkillConfig);
+            mGlyphBar.UpdateGlyphLocalization(RewiredConsts.Action.BattleAll_CycleMovementMode, GetPlayerMoveConfigName());
+            UpdateSkillConfigLocalization(RewiredConsts.Action.BattleAllSkillModes_CycleSkillConfig);
         }
 
         private void OnSkillResultChanged(object sender, EventArgs e)
         {
-            mGlyphBar.UpdateGlyphVisibility((int)GameAction.BattleAllSkillModes.Activate);
+            mGlyphBar.UpdateGlyphVisibility(RewiredConsts.Action.BattleAllSkillModes_Confirm);
             // On result changes the name updates only once an evaluation result exists.
             UpdateGlyphLocalizationFromActiveSkill(ACTIVE_SKILL_NAME_ACTION_ID, true);
         }
@@ -216,7 +216,7 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
 
         private void OnAvailableContextSkillsChanged()
         {
-            mGlyphBar.UpdateGlyphVisibility((int)GameAction.BattleAllSkillModes.ContextSkillMenu);
+            mGlyphBar.UpdateGlyphVisibility(RewiredConsts.Action.BattleModeInteraction_Interact);
         }
 
         private void UpdateGlyphLocalizationFromActiveSkill(int gameActionId, bool checkResult)
