@@ -13,7 +13,6 @@ namespace RENSAREN.Client.UIController.Animator
 	{
 		private static float DEFAULT_FADE_TIME = 0.2f;
 
-		private AnimationRepository mAnimationRepository;
 		private FloatValueTweener mTweener;
 		private CanvasGroup mCanvasGroup;
 		private IObservableVariable<bool> mIsFinished = new ObservableBool(false);
@@ -25,10 +24,9 @@ namespace RENSAREN.Client.UIController.Animator
 
 		public UiAlphaAnimator(IUpdateDispatcher dispatcher, CanvasGroup group, float fadeTime)
 		{
-			mAnimationRepository = new AnimationRepository(dispatcher);
 			// The fade time applies to the whole 0..1 range; shorter fades use proportionally less
 			// time.
-			var time = mAnimationRepository.MinMaxTime(0, 1, fadeTime);
+			var time = 1f / fadeTime;
 			mTweener = new FloatValueTweener(dispatcher, time, OnValueChanged, OnFinished);
 
 			mCanvasGroup = group;
@@ -62,7 +60,6 @@ namespace RENSAREN.Client.UIController.Animator
 		public void Dispose()
 		{
 			mTweener.Stop();
-			mAnimationRepository.Dispose();
 		}
 
 		public void Stop()

@@ -10,7 +10,6 @@ namespace RENSAREN.Client.UIController.Animator
 	public class UiScaleAnimator : System.IDisposable
 	{
 		private static float DEFAULT_TWEEN_TIME = 0.2f;
-		private AnimationRepository mAnimationRepository;
 		private FloatValueTweener mTweener;
 
 		private GameObject mGameObject;
@@ -20,8 +19,8 @@ namespace RENSAREN.Client.UIController.Animator
 		{
 			mGameObject = gameObject;
 			mCurrentScaleFactor = 1;
-			mAnimationRepository = new AnimationRepository(dispatcher);
-			var time = mAnimationRepository.MinMaxTime(mCurrentScaleFactor, maxScale, DEFAULT_TWEEN_TIME);
+			// The tweener moves the whole distance from 1 to maxScale within the tween time.
+			var time = Mathf.Abs(maxScale - mCurrentScaleFactor) / DEFAULT_TWEEN_TIME;
 			mTweener = new FloatValueTweener(dispatcher, time, OnValueChanged);
 		}
 
@@ -44,7 +43,6 @@ namespace RENSAREN.Client.UIController.Animator
 		public void Dispose()
 		{
 			mTweener.Stop();
-			mAnimationRepository.Dispose();
 		}
 
 		public void ScaleTo(float newValue)
