@@ -72,8 +72,8 @@ namespace RENSAREN.Client.UIController.BattleUI
         private void LeaveMap()
         {
             var activity = mGameworldInstance.StaticData.Globals.Activities[351];
-            // The activity is issued with an invalid position and no target, as it acts on no cell, target
-            // or executing entity.
+            // The activity is issued with an invalid position and no target or executing entity, as
+            // it acts on no cell or entity.
             mSelection.MissionCommands.ActivateSkill(activity, IntVector2D.InvalidVector, null, null);
         }
     }

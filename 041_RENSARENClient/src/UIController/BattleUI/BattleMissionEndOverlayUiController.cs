@@ -87,8 +87,8 @@ namespace RENSAREN.Client.UIController.BattleUI
         }
 
         /// <summary>
-        /// Undefined (still ongoing) hides the overlay. Defeat shows the defeat panel with its voice line and the
-        /// lost-mission music. Victory shows only the victory message.
+        /// Undefined (still ongoing) hides the overlay. Defeat shows the defeat panel with its voice
+        /// line and the lost-mission music. Victory shows only the victory message.
         /// </summary>
         public void Show(BattleOutcome outcome)
         {
