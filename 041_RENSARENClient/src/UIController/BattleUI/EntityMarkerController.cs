@@ -9,6 +9,7 @@ using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.UserInterface.Setup;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
+using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.ResourceLoading;
