@@ -80,9 +80,9 @@ namespace RENSAREN.Client.UIController
                 RebelSquadEntryView.GroupEntry.SquadName.Text = LocalizationManager.Translate(n);
             });
 
-            BindingRepository.MultiBind(mRebelSquadViewModel.IsRecovering, mRebelSquadViewModel.IsDeployed, UpdateFeedbackVisibility);
+            BindingRepository.MultiValue(mRebelSquadViewModel.IsRecovering, mRebelSquadViewModel.IsDeployed, UpdateFeedbackVisibility);
 
-            BindingRepository.MultiBind(mRebelSquadViewModel.RecoveryTimeLeft, mRebelSquadViewModel.DeploymentTimeLeft, UpdateAbsenceText);
+            BindingRepository.MultiValue(mRebelSquadViewModel.RecoveryTimeLeft, mRebelSquadViewModel.DeploymentTimeLeft, UpdateAbsenceText);
 
             BindingRepository.Bind(mRebelSquadViewModel.DeploymentHint, hint =>
             {

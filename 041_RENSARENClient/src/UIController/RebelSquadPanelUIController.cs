@@ -70,13 +70,13 @@ namespace RENSAREN.Client.UIController
 
             mGlyphBinding = inputManager.Glyphs.Bind(new GlyphBindingDelegate[]
             {
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.SwitchRebelSquadRight.Identifier, mRebelPanel.Anchor_TopRight),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.SwitchRebelSquadLeft.Identifier, mRebelPanel.Anchor_TopLeft)
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RebelMenu_NextRebelSquad, mRebelPanel.Anchor_TopRight),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RebelMenu_PreviousRebelSquad, mRebelPanel.Anchor_TopLeft)
             });
 
             // The switch-group hint is shown only while some squad holds at least one rebel and
             // this client has authority. RebelAdded re-evaluates it.
-            mGlyphBarUiController.SetVisibilityPredicate(InputActions.WorldMap_SwitchRebelSquadGroup.Identifier, HasAnyRebelSquads);
+            mGlyphBarUiController.SetVisibilityPredicate(RewiredConsts.Action.WorldMap_SwitchToRebelMenu, HasAnyRebelSquads);
 
         }
 
@@ -241,7 +241,7 @@ namespace RENSAREN.Client.UIController
 
         private void RebelAdded()
         {
-            mGlyphBarUiController.UpdateGlyphVisibility(InputActions.WorldMap_SwitchRebelSquadGroup.Identifier);
+            mGlyphBarUiController.UpdateGlyphVisibility(RewiredConsts.Action.WorldMap_SwitchToRebelMenu);
         }
     }
 }

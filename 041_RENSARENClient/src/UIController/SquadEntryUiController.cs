@@ -189,12 +189,12 @@ namespace RENSAREN.Client.UIController
                 });
             }
             
-            BindingRepository.MultiBind(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth, UpdateHealth);
+            BindingRepository.MultiValue(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth, UpdateHealth);
             // This sets the health bar right away instead of waiting for the first change from the
             // bound values.
             UpdateHealth(mCharacterViewModel.MaximumHealth.Value, mCharacterViewModel.CurrentHealth.Value);
 
-            BindingRepository.MultiBind(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
+            BindingRepository.MultiValue(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
             // This sets an initial fill on the prefab bar only; the cloned segments are filled by
             // UpdateRage.
             View.RageBarMax.CurrentRage.fillAmount = (float)mCharacterViewModel.CurrentRage.Value / (float)mCharacterViewModel.MaximumRage.Value; 
@@ -296,7 +296,7 @@ namespace RENSAREN.Client.UIController
 
         protected void AbortAction()
         {
-            mSelection.SelectSkill(null, null, considerTargetInformation: false);
+            mSelection.SelectSkill(null, null);
             mInventoryManager.AbortAction();
         }
 
@@ -550,10 +550,10 @@ namespace RENSAREN.Client.UIController
 
             // The camera is moved only when the auto-focus setting is Off.
             if (mCharacterViewModel.VisualEntity != null && 
-                mSettingsViewModel.GameplaySettingsViewModel.AutoFocusCharacterOnSelect.Value.Type == GameplaySettingsViewModel.AutoFocusCharacterOnSelectTypes.Off)
+                mSettingsViewModel.GameplaySettingsViewModel.AutoFocusCharacterOnSelect.Value.Type == RENSAREN.Client.Settings.SettingsEnabledDefinition.DefinitionType.Disabled)
             {
                 var targetEntity = mCharacterViewModel.VisualEntity.Entity;
-                mSelection.MoveCameraToEntity(targetEntity, targetEntity, CameraMovementType.Smooth);
+                mSelection.MoveCameraToEntity(targetEntity, targetEntity, CameraMovementType.MoveTo);
             }
         }
 

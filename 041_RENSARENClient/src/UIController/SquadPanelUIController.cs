@@ -76,12 +76,10 @@ namespace RENSAREN.Client.UIController
             // the same conditions.
             mGlyphBinding = inputManager.Glyphs.Bind(new GlyphBindingDelegate[]
             {
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.SelectNextMercToRight.Identifier, mSquadPanel.Anchor_Bottom, UpdateCycleMercGlyph),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.SelectNextMercToLeft.Identifier, mSquadPanel.Anchor_Top, UpdateCycleMercGlyph),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.Battle_SwitchNextMercRight.Identifier, mSquadPanel.Anchor_Bottom, UpdateCycleMercGlyph),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.Battle_SwitchNextMercLeft.Identifier, mSquadPanel.Anchor_Top, UpdateCycleMercGlyph),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.Battle_Squad_CutscenePlaybackForward.Identifier, mSquadPanel.Anchor_Bottom, UpdateCycleMercGlyph),
-                UIExtensions.CreateDefaultButtonGlyph(InputActions.Battle_Squad_CutscenePlaybackRewind.Identifier, mSquadPanel.Anchor_Top, UpdateCycleMercGlyph)
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.Inventory_NextMerc1, mSquadPanel.Anchor_Bottom, UpdateCycleMercGlyph),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.Inventory_PreviousMerc1, mSquadPanel.Anchor_Top, UpdateCycleMercGlyph),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.BattleModeInteraction_NextMerc, mSquadPanel.Anchor_Bottom, UpdateCycleMercGlyph),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.BattleModeInteraction_PreviousMerc, mSquadPanel.Anchor_Top, UpdateCycleMercGlyph),
             });
         }
 

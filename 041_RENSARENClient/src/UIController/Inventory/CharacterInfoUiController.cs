@@ -10,6 +10,7 @@ using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs;
+using LocalizationManagment = RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using UnityEngine;
 using UnityEngine.UI;
 using static RENSAREN.Client.UserInterface.CharacterInfoPanelView;
@@ -236,7 +237,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mBindings.Clear();
 
             //  Health
-            mBindings.MultiBind<int, int>(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth, UpdateHealth);
+            mBindings.MultiValue<int, int>(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth, UpdateHealth);
 
             mHealthViewModel = new CharacterBaseStatViewModel(null, "BaseStat.Health.Name", "BaseStat.Health.Description",
                 "BaseStat_Health");
@@ -249,7 +250,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mInventoryUiManager.AddNavigable(mHealthController);
 
             //  Rage
-            mBindings.MultiBind<int, int>(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
+            mBindings.MultiValue<int, int>(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
 
             // Sets the template bar directly; the template itself stays inactive.
             mView.RageBarMax.CurrentRage.fillAmount = (float) mCharacterViewModel.CurrentRage.Value /
@@ -264,7 +265,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mInventoryUiManager.AddNavigable(mRageController);
 
             //  Hydration
-            mBindings.MultiBind<int, int>(mCharacterViewModel.MaxHydrationLevel, mCharacterViewModel.CurrentHydrationLevel, UpdateHydration);
+            mBindings.MultiValue<int, int>(mCharacterViewModel.MaxHydrationLevel, mCharacterViewModel.CurrentHydrationLevel, UpdateHydration);
 
             mHydrationViewModel = new CharacterBaseStatViewModel(null, "BaseStat.Hydration.Name", "BaseStat.Hydration.Description",
                 "BaseStat_Hydration");
@@ -300,7 +301,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mInventoryUiManager.AddNavigable(mNaturalArmorController);
 
             // Action Points
-            mBindings.MultiBind<int, int>(mCharacterViewModel.MaxStandardActions, mCharacterViewModel.StandardActions, UpdateAP);
+            mBindings.MultiValue<int, int>(mCharacterViewModel.MaxStandardActions, mCharacterViewModel.StandardActions, UpdateAP);
 
             mAPViewModel = new CharacterBaseStatViewModel(null, "BaseStat.ActionPoints.Name", "BaseStat.ActionPoints.Description",
                 "BaseStat_ActionPoints");

@@ -82,7 +82,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mCanCycleThroughMercenaries = canCycleThroughMercenaries;
             // Pushes a global audio state that Dispose pops, so each instance must be disposed
             // exactly once.
-            mAudioManager.Push<AudioParameters.GlobalState>(AudioParameters.@global, AudioParameters.GlobalState.On);
+            mAudioManager.Push<AudioParameters.GlobalState>(AudioParameters.@global, AudioParameters.GlobalState.inventory);
             mIsResting = isResting;
             mShowCloseButton = showCloseButton;
         

@@ -3,6 +3,7 @@ using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs;
+using LocalizationManagment = RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.ResourceLoading;
 using UnityEngine;
@@ -111,7 +112,7 @@ namespace RENSAREN.Client.UIController.Inventory
 
             if (alternateIconPath.IsEmpty())
             {
-                firstIcon.sprite = mLocalResourceLoader.LoadResource<Sprite>(component.InventoryIconPath);
+                firstIcon.sprite = mLocalResourceLoader.LoadResource<Sprite>(component.GameIconPath);
             }
             else
             {

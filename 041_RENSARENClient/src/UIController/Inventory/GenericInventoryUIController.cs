@@ -11,6 +11,7 @@ using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs;
+using LocalizationManagment = RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using RENSAREN.UnityCommons.Input;
 using UnityEngine;
 using UnityEngine.UI;

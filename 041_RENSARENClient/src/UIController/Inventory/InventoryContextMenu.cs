@@ -145,7 +145,7 @@ namespace RENSAREN.Client.UIController.Inventory
             else
             {
                 var entry = (InventoryContextMenuEntry)baseEntry;
-                if (entry.SkillEntry.EquipItemInHand)
+                if (entry.SkillEntry.Id == GameLogicIDs.Skills.EquipItemInHand)
                 {
                     // Equip item immediately
                     using (new VisualizationUnitPublisher(mGameworldInstance))

@@ -47,53 +47,53 @@ namespace RENSAREN.Client.UIController.Inventory
 
             mInputActionList = mInputManager.Register(
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.PickItem,
-                    action: (data) => { PickItem(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryGeneral_PickItem,
+                    callback: (data) => { PickItem(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.Back,
-                    action: (data) => { CloseInventory(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryGeneral_CloseInventory,
+                    callback: (data) => { CloseInventory(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.OpenContextMenu,
-                    action: (data) => { Interact(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryGeneral_InteractWithItem,
+                    callback: (data) => { Interact(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.SwitchToMelee,
-                    action: (data) => { SwitchToMelee(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryGeneral_SwitchWeaponToMelee1,
+                    callback: (data) => { SwitchToMelee(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.NextMercenary,
-                    action: (data) => { NextMercenary(); }),
+                    rewiredActionId: RewiredConsts.Action.Inventory_NextMerc1,
+                    callback: (data) => { NextMercenary(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.PreviousMercenary,
-                    action: (data) => { PreviousMercenary(); }),
+                    rewiredActionId: RewiredConsts.Action.Inventory_PreviousMerc1,
+                    callback: (data) => { PreviousMercenary(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.SendItem,
-                    action: (data) => { SendItem(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryTrade_TransferItem,
+                    callback: (data) => { SendItem(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.EnableSendItemModifier,
-                    action: (data) => { SetModifier(true); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryTrade_ModifyKeyPressed,
+                    callback: (data) => { SetModifier(true); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.DisableSendItemModifier,
-                    action: (data) => { SetModifier(false); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryTrade_ModifyKeyReleased,
+                    callback: (data) => { SetModifier(false); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.NextInventory,
-                    action: (data) => { NextInventory(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryTrade_NextInventory,
+                    callback: (data) => { NextInventory(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.PreviousInventory,
-                    action: (data) => { PreviousInventory(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryTrade_PreviousInventory,
+                    callback: (data) => { PreviousInventory(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.DropItem,
-                    action: (data) => { DropPickedItem(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryPickedItem_DropItem,
+                    callback: (data) => { DropPickedItem(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.CancelPickedItem,
-                    action: (data) => { CancelPickedItemMove(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryPickedItem_Cancel,
+                    callback: (data) => { CancelPickedItemMove(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.CycleWeapons,
-                    action: (data) => { CycleWeapons(); }),
+                    rewiredActionId: RewiredConsts.Action.Inventory_CycleWeapons1,
+                    callback: (data) => { CycleWeapons(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.UpdateHoveredItem,
-                    action: (data) => { UpdateHoveredItem(); }),
+                    rewiredActionId: RewiredConsts.Action.InventoryMove_MoveHorizontal0,
+                    callback: (data) => { UpdateHoveredItem(); }),
                 new InputActionDelegate(
-                    actionId: InventoryInputEvent.UpdateHoveredItemWithInventoryNavigation,
-                    action: (data) => { UpdateHoveredItem(); })
+                    rewiredActionId: RewiredConsts.Action.InventoryMove_MoveVertical0,
+                    callback: (data) => { UpdateHoveredItem(); })
                 );
 
             mInputManager.ActiveControllerChanged += OnActiveControllerChanged;
@@ -158,7 +158,7 @@ namespace RENSAREN.Client.UIController.Inventory
             var activeEntity = mSelection.ActiveEntity.Entity;
             using (new VisualizationUnitPublisher(mGameworldInstance))
             {
-                mSelection.MissionCommands.ActivateSkill(Activity.MeleeAttack, activeEntity,
+                mSelection.MissionCommands.ActivateSkill(GameLogicIDs.Skills.StandardMelee, activeEntity,
                     activeEntity.GetAgentGridPosition(), activeEntity, null, 0, null);
             }
         }

@@ -43,7 +43,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mLayer = layer;
 		    // Pushes the split input map so its actions take precedence while the dialog is open;
 		    // the handle is popped in Deactivate or on confirm.
-		    mInputHandle = mInputManager.PushMap(InputMaps.InventoryInputMaps.SplitItem);
+		    mInputHandle = mInputManager.PushMap(RENSAREN.UnityCommons.Input.InputMaps.InventoryInputMaps.SplitItem);
             mInputManager.ActiveControllerChanged += OnActiveControllerChanged;
             // Applies the current device once here, since the event only fires on later changes.
             OnActiveControllerChanged(mInputManager.GetLastActiveControllerType());

@@ -23,7 +23,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         private readonly ButtonControl mButton;
 
         public EndWorldMapRebelsButtonUIController(IWorldMapStateController controller, RectTransform parent,
-            IInputManager inputManager, ISelection selection, TooltipUiController worldMapTooltipUIController)
+            IInputManager inputManager, ISelection selection, TooltipUiController worldMapTooltipUIController) : base(null)
         {
             mViewModel = new UIElementViewModel("RebelMenu.LeaveRebelMenu.Name", "RebelMenu.LeaveRebelMenu.Description",
                 "UI/Textures/Menu/Menu_Finish_01");

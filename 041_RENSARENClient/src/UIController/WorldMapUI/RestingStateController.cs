@@ -34,7 +34,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         public RestingStateController(IInputManager inputManager, IUnityUIManager uiManager,
                                        GameObject nodeInventoryAnchorGameObject,
                                        GameObject characterInventoryLayoutGameObject,
-                                       RestingSkillUIController restingSkillUIController)
+                                       RestingSkillUIController restingSkillUIController) : base(null)
         {
             mInputManager = inputManager;
             mUIManager = uiManager;

@@ -25,19 +25,19 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
         private void OnActiveEntityChanged(object sender, EventArgs e)
         {
-            UpdateGlyphLocalizationFromActiveSkill((int) GameActions.SecondarySkill);
+            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.WorldMap_Confirm1);
         }
 
         private void OnSkillResultChanged(object sender, EventArgs e)
         {
-            UpdateGlyphLocalizationFromActiveSkill((int) GameActions.SecondarySkill);
+            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.WorldMap_Confirm1);
         }
 
         private void OnActiveSkillChanged(object sender, EventArgs e)
         {
             // A skill change updates the label immediately, without waiting for a mouse-position
             // result.
-            UpdateGlyphLocalizationFromActiveSkill((int) GameActions.SecondarySkill, false);
+            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.WorldMap_Confirm1, false);
         }
 
         public void Dispose()

@@ -31,7 +31,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         private int mSkillId = 64;
 
         public WorldMapRestingButtonUiController(ISelection selection, RectTransform parent, IInputManager inputManager, 
-                                                 IGlyphBarUiController glyphBarUiController, IMultiplayerManager multiplayerManager)
+                                                 IGlyphBarUiController glyphBarUiController, IMultiplayerManager multiplayerManager) : base(null)
         {
             mViewModel = new UIElementViewModel("Meta.Rest.Name", "Meta.Rest.Description",
                 "UI/Textures/Menu/Menu_Rest_01");
@@ -41,7 +41,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             mMultiplayerManager = multiplayerManager;
             mButton = new ButtonControl(mViewModel, parent);
             // The resting glyph is shown only while this side has multiplayer authority.
-            mGlyphBarUiController.SetVisibilityPredicate((int) GameActions.Resting, HasAuthority);
+            mGlyphBarUiController.SetVisibilityPredicate((int) RewiredConsts.Action.WorldMap_SwitchToResting, HasAuthority);
         }
 
         private bool HasAuthority() => mMultiplayerManager.HasAuthority;
@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             }
             
             // Authority can change, so glyph visibility is checked again on each input change.
-            mGlyphBarUiController.UpdateGlyphVisibility((int) GameActions.Resting);
+            mGlyphBarUiController.UpdateGlyphVisibility((int) RewiredConsts.Action.WorldMap_SwitchToResting);
             // Hidden for players without authority.
             mButton.SetVisible(mMultiplayerManager.HasAuthority);
         }

@@ -180,7 +180,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
 			mInventoryManager.CreateInput(mGameworldInstance, mSelection, mInputManager, mWorldMapUI.SplitItemScreen);
 
-			mAudioEngine.Push(AudioParameters.global, GlobalState.fieldMap);
+			mAudioEngine.Push(AudioParameters.global, GlobalState.worldmap);
 		}
 
 		private void SetupInputActions()
@@ -422,13 +422,13 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 			var endRestingViewModel = new UIElementViewModel("Meta.EndResting.Name", "Meta.EndResting.Description",
 				"UI/Textures/Menu/Menu_Finish_01");
 			mEndRestingUiController = new EndRestingUIController(mWorldMapUI.EndRestingActionPanel.RectTransform, mWorldMapViewModel.Selection,
-				mInputManager, endRestingViewModel, (int) SkillIds.MetaEndResting, mGameworldInstance.SkillSystem, mGameworldInstance);
+				mInputManager, endRestingViewModel, (int) GameLogicIDs.Activities.EndResting, mGameworldInstance.SkillSystem, mGameworldInstance);
 			mEndRestingUiController.Init(mWorldMapTooltipUIController);
 
 			var endTurnViewModel = new UIElementViewModel("Meta.Wait.Name", "Meta.Wait.Description",
 				"UI/Textures/Skills/Icon_EndTurn_01");
 			mEndTurnUiController = new EndTurnUIController(mWorldMapUI.WorldMapActionPanel.RectTransform, mWorldMapViewModel.Selection, mInputManager,
-				endTurnViewModel, (int) SkillIds.MetaEndTurn, mGameworldInstance.SkillSystem, mMultiplayerManager, mGlyphBarUiController);
+				endTurnViewModel, (int) GameLogicIDs.Activities.EndTeamTurn, mGameworldInstance.SkillSystem, mMultiplayerManager, mGlyphBarUiController);
 			mEndTurnUiController.Init(mWorldMapTooltipUIController);
 
 			LayoutRebuilder.ForceRebuildLayoutImmediate(mWorldMapUI.WorldMapActionPanel.RectTransform);
@@ -619,7 +619,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 			GoBackToDefault();
 			// Once resting is over, the turn is ended with the meta end-turn skill, after the UI
 			// has already gone back to the map.
-			mSelection.EndTurn((int) SkillIds.MetaEndTurn);
+			mSelection.EndTurn((int) GameLogicIDs.Activities.EndTeamTurn);
 		}
 
 		private void Bind()

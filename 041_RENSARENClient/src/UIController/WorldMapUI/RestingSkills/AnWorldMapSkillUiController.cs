@@ -82,10 +82,10 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
 
             mGlyphBinding = inputManager.Glyphs.Bind(new GlyphBindingDelegate[] 
             {
-                UIExtensions.CreateDefaultButtonGlyph(InputEvents.Custom_Button_RBumper, mSkillsView.Anchor_Bottom),
-                UIExtensions.CreateDefaultButtonGlyph(InputEvents.Custom_Button_LBumper, mSkillsView.Anchor_Top),
-                UIExtensions.CreateDefaultButtonGlyph(InputEvents.Custom_Dpad_Up, mSkillsView.Anchor_Bottom),
-                UIExtensions.CreateDefaultButtonGlyph(InputEvents.Custom_Dpad_Down, mSkillsView.Anchor_Top)
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RestingSkillSelection_NextRestingSkill, mSkillsView.Anchor_Bottom),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RestingSkillSelection_PreviousRestingSkill, mSkillsView.Anchor_Top),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RebelMenu_NextRebelSkill, mSkillsView.Anchor_Bottom),
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.RebelMenu_PreviousRebelSkill, mSkillsView.Anchor_Top)
             });
 
             // Binds at once to the current entity, so the panel is filled before the first entity
