@@ -158,7 +158,7 @@ namespace RENSAREN.Client.UIController.Inventory
             var activeEntity = mSelection.ActiveEntity.Entity;
             using (new VisualizationUnitPublisher(mGameworldInstance))
             {
-                mSelection.MissionCommands.ActivateSkill(GameLogicIDs.Skills.StandardMelee, activeEntity,
+                mSelection.MissionCommands.ActivateSkill(GameLogicIDs.Activities.DeselectCurrentItem, activeEntity,
                     activeEntity.GetAgentGridPosition(), activeEntity, null, 0, null);
             }
         }
