@@ -9,6 +9,11 @@ namespace RENSAREN.Client
     public enum MessagesID : short
     {
         StartNewCampaign = MultiplayerMsgType.HIGHEST + 1,
-        LoadSavegame
+        LoadSavegame,
+        GameworldDialogueAnswer,
+        RequestSkillMessage,
+        ActivateSkillMessage,
+        EntitySnapshot,
+        RequestStartCompositing
     }
 }

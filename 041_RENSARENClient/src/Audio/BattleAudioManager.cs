@@ -293,8 +293,8 @@ namespace RENSAREN.Client.Audio
         }
 
         /// <summary>
-        /// Priority is Combat, then GroupCombat, then CloseCombat, then Music when pacified, else
-        /// Ambient; e.g. one entity in 1441795 and two in 1441794 gives GroupCombat.
+        /// Priority is combat, then aware, then suspicious, then peace when pacified, else
+        /// unaware; e.g. one entity in 1441795 and two in 1441794 gives aware.
         /// </summary>
         private void UpdateLevelState()
         {
@@ -351,23 +351,23 @@ namespace RENSAREN.Client.Audio
             LevelState? levelState;
             if (battleGoesOn)
             {
-                levelState = LevelState.Combat;
+                levelState = LevelState.combat;
             }
             else if (numberGroups > 0)
             {
-                levelState = LevelState.GroupCombat;
+                levelState = LevelState.aware;
             }
             else if (numberCombatants > 0)
             {
-                levelState = LevelState.CloseCombat;
+                levelState = LevelState.suspicious;
             }
             else if (mBattleObjectivesSystem.IsBattlePacified)
             {
-                levelState = LevelState.Music;
+                levelState = LevelState.peace;
             }
             else
             {
-                levelState = LevelState.Ambient;
+                levelState = LevelState.unaware;
             }
 
             // Only a changed level is published, so repeated events cost no engine call.
