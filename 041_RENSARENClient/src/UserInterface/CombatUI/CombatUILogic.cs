@@ -592,12 +592,12 @@ namespace RENSAREN.Client.UserInterface.CombatUI
     }
 
     /// <summary>
-    /// Mission-wide floating texts always use the Normal style and selector 0, and are placed at
+    /// Mission-wide floating texts always use the default style and selector 0, and are placed at
     /// the center message anchor.
     /// </summary>
     private void ShowFloatingText(object sender, OnFloatingTextEventArgs onFloatingTextEventArgs)
     {
-      SpawnFloatingText(new FloatingTextData { Text = onFloatingTextEventArgs.Message, Style = FloatingTextStyle.Normal }, Anchor_Messages19, 0);
+      SpawnFloatingText(new FloatingTextData { Text = onFloatingTextEventArgs.Message }, Anchor_Messages19, 0);
     }
 
     private IUserInterfaceBase CreateCharacterPanel(ICharacterViewModel character, IAnchorWrapper anchorWrapper)

@@ -13,7 +13,9 @@ using Dalvevio.Unity.NGUI.DataBinding;
 
 using Attribute = System.Attribute;
 
+using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.UserInterface.FloatingTextPanel;
+using RENSAREN.UnityCommons.Interfaces.Visualization.Utilities;
 using RENSAREN.Client.UserInterface.Animations;
 
 #endregion
@@ -272,8 +274,58 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 		/// The bindings are disposed before the base class, so they are released while the elements
 		/// they refer to still exist.
 		/// </summary>
+		/// <summary>
+		/// Shows the text on the background of its style and plays the style's tweens, then fades
+		/// out and hides the panel. Damage texts take one of three rising paths by
+		/// floatingTextSelector, so texts spawned together don't cover each other; styles with no
+		/// tweens of their own only fade out, on the default background.
+		/// </summary>
+		public void SetData(FloatingTextData data, int floatingTextSelector, IUIContext uiContext)
+		{
+			mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
+			Text.Text = data.Text;
+			DisableBackgrounds();
+
+			var chain = mAnimations.TriggerImmediate();
+			switch (data.Style)
+			{
+				case FloatingTextStyle.Heal:
+					((ILogicElement)HealBg).Visible = true;
+					((ILogicElement)HealSubBg).Visible = true;
+					break;
+				case FloatingTextStyle.Damage:
+					((ILogicElement)DamageBg).Visible = true;
+					((ILogicElement)DamageTextBg).Visible = true;
+					chain.Parallel(c => c.Tween(TweenDamageScale), c => c.Tween(mCombatFloatingTextTweens[Math.Abs(floatingTextSelector) % mCombatFloatingTextTweens.Length]));
+					break;
+				case FloatingTextStyle.AetherGain:
+				case FloatingTextStyle.AetherLoss:
+					((ILogicElement)AetherBg).Visible = true;
+					chain.Parallel(c => c.Tween(TweenAetherScale), c => c.Tween(TweenAetherPosition));
+					break;
+				case FloatingTextStyle.Hatred:
+					((ILogicElement)DefaultBg).Visible = true;
+					chain.Parallel(c => c.Tween(TweenHatredScale), c => c.Tween(TweenHatredPosition));
+					break;
+				case FloatingTextStyle.Squash:
+					((ILogicElement)DefaultBg).Visible = true;
+					chain.Parallel(c => c.Tween(TweenSquashScale), c => c.Tween(TweenSquashPosition));
+					break;
+				default:
+					((ILogicElement)DefaultBg).Visible = true;
+					break;
+			}
+			chain.Tween(TweenOutroAlpha);
+			chain.Do(Hide);
+
+			mBindings.Initialize();
+			mAnimations.Initialize();
+		}
+
 		public override void Dispose()
 		{
+			if (mAnimations != null)
+				mAnimations.Dispose();
 			mBindings.Dispose();
 			base.Dispose();
 		}
