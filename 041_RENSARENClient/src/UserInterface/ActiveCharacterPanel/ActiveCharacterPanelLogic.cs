@@ -25,7 +25,7 @@ namespace RENSAREN.Client.UserInterface.ActiveCharacterPanel
         /// </summary>
         private const float NUMBER_TWEEN_DURATION = 1f;
         /// <summary>
-        /// Declared but not read anywhere in this class.
+        /// Seconds the panel takes to fade in or out.
         /// </summary>
         private const float TRANSITION_TIME = 0.15f;
 
@@ -121,8 +121,8 @@ namespace RENSAREN.Client.UserInterface.ActiveCharacterPanel
             mAnimations = new AnimationRepository(mUiContext.UpdateDispatcher);
 
             // The panel is visible only when the mission is visible and a character is shown; a
-            // null character hides it.
-            mBindings.MultiBind(missionViewModel.IsVisible, shownCharacter, Element.Visible(ActiveCharacterPanel),
+            // null character hides it (faded, see BindFadeInFadeOut).
+            mBindings.MultiBind(missionViewModel.IsVisible, shownCharacter, mIsPanelVisible.SetValue(),
                 (visible, character) => visible && character != null);
             // Each non-null character gets fresh child bindings and animations, so the previous
             // character's flashes and texts no longer drive this panel.
