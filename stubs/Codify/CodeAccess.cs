@@ -2,7 +2,8 @@
 // parts through. A part is named by the child object that holds it ("Button", or a path
 // "Panel/Button"); the search walks the objects below this one but does not enter an object that
 // carries a CodeAccess of its own, whose parts belong to that nested access (GetSubAccess).
-// Found objects are cached by name until Clear().
+// Found objects are cached by name until Clear(). Below a blank placeholder (a prefab whose art is
+// missing) a part asked for is made blank, with the component asked for.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,13 +22,22 @@ namespace Codify
                 return default(T);
             if (typeof(T) == typeof(GameObject))
                 return (T)(object)part;
-            return part.GetComponent<T>();
+            T component = part.GetComponent<T>();
+            // A blank part gets the component asked for, as the missing art would have held it.
+            if (component == null && part.mBlank && typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract)
+                component = (T)(object)part.AddComponent(typeof(T));
+            return component;
         }
 
         public Component GetComponent(Type type, string name)
         {
             GameObject part = FindPart(name);
-            return part != null ? part.GetComponent(type) : null;
+            if (part == null)
+                return null;
+            Component component = part.GetComponent(type);
+            if (component == null && part.mBlank && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+                component = part.AddComponent(type);
+            return component;
         }
 
         /// <summary>The nested CodeAccess on the part of that name, or null.</summary>
@@ -51,6 +61,9 @@ namespace Codify
             if (mFound.TryGetValue(name, out part) && part != null && part.transform.IsChildOf(transform))
                 return part;
             Transform found = name.IndexOf('/') >= 0 ? transform.Find(name) : Search(transform, name);
+            // Under a blank placeholder (missing art) the part asked for is made blank.
+            if (found == null && gameObject.mBlank)
+                found = gameObject.CreateBlankPart(name);
             part = found != null ? found.gameObject : null;
             if (part != null)
                 mFound[name] = part;

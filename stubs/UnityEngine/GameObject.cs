@@ -21,6 +21,7 @@ namespace UnityEngine
         internal Transform mTransform;
         internal bool mActiveSelf = true;
         internal bool mLive;          // false for assets (prefab placeholders): no lifecycle
+        internal bool mBlank;         // a blank placeholder for missing art, its copies and parts: a part looked up by path is made blank
         internal Scene mScene;
         private string mTag = "Untagged";
 
@@ -251,7 +252,18 @@ namespace UnityEngine
         }
 
         /// <summary>An object that lives outside the scene (a loaded prefab): no lifecycle runs on it.</summary>
-        internal static GameObject CreateAsset(string name) { return new GameObject(name, false, new Type[0]); }
+        internal static GameObject CreateAsset(string name) { return new GameObject(name, false, new Type[0]) { mBlank = true }; }
+
+        /// <summary>The part of that name under a blank placeholder, made blank when it is looked up (the
+        /// art that would hold it is missing); it lives when its parent does.</summary>
+        internal Transform CreateBlankPart(string name)
+        {
+            var part = new GameObject(name, false, new Type[0]) { mBlank = true };
+            part.mTransform.mParent = mTransform;
+            mTransform.mChildren.Add(part.mTransform);
+            if (mLive) part.MakeLive();
+            return part.mTransform;
+        }
 
         internal static GameObject CloneHierarchy(GameObject source, Dictionary<object, object> map)
         {
@@ -260,6 +272,7 @@ namespace UnityEngine
             map[source] = clone;
             map[source.mTransform] = clone.mTransform;
             clone.mActiveSelf = source.mActiveSelf;
+            clone.mBlank = source.mBlank;
             clone.mTag = source.mTag;
             clone.layer = source.layer;
             clone.isStatic = source.isStatic;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Transform): the parent/child hierarchy with local and
-// world position, rotation and scale, computed through the parents' matrices.
+// world position, rotation and scale, computed through the parents' matrices. Find makes a part of a
+// blank placeholder (a prefab whose art is missing) blank instead of answering null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,7 +86,10 @@ namespace UnityEngine
             {
                 if (part.Length == 0) continue;
                 if (part == "..") { t = t.mParent; if (t == null) return null; continue; }
-                t = t.mChildren.FirstOrDefault(c => c.name == part);
+                var next = t.mChildren.FirstOrDefault(c => c.name == part);
+                // A part of a blank placeholder is made blank; a real object's missing part stays missing.
+                if (next == null && t.gameObject.mBlank) next = t.gameObject.CreateBlankPart(part);
+                t = next;
                 if (t == null) return null;
             }
             return t;
