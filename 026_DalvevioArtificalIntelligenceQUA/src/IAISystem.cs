@@ -9,7 +9,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
     /// AI system that takes part in the gameworld's turn phases and reacts when an entity's control
     /// status changes.
     /// </summary>
-    public interface IAISystem : IGameworldPresentationSystem, ITurnPhaseListener
+    public interface IAISystem : IGameworldPresentationSystem, ITurnPhaseListener, Dalvevio.RENSAREN.ServerClientCommons.Gameworld.IGameworldSystem
     {
         IAITeamRepository TeamRepository { get; }
         void OnControlStatusChanged(Entity entity);

@@ -116,14 +116,14 @@ namespace RENSAREN.Client.Visualization
         }
 
         public static EnemyFieldOfViewVisualization Create(
-            IGridCoordinateMapper gridCoordinateMapper,
+            IRuntimeGrid runtimeGrid,
             IAreaCalculator areaCalculator,
             ILineOfSightEvaluator lineOfSight)
         {
             return new EnemyFieldOfViewVisualization(
                 lineOfSight,
                 areaCalculator, 
-                ()=> OutlineVisualizer.Create("GridVisualization\\PerceptionOutline\\OutlineMarker", gridCoordinateMapper, 0.05f));
+                ()=> new PrefabOutlineVisualizer(runtimeGrid, "GridVisualization\\PerceptionOutline\\OutlineMarker"));
         }
     }
 }

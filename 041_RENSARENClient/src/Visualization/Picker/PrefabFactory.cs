@@ -13,7 +13,7 @@ namespace RENSAREN.Client.Visualization.Picker
     /// only once per factory.
     /// </summary>
     [IgnoreForCoverage]
-    public class PrefabFactory : Interfaces.Visualization.Picker.IPrefabFactory
+    public class PrefabFactory : Interfaces.Visualization.Picker.IPrefabFactory, IPrefabFactory
     {
         private readonly IDictionary<string, GameObject> mPrefabCache;
         private readonly string mRootObjectName;
@@ -62,6 +62,19 @@ namespace RENSAREN.Client.Visualization.Picker
             GameObject newInstance = (GameObject) Object.Instantiate(mPrefabCache[prefabPath]);
             newInstance.transform.parent = Root;
             return newInstance;
+        }
+
+        /// <summary>
+        /// Every instance hangs under the root, so destroying the root removes them all; the next
+        /// instance makes a new root.
+        /// </summary>
+        public void Clear()
+        {
+            if (mRoot)
+            {
+                Object.Destroy(mRoot.gameObject);
+            }
+            mRoot = null;
         }
 
         private GameObject CreateErrorPrefab([CanBeNull] string name)
