@@ -172,20 +172,20 @@ namespace RENSAREN.Client.Mission.ResourceLoading
         private static MovementRangeVisualization CreateMovementRangeVisualization(
             IGameworldInstance gameworldInstance, IActiveEntity activeEntity)
         {
-            // Square edges combine a thin line, offset 0.2 and width 0.015, with cross markers
-            // whose crosses are not drawn.
+            // Square edges combine a thin line, height offset 0.2 and radius 0.015, with cross
+            // markers at the same height.
             var squareOutlineVisualizer = new CombinedOutlineVisualizer(new IOutlineVisualizer[]
             {
                 new MeshOutlineVisualizer(activeEntity, gameworldInstance.RuntimeGrid, "Prefabs\\Map\\LineRenderer", "UI\\Materials\\HUD2",
-                    offset: 0.2f, width: 0.015f),
-                new CrossOutlineVisualizer(gameworldInstance.RuntimeGrid,"Prefabs\\Map\\MapCross", offset: 0.2f, drawCross: false)
+                    heightOffset: 0.2f, radius: 0.015f),
+                new CrossOutlineVisualizer(gameworldInstance.RuntimeGrid,"Prefabs\\Map\\MapCross", height: 0.2f)
             });
 
-            // Diagonal edges use a single wider line, width 0.15, with no offset.
+            // Diagonal edges use a single wider line, radius 0.15, with no height offset.
             var diagonalOutlineVisualizer = new CombinedOutlineVisualizer(new IOutlineVisualizer[]
             {
                 new MeshOutlineVisualizer(activeEntity, gameworldInstance.RuntimeGrid, "Prefabs\\Map\\LineRenderer", "UI\\Materials\\HUD2",
-                    offset: 0f, width: 0.15f),
+                    heightOffset: 0f, radius: 0.15f),
             });
 
             var targetAreaOutline = new MovementRangeOutlineVisualizationPart(squareOutlineVisualizer, diagonalOutlineVisualizer);
