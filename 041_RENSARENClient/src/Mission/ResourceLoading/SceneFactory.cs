@@ -23,6 +23,7 @@ using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Client.Visualization.Picker.Highlighting;
 using RENSAREN.Client.Visualization.Picker.MetaGameplay;
 using RENSAREN.Client.Visualization.Storyboards;
+using Scene = RENSAREN.Client.Visualization.Campaign.Scene;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.UserInterface.ViewModels.WorldMapUI;
