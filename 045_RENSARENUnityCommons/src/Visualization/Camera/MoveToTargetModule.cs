@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace RENSAREN.UnityCommons.Visualization.Camera
 {
-    public class MoveToTargetModule : IMoveToTargetModule
+    public class MoveToTargetModule : IMoveToTargetModule, ICameraControllerModule
     {
         #region Fields
 
