@@ -415,6 +415,77 @@ namespace RENSAREN.Client.UserInterface.CombatUI
     }
 
     /// <summary>
+    /// The in-match UI of one mission. The constructor above builds and places the fixed panels;
+    /// here each gets its part of the mission view model: the ships their captain panels, every
+    /// character its panel over its figure, the turn order its buttons, the shown character's three
+    /// skills a button with a description each (the second button is the fixed skill button panel),
+    /// the own ship its master spells. The disconnect notice follows the connection and the
+    /// opponent's reconnects, floating texts of the mission show in the middle, and back input
+    /// (or the settings button) leads to the surrender confirmation.
+    /// </summary>
+    public CombatUILogic(ILogicRoot logicRoot, ICombatUserInterfaceData data, IMissionViewModel missionViewModel, Interfaces.UserInterface.IMissionUserInterfaceManager missionUserInterfaceManager, IUIContext uiContext)
+      : this(logicRoot)
+    {
+      mLogicRoot = logicRoot;
+      mMainCamera = data.MainCamera;
+      mMissionViewModel = missionViewModel;
+      mMissionUserInterfaceManager = missionUserInterfaceManager;
+      mUiContext = uiContext;
+      mShowSkillDescriptions = new ObservableBool(false);
+      mClientConnectionStateDispatcher = data.ClientConnectionStateDispatcher;
+      mMissionReconnectDispatcher = data.ReconnectDispatcher;
+      mReconnectTime = mClientConnectionStateDispatcher.ReconnectTimeInSeconds;
+      mSettingsScene = new SettingsSceneLogic(logicRoot, SettingsSceneViewModel.CreateSettingsSceneViewModel(), uiContext);
+
+      var isVisible = missionViewModel.IsVisible;
+      var tutorialSystem = data.ReactiveTutorialSystem;
+      ActiveCharacterPanel.SetData(missionViewModel, mShowSkillDescriptions, uiContext);
+      CharacterSpawnPanel.SetData(missionViewModel.SpawnSelection, mShowSkillDescriptions, uiContext);
+      CombatChatButtonPanel.SetData(isVisible, ToggleChatWindow, data.ChannelPromise);
+      data.ChannelPromise.Then(channel => CombatChatWindowPanel.SetData(missionViewModel, AddPanel, Add3dAnchoredPanel, channel.Value, uiContext));
+      HelpMessagePanel.SetData(isVisible, missionViewModel.HelpText, uiContext);
+      SystemMessagePanel.SetData(isVisible, missionViewModel.HelpText, uiContext);
+      OpponentNamePanel.SetData(isVisible, missionViewModel.EnemyPlayer);
+      OwnNamePanel.SetData(isVisible, missionViewModel.OwnPlayer);
+      OwnShipPanel.SetData(missionViewModel.OwnShip, missionViewModel.SpawnSelection, isVisible, missionViewModel.IsOwnEntity, AddPanel,
+        new[] { Anchor_SpellButton_0142, Anchor_SpellButton_0243, Anchor_SpellButton_0344 },
+        new[] { Anchor_SpellDescription_01_Contracted45, Anchor_SpellDescription_02_Contracted47, Anchor_SpellDescription_03_Contracted49 },
+        missionViewModel.TurnOrder, RemoveAndDisposePanel, uiContext);
+      SettingsButtonPanel.SetData(ShowSurrenderConfirmation, isVisible);
+      TurnTimerPanel.SetData(missionViewModel.Timer, isVisible, missionViewModel.TurnOrder, missionViewModel.SpawnSelection, uiContext);
+      LoadoutContentInfoPanel.SetData(missionViewModel, mShowSkillDescriptions, uiContext);
+      CombatSkipTutorialButtonPanel.SetData(tutorialSystem, missionViewModel, logicRoot, uiContext);
+
+      // The fixed skill button panel is already on the second anchor; the other two are new.
+      Action<IUserInterfaceBase, IAnchorWrapper> attach = (panel, anchor) => { if (panel != SkillButtonPanel) AddPanel(panel, anchor); };
+      SetupSkillPanel(missionViewModel, c => c.NormalSkill, attach, new DescriptionPanelLogic(null), new SkillButtonPanelLogic(), Anchor_SkillDescription_01_Contracted27, Anchor_SkillDescription_01_Expanded28, Anchor_SkillButton_0124, tutorialSystem);
+      SetupSkillPanel(missionViewModel, c => c.SuperSkill, attach, new DescriptionPanelLogic(null), SkillButtonPanel, Anchor_SkillDescription_02_Contracted29, Anchor_SkillDescription_02_Expanded30, Anchor_SkillButton_0225, tutorialSystem);
+      SetupSkillPanel(missionViewModel, c => c.UltimateSkill, attach, new DescriptionPanelLogic(null), new SkillButtonPanelLogic(), Anchor_SkillDescription_03_Contracted31, Anchor_SkillDescription_03_Expanded32, Anchor_SkillButton_0326, tutorialSystem);
+
+      SetupShipDisplay(missionViewModel.OwnShip);
+      SetupShipDisplay(missionViewModel.EnemyShip);
+      BindCharacterInfoPanels(missionViewModel.AllCharacters);
+      mBindings.BindHierarchicalNotNull(missionViewModel.TurnOrder, CreateTurnOrderDisplay);
+      mBindings.Initialize();
+
+      MissionInstance.Messaging.Register<StartedSkillActivationMessage>(OnStartedSkill);
+      mClientConnectionStateDispatcher.OnSoftDisconnected += OnSoftDisconnected;
+      mClientConnectionStateDispatcher.OnReconnected += OnReconnected;
+      missionViewModel.OnShowFloatingText += ShowFloatingText;
+      mMissionReconnectDispatcher.OnPlayerReconnected += OnEnemyReconnected;
+      mMissionReconnectDispatcher.OnPlayerTryingToReconnect += OnPlayerTryingToReconnect;
+      QueueHideSettingsAndShowSurrenderConfirmationEntry();
+    }
+
+    private void ToggleChatWindow()
+    {
+      if (CombatChatWindowPanel.Visible)
+        CombatChatWindowPanel.Hide();
+      else
+        CombatChatWindowPanel.Show();
+    }
+
+    /// <summary>
     /// Creates a history entry whose condition always returns true. When it fires, it hides the
     /// settings scene and shows the surrender confirmation.
     /// </summary>
@@ -692,7 +763,7 @@ namespace RENSAREN.Client.UserInterface.CombatUI
       MissionInstance.Messaging.Unregister<StartedSkillActivationMessage>(OnStartedSkill);
 
       mClientConnectionStateDispatcher.OnSoftDisconnected -= OnSoftDisconnected;
-      mClientConnectionStateDispatcher.OnSoftDisconnected -= OnReconnected;
+      mClientConnectionStateDispatcher.OnReconnected -= OnReconnected;
 
       mMissionViewModel.OnShowFloatingText -= ShowFloatingText;
 
