@@ -247,7 +247,9 @@ namespace RENSAREN.Client.UserInterface
         /// </summary>
         public void UpdateNodeState()
         {
-            mIsLocked.Value = GraphNode.IsLockedForAny(NodeLockType.Battle);
+            // Nodes are locked per faction here: the node shows as locked when any faction is
+            // locked out of it.
+            mIsLocked.Value = Entity.TryGetComponent(out NodeLockComponent nodeLockComponent) && nodeLockComponent.LockedFactions.Any();
 
             // Name and description keep their previous value when the component is absent.
             if (Entity.TryGetComponent(out NameComponent nameComponent))
