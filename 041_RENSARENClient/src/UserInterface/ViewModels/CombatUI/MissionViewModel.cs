@@ -17,8 +17,6 @@ using RENSAREN.Client.Visualization.Messages;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
 using IScene = RENSAREN.Client.Interfaces.Visualization.IScene;
-using IMissionViewModel = RENSAREN.Client.Interfaces.ViewModels.IMissionViewModel;
-using ICharacterViewModel = RENSAREN.Client.Interfaces.ViewModels.ICharacterViewModel;
 
 namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 {
@@ -205,22 +203,14 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
         /// </summary>
         private void CreateTurnOrder()
         {
-            ReleaseTurnOrder();
-            mTurnSlots = mEntityManager.TurnSlots;
-            mTurnSlots.OnTurnChanged += OnTurnSlotsTurnChanged;
-            mTurnOrder.Value = new TurnOrderViewModel(mEntityManager, mCharacterLookup, IsOwnPlayer);
-        }
-
-        private void ReleaseTurnOrder()
-        {
             if (mTurnSlots != null)
                 mTurnSlots.OnTurnChanged -= OnTurnSlotsTurnChanged;
-            mTurnSlots = null;
+            mTurnSlots = mEntityManager.TurnSlots;
+            mTurnSlots.OnTurnChanged += OnTurnSlotsTurnChanged;
 
-            var turnOrder = mTurnOrder.Value;
-            if (turnOrder == null) return;
-            mTurnOrder.Value = null;
-            turnOrder.Dispose();
+            var formerTurnOrder = mTurnOrder.Value;
+            mTurnOrder.Value = new TurnOrderViewModel(mEntityManager, mCharacterLookup, IsOwnPlayer);
+            if (formerTurnOrder != null) formerTurnOrder.Dispose();
         }
 
         private void OnTurnSlotsTurnChanged(object sender, EventArgs e)
@@ -342,17 +332,19 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             mEntityManager.OnCharacterSpawned -= OnCharacterSpawned;
             mEntityManager.OnEntityDespawned -= OnEntityDespawned;
 
-            CloseSpawnSelection();
-            ReleaseTurnOrder();
+            if (mTurnSlots != null)
+                mTurnSlots.OnTurnChanged -= OnTurnSlotsTurnChanged;
+
+            // The nested models are released, not taken out of the observables: the panels still
+            // bound to them go with the combat UI.
+            mTimer.Dispose();
+            mHelpText.Dispose();
+            if (mSpawnSelection.Value != null) mSpawnSelection.Value.Dispose();
+            if (mTurnOrder.Value != null) mTurnOrder.Value.Dispose();
             if (mOwnShip.Value != null) mOwnShip.Value.Dispose();
             if (mEnemyShip.Value != null) mEnemyShip.Value.Dispose();
             foreach (var character in mCharacterLookup.Values)
                 character.Dispose();
-            mCharacterLookup.Clear();
-            mAllCharacters.Clear();
-
-            mTimer.Dispose();
-            mHelpText.Dispose();
             mCharacterSelection.Dispose();
         }
     }
