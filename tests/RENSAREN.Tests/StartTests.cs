@@ -10,23 +10,14 @@ namespace RENSAREN.Tests
     /// <summary>
     /// The online client's start as the README's start command runs it: GameClientUnityLauncher on
     /// a GameObject of its own, the stand-in engine's frames stepped, the data read from a copy of
-    /// the shipped UnityStandInData. The launcher's chain reaches its first connection attempt at
-    /// the game server its configuration names (this machine); a configuration file that is no
-    /// configuration ends the chain in the launcher's own error log.
+    /// the shipped UnityStandInData. A configuration file that is no configuration ends the chain in
+    /// the launcher's own error log. (A good one takes the chain on to the loading screen, whose
+    /// panels find none of their parts in the blank placeholders of the missing art: README.)
     /// </summary>
     [Collection("Engine")]
     public class StartTests
     {
-        [Fact(Skip = "GameClientUnityLauncher waits on pending.txt with the online start's dependency cycle")]
-        public void StartReachesItsFirstConnectionAttemptAtTheConfiguredServer()
-        {
-            List<string> log = RunStart(null, "Connecting to game server");
-
-            Assert.Contains(log, line => line.Contains("Connecting to game server at http://127.0.0.1:8090"));
-            Assert.DoesNotContain(log, line => line.Contains("Error while loading configuration"));
-        }
-
-        [Fact(Skip = "GameClientUnityLauncher waits on pending.txt with the online start's dependency cycle")]
+        [Fact]
         public void BrokenConfigurationEndsInTheLaunchersErrorLog()
         {
             List<string> log = RunStart("<BaseConfiguration><ServerAddress>", "Error while loading configuration");
