@@ -7,7 +7,16 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using RENSAREN.Client.Mission.Player;
 using RENSAREN.Client.Mission.State;
+using RENSAREN.Client.Mission.Timer;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
+using RENSAREN.Client.Visualization;
+using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.Client.Visualization.Picker;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using Xunit;
 
@@ -78,6 +87,51 @@ namespace RENSAREN.Tests
             viewModel.Dispose();
             visualState.AdditionalSpaceModifier.Add(new StatusValueModifier(AdditionalSpaceId, 5, tag: StatusValueModifierType.ItemModification));
             Assert.Equal(1f, viewModel.ExtensionSlots.Value);
+        }
+
+        // The combat UI of an online match: ownership is the local player's id (the player info
+        // that is no opponent); once the turn slots exist the turn order counts the turns and the
+        // own ones, and every turn change is passed on. Disposed (by the UI and its chat, so twice)
+        // it hears no more turns.
+        [Fact]
+        public void MissionViewModelCountsOwnTurnsByTheLocalPlayersIdAndStopsWhenDisposed()
+        {
+            const ulong own = 7, enemy = 9;
+            var players = new ClientPlayerInfos(new[] { Player(enemy, own), Player(own, own) });
+            var entities = new VisualEntityManager(new VisualEntityRegistry());
+            var selection = new Selection(new SelectionStateManager(null, null, null));
+            var scene = new Scene(selection, entities, null, null, new TurnTimeoutHandler(new TurnTimer(30), selection), own, players, null, null);
+            var data = new CombatUserInterfaceData { PlayerInfos = players, TurnTimeInSeconds = 30, MatchType = MatchType.Ranked };
+
+            var viewModel = new MissionViewModel(scene, data, null, null);
+            Assert.True(viewModel.IsOwnPlayer(own));
+            Assert.False(viewModel.IsOwnPlayer(enemy));
+            Assert.Null(viewModel.TurnOrder.Value);
+
+            int turnChanges = 0;
+            viewModel.OnTurnChanged += () => turnChanges++;
+            entities.InitializeTurnSlots(new SlotAssignmentInfo(new[] { own, enemy, own }));
+            var turnOrder = viewModel.TurnOrder.Value;
+            Assert.NotNull(turnOrder);
+            Assert.Equal(3, turnOrder.Slots.Length);
+
+            entities.StartNextTurn();
+            entities.StartNextTurn();
+            Assert.Equal(2, turnChanges);
+            Assert.Equal(2, turnOrder.TotalTurnCount.Value);
+            Assert.Equal(1, turnOrder.OwnTurnCount.Value);
+            Assert.False(turnOrder.IsOwn.Value);
+
+            viewModel.Dispose();
+            viewModel.Dispose();
+            entities.StartNextTurn();
+            Assert.Equal(2, turnChanges);
+            Assert.Equal(2, turnOrder.TotalTurnCount.Value);
+        }
+
+        private static ClientPlayerInfo Player(ulong id, ulong localPlayer)
+        {
+            return new ClientPlayerInfo(System.Guid.NewGuid(), id, "player" + id, (int)id, localPlayer, null, null, null, true, 0, MatchType.Ranked, null, "");
         }
 
         private static IStaticData StaticDataWith(params EntityTemplate[] templates)
