@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.Mission.ResourceLoading;
+using RENSAREN.Client.Mission.Timer;
+using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntity;
+using RENSAREN.Client.Visualization;
+using RENSAREN.Client.Visualization.Picker;
+using RENSAREN.ServerClientCommons.Gameworld.Turnbased;
+using RENSAREN.Core.Compability.Time;
+using Xunit;
+
+namespace RENSAREN.Tests
+{
+    [Collection("Engine")] // MissionInstance.Messaging is shared
+    public class MissionFlowTests
+    {
+        // Records the calls on an interface the class under test is handed; Handle answers those that must act.
+        public class Fake<T> : DispatchProxy
+        {
+            public readonly List<string> Calls = new List<string>();
+            public Func<string, object[], object> Handle = (name, args) => null;
+
+            public static Fake<T> New() { return (Fake<T>)(object)DispatchProxy.Create<T, Fake<T>>(); }
+            public T Obj => (T)(object)this;
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                Calls.Add(method.Name + (args.Length == 1 && args[0] is bool b ? "(" + b + ")" : ""));
+                var result = Handle(method.Name, args);
+                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                    return Activator.CreateInstance(method.ReturnType);
+                return result;
+            }
+        }
+
+        private static object Forward(Action action) { action(); return null; }
+
+        private sealed class LoggedStep : IMissionBuildStep
+        {
+            public string Name; public List<string> Log; public Action Finish;
+            public void SetFollowingState(Action onFinishedCallback) { Finish = onFinishedCallback; }
+            public void Execute() { Log.Add(Name); }
+        }
+
+        [Fact]
+        public void CampaignMissionBuilderRunsEachStepOnlyAfterTheOneAddedBeforeItHasFinished()
+        {
+            var log = new List<string>();
+            var steps = new[] { "load", "create", "start" }.Select(n => new LoggedStep { Name = n, Log = log }).ToArray();
+            var (load, create, start) = (steps[0], steps[1], steps[2]);
+            var builder = new RENSAREN.Client.Mission.MissionBuilder();
+            foreach (var step in steps) builder.Add(step);
+            builder.Start();
+            Assert.Equal(new[] { "load" }, log);
+            load.Finish();
+            Assert.Equal(new[] { "load", "create" }, log);
+            create.Finish();
+            start.Finish(); // the last step ends the build without a follower
+            Assert.Equal(new[] { "load", "create", "start" }, log);
+            Assert.Throws<InvalidOperationException>(() => new RENSAREN.Client.Mission.MissionBuilder().Start());
+        }
+
+        private static (CampaignMissionInstance, Fake<IGameworldController>, Fake<IGameworldCommunicationTarget>, List<string>) CreateMission()
+        {
+            // As CreateMissionInstanceBuildStep does; the gameworld lets the players go through the
+            // leave callback, and the command link passes a leave on to the gameworld.
+            var controller = Fake<IGameworldController>.New();
+            Action onLeave = null;
+            controller.Handle = (name, args) =>
+                name == nameof(IGameworldController.SetLeaveMissionCallback) ? Forward(() => onLeave = (Action)args[0])
+                : name == nameof(IGameworldController.LeaveMission) ? Forward(onLeave) : null;
+            var target = Fake<IGameworldCommunicationTarget>.New();
+            target.Handle = (name, args) => name == nameof(IGameworldCommunicationTarget.LeaveMission)
+                ? Forward(() => controller.Obj.LeaveMission((int[])args[0])) : null;
+            var disposed = new List<string>();
+            var resources = new DefaultMissionResourceManager(() => disposed.Add("engine clean-up"));
+            resources.Add(controller.Obj);
+            return (new CampaignMissionInstance(controller.Obj, target.Obj, null, resources), controller, target, disposed);
+        }
+
+        [Theory]
+        [InlineData(true, MissionOutcome.Victory)]
+        [InlineData(false, MissionOutcome.Defeat)]
+        public void MissionEndDecidesTheOutcomeThatIsAnAbortUntilThen(bool hasWon, MissionOutcome expected)
+        {
+            var (mission, _, _, _) = CreateMission();
+            Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
+            mission.OnMissionEnd(hasWon);
+            Assert.Equal(expected, mission.MissionOutcome);
+        }
+
+        [Fact]
+        public void LeavingGoesThroughTheCommandLinkAndTheMissionDisposesItselfOnce()
+        {
+            var (mission, controllerFake, targetFake, disposed) = CreateMission();
+            mission.LeaveMission(MissionOutcome.Victory);
+            Assert.Equal(MissionOutcome.Victory, mission.MissionOutcome);
+            Assert.Contains("LeaveMission", controllerFake.Calls);
+            // Left by the gameworld, the mission disposed itself; the controller that replaces the
+            // mission disposes it again: the link stops, the controller and engine go, once each.
+            for (int call = 0; call < 2; call++, mission.Dispose())
+            {
+                Assert.Single(targetFake.Calls, c => c == "Stop");
+                Assert.Single(controllerFake.Calls, c => c == "Dispose");
+                Assert.Equal(new[] { "engine clean-up" }, disposed);
+            }
+        }
+
+        [Theory]
+        [InlineData(true, 1)]
+        [InlineData(false, 0)]
+        public void RunningOutOfTurnTimeEndsTheTurnOnlyForTheLocalPlayersAgent(bool localAgent, int endedTurns)
+        {
+            // Built as InitVisualizationsBuildStep.CreateScene does: the timer starts paused until
+            // the scene starts it for the active agent.
+            var selectionFake = Fake<RENSAREN.Client.Interfaces.Visualization.ISelection>.New();
+            var timer = new TurnTimer(1f);
+            timer.Pause("visualization");
+            var handler = new TurnTimeoutHandler(timer, selectionFake.Obj);
+            var scene = new Scene(selectionFake.Obj, null, null, null, handler, 7, null, null, null);
+            var step = new DeltaTime(0.6f, 0.6f);
+            timer.Update(step);
+            timer.Update(step);
+            Assert.DoesNotContain("EndTurn(True)", selectionFake.Calls);
+
+            scene.StartTimer(localAgent);
+            timer.Update(step);
+            Assert.DoesNotContain("EndTurn(True)", selectionFake.Calls);
+            timer.Update(step);
+            timer.Update(step); // at zero the timer raises no further tick
+            Assert.Equal(endedTurns, selectionFake.Calls.FindAll(c => c == "EndTurn(True)").Count);
+
+            // Once the handler is disposed a timeout ends no turn.
+            handler.Dispose();
+            scene.StartTimer(localAgent);
+            timer.Update(step);
+            timer.Update(step);
+            Assert.Equal(endedTurns, selectionFake.Calls.FindAll(c => c == "EndTurn(True)").Count);
+            Assert.DoesNotContain("EndTurn(False)", selectionFake.Calls);
+        }
+
+        [Fact]
+        public void SelectionSwitchesBetweenDisabledAndActiveStateAsTheTurnPassesBetweenPlayers()
+        {
+            // Built as InitVisualizationsBuildStep.CreateScene does; the states talk to the mission
+            // and announce themselves through the mission's shared messaging.
+            MissionInstance.ResetMessaging();
+            var messages = new List<string>();
+            MissionInstance.Messaging.Register<OpponentActionInProgressMessage>(m => messages.Add("opponent acting"));
+            MissionInstance.Messaging.Register<ActiveAgentMessage>(m => messages.Add("active agent"));
+            try
+            {
+                var missionFake = Fake<RENSAREN.Client.Interfaces.Mission.IMissionInstance>.New();
+                var selection = (Selection)Selection.CreateSelection(missionFake.Obj, null, null);
+                var verificator = new ScriptedActionVerificator(NoPredefinedCommands.Instance);
+                var ownFake = Fake<IVisualEntity>.New();
+                var enemyFake = Fake<IVisualEntity>.New();
+                ownFake.Handle = enemyFake.Handle = (name, args) => name == "get_ScriptedActionVerificator" ? verificator : null;
+                var (own, enemy) = (ownFake.Obj, enemyFake.Obj);
+                // Disabled until an agent of the local player becomes active: no end of turn passes.
+                selection.EndTurn(false);
+                Assert.DoesNotContain("EndTurn(False)", missionFake.Calls);
+
+                selection.SetActiveAgent(own, true);
+                Assert.IsType<ActiveSelection>(selection.CurrentSelectionState);
+                Assert.Equal(new[] { "active agent" }, messages);
+                Assert.Contains("SetActive(True)", ownFake.Calls);
+                selection.EndTurn(false);
+                Assert.Single(missionFake.Calls, c => c == "EndTurn(False)");
+
+                // Another player's agent disables the selection again.
+                selection.SetActiveAgent(enemy, false);
+                Assert.IsType<DisabledSelection>(selection.CurrentSelectionState);
+                Assert.Equal(new[] { "active agent", "opponent acting" }, messages);
+                selection.EndTurn(true);
+                Assert.DoesNotContain("EndTurn(True)", missionFake.Calls);
+
+                selection.Enable();
+                Assert.IsType<ActiveSelection>(selection.CurrentSelectionState);
+                selection.Disable();
+                Assert.IsType<DisabledSelection>(selection.CurrentSelectionState);
+                Assert.Equal(new[] { "active agent", "opponent acting", "active agent", "opponent acting" }, messages);
+            }
+            finally { MissionInstance.ResetMessaging(); }
+        }
+    }
+}
