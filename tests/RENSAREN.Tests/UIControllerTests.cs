@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.Events;
+using Dalvevio.Multiplayer;
+using Dalvevio.RENSAREN.ServerClientCommons;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.Selection;
+using RENSAREN.Client.UIController.BattleUI;
+using RENSAREN.Client.UIController.Inventory;
+using RENSAREN.Client.UIController.WorldMapUI;
+using RENSAREN.Client.ViewModels;
+using RENSAREN.Client.Visualization;
+using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.UnityCommons.Input;
+using RENSAREN.UnityCommons.Input.Mouse;
+using RENSAREN.UnityCommons.Input.Utility;
+using UnityEngine;
+using Xunit;
+using static RENSAREN.Client.UserInterface.WorldMapUIView;
+using static RENSAREN.Tests.ClientCommandsTests;
+
+namespace RENSAREN.Tests
+{
+    [Collection("Engine")]
+    public class UIControllerTests
+    {
+        /// <summary>A battle selection whose active skill is `skill`; the pushed input maps land in `pushed`.</summary>
+        private static (Fake<ISelection> selection, Fake<IInputManager> input) Battle(SkillDefinition skill, List<string> pushed, IGenericVisualEntity hoveredTarget = null)
+        {
+            var activeSkill = Fake<IActiveSkill>.Create();
+            activeSkill.Answers["get_Skill"] = a => skill;
+            var successful = new Dictionary<IGenericVisualEntity, ActivityEvaluationResult>();
+            if (hoveredTarget != null) successful[hoveredTarget] = null;
+            activeSkill.Answers["get_SuccessfullTargets"] = a => successful;
+            var activeEntity = Fake<IActiveEntity>.Create();
+            activeEntity.Answers["get_ActiveSkill"] = a => activeSkill.Object;
+            var hovered = Fake<ISelectedEntity>.Create();
+            hovered.Answers["get_VisualEntity"] = a => hoveredTarget;
+            var selection = Fake<ISelection>.Create();
+            selection.Answers["get_ActiveEntity"] = a => activeEntity.Object;
+            selection.Answers["get_CurrentTarget"] = a => Fake<ISelectedTarget>.Create().Object;
+            selection.Answers["get_HoveredEntity"] = a => hovered.Object;
+            var input = Fake<IInputManager>.Create();
+            input.Answers["PushMap"] = a =>
+            {
+                var maps = (InputMap[])a[0];
+                pushed.AddRange(maps.Select(m => m.Name));
+                return new InputMapObject(maps);
+            };
+            return (selection, input);
+        }
+
+        [Theory]
+        [InlineData(SkillMode.SelfSelection, "BattleSkillModeSelfSelection", true)]
+        [InlineData(SkillMode.SelectFriendly, "BattleSkillModeFriendly", false)]
+        [InlineData(SkillMode.InvalidSkill, "BattleSkillModeInvalid", true)]
+        [InlineData(SkillMode.ConfirmInstant, null, true)]
+        public void EachSkillModePushesItsInputMapAndHidesTheCursorOnlyWhereTargetsAreCycled(SkillMode mode, string map, bool cursorVisible)
+        {
+            var pushed = new List<string>();
+            var (selection, input) = Battle(new SkillDefinition(), pushed);
+            bool? cursor = null;
+            input.Answers["SetSimulatedCursorVisible"] = a => { cursor = (bool)a[0]; return null; };
+            var modus = new SkillModus(Fake<IInputController>.Create().Object, Fake<IGridPicker>.Create().Object, input.Object);
+            modus.Init(selection.Object);
+
+            modus.Push(mode);
+
+            Assert.Equal(map == null ? new string[0] : new[] { map }, pushed);
+            Assert.Equal(cursorVisible, cursor);
+        }
+
+        [Theory]
+        [InlineData(SkillMode.Undefined, true, new string[0])]
+        [InlineData(SkillMode.Attack, false, new[] { "BattleSkillModeAttack" })]
+        public void AClickOnAModelessSkillConfirmsAtOnceWhileAnAttackOnlyEntersItsSkillMode(SkillMode mode, bool picked, string[] maps)
+        {
+            var pushed = new List<string>();
+            var enemy = Fake<IGenericVisualEntity>.Create().Object;
+            var (selection, input) = Battle(new SkillDefinition { SkillMode = mode }, pushed, enemy);
+            IMouseButtonController button = null;
+            var behavior = Fake<IMouseInputBehavior>.Create();
+            behavior.Answers["AddButton"] = a => { button = (IMouseButtonController)a[0]; return null; };
+            var mouse = Fake<IMouseInputController>.Create();
+            mouse.Answers["get_MouseInputBehavior"] = a => behavior.Object;
+            var wrapper = Fake<IInputUnityFunctionWrapper>.Create().Object;
+            var controller = Fake<IInputController>.Create();
+            controller.Answers["get_Mouse"] = a => mouse.Object;
+            controller.Answers["get_InputUnityFunctionWrapper"] = a => wrapper;
+            var picker = Fake<IGridPicker>.Create();
+            var confirmation = new TwoWaySkillConfirmation(input.Object, controller.Object, picker.Object, Fake<IEventSystem>.Create().Object);
+            confirmation.Init(selection.Object);
+
+            // One click without moving: the button goes down in one frame and up in the next.
+            foreach (bool down in new[] { true, false })
+            {
+                input.Answers["GetButtonDown"] = input.Answers["GetButton"] = a => down;
+                input.Answers["GetButtonUp"] = a => !down;
+                ((MouseButtonController)button).ProcessMouseClicks(0.02f, wrapper);
+            }
+
+            Assert.Equal(picked, picker.Calls.Contains("PickAt"));
+            Assert.Equal(maps, pushed);
+            Assert.Equal(!picked, selection.Calls.Contains("SelectSkill"));
+        }
+
+        [Fact]
+        public void TheSwitchToMeleeInputDeselectsTheItemOfTheActiveAgent()
+        {
+            var agent = new Entity(5);
+            var activeEntity = Fake<IActiveEntity>.Create();
+            activeEntity.Answers["get_Entity"] = a => agent;
+            var commands = Fake<IMissionCommands>.Create();
+            var activated = new List<object[]>();
+            commands.Answers["ActivateSkill"] = a => { activated.Add(a); return null; };
+            var selection = Fake<ISelection>.Create();
+            selection.Answers["get_ActiveEntity"] = a => activeEntity.Object;
+            selection.Answers["get_MissionCommands"] = a => commands.Object;
+            var input = Fake<IInputManager>.Create();
+            var actions = new List<InputActionDelegate>();
+            input.Answers["Register"] = a => { actions.AddRange((InputActionDelegate[])a[0]); return null; };
+            var gameworld = new GameworldInstance { VisualizationPublisher = new VisualizationPublisher(), MetaSystemsContext = new MetaSystemsContext() };
+            new InventoryInput(gameworld, Fake<IInventoryUiManager>.Create().Object, input.Object, selection.Object, null, Fake<IMissionViewModel>.Create().Object);
+
+            actions.Single(d => d.RewiredActionId == RewiredConsts.Action.InventoryGeneral_SwitchWeaponToMelee1).Callback(null);
+
+            var call = Assert.Single(activated);
+            Assert.Equal(new object[] { GameLogicIDs.Activities.DeselectCurrentItem, agent, agent }, new[] { call[0], call[1], call[3] });
+        }
+
+        private static WorldMapPanelView Panel()
+        {
+            var root = new GameObject("WorldMapPanel");
+            root.AddComponent<Codify.CodeAccess>();
+            foreach (var path in new[] { "MapNodesGroup", "MapNodesGroup/Routes", "WorldAgentGroup" })
+            {
+                var part = new GameObject(path.Split('/').Last());
+                part.transform.SetParent(path.Contains("/") ? root.transform.Find("MapNodesGroup") : root.transform, false);
+                part.AddComponent<Codify.CodeAccess>();
+            }
+            return new WorldMapPanelView(root);
+        }
+
+        [Theory]
+        [InlineData(1f, false, false, false)]
+        [InlineData(0.9f, false, true, false)]
+        [InlineData(0f, true, false, true)]
+        public void AWorldMapActionThatSpendsTheLastStandardActionEndsTheTurn(float standardActions, bool multiplayer, bool endTurnSent, bool callbackRun)
+        {
+            var viewModel = Fake<IWorldMapViewModel>.Create();
+            Action actionEnd = null;
+            viewModel.Answers["add_OnActionEndEvent"] = a => { actionEnd += (Action)a[0]; return null; };
+            var commands = Fake<IMissionCommands>.Create();
+            var ended = new List<object[]>();
+            commands.Answers["EndTurn"] = a => { ended.Add(a); return null; };
+            var multiplayerManager = Fake<IMultiplayerManager>.Create();
+            multiplayerManager.Answers["get_IsMultiplayerGame"] = a => multiplayer;
+            var player = new Entity(3);
+            var status = new StatusValueContainer();
+            status.Add(new StatusValue(GameLogicIDs.AgentStatusValues.StandardActions, standardActions));
+            player.AddComponent(status);
+            bool callback = false;
+            var controller = new WorldMapNodeUIController(Fake<IGameworldInstance>.Create().Object, viewModel.Object, commands.Object, Panel(), player, multiplayerManager.Object, () => callback = true);
+
+            actionEnd();
+
+            Assert.True(controller.IsInteractable);
+            Assert.Equal(endTurnSent ? 1 : 0, ended.Count);
+            if (endTurnSent) Assert.Equal(new object[] { GameLogicIDs.Activities.EndTeamTurn, player }, ended[0]);
+            Assert.Equal(callbackRun, callback);
+        }
+    }
+}
