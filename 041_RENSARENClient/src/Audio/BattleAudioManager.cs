@@ -395,8 +395,8 @@ namespace RENSAREN.Client.Audio
             if (visualEntity != null)
             {
                 UpdateActiveAudioParameter(visualEntity);
-                mBindings.MultiBind(visualEntity.CharacterViewModel.CurrentHealth, visualEntity.CharacterViewModel.MaximumHealth, OnActiveEntityHealthChanged);
-                mBindings.MultiBind(visualEntity.CharacterViewModel.CurrentRage, visualEntity.CharacterViewModel.MaximumRage, OnActiveEntityRageChanged);
+                mBindings.MultiValue(visualEntity.CharacterViewModel.CurrentHealth, visualEntity.CharacterViewModel.MaximumHealth, OnActiveEntityHealthChanged);
+                mBindings.MultiValue(visualEntity.CharacterViewModel.CurrentRage, visualEntity.CharacterViewModel.MaximumRage, OnActiveEntityRageChanged);
             }
             // Initialize runs even with no entity, leaving the repository empty.
             mBindings.Initialize();

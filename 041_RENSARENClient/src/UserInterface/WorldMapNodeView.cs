@@ -395,10 +395,10 @@ namespace RENSAREN.Client.UserInterface
         private void InitBindings()
         {
             mBindingRepository = new BindingRepository();
-            mBindingRepository.MultiBind(mIsLocked, mIsReachable, UpdateLockedAndReachable);
+            mBindingRepository.MultiValue(mIsLocked, mIsReachable, UpdateLockedAndReachable);
             // Registration order fixes the order in which Initialize fires the first updates.
             mBindingRepository.Bind(mStoryBattle, UpdateStoryBattleState);
-            mBindingRepository.MultiBind(mNodeCurrentHealth, mNodeMaximumHealth, UpdateHealth);
+            mBindingRepository.MultiValue(mNodeCurrentHealth, mNodeMaximumHealth, UpdateHealth);
             mBindingRepository.Bind(mIsHidden, UpdateHiddenState);
             mBindingRepository.Bind(mNodeScoutStateID, UpdateScoutState);
             mBindingRepository.Bind(mIsFinishedBattleMap, UpdateFinishedBattleMap);

@@ -59,14 +59,6 @@ namespace Dalvevio.Unity.NGUI.DataBinding
             mBindings.Add(new MultiValueBinding<TInput, TOutput>(observables, converter, setter));
         }
 
-        /// <summary>
-        /// Hands both values to the setter on Initialize and whenever either one changes.
-        /// </summary>
-        public void MultiBind<TInput1, TInput2>(IObservableValue<TInput1> input1, IObservableValue<TInput2> input2, Action<TInput1, TInput2> setter)
-        {
-            mBindings.Add(new DualValueBinding<TInput1, TInput2, bool>((v1, v2) => { setter(v1, v2); return true; }, (done) => { }, input1, input2));
-        }
-
         public void MultiBind<TInput1, TInput2, TOutput>(IObservableValue<TInput1> input1, IObservableValue<TInput2> input2, Action<TOutput> setter, Func<TInput1, TInput2, TOutput> converter)
         {
             mBindings.Add(new DualValueBinding<TInput1, TInput2, TOutput>(converter, setter, input1, input2));
