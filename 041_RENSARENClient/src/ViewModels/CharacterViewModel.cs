@@ -25,13 +25,6 @@ namespace RENSAREN.Client.ViewModels
     /// </summary>
     public class CharacterViewModel : AScreenshotModeAware, ICharacterViewModel
     {
-        /// <summary>
-        /// Health and consciousness state ids that count as dead, in shock or unconscious.
-        /// </summary>
-        private const int HEALTH_STATE_DEAD = 1441905;
-        private const int HEALTH_STATE_SHOCK = 1441904;
-        private const int CONSCIOUSNESS_STATE_UNCONSCIOUS = 1441907;
-
         private readonly ObservableBool mPreviewChanceForSuccessVisibility = new ObservableBool(false);
         private readonly ObservableBool mSelectionMarkerVisibility = new ObservableBool(false);
         private readonly ObservableBool mEnemyMarkerVisibility = new ObservableBool(false);
@@ -105,9 +98,9 @@ namespace RENSAREN.Client.ViewModels
             // changes when the visualization shows it and not ahead of it.
             mBindings.MultiBind<int, int, bool>(mVisualState.HealthState, mVisualState.ConsciousnessState,
                 value => mIsDeadOrUnconsciousOrShock.Value = value,
-                (healthState, consciousnessState) => healthState == HEALTH_STATE_DEAD ||
-                                                     healthState == HEALTH_STATE_SHOCK ||
-                                                     consciousnessState == CONSCIOUSNESS_STATE_UNCONSCIOUS);
+                (healthState, consciousnessState) => healthState == GameLogicIDs.States.Dead ||
+                                                     healthState == GameLogicIDs.States.Shock ||
+                                                     consciousnessState == GameLogicIDs.States.Unconscious);
             // The visual state lists affliction and status effect ids; each id gets a view model
             // of the entity's component with that id, removed again with the id.
             mBindings.BindHierarchical<int, IAfflictionViewModel>(mVisualState.AfflictionIds, AddAffliction,
