@@ -75,27 +75,10 @@ namespace RENSAREN.Client.UserInterface.InfoScene
 			BackButtonPanel.Position = new Vector3(BackButtonPanel.Position.x, BackButtonPanel.Position.y, 0f);
 		}
 
-		public void SetData(IShipContentViewModel content, Action close)
-		{
-			SetContent(content, close);
-		}
-
-		public void SetData(ICharacterContentViewModel content, Action close)
-		{
-			SetContent(content, close);
-		}
-
-		public void SetData(IShellContentViewModel content, Action close)
-		{
-			SetContent(content, close);
-		}
-
-		public void SetData(IShellPackageContentViewModel content, Action close)
-		{
-			SetContent(content, close);
-		}
-
-		private void SetContent(IContentViewModel content, Action close)
+		/// <summary>
+		/// Ships, characters, shells and shell packages all show through the content they share.
+		/// </summary>
+		public void SetData(IContentViewModel content, Action close)
 		{
 			// The info panel scrolls nothing of its own, so it gets no draggable panel.
 			InfoPanel.SetData(content, null, mUiContext);
