@@ -271,10 +271,6 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 
 
 		/// <summary>
-		/// The bindings are disposed before the base class, so they are released while the elements
-		/// they refer to still exist.
-		/// </summary>
-		/// <summary>
 		/// Shows the text on the background of its style and plays the style's tweens, then fades
 		/// out and hides the panel. Damage texts take one of three rising paths by
 		/// floatingTextSelector, so texts spawned together don't cover each other; styles with no
@@ -318,10 +314,13 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 			chain.Tween(TweenOutroAlpha);
 			chain.Do(Hide);
 
-			mBindings.Initialize();
 			mAnimations.Initialize();
 		}
 
+		/// <summary>
+		/// The bindings are disposed before the base class, so they are released while the elements
+		/// they refer to still exist.
+		/// </summary>
 		public override void Dispose()
 		{
 			if (mAnimations != null)
