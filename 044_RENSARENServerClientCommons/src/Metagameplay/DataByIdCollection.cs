@@ -6,8 +6,8 @@ using Dalvevio.Core.Compatibility.AoT;
 namespace RENSAREN.ServerClientCommons.Metagameplay
 {
     /// <summary>
-    /// The static data entries of one kind (cores, characters, aether shells), walked in the order
-    /// they were given and looked up by their id.
+    /// The static data entries of one kind (cores, characters, aether shells, match reward
+    /// badges), walked in the order they were given and looked up by their id.
     /// </summary>
     public abstract class DataByIdCollection<TData> : IEnumerable<TData>
     {
