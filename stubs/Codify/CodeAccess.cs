@@ -17,16 +17,9 @@ namespace Codify
         /// <summary>The component of type T on the part of that name, or null.</summary>
         public T GetComponent<T>(string name)
         {
-            GameObject part = FindPart(name);
-            if (part == null)
-                return default(T);
             if (typeof(T) == typeof(GameObject))
-                return (T)(object)part;
-            T component = part.GetComponent<T>();
-            // A blank part gets the component asked for, as the missing art would have held it.
-            if (component == null && part.mBlank && typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract)
-                component = (T)(object)part.AddComponent(typeof(T));
-            return component;
+                return (T)(object)FindPart(name);
+            return (T)(object)GetComponent(typeof(T), name);
         }
 
         public Component GetComponent(Type type, string name)
@@ -35,6 +28,7 @@ namespace Codify
             if (part == null)
                 return null;
             Component component = part.GetComponent(type);
+            // A blank part gets the component asked for, as the missing art would have held it.
             if (component == null && part.mBlank && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
                 component = part.AddComponent(type);
             return component;
