@@ -40,7 +40,7 @@ using Color = UnityEngine.Color;
 
 namespace RENSAREN.UnityCommons.CharacterControls
 {
-    public class CharacterController : AnUnityEntityController, IUnityCharacterController, IMovementControls, ISnapshotable<CharacterControllerSnapshot>
+    public class CharacterController : AnUnityEntityController, IUnityCharacterController, IJanCharacterMovementControls, ISnapshotable<CharacterControllerSnapshot>
     {
         private readonly Dictionary<string, Action> mFinishedAnimations = new Dictionary<string, Action>(5);
         private readonly Dictionary<string, AnimatorParameterAnimation> mRunningAnimations = new Dictionary<string, AnimatorParameterAnimation>();
