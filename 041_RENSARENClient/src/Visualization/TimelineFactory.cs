@@ -13,9 +13,10 @@ namespace RENSAREN.Client.Visualization
 {
     /// <summary>
     /// Builds timelines from prefab paths, reusing pooled instances when a pool is registered for
-    /// that path and instantiating new ones otherwise.
+    /// that path and instantiating new ones otherwise. The campaign's timelines (ITimelineFactory)
+    /// come from here too, with their effects' parameters as the environment.
     /// </summary>
-    public class TimelineFactory : IAsyncTimelineFactory<string>
+    public class TimelineFactory : IAsyncTimelineFactory<string>, ITimelineFactory
     {
         private readonly Dictionary<string, TimeLinePool> mTimeLinePools;
         
@@ -61,10 +62,11 @@ namespace RENSAREN.Client.Visualization
                 }
             }
 
-            // The environment must be VisualActivityParameters or this cast throws; a missing
-            // source just leaves the name suffix empty.
-            var visualActivityParameters = (VisualActivityParameters)environment;
-            var visualActivityParametersSourceSafeGameObjectName = visualActivityParameters.Source != null && visualActivityParameters.Source.GameObject != null ? visualActivityParameters.Source.GameObject.name : null;
+            // The online environment is VisualActivityParameters, the campaign's VisualEffectParameters;
+            // a missing source just leaves the name suffix empty.
+            var visualActivityParameters = environment as VisualActivityParameters;
+            var source = visualActivityParameters != null ? visualActivityParameters.Source?.GameObject : (environment as VisualEffectParameters)?.Source?.GameObject;
+            var visualActivityParametersSourceSafeGameObjectName = source != null ? source.name : null;
 
 		    // Name is the last path segment plus the source object name, e.g. "fx/hit" with source
 		    // "Bob" gives "hit:Bob".
@@ -86,6 +88,21 @@ namespace RENSAREN.Client.Visualization
 		    return deferred;
 		}
         
+        /// <summary>
+        /// The callback is handed the timeline that finished.
+        /// </summary>
+        public IPromise<ITimeline> Create(string identifier, VisualEffectParameters parameters, System.Action<ITimeline> onTimelineFinished)
+        {
+            IPromise<ITimeline> timeline = null;
+            timeline = StartCreate(identifier, parameters, () => onTimelineFinished(timeline.Value));
+            return timeline;
+        }
+
+        public ITimelineContainer CreateContainer()
+        {
+            return new TimelineContainer(this);
+        }
+
         private GameObject CreateTimelineObject(string identifier)
         {
             var timelinePrefab = UnityResources.Instance.Load<GameObject>(identifier);

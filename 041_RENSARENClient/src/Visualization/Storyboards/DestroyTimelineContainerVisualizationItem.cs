@@ -3,6 +3,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using ITimelineController = RENSAREN.Client.Visualization.Campaign.ITimelineController;
     /// <summary>
     /// Removes the timeline container that was created under this id.
     /// </summary>

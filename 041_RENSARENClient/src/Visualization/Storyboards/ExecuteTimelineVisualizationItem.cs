@@ -9,6 +9,7 @@ using Dalvevio.Unity.Timelines.Interfaces;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using ITimelineController = RENSAREN.Client.Visualization.Campaign.ITimelineController;
     /// <summary>
     /// The timeline is created in the constructor, so it exists before the queue reaches this step.
     /// </summary>
