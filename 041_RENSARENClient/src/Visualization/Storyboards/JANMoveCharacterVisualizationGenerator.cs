@@ -15,6 +15,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 
 namespace RENSAREN.Client.Visualization.Storyboards
 {
+    using ITimelineController = RENSAREN.Client.Visualization.Campaign.ITimelineController;
     /// <summary>
     /// Builds visualization steps for one character moving along an evaluated path, hiding the
     /// parts no owned unit could see.
@@ -73,6 +74,117 @@ namespace RENSAREN.Client.Visualization.Storyboards
             mUpdateCrouched = updateCrouched;
             mDebugVisualizationFlags = debugVisualizationFlags;
             mIsAllowedToModifyOverrides = path.IsAllowedToModifyOverrides;
+        }
+
+        /// <summary>
+        /// The whole movement as one queue, entry by entry. The first entry is the cell the mover
+        /// stands on. The mover is walked from one visible entry to the next, halting at each
+        /// waypoint until that entry's visualizations have played; a height change on the way is a
+        /// special animation instead. Onto any other entry (unseen, or where the walk leads into or
+        /// out of view) it is placed at once. An AI-controlled mover is followed by the camera from
+        /// its first to its last entry that an owned unit sees.
+        /// </summary>
+        public IVisualizationItem Generate()
+        {
+            var visibility = PathVisibility();
+            var queue = new VisualizationQueue(string.Format("{0}: Movement along {1} path steps", mEntity, mPath.Count));
+            queue.ThenDo(mVisualizationObserver.RegisterMovement);
+
+            var animationState = AnimationState.Idle;
+            List<CharacterPathPosition> walkedPositions = null;
+            for (var step = 0; step < mPath.Count; step++)
+            {
+                var entry = mPath[step];
+                var isVisible = visibility[step] == MovementVisibilityState.NormalMove;
+                if (isVisible && step == mFirstIndex)
+                {
+                    AddStartFollowCamVisualizationToAiControlled(queue);
+                }
+
+                var visualizationsQueued = false;
+                if (step > 0 && (!isVisible || visibility[step - 1] != MovementVisibilityState.NormalMove))
+                {
+                    queue.ThenDo(() => mMovementControls.InstantMoveTo(entry.GridPosition, entry.Position.ToVector3(), () => { }, new PathPositionProperties(false, entry.Properties)));
+                    if (animationState != AnimationState.Idle)
+                    {
+                        animationState = AnimationState.AfterInvisiblility;
+                    }
+                }
+                else if (step > 0)
+                {
+                    if (animationState == AnimationState.Idle || animationState == AnimationState.AfterInvisiblility)
+                    {
+                        queue.ThenDo(MovementControlsStartMovement);
+                        queue.ThenDo(MovementControlsUpdateStepAudioParameters);
+                    }
+
+                    var current = mPath[step - 1].Properties;
+                    var next = step + 1 < mPath.Count && visibility[step + 1] == MovementVisibilityState.NormalMove ? mPath[step + 1].Properties : null;
+                    var nextStepIsSpecialAnimation = next != null && AnyHeightChange(entry.Properties.CellHeight, next.LinkHeight, next.CellHeight);
+                    if (AnyHeightChange(current.CellHeight, entry.Properties.LinkHeight, entry.Properties.CellHeight))
+                    {
+                        // The unarmed override layer stays off over a run of special animations; a
+                        // mover carrying a body keeps it.
+                        if (mIsAllowedToModifyOverrides && !mOverridesAreDisabled)
+                        {
+                            queue.ThenDo(mMovementControls.DisableUnarmedOverrideLayer);
+                            mOverridesAreDisabled = true;
+                        }
+                        AddSpecialAnimation(queue, current, entry, step, nextStepIsSpecialAnimation);
+                        animationState = AnimationState.AfterSpecial;
+                        visualizationsQueued = true;
+                    }
+                    else
+                    {
+                        RestoreOverrides(queue);
+                        var waitForCallback = new WaitForCallbackVisualizationItem(
+                            string.Format("{0}: Path step {1} at position {2}", mEntity, step + 1, entry.Position));
+                        queue.ThenDo(() => mMovementControls.SetNextPositionProperties(entry.Properties, nextStepIsSpecialAnimation));
+                        queue.ThenIf(step == mPath.Count - 1, mMovementControls.EnteringLastMovementTile);
+                        if (animationState == AnimationState.Moving)
+                        {
+                            queue.ThenDo(mMovementControls.ResumeMove);
+                        }
+                        else
+                        {
+                            // A new stretch of path starts where the mover stands; the list is
+                            // filled by the following steps before the queue reaches MovePath.
+                            var previous = mPath[step - 1];
+                            var positions = walkedPositions = new List<CharacterPathPosition> { new CharacterPathPosition(previous.GridPosition, previous.Position.ToVector3(), null) };
+                            queue.ThenDo(() => mMovementControls.MovePath(mLocomotionParameters, positions));
+                            animationState = AnimationState.Moving;
+                        }
+                        // The path halts at each waypoint it reaches until ResumeMove.
+                        walkedPositions.Add(new CharacterPathPosition(entry.GridPosition, entry.Position.ToVector3(), () => OnWaypointReached(waitForCallback)));
+                        queue.Then(waitForCallback);
+                    }
+                }
+
+                if (!visualizationsQueued && ShouldQueueAdditionalVisualizationsNormally(step))
+                {
+                    var performDetectionSystemAt = mVisualizationItemFactory.CreateDetectionSystemUpdateItem(entry.PerceptionResult);
+                    queue.Then(AdditionalVisualizations(step, entry.Visualizations, performDetectionSystemAt, animationState == AnimationState.Moving));
+                }
+
+                if (isVisible && step == mLastIndex && IsAiControlled())
+                {
+                    AddStopCameraVisualizationToAiControlled(queue);
+                }
+            }
+
+            queue.ThenDo(MovementControlsMovementFinished);
+            RestoreOverrides(queue);
+            queue.ThenDo(mVisualizationObserver.UnregisterMovement);
+            return queue;
+        }
+
+        private void RestoreOverrides(IVisualizationQueue queue)
+        {
+            if (mOverridesAreDisabled)
+            {
+                queue.ThenDo(mMovementControls.RestoreUnarmedOverrideLayer);
+                mOverridesAreDisabled = false;
+            }
         }
 
         /// <summary>

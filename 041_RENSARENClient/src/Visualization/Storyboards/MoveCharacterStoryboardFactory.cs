@@ -5,6 +5,7 @@ using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Animation;
 
 namespace RENSAREN.Client.Visualization.Storyboards {
+    using ITimelineController = RENSAREN.Client.Visualization.Campaign.ITimelineController;
     /// <summary>
     /// Builds the storyboard that plays a movement visualization event for one agent along its
     /// evaluated path.
