@@ -88,7 +88,11 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type))
+            {
+                // As in the engine, a RectTransform added to an object takes the place of its Transform.
+                if (type == typeof(RectTransform) && !(mTransform is RectTransform)) BecomeRect();
                 return type.IsInstanceOfType(mTransform) ? mTransform : null;
+            }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (rt != null && GetComponent(rt) == null && !rt.IsAbstract) AddComponent(rt);
@@ -97,6 +101,20 @@ namespace UnityEngine
             mComponents.Add(c);
             if (mLive) PlayerLoop.ComponentAdded(c);
             return c;
+        }
+
+        /// <summary>Puts a RectTransform with the same place in the hierarchy and the same local
+        /// position, rotation and scale in the place of the Transform, which is destroyed.</summary>
+        private void BecomeRect()
+        {
+            var old = mTransform;
+            var rect = new RectTransform { mGameObject = this, mParent = old.mParent, mLocalPosition = old.mLocalPosition, mLocalRotation = old.mLocalRotation, mLocalScale = old.mLocalScale };
+            rect.mChildren.AddRange(old.mChildren);
+            foreach (var child in rect.mChildren) child.mParent = rect;
+            if (old.mParent != null) old.mParent.mChildren[old.mParent.mChildren.IndexOf(old)] = rect;
+            mComponents[mComponents.IndexOf(old)] = rect;
+            mTransform = rect;
+            old.mDestroyed = true;
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
