@@ -3,9 +3,12 @@
 // "Panel/Button"); the search walks the objects below this one but does not enter an object that
 // carries a CodeAccess of its own, whose parts belong to that nested access (GetSubAccess).
 // Found objects are cached by name until Clear(). Below a blank placeholder (a prefab whose art is
-// missing) a part asked for is made blank, with the component asked for.
+// missing) a part asked for is made blank, with the component asked for (for an interface, the
+// component of the interface's assembly that implements it).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Codify
@@ -13,6 +16,7 @@ namespace Codify
     public class CodeAccess : MonoBehaviour
     {
         private readonly Dictionary<string, GameObject> mFound = new Dictionary<string, GameObject>();
+        private static readonly Dictionary<Type, Type> sImplementations = new Dictionary<Type, Type>();
 
         /// <summary>The component of type T on the part of that name, or null.</summary>
         public T GetComponent<T>(string name)
@@ -28,10 +32,33 @@ namespace Codify
             if (part == null)
                 return null;
             Component component = part.GetComponent(type);
-            // A blank part gets the component asked for, as the missing art would have held it.
-            if (component == null && part.mBlank && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            // A blank part gets the component asked for, as the missing art would have held it; for
+            // an interface, the one component that implements it.
+            if (component == null && part.mBlank && type.IsInterface)
+                type = Implementation(type);
+            if (component == null && part.mBlank && type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
                 component = part.AddComponent(type);
             return component;
+        }
+
+        /// <summary>The one concrete component type of the interface's own assembly that implements
+        /// it, or null when there is none or more than one.</summary>
+        private static Type Implementation(Type contract)
+        {
+            Type found;
+            lock (sImplementations)
+            {
+                if (!sImplementations.TryGetValue(contract, out found))
+                {
+                    Type[] types;
+                    try { types = contract.Assembly.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    Type[] implementing = types.Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && contract.IsAssignableFrom(t)).ToArray();
+                    found = implementing.Length == 1 ? implementing[0] : null;
+                    sImplementations[contract] = found;
+                }
+            }
+            return found;
         }
 
         /// <summary>The nested CodeAccess on the part of that name, or null.</summary>
