@@ -197,7 +197,7 @@ namespace RENSAREN.Client.Settings
       // XboxResolution.
       if (loadedDefaultSettings || !IsValidForPlatform(mSettings.VideoSettings.WindowMode.ValidPlatforms, mSettings.VideoSettings.XboxResolution.ValidHardwareversion))
       {
-        mSettings.VideoSettings.WindowMode.Value = Screen.fullScreen ? WindowModeDefinition.DefinitionType.Fullscreen : WindowModeDefinition.DefinitionType.BorderlessWindow;
+        mSettings.VideoSettings.WindowMode.Value = Screen.fullScreen ? WindowModeDefinition.DefinitionType.Fullscreen : WindowModeDefinition.DefinitionType.Windowed;
       }
     }
 
