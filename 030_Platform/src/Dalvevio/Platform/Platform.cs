@@ -52,9 +52,13 @@ namespace Dalvevio.Platform {
             // HasController starts as true whether or not a joystick is present. Only the connect
             // and disconnect handlers correct it.
             HasController = true;
+            ReInput.ControllerConnectedEvent += OnControllerConnected;
+            ReInput.ControllerDisconnectedEvent += OnControllerDisconnected;
         }
 
         public override void Dispose() {
+            ReInput.ControllerConnectedEvent -= OnControllerConnected;
+            ReInput.ControllerDisconnectedEvent -= OnControllerDisconnected;
             mSteamManager.Dispose();
         }
 
