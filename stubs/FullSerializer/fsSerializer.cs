@@ -339,7 +339,8 @@ namespace FullSerializer
             {
                 fsData memberData;
                 if (!entries.TryGetValue(member.Name, out memberData)) continue;
-                object value = null;
+                // Read into the member's present value, so what the data leaves out keeps its value.
+                object value = member.Get(instance);
                 fsResult memberResult = Deserialize(memberData, member.Type, ref value);
                 if (memberResult.Failed)
                 {

@@ -54,7 +54,8 @@ namespace UnityEngine
             if (node is JsonObject jo)
                 for (var type = t; type != null && type != typeof(object) && type != typeof(Object); type = type.BaseType)
                     foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (Serialized(f) && jo.TryGetPropertyValue(f.Name, out var v)) f.SetValue(target, FromNode(v, f.FieldType, null));
+                        // A nested value is read into the one the field holds, as the engine overwrites it.
+                        if (Serialized(f) && jo.TryGetPropertyValue(f.Name, out var v)) f.SetValue(target, FromNode(v, f.FieldType, typeof(Object).IsAssignableFrom(f.FieldType) ? null : f.GetValue(target)));
             return target;
         }
 
