@@ -1,13 +1,15 @@
 // Stand-in for the Unity engine's player loop: holds the live behaviours and steps one frame at a
 // time (Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end of frame, destruction),
-// advancing Time. A host program drives it with PlayerLoop.Step()/RunFrames(n)/Run(); Application.Quit
-// sets PlayerLoop.QuitRequested, which ends Run.
+// advancing Time, with the main thread's SynchronizationContext current while a frame or a script's
+// message runs (what is posted to it runs at the next frame's start). A host program drives it with
+// PlayerLoop.Step()/RunFrames(n)/Run(); Application.Quit sets PlayerLoop.QuitRequested, which ends Run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -50,6 +52,7 @@ namespace UnityEngine
         public static void Step()
         {
             if (QuitRequested) return;
+            var outside = UnitySynchronizationContext.Enter();
             sInFrame = true;
             try
             {
@@ -84,7 +87,7 @@ namespace UnityEngine
                 RunRoutines(true);
                 RunDestroys();
             }
-            finally { sInFrame = false; }
+            finally { sInFrame = false; SynchronizationContext.SetSynchronizationContext(outside); }
         }
 
         /// <summary>Ends the loop (what Application.Quit does): OnApplicationQuit on every behaviour.</summary>
@@ -282,12 +285,14 @@ namespace UnityEngine
         {
             var m = MessageCalls.Find(b.GetType(), method, 0);
             if (m == null) return;
+            var outside = UnitySynchronizationContext.Enter();
             try
             {
                 var result = m.Invoke(b, sNoArgs);
                 if (result is IEnumerator routine && b is MonoBehaviour mb && !mb.mDestroyed) mb.StartCoroutine(routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, b); }
+            finally { SynchronizationContext.SetSynchronizationContext(outside); }
         }
 
         private static void Guard(Action job)
