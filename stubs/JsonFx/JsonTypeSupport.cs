@@ -24,7 +24,7 @@ namespace JsonFx.Json
 
         /// <summary>
         /// Public instance fields (not readonly) and public properties with a public getter and
-        /// setter, less those marked JsonIgnore (and XmlIgnore when asked).
+        /// a setter of any access, less those marked JsonIgnore (and XmlIgnore when asked).
         /// </summary>
         public static IList<JsonMemberInfo> GetMembers(Type type, bool useXmlAttributes)
         {
@@ -32,7 +32,7 @@ namespace JsonFx.Json
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (property.GetIndexParameters().Length > 0 || property.GetMethod == null || !property.GetMethod.IsPublic
-                    || property.SetMethod == null || !property.SetMethod.IsPublic)
+                    || property.SetMethod == null)
                     continue;
                 if (IsIgnored(property, useXmlAttributes)) continue;
                 result.Add(new JsonMemberInfo { Name = NameOf(property, useXmlAttributes), Type = property.PropertyType, Get = property.GetValue, Set = property.SetValue });
