@@ -9,7 +9,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
   using PrilaVik.Generated.Intern.Client;
   using SeedPackage = RENSAREN.Client.Interfaces.APlayLibraries.SeedPackage;
 
-  public class GameworldCommunicationObject : GameworldCommunicationObjectSkeleton
+  public class GameworldCommunicationObject : GameworldCommunicationObjectSkeleton, IGameworldCommunicationObject
   {
     /// <summary>
     /// Holds the current target; a default target is set at construction so calls before a real
