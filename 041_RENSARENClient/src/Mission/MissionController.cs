@@ -112,10 +112,10 @@ namespace RENSAREN.Client.Mission
             // long as they see the players in the same order.
             var channelUniqueIdentifier = string.Format("UniqueChannelForPlayers{0}And{1}ToChatInPeace", players[0].ID, players[1].ID);
 
-            IPromise<IChatChannelViewModel> channelPromise = null;
+            IPromise<IChatChannelViewModel> channelPromise = new Promise<IChatChannelViewModel>();
 
             // The match channel is joined only when every player has one of these match types;
-            // otherwise the promise stays null and is passed on as null.
+            // otherwise the promise is never set and the combat chat stays disabled.
             if (players.All(a => a.MatchType == MatchType.FriendlyChallenge || a.MatchType == MatchType.Unranked))
             {
                 channelPromise = mChatViewModel.JoinChannel(channelUniqueIdentifier);
@@ -135,7 +135,7 @@ namespace RENSAREN.Client.Mission
             // The screen is prepared, then filled with the players, and only then shown; the ready
             // callback starts building the mission.
             mLoadingScreenManager.PrepareCombatLoadingScreen();
-            mLoadingScreenManager.SetPlayers(players[0], players[1], clientMasterImageViewModel, () => OnLoadingReady(missionInstanceData, channelPromise, metaUserinterface), scoreService);
+            mLoadingScreenManager.SetPlayers(players.First(p => !p.IsOpponent), players.First(p => p.IsOpponent), clientMasterImageViewModel, () => OnLoadingReady(missionInstanceData, channelPromise, metaUserinterface), scoreService);
             mLoadingScreenManager.ShowCurrentLoadingScreen();
         }
 
