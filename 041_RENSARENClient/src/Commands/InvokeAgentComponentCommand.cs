@@ -14,8 +14,8 @@ using IVisualEntity = RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEnt
 namespace RENSAREN.Client.Commands
 {
     /// <summary>
-    /// Calls a parameterless method by name on the visual component of one agent, reaching it
-    /// through non-public members of the visualization classes.
+    /// Calls a parameterless method by name on the visual component of one agent, reached by
+    /// reflection from the agent's visual entity.
     /// </summary>
     public class InvokeAgentComponentCommand : ACommand
     {
@@ -41,11 +41,9 @@ namespace RENSAREN.Client.Commands
             UnityClientCommandContext unityContext = (UnityClientCommandContext)context;
             MissionInstance currentMission = (MissionInstance)unityContext.Mission;
             VisualizationManager manager = (VisualizationManager)currentMission.World;
-            // These member names are plain strings, so renaming mScene, mAgentRegistry or
-            // AgentComponent breaks this command only at run time.
-            Scene scene = GetValueOfPrivateField<Scene>(manager, "mScene");
-            VisualEntityRegistry registry = GetValueOfPrivateField<VisualEntityRegistry>(scene, "mAgentRegistry");
-            IVisualEntity entity = registry[AgentId];
+            IVisualEntity entity = manager.Scene.VisualEntityManager[AgentId];
+            // The member name is a plain string, so renaming AgentComponent breaks this command
+            // only at run time.
             VisualAgentComponent comp = GetValueOfPrivateProperty<VisualAgentComponent>(entity, "AgentComponent");
 
             InvokeMethodByName(comp, MethodName);
@@ -63,7 +61,7 @@ namespace RENSAREN.Client.Commands
         private T GetValueOfPrivateProperty<T>(object obj, string propertyName)
         {
             Type t = obj.GetType();
-            PropertyInfo pololo = t.GetProperty(propertyName, BindingFlags.GetProperty | BindingFlags.NonPublic | BindingFlags.Instance);
+            PropertyInfo pololo = t.GetProperty(propertyName, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
             return (T)pololo.GetValueAotCompatible(obj, new object[0]);
         }
