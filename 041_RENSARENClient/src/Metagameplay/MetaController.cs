@@ -469,9 +469,8 @@ namespace RENSAREN.Client.Metagameplay
         {
             mInstrumentation.StopTimeScope("ChatService.Connect");
             mChatViewModel = mMetaGameplayViewModelFactory.CreateChat(promise.Value);
-            // A friends list exists only when chat connects. After a chat error mFriendsList stays
-            // null, and that null value is passed on to the other player factory, the meta UI and
-            // the mission controller.
+            // The friends list stands on the chat's session; after a chat error on the null chat's,
+            // which has no friends (OnChatInitializeError).
             mFriendsList = new FriendsListController(promise.Value, mBaseConfiguration.MaximumAllowedFriends);
             OnServiceInitialized();
         }
@@ -484,6 +483,7 @@ namespace RENSAREN.Client.Metagameplay
         {
             mInstrumentation.StopTimeScope("ChatService.Connect");
             mChatViewModel = mMetaGameplayViewModelFactory.CreateNullChat();
+            mFriendsList = new FriendsListController(mChatViewModel.Session, mBaseConfiguration.MaximumAllowedFriends);
             Logger.Error("{0}", promise.Error.ToString());
             mErrorView.ShowErrorMessage(LocalizationManager.Instance.TranslateText("OkDialogue_ChatSystemNotInitializedMessage"), () => {});
             OnServiceInitialized();
@@ -500,9 +500,9 @@ namespace RENSAREN.Client.Metagameplay
             
             MusicPlayerFactory.Instance.StartMenuMusic();
 
-            // With the null chat view model this reads Session.AccountId from whatever session the
-            // null chat provides.
-            Guid accountHash = mChatViewModel.Session.AccountId;
+            // The own id is the meta gameplay account, which the chat session shares when it is
+            // connected and the null chat does not know.
+            Guid accountHash = new Guid(mMetaGameplayCommunicationAdapter.AccountHash);
             mOtherPlayerViewModelFactory = new OtherPlayerViewModelFactory(
                 mStaticData.StaticMetagameplayData,
                 mMetaUserinterfaceController.MetaGameplayChatChannelViewModel,

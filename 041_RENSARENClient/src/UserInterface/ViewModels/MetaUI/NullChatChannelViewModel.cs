@@ -13,6 +13,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 			UsersOnline = new ObservableInt();
 			// An empty collection rather than null, so bound views can enumerate it directly.
 			Messages = new ObservableCollection<ChatMessage>(new List<ChatMessage>());
+			Participants = new ObservableCollection<Guid>(new List<Guid>());
 		}
 		
 		public void Dispose()

@@ -28,9 +28,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
         }
 
         /// <summary>
-        /// Never assigned here, so it stays null.
+        /// A session that has no friends, channels or groups, so the challenge controller and the
+        /// friends list can be built on it.
         /// </summary>
-        public ISession Session { get; private set; }
+        public ISession Session { get; private set; } = new NullChatSession();
         public IPromise<Nothing> SendPredefinedMessage(int index, IChatChannelViewModel chatChannelViewModel)
         {
             return new Promise<Nothing>().Set(new Nothing());
