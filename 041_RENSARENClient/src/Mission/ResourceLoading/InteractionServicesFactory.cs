@@ -27,6 +27,10 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     using UserInterface.Setup;
     using IInputManager = RENSAREN.UnityCommons.Input.IInputManager;
     using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
+    using MovementRangeVisualization = RENSAREN.Client.Visualization.Campaign.MovementRangeVisualization;
+    using PrefabCameraControllerFactory = RENSAREN.Client.Visualization.Campaign.PrefabCameraControllerFactory;
+    using SelectionVisualization = RENSAREN.Client.Visualization.Campaign.SelectionVisualization;
+    using TargetEvaluator = RENSAREN.Client.Visualization.Campaign.TargetEvaluator;
 
     /// <summary>
     /// Assembles every interaction service for one mission, picking world-map or battle variants
