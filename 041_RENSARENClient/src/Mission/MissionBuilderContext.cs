@@ -17,8 +17,8 @@ namespace RENSAREN.Client.Mission
 {
     /// <summary>
     /// Shared state for one campaign mission build. The services and the mission data are set by
-    /// the constructor; GameworldController, GameworldCommunicationTarget and Result start null and
-    /// are filled by the build steps, so don't read them before those steps have run. The online
+    /// the constructor; GameworldController, GameworldCommunicationTarget, Result and MissionUiManager
+    /// start null and are filled by the build steps, so don't read them before those steps have run. The online
     /// client's builder context is RENSAREN.Client.Mission.ResourceLoading.MissionBuilderContext.
     /// </summary>
     public class MissionBuilderContext
@@ -70,5 +70,6 @@ namespace RENSAREN.Client.Mission
         public IGameworldController GameworldController { get; set; }
         public IGameworldCommunicationTarget GameworldCommunicationTarget { get; set; }
         public IMissionInstance Result { get; set; }
+        public IMissionUserInterfaceManager MissionUiManager { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Client.UserInterface;
+using MissionUserInterfaceManager = RENSAREN.Client.UserInterface.Campaign.MissionUserInterfaceManager;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
 {
