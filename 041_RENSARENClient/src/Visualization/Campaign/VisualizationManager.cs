@@ -1,6 +1,9 @@
 using System;
+using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.Visualization.Agents;
@@ -15,9 +18,10 @@ namespace RENSAREN.Client.Visualization.Campaign
 	/// Visual layer of the campaign game (the online client's manager of the same name stands in
 	/// RENSAREN.Client.Visualization). Gameworld items wait in one continuous queue and play one
 	/// after another once Start has been called with the mission; the modal items (dialogue, loot,
-	/// outro, last-mercenary selection) take the input and inventory UI managers from here.
+	/// outro, last-mercenary selection) take the input and inventory UI managers from here. As the
+	/// gameworld's presentation system it receives every unit the gameworld records.
 	/// </summary>
-	public class VisualizationManager : IVisualizationManager, IUpdatableSystem
+	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem
 	{
 		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
 		private IMissionInstance mMissionInstance;
@@ -69,6 +73,41 @@ namespace RENSAREN.Client.Visualization.Campaign
 		public void Update(IDeltaTime delta)
 		{
 			mVisualizationItemQueue.Update(delta);
+		}
+
+		/// <summary>
+		/// The unit's items join the queue in the order they were recorded.
+		/// </summary>
+		public void VisualizeSkillResult(VisualizationUnit visualizationUnit)
+		{
+			foreach (var identifiableVisualization in visualizationUnit.Visualizations)
+			{
+				EnqueueVisualizationItem(identifiableVisualization.Visualization);
+			}
+		}
+
+		/// <summary>
+		/// The start and the turn phases reach the campaign's screens as recorded items, so nothing
+		/// is done here.
+		/// </summary>
+		public void StartGameworld()
+		{
+		}
+
+		public void PrepareStartTurn(StartTurnEvent @event)
+		{
+		}
+
+		public void StartTurn(StartTurnEvent @event)
+		{
+		}
+
+		public void ContinueTurn(ContinueTurnEvent @event)
+		{
+		}
+
+		public void EndTurn(EndTurnEvent @event)
+		{
 		}
 
 		public void BlockContinueEndTurn(bool block)
