@@ -12,9 +12,10 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 {
     /// <summary>
     /// Builds a campaign mission on the gameworld of the loaded level: controller, command link,
-    /// mission, AI, the level's objects, the savegame and the auto saver, then starts it. The last
-    /// step announces the ready mission with a ClientMissionReadyEvent. The online client's factory
-    /// is RENSAREN.Client.Mission.MissionInstanceFactory.
+    /// mission, its screens and visualization, AI, the level's objects, the savegame and the auto
+    /// saver, then starts it. The last step announces the ready mission with a
+    /// ClientMissionReadyEvent. The online client's factory is
+    /// RENSAREN.Client.Mission.MissionInstanceFactory.
     /// </summary>
     public class MissionInstanceFactory : IMissionInstanceFactory
     {
@@ -60,12 +61,17 @@ namespace RENSAREN.Client.Mission.ResourceLoading
             mMissionBuilder.Add(new CreateGameworldControllerBuildStep(context));
             mMissionBuilder.Add(new CreateCommunicationTargetBuildStep(context));
             mMissionBuilder.Add(new Mission.CreateMissionInstanceBuildStep(context));
+            mMissionBuilder.Add(new CreateMissionUserInterfaceManagerBuildStep(context));
+            mMissionBuilder.Add(new InitCampaignVisualizationBuildStep(context));
             mMissionBuilder.Add(new InitAIBuildStep(context));
             mMissionBuilder.Add(new SetupExistingInteractiveObjectsBuildStep(context));
             mMissionBuilder.Add(new SetupExistingWorldObjectsBuildStep(context));
             // A fresh start has no snapshots to apply; a restart or a loaded game has.
             if (missionInstanceData.FromSavegame)
+            {
                 mMissionBuilder.Add(new ApplySavegameBuildStep(context));
+                mMissionBuilder.Add(new ApplySavegameToVisualizationBuildStep(context));
+            }
             mMissionBuilder.Add(new RestoreCarriedBodiesBuildStep(context));
             mMissionBuilder.Add(new EnableAutoSaverMissionBuildStep(context));
             mMissionBuilder.Add(new StartMissionBuildStep(context));
