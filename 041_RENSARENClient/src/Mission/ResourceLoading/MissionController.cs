@@ -17,8 +17,8 @@ namespace RENSAREN.Client.Mission.ResourceLoading
     /// <summary>
     /// Runs the campaign's missions: on a start request it puts the running mission away, loads
     /// the level behind the loading screen and has the factory build the mission on it. The
-    /// mission becomes current when its ClientMissionReadyEvent arrives. The online client's
-    /// controller is RENSAREN.Client.Mission.MissionController.
+    /// mission becomes current when its ClientMissionReadyEvent arrives, and then plays its first
+    /// round. The online client's controller is RENSAREN.Client.Mission.MissionController.
     /// </summary>
     public class MissionController : IMissionController, IEventListener<ClientMissionReadyEvent>
     {
@@ -66,6 +66,10 @@ namespace RENSAREN.Client.Mission.ResourceLoading
             Mission = eventData.MissionInstance;
             mInputManager.ReactivateInputMaps();
             mSystemViewModel.GenericLoadingScreenViewModel.Hide();
+            // The queue plays from here on, the items the build recorded first; the first round
+            // starts only then, so its turn items follow them.
+            Mission.VisualizationManager.Start(Mission);
+            Mission.ClientWantsToStart();
         }
 
         private void OnLevelLoaded(StartLevelEvent @event, LoadResult<IRuntimeLevel> result)
