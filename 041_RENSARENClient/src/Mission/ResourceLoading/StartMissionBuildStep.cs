@@ -38,8 +38,10 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 				{
 					eventPublisher.PublishEvent(new LogicMissionReadyEvent { GameworldInstance = gameworldInstance });
 					// The ready events are published only after both starts; this step never calls
-					// OnFinishedCallback, so it is meant to be the last step.
-					eventPublisher.PublishEvent(new ClientMissionReadyEvent { MissionInstance = Context.Result });
+					// OnFinishedCallback, so it is meant to be the last step. The client's event is a
+					// logic ready event too and reaches that event's listeners, so it carries the
+					// gameworld as well.
+					eventPublisher.PublishEvent(new ClientMissionReadyEvent { GameworldInstance = gameworldInstance, MissionInstance = Context.Result });
 				}
 			}
 		}
