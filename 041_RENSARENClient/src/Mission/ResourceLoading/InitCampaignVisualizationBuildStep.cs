@@ -81,8 +81,10 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager);
 			mission.VisualizationManager = visualizationManager;
 			scene.Selection.VisualizationManager = visualizationManager;
-			// item factory: the campaign IVisualizationItemFactory is set here, e.g.
-			// gameworld.VisualizationItemFactory = new VisualizationItemFactory(...);
+			// item factory: the campaign IVisualizationItemFactory is set here:
+			// gameworld.VisualizationItemFactory = new VisualizationItemFactory(gameworld, scene, visualizationManager, mission.AudioManager,
+			//     Context.MissionUiManager.PaperdollManager, Context.MultiplayerManager, Context.UpdateDispatcher,
+			//     Context.VisualizationBuilderContext.SystemUIViewModel.GenericLoadingScreenViewModel);
 			gameworld.AddGameworldFeedbackSystem(visualizationManager);
 			Context.UpdateDispatcher.Register(visualizationManager);
 			mission.AddDisposableResource(new DisposableAction(() => Context.UpdateDispatcher.Unregister(visualizationManager)));

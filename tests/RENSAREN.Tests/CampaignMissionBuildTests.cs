@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.Core.Compatibility;
+using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.Events;
+using Dalvevio.Multiplayer;
+using Dalvevio.Platform;
+using Dalvevio.RENSAREN.ServerClientCommons.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Factions;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.RebelSupport;
+using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
+using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
+using PixelCrushers.DialogueSystem;
+using RENSAREN.Client;
+using RENSAREN.Client.Configuration;
+using RENSAREN.Client.Matchmaking;
+using RENSAREN.Client.Mission;
+using RENSAREN.Client.Mission.ResourceLoading;
+using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.Client.Savegames;
+using RENSAREN.Client.Savegames.Loading;
+using RENSAREN.Client.UIController.Inventory;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
+using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.Core.Compatibility;
+using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.UnityCommons.Input;
+using RENSAREN.UnityCommons.Input.Keyboard;
+using RENSAREN.UnityCommons.Input.Mouse;
+using RENSAREN.UnityCommons.Input.Utility;
+using RENSAREN.UnityCommons.Paperdolls;
+using RENSAREN.UnityCommons.Visualization.JANCamera;
+using UnityEngine;
+using Xunit;
+using IInventoryVisualEntity = RENSAREN.Client.Visualization.IInventoryVisualEntity;
+using MissionController = RENSAREN.Client.Mission.ResourceLoading.MissionController;
+using MissionInstanceFactory = RENSAREN.Client.Mission.ResourceLoading.MissionInstanceFactory;
+using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
+
+namespace RENSAREN.Tests
+{
+    /// <summary>
+    /// A campaign battle built by the campaign's MissionInstanceFactory from a small level's data (a
+    /// 3x3 grid, the player's team and an AI team), over the campaign's systems as CampaignLayer
+    /// makes them, on the engine stand-in with the level's game camera. The screens come from a UI
+    /// factory that answers at once. The campaign IVisualizationItemFactory is not written yet: until
+    /// the build step sets it, a stand-in that makes no items joins the gameworld when it is created
+    /// (so the first round can start, but no turn item plays and no agent acts). With the item factory
+    /// in, the stand-in goes, and a member of team 0 with standard actions left can end its turn.
+    /// </summary>
+    [Collection("Engine")]
+    public class CampaignMissionBuildTests
+    {
+        private const int PlayerId = 1;
+        private const int EnvironmentTemplateId = 721504;
+        private const int SavedCommandSequenceId = 5;
+
+        private sealed class ItemFactoryStandIn : IEventListener<GameworldInstanceCreatedEvent>
+        {
+            public void On(GameworldInstanceCreatedEvent eventData)
+            {
+                if (eventData.GameworldInstance.VisualizationItemFactory == null)
+                    eventData.GameworldInstance.VisualizationItemFactory = Fake<IVisualizationItemFactory>.New().Obj;
+            }
+        }
+
+        /// <summary>
+        /// What the campaign holds around one mission build.
+        /// </summary>
+        private sealed class Campaign
+        {
+            public MetaSystemsContext MetaSystemsContext;
+            public UpdateDispatcher UpdateDispatcher;
+            public MissionController MissionController;
+            public Fake<ISavegameManager> SavegameManager;
+            public Fake<IDialogueManager> DialogueManager;
+
+            public IMissionInstance Mission => MissionController.Mission;
+
+            public void Frame(int count = 1)
+            {
+                for (int i = 0; i < count; i++)
+                    UpdateDispatcher.Update(new DeltaTime(0.1f, 0.1f));
+            }
+        }
+
+        private static IPromise<T> Resolved<T>(T value) { return new Promise<T>().Set(value); }
+
+        private static IStaticData StaticData()
+        {
+            var environment = new EntityTemplate { Id = EnvironmentTemplateId, InternalName = "Environment" };
+            environment.Add(new TeamInfoComponent());
+            var statusValues = new StatusValueContainer();
+            statusValues.Add(new StatusValue(524291, 0));
+            statusValues.Add(new StatusValue(524288, 0));
+            environment.Add(statusValues);
+            // The AI team's data, which the AI makes for each of its teams.
+            var commanderData = new EntityTemplate { Id = 721505, InternalName = "CommanderData" };
+            commanderData.Add(new StatusValueContainer());
+            var gameData = new Composite();
+            gameData.Add(environment);
+            gameData.Add(commanderData);
+            gameData.Add(new ExpectedCommandSequence { Id = SavedCommandSequenceId });
+            // The activities the simulation's start runs, empty here.
+            var activities = new ActivityData();
+            foreach (var activityId in new[] { 99974, 393220 })
+                activities.Add(new Activity { Id = activityId });
+            var globals = new Composite();
+            globals.Add(activities);
+            return new StaticData(new Dictionary<string, IComposite>
+            {
+                { Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData.StaticData.DATA_GAMEDATA, gameData },
+                { Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData.StaticData.DATA_GLOBALS, globals },
+            });
+        }
+
+        /// <summary>
+        /// A 3x3 battle map: the player's team 0 and the AI's team 1.
+        /// </summary>
+        private static IRuntimeLevel SmallBattleLevel()
+        {
+            var cells = new List<Cell>();
+            for (int id = 0; id < 9; id++)
+                cells.Add(new Cell { Id = id, Links = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Link[0] });
+            var level = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Level
+            {
+                Grid = new Grid { Width = 3, Height = 3, CellLength = 1f, Cells = cells.ToArray() },
+                TeamDefinitions = new[]
+                {
+                    new TeamDefinition { ID = 0, HostileTeams = new[] { 1 } },
+                    new TeamDefinition { ID = 1, AIControlled = true, HostileTeams = new[] { 0 } },
+                },
+            };
+            return new RuntimeLevel(LevelData.CreateFromSerializableLevel("SmallBattle", level), null, null);
+        }
+
+        /// <summary>
+        /// The campaign's systems as CampaignLayer.Instantiate makes them, the mission factory and
+        /// controller over them, and the mission built on the level.
+        /// </summary>
+        private static Campaign BuildMission(IRuntimeLevel level, ISavegameSnapshotStorage savegame = null)
+        {
+            var staticData = StaticData();
+            IRandomNumberGenerator randomNumberGenerator = new XORShiftRandomNumberGenerator(1, 2, 3, 4);
+            var context = new MetaSystemsContext();
+            var eventSystem = new EventSystem();
+            var entitySystem = new EntitySystem();
+            EventRegistration.RegisterEvents(entitySystem);
+            var statusValueSystem = new StatusValueSystem(entitySystem);
+            var entityFactory = new EntityFactory(staticData, entitySystem, new AgentEntityQueue());
+            var inventorySystem = new InventorySystem(context, entityFactory, staticData, randomNumberGenerator);
+            var dialogueManager = Fake<IDialogueManager>.New();
+            var dialogueSystem = new DialogueSystem(dialogueManager.Obj, randomNumberGenerator);
+            context.StateSystem = new StateSystem(entitySystem, statusValueSystem);
+            context.EntitySystem = entitySystem;
+            context.GameStateController = Fake<IGameStateController>.New().Obj;
+            context.InventorySystem = inventorySystem;
+            context.EquipmentSystem = new EquipmentSystem(entitySystem, inventorySystem);
+            context.EventSystem = eventSystem;
+            context.StatusValueSystem = statusValueSystem;
+            context.DialogueSystem = dialogueSystem;
+            context.FactionSystem = new FactionSystem(entitySystem);
+            context.DebugContext = new DebugContext();
+            context.Add(new DayNightCycleSystem());
+            context.Add(new RebelSupportSystem(entityFactory, entitySystem));
+            context.Add(dialogueSystem);
+            context.Intialize();
+            // The campaign's state entity, as CampaignLayer's CreateCampaignEntity and InitCampaignEntity make it.
+            var campaignStatusValues = new StatusValueContainer();
+            campaignStatusValues.Add(new StatusValue(1638404, 12));
+            context.CampaignEntity = entitySystem.CreateEntity();
+            entitySystem.AddComponent(context.CampaignEntity, campaignStatusValues);
+            entitySystem.AddComponent(context.CampaignEntity, new RENSAREN.Client.Mission.State.CampaignVisualStateComponent(campaignStatusValues));
+            eventSystem.Register(new ItemFactoryStandIn());
+
+            var savegameManager = Fake<ISavegameManager>.New();
+            savegameManager.Handle = (name, args) => name == nameof(ISavegameManager.SaveAuto) ? Resolved(new Nothing()) : null;
+            var systemUi = Fake<ISystemUIViewModel>.New();
+            systemUi.Handle = (name, args) => name == "get_" + nameof(ISystemUIViewModel.GenericLoadingScreenViewModel)
+                ? Fake<IGenericLoadingScreenViewModel>.New().Obj : null;
+            var multiplayerManager = Fake<IMultiplayerManager>.New().Obj;
+            // Input as CampaignUnityLauncher makes it, over the scene's mouse cursor.
+            new GameObject("MouseCursor").AddComponent<UnityEngine.UI.Image>();
+            var inputManager = new InputManager(1, Fake<RENSAREN.UnityCommons.ICoroutineService>.New().Obj);
+            var unityFunctions = new InputUnityFunctionWrapper();
+            var mouseButtons = new MouseInputBehavior(new MouseButtonController(inputManager, 0), new MouseButtonController(inputManager, 1), new MouseButtonController(inputManager, 2));
+            var inputController = new InputController(unityFunctions, new MouseInputController(unityFunctions, mouseButtons, inputManager),
+                new KeyboardInputController(unityFunctions, new KeyObserverFactory()));
+            var visualizationContext = new VisualizationBuilderContext(systemUi.Obj, Fake<IProfileUIViewModel>.New().Obj, inputManager,
+                inputController, Fake<Dalvevio.Audio.IAudioEngine>.New().Obj, Fake<IOverGuiCheck>.New().Obj, Fake<IMainMenuManager>.New().Obj);
+            var updateDispatcher = new UpdateDispatcher(false);
+            var factory = new MissionInstanceFactory(UiFactory(), new BaseConfiguration(), updateDispatcher, entityFactory, context, multiplayerManager,
+                savegameManager.Obj, visualizationContext, randomNumberGenerator, staticData);
+            var controller = new MissionController(context, factory, systemUi.Obj, Fake<ILevelLoader>.New().Obj, Fake<IPlatform>.New().Obj,
+                Fake<IRuntimePlatform>.New().Obj, inputManager, Fake<IMainMenuManager>.New().Obj);
+            eventSystem.Register(controller);
+
+            // The level camera, as the level's scene holds it, and the parts the picker's prefabs hold.
+            new GameObject("GameCamera").AddComponent<GameCameraUnityComponent>();
+            PrefabWith<MeshRenderer>("Prefabs/Map/GroundConeProjection");
+            PrefabWith<MeshFilter>("Prefabs/Map/LineRenderer");
+            PrefabWith<MeshRenderer>("Prefabs/Map/PathTargetPoint");
+            PrefabWith<MeshRenderer>("Prefabs/Map/PathTargetQuad");
+            PrefabWith<MeshRenderer>("Prefabs/Map/SoundWaveGroundAreaProjector");
+            PrefabWith<MeshRenderer>("Prefabs/Map/NearViewConeProjection");
+            PrefabWith<MeshRenderer>("Prefabs/Map/FarViewConeProjection");
+            PrefabWith<LineRenderer>("Prefabs/Map/AimLineRenderer");
+
+            // The match as MissionController makes it for the campaign's human players.
+            var match = new MatchConfigurationBuilder(level).WithMapName(level.Name).WithHumanPlayers(new[] { PlayerId }).FillEmptySlotsWithAIPlayers().Build();
+            factory.CreateMissionInstance(new MissionInstanceData(match, level, savegame != null, savegame ?? new NullSavegameSnapshotStorage()));
+            return new Campaign { MetaSystemsContext = context, UpdateDispatcher = updateDispatcher, MissionController = controller, SavegameManager = savegameManager, DialogueManager = dialogueManager };
+        }
+
+        /// <summary>
+        /// The blank prefab the resources give for the path, as the picker loads it, with the part
+        /// its code reads.
+        /// </summary>
+        private static void PrefabWith<T>(string path) where T : Component
+        {
+            var prefab = (GameObject)Resources.Load(path);
+            if (prefab.GetComponent<T>() != null)
+                return;
+            var part = prefab.AddComponent<T>();
+            if (part is Renderer renderer)
+                renderer.sharedMaterial = new Material(Shader.Find("Standard"));
+        }
+
+        private static IUserInterfaceElementFactory UiFactory()
+        {
+            var uiFactory = Fake<IUserInterfaceElementFactory>.New();
+            uiFactory.Handle = (name, args) =>
+                name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
+                : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(Fake<IPaperdollManager>.New().Obj)
+                : name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface) || name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface)
+                    ? Resolved(Fake<IUserInterfaceScene>.New().Obj)
+                : null;
+            return uiFactory.Obj;
+        }
+
+        [Fact]
+        public void BattleBuildSetsTheVisualHalfAndThePlayersFirstTurnReachesTheVisualizationManager()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+
+                Assert.NotNull(mission);
+                Assert.NotNull(mission.InteractionServices);
+                Assert.NotNull(mission.AudioManager);
+                Assert.Same(mission.VisualizationManager, mission.InteractionServices.Selection.VisualizationManager);
+                // The dialogue's client functions are there for the dialogue scripts.
+                Lua.Run("JanShowAlert('Alert')");
+                Assert.Contains("ShowAlert", campaign.DialogueManager.Calls);
+
+                // The first round started with the player's team: its turn's autosave was recorded
+                // by the gameworld and plays in the visualization manager's queue.
+                var simulation = mission.GameworldInstance.Simulation;
+                Assert.False(simulation.CurrentGroup.IsAIControlled);
+                Assert.DoesNotContain("SaveAuto", campaign.SavegameManager.Calls);
+                campaign.Frame(3);
+                Assert.Contains("SaveAuto", campaign.SavegameManager.Calls);
+
+                mission.Dispose();
+                Assert.Throws<InvalidOperationException>(() => Lua.Run("JanShowAlert('Alert')"));
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+        [Fact]
+        public void LoadedBattleGivesTheMissionCommandsTheSavedExpectedCommands()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var savegame = new LoadGameResult();
+                savegame.Add(new ExpectedCommandSequenceControllerSnapshot { CommandSequences = new List<int> { SavedCommandSequenceId } });
+                var campaign = BuildMission(SmallBattleLevel(), savegame);
+
+                var commands = (ISnapshotable<ExpectedCommandSequenceControllerSnapshot>)campaign.Mission.InteractionServices.MissionCommands;
+                Assert.Equal(new[] { SavedCommandSequenceId }, commands.GetSnapshot().CommandSequences);
+                Assert.False(savegame.Contains<ExpectedCommandSequenceControllerSnapshot>());
+                campaign.Mission.Dispose();
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Theory]
+        [InlineData(true, "CreateWorldMapUserInterface")]
+        [InlineData(false, "CreateBattleUserInterface")]
+        public void MissionScreensOpenTheLevelsScreenOverTheInventoryAndPaperdoll(bool isWorldMap, string screen)
+        {
+            var paperdoll = new Promise<IPaperdollManager>();
+            var loadedScreen = new Promise<IUserInterfaceScene>();
+            var uiFactory = Fake<IUserInterfaceElementFactory>.New();
+            uiFactory.Handle = (name, args) =>
+                name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
+                : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? paperdoll
+                : name == screen ? loadedScreen
+                : null;
+            var scene = Fake<RENSAREN.Client.Visualization.IScene>.New();
+            var viewModel = isWorldMap ? (object)Fake<RENSAREN.Client.ViewModels.IWorldMapViewModel>.New().Obj : Fake<RENSAREN.Client.ViewModels.IBattleViewModel>.New().Obj;
+            scene.Handle = (name, args) => name == "get_MainCamera" ? Fake<IUnityCameraController>.New().Obj : name == "get_MissionViewModel" ? viewModel : null;
+            var level = Fake<IRuntimeLevel>.New();
+            level.Handle = (name, args) => name == "get_IsWorldMap" ? (object)isWorldMap : null;
+            var manager = new RENSAREN.Client.UserInterface.Campaign.MissionUserInterfaceManager(uiFactory.Obj, null);
+            bool loaded = false;
+
+            manager.InitMissionUserInterface(scene.Obj, level.Obj, null, new GameworldInstance { MetaSystemsContext = new MetaSystemsContext() }, () => loaded = true, null);
+            Assert.NotNull(manager.InventoryUiManager);
+            Assert.DoesNotContain(screen, uiFactory.Calls);
+            paperdoll.Set(Fake<IPaperdollManager>.New().Obj);
+            Assert.Equal(new[] { "CreateInventoryManager", "CreatePaperdollManager", screen }, uiFactory.Calls.Where(c => c != "CampaignLayer"));
+            Assert.False(loaded);
+            var screenFake = Fake<IUserInterfaceScene>.New();
+            loadedScreen.Set(screenFake.Obj);
+            Assert.True(loaded);
+
+            manager.Dispose();
+            Assert.Contains("Dispose", screenFake.Calls);
+        }
+
+        [Fact]
+        public void RegistryKeepsEachKindOfAnEntitysVisualEntitiesAndGivesEachKindItsSavedState()
+        {
+            var entity = new Entity(7);
+            (RENSAREN.Client.Visualization.Campaign.VisualEntityRegistry, Fake<RENSAREN.Client.Visualization.IVisualEntity>, Fake<IInventoryVisualEntity>) Registry(object savedState)
+            {
+                var character = Fake<RENSAREN.Client.Visualization.IVisualEntity>.New();
+                character.Handle = (name, args) => name == "get_Entity" ? entity : name == "GetSnapshot" ? savedState : null;
+                var item = Fake<IInventoryVisualEntity>.New();
+                item.Handle = (name, args) => name == "get_Entity" ? entity : null;
+                var registry = new RENSAREN.Client.Visualization.Campaign.VisualEntityRegistry();
+                registry.AddVisualEntity(character.Obj);
+                registry.AddVisualEntity(item.Obj);
+                return (registry, character, item);
+            }
+
+            var state = Fake<IGenericVisualEntitySnapshot>.New().Obj;
+            var (saved, savedCharacter, savedItem) = Registry(state);
+            Assert.Same(savedCharacter.Obj, saved.Get<RENSAREN.Client.Visualization.IVisualEntity>(7));
+            Assert.Same(savedItem.Obj, saved.Get<IInventoryVisualEntity>(7));
+            Assert.Same(savedCharacter.Obj, saved.Get<IGenericVisualEntity>(7));
+
+            var (loaded, loadedCharacter, loadedItem) = Registry(null);
+            loaded.ApplySnapshot(saved.GetSnapshot());
+            Assert.Contains("ApplySnapshot", loadedCharacter.Calls);
+            Assert.DoesNotContain("ApplySnapshot", loadedItem.Calls);
+
+            saved.RemoveVisualEntity<IInventoryVisualEntity>(7);
+            Assert.Contains("Dispose", savedItem.Calls);
+            Assert.False(saved.ExistsAs<IInventoryVisualEntity>(7));
+            Assert.True(saved.Exists(7));
+            saved.RemoveAllVisualEntity(7);
+            Assert.False(saved.Exists(7));
+            Assert.Contains("Dispose", savedCharacter.Calls);
+        }
+    }
+}
