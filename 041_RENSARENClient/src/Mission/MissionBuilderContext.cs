@@ -17,9 +17,10 @@ namespace RENSAREN.Client.Mission
 {
     /// <summary>
     /// Shared state for one campaign mission build. The services and the mission data are set by
-    /// the constructor; GameworldController, GameworldCommunicationTarget, Result and MissionUiManager
-    /// start null and are filled by the build steps, so don't read them before those steps have run. The online
-    /// client's builder context is RENSAREN.Client.Mission.ResourceLoading.MissionBuilderContext.
+    /// the constructor; GameworldController, GameworldCommunicationTarget, Result and
+    /// MissionUiManager start null and are filled by the build steps, so don't read them before
+    /// those steps have run. The online client's builder context is
+    /// RENSAREN.Client.Mission.ResourceLoading.MissionBuilderContext.
     /// </summary>
     public class MissionBuilderContext
     {
