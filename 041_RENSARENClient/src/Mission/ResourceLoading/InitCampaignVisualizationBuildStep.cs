@@ -12,6 +12,7 @@ using RENSAREN.UnityCommons.ResourceLoading;
 using Scene = RENSAREN.Client.Visualization.Campaign.Scene;
 using VisualEntityFactory = RENSAREN.Client.Visualization.Campaign.VisualEntityFactory;
 using VisualEntityRegistry = RENSAREN.Client.Visualization.Campaign.VisualEntityRegistry;
+using VisualizationItemFactory = RENSAREN.Client.Visualization.Campaign.VisualizationItemFactory;
 using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
 
 namespace RENSAREN.Client.Mission.ResourceLoading
@@ -81,10 +82,9 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager);
 			mission.VisualizationManager = visualizationManager;
 			scene.Selection.VisualizationManager = visualizationManager;
-			// item factory: the campaign IVisualizationItemFactory is set here:
-			// gameworld.VisualizationItemFactory = new VisualizationItemFactory(gameworld, scene, visualizationManager, mission.AudioManager,
-			//     Context.MissionUiManager.PaperdollManager, Context.MultiplayerManager, Context.UpdateDispatcher,
-			//     Context.VisualizationBuilderContext.SystemUIViewModel.GenericLoadingScreenViewModel);
+			gameworld.VisualizationItemFactory = new VisualizationItemFactory(gameworld, scene, visualizationManager, mission.AudioManager,
+				Context.MissionUiManager.PaperdollManager, Context.MultiplayerManager, Context.UpdateDispatcher,
+				Context.VisualizationBuilderContext.SystemUIViewModel.GenericLoadingScreenViewModel);
 			gameworld.AddGameworldFeedbackSystem(visualizationManager);
 			Context.UpdateDispatcher.Register(visualizationManager);
 			mission.AddDisposableResource(new DisposableAction(() => Context.UpdateDispatcher.Unregister(visualizationManager)));

@@ -78,6 +78,10 @@ namespace RENSAREN.Client.Visualization.Campaign
         private readonly IUpdateDispatcher mUpdateDispatcher;
         private readonly IGenericLoadingScreenViewModel mGenericLoadingScreenViewModel;
         /// <summary>
+        /// One for the mission, so the movement's and the skills' timelines share their containers.
+        /// </summary>
+        private readonly ITimelineController mTimelineController;
+        /// <summary>
         /// Barks roll their chance here, apart from the gameworld's numbers, so the visuals do not
         /// change the simulation's results.
         /// </summary>
@@ -104,6 +108,7 @@ namespace RENSAREN.Client.Visualization.Campaign
             mMultiplayerManager = multiplayerManager;
             mUpdateDispatcher = updateDispatcher;
             mGenericLoadingScreenViewModel = genericLoadingScreenViewModel;
+            mTimelineController = new TimelineController(new TimelineFactory(), scene, audioManager);
         }
 
         private IVisualEntityRegistry Registry
@@ -160,12 +165,11 @@ namespace RENSAREN.Client.Visualization.Campaign
             return new GameworldStatusValueUpdateVisualizationItem(mScene, activeEntity, modification, mGameworldInstance.EnvironmentEntity);
         }
 
-        /// <summary>
-        /// Ends at once: the skill's rules have run already, and the timeline only shows them.
-        /// </summary>
         public IVisualizationItem CreateTimelineVisualization(Guid id, Entity source, Entity target, IntVector2D targetPosition, IntVector2D originalTargetPosition, string timelinePrefab, ITimelineCalculationContext context)
         {
-            return new ActionAsVisualizationItem(() => { });
+            // Built when it plays, once the steps before it have shown the source and the target.
+            return new LazyVisualizationItem(() => new ExecuteTimelineVisualizationItem(mTimelineController, id, VisualEntityOf(source), VisualEntityOf(target),
+                targetPosition, originalTargetPosition, mScene.MainCamera, timelinePrefab, context), nameof(CreateTimelineVisualization));
         }
 
         public IVisualizationItem CreateFloatingTextVisualizationItem(Entity entity, string text, string style, bool callbackWaitForFinish = true)
@@ -282,11 +286,19 @@ namespace RENSAREN.Client.Visualization.Campaign
         }
 
         /// <summary>
-        /// Plays the path cell by cell: each cell's own steps, which put the visual entity there,
-        /// then what the move changed in sight.
+        /// The character walks the path through its movement controls; a path it has none for
+        /// plays cell by cell: each cell's own steps, which put the visual entity there, then what
+        /// the move changed in sight.
         /// </summary>
         public IVisualizationItem CreateMovementVisualizationItem(AgentMovementVisualizationEvent agentMovementVisualizationEvent)
         {
+            var movement = new MoveCharacterStoryboardFactory(mScene, mGameworldInstance, mTimelineController, mGameworldInstance.RuntimeGrid.ObstacleThresholds,
+                mVisualizationManager.VisualizationFlags).CreateMovementVisualization(agentMovementVisualizationEvent);
+            if (movement != null)
+            {
+                return movement;
+            }
+
             var queue = new VisualizationQueue(nameof(CreateMovementVisualizationItem));
             foreach (var entry in agentMovementVisualizationEvent.EvaluatedPath.Entries)
             {
@@ -1227,6 +1239,14 @@ namespace RENSAREN.Client.Visualization.Campaign
         public void CreateRestartPoint()
         {
             (mGameworldInstance.AutoSaveListener as AutoSaveListener)?.CreateRestartPoint();
+        }
+
+        private IVisualEntity VisualEntityOf(Entity entity)
+        {
+            IVisualEntity visualEntity = null;
+            if (entity != null)
+                Registry.TryGet(entity.Id, out visualEntity);
+            return visualEntity;
         }
 
         private IVisualizationItem OnVisualEntity(Entity entity, Action<IVisualEntity> action)
