@@ -8,11 +8,13 @@ namespace TormeTo.Networking.LowLevel
     public class SocketFactory
     {
         /// <summary>
-        /// "SOCKET" is a plain TCP connection; no other type is known.
+        /// "SOCKET" is a plain TCP connection, and so is "http:", the type of an address written
+        /// as http://host:port (the configured server address and the balancer's answer); no other
+        /// type is known.
         /// </summary>
         public static IConnection CreateConnectorForClient(string type)
         {
-            if (type == "SOCKET")
+            if (type == "SOCKET" || type == "http:")
             {
                 return new TcpConnectorClient();
             }
