@@ -39,11 +39,11 @@ namespace RENSAREN.Client.ClientConnectionState
         {
             mTimeLeft -= delta.FixedDeltaTime;
 
-            // When the timer runs out, mTimeLeft is zero or a small negative overshoot. The cast
-            // truncates toward zero, so an overshoot of -0.7 is passed on as 0.
+            // When the quiet period is over, soft disconnected works out the reconnect time left
+            // from the disconnect timestamp and sends the next reconnect.
             if (mTimeLeft <= 0.0f)
             {
-                StateOwner.SwitchState(StateFactory.Reconnecting((int)mTimeLeft));
+                StateOwner.SwitchState(StateFactory.SoftDisconnected());
             }
         }
     }
