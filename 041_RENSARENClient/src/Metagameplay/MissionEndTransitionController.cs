@@ -30,9 +30,10 @@ namespace RENSAREN.Client.Metagameplay
             if (mCustomTransition != null)
             {
                 Logger.Info("MissionEndTransitionController.OnMissionShutDown(): {0} {1}", mCustomTransition.Target, mCustomTransition.Method);
-                // The custom action is not cleared, so it runs again on every later shutdown until
-                // replaced.
+                // Like the predicate, the custom action belongs to the mission that set it and runs
+                // once.
                 mCustomTransition();
+                mCustomTransition = null;
             }
 
             if(mShouldGoToMainMenu != null)
