@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Threading;
-using System.Threading.Tasks;
 using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.Core.Unity;
 
 namespace Dalvevio.UnityWeb
 {
@@ -17,14 +17,19 @@ namespace Dalvevio.UnityWeb
         private readonly string mUrl;
         private readonly HttpRequestMethod mMethod;
         private readonly TimeSpan mTimeout;
+        private readonly Uri mProxy;
         private readonly MemoryStream mRequestStream = new MemoryStream();
         private readonly System.Collections.Generic.List<string[]> mHeaders = new System.Collections.Generic.List<string[]>();
 
-        public UniWebRequest(string url, IWebSerializer encoder, IWebSerializer decoder, HttpRequestMethod method, TimeSpan timeout)
+        /// <summary>
+        /// A null proxy sends directly.
+        /// </summary>
+        public UniWebRequest(string url, IWebSerializer encoder, IWebSerializer decoder, HttpRequestMethod method, TimeSpan timeout, Uri proxy)
         {
             mUrl = url;
             mMethod = method;
             mTimeout = timeout;
+            mProxy = proxy;
             AddHeader("Content-Type", string.Format("{0}; charset=utf-8", encoder.ContentType));
             AddHeader("Accept", decoder.ContentType);
         }
@@ -63,25 +68,13 @@ namespace Dalvevio.UnityWeb
         }
 
         /// <summary>
-        /// The promise is finished from a background task once GetResponse returns or throws.
+        /// GetResponse waits on a pool thread; the promise is finished on the main loop, as the
+        /// engine's web requests answer there.
         /// </summary>
         public IPromise<IHttpResponse> GetResponsePromise()
         {
             var promise = new Promise<IHttpResponse>(false);
-            Task.Run(() =>
-            {
-                IHttpResponse response;
-                try
-                {
-                    response = GetResponse();
-                }
-                catch (Exception exception)
-                {
-                    promise.Set(exception);
-                    return;
-                }
-                promise.Set(response);
-            });
+            SynchronizationContextUpdater.RunInBackground(GetResponse, response => promise.Set(response), exception => promise.Set(exception));
             return promise;
         }
 
@@ -89,7 +82,7 @@ namespace Dalvevio.UnityWeb
         {
             // A body is sent only when one was written; a GET carries none.
             byte[] body = mRequestStream.Length > 0 ? mRequestStream.ToArray() : null;
-            var request = new HTTP.Request(mMethod.ToString(), mUrl, body);
+            var request = new HTTP.Request(mMethod.ToString(), mUrl, body) { proxy = mProxy };
             foreach (var header in mHeaders)
             {
                 request.SetHeader(header[0], header[1]);

@@ -33,7 +33,8 @@ namespace Dalvevio.UnityWeb
         /// </summary>
         public IWebRequest CreateWebRequest<TResponse>(string url, IWebRequestContext webRequestContext)
         {
-            return new UniWebRequest(url, webRequestContext.RequestSerializer, webRequestContext.ResponseDeserializer, webRequestContext.Method, Timeout);
+            Uri proxy = string.IsNullOrEmpty(ProxyHost) ? null : new UriBuilder("http", ProxyHost, ProxyPort).Uri;
+            return new UniWebRequest(url, webRequestContext.RequestSerializer, webRequestContext.ResponseDeserializer, webRequestContext.Method, Timeout, proxy);
         }
 
         public void SetProxy(string host, int port)

@@ -7,8 +7,8 @@ using Dalvevio.Core.Compatibility.Networking;
 namespace Dalvevio.UnityWeb
 {
     /// <summary>
-    /// The reply of a UniWeb request: status code and body text. UniWeb's reply as the stand-in
-    /// gives it carries no headers, so every header reads as absent (null).
+    /// The reply of a UniWeb request: status code, headers and body text. A header the reply
+    /// lacks reads as absent (null).
     /// </summary>
     public class UniWebResponse : IHttpResponse
     {
@@ -29,7 +29,7 @@ namespace Dalvevio.UnityWeb
 
         public string GetHeader(string name)
         {
-            return null;
+            return mResponse.GetHeader(name);
         }
 
         public Stream GetResponseStream()
