@@ -55,6 +55,7 @@ using RENSAREN.Client.Tutorial;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop;
 using RENSAREN.ServerClientCommons.Metagameplay.Leagues;
+using RENSAREN.ServerClientCommons.Metagameplay.Progression;
 using IMissionController = RENSAREN.Client.Interfaces.Mission.IMissionController;
 using IRuntimePlatform = RENSAREN.Client.Interfaces.RuntimePlatforms.IRuntimePlatform;
 using IUserInterfaceElementFactory = RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory;
@@ -81,6 +82,7 @@ namespace RENSAREN.Client
         private readonly IApplicationFocusRegistry mApplicationFocusRegistry;
         private readonly IInstrumentation mInstrumentation;
         private readonly IAPlayContainment mAPlayContainment;
+        private readonly IBackgroundRunner mBackgroundRunner = new BackgroundRunner();
 
         /// <summary>
         /// Builds the client in the order its parts need each other: logging and web access, the
@@ -108,6 +110,7 @@ namespace RENSAREN.Client
             var synchronizationSystem = new SynchronizationContextUpdatableSystem(0f);
             mUpdateDispatcher.Register(synchronizationSystem);
             var synchronizationContext = synchronizationSystem.Context;
+            Dalvevio.Core.Compatibility.NewPromises.PromiseFactory.Current = new Dalvevio.Core.Compatibility.NewPromises.PromiseFactory(synchronizationContext);
             WebRequestFactory = new UniWebRequestFactory();
 
             var userInputHistory = new UserInputHistory();
@@ -146,9 +149,9 @@ namespace RENSAREN.Client
             // The APlay client is held in an observable variable, so the connection state owner and
             // the steam controller follow a fallback connect that replaces it.
             var aplayGameClientFactory = new APlayIntegration.APlayGameClientFactory(aPlayContainment, aplayLogger, staticData, instrumentation);
-            var jalroRix = new ObservableVariable<IAPlayGameClient>(aplayGameClientFactory.Create());
             APlayIntegration.APlayGameClient.InitializeReconnect((uint)baseConfiguration.ReconnectTimeout);
-            mClientConnectionStateDispatcher = new ClientConnectionStateOwner(jalroRix, new BackgroundRunner(), mUpdateDispatcher,
+            var jalroRix = new ObservableVariable<IAPlayGameClient>(aplayGameClientFactory.Create());
+            mClientConnectionStateDispatcher = new ClientConnectionStateOwner(jalroRix, mBackgroundRunner, mUpdateDispatcher,
                 baseConfiguration.ReconnectTimeout / 1000f, baseConfiguration.InitialConnectTimeout, baseConfiguration.GameplayVersion);
             mSteamController = CreateSteamProvider(baseConfiguration, jalroRix);
 
@@ -156,10 +159,11 @@ namespace RENSAREN.Client
             ITutorialSystem tutorialSystem = new TutorialSystem(new PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials);
             var loadingScreenManager = new LoadingScreenManager(loadingScene, uiFactory, instrumentation);
             IMissionController missionController = CreateMissionController(baseConfiguration, uiFactory, staticData, tutorialSystem, loadingScreenManager, new MissionMetaDataContainer(), serviceFactory);
+            commandContextFactory.MissionHost = missionController;
 
             IAchievementService achievementService = baseConfiguration.FakeAchievementService
-                ? (IAchievementService)new NullAchievementService()
-                : new AchievementService(baseConfiguration.DataMining.Url, TimeSpan.FromMilliseconds(baseConfiguration.AchievementUpdateIntervalInMs), WebRequestFactory, synchronizationContext, new LoggerAdapter(Logger.LoggerInstance));
+                ? AchievementServiceFactory.CreateFakeService()
+                : AchievementServiceFactory.CreateRealService(baseConfiguration.DataMining.UrlAsString, baseConfiguration.AchievementUpdateIntervalInMs, WebRequestFactory, synchronizationContext);
             IItemShopController itemShopController = ItemShopServiceFactory.CreateService(baseConfiguration.CatalogueServiceUrl, baseConfiguration.CatalogueGameName,
                 baseConfiguration.FakeCatalogue, staticData, WebRequestFactory, synchronizationContext, uiContext.PaymentModelConfig.UsePayToPlayService);
 
@@ -174,6 +178,7 @@ namespace RENSAREN.Client
                 new MasterImageRemoteLookupUtility(mAccountSystemCommunication, staticData.StaticMetagameplayData.MasterImages, aPlayContainment.MetaGameplayCommunicationAdapter),
                 runtimePlatform.CreateInAppPurchaseServiceProvider(mAccountSystemCommunication), achievementService, runtimePlatform,
                 applicationPauseRegistry, applicationFocusRegistry, commandContextFactory, instrumentation, uiContext);
+            metaController.MissionEndTransitionController = new MissionEndTransitionController(metaController, missionController);
 
             mGameClientController = CreateGameClientController(uiFactory, jalroRix, metaController, mErrorView, aplayGameClientFactory);
             mClientConnectionStateDispatcher.RegisterObserver(mGameClientController);
@@ -186,6 +191,12 @@ namespace RENSAREN.Client
                 ShowMaintenanceScreen(mErrorView);
                 return;
             }
+            if (baseConfiguration.ManualAdressInput)
+            {
+                // The address entered in the dialog is connected to instead of the configured one.
+                uiFactory.CreateIpInputGui(baseConfiguration, ConnectToGameServer);
+                return;
+            }
             Logger.Info("GameClientNonUnity: Connecting to game server at {0}", baseConfiguration.ServerAddress);
             ConnectToGameServer(baseConfiguration.ServerAddress);
         }
@@ -194,6 +205,8 @@ namespace RENSAREN.Client
 
         public void OnApplicationPause(bool paused)
         {
+            // While paused the engine sends no updates, so reconnects run on a worker thread.
+            mBackgroundRunner.EnableBackgroundCalls = paused;
             UpdateHeartBeatState(paused);
         }
 
@@ -228,11 +241,11 @@ namespace RENSAREN.Client
                 var commandProcessor = new CommandProcessor(commandContextFactory, commandFinder);
 
                 var consoleWindow = new DebugConsoleModule(commandProcessor, GameClientUnityLauncher.DebugMenu, commandFinder);
-                // The context factory needs its presentation layer before RefreshContext builds a
-                // context from it.
+                // The context factory needs its presentation layer before the processor builds a
+                // context from it, on the first command: by then the constructor has given the
+                // factory its mission host and MetaController.Create its challenge controller.
                 commandContextFactory.PresentationLayer = consoleWindow;
 
-                commandProcessor.RefreshContext();
                 uiFactory.CreateConsoleInputMapping().OnToggleConsole += (sender, args) => consoleWindow.Toggle();
 
                 Logger.LoggerInstance = new CompositeLogger(consoleWindow, new UnityCommons.Logging.UnityLogger(true) { IsEnabled = true });
