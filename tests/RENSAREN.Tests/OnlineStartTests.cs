@@ -1,0 +1,386 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Dalvevio.Core.Compatibility.Networking;
+using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.Core.Unity;
+using Dalvevio.Unity.NGUI.DataBinding;
+using JalroRix.Networking.XmlSocket;
+using RENSAREN.Client;
+using RENSAREN.Client.ClientConnectionState;
+using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.APlayIntegration;
+using RENSAREN.Client.Interfaces.APlayLibraries;
+using RENSAREN.Client.Interfaces.ClientConnectionState;
+using RENSAREN.Client.Interfaces.Metagameplay;
+using RENSAREN.Client.Interfaces.PushNotifications;
+using RENSAREN.Client.Metagameplay;
+using RENSAREN.Core.Compability.Time;
+using RENSAREN.Core.Compability.Timing;
+using TormeTo.Networking.LowLevel;
+using UnityEngine;
+using Xunit;
+using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using Logger = RENSAREN.Core.Compability.Logging.Logger;
+
+namespace RENSAREN.Tests
+{
+    /// <summary>
+    /// The online client from the start to the main menu: the connector of the configured http
+    /// address, GameClientNonUnity built as GameClientUnityLauncher.StartClientLoading builds it
+    /// (until the login forms, whose art is missing), the shipped configuration read through the
+    /// platform's loader, the reconnect states, the UniWeb requests and the mission end.
+    /// </summary>
+    [Collection("Engine")]
+    public class OnlineStartTests
+    {
+        // Records the calls on an interface and keeps the handlers added to its events.
+        public class Fake<T> : DispatchProxy
+        {
+            public readonly List<string> Calls = new List<string>();
+            public readonly Dictionary<string, Delegate> Events = new Dictionary<string, Delegate>();
+            public Func<string, object[], object> Handle = (name, args) => null;
+
+            public static Fake<T> New() { return (Fake<T>)(object)DispatchProxy.Create<T, Fake<T>>(); }
+            public T Obj => (T)(object)this;
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                Calls.Add(method.Name);
+                if (method.Name.StartsWith("add_")) Events[method.Name.Substring(4)] = (Delegate)args[0];
+                object result = Handle(method.Name, args);
+                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                    return Activator.CreateInstance(method.ReturnType);
+                return result;
+            }
+        }
+
+        // The launcher's part as coroutine service; the stand-in engine runs its coroutines.
+        public class Coroutines : MonoBehaviour, RENSAREN.UnityCommons.Interfaces.ICoroutineService, IPushwooshBridgeGetter
+        {
+            public IPushwooshBridge GetPushwooshBridge() { return null; }
+        }
+
+        private sealed class Clock : ATimeProvider
+        {
+            public DateTime Time = new DateTime(2030, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            public override DateTime Now { get { return Time; } }
+            public override DateTime UtcNow { get { return Time; } }
+        }
+
+        [Fact]
+        public void TheConfiguredHttpAddressConnectsOverTcp()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var handler = Fake<IConnectionEventHandler>.New();
+                new XmlSocketConnection("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port, handler.Obj).start();
+                using (TcpClient accepted = listener.AcceptTcpClient())
+                {
+                    var hello = new byte[4];
+                    accepted.GetStream().ReadTimeout = 5000;
+                    int read = 0;
+                    while (read < 4) read += accepted.GetStream().Read(hello, read, 4 - read);
+                    Assert.Equal("XML\0", Encoding.ASCII.GetString(hello));
+                }
+                Assert.Contains("onConnect", handler.Calls);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void ShippedConfigurationCarriesWhatTheMetaGameplayReads()
+        {
+            RunOnShippedData(c => c, (config, coroutines) =>
+            {
+                Assert.False(config.FakeCatalogue);
+                Assert.False(config.FakeAchievementService);
+                Assert.NotEqual(Guid.Empty, new Guid(config.CouponServiceAppKey));
+                Assert.True(config.MaximumAllowedFriends > 0 && config.ChallengeTimeout > 0 && config.TurnTimeInSeconds > 0);
+                Assert.False(string.IsNullOrEmpty(config.BasePath));
+
+                // The running season of the static data's league has its score in the configuration.
+                var staticData = RENSAREN.ServerClientCommons.StaticDataInstance.Load(RENSAREN.ServerClientCommons.StaticDataLoader.CreateForClient(
+                    new RENSAREN.Client.ResourceLoading.JsonCompositeResourceAdapter("staticData"))).StaticData;
+                var league = staticData.StaticMetagameplayData.CurrentLeague;
+                var season = new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator().CurrentSeason(league, ATimeProvider.Current);
+                Assert.NotNull(season);
+                new SeasonScoreService(null, config, season, league.Tiers);
+
+                // The news file names an image, and each EULA file is there, in the streaming assets.
+                var loader = ClientRuntimePlatform.Instance.StreamingAssetLoader;
+                var loaded = new List<string>();
+                loader.LoadText(config.NewsWindowTextFilePath, news => loader.LoadTexture(news.Value, image => loaded.Add(image.Succeeded ? "news" : image.Error)));
+                foreach (string eula in config.EulaFiles.Split(','))
+                    loader.LoadText("eula/" + eula, text => loaded.Add(text.Succeeded && text.Value.Length > 0 ? "eula" : text.Error));
+                PlayerLoop.Run(500, () => { Thread.Sleep(5); return loaded.Count == 2; });
+                Assert.Equal(new[] { "eula", "news" }, loaded.OrderBy(l => l));
+            });
+        }
+
+        [Fact]
+        public void ClientIsBuiltInDebugModeUpToTheLoginFormsArt()
+        {
+            RENSAREN.Client.Debugging.IDebugMenu menuBefore = GameClientUnityLauncher.DebugMenu;
+            var loggerBefore = Logger.LoggerInstance;
+            var nullLoggerBefore = Logger.NullLoggerInstance;
+            var promisesBefore = Dalvevio.Core.Compatibility.NewPromises.PromiseFactory.Current;
+            try
+            {
+                RunOnShippedData(c => c.Replace("<DebugMode>false</DebugMode>", "<DebugMode>true</DebugMode>"), (config, host) =>
+                {
+                    Assert.True(config.DebugMode);
+                    // As GameClientUnityLauncher.StartClientLoading does.
+                    GameClientUnityLauncher.DebugMenu = host.gameObject.AddComponent<RENSAREN.Client.Debugging.DebugMenu>();
+                    Exception stop = Record.Exception(() => new GameClientNonUnity(ClientRuntimePlatform.Instance,
+                        new RENSAREN.Client.APlayIntegration.APlayContainment(new RENSAREN.Client.APlayIntegration.Adapter.GameClientCommunicationAdapter()),
+                        config, host, host.gameObject.AddComponent<RENSAREN.Client.APlayIntegration.APlayLoggingBridge>(),
+                        Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
+                        new RENSAREN.Client.FacebookFacadeProvider(host.gameObject), new RENSAREN.Client.Instrumentations.Instrumentation(),
+                        new RENSAREN.Client.UserInterface.UserInterfaceRootHolder(), new UpdateDispatcher(),
+                        Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj));
+
+                    // The console is set up (its logger in place), and the constructor goes on to
+                    // the login forms, which find no parts in the missing art.
+                    Assert.IsType<RENSAREN.Core.Compability.Logging.CompositeLogger>(Logger.LoggerInstance);
+                    Assert.True(stop == null || stop.StackTrace.Contains("GameClientNonUnity.CreateGui"), stop?.ToString());
+                });
+            }
+            finally
+            {
+                GameClientUnityLauncher.DebugMenu = menuBefore;
+                Logger.LoggerInstance = loggerBefore;
+                Logger.NullLoggerInstance = nullLoggerBefore;
+                Dalvevio.Core.Compatibility.NewPromises.PromiseFactory.Current = promisesBefore;
+            }
+        }
+
+        [Fact]
+        public void AReconnectAfterTheQuietPeriodKeepsTheTimeLeft()
+        {
+            var clock = new Clock();
+            ATimeProvider.Current = clock;
+            try
+            {
+                var client = Fake<IAPlayGameClient>.New();
+                var connection = Fake<IGameClientConnection>.New();
+                connection.Handle = (name, args) => name == "get_RequiredGameplayVersion" ? "1" : null;
+                var observer = Fake<IClientConnectionStateMachineObserver>.New();
+                var dispatcher = new UpdateDispatcher();
+                var owner = new ClientConnectionStateOwner(new ObservableVariable<IAPlayGameClient>(client.Obj), new BackgroundRunner(), dispatcher, 30f, 10f, "1");
+                owner.RegisterObserver(observer.Obj);
+                client.Events["OnConnected"].DynamicInvoke(connection.Obj);
+                client.Events["OnDisconnected"].DynamicInvoke();
+                client.Events["OnConnectionFailed"].DynamicInvoke(); // the first reconnect fails at once
+                Assert.Equal(1, client.Calls.Count(c => c == "Reconnect"));
+
+                clock.Time += TimeSpan.FromSeconds(3); // the quiet period (2 s) is over
+                dispatcher.Update(new DeltaTime(3f, 3f));
+                Assert.Equal(2, client.Calls.Count(c => c == "Reconnect"));
+                for (int frame = 0; frame < 10; frame++) dispatcher.Update(new DeltaTime(0.1f, 0.1f));
+                Assert.DoesNotContain("OnPermanentDisconnect", observer.Calls);
+            }
+            finally
+            {
+                ATimeProvider.ResetToDefault();
+            }
+        }
+
+        [Fact]
+        public void UniWebAnswersOnTheMainLoopAndKeepsTheSessionCookie()
+        {
+            var http = new HttpListener();
+            int port = FreePort();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            var cookies = new List<string>();
+            var server = new Thread(() =>
+            {
+                try
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext context = http.GetContext();
+                        cookies.Add(context.Request.Headers["Cookie"]);
+                        // The chat server sets its session cookie on the session path only.
+                        if (i == 0) context.Response.AppendHeader("Set-Cookie", "session=abc; Path=/session");
+                        context.Response.Close(Encoding.UTF8.GetBytes("ok"), false);
+                    }
+                }
+                catch (HttpListenerException)
+                {
+                    // The listener was closed by a test that ended early.
+                }
+            });
+            server.Start();
+            try
+            {
+                var web = new WebClientImpl(new Dalvevio.UnityWeb.UniWebRequestFactory());
+                var answers = new List<int>();
+                Action<string> request = path => web.ProcessRequest<string>("http://127.0.0.1:" + port + path, HttpRequestMethod.Get,
+                        with => with.RequestSerializer(new IdentitySerializer<string>()).ResponseDeserializer(new IdentitySerializer<string>()))
+                    .Then(p => answers.Add(Thread.CurrentThread.ManagedThreadId));
+                request("/session/connect");
+                Thread.Sleep(300);
+                Assert.Empty(answers); // not before the main loop runs
+                WaitOnMainLoop(() => answers.Count == 1);
+                request("/channels/Default/join");
+                WaitOnMainLoop(() => answers.Count == 2);
+
+                Assert.All(answers, id => Assert.Equal(Thread.CurrentThread.ManagedThreadId, id));
+                Assert.Null(cookies[0]);
+                Assert.Contains("session=abc", cookies[1]);
+            }
+            finally
+            {
+                server.Join(5000);
+                http.Close();
+            }
+        }
+
+        [Fact]
+        public void APushTokenFromBeforeTheLoginIsHandedOver()
+        {
+            var bridge = Fake<IPushwooshBridge>.New();
+            var client = new PushWooshClient(bridge.Obj);
+            bridge.Events["OnRegistrationSucceeded"].DynamicInvoke("token");
+
+            IPromise<string> token = client.InitializePushToken();
+
+            Assert.True(token.HasFinished);
+            Assert.Equal("token", token.Value);
+        }
+
+        [Fact]
+        public void EveryMatchEndReturnsToTheMainMenuAndTheDebriefingRunsOnce()
+        {
+            // A mission as MissionController runs it: the loading screen hands over, the instance
+            // reports ready and later asks to be shut down (after the players left).
+            var loadingScreen = Fake<RENSAREN.Client.Interfaces.ILoadingScreenManager>.New();
+            loadingScreen.Handle = (name, args) => name == "SetPlayers" ? Call((Action)args[3]) : null;
+            var mission = Fake<RENSAREN.Client.Interfaces.Mission.IMissionInstance>.New();
+            var factory = Fake<RENSAREN.Client.Interfaces.Mission.IMissionInstanceFactory>.New();
+            factory.Handle = (name, args) => name == "CreateMissionInstance" ? Call(() => ((Action<RENSAREN.Client.Interfaces.Mission.IMissionInstance>)args[3])(mission.Obj)) : null;
+            var missionController = new RENSAREN.Client.Mission.MissionController(factory.Obj, loadingScreen.Obj,
+                Fake<RENSAREN.Client.Interfaces.IServiceFactory>.New().Obj, new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator(),
+                new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues.League());
+            missionController.OnServicesInitialized(Fake<RENSAREN.Client.Interfaces.ViewModels.MetaUI.IChatViewModel>.New().Obj, null, null, null, null);
+
+            // As the GameClientNonUnity constructor wires it.
+            var meta = Fake<IMetaController>.New();
+            var transition = new MissionEndTransitionController(meta.Obj, missionController);
+            meta.Obj.MissionEndTransitionController = transition;
+
+            int debriefings = 0;
+            var metaUi = Fake<RENSAREN.Client.Interfaces.Metagameplay.IMetaUserinterfaceController>.New();
+            metaUi.Handle = (name, args) => name == "get_AchievementPopupController" ? Fake<IAchievementPopupController>.New().Obj : null;
+            for (int match = 0; match < 2; match++)
+            {
+                missionController.StartMission(MissionData(transition), metaUi.Obj, null);
+                // A won scripted mission with a debriefing (StartNextMissionScreenState) sets it.
+                if (match == 0) transition.SetCustomTransition(() => debriefings++, null);
+                mission.Events["OnShutdownRequest"].DynamicInvoke(mission.Obj, EventArgs.Empty);
+            }
+
+            Assert.Equal(2, meta.Calls.Count(c => c == "TransitionToMainMenu"));
+            Assert.Equal(1, debriefings);
+        }
+
+        private static object Call(Action action) { action(); return null; }
+
+        private static RENSAREN.Client.Interfaces.Mission.MissionInstanceData MissionData(IMissionEndTransitionController transition)
+        {
+            var players = new[] { false, true }.Select(opponent =>
+            {
+                var player = Fake<RENSAREN.Client.Interfaces.Mission.Player.IClientPlayerInfo>.New();
+                player.Handle = (name, args) => name == "get_IsOpponent" ? (object)opponent : name == "get_MatchType" ? (object)RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType.Ranked : null;
+                return player.Obj;
+            }).ToList();
+            var collection = Fake<RENSAREN.Client.Interfaces.Mission.Player.IClientPlayerInfoCollection>.New();
+            collection.Handle = (name, args) => name == "GetEnumerator" ? players.GetEnumerator() : null;
+            return new RENSAREN.Client.Interfaces.Mission.MissionInstanceData("Level", collection.Obj, null, null, null, null, null, null, transition);
+        }
+
+        private static void WaitOnMainLoop(Func<bool> done)
+        {
+            DateTime deadline = DateTime.UtcNow.AddSeconds(10);
+            while (!done() && DateTime.UtcNow < deadline)
+            {
+                SynchronizationContextUpdater.Instance.Update(0.1f);
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Points the engine stand-in at a copy of the shipped data (its configuration edited),
+        /// initializes the runtime platform as GameClientUnityLauncher.Awake does, loads the
+        /// configuration through the platform's loader and hands it to the platform, then runs the
+        /// check with it and with the object that plays the launcher's part.
+        /// </summary>
+        private static void RunOnShippedData(Func<string, string> editConfig, Action<BaseConfiguration, Coroutines> check)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "OnlineStartTests-" + Guid.NewGuid().ToString("N"));
+            CopyFolder(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData"), data);
+            string file = Path.Combine(data, "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml");
+            File.WriteAllText(file, editConfig(File.ReadAllText(file)));
+            string before = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
+            Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", data);
+            PlayerLoop.Reset();
+            // Loaded text stays cached by its path, so another run's configuration would be read.
+            foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset))) Resources.UnloadAsset(asset);
+            try
+            {
+                var host = new UnityEngine.GameObject("launcher").AddComponent<Coroutines>();
+                var containment = new RENSAREN.Client.APlayIntegration.APlayContainment(new RENSAREN.Client.APlayIntegration.Adapter.GameClientCommunicationAdapter());
+                ClientRuntimePlatform.Initialize(new RuntimePlatformFactory(new RENSAREN.Client.ApplicationEnvironment(), host, containment, host));
+                BaseConfiguration config = null;
+                ClientRuntimePlatform.Instance.CreateConfigurationLoader().Load(result => config = result.Value);
+                PlayerLoop.Run(500, () => { Thread.Sleep(5); return config != null; });
+                Assert.NotNull(config);
+                ClientRuntimePlatform.Instance.OnConfigurationLoaded(config);
+                check(config, host);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", before);
+                Directory.Delete(data, true);
+            }
+        }
+
+        private static string RepositoryRoot()
+        {
+            var folder = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "RENSAREN.Client.csproj"))) folder = folder.Parent;
+            return folder.FullName;
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (string folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+    }
+}
