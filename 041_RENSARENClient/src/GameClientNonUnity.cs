@@ -48,6 +48,7 @@ using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.DataMining.Interfaces.Achievements;
 using Dalvevio.Unity.Multithreading;
 using RENSAREN.Client.GamingPlatform;
+using RENSAREN.Client.Interfaces.GamingPlatform;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Metagameplay.MasterImage;
 using RENSAREN.Client.Metagameplay.Shop;
@@ -129,7 +130,15 @@ namespace RENSAREN.Client
                 : new NullInfoStorage();
 
             IAccountSystemService accountSystemService = CreateAccountSystemService(baseConfiguration, WebRequestFactory, synchronizationContext);
-            var gamingPlatformDataProvider = new DefaultDataProvider();
+            // On Steam the platform data comes from the Steam client, whose callbacks are pumped
+            // every frame; the Steam log-in reads it as an ISteamDataProvider.
+            IGamingPlatformDataProvider gamingPlatformDataProvider = new DefaultDataProvider();
+            if (ClientRuntimePlatform.GetAuthenticationType(baseConfiguration.GamingPlatform) == AuthenticationType.Steam)
+            {
+                var steamDataProvider = new SteamDataProvider();
+                mUpdateDispatcher.Schedule(new UpdatableAction(steamDataProvider.Update));
+                gamingPlatformDataProvider = steamDataProvider;
+            }
             mAccountSystemCommunication = runtimePlatform.CreateLoginManager(accountSystemService, gamingPlatformDataProvider, baseConfiguration, CreateFacebookProvider(facebookFacadeProvider), instrumentation);
 
             IChatAndFriendsService chatService = new ChatAndFriendsService(new ChatAndFriendsArgs

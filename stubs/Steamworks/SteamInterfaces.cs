@@ -1,7 +1,7 @@
 // Stand-in for the Steamworks.NET interfaces the parts call (SteamUser, SteamFriends, SteamApps,
 // SteamUtils, SteamUserStats, SteamMatchmaking, SteamNetworking), answering as a Steam client
-// with one signed-in user, no friends and no other players would. Calls that Steam answers by
-// callback queue it; SteamAPI.RunCallbacks() delivers it.
+// with one signed-in user, no friends, no other players and no overlay would. Calls that Steam
+// answers by callback queue it; SteamAPI.RunCallbacks() delivers it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,27 @@ namespace Steamworks
         public static CSteamID GetSteamID()
         {
             lock (SteamClientState.Lock) return SteamClientState.Initialized ? SteamClientState.User : CSteamID.Nil;
+        }
+
+        /// <summary>
+        /// Writes a new ticket for the signed-in user into pTicket: the user's id (8 bytes), the
+        /// app id (4) and the ticket's number (4), little-endian. GetAuthSessionTicketResponse_t
+        /// follows. Without a signed-in user, or with a buffer too small, no ticket is made.
+        /// </summary>
+        public static HAuthTicket GetAuthSessionTicket(byte[] pTicket, int cbMaxTicket, out uint pcbTicket)
+        {
+            pcbTicket = 0;
+            lock (SteamClientState.Lock)
+            {
+                if (!SteamClientState.Initialized || pTicket == null || cbMaxTicket < 16 || pTicket.Length < 16) return HAuthTicket.Invalid;
+                var ticket = new HAuthTicket((uint)SteamClientState.NextCall++);
+                BitConverter.GetBytes(SteamClientState.User.m_SteamID).CopyTo(pTicket, 0);
+                BitConverter.GetBytes(SteamClientState.AppId).CopyTo(pTicket, 8);
+                BitConverter.GetBytes(ticket.m_HAuthTicket).CopyTo(pTicket, 12);
+                pcbTicket = 16;
+                SteamCallbacks.Post(new GetAuthSessionTicketResponse_t { m_hAuthTicket = ticket, m_eResult = EResult.k_EResultOK });
+                return ticket;
+            }
         }
     }
 
@@ -29,6 +50,11 @@ namespace Steamworks
         public static AppId_t GetAppID()
         {
             lock (SteamClientState.Lock) return new AppId_t(SteamClientState.AppId);
+        }
+
+        public static bool IsOverlayEnabled()
+        {
+            return false;
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Steamworks.NET value types, enums and callback structs that 028 and 030 use.
+// Stand-in for the Steamworks.NET value types, enums and callback structs that 028, 030 and 041 use.
 using System;
 using System.Text;
 
@@ -62,6 +62,7 @@ namespace Steamworks
         k_EResultOK = 1,
         k_EResultFail = 2,
         k_EResultNoConnection = 3,
+        k_EResultLoggedInElsewhere = 6,
         k_EResultInvalidParam = 8,
         k_EResultAccessDenied = 15,
         k_EResultLimitExceeded = 25
@@ -133,6 +134,38 @@ namespace Steamworks
         k_EP2PSessionErrorNoRightsToApp = 2,
         k_EP2PSessionErrorDestinationNotLoggedIn = 3,
         k_EP2PSessionErrorTimeout = 4
+    }
+
+    public struct HAuthTicket
+    {
+        public static readonly HAuthTicket Invalid = new HAuthTicket(0);
+
+        public uint m_HAuthTicket;
+
+        public HAuthTicket(uint value) { m_HAuthTicket = value; }
+    }
+
+    public struct GetAuthSessionTicketResponse_t
+    {
+        public HAuthTicket m_hAuthTicket;
+        public EResult m_eResult;
+    }
+
+    public struct SteamServersDisconnected_t
+    {
+        public EResult m_eResult;
+    }
+
+    public struct GameOverlayActivated_t
+    {
+        public byte m_bActive;
+    }
+
+    public struct MicroTxnAuthorizationResponse_t
+    {
+        public uint m_unAppID;
+        public ulong m_ulOrderID;
+        public byte m_bAuthorized;
     }
 
     public struct LobbyCreated_t
