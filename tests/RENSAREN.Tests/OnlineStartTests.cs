@@ -250,6 +250,28 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void TheSteamSessionReadsTicketAndIdFromTheSteamClient()
+        {
+            // The signed-in user of the Steamworks stand-in, the same as PlatformTests' user.
+            Environment.SetEnvironmentVariable("STEAMWORKS_STUB_USER_ID", "76561190000000001");
+            var provider = new RENSAREN.Client.GamingPlatform.SteamDataProvider();
+            try
+            {
+                // As StandalonePlatform hands a Steam session its Steamworks facade.
+                var steam = new RENSAREN.Client.ExternalServices.InAppBillingSteam.SteamPluginAdapter(
+                    new Dalvevio.Core.Compatibility.AotCompatibleAction<Dalvevio.Core.Unity.Interfaces.SteamMicroTxnAuthorizationResponse>(), provider);
+
+                Assert.True(provider.IsSteamAvailable);
+                Assert.Equal("76561190000000001", steam.SteamId);
+                Assert.StartsWith(string.Concat(BitConverter.GetBytes(76561190000000001UL).Select(b => b.ToString("x2"))), steam.AuthTicket);
+            }
+            finally
+            {
+                provider.ReleaseManagedResources();
+            }
+        }
+
+        [Fact]
         public void APushTokenFromBeforeTheLoginIsHandedOver()
         {
             var bridge = Fake<IPushwooshBridge>.New();
