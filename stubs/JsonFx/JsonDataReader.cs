@@ -197,7 +197,14 @@ namespace JsonFx.Json
         {
             if (type == typeof(object))
             {
-                return json.Select(t => Read(t, typeof(object))).ToArray();
+                // As JsonFx does, an untyped array takes its items' type when they all share one.
+                object[] items = json.Select(t => Read(t, typeof(object))).ToArray();
+                Type itemType = items.Length > 0 && items[0] != null ? items[0].GetType() : null;
+                if (itemType == null || items.Any(item => item == null || item.GetType() != itemType))
+                    return items;
+                Array typed = Array.CreateInstance(itemType, items.Length);
+                Array.Copy(items, typed, items.Length);
+                return typed;
             }
             if (type.IsArray)
             {
