@@ -69,7 +69,7 @@ namespace RENSAREN.Client
 
         public IRuntimePlatform RuntimePlatform { get; }
         /// <summary>
-        /// Stays null until settings have loaded; Dispose before that point would dereference null.
+        /// Stays null until settings have loaded.
         /// </summary>
         public IScreenshotManager ScreenshotManager { get; private set; }
         public RENSAREN.Core.Compatibility.Timing.IUpdateDispatcher UpdateDispatcher { get; }
@@ -134,7 +134,7 @@ namespace RENSAREN.Client
         {
             // Reverses the registration done in ContinueInstantiate.
             UpdateDispatcher.Unregister(InputController);
-            ScreenshotManager.Dispose();
+            ScreenshotManager?.Dispose();
         }
 
         private IEnumerator ContinueInstantiate(Promise<Nothing> completed)
