@@ -183,6 +183,11 @@ namespace RENSAREN.Client
             AudioEngine.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.menu);
 
             RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.ShowDebugString = BaseConfiguration.DebugMode;
+            // The texts are in place before the system UI is built, in the language the platform
+            // gives for the text language setting.
+            string language = Platform.GetPlatformLanguage(SettingsSystem.Settings.GameplaySettings.TextLanguage.Value.ToString());
+            RuntimePlatform.CreateLocalizationLoader(language).Load()
+                .Then(p => RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.LoadData(p.Value.Translations, language));
 
             ScreenshotManager = new ScreenshotManager(InputManager, UnityCommons.Wrapper.ApplicationWrapper.Instance, mOverGuiCheck);
 
