@@ -33,6 +33,7 @@ namespace RENSAREN.Client
         private BaseConfiguration mBaseConfiguration;
         private UpdateDispatcher mUpdateDispatcher;
         private IInputManager mInputManager;
+        private PlatformNotificationManager mNotificationManager;
         private IInputController mInputController;
         private IOverGuiCheck mOverGuiCheck;
         private ISavegameStorage mSavegameStorage;
@@ -67,8 +68,17 @@ namespace RENSAREN.Client
         /// </summary>
         private void Start()
         {
+            // Kept across scene loads, as the PlatformUnityLauncher is: the campaign's scene loads
+            // are single-mode and run on this object's coroutines.
+            DontDestroyOnLoad(gameObject);
             Logger.Default.Info(string.Format("{0}.{1}(): Starting campaign game", nameof(CampaignUnityLauncher), nameof(Start)));
             mPlatform = FindObjectOfType<PlatformUnityLauncher>().Platform;
+            mPlatform.StartClient();
+            // Input and the queue of the platform's notices come first, so that a configuration
+            // that fails to load is reported too.
+            mInputManager = new InputManager(1, this);
+            mNotificationManager = new PlatformNotificationManager(mInputManager);
+            mPlatform.PlatformNotification += mNotificationManager.Enqueue;
             mRuntimePlatform = CampaignRuntimePlatform.Instance;
             mRuntimePlatform.CreateConfigurationLoader().Load(OnConfigurationLoaded);
         }
@@ -90,7 +100,6 @@ namespace RENSAREN.Client
             // The order the constructors ask for: dispatcher and input first, the storage on the
             // dispatcher, then the system layer on all of them.
             mUpdateDispatcher = new UpdateDispatcher(false);
-            mInputManager = new InputManager(1, this);
             var unityFunctions = new InputUnityFunctionWrapper();
             var mouseButtons = new MouseInputBehavior(new MouseButtonController(mInputManager, 0), new MouseButtonController(mInputManager, 1), new MouseButtonController(mInputManager, 2));
             mInputController = new InputController(unityFunctions,
@@ -102,7 +111,7 @@ namespace RENSAREN.Client
             mUpdateDispatcher.Register(mInputManager);
 
             mSystemLayer = new SystemLayer(mRuntimePlatform, mPlatform, mBaseConfiguration, this, mInputController, mInputManager,
-                mUpdateDispatcher, mOverGuiCheck, mSavegameStorage, new PlatformNotificationManager(mInputManager));
+                mUpdateDispatcher, mOverGuiCheck, mSavegameStorage, mNotificationManager);
             mSystemLayer.Instantiate().Then(p => OnSystemLayerInstantiated());
         }
 
