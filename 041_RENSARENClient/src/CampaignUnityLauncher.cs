@@ -3,8 +3,10 @@ using Dalvevio.Platform;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Debugging;
 using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.Client.SplashScreen;
 using RENSAREN.Client.UIController.Misc;
 using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
@@ -112,7 +114,22 @@ namespace RENSAREN.Client
 
             mSystemLayer = new SystemLayer(mRuntimePlatform, mPlatform, mBaseConfiguration, this, mInputController, mInputManager,
                 mUpdateDispatcher, mOverGuiCheck, mSavegameStorage, mNotificationManager);
+
+            // A splash sequence still playing in the scene holds the system UI's splash screen
+            // back until it ends; the system layer reads the flag once its settings are loaded.
+            var splashScreenManager = FindObjectOfType<SplashScreenManager>();
+            if (splashScreenManager != null && !splashScreenManager.SplashScreenFinished)
+            {
+                mSystemLayer.WaitForSplashScreenFinished(true);
+                splashScreenManager.OnSplashScreenFinished += OnSplashScreenFinished;
+            }
             mSystemLayer.Instantiate().Then(p => OnSystemLayerInstantiated());
+        }
+
+        private void OnSplashScreenFinished()
+        {
+            mSystemLayer.WaitForSplashScreenFinished(false);
+            (mSystemLayer.SystemUIViewModel as SystemUIViewModel)?.SetSplashScreenFinished(true);
         }
 
         private void OnSystemLayerInstantiated()
