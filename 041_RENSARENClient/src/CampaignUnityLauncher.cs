@@ -1,5 +1,6 @@
 using System.Collections;
 using Dalvevio.Platform;
+using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Debugging;
 using RENSAREN.Client.RuntimePlatforms;
@@ -24,8 +25,9 @@ namespace RENSAREN.Client
 {
     /// <summary>
     /// Starts the campaign game in the scene of the PlatformUnityLauncher: reads the base
-    /// configuration through the runtime platform's loader, builds the system layer, then the
-    /// profile layer with its main menu, and gives the menu a campaign layer to start campaigns in.
+    /// configuration through the runtime platform's loader, builds the system layer, then, once the
+    /// static data is loaded and the splash screen is continued, the profile layer with its main
+    /// menu, and gives the menu a campaign layer to start campaigns in.
     /// Steps the update dispatcher once a frame.
     /// </summary>
     public class CampaignUnityLauncher : MonoBehaviour, IGameClientUnityLauncher, ICoroutineService
@@ -42,6 +44,7 @@ namespace RENSAREN.Client
         private ISystemLayer mSystemLayer;
         private IProfileLayer mProfileLayer;
         private readonly IDebugMenu mDebugMenu = new NullDebugMenu();
+        private readonly BindingRepository mBindings = new BindingRepository();
 
         public ICoroutineService CoroutineService { get { return this; } }
         public IDebugMenu DebugMenu { get { return mDebugMenu; } }
@@ -132,7 +135,18 @@ namespace RENSAREN.Client
             (mSystemLayer.SystemUIViewModel as SystemUIViewModel)?.SetSplashScreenFinished(true);
         }
 
+        /// <summary>
+        /// The profile layer reads the static data, so the splash screen lets the player continue
+        /// to it only once the static data is loaded.
+        /// </summary>
         private void OnSystemLayerInstantiated()
+        {
+            mBindings.ConditionalBind(mSystemLayer.SystemUIViewModel.StaticDataLoaded,
+                loaded => mSystemLayer.SystemUIViewModel.SplashScreen.CanContinue(BuildProfileLayer), loaded => loaded);
+            mBindings.Initialize();
+        }
+
+        private void BuildProfileLayer()
         {
             mProfileLayer = new ProfileLayer(mSystemLayer, mRuntimePlatform, mBaseConfiguration, mInputController, mInputManager,
                 mUpdateDispatcher, mSavegameStorage, mPlatform);
@@ -160,6 +174,7 @@ namespace RENSAREN.Client
         private void OnDestroy()
         {
             // The reverse of the build order.
+            mBindings.Dispose();
             if (mProfileLayer != null)
             {
                 mProfileLayer.Dispose();
