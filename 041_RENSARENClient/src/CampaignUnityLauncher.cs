@@ -1,13 +1,18 @@
 using System.Collections;
 using Dalvevio.Platform;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.Commands;
+using RENSAREN.Client.Commands.Contexts;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Debugging;
+using RENSAREN.Client.Debugging.Modules;
+using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.RuntimePlatforms;
 using RENSAREN.Client.SplashScreen;
 using RENSAREN.Client.UIController.Misc;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
+using RENSAREN.Core.Compatibility.CommandProcessing;
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
@@ -27,7 +32,8 @@ namespace RENSAREN.Client
     /// Starts the campaign game in the scene of the PlatformUnityLauncher: reads the base
     /// configuration through the runtime platform's loader, builds the system layer, then, once the
     /// static data is loaded and the splash screen is continued, the profile layer with its main
-    /// menu, and gives the menu a campaign layer to start campaigns in.
+    /// menu, and gives the menu a campaign layer to start campaigns in. In debug mode the console
+    /// runs the commands against the profile, and against the campaign once one is instantiated.
     /// Steps the update dispatcher once a frame.
     /// </summary>
     public class CampaignUnityLauncher : MonoBehaviour, IGameClientUnityLauncher, ICoroutineService
@@ -43,14 +49,18 @@ namespace RENSAREN.Client
         private ISavegameStorage mSavegameStorage;
         private ISystemLayer mSystemLayer;
         private IProfileLayer mProfileLayer;
-        private readonly IDebugMenu mDebugMenu = new NullDebugMenu();
+        private IDebugMenu mDebugMenu = new NullDebugMenu();
+        private ConsoleModule mConsole;
+        private CommandFinder mCommandFinder;
+        private CommandProcessor mCommandProcessor;
         private readonly BindingRepository mBindings = new BindingRepository();
 
         public ICoroutineService CoroutineService { get { return this; } }
         public IDebugMenu DebugMenu { get { return mDebugMenu; } }
 
         /// <summary>
-        /// The campaign game has no command console and no online client: both stay null.
+        /// The campaign's console is a tab of the debug menu (ConsoleModule), not a
+        /// DebugMenuConsole, and the campaign game has no online client: both stay null.
         /// </summary>
         public IDebugMenuConsole DebugMenuConsole { get { return null; } }
         public IGameClientNonUnity GameClient { get { return null; } }
@@ -100,6 +110,7 @@ namespace RENSAREN.Client
             if (mBaseConfiguration.DebugMode)
             {
                 gameObject.AddComponent<DebugVersionDisplay>().Version = mBaseConfiguration.Version;
+                mDebugMenu = gameObject.AddComponent<DebugMenu>();
             }
 
             // The order the constructors ask for: dispatcher and input first, the storage on the
@@ -150,17 +161,48 @@ namespace RENSAREN.Client
         {
             mProfileLayer = new ProfileLayer(mSystemLayer, mRuntimePlatform, mBaseConfiguration, mInputController, mInputManager,
                 mUpdateDispatcher, mSavegameStorage, mPlatform);
+            if (mBaseConfiguration.DebugMode)
+            {
+                CreateConsole();
+            }
             mProfileLayer.Instantiate().Then(p =>
             {
                 // The campaign layer is only built here; the main menu instantiates it when a
                 // campaign starts. The screens of the world map reach it through the UI factory.
-                var campaignLayer = new CampaignLayer(mSystemLayer, mProfileLayer,
-                    () => Logger.Default.Info(string.Format("{0}: campaign layer instantiated", nameof(CampaignUnityLauncher))),
+                var campaignLayer = new CampaignLayer(mSystemLayer, mProfileLayer, OnCampaignLayerInstantiated,
                     mOverGuiCheck, mPlatform, mSavegameStorage);
                 mSystemLayer.UIFactory.CampaignLayerCreated(campaignLayer);
                 mProfileLayer.MainMenuManager.CampaignLayer = campaignLayer;
                 mProfileLayer.MainMenuManager.LoadMainMenu(() => Logger.Default.Info(string.Format("{0}: main menu loaded", nameof(CampaignUnityLauncher))));
             });
+        }
+
+        /// <summary>
+        /// The console's commands run against the profile until a campaign is instantiated.
+        /// </summary>
+        private void CreateConsole()
+        {
+            mCommandFinder = new CommandFinder(new[] { typeof(ACampaignCommand).Assembly });
+            mCommandProcessor = new CommandProcessor(mCommandFinder);
+            mConsole = new ConsoleModule(mCommandProcessor, mDebugMenu, mCommandFinder, mInputManager);
+            mDebugMenu.AddTab("Console", mConsole);
+            mCommandProcessor.CommandContextFactory = new ProfileCommandContextFactory(mConsole, mCommandFinder, mSystemLayer, mProfileLayer);
+        }
+
+        /// <summary>
+        /// Runs each time the main menu instantiates its campaign layer for a campaign.
+        /// </summary>
+        private void OnCampaignLayerInstantiated()
+        {
+            Logger.Default.Info(string.Format("{0}: campaign layer instantiated", nameof(CampaignUnityLauncher)));
+            if (mCommandProcessor != null)
+            {
+                ICampaignLayer campaignLayer = mProfileLayer.MainMenuManager.CampaignLayer;
+                var debugMissionStarter = new DebugMissionStarter(campaignLayer.MissionController, mSystemLayer.SystemUIViewModel.GenericLoadingScreenViewModel);
+                mCommandProcessor.CommandContextFactory = new CampaignCommandContextFactory(mConsole, mCommandFinder, campaignLayer.MetaSystemsContext,
+                    campaignLayer.MissionController, debugMissionStarter, mProfileLayer.SavegameManager, mSystemLayer, mProfileLayer, campaignLayer.MultiplayerManager);
+                mCommandProcessor.RefreshContext();
+            }
         }
 
         private void Update()
