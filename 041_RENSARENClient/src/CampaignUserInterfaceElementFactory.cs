@@ -9,6 +9,7 @@ using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.RuntimePlatforms;
 using RENSAREN.Client.UIController.BattleUI;
+using RENSAREN.Client.UIController.DemoUI;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UIController.WorldMapUI;
@@ -40,6 +41,7 @@ namespace RENSAREN.Client
     {
         private const string SystemUISceneName = "SystemUI";
         private const string MainMenuUISceneName = "MainMenuUI";
+        private const string DemoMenuUISceneName = "DemoMenuUI";
         private const string CombatUISceneName = "CombatUI";
         private const string WorldMapUISceneName = "WorldMapUI";
         private const string PaperdollSceneName = "Paperdoll";
@@ -80,8 +82,16 @@ namespace RENSAREN.Client
                 scene => new SystemUIScene(scene, mSystemUIViewModel, mInputManager, mPlatform, mAudioEngine));
         }
 
+        /// <summary>
+        /// In demo mode the menu is the demo menu, whose buttons the configuration lists.
+        /// </summary>
         public IPromise<IUserInterfaceScene> CreateMainMenuInterface(IMainMenuViewModel mainMenuViewModel, IMainMenuManager mainMenuManager)
         {
+            if (mBaseConfiguration.DemoMode.IsEnabled)
+            {
+                return LoadUserInterfaceScene(DemoMenuUISceneName,
+                    scene => new DemoMenuUIScene(scene, mainMenuManager, mInputManager, mInputController, mBaseConfiguration, mCampaignLayer));
+            }
             return LoadUserInterfaceScene(MainMenuUISceneName,
                 scene => new MainMenuUIScene(scene, mainMenuViewModel, mainMenuManager, mRuntimePlatform, mPlatform, mInputManager,
                     mInputController, mBaseConfiguration, mSystemUIViewModel.SettingsViewModel, mSystemUIViewModel));
