@@ -69,7 +69,7 @@ namespace RENSAREN.Client
 
         public IRuntimePlatform RuntimePlatform { get; }
         /// <summary>
-        /// Stays null until settings have loaded; Dispose before that point would dereference null.
+        /// Stays null until settings have loaded.
         /// </summary>
         public IScreenshotManager ScreenshotManager { get; private set; }
         public RENSAREN.Core.Compatibility.Timing.IUpdateDispatcher UpdateDispatcher { get; }
@@ -134,7 +134,7 @@ namespace RENSAREN.Client
         {
             // Reverses the registration done in ContinueInstantiate.
             UpdateDispatcher.Unregister(InputController);
-            ScreenshotManager.Dispose();
+            ScreenshotManager?.Dispose();
         }
 
         private IEnumerator ContinueInstantiate(Promise<Nothing> completed)
@@ -183,6 +183,11 @@ namespace RENSAREN.Client
             AudioEngine.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.menu);
 
             RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.ShowDebugString = BaseConfiguration.DebugMode;
+            // The texts are in place before the system UI is built, in the language the platform
+            // gives for the text language setting.
+            string language = Platform.GetPlatformLanguage(SettingsSystem.Settings.GameplaySettings.TextLanguage.Value.ToString());
+            RuntimePlatform.CreateLocalizationLoader(language).Load()
+                .Then(p => RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.LoadData(p.Value.Translations, language));
 
             ScreenshotManager = new ScreenshotManager(InputManager, UnityCommons.Wrapper.ApplicationWrapper.Instance, mOverGuiCheck);
 
