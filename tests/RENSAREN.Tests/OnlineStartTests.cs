@@ -113,6 +113,9 @@ namespace RENSAREN.Tests
                 // The running season of the static data's league has its score in the configuration.
                 var staticData = RENSAREN.ServerClientCommons.StaticDataInstance.Load(RENSAREN.ServerClientCommons.StaticDataLoader.CreateForClient(
                     new RENSAREN.Client.ResourceLoading.JsonCompositeResourceAdapter("staticData"))).StaticData;
+                // What the client's constructor and the main menu read of it.
+                Assert.NotEmpty(staticData.StaticMetagameplayData.MasterImages);
+                RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData);
                 var league = staticData.StaticMetagameplayData.CurrentLeague;
                 var season = new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator().CurrentSeason(league, ATimeProvider.Current);
                 Assert.NotNull(season);
