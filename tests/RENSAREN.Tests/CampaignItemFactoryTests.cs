@@ -66,7 +66,7 @@ namespace RENSAREN.Tests
         private sealed class CampaignBattle
         {
             public readonly EntitySystem EntitySystem = new EntitySystem();
-            public readonly VisualizationManager VisualizationManager = new VisualizationManager(null, null, null);
+            public readonly VisualizationManager VisualizationManager;
             public readonly UpdateDispatcher UpdateDispatcher = new UpdateDispatcher(false);
             public readonly GameworldInstance Gameworld;
             public readonly BattleSimulation Simulation;
@@ -101,6 +101,7 @@ namespace RENSAREN.Tests
                     GameworldPresentationSystem = new CompositeGameworldPresentationSystem(), MissionOutcomeTrackingSystem = new MissionOutcomeTrackingSystem(environment)
                 };
                 Gameworld.TriggerSystem = new TriggerSystem(Gameworld);
+                VisualizationManager = new VisualizationManager(null, null, null, Gameworld);
                 Simulation = new BattleSimulation(Gameworld, new XORShiftRandomNumberGenerator());
                 Gameworld.Simulation = Simulation;
 
@@ -110,10 +111,7 @@ namespace RENSAREN.Tests
                 Factory = new VisualizationItemFactory(Gameworld, scene, VisualizationManager, null, null, null, UpdateDispatcher, null);
                 Gameworld.VisualizationItemFactory = Factory;
                 // As the mission's build step joins them: the manager plays every recorded unit.
-                var presentation = MissionFlowTests.Fake<IGameworldPresentationSystem>.New();
-                presentation.Handle = (name, args) => name == nameof(IGameworldPresentationSystem.VisualizeSkillResult)
-                    ? Forward(() => ((VisualizationUnit)args[0]).Visualizations.ForEach(v => VisualizationManager.EnqueueVisualizationItem(v.Visualization))) : null;
-                Gameworld.AddGameworldFeedbackSystem(presentation.Obj);
+                Gameworld.AddGameworldFeedbackSystem(VisualizationManager);
                 VisualizationManager.Start(null);
                 Simulation.Start();
             }

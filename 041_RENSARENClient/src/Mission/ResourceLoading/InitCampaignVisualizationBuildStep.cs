@@ -79,13 +79,14 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 		{
 			IMissionInstance mission = Context.Result;
 			var visualizationManager = new VisualizationManager(new VisualEntityFactory(scene, gameworld, new LocalResourceLoader()),
-				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager);
+				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager, gameworld);
 			mission.VisualizationManager = visualizationManager;
 			scene.Selection.VisualizationManager = visualizationManager;
 			gameworld.VisualizationItemFactory = new VisualizationItemFactory(gameworld, scene, visualizationManager, mission.AudioManager,
 				Context.MissionUiManager.PaperdollManager, Context.MultiplayerManager, Context.UpdateDispatcher,
 				Context.VisualizationBuilderContext.SystemUIViewModel.GenericLoadingScreenViewModel);
 			gameworld.AddGameworldFeedbackSystem(visualizationManager);
+			gameworld.AddEventInterest(visualizationManager);
 			Context.UpdateDispatcher.Register(visualizationManager);
 			mission.AddDisposableResource(new DisposableAction(() => Context.UpdateDispatcher.Unregister(visualizationManager)));
 			OnFinishedCallback();

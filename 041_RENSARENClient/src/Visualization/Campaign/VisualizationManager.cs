@@ -1,9 +1,15 @@
 using System;
+using Dalvevio.Events;
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.Visualization.Agents;
@@ -19,15 +25,19 @@ namespace RENSAREN.Client.Visualization.Campaign
 	/// RENSAREN.Client.Visualization). Gameworld items wait in one continuous queue and play one
 	/// after another once Start has been called with the mission; the modal items (dialogue, loot,
 	/// outro, last-mercenary selection) take the input and inventory UI managers from here. As the
-	/// gameworld's presentation system it receives every unit the gameworld records.
+	/// gameworld's presentation system it receives every unit the gameworld records; as its event
+	/// interest it gives every spawned entity its visual.
 	/// </summary>
-	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem
+	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem, IEventListener<EntitySpawnVisualizationEvent>
 	{
 		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
+		private readonly IGameworldInstance mGameworldInstance;
 		private IMissionInstance mMissionInstance;
 
-		public VisualizationManager(IVisualEntityFactory visualEntityFactory, IInputManager inputManager, IInventoryUiManager inventoryUiManager)
+		public VisualizationManager(IVisualEntityFactory visualEntityFactory, IInputManager inputManager, IInventoryUiManager inventoryUiManager,
+			IGameworldInstance gameworldInstance)
 		{
+			mGameworldInstance = gameworldInstance;
 			VisualEntityFactory = visualEntityFactory;
 			InputManager = inputManager;
 			InventoryUiManager = inventoryUiManager;
@@ -108,6 +118,32 @@ namespace RENSAREN.Client.Visualization.Campaign
 
 		public void EndTurn(EndTurnEvent @event)
 		{
+		}
+
+		/// <summary>
+		/// The spawned entity's visual is published where the gameworld records, so it plays before
+		/// what its spawn recorded. The interactive objects that the start replays (it sets
+		/// SpawnInventoryItemAsWorldObject for every placed entity) are ApplyInteractiveObjectVisualState's.
+		/// </summary>
+		public void On(EntitySpawnVisualizationEvent eventData)
+		{
+			var entity = eventData.Entity;
+			var factory = mGameworldInstance.VisualizationItemFactory;
+			InteractiveObjectStateComponent interactiveObjectState;
+			IVisualizationItem item = null;
+			if (entity.IsWorldMapAgent() || entity.HasHealthAndConsciousnessStates())
+				item = factory.CreateCharacterSpawnItem(new CharacterSpawnVisualizationDataFactory().CreateData(mGameworldInstance, entity, entity.GetAgentViewDirection()));
+			else if (entity.HasComponent<GraphNodeComponent>())
+				item = factory.CreateWorldMapNodeUpdateVisualizationItem(entity);
+			else if (entity.HasComponent<MultiLootIdentifierComponent>())
+				item = factory.CreateMultiLootVisualEntityItem(entity);
+			else if (entity.TryGetComponent(out interactiveObjectState))
+				item = interactiveObjectState.CurrentState == null || eventData.SpawnInventoryItemAsWorldObject ? null
+					: factory.CreateInitializeInteractiveObjectState(entity, interactiveObjectState.CurrentState.Id);
+			else if (entity.IsInventoryItem())
+				item = factory.CreateLazyInventoryVisualEntityItem(entity);
+			// An entity without a visual publishes nothing.
+			mGameworldInstance.VisualizationPublisher.Publish(item);
 		}
 
 		public void BlockContinueEndTurn(bool block)
