@@ -112,9 +112,14 @@ namespace RENSAREN.Client.Visualization.Campaign
 			Selection.OnReady();
 		}
 
+		/// <summary>
+		/// The mission's screen takes the entity after the registry, as its despawn and removal
+		/// take it from both.
+		/// </summary>
 		public void AddEntity(IGenericVisualEntity visualEntity)
 		{
 			VisualEntityRegistry.AddVisualEntity(visualEntity);
+			MissionViewModel.AddEntity(visualEntity);
 		}
 
 		public Vector2D MapCellToWorldCoordinates(IntVector2D position)
