@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Events;
@@ -8,7 +9,10 @@ using Dalvevio.Multiplayer;
 using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
@@ -17,8 +21,12 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Factions;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.RebelSupport;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
@@ -27,6 +35,7 @@ using PixelCrushers.DialogueSystem;
 using RENSAREN.Client;
 using RENSAREN.Client.Configuration;
 using RENSAREN.Client.Matchmaking;
+using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Mission.ResourceLoading;
 using RENSAREN.Client.RuntimePlatforms;
@@ -37,6 +46,7 @@ using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Core.Compatibility;
+using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.Input;
@@ -48,6 +58,9 @@ using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
 using Xunit;
 using IInventoryVisualEntity = RENSAREN.Client.Visualization.IInventoryVisualEntity;
+using CharacterController = RENSAREN.UnityCommons.CharacterControls.CharacterController;
+using AgentStatusValues = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues;
+using AnimatorParameterSettings = RENSAREN.UnityCommons.CharacterControls.AnimatorParameterSettings;
 using MissionController = RENSAREN.Client.Mission.ResourceLoading.MissionController;
 using MissionInstanceFactory = RENSAREN.Client.Mission.ResourceLoading.MissionInstanceFactory;
 using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
@@ -58,10 +71,7 @@ namespace RENSAREN.Tests
     /// A campaign battle built by the campaign's MissionInstanceFactory from a small level's data (a
     /// 3x3 grid, the player's team and an AI team), over the campaign's systems as CampaignLayer
     /// makes them, on the engine stand-in with the level's game camera. The screens come from a UI
-    /// factory that answers at once. The campaign IVisualizationItemFactory is not written yet: until
-    /// the build step sets it, a stand-in that makes no items joins the gameworld when it is created
-    /// (so the first round can start, but no turn item plays and no agent acts). With the item factory
-    /// in, the stand-in goes, and a member of team 0 with standard actions left can end its turn.
+    /// factory that answers at once; the build step sets the campaign's item factory.
     /// </summary>
     [Collection("Engine")]
     public class CampaignMissionBuildTests
@@ -70,12 +80,44 @@ namespace RENSAREN.Tests
         private const int EnvironmentTemplateId = 721504;
         private const int SavedCommandSequenceId = 5;
 
-        private sealed class ItemFactoryStandIn : IEventListener<GameworldInstanceCreatedEvent>
+        /// <summary>
+        /// The level's mercenary, placed in the player's team 0 before the simulation starts (where
+        /// the level's spawns leave the campaign's mercenaries), and the teams whose turns start.
+        /// </summary>
+        private sealed class LevelMercenary : IEventListener<GameworldInstanceCreatedEvent>, IEventListener<TurnPhaseChangedEvent>
         {
+            public Entity Merc;
+            public readonly List<int> TurnsStarted = new List<int>();
+
             public void On(GameworldInstanceCreatedEvent eventData)
             {
-                if (eventData.GameworldInstance.VisualizationItemFactory == null)
-                    eventData.GameworldInstance.VisualizationItemFactory = Fake<IVisualizationItemFactory>.New().Obj;
+                var entitySystem = eventData.GameworldInstance.MetaSystemsContext.EntitySystem;
+                var team = eventData.GameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>()[0];
+                Merc = entitySystem.CreateEntity();
+                entitySystem.Register(Merc);
+                entitySystem.AddComponent(Merc, new StatusValueContainer
+                {
+                    new StatusValue(AgentStatusValues.StandardActions, 2), new StatusValue(AgentStatusValues.MovementActions, 2),
+                    new StatusValue(AgentStatusValues.RestingActions, 0), new StatusValue(AgentStatusValues.Health, 10),
+                    new StatusValue(AgentStatusValues.BaseFirearmChanceToHit, 1)
+                });
+                entitySystem.AddComponent(Merc, new PositionComponent(new IntVector2D(1, 1), new IntVector2D(0, 1)));
+                entitySystem.AddComponent(Merc, new TileOccupationComponent());
+                entitySystem.AddComponent(Merc, new HealthStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Healthy } });
+                entitySystem.AddComponent(Merc, new ConsciousnessStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Conscious } });
+                entitySystem.AddComponent(Merc, new GameplayPropertiesComponent { IsActivatable = true });
+                entitySystem.AddComponent(Merc, ControlComponent.CreateForHumanPlayer(PlayerId));
+                entitySystem.AddComponent(Merc, new CurrentSelectedItemComponent());
+                entitySystem.AddComponent(Merc, new SlotsComponent());
+                entitySystem.AddComponent(Merc, new TemplateReferenceComponent { Name = "Merc" });
+                entitySystem.AddComponent(Merc, new TeamComponent(team));
+                team.Add(Merc);
+            }
+
+            public void On(TurnPhaseChangedEvent eventData)
+            {
+                if (eventData.NewPhase == TurnPhase.SimulationStartTurn)
+                    TurnsStarted.Add(eventData.Group.ID);
             }
         }
 
@@ -89,6 +131,8 @@ namespace RENSAREN.Tests
             public MissionController MissionController;
             public Fake<ISavegameManager> SavegameManager;
             public Fake<IDialogueManager> DialogueManager;
+            public LevelMercenary Level;
+            public List<string> LoadedLevels;
 
             public IMissionInstance Mission => MissionController.Mission;
 
@@ -116,10 +160,13 @@ namespace RENSAREN.Tests
             gameData.Add(environment);
             gameData.Add(commanderData);
             gameData.Add(new ExpectedCommandSequence { Id = SavedCommandSequenceId });
-            // The activities the simulation's start runs, empty here.
+            // The activities the simulation's start, every skill's end, every turn's and every
+            // round's end run, empty here, and the end turn button's.
             var activities = new ActivityData();
-            foreach (var activityId in new[] { 99974, 393220 })
+            foreach (var activityId in new[] { GameLogicIDs.Activities.SpawnInventoryItems, GameLogicIDs.TriggerActivities.StartMapSetCurrentRoundValue,
+                GameLogicIDs.Activities.GetUpFromFallenStance, GameLogicIDs.Activities.LeaveSideStepping, GameLogicIDs.TriggerActivities.RaiseRoundValue })
                 activities.Add(new Activity { Id = activityId });
+            activities.Add(new Activity { Id = GameLogicIDs.Activities.EndTeamTurn, Calculation = new EndTeamTurnCalculation() });
             var globals = new Composite();
             globals.Add(activities);
             return new StaticData(new Dictionary<string, IComposite>
@@ -168,7 +215,6 @@ namespace RENSAREN.Tests
             var dialogueSystem = new DialogueSystem(dialogueManager.Obj, randomNumberGenerator);
             context.StateSystem = new StateSystem(entitySystem, statusValueSystem);
             context.EntitySystem = entitySystem;
-            context.GameStateController = Fake<IGameStateController>.New().Obj;
             context.InventorySystem = inventorySystem;
             context.EquipmentSystem = new EquipmentSystem(entitySystem, inventorySystem);
             context.EventSystem = eventSystem;
@@ -186,7 +232,6 @@ namespace RENSAREN.Tests
             context.CampaignEntity = entitySystem.CreateEntity();
             entitySystem.AddComponent(context.CampaignEntity, campaignStatusValues);
             entitySystem.AddComponent(context.CampaignEntity, new RENSAREN.Client.Mission.State.CampaignVisualStateComponent(campaignStatusValues));
-            eventSystem.Register(new ItemFactoryStandIn());
 
             var savegameManager = Fake<ISavegameManager>.New();
             savegameManager.Handle = (name, args) => name == nameof(ISavegameManager.SaveAuto) ? Resolved(new Nothing()) : null;
@@ -206,9 +251,23 @@ namespace RENSAREN.Tests
             var updateDispatcher = new UpdateDispatcher(false);
             var factory = new MissionInstanceFactory(UiFactory(), new BaseConfiguration(), updateDispatcher, entityFactory, context, multiplayerManager,
                 savegameManager.Obj, visualizationContext, randomNumberGenerator, staticData);
-            var controller = new MissionController(context, factory, systemUi.Obj, Fake<ILevelLoader>.New().Obj, Fake<IPlatform>.New().Obj,
+            var levelLoader = Fake<ILevelLoader>.New();
+            var loadedLevels = new List<string>();
+            levelLoader.Handle = (name, args) => { loadedLevels.Add(((LevelDataDefinition)args[0]).LevelName); return null; };
+            var controller = new MissionController(context, factory, systemUi.Obj, levelLoader.Obj, Fake<IPlatform>.New().Obj,
                 Fake<IRuntimePlatform>.New().Obj, inputManager, Fake<IMainMenuManager>.New().Obj);
             eventSystem.Register(controller);
+            // The campaign layer, the gameworld's game state controller, as its Instantiate leaves
+            // it: the campaign's world map and the mission starter over the controller.
+            var campaignLayer = new CampaignLayer(null, null, null, null, null, null);
+            context.CampaignEntity.AddComponent(new WorldMapComponent { LevelName = "WorldMap" });
+            typeof(CampaignLayer).GetProperty(nameof(CampaignLayer.MissionController)).SetValue(campaignLayer, controller);
+            typeof(CampaignLayer).GetField("mCampaignEntity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaignLayer, context.CampaignEntity);
+            typeof(CampaignLayer).GetField("mMissionStarter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaignLayer, new MissionStarter(controller));
+            new EventSystem().Register(campaignLayer);
+            context.GameStateController = campaignLayer;
+            var levelMercenary = new LevelMercenary();
+            eventSystem.Register(levelMercenary);
 
             // The level camera, as the level's scene holds it, and the parts the picker's prefabs hold.
             new GameObject("GameCamera").AddComponent<GameCameraUnityComponent>();
@@ -220,11 +279,13 @@ namespace RENSAREN.Tests
             PrefabWith<MeshRenderer>("Prefabs/Map/NearViewConeProjection");
             PrefabWith<MeshRenderer>("Prefabs/Map/FarViewConeProjection");
             PrefabWith<LineRenderer>("Prefabs/Map/AimLineRenderer");
+            CharacterPrefab("Prefabs/Templates/Merc");
 
             // The match as MissionController makes it for the campaign's human players.
             var match = new MatchConfigurationBuilder(level).WithMapName(level.Name).WithHumanPlayers(new[] { PlayerId }).FillEmptySlotsWithAIPlayers().Build();
             factory.CreateMissionInstance(new MissionInstanceData(match, level, savegame != null, savegame ?? new NullSavegameSnapshotStorage()));
-            return new Campaign { MetaSystemsContext = context, UpdateDispatcher = updateDispatcher, MissionController = controller, SavegameManager = savegameManager, DialogueManager = dialogueManager };
+            return new Campaign { MetaSystemsContext = context, UpdateDispatcher = updateDispatcher, MissionController = controller, SavegameManager = savegameManager,
+                DialogueManager = dialogueManager, Level = levelMercenary, LoadedLevels = loadedLevels };
         }
 
         /// <summary>
@@ -241,6 +302,19 @@ namespace RENSAREN.Tests
                 renderer.sharedMaterial = new Material(Shader.Find("Standard"));
         }
 
+        /// <summary>
+        /// The character template's blank prefab with the parts a character's prefab holds.
+        /// </summary>
+        private static void CharacterPrefab(string path)
+        {
+            var prefab = Resources.Load<GameObject>(path);
+            if (prefab.GetComponent<CharacterController>() != null)
+                return;
+            prefab.AddComponent<Animator>();
+            prefab.AddComponent<CapsuleCollider>();
+            prefab.AddComponent<CharacterController>().AnimatorParameterSettings = new AnimatorParameterSettings[0];
+        }
+
         private static IUserInterfaceElementFactory UiFactory()
         {
             var uiFactory = Fake<IUserInterfaceElementFactory>.New();
@@ -254,7 +328,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void BattleBuildSetsTheVisualHalfAndThePlayersFirstTurnReachesTheVisualizationManager()
+        public void BattleBuildSetsTheVisualHalfAndItsFirstRoundGoesFromThePlayersEndTurnThroughTheAIsTurnBack()
         {
             PlayerLoop.Reset();
             try
@@ -278,11 +352,51 @@ namespace RENSAREN.Tests
                 campaign.Frame(3);
                 Assert.Contains("SaveAuto", campaign.SavegameManager.Calls);
 
+                // The level's mercenary got its visual with the visual state the team list reads,
+                // and the battle screen took it in: its view models are set.
+                var merc = campaign.Level.Merc;
+                Assert.True(merc.HasComponent<RENSAREN.Client.Mission.State.CharacterVisualStateComponent>());
+                Assert.NotNull(mission.InteractionServices.VisualEntityRegistry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id).CharacterViewModel);
+
+                // The end turn button's command goes out through the mission's commands; when the
+                // queue plays its continue/end step, the AI's team 1 and the loot team take their
+                // turns and the player's comes back.
+                Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
+                mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, merc);
+                Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
+                campaign.Frame(3);
+                Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
+                Assert.Equal(0, simulation.CurrentGroup.ID);
+
                 mission.Dispose();
                 Assert.Throws<InvalidOperationException>(() => Lua.Run("JanShowAlert('Alert')"));
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void AWonBattleShowsItsEndAndThenLoadsTheCampaignsWorldMap()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                campaign.Frame(3);
+
+                // The command after which the battle is found won.
+                mission.GameworldInstance.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(0).Build());
+                mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, campaign.Level.Merc);
+                campaign.Frame(3);
+                Assert.Equal(MissionOutcome.Victory, mission.MissionOutcome);
+                Assert.Empty(campaign.LoadedLevels);
+
+                campaign.Frame(45);
+                Assert.Equal(new[] { "WorldMap" }, campaign.LoadedLevels);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
         [Fact]
         public void LoadedBattleGivesTheMissionCommandsTheSavedExpectedCommands()
         {
