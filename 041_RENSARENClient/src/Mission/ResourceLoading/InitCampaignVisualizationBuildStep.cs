@@ -79,7 +79,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
 		{
 			IMissionInstance mission = Context.Result;
 			var visualizationManager = new VisualizationManager(new VisualEntityFactory(scene, gameworld, new LocalResourceLoader()),
-				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager, gameworld);
+				Context.VisualizationBuilderContext.InputManager, Context.MissionUiManager.InventoryUiManager, gameworld, scene);
 			mission.VisualizationManager = visualizationManager;
 			scene.Selection.VisualizationManager = visualizationManager;
 			gameworld.VisualizationItemFactory = new VisualizationItemFactory(gameworld, scene, visualizationManager, mission.AudioManager,

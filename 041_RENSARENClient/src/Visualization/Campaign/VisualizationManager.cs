@@ -25,19 +25,25 @@ namespace RENSAREN.Client.Visualization.Campaign
 	/// RENSAREN.Client.Visualization). Gameworld items wait in one continuous queue and play one
 	/// after another once Start has been called with the mission; the modal items (dialogue, loot,
 	/// outro, last-mercenary selection) take the input and inventory UI managers from here. As the
-	/// gameworld's presentation system it receives every unit the gameworld records; as its event
-	/// interest it gives every spawned entity its visual.
+	/// gameworld's presentation system it receives every unit the gameworld records and shows each
+	/// turn's start and continuation on the scene; as its event interest it gives every spawned
+	/// entity its visual.
 	/// </summary>
 	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem, IEventListener<EntitySpawnVisualizationEvent>
 	{
 		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
 		private readonly IGameworldInstance mGameworldInstance;
+		private readonly StartAgentTurnStoryboardFactory mStartAgentTurnStoryboardFactory;
+		private readonly ContinueTurnStoryboardFactory mContinueTurnStoryboardFactory;
 		private IMissionInstance mMissionInstance;
 
 		public VisualizationManager(IVisualEntityFactory visualEntityFactory, IInputManager inputManager, IInventoryUiManager inventoryUiManager,
-			IGameworldInstance gameworldInstance)
+			IGameworldInstance gameworldInstance, IScene scene = null)
 		{
 			mGameworldInstance = gameworldInstance;
+			var detectionUpdateStoryBoardFactory = new DetectionUpdateStoryBoardFactory(scene);
+			mStartAgentTurnStoryboardFactory = new StartAgentTurnStoryboardFactory(scene, detectionUpdateStoryBoardFactory);
+			mContinueTurnStoryboardFactory = new ContinueTurnStoryboardFactory(scene, detectionUpdateStoryBoardFactory);
 			VisualEntityFactory = visualEntityFactory;
 			InputManager = inputManager;
 			InventoryUiManager = inventoryUiManager;
@@ -97,8 +103,7 @@ namespace RENSAREN.Client.Visualization.Campaign
 		}
 
 		/// <summary>
-		/// The start and the turn phases reach the campaign's screens as recorded items, so nothing
-		/// is done here.
+		/// The start reaches the campaign's screens as recorded items, so nothing is done here.
 		/// </summary>
 		public void StartGameworld()
 		{
@@ -108,12 +113,18 @@ namespace RENSAREN.Client.Visualization.Campaign
 		{
 		}
 
+		/// <summary>
+		/// The turn's storyboard is published where the gameworld records the turn phase, so it
+		/// plays in order with what the phase recorded.
+		/// </summary>
 		public void StartTurn(StartTurnEvent @event)
 		{
+			mGameworldInstance.VisualizationPublisher.Publish(mStartAgentTurnStoryboardFactory.CreateStoryboard(@event));
 		}
 
 		public void ContinueTurn(ContinueTurnEvent @event)
 		{
+			mGameworldInstance.VisualizationPublisher.Publish(mContinueTurnStoryboardFactory.CreateStoryboard(@event));
 		}
 
 		public void EndTurn(EndTurnEvent @event)
