@@ -630,7 +630,8 @@ namespace RENSAREN.Client.Visualization.Campaign
         /// <summary>
         /// The skill end items play first. The turn then goes on unless the mission has ended or a
         /// modal window keeps the turn open; closing that window sends a command of its own, whose
-        /// step goes on then.
+        /// step goes on then. Last the selection is ready, which ends the command's action, so the
+        /// next command (the window's too) is taken.
         /// </summary>
         public IVisualizationItem CreateContinueEndTurn(Action continueOrEndTurn)
         {
@@ -640,7 +641,7 @@ namespace RENSAREN.Client.Visualization.Campaign
             {
                 if (!mScene.MissionHasEnded && !mVisualizationManager.IsContinueEndTurnBlocked)
                     continueOrEndTurn();
-            });
+            }).Then(SetIsBusy(false));
         }
 
         public void PublishHealthStateUpdate(Entity entity, IStateDefinition newState)
