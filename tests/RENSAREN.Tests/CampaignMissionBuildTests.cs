@@ -109,6 +109,8 @@ namespace RENSAREN.Tests
                 entitySystem.AddComponent(Merc, ControlComponent.CreateForHumanPlayer(PlayerId));
                 entitySystem.AddComponent(Merc, new CurrentSelectedItemComponent());
                 entitySystem.AddComponent(Merc, new SlotsComponent());
+                entitySystem.AddComponent(Merc, new SkillLoadoutComponent());
+                entitySystem.AddComponent(Merc, new IsPlayerAgentComponent());
                 entitySystem.AddComponent(Merc, new TemplateReferenceComponent { Name = "Merc" });
                 entitySystem.AddComponent(Merc, new TeamComponent(team));
                 team.Add(Merc);
@@ -161,10 +163,12 @@ namespace RENSAREN.Tests
             gameData.Add(commanderData);
             gameData.Add(new ExpectedCommandSequence { Id = SavedCommandSequenceId });
             // The activities the simulation's start, every skill's end, every turn's and every
-            // round's end run, empty here, and the end turn button's.
+            // round's end, the remaining hostiles' count, the battle's clean-up of the player's
+            // agents and the selection's camera moves run, empty here, and the end turn button's.
             var activities = new ActivityData();
             foreach (var activityId in new[] { GameLogicIDs.Activities.SpawnInventoryItems, GameLogicIDs.TriggerActivities.StartMapSetCurrentRoundValue,
-                GameLogicIDs.Activities.GetUpFromFallenStance, GameLogicIDs.Activities.LeaveSideStepping, GameLogicIDs.TriggerActivities.RaiseRoundValue })
+                GameLogicIDs.Activities.GetUpFromFallenStance, GameLogicIDs.Activities.LeaveSideStepping, GameLogicIDs.TriggerActivities.RaiseRoundValue,
+                393242, GameLogicIDs.Activities.BattleCleanup, 393523, 393527, 393528 })
                 activities.Add(new Activity { Id = activityId });
             activities.Add(new Activity { Id = GameLogicIDs.Activities.EndTeamTurn, Calculation = new EndTeamTurnCalculation() });
             var globals = new Composite();
@@ -328,7 +332,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void BattleBuildSetsTheVisualHalfAndItsFirstRoundGoesFromThePlayersEndTurnThroughTheAIsTurnBack()
+        public void BattleBuildSetsTheVisualHalfAndThePlayersTurnGoesFromTheEndTurnButtonThroughTheAIsTurnBackToTheNextCommand()
         {
             PlayerLoop.Reset();
             try
@@ -358,15 +362,25 @@ namespace RENSAREN.Tests
                 Assert.True(merc.HasComponent<RENSAREN.Client.Mission.State.CharacterVisualStateComponent>());
                 Assert.NotNull(mission.InteractionServices.VisualEntityRegistry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id).CharacterViewModel);
 
-                // The end turn button's command goes out through the mission's commands; when the
-                // queue plays its continue/end step, the AI's team 1 and the loot team take their
-                // turns and the player's comes back.
+                // The first turn's storyboard made the player's team the selection's active team, so
+                // the end turn button's call through the selection goes out as the mission's command;
+                // when the queue plays its continue/end step, the AI's team 1 and the loot team take
+                // their turns on the selection and the player's comes back, ready for a next command.
+                var selection = mission.InteractionServices.Selection;
+                var commands = mission.InteractionServices.MissionCommands;
+                var teamsOfThePlayer = new List<bool>();
+                selection.ActiveTeam.OnActiveTeamChanged += (sender, args) => teamsOfThePlayer.Add(selection.ActiveTeam.IsControlledByPlayer);
                 Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
-                mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, merc);
+                Assert.Same(merc, selection.ActiveEntity.Entity);
+                selection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
+                Assert.True(commands.IsActionPending);
                 Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
                 campaign.Frame(3);
                 Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
-                Assert.Equal(0, simulation.CurrentGroup.ID);
+                Assert.Equal(new[] { false, false, true }, teamsOfThePlayer);
+                Assert.False(commands.IsActionPending);
+                selection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
+                Assert.True(commands.IsActionPending);
 
                 mission.Dispose();
                 Assert.Throws<InvalidOperationException>(() => Lua.Run("JanShowAlert('Alert')"));
