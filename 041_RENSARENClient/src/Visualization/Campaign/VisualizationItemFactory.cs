@@ -913,9 +913,18 @@ namespace RENSAREN.Client.Visualization.Campaign
             return new UpdateDayNightCycleVisualizationItem(timeOfDay, mAudioManager, instant);
         }
 
+        /// <summary>
+        /// The recruited character was added to the screen when it was shown; its view model now
+        /// joins the player's characters.
+        /// </summary>
         public IVisualizationItem CreateAddEntityToPlayerBattleCharactersVisualizationItem(Entity entity)
         {
-            return new VisualEntityActionVisualizationItem<IGenericVisualEntity>(Registry, entity, visualEntity => mScene.MissionViewModel.AddEntity(visualEntity));
+            return new ActionAsVisualizationItem(() =>
+            {
+                var characterViewModel = mScene.MissionViewModel.GetBattleCharacterViewModel(entity);
+                if (characterViewModel != null && !mScene.MissionViewModel.PlayerBattleCharacters.Contains(characterViewModel))
+                    mScene.MissionViewModel.PlayerBattleCharacters.Add(characterViewModel);
+            });
         }
 
         public IVisualizationItem CreateUpdateCharacterControllableByPlayerVisualizationItem(Entity entity)
