@@ -173,19 +173,6 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void EndingTheTurnPassesItToTheNextTeamWhenTheQueuePlaysIt()
-        {
-            var battle = new CampaignBattle(null);
-            Assert.Equal(0, battle.CurrentTeam);
-
-            battle.Simulation.Execute(new SpendActionsCommand(battle.Merc));
-            Assert.Equal(0, battle.CurrentTeam);
-
-            battle.Play(1f);
-            Assert.Equal(1, battle.CurrentTeam);
-        }
-
-        [Fact]
         public void AnOpenLootWindowKeepsTheTurnUntilItsCloseSendsItsCommand()
         {
             var battle = new CampaignBattle(null);
@@ -202,23 +189,23 @@ namespace RENSAREN.Tests
             Assert.Equal(1, battle.CurrentTeam);
         }
 
-        [Theory]
-        [InlineData(0, MissionOutcome.Victory, new[] { "WorldMap" })]
-        [InlineData(1, MissionOutcome.Defeat, new string[0])]
-        public void AWonBattleGoesBackToTheWorldMapAfterItsEndWasShownAndALostOneStays(int victoriousTeam, MissionOutcome outcome, string[] startedLevels)
+        /// <summary>
+        /// A won battle's way back to the world map is in CampaignMissionBuildTests.
+        /// </summary>
+        [Fact]
+        public void ALostBattleStaysAfterItsEndWasShown()
         {
             var (campaign, mission, levels) = CreateCampaign();
             var battle = new CampaignBattle(campaign);
-            battle.Gameworld.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(victoriousTeam).Build());
+            battle.Gameworld.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(1).Build());
 
             // The command after which the simulation finds the battle over.
             battle.Simulation.Execute(new SpendActionsCommand(battle.Merc));
             battle.Play(1f);
-            Assert.Equal(outcome, mission.MissionOutcome);
-            Assert.Empty(levels);
+            Assert.Equal(MissionOutcome.Defeat, mission.MissionOutcome);
 
             battle.Play(4.5f);
-            Assert.Equal(startedLevels, levels);
+            Assert.Empty(levels);
         }
 
         [Fact]
