@@ -101,13 +101,13 @@ namespace RENSAREN.Tests
                     GameworldPresentationSystem = new CompositeGameworldPresentationSystem(), MissionOutcomeTrackingSystem = new MissionOutcomeTrackingSystem(environment)
                 };
                 Gameworld.TriggerSystem = new TriggerSystem(Gameworld);
-                VisualizationManager = new VisualizationManager(null, null, null, Gameworld);
                 Simulation = new BattleSimulation(Gameworld, new XORShiftRandomNumberGenerator());
                 Gameworld.Simulation = Simulation;
 
                 // The scene of the local player, who controls team 0.
                 var scene = new Scene(EntitySystem, MissionFlowTests.Fake<IVisualEntityRegistry>.New().Obj, MissionFlowTests.Fake<IInteractionServices>.New().Obj,
                     null, null, null, new List<int> { 0 }, null, null, MissionFlowTests.Fake<IMissionViewModel>.New().Obj);
+                VisualizationManager = new VisualizationManager(null, null, null, Gameworld, scene);
                 Factory = new VisualizationItemFactory(Gameworld, scene, VisualizationManager, null, null, null, UpdateDispatcher, null);
                 Gameworld.VisualizationItemFactory = Factory;
                 // As the mission's build step joins them: the manager plays every recorded unit.

@@ -38,7 +38,7 @@ namespace RENSAREN.Client.Visualization.Campaign
 		private IMissionInstance mMissionInstance;
 
 		public VisualizationManager(IVisualEntityFactory visualEntityFactory, IInputManager inputManager, IInventoryUiManager inventoryUiManager,
-			IGameworldInstance gameworldInstance, IScene scene = null)
+			IGameworldInstance gameworldInstance, IScene scene)
 		{
 			mGameworldInstance = gameworldInstance;
 			var detectionUpdateStoryBoardFactory = new DetectionUpdateStoryBoardFactory(scene);
