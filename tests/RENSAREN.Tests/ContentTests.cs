@@ -1,30 +1,40 @@
-using System.Collections.Generic;
-using RENSAREN.Content.DayNightCycle;
+using Dalvevio.Unity.NGUI.Interaction;
+using RENSAREN.Content.TechArt.GameGUI;
+using UnityEngine;
 using Xunit;
 
 namespace RENSAREN.Tests
 {
+    [Collection("Engine")]
     public class ContentTests
     {
-        private static DayNightCycleImageController.Snapshot At(float hour)
-        {
-            return new DayNightCycleImageController.Snapshot { Daytime = hour };
-        }
-
+        /// <summary>
+        /// The world map's whale takes clicks while it is surfaced; then its collider and button
+        /// are off until its respawn time has passed and it surfaces again.
+        /// </summary>
         [Fact]
-        public void DaytimeBlendsBetweenTheSnapshotsAroundItAndAcrossMidnight()
+        public void TheWorldMapWhaleTakesClicksOnlyWhileItIsSurfaced()
         {
-            var sixAndNoon = new List<DayNightCycleImageController.Snapshot> { At(12), At(6) };
-            DayNightCycleImageController.Snapshot before, after;
-            Assert.Equal(0.5f, DayNightCycleHelper.Lookup(sixAndNoon, 9, out before, out after), 4);
-            Assert.Equal(6f, before.Daytime);
-            Assert.Equal(12f, after.Daytime);
+            PlayerLoop.Reset();
+            try
+            {
+                var whale = new GameObject("Whale").AddComponent<WorldMapWhale>();
+                whale.boxCollider = whale.gameObject.AddComponent<BoxCollider>();
+                whale.button = new GameObject("WhaleButton").AddComponent<UIButton>();
+                whale.SurfaceTime = 1;
+                whale.RespawnTime = 1;
 
-            var night = new List<DayNightCycleImageController.Snapshot> { At(4), At(22) };
-            Assert.Equal(0.5f, DayNightCycleHelper.Lookup(night, 1, out before, out after), 4);
-            Assert.Equal(22f, before.Daytime);
-            Assert.Equal(1f / 6f, DayNightCycleHelper.Lookup(night, 23, out before, out after), 4);
-            Assert.Equal(4f, after.Daytime);
+                PlayerLoop.RunFrames(30);
+                Assert.True(whale.boxCollider.enabled && whale.button.isEnabled);
+                PlayerLoop.RunFrames(40);
+                Assert.False(whale.boxCollider.enabled || whale.button.isEnabled);
+                PlayerLoop.RunFrames(70);
+                Assert.True(whale.boxCollider.enabled && whale.button.isEnabled);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+            }
         }
     }
 }

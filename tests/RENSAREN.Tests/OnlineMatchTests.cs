@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Dalvevio.ChatAndFriends.Client.Api;
 using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.DataMining.Interfaces.Achievements;
 using Dalvevio.Core.Compatibility.Serialization;
 using PrilaVik.Generated.Intern.Client;
 using RENSAREN.Client.APlayIntegration.Adapter;
@@ -16,6 +19,13 @@ using RENSAREN.Client.Interfaces.Mission.Player;
 using RENSAREN.Client.Interfaces.UserInterface;
 using RENSAREN.Client.Interfaces.ViewModels.Common;
 using RENSAREN.Client.Interfaces.ViewModels.MetaUI;
+using RENSAREN.Client.Interfaces.ClientConnectionState;
+using RENSAREN.Client.Interfaces.Configuration;
+using RENSAREN.Client.Interfaces.Instrumentations;
+using RENSAREN.Client.Interfaces.Tutorial;
+using RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene;
+using RENSAREN.Client.Metagameplay.Shop;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Metagameplay.Friends;
 using RENSAREN.Client.Mission;
@@ -159,24 +169,70 @@ namespace RENSAREN.Tests
             new CombatChatButtonPanelLogic().SetData(new ObservableBool(true), () => { }, channel);
         }
 
-        // When the chat can't connect the menu goes on with the null chat: the friends list and
-        // the challenges stand on its session (MetaController.OnChatInitializeError,
-        // MetaUserinterfaceController.CreateMainMenu), the meta channel it joins has nobody in it,
-        // and a friend request waits for an answer that doesn't come.
-        [Fact]
-        public void WithoutChatTheMenuStandsOnTheNullChatsSession()
+        // Answers what a test names; whatever else it is asked for comes back as another such
+        // fake (an interface) or the type's default, and every call is noted with its arguments.
+        public class Auto : DispatchProxy
         {
-            IChatViewModel chat = new NullChatViewModel();
-            var friends = new FriendsListController(chat.Session, 20);
-            var challenges = new ChallengeController(chat.Session, null, new ChallengeRequestFactory(chat.Session, 30f), 5);
-            var friendsView = new FriendsListViewModel(friends, chat.JoinChannel("MetaGameplay").Value);
-            var friendship = new FriendshipViewModel(Guid.NewGuid(), friends, null, false, null, null);
+            public Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
+            public List<(string, object[])> Calls = new List<(string, object[])>();
 
-            friendship.ChangeState();
+            public static T New<T>(Auto parent = null) { return (T)New(typeof(T), parent); }
+            private static object New(Type type, Auto parent)
+            {
+                var fake = (Auto)DispatchProxy.Create(type, typeof(Auto));
+                if (parent != null) (fake.Answers, fake.Calls) = (parent.Answers, parent.Calls);
+                return fake;
+            }
 
-            Assert.Equal(FriendshipState.Transition, friendship.State.Value);
-            Assert.Equal(0, friendsView.ChallengableFriendCount.Value);
-            Assert.Equal(0, challenges.IncomingRequestCount.Value);
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                Calls.Add((method.Name, args));
+                if (Answers.TryGetValue(method.Name, out var answer)) return answer(args);
+                if (method.ReturnType.IsInterface) return New(method.ReturnType, this);
+                return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+            }
+        }
+
+        // The menu's music, as the content holds it.
+        private sealed class MenuMusic : Dalvevio.Unity.ResourceLoading.IResourceLoader
+        {
+            public T Load<T>(string path) where T : UnityEngine.Object { return path == "Sound/Music/Music_Menu_0000" ? UnityEngine.AudioClip.Create(path, 1, 1, 44100, false) as T : null; }
+        }
+
+        // When the chat can't connect the menu goes on with the null chat: MetaController's
+        // OnChatInitializeError stands the friends list on the null chat's session and, the
+        // achievements being in, enters the menu with both.
+        [Fact]
+        public void WithoutChatTheMenuIsEnteredOnTheNullChat()
+        {
+            Dalvevio.Unity.ResourceLoading.UnityResources.AddLoader(new MenuMusic());
+            var chat = Auto.New<IChatAndFriendsService>();
+            var root = (Auto)(object)chat;
+            EventHandler<MetaGameplayInitializedEventArgs> metaInitialized = null;
+            var achievements = new Promise<IEnumerable<Achievement>>();
+            var connection = new Promise<ISession>();
+            root.Answers["Connect"] = a => connection;
+            root.Answers["add_OnMetaGameplayInitialized"] = a => metaInitialized = (EventHandler<MetaGameplayInitializedEventArgs>)a[0];
+            root.Answers["get_AccountHash"] = a => OwnAccount;
+            root.Answers["GetAchievementsForAccount"] = a => achievements;
+            root.Answers["CreateNullChat"] = a => new NullChatViewModel();
+            var configuration = new BaseConfiguration { CouponServiceAppKey = Guid.Empty.ToString(), MaximumAllowedFriends = 20 };
+            var buyFlow = new BuyFlowController(Auto.New<IBuyFlowUserInterfaceFactory>(root), Auto.New<IMetaGameplayCommunicationAdapter>(root), null, false, null, 0f, null);
+            new MetaController(Auto.New<IClientConnectionStateDispatcher>(root), Auto.New<ILoginAndRegistrationScene>(root), Auto.New<IAccountSystemCommunication>(root),
+                Auto.New<IMetaGameplayCommunicationAdapter>(root), Auto.New<RENSAREN.Client.Interfaces.Mission.IMissionController>(root), Auto.New<ILevelStarter>(root), Auto.New<IMetaUserinterfaceController>(root),
+                Auto.New<IMetaGameplayViewmodelFactory>(root), null, chat, Auto.New<ILoadingScreenManager>(root), Auto.New<IMetaGameplayInstanceFactory>(root),
+                null, buyFlow, Auto.New<IErrorView>(root), Auto.New<ITutorialFactory>(root), Auto.New<IAchievementService>(root), Auto.New<IMetaTutorialUserInterfaceController>(root),
+                Auto.New<IApplicationPauseRegistry>(root), Auto.New<IStaticData>(root), configuration, Auto.New<IApplicationFocusRegistry>(root), Auto.New<IInstrumentation>(root));
+
+            metaInitialized(null, new MetaGameplayInitializedEventArgs(null, Auto.New<IUserCredentials>(root)));
+            achievements.Set(new Achievement[0]);
+            Assert.DoesNotContain(root.Calls, c => c.Item1 == "StartMainMenuEntering");
+            connection.Set(new Exception("chat down"));
+
+            Assert.Contains(root.Calls, c => c.Item1 == "StartMainMenuEntering" && (bool)c.Item2[0]);
+            var menu = root.Calls.Single(c => c.Item1 == "InitializeServices");
+            Assert.IsType<NullChatViewModel>(menu.Item2[0]);
+            Assert.IsType<FriendsListController>(menu.Item2[1]);
         }
     }
 }

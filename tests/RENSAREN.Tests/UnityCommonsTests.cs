@@ -61,20 +61,6 @@ namespace RENSAREN.Tests
             Assert.Contains(RewiredConsts.Category.BattleCinemaScope, BattleInputMaps.BattleCinemaScope.RewiredCategoryIds);
         }
 
-        [Fact]
-        public void ADisabledButtonSwitchesItsColliderOffUntilItIsEnabledAgain()
-        {
-            var go = new GameObject("Whale");
-            var collider = go.AddComponent<BoxCollider>();
-            var button = go.AddComponent<Dalvevio.Unity.NGUI.Interaction.UIButton>();
-
-            button.isEnabled = false;
-            Assert.False(collider.enabled);
-            button.isEnabled = true;
-            Assert.True(collider.enabled);
-            Assert.True(button.isEnabled);
-        }
-
         private sealed class Bundle : IAssetBundle
         {
             public readonly System.Collections.Generic.Dictionary<string, object> Assets = new System.Collections.Generic.Dictionary<string, object>();
