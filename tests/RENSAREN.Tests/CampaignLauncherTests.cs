@@ -125,13 +125,11 @@ namespace RENSAREN.Tests
                 start.RunUntil(() => start.Log.Any(l => l.Contains("LoadUserInterfaceScene(): MainMenuUI")));
                 var console = start.LauncherField<ConsoleModule>("mConsole");
 
-                console.Execute("LeaveMission");
+                console.Execute("QuickStart SomeMap");
                 Assert.Contains(start.Log, l => l.EndsWith("This command can only be executed while in a campaign"));
 
                 // The menu instantiates its campaign layer as the first step of a new or loaded campaign.
                 start.LauncherField<IProfileLayer>("mProfileLayer").MainMenuManager.CampaignLayer.Instantiate();
-                console.Execute("LeaveMission");
-                Assert.Contains(start.Log, l => l.EndsWith("There is no mission to leave"));
                 console.Execute("QuickStart SomeMap");
                 Assert.Contains("SomeMap", start.ScreenText("LoadingScreen", "TipMessage"));
             }

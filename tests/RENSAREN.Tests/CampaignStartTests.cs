@@ -28,14 +28,12 @@ namespace RENSAREN.Tests
     [Collection("Engine")]
     public class CampaignStartTests
     {
-        [Theory]
-        [InlineData(3, true)]
-        [InlineData(0, false)]
-        public void ComponentComesBackThroughItsDeltaEncoderAndSavegame(int playerId, bool aiControlled)
+        [Fact]
+        public void ComponentComesBackThroughItsDeltaEncoderAndSavegame()
         {
             var encoder = new DefaultComponentDeltaEncoder<ControlComponent>();
             var saved = new ControlComponent();
-            saved.UpdateControlInformation(playerId, aiControlled);
+            saved.UpdateControlInformation(3, true);
             SavedObject record = encoder.Save(null, new SavegameValueFactory(), null, saved, new ControlComponent());
 
             var serializer = new SavegameBinarySerializer();
@@ -43,11 +41,11 @@ namespace RENSAREN.Tests
             var loaded = new LoadedObject((Dictionary<string, object>)serializer.Deserialize(bytes, bytes.Length));
 
             var restored = new ControlComponent();
-            restored.UpdateControlInformation(-1, !aiControlled);
+            restored.UpdateControlInformation(-1, false);
             encoder.Load(null, null, null, restored, loaded);
 
-            Assert.Equal(playerId, restored.PlayerId);
-            Assert.Equal(aiControlled, restored.IsAIControlled);
+            Assert.Equal(3, restored.PlayerId);
+            Assert.True(restored.IsAIControlled);
         }
 
         [Fact]

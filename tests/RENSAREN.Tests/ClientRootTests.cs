@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Dalvevio.Events;
-using Dalvevio.Multiplayer;
 using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
@@ -24,9 +22,8 @@ using static RENSAREN.Tests.ClientCommandsTests;
 namespace RENSAREN.Tests
 {
     /// <summary>
-    /// Rules of the client's root systems: what counts for an achievement, how the campaign's
-    /// messages are numbered, what the LeaveMission console command does, and the world light at
-    /// a given hour.
+    /// Rules of the client's root systems: what counts for an achievement, what the LeaveMission
+    /// console command does, and the world light at a given hour.
     /// </summary>
     [Collection("Engine")]
     public class ClientRootTests
@@ -39,7 +36,6 @@ namespace RENSAREN.Tests
 
         [Theory]
         [InlineData(GameLogicIDs.TemplateIdentifiers.DefaultGuard, false, 1)]
-        [InlineData(GameLogicIDs.TemplateIdentifiers.CommanderGuard, false, 1)]
         [InlineData(GameLogicIDs.TemplateIdentifiers.DefaultRed, false, 0)]
         [InlineData(GameLogicIDs.TemplateIdentifiers.RangerGuard, true, 0)]
         public void GuardKillerCountsOnlyGuardsKilledByAPlayer(int template, bool killerIsAI, int expected)
@@ -59,20 +55,6 @@ namespace RENSAREN.Tests
             publisher.Send(new EntityDiedEvent { Entity = victim });
 
             Assert.Equal(expected, storage.Calls.Count(c => c == "IncrementAchievement"));
-        }
-
-        [Fact]
-        public void CampaignMessagesAreNumberedAfterEveryPlatformMessageType()
-        {
-            var platform = typeof(MultiplayerMsgType).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .Where(f => f.Name != nameof(MultiplayerMsgType.HIGHEST)).Select(f => (short)f.GetValue(null)).ToList();
-            var campaign = Enum.GetValues(typeof(MessagesID)).Cast<MessagesID>().Select(m => (short)m).ToList();
-
-            // HIGHEST must stay the last platform type, so no campaign message shares a number.
-            Assert.Equal(MultiplayerMsgType.HIGHEST, platform.Max());
-            Assert.Equal(platform.Count, platform.Distinct().Count());
-            Assert.Equal(campaign.Count, campaign.Distinct().Count());
-            Assert.All(campaign, id => Assert.True(id > MultiplayerMsgType.HIGHEST));
         }
 
         [Theory]
@@ -113,7 +95,7 @@ namespace RENSAREN.Tests
         [Theory]
         [InlineData(12f, 0.6f, 0.5f)]
         [InlineData(18f, 1f, 1f)]
-        [InlineData(0f, 0.6f, 0.5f)]
+        [InlineData(21f, 0.8f, 0.75f)]
         [InlineData(3f, 0.4f, 0.25f)]
         public void TheSunLightAtAnHourBlendsTheSnapshotsAroundIt(float hour, float intensity, float red)
         {

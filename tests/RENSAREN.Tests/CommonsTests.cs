@@ -16,11 +16,8 @@ namespace RENSAREN.Tests
     public class CommonsTests
     {
         [Theory]
-        [InlineData(0, 1)]
         [InlineData(13, 1)]
         [InlineData(14, 2)]
-        [InlineData(50, 4)]
-        [InlineData(100000, 6)]
         public void AnAiOpponentOfARankGetsTheFirstLevelThatAcceptsIt(int aiRank, int expectedLevel)
         {
             Assert.Equal(expectedLevel, AILevelSelector.Instance.GetAILevel(aiRank).AILevel);

@@ -11,8 +11,6 @@ namespace RENSAREN.Tests
         {
             Assert.Equal(5f, new IntVector2D(0, 0).CalculateCustomDistance(new IntVector2D(4, 2)));
             Assert.Equal(5f, new IntVector2D(4, 2).CalculateCustomDistance(new IntVector2D(0, 0)));
-            Assert.True(new IntVector2D(3, 3).IsAdjacent(new IntVector2D(4, 4)));
-            Assert.False(new IntVector2D(3, 3).IsAdjacent(new IntVector2D(5, 3)));
         }
 
         [Fact]

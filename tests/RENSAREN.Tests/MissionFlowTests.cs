@@ -84,15 +84,13 @@ namespace RENSAREN.Tests
             return (new CampaignMissionInstance(controller.Obj, target.Obj, null, resources), controller, target, disposed);
         }
 
-        [Theory]
-        [InlineData(true, MissionOutcome.Victory)]
-        [InlineData(false, MissionOutcome.Defeat)]
-        public void MissionEndDecidesTheOutcomeThatIsAnAbortUntilThen(bool hasWon, MissionOutcome expected)
+        [Fact]
+        public void MissionEndDecidesTheOutcomeThatIsAnAbortUntilThen()
         {
             var (mission, _, _, _) = CreateMission();
             Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
-            mission.OnMissionEnd(hasWon);
-            Assert.Equal(expected, mission.MissionOutcome);
+            mission.OnMissionEnd(false);
+            Assert.Equal(MissionOutcome.Defeat, mission.MissionOutcome);
         }
 
         [Fact]

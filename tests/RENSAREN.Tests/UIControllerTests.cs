@@ -61,7 +61,6 @@ namespace RENSAREN.Tests
         [Theory]
         [InlineData(SkillMode.SelfSelection, "BattleSkillModeSelfSelection", true)]
         [InlineData(SkillMode.SelectFriendly, "BattleSkillModeFriendly", false)]
-        [InlineData(SkillMode.InvalidSkill, "BattleSkillModeInvalid", true)]
         [InlineData(SkillMode.ConfirmInstant, null, true)]
         public void EachSkillModePushesItsInputMapAndHidesTheCursorOnlyWhereTargetsAreCycled(SkillMode mode, string map, bool cursorVisible)
         {

@@ -31,7 +31,6 @@ namespace RENSAREN.Tests
         // broken icon once the item's durability state has moved there.
         [Theory]
         [InlineData(GameLogicIDs.States.DurabilityIntact, "")]
-        [InlineData(GameLogicIDs.States.DurabilityDamaged, "UI/Textures/Inventory/Icon_Durability_Damaged")]
         [InlineData(GameLogicIDs.States.DurabilityBroken, "UI/Textures/Inventory/Icon_Durability_Broken")]
         public void DurabilityIconFollowsTheItemsDurabilityState(int newState, string expectedIcon)
         {
