@@ -61,11 +61,11 @@ namespace Codify
             return found;
         }
 
-        /// <summary>The nested CodeAccess on the part of that name, or null.</summary>
+        /// <summary>The nested CodeAccess on the part of that name, or null; a blank part gets one,
+        /// as any component asked for.</summary>
         public CodeAccess GetSubAccess(string name)
         {
-            GameObject part = FindPart(name);
-            return part != null ? part.GetComponent<CodeAccess>() : null;
+            return GetComponent<CodeAccess>(name);
         }
 
         /// <summary>Forgets the parts found so far; the next reads search again.</summary>

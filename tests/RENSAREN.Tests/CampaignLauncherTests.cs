@@ -12,7 +12,11 @@ using RENSAREN.Client;
 using RENSAREN.Client.Debugging.Modules;
 using RENSAREN.Client.Dialogue;
 using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.UnityCommons.Input.UINavigation;
+using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -25,7 +29,8 @@ namespace RENSAREN.Tests
     /// CampaignUnityLauncher on objects of their own, the stand-in engine's frames stepped, the data
     /// read from a copy of the shipped UnityStandInData. The scene objects that the start's scenes
     /// hold (the MouseCursor, the dialogue callbacks, the SystemUI scene's splash and loading
-    /// screens, the notification canvas) are made by the test, as the scenes would hold them.
+    /// screens, the notification canvas) are made by the test, as the scenes would hold them; so
+    /// are, where a test asks, the MainMenuUI scene's panels and the prefabs of its screens.
     /// What the player does on the splash screen and in the console's input box (a key press, typed
     /// text) the stand-in engine takes no input for, so the test calls what the press and the
     /// return key call.
@@ -137,6 +142,23 @@ namespace RENSAREN.Tests
             }
         }
 
+        [Fact]
+        public void TheMainMenuIsBuiltWithItsOptionsAndTheBrightnessPreviewWithoutDepthOfField()
+        {
+            using (var start = new CampaignStart(false))
+            {
+                var previewProfile = ScriptableObject.CreateInstance<PostProcessingProfile>();
+                previewProfile.depthOfField.enabled = true;
+                start.WithMainMenu(previewProfile);
+                start.RunUntil(() => start.SystemLayer?.SystemUIViewModel?.SplashScreen.ShowContinueText.Value == true);
+                start.SystemLayer.SystemUIViewModel.SplashScreen.Continue();
+                start.RunUntil(() => start.Log.Any(l => l.Contains("MainMenuUIScene.MainMenuUIScene()")));
+
+                Assert.DoesNotContain(start.Log, l => l.Contains("MainMenuUIScene..ctor"));
+                Assert.False(previewProfile.depthOfField.enabled);
+            }
+        }
+
         /// <summary>
         /// One campaign start on a copy of the shipped data (debug mode as asked, or another
         /// configuration text), with the savegames under a home folder of its own. It runs
@@ -158,6 +180,9 @@ namespace RENSAREN.Tests
             private readonly bool mFullScreen;
             private readonly Application.LogCallback mRecord;
             private readonly Dictionary<string, GameObject> mScreens = new Dictionary<string, GameObject>();
+            private bool mMainMenu;
+            private static readonly string[] MainMenuPrefabs = { "UI/MainMenu/OptionsPanel", "UI/MainMenu/OptionsDetailsPanel", "UI/MainMenu/OptionsLeftRightPanel",
+                "UI/MainMenu/OptionsSliderPanel", "UI/Combat/InputActionInfoPanel", "UI/MainMenu/CharacterDetails", "UI/GammaCorrectionScene" };
 
             public CampaignStart(bool debugMode, string configurationText = null)
             {
@@ -193,6 +218,8 @@ namespace RENSAREN.Tests
                 mRecord = (text, stackTrace, type) => { lock (Log) Log.Add(text); };
                 Application.logMessageReceived += mRecord;
                 SceneManager.sceneLoaded += OnSceneLoaded;
+                // An earlier start of another test class may have left its scenes.
+                UnloadScenes();
                 PlayerLoop.Reset();
                 // Loaded text stays cached by its path, so an earlier start's configuration would be read.
                 foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset)))
@@ -236,8 +263,42 @@ namespace RENSAREN.Tests
                 Assert.True(done(), "the start stopped before it got there:\n" + string.Join("\n", Log));
             }
 
+            /// <summary>
+            /// The MainMenuUI scene's panels (the menu panel under its navigation and event system)
+            /// and the prefabs the menu builds its screens from, as their art holds them; the
+            /// brightness preview's camera renders with the given profile.
+            /// </summary>
+            public void WithMainMenu(PostProcessingProfile previewProfile)
+            {
+                mMainMenu = true;
+                foreach (string path in MainMenuPrefabs)
+                {
+                    Prefab(path);
+                }
+                GameObject camera = Resources.Load<GameObject>("UI/GammaCorrectionScene").AddPart("Camera").transform.Find("Camera").gameObject;
+                camera.AddComponent<Camera>();
+                camera.AddComponent<PostProcessingAccess>().GetComponent<PostProcessingBehaviour>().profile = previewProfile;
+            }
+
             private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
             {
+                if (scene.name == "MainMenuUI" && mMainMenu)
+                {
+                    GameObject navigation = new GameObject("Navigation", typeof(DefaultUiNavigationComponent), typeof(EventSystem), typeof(StandaloneInputModule));
+                    SceneManager.MoveGameObjectToScene(navigation, scene);
+                    foreach (string name in new[] { "MainMenuBackgroundPanel", "BuildRevision", "CharacterSelection", "MultiplayerPanel", "MainMenuPanel", "OptionsPanel", "SavegamePanel",
+                        "ProfileDisplay", "MultiplayerLobbyPanel", "DifficultySelection", "LoadingScreen", "MatchmakingPanel", "GameIntroPanel", "Credits" })
+                    {
+                        GameObject panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenuUI/" + name));
+                        panel.name = name;
+                        panel.AddComponent<CodeAccess>();
+                        SceneManager.MoveGameObjectToScene(panel, scene);
+                        if (name == "MainMenuPanel")
+                        {
+                            panel.transform.SetParent(navigation.transform, false);
+                        }
+                    }
+                }
                 if (scene.name != "SystemUI")
                 {
                     return;
@@ -253,18 +314,12 @@ namespace RENSAREN.Tests
 
             public void Dispose()
             {
-                // The stand-in engine keeps its scenes over a reset, and a scene is found by its name.
-                foreach (string scene in new[] { "SystemUI", "MainMenuUI" })
-                {
-                    while (SceneManager.UnloadScene(scene))
-                    {
-                    }
-                }
+                UnloadScenes();
                 PlayerLoop.Reset();
                 SceneManager.sceneLoaded -= OnSceneLoaded;
                 Application.logMessageReceived -= mRecord;
                 CampaignLocalization.SetDefault();
-                foreach (string prefab in new[] { "UI/ConfirmOrCancelDialog", "UI/Items/SceneBlocker", "UI/Combat/GlyphImagePanel" })
+                foreach (string prefab in new[] { "UI/ConfirmOrCancelDialog", "UI/Items/SceneBlocker", "UI/Combat/GlyphImagePanel" }.Concat(MainMenuPrefabs))
                 {
                     Resources.UnloadAsset(Resources.Load<GameObject>(prefab));
                 }
@@ -274,6 +329,17 @@ namespace RENSAREN.Tests
                 SteamEverUp.SetValue(null, mSteamEverUp);
                 Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", mDataBefore);
                 Directory.Delete(mData, true);
+            }
+
+            // The stand-in engine keeps its scenes over a reset, and a scene is found by its name.
+            private static void UnloadScenes()
+            {
+                foreach (string scene in new[] { "SystemUI", "MainMenuUI" })
+                {
+                    while (SceneManager.UnloadScene(scene))
+                    {
+                    }
+                }
             }
 
             private static GameObject Prefab(string path, params string[] texts)
