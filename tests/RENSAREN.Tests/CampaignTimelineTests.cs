@@ -122,14 +122,16 @@ namespace RENSAREN.Tests
 
             mover.Play(storyboard, () => Assert.True(mover.Observer.MovementInProgress));
 
+            // Each step ends with what it changed in sight, as the cell-by-cell path plays it.
             Assert.Equal(new[]
             {
+                "detection",
                 "StartMovement", "UpdateStepAudioParameters", "SetNextPositionProperties", "MovePath",
                 // at the first waypoint the walk halts for the step's visualizations, then drops its timelines
                 "speed 0", "shot", "DestroyTimelineContainer", "detection", "speed 1",
                 // the step up is a special move, with both arms free
-                "DisableUnarmedOverrideLayer", "SetNextPositionProperties", "SpecialTransition",
-                "RestoreUnarmedOverrideLayer", "SetNextPositionProperties", "EnteringLastMovementTile", "MovePath",
+                "DisableUnarmedOverrideLayer", "SetNextPositionProperties", "SpecialTransition", "detection",
+                "RestoreUnarmedOverrideLayer", "SetNextPositionProperties", "EnteringLastMovementTile", "MovePath", "detection",
                 "MovementFinished",
             }, mover.Log);
             Assert.False(mover.Observer.MovementInProgress);
@@ -152,7 +154,7 @@ namespace RENSAREN.Tests
                 "follow camera", "StartMovement", "UpdateStepAudioParameters", "SetNextPositionProperties", "MovePath", "stop camera",
                 "SetNextPositionProperties", "ResumeMove",
                 "InstantMoveTo", "MovementFinished",
-            }, mover.Log);
+            }, mover.Log.Where(item => item != "detection"));
         }
 
         // Timeline prefabs of the test, as the game's resources would hold them.

@@ -351,7 +351,6 @@ namespace RENSAREN.Client.Visualization.Storyboards
             {
                 var performDetectionSystemAt = mVisualizationItemFactory.CreateDetectionSystemUpdateItem(entry.PerceptionResult);
 
-                // Queues null when the entry has no visualizations.
                 currentVisualizationQueue.Then(AdditionalVisualizations(step, entry.Visualizations, performDetectionSystemAt));
             }
         }
@@ -392,8 +391,8 @@ namespace RENSAREN.Client.Visualization.Storyboards
 
         private IVisualizationItem AdditionalVisualizations(int step, IEnumerable<IdentifiableVisualization> identifiableVisualizations, IVisualizationItem items, bool changeAnimatorSpeed = true)
         {
-            // Returns null for no visualizations, so callers may queue a null item.
-            if (!identifiableVisualizations.Any()) return null;
+            // With no visualizations the step's items play alone, without halting the animator.
+            if (!identifiableVisualizations.Any()) return items;
             var queue = new VisualizationQueue(string.Format("step: {0}/{1}", step + 1, mPath.Count));
 
             if (changeAnimatorSpeed)
