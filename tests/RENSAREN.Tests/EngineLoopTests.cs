@@ -25,9 +25,11 @@ namespace RENSAREN.Tests
                 var loader = new GameObject("loader").AddComponent<LoadLevel>();
                 loader.LevelName = "WorldMap";
 
-                PlayerLoop.Step();
+                // Start runs in the first frame; the coroutine asks for the load in the second,
+                // and the engine loads a scene asked for at the start of the next frame.
+                PlayerLoop.RunFrames(2);
                 Assert.Null(loaded);
-                PlayerLoop.RunFrames(3);
+                PlayerLoop.Step();
                 Assert.Equal("WorldMap", loaded);
                 Assert.Equal("WorldMap", SceneManager.GetActiveScene().name);
             }
