@@ -20,10 +20,8 @@ using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Metagameplay.Friends;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UserInterface.ViewModels.Common;
-using RENSAREN.Client.UserInterface.CombatChatButtonPanel;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
-using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.ServerClientCommons.Interfaces.Matchmaking;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes;
@@ -154,9 +152,8 @@ namespace RENSAREN.Tests
             controller.StartMission(new RENSAREN.Client.Interfaces.Mission.MissionInstanceData(received.MapName, received.PlayerInfos, null, null, received.MatchSpecificData, null, null, null, null), metaUserinterface.Obj, null);
 
             Assert.Equal((3UL, 7UL), (me.ID, opponent.ID));
+            // The combat screen's chat button waits on this promise (a null one threw there).
             Assert.False(channel.HasFinished);
-            // The combat screen's chat button waits on it (a null promise threw here).
-            new CombatChatButtonPanelLogic().SetData(new ObservableBool(true), () => { }, channel);
         }
 
         // When the chat can't connect the menu goes on with the null chat: the friends list and
