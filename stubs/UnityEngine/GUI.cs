@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUIUtility, TextEditor,
 // Gizmos, Font): nothing is drawn and no device is pressed, so buttons return false and editing
-// controls return the value they were given; colours and skins hold what is set.
+// controls return the value they were given (except that a key event a host sets as Event.current
+// types its character into the focused, named GUILayout text field); colours and skins hold what is set.
 using System;
 using System.Collections.Generic;
 
@@ -217,6 +218,16 @@ namespace UnityEngine
         public static void BringWindowToFront(int windowID) { }
         public static void FocusWindow(int windowID) { }
         public static void SetNextControlName(string name) { sNextName = name ?? ""; }
+        /// <summary>A key pressed while the text field named last is focused adds its character to the text.</summary>
+        internal static string Typed(string text)
+        {
+            string name = sNextName;
+            sNextName = "";
+            Event e = Event.current;
+            if (e.type != EventType.KeyDown || e.character < ' ' || name == "" || name != sFocused) return text;
+            e.Use();
+            return text + e.character;
+        }
         public static string GetNameOfFocusedControl() { return sFocused; }
         public static void FocusControl(string name) { sFocused = name ?? ""; }
         public static void UnfocusWindow() { }
@@ -253,7 +264,7 @@ namespace UnityEngine
         public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
         public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return value; }
         public static bool Toggle(bool value, Texture image, params GUILayoutOption[] options) { return value; }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
+        public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return text; }
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
         public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) { return text; }

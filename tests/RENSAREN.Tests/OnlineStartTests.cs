@@ -10,6 +10,7 @@ using System.Threading;
 using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Core.Unity;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.NGUI.DataBinding;
 using JalroRix.Networking.XmlSocket;
 using RENSAREN.Client;
@@ -34,7 +35,7 @@ namespace RENSAREN.Tests
     /// <summary>
     /// The online client from the start to the main menu: the connector of the configured http
     /// address, GameClientNonUnity built as GameClientUnityLauncher.StartClientLoading builds it
-    /// (until the login forms, whose art is missing), the shipped configuration read through the
+    /// (in debug mode, with its console), the shipped configuration read through the
     /// platform's loader, the reconnect states, the UniWeb requests and the mission end.
     /// </summary>
     [Collection("Engine")]
@@ -133,7 +134,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void ClientIsBuiltInDebugModeUpToTheLoginFormsArt()
+        public void InDebugModeTheConsoleRunsItsCommandsAgainstTheClientsChallengeController()
         {
             RENSAREN.Client.Debugging.IDebugMenu menuBefore = GameClientUnityLauncher.DebugMenu;
             var loggerBefore = Logger.LoggerInstance;
@@ -143,25 +144,38 @@ namespace RENSAREN.Tests
             {
                 RunOnShippedData(c => c.Replace("<DebugMode>false</DebugMode>", "<DebugMode>true</DebugMode>"), (config, host) =>
                 {
-                    Assert.True(config.DebugMode);
-                    // As GameClientUnityLauncher.StartClientLoading does.
-                    GameClientUnityLauncher.DebugMenu = host.gameObject.AddComponent<RENSAREN.Client.Debugging.DebugMenu>();
-                    Exception stop = Record.Exception(() => new GameClientNonUnity(ClientRuntimePlatform.Instance,
+                    // The launcher's debug menu (GameClientUnityLauncher.StartClientLoading) gets the console as a tab.
+                    var menu = Fake<RENSAREN.Client.Debugging.IDebugMenu>.New();
+                    RENSAREN.Client.Debugging.Modules.IDebugMenuModule console = null;
+                    menu.Handle = (name, args) => { if (name == "AddTab") console = (RENSAREN.Client.Debugging.Modules.IDebugMenuModule)args[1]; return null; };
+                    GameClientUnityLauncher.DebugMenu = menu.Obj;
+                    // The login form and the connecting message read one part each of their art.
+                    PanelPrefab<UIInput, InputLogicConnectionComponent>("GUI/Prefabs/LoginAndRegistration/LoginForm", "LoginForm", "UserNameInput");
+                    PanelPrefab<UILabel, LabelLogicConnectionComponent>("GUI/Prefabs/MessageWindow_UI_Prefab", "MessageWindowPanel", "MessageLabel");
+                    new GameClientNonUnity(ClientRuntimePlatform.Instance,
                         new RENSAREN.Client.APlayIntegration.APlayContainment(new RENSAREN.Client.APlayIntegration.Adapter.GameClientCommunicationAdapter()),
                         config, host, host.gameObject.AddComponent<RENSAREN.Client.APlayIntegration.APlayLoggingBridge>(),
                         Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
                         new RENSAREN.Client.FacebookFacadeProvider(host.gameObject), new RENSAREN.Client.Instrumentations.Instrumentation(),
                         new RENSAREN.Client.UserInterface.UserInterfaceRootHolder(), new UpdateDispatcher(),
-                        Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj));
+                        Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj);
 
-                    // The console is set up (its logger in place), and the constructor goes on to
-                    // the login forms, which find no parts in the missing art.
+                    // Typed into the open console, the first tutorial's challenge is asked of the
+                    // challenge controller, which puts up the ready screen (its back button's anchor).
+                    console.OnOpen();
+                    console.OnWindowGui();
+                    foreach (char key in "LoadScene tut1\r")
+                    {
+                        Event.current = new Event { type = EventType.KeyDown, character = key, keyCode = key == '\r' ? KeyCode.Return : KeyCode.None };
+                        console.OnWindowGui();
+                    }
+                    Assert.NotNull(UnityEngine.GameObject.Find("Anchor_NavigationLeft1"));
                     Assert.IsType<RENSAREN.Core.Compability.Logging.CompositeLogger>(Logger.LoggerInstance);
-                    Assert.True(stop == null || stop.StackTrace.Contains("GameClientNonUnity.CreateGui"), stop?.ToString());
                 });
             }
             finally
             {
+                Event.current = null;
                 GameClientUnityLauncher.DebugMenu = menuBefore;
                 Logger.LoggerInstance = loggerBefore;
                 Logger.NullLoggerInstance = nullLoggerBefore;
@@ -346,6 +360,21 @@ namespace RENSAREN.Tests
                 Thread.Sleep(10);
             }
             Assert.True(done());
+        }
+
+        /// <summary>
+        /// The blank prefab the resources give for a panel, as the panel loads it, with the panel's
+        /// connector and the one part its code reads, on that part's widget.
+        /// </summary>
+        private static void PanelPrefab<TWidget, TConnector>(string path, string panel, string part) where TWidget : Component where TConnector : AnLogicConnectionComponent
+        {
+            var prefab = (UnityEngine.GameObject)Resources.Load(path);
+            prefab.AddComponent<UIPanel>();
+            prefab.AddComponent<PanelLogicConnectionComponent>().Name = panel;
+            var child = new UnityEngine.GameObject(part);
+            child.transform.parent = prefab.transform;
+            child.AddComponent<TWidget>();
+            child.AddComponent<TConnector>().Name = part;
         }
 
         private static int FreePort()
