@@ -10,7 +10,7 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
     /// <summary>
     /// The first mission end screen: the scene's ranked progression dialog with a new league
     /// progression panel, which the dialog places and later releases through the scene. Its continue
-    /// button moves the sequence on.
+    /// button moves the sequence on. A match that gave no league points skips it.
     /// </summary>
     internal class RankedProgressionState : AMissionEndScreenState
     {
@@ -31,6 +31,12 @@ namespace RENSAREN.Client.UserInterface.MissionEndScreen
             // A repeated Show returns early instead of setting up the dialog again.
             if (IsShown)
                 return;
+
+            if (!mRewardScreenStateViewModel.HasLeaguePointsReward())
+            {
+                OnContinueButtonClick(null, null);
+                return;
+            }
 
             base.Show();
             mRankedProgressionDialogPanel = MissionEndSceneLogic.RankedProgressionDialogPanel;
