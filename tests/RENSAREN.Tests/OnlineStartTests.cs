@@ -7,12 +7,16 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using Dalvevio.ChatAndFriends.Client.Api;
 using Dalvevio.Core.Compatibility.Networking;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Core.Unity;
+using Dalvevio.DataMining.Interfaces.Achievements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using JalroRix.Networking.XmlSocket;
 using RENSAREN.Client;
+using RENSAREN.Client.APlayIntegration;
+using RENSAREN.Client.APlayIntegration.Adapter;
 using RENSAREN.Client.ClientConnectionState;
 using RENSAREN.Client.Interfaces;
 using RENSAREN.Client.Interfaces.APlayIntegration;
@@ -21,12 +25,19 @@ using RENSAREN.Client.Interfaces.ClientConnectionState;
 using RENSAREN.Client.Interfaces.Metagameplay;
 using RENSAREN.Client.Interfaces.PushNotifications;
 using RENSAREN.Client.Metagameplay;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.ServerClientCommons;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Account;
 using RENSAREN.Core.Compability.Time;
 using RENSAREN.Core.Compability.Timing;
 using TormeTo.Networking.LowLevel;
 using UnityEngine;
 using Xunit;
 using BaseConfiguration = RENSAREN.Client.Interfaces.Configuration.BaseConfiguration;
+using DailyQuestUpdate = RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageTypes.ProcessDailyQuestUpdateFeedback;
+using MessageResponse = RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MessageResponse;
+using MatchType = RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchType;
+using MetaGameplayData = RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MetaGameplayData;
 using Logger = RENSAREN.Core.Compability.Logging.Logger;
 
 namespace RENSAREN.Tests
@@ -34,8 +45,9 @@ namespace RENSAREN.Tests
     /// <summary>
     /// The online client from the start to the main menu: the connector of the configured http
     /// address, GameClientNonUnity built as GameClientUnityLauncher.StartClientLoading builds it
-    /// (until the login forms, whose art is missing), the shipped configuration read through the
-    /// platform's loader, the reconnect states, the UniWeb requests and the mission end.
+    /// (until the login forms, whose art is missing), the shipped static data from the game server's
+    /// welcome to the main menu and a match's end, the reconnect states, the UniWeb requests and the
+    /// mission end.
     /// </summary>
     [Collection("Engine")]
     public class OnlineStartTests
@@ -100,35 +112,132 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void ShippedConfigurationCarriesWhatTheMetaGameplayReads()
+        public void ShippedStaticDataCarriesANewAccountFromTheLogInToTheMainMenu()
         {
-            RunOnShippedData(c => c, (config, coroutines) =>
+            RunOnShippedData(c => c, (config, host) =>
             {
-                Assert.False(config.FakeCatalogue);
-                Assert.False(config.FakeAchievementService);
-                Assert.NotEqual(Guid.Empty, new Guid(config.CouponServiceAppKey));
-                Assert.True(config.MaximumAllowedFriends > 0 && config.ChallengeTimeout > 0 && config.TurnTimeInSeconds > 0);
-                Assert.False(string.IsNullOrEmpty(config.BasePath));
+                // The menu music is the one piece of art before the main menu's own panels.
+                Directory.CreateDirectory(Path.Combine(Resources.Folder, "Sound", "Music"));
+                File.WriteAllBytes(Path.Combine(Resources.Folder, "Sound", "Music", "Music_Menu_0000.ogg"), new byte[0]);
+                // As GameClientUnityLauncher.LoadLocalization and the GameClientNonUnity constructor do.
+                Dalvevio.Unity.LocalizationManagment.LocalizationData localization = null;
+                ClientRuntimePlatform.Instance.LocalizationLoader.Load().Then(p => localization = p.Value);
+                PlayerLoop.Run(500, () => { Thread.Sleep(5); return localization != null; });
+                Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.LoadData(localization.Translations, localization.Language);
+                var staticData = ShippedStaticData();
+                var containment = new APlayContainment(new GameClientCommunicationAdapter());
+                var adapter = containment.MetaGameplayCommunicationAdapter;
+                var dispatcher = new UpdateDispatcher();
+                var roots = new UserInterfaceRootHolder();
+                var errorView = new ErrorView(roots.LogicRoot);
+                var ui = Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory>.New();
+                var account = Fake<IAccountSystemCommunication>.New();
+                string displayName = null;
+                account.Handle = (name, args) =>
+                {
+                    if (name == "SetDisplayName") displayName = (string)args[0];
+                    return Unanswered<IAccountSystemCommunication>(name);
+                };
+                var connected = new Promise<ISession>();
+                var chat = Fake<IChatAndFriendsService>.New();
+                chat.Handle = (name, args) => connected;
+                var fetched = new Promise<IEnumerable<Achievement>>();
+                var achievements = Fake<IAchievementService>.New();
+                achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched : null;
+                var instrumentation = new RENSAREN.Client.Instrumentations.Instrumentation();
+                MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
+                    Fake<RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene.ILoginAndRegistrationScene>.New().Obj, containment,
+                    Fake<RENSAREN.Client.Interfaces.Mission.IMissionController>.New().Obj, account.Obj, chat.Obj, account.Obj, host, roots.LogicRoot, dispatcher, config,
+                    new RENSAREN.Client.GamingPlatform.DefaultDataProvider(), Services(config),
+                    new RENSAREN.Client.Tutorial.TutorialSystem(new RENSAREN.Client.Tutorial.PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials),
+                    new LoadingScreenManager(Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj, ui.Obj, instrumentation),
+                    errorView, staticData, ClientRuntimePlatform.Instance.StreamingAssetLoader, ui.Obj,
+                    new MetaGameplayInstanceFactory(Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop.IItemShopController>.New().Obj, achievements.Obj,
+                        staticData, adapter, containment.GameClientCommunicationAdapter, dispatcher),
+                    new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator(), new Dalvevio.Unity.Multithreading.SynchronisationContextExecutor(),
+                    new RENSAREN.Client.Metagameplay.MasterImage.MasterImageRemoteLookupUtility(account.Obj, staticData.StaticMetagameplayData.MasterImages, adapter),
+                    Fake<RENSAREN.Client.Interfaces.Metagameplay.HardCurrency.IInAppPurchaseServiceProvider>.New().Obj, achievements.Obj, ClientRuntimePlatform.Instance,
+                    Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
+                    new RENSAREN.Client.Commands.UnityClientCommandContextFactory(containment), instrumentation,
+                    new UiContext(dispatcher, config.UI, errorView, new UserInputHistory()));
 
-                // The running season of the static data's league has its score in the configuration.
-                var staticData = RENSAREN.ServerClientCommons.StaticDataInstance.Load(RENSAREN.ServerClientCommons.StaticDataLoader.CreateForClient(
-                    new RENSAREN.Client.ResourceLoading.JsonCompositeResourceAdapter("staticData"))).StaticData;
-                // What the client's constructor and the main menu read of it.
-                Assert.NotEmpty(staticData.StaticMetagameplayData.MasterImages);
-                RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData);
-                var league = staticData.StaticMetagameplayData.CurrentLeague;
-                var season = new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator().CurrentSeason(league, ATimeProvider.Current);
-                Assert.NotNull(season);
-                new SeasonScoreService(null, config, season, league.Tiers);
+                // The game server welcomes a new account; then the chat server and the achievement
+                // service (which knows the achievement that ends the tutorial) answer.
+                var server = Fake<IMetaGameplayCommunicationObject>.New();
+                var sent = new List<(string Message, ulong Id)>();
+                server.Handle = (name, args) => name == "SendMessage" ? Call(() => sent.Add(((string)args[0], (ulong)args[1])))
+                    : name == "get_AccountHash" ? Guid.NewGuid().ToString() : null;
+                adapter.Init(server.Obj, NewAccount(), new Dalvevio.Core.Compatibility.TimeProvider(), new UserCredentials("entity"));
+                connected.Set(new RENSAREN.Client.UserInterface.ViewModels.MetaUI.NullChatSession());
+                fetched.Set(new[] { new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new string[0]),
+                    AchievementType = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData) } });
+                // The daily quest update the main menu waits for.
+                server.Events["OnRespondToMessage"].DynamicInvoke(server.Obj, new RENSAREN.Client.Interfaces.Events.MessageResponseEventArgs
+                {
+                    Id = sent.Single(m => m.Message.Contains("ProcessDailyQuestUpdateMessage")).Id,
+                    SerializedData = new Dalvevio.Core.Compatibility.Serialization.JsonFxSerializer(false).Serialize(new MessageResponse(MessageResponse.StatusCodes.OK,
+                        new DailyQuestUpdate { Updates = new DailyQuestUpdate.DailyQuestSlotUpdate[0] }))
+                });
+                PlayerLoop.Run(500, () => { Thread.Sleep(5); return ui.Calls.Contains("CreateNotificationScene"); });
 
-                // The news file names an image, and each EULA file is there, in the streaming assets.
-                var loader = ClientRuntimePlatform.Instance.StreamingAssetLoader;
-                var loaded = new List<string>();
-                loader.LoadText(config.NewsWindowTextFilePath, news => loader.LoadTexture(news.Value, image => loaded.Add(image.Succeeded ? "news" : image.Error)));
-                foreach (string eula in config.EulaFiles.Split(','))
-                    loader.LoadText("eula/" + eula, text => loaded.Add(text.Succeeded && text.Value.Length > 0 ? "eula" : text.Error));
-                PlayerLoop.Run(500, () => { Thread.Sleep(5); return loaded.Count == 2; });
-                Assert.Equal(new[] { "eula", "news" }, loaded.OrderBy(l => l));
+                Assert.Equal("Player", displayName);
+                // The main-menu step builds the menu: its notification scene comes from the UI
+                // factory just before the menu's panels, which stop on their missing art.
+                Assert.Contains("CreateNotificationScene", ui.Calls);
+            });
+        }
+
+        [Fact]
+        public void OnlyALeagueMatchEndsWithTheLeagueDialog()
+        {
+            RunOnShippedData(c => c, (config, host) =>
+            {
+                var staticData = ShippedStaticData();
+                var containment = new APlayContainment(new GameClientCommunicationAdapter());
+                var dispatcher = new UpdateDispatcher();
+                IMetaGameplayInstance meta = new MetaGameplayInstanceFactory(Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop.IItemShopController>.New().Obj,
+                        Fake<IAchievementService>.New().Obj, staticData, containment.MetaGameplayCommunicationAdapter,
+                        containment.GameClientCommunicationAdapter, dispatcher)
+                    .InstantiateMetaGameplay(NewAccount(), Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression.IAchievementServiceAdapter>.New().Obj,
+                        Fake<RENSAREN.Client.Interfaces.Metagameplay.Shop.IBuyFlowController>.New().Obj, config.CatalogueGameName, Guid.Empty,
+                        Fake<RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content.IClientMasterImageViewModel>.New().Obj);
+                var player = Fake<RENSAREN.Client.Interfaces.Mission.Player.IClientPlayerInfo>.New();
+                player.Handle = (name, args) => name == "get_AccountMetagameplayData" ? meta.AccountMetagameplayData : null;
+                var missionUi = new MissionUserInterfaceManager(Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory>.New().Obj,
+                    config.UI, Fake<RENSAREN.Client.Interfaces.Tutorial.ITutorialSystem>.New().Obj, Fake<RENSAREN.Client.Interfaces.Tutorial.IReactiveTutorialSystem>.New().Obj,
+                    dispatcher, Fake<IMissionUserInterfaceContext>.New().Obj);
+                try
+                {
+                    foreach (var type in new[] { MatchType.Ranked, MatchType.VsArtificialIntelligence })
+                    {
+                        // A won match ends as ShowMissionEndScreenVisualizationItem ends it: the rewards,
+                        // then the screens, which read the rest of the data and stop on their scene's art.
+                        var screens = missionUi.CreateMissionEndScreenManager(new UserInterfaceRootHolder().LogicRoot, id => true,
+                            new RENSAREN.ServerClientCommons.Gameworld.Statistics.MatchStatisticsManager(null, new Dictionary<ulong, string>(), null), containment.MetaGameplayCommunicationAdapter,
+                            staticData, new RENSAREN.Client.Mission.Player.ClientPlayerInfos(new[] { player.Obj }), type, meta, null, Fake<IMissionEndTransitionController>.New().Obj, Services(config));
+                        screens.SetData(0, 1, true);
+                        Assert.Contains("MissionEndSceneLogic..ctor", Record.Exception(screens.Show).StackTrace);
+                        Assert.Equal(type == MatchType.Ranked, meta.DelayedRewardRepository.DelayedRewards.Get<RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd.ILeaguePointsReward>().Any());
+
+                        // Their first screen, the league dialog, as the manager adds it to the sequence.
+                        var dialog = Fake<RENSAREN.Client.Interfaces.UserInterface.RankedProgressionDialogPanel.IRankedProgressionDialogPanel>.New();
+                        var scene = Fake<RENSAREN.Client.Interfaces.UserInterface.MissionEndScene.IMissionEndScene>.New();
+                        scene.Handle = (name, args) => name == "get_RankedProgressionDialogPanel" ? dialog.Obj : null;
+                        bool over = false;
+                        var sequence = new RENSAREN.Client.UserInterface.MissionEndScreen.MissionEndScreenStateManager(() => over = true);
+                        sequence.Add((RENSAREN.Client.Interfaces.UserInterface.MissionEndScreen.IMissionEndScreenState)Activator.CreateInstance(
+                            typeof(RENSAREN.Client.UserInterface.MissionEndScreen.MissionEndScreenManager).Assembly.GetType("RENSAREN.Client.UserInterface.MissionEndScreen.RankedProgressionState"),
+                            scene.Obj, (Action)sequence.Next, new RENSAREN.Client.UserInterface.WindowTesting.FakeRewardScreenStateViewModel(
+                                new RENSAREN.Client.UserInterface.WindowTesting.RewardScreenData { IsLeagueMatch = type == MatchType.Ranked }), true, null));
+                        sequence.Show();
+                        Assert.Equal(type == MatchType.Ranked, dialog.Calls.Contains("Show"));
+                        Assert.Equal(type != MatchType.Ranked, over);
+                    }
+                }
+                finally
+                {
+                    missionUi.Dispose();
+                }
             });
         }
 
@@ -147,11 +256,11 @@ namespace RENSAREN.Tests
                     // As GameClientUnityLauncher.StartClientLoading does.
                     GameClientUnityLauncher.DebugMenu = host.gameObject.AddComponent<RENSAREN.Client.Debugging.DebugMenu>();
                     Exception stop = Record.Exception(() => new GameClientNonUnity(ClientRuntimePlatform.Instance,
-                        new RENSAREN.Client.APlayIntegration.APlayContainment(new RENSAREN.Client.APlayIntegration.Adapter.GameClientCommunicationAdapter()),
+                        new APlayContainment(new GameClientCommunicationAdapter()),
                         config, host, host.gameObject.AddComponent<RENSAREN.Client.APlayIntegration.APlayLoggingBridge>(),
                         Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
                         new RENSAREN.Client.FacebookFacadeProvider(host.gameObject), new RENSAREN.Client.Instrumentations.Instrumentation(),
-                        new RENSAREN.Client.UserInterface.UserInterfaceRootHolder(), new UpdateDispatcher(),
+                        new UserInterfaceRootHolder(), new UpdateDispatcher(),
                         Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj));
 
                     // The console is set up (its logger in place), and the constructor goes on to
@@ -324,6 +433,37 @@ namespace RENSAREN.Tests
 
         private static object Call(Action action) { action(); return null; }
 
+        // What a service returns for a request that stays unanswered: a promise never set.
+        private static object Unanswered<T>(string method)
+        {
+            Type type = new[] { typeof(T) }.Concat(typeof(T).GetInterfaces()).SelectMany(i => i.GetMethods()).First(m => m.Name == method).ReturnType;
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IPromise<>) ? Activator.CreateInstance(typeof(Promise<>).MakeGenericType(type.GetGenericArguments())) : null;
+        }
+
+        // The static data as the GameClientNonUnity constructor loads it.
+        private static RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.IStaticData ShippedStaticData()
+        {
+            return StaticDataInstance.Load(StaticDataLoader.CreateForClient(
+                new RENSAREN.Client.ResourceLoading.JsonCompositeResourceAdapter("staticData"))).StaticData;
+        }
+
+        private static ServiceFactory Services(BaseConfiguration config)
+        {
+            return new ServiceFactory(config, new SynchronizationContextUpdatableSystem(0f).Context, new Dalvevio.UnityWeb.UniWebRequestFactory());
+        }
+
+        // The game server's data of a new account: no name yet, nothing owned.
+        private static MetaGameplayData NewAccount()
+        {
+            return new MetaGameplayData
+            {
+                AccountMetaGameplay = new AccountMetagameplayData { SeasonAccountData = new SeasonAccountData(), ActiveDailyQuests = new AccountDailyQuestSlotData[0] },
+                Inventory = new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Inventory(),
+                Loadout = new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Loadout(),
+                Seed = new MetaGameplayData.SeedPackage { Seed0 = 1, Seed1 = 2, Seed2 = 3, Seed3 = 4 }
+            };
+        }
+
         private static RENSAREN.Client.Interfaces.Mission.MissionInstanceData MissionData(IMissionEndTransitionController transition)
         {
             var players = new[] { false, true }.Select(opponent =>
@@ -377,7 +517,7 @@ namespace RENSAREN.Tests
             try
             {
                 var host = new UnityEngine.GameObject("launcher").AddComponent<Coroutines>();
-                var containment = new RENSAREN.Client.APlayIntegration.APlayContainment(new RENSAREN.Client.APlayIntegration.Adapter.GameClientCommunicationAdapter());
+                var containment = new APlayContainment(new GameClientCommunicationAdapter());
                 ClientRuntimePlatform.Initialize(new RuntimePlatformFactory(new RENSAREN.Client.ApplicationEnvironment(), host, containment, host));
                 BaseConfiguration config = null;
                 ClientRuntimePlatform.Instance.CreateConfigurationLoader().Load(result => config = result.Value);
