@@ -900,11 +900,12 @@ namespace RENSAREN.Client.Visualization.Campaign
         }
 
         /// <summary>
-        /// The item's visual entity is made when the queue reaches the step, unless it exists.
+        /// The item's inventory view is made when the queue reaches the step, unless it exists; a
+        /// world object of the item on the map is another kind and doesn't count.
         /// </summary>
         public IVisualizationItem CreateLazyInventoryVisualEntityItem(Entity entity)
         {
-            return new LazyVisualizationItem(() => Registry.Exists(entity.Id) ? null
+            return new LazyVisualizationItem(() => Registry.ExistsAs<IVisualInventoryItemEntity>(entity.Id) ? null
                 : new InventoryItemStoryboardFactory(mScene).CreateStoryboard(entity, mVisualizationManager.VisualEntityFactory), nameof(CreateLazyInventoryVisualEntityItem));
         }
 

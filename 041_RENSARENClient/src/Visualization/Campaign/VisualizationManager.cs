@@ -1,14 +1,17 @@
 using System;
+using System.Linq;
 using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UIController.Inventory;
@@ -27,12 +30,14 @@ namespace RENSAREN.Client.Visualization.Campaign
 	/// outro, last-mercenary selection) take the input and inventory UI managers from here. As the
 	/// gameworld's presentation system it receives every unit the gameworld records and shows each
 	/// turn's start and continuation on the scene; as its event interest it gives every spawned
-	/// entity its visual.
+	/// entity its visual and takes every despawned or destroyed entity's away.
 	/// </summary>
-	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem, IEventListener<EntitySpawnVisualizationEvent>
+	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem, IEventListener<EntitySpawnVisualizationEvent>,
+		IEventListener<EntityDespawnedEvent>, IEventListener<DestroyAllVisualEntitiesEvent>
 	{
 		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
 		private readonly IGameworldInstance mGameworldInstance;
+		private readonly IScene mScene;
 		private readonly StartAgentTurnStoryboardFactory mStartAgentTurnStoryboardFactory;
 		private readonly ContinueTurnStoryboardFactory mContinueTurnStoryboardFactory;
 		private IMissionInstance mMissionInstance;
@@ -41,6 +46,7 @@ namespace RENSAREN.Client.Visualization.Campaign
 			IGameworldInstance gameworldInstance, IScene scene)
 		{
 			mGameworldInstance = gameworldInstance;
+			mScene = scene;
 			var detectionUpdateStoryBoardFactory = new DetectionUpdateStoryBoardFactory(scene);
 			mStartAgentTurnStoryboardFactory = new StartAgentTurnStoryboardFactory(scene, detectionUpdateStoryBoardFactory);
 			mContinueTurnStoryboardFactory = new ContinueTurnStoryboardFactory(scene, detectionUpdateStoryBoardFactory);
@@ -134,7 +140,10 @@ namespace RENSAREN.Client.Visualization.Campaign
 		/// <summary>
 		/// The spawned entity's visual is published where the gameworld records, so it plays before
 		/// what its spawn recorded. The interactive objects that the start replays (it sets
-		/// SpawnInventoryItemAsWorldObject for every placed entity) are ApplyInteractiveObjectVisualState's.
+		/// SpawnInventoryItemAsWorldObject for every placed entity) are ApplyInteractiveObjectVisualState's;
+		/// an inventory item spawned on the map gets its world object beside its inventory view. The
+		/// items in the entity's slots were not spawned in this gameworld (a mercenary's equipment, a
+		/// loaded container's contents), so they get their inventory views here.
 		/// </summary>
 		public void On(EntitySpawnVisualizationEvent eventData)
 		{
@@ -152,9 +161,37 @@ namespace RENSAREN.Client.Visualization.Campaign
 				item = interactiveObjectState.CurrentState == null || eventData.SpawnInventoryItemAsWorldObject ? null
 					: factory.CreateInitializeInteractiveObjectState(entity, interactiveObjectState.CurrentState.Id);
 			else if (entity.IsInventoryItem())
-				item = factory.CreateLazyInventoryVisualEntityItem(entity);
+				item = new VisualizationQueue(nameof(EntitySpawnVisualizationEvent))
+					.Then(eventData.SpawnInventoryItemAsWorldObject ? new ActionAsVisualizationItem(() => mScene.AddEntity(VisualEntityFactory.CreateWorldObject(entity))) : null)
+					.Then(factory.CreateLazyInventoryVisualEntityItem(entity));
 			// An entity without a visual publishes nothing.
 			mGameworldInstance.VisualizationPublisher.Publish(item);
+			SlotsComponent slots;
+			if (entity.TryGetComponent(out slots))
+			{
+				foreach (var carriedItem in slots.Slots.Values.SelectMany(slot => slot.Items))
+					mGameworldInstance.VisualizationPublisher.Publish(factory.CreateLazyInventoryVisualEntityItem(carriedItem));
+			}
+		}
+
+		/// <summary>
+		/// Published where the gameworld records the despawn, so it plays in order with what the
+		/// despawn recorded: a world-map agent loses its figure, an inventory item its world object
+		/// (its inventory view stays for the inventory it goes to), any other entity its visual as
+		/// the factory's despawn item does it.
+		/// </summary>
+		public void On(EntityDespawnedEvent eventData)
+		{
+			var entity = eventData.Entity;
+			var factory = mGameworldInstance.VisualizationItemFactory;
+			mGameworldInstance.VisualizationPublisher.Publish(entity.IsWorldMapAgent() ? factory.CreateDespawnWorldMapAgentVisualizationItem(entity)
+				: entity.IsInventoryItem() ? factory.CreateDestroyWorldObjectVisualEntityItem(entity)
+				: factory.CreateDespawnVisualEntityVisualizationItem(entity, eventData.CanBeReactivated));
+		}
+
+		public void On(DestroyAllVisualEntitiesEvent eventData)
+		{
+			mGameworldInstance.VisualizationPublisher.Publish(mGameworldInstance.VisualizationItemFactory.CreateDestroyAllVisualEntityVisualizationItem(eventData.Entity));
 		}
 
 		public void BlockContinueEndTurn(bool block)
