@@ -23,6 +23,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
@@ -87,6 +88,7 @@ namespace RENSAREN.Tests
         private sealed class LevelMercenary : IEventListener<GameworldInstanceCreatedEvent>, IEventListener<TurnPhaseChangedEvent>
         {
             public Entity Merc;
+            public Entity Weapon;
             public readonly List<int> TurnsStarted = new List<int>();
 
             public void On(GameworldInstanceCreatedEvent eventData)
@@ -107,8 +109,16 @@ namespace RENSAREN.Tests
                 entitySystem.AddComponent(Merc, new ConsciousnessStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Conscious } });
                 entitySystem.AddComponent(Merc, new GameplayPropertiesComponent { IsActivatable = true });
                 entitySystem.AddComponent(Merc, ControlComponent.CreateForHumanPlayer(PlayerId));
-                entitySystem.AddComponent(Merc, new CurrentSelectedItemComponent());
-                entitySystem.AddComponent(Merc, new SlotsComponent());
+                // The weapon the mercenary brings from the campaign, in its hands.
+                Weapon = entitySystem.CreateEntity();
+                entitySystem.Register(Weapon);
+                entitySystem.AddComponent(Weapon, new ItemInfoComponent());
+                entitySystem.AddComponent(Weapon, new StatusValueContainer());
+                entitySystem.AddComponent(Merc, new CurrentSelectedItemComponent { Entity = Weapon });
+                var slots = new SlotsComponent();
+                slots.Slots.Add(1, new Slot { Id = 1, InventorySize = 2 });
+                entitySystem.AddComponent(Merc, slots);
+                eventData.GameworldInstance.MetaSystemsContext.InventorySystem.TryAdd(Weapon, Merc);
                 entitySystem.AddComponent(Merc, new SkillLoadoutComponent());
                 entitySystem.AddComponent(Merc, new IsPlayerAgentComponent());
                 entitySystem.AddComponent(Merc, new TemplateReferenceComponent { Name = "Merc" });
@@ -498,6 +508,100 @@ namespace RENSAREN.Tests
             saved.RemoveAllVisualEntity(7);
             Assert.False(saved.Exists(7));
             Assert.Contains("Dispose", savedCharacter.Calls);
+        }
+
+        [Fact]
+        public void TheMercsCarriedWeaponHasItsInventoryViewWhenTheWeaponPanelBindsItAndTheTurnPasses()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                // The panel's blank prefabs with the parts its views read.
+                foreach (var panel in new[] { "UI/Combat/WeaponPanel", "UI/Combat/GlyphImagePanel" }.Select(Resources.Load<GameObject>))
+                {
+                    if (panel.GetComponent<Codify.CodeAccess>() == null)
+                        panel.AddComponent<Codify.CodeAccess>().gameObject.AddComponent<UnityEngine.UI.Image>();
+                }
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                var selection = mission.InteractionServices.Selection;
+                var registry = mission.InteractionServices.VisualEntityRegistry;
+                // The weapon panel as the battle screen binds it to the selection.
+                new RENSAREN.Client.UIController.BattleUI.BattleWeaponUIController(new WeaponPanelView(), selection, mission.GameworldInstance,
+                    new InputManager(1, Fake<RENSAREN.UnityCommons.ICoroutineService>.New().Obj), registry);
+
+                var teamsOfThePlayer = new List<bool>();
+                selection.ActiveTeam.OnActiveTeamChanged += (sender, args) => teamsOfThePlayer.Add(selection.ActiveTeam.IsControlledByPlayer);
+                // The merc becomes active holding the weapon, which was never spawned in the battle.
+                campaign.Frame(3);
+                Assert.Same(campaign.Level.Merc, selection.ActiveEntity.Entity);
+                Assert.NotNull(registry.Get<IVisualInventoryItemEntity>(campaign.Level.Weapon.Id).ItemViewModel);
+                selection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
+                campaign.Frame(3);
+                Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
+                // The binding threw for a weapon without its view, which left the player's team
+                // off the selection each time the merc became active.
+                Assert.Equal(new[] { true, false, false, true }, teamsOfThePlayer);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void ADespawnedMercAndADestroyedItemLoseTheirVisuals()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
+                campaign.Frame(3);
+                Assert.True(registry.Exists(campaign.Level.Merc.Id) && registry.Exists(campaign.Level.Weapon.Id));
+
+                using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
+                {
+                    campaign.MetaSystemsContext.EntitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
+                    campaign.Mission.GameworldInstance.EntityService.DestroyEntity(campaign.Level.Weapon);
+                }
+                campaign.Frame();
+                Assert.False(registry.Exists(campaign.Level.Merc.Id));
+                Assert.False(registry.Exists(campaign.Level.Weapon.Id));
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void AnItemOnTheMapGetsItsWorldObjectBesideItsInventoryViewAndLosesItWhenPickedUp()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var rifleObject = Resources.Load<GameObject>("Prefabs/Templates/Rifle");
+                if (rifleObject.GetComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>() == null)
+                    rifleObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                var registry = mission.InteractionServices.VisualEntityRegistry;
+                campaign.Frame(3);
+                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
+                var rifle = entitySystem.CreateEntity();
+                entitySystem.Register(rifle);
+                entitySystem.AddComponent(rifle, new ItemInfoComponent());
+                entitySystem.AddComponent(rifle, new StatusValueContainer());
+                entitySystem.AddComponent(rifle, new TemplateReferenceComponent { Name = "Rifle" });
+
+                using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                    mission.GameworldInstance.EntityService.SpawnWorldObject(rifle, new IntVector2D(0, 0), new Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext());
+                campaign.Frame();
+                Assert.IsType<WorldObjectView>(registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id));
+                Assert.True(registry.ExistsAs<IVisualInventoryItemEntity>(rifle.Id));
+
+                using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                    new PickUpItemCalculationResult(campaign.Level.Merc, rifle).ApplySingleStateChange(entitySystem, mission.GameworldInstance);
+                campaign.Frame();
+                Assert.False(registry.ExistsAs<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id));
+                Assert.True(registry.ExistsAs<IVisualInventoryItemEntity>(rifle.Id));
+            }
+            finally { PlayerLoop.Reset(); }
         }
     }
 }
