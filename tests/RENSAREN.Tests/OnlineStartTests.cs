@@ -316,10 +316,10 @@ namespace RENSAREN.Tests
                 new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues.League());
             missionController.OnServicesInitialized(Fake<RENSAREN.Client.Interfaces.ViewModels.MetaUI.IChatViewModel>.New().Obj, null, null, null, null);
 
-            // As the GameClientNonUnity constructor wires it.
+            // The rules of the transition on the mission controller's shutdown; the client's join
+            // (GameClientNonUnity) is past the server's mission start and the level's content.
             var meta = Fake<IMetaController>.New();
             var transition = new MissionEndTransitionController(meta.Obj, missionController);
-            meta.Obj.MissionEndTransitionController = transition;
 
             int debriefings = 0;
             var metaUi = Fake<RENSAREN.Client.Interfaces.Metagameplay.IMetaUserinterfaceController>.New();
