@@ -121,6 +121,7 @@ namespace RENSAREN.Client
             mInputController = new InputController(unityFunctions,
                 new MouseInputController(unityFunctions, mouseButtons, mInputManager),
                 new KeyboardInputController(unityFunctions, new KeyObserverFactory()));
+            mInputManager.SetInputController(mInputController);
             mOverGuiCheck = new EventSystemOverGuiCheck(UnityEventSystem.Instance);
             mSavegameStorage = mPlatform.CreateSavegameStorage(mUpdateDispatcher);
             mUpdateDispatcher.Register(mPlatform);

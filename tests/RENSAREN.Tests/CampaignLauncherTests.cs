@@ -60,6 +60,8 @@ namespace RENSAREN.Tests
                 start.RunUntil(() => SceneManager.GetActiveScene().name == "00-00_Intro");
 
                 Assert.True(start.Launcher != null);
+                // Its input manager reads the mouse of the input controller the launcher handed it.
+                Assert.True(start.SystemLayer.InputManager.HasMouseController());
             }
         }
 
