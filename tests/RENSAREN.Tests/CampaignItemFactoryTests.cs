@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
@@ -18,11 +16,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationEvents;
 using Dalvevio.RENSAREN.ServerClientCommons.Matchmaking;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Client;
-using RENSAREN.Client.Metagameplay;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.ViewModels;
@@ -32,36 +27,33 @@ using RENSAREN.Client.Visualization.Campaign;
 using Scene = RENSAREN.Client.Visualization.Campaign.Scene;
 using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
 using RENSAREN.Client.Visualization.Picker;
+using RENSAREN.Client.UIController.Inventory;
+using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
+using RENSAREN.UnityCommons.Paperdolls;
+using UnityEngine;
 using Xunit;
+using static RENSAREN.Tests.CampaignMissionBuildTests; // BuildMission
+using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
 
 namespace RENSAREN.Tests
 {
     /// <summary>
-    /// The campaign's visualization item factory on a small battle: two teams of one agent each,
-    /// the gameworld's rules (032's BattleSimulation) and the campaign visualization manager that
-    /// plays what the gameworld records. The turn, the mission end and the level changes move on
-    /// only when the manager's queue plays the factory's items.
+    /// The campaign's visualization item factory: on the campaign's battle, as its layer builds
+    /// it (CampaignMissionBuildTests), the turn, the mission end and the level changes move on only
+    /// when the visualization manager's queue plays the factory's items; on a small battle of two
+    /// teams of one agent each, what a spawn shows.
     /// </summary>
-    public class CampaignItemFactoryTests
+    [Collection("Engine")]
+    public class CampaignItemFactoryTests : IDisposable
     {
         private const int StandardActions = 458754;
 
-        private static object Forward(Action action) { action(); return null; }
+        public CampaignItemFactoryTests() { PlayerLoop.Reset(); }
 
-        /// <summary>
-        /// Spends the agent's standard actions, as the end turn skill does.
-        /// </summary>
-        private sealed class SpendActionsCommand : ICommand
-        {
-            private readonly Entity mAgent;
-            public SpendActionsCommand(Entity agent) { mAgent = agent; }
-            public int AgentId => mAgent.Id;
-            public string CommandTraceInfo => nameof(SpendActionsCommand);
-            public void Execute(ICommandContext context) { mAgent.GetComponent<StatusValueContainer>().SetModifiedValue(StandardActions, 0); }
-        }
+        public void Dispose() { PlayerLoop.Reset(); }
 
         private sealed class CampaignBattle
         {
@@ -125,68 +117,77 @@ namespace RENSAREN.Tests
                 EntitySystem.AddComponent(agent, new TileOccupationComponent());
                 return agent;
             }
-
-            public int CurrentTeam => Simulation.CurrentGroup.ID;
-
-            /// <summary>
-            /// Steps the game's frames for the given seconds.
-            /// </summary>
-            public void Play(float seconds)
-            {
-                for (var time = 0f; time < seconds; time += 0.5f)
-                {
-                    var step = new DeltaTime(0.5f, 0.5f);
-                    UpdateDispatcher.Update(step);
-                    VisualizationManager.Update(step);
-                }
-            }
         }
 
         /// <summary>
-        /// A campaign whose mission controller runs the given mission: the layer is built as the
-        /// launcher builds it, and the members that its Instantiate and StartNewCampaign set (they
-        /// need the static data and the scene's dialogue objects) are set as they leave them.
+        /// A campaign started through its layer, running its small battle.
         /// </summary>
         private static (CampaignLayer, CampaignMissionInstance, List<string>) CreateCampaign()
         {
-            var gameworldController = MissionFlowTests.Fake<IGameworldController>.New();
-            Action onLeave = null;
-            gameworldController.Handle = (name, args) => name == nameof(IGameworldController.SetLeaveMissionCallback) ? Forward(() => onLeave = (Action)args[0])
-                : name == nameof(IGameworldController.LeaveMission) ? Forward(onLeave) : null;
-            var target = MissionFlowTests.Fake<IGameworldCommunicationTarget>.New();
-            target.Handle = (name, args) => name == nameof(IGameworldCommunicationTarget.LeaveMission) ? Forward(() => gameworldController.Obj.LeaveMission((int[])args[0])) : null;
-            var mission = new CampaignMissionInstance(gameworldController.Obj, target.Obj, MissionFlowTests.Fake<IRuntimeLevel>.New().Obj, new DefaultMissionResourceManager(() => { }));
-
-            var startedLevels = new List<string>();
-            var missionController = MissionFlowTests.Fake<IMissionController>.New();
-            missionController.Handle = (name, args) => name == "get_Mission" ? mission
-                : name == nameof(IMissionController.StartMission) ? Forward(() => startedLevels.Add(((StartLevelEvent)args[0]).LevelName)) : null;
-
-            var campaign = new CampaignLayer(null, null, null, null, null, null);
-            var campaignEntity = new Entity(1000);
-            campaignEntity.AddComponent(new WorldMapComponent { LevelName = "WorldMap" });
-            typeof(CampaignLayer).GetProperty(nameof(CampaignLayer.MissionController)).SetValue(campaign, missionController.Obj);
-            typeof(CampaignLayer).GetField("mCampaignEntity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaign, campaignEntity);
-            typeof(CampaignLayer).GetField("mMissionStarter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaign, new MissionStarter(missionController.Obj));
-            new EventSystem().Register(campaign);
-            return (campaign, mission, startedLevels);
+            var campaign = BuildMission(SmallBattleLevel());
+            return (campaign.Layer, (CampaignMissionInstance)campaign.Mission, campaign.LoadedLevels);
         }
 
+        /// <summary>
+        /// Steps the campaign's update loop, the system layer's, for the given seconds.
+        /// </summary>
+        private static void Play(CampaignLayer campaign, float seconds)
+        {
+            for (var time = 0f; time < seconds; time += 0.5f)
+                ((UpdateDispatcher)campaign.SystemLayer.UpdateDispatcher).Update(new DeltaTime(0.5f, 0.5f));
+        }
+
+        /// <summary>
+        /// The loot window the battle's queue opens (on the merc's own body, as on a fallen
+        /// teammate's) holds the player's turn: its end turn goes no further until the window's
+        /// close, as the inventory screen calls it, sends the loot activity; then the AI's turn
+        /// and the player's next one follow.
+        /// </summary>
         [Fact]
         public void AnOpenLootWindowKeepsTheTurnUntilItsCloseSendsItsCommand()
         {
-            var battle = new CampaignBattle(null);
-            // LootVisualizationItem blocks on open, and unblocks on close before the loot activity
-            // goes out as a command.
-            battle.VisualizationManager.BlockContinueEndTurn(true);
-            battle.Simulation.Execute(new SpendActionsCommand(battle.Merc));
-            battle.Play(1f);
-            Assert.Equal(0, battle.CurrentTeam);
+            var campaign = BuildMission(SmallBattleLevel());
+            var mission = campaign.Mission;
+            var merc = campaign.Level.Merc;
+            // The inventory screen's layers and close, the panels' art and the paperdoll scene.
+            var layers = Fake<IUnityUIManager>.New();
+            layers.Handle = (name, args) => name == nameof(IUnityUIManager.GetLayer) ? Fake<IPrivivioUILayer>.New().Obj : null;
+            Action close = null;
+            var inventory = (Fake<IInventoryUiManager>)(object)((VisualizationManager)mission.VisualizationManager).InventoryUiManager;
+            inventory.Handle = (name, args) => name == "get_" + nameof(IInventoryUiManager.UiManager) ? layers.Obj
+                : name == nameof(IInventoryUiManager.SetInventoryCloseAction) ? close = (Action)args[0] : null;
+            Codified("UI/Meta/Inventory/InventoryLayout");
+            Codified("UI/Meta/Inventory/CharacterInfoPanel", "RageBarMax");
+            Codified("UI/Meta/Inventory/CharacterPanel", "Anchor_InventorySlots", "PaperdollGroup", "PaperdollGroup/Paperdoll", "Anchor_CharDetails");
+            var root = new GameObject("Root");
+            new GameObject("PaperdollRoot").AddComponent<PaperdollRootComponent>().transform.SetParent(root.transform);
+            new GameObject("_CameraAnchor").transform.SetParent(root.transform);
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(root.transform);
 
-            battle.VisualizationManager.BlockContinueEndTurn(false);
-            battle.Simulation.Execute(new SpendActionsCommand(battle.Merc));
-            battle.Play(1f);
-            Assert.Equal(1, battle.CurrentTeam);
+            var gameworld = mission.GameworldInstance;
+            using (new VisualizationUnitPublisher(gameworld))
+                gameworld.VisualizationPublisher.Publish(gameworld.VisualizationItemFactory.CreateLootWindow(merc, merc));
+            mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, merc);
+            campaign.Frame(3);
+            Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
+
+            close();
+            campaign.Frame(3);
+            Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
+        }
+
+        /// <summary>
+        /// The blank prefab of the path with a code access and the nested ones named, as its
+        /// view reads them.
+        /// </summary>
+        private static void Codified(string path, params string[] subAccesses)
+        {
+            var prefab = Resources.Load<GameObject>(path);
+            if (prefab.GetComponent<Codify.CodeAccess>() != null)
+                return;
+            prefab.AddComponent<Codify.CodeAccess>();
+            foreach (var subAccess in subAccesses)
+                prefab.transform.Find(subAccess).gameObject.AddComponent<Codify.CodeAccess>();
         }
 
         /// <summary>
@@ -196,15 +197,15 @@ namespace RENSAREN.Tests
         public void ALostBattleStaysAfterItsEndWasShown()
         {
             var (campaign, mission, levels) = CreateCampaign();
-            var battle = new CampaignBattle(campaign);
-            battle.Gameworld.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(1).Build());
+            Play(campaign, 1f);
+            mission.GameworldInstance.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(1).Build());
 
             // The command after which the simulation finds the battle over.
-            battle.Simulation.Execute(new SpendActionsCommand(battle.Merc));
-            battle.Play(1f);
+            mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, mission.InteractionServices.Selection.ActiveEntity.Entity);
+            Play(campaign, 1f);
             Assert.Equal(MissionOutcome.Defeat, mission.MissionOutcome);
 
-            battle.Play(4.5f);
+            Play(campaign, 4.5f);
             Assert.Empty(levels);
         }
 
@@ -212,14 +213,13 @@ namespace RENSAREN.Tests
         public void TheWorldMapLoadsTheBattleWhenTheQueueReachesIt()
         {
             var (campaign, mission, levels) = CreateCampaign();
-            var battle = new CampaignBattle(campaign);
 
             // As WorldMapSimulation.StartBattle publishes it.
-            using (new VisualizationUnitPublisher(battle.Gameworld))
-                battle.Factory.PublishLoadLevelVisualizationItem("Battle01");
+            using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                mission.GameworldInstance.VisualizationItemFactory.PublishLoadLevelVisualizationItem("Battle01");
             Assert.Empty(levels);
 
-            battle.Play(0.5f);
+            Play(campaign, 0.5f);
             Assert.Equal(new[] { "Battle01" }, levels);
             Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
         }

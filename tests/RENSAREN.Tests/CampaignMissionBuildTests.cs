@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Events;
@@ -17,25 +16,19 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Factions;
-using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.RebelSupport;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI;
 using PixelCrushers.DialogueSystem;
 using RENSAREN.Client;
 using RENSAREN.Client.Configuration;
-using RENSAREN.Client.Matchmaking;
-using RENSAREN.Client.Metagameplay;
+using RENSAREN.Client.Dialogue;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Mission.ResourceLoading;
 using RENSAREN.Client.RuntimePlatforms;
@@ -54,7 +47,9 @@ using RENSAREN.UnityCommons.Input.Keyboard;
 using RENSAREN.UnityCommons.Input.Mouse;
 using RENSAREN.UnityCommons.Input.Utility;
 using RENSAREN.UnityCommons.Paperdolls;
+using RENSAREN.UnityCommons.Utilities;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
+using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
 using Xunit;
 using IInventoryVisualEntity = RENSAREN.Client.Visualization.IInventoryVisualEntity;
@@ -62,16 +57,15 @@ using CharacterController = RENSAREN.UnityCommons.CharacterControls.CharacterCon
 using AgentStatusValues = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues;
 using AnimatorParameterSettings = RENSAREN.UnityCommons.CharacterControls.AnimatorParameterSettings;
 using MissionController = RENSAREN.Client.Mission.ResourceLoading.MissionController;
-using MissionInstanceFactory = RENSAREN.Client.Mission.ResourceLoading.MissionInstanceFactory;
 using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
 
 namespace RENSAREN.Tests
 {
     /// <summary>
-    /// A campaign battle built by the campaign's MissionInstanceFactory from a small level's data (a
-    /// 3x3 grid, the player's team and an AI team), over the campaign's systems as CampaignLayer
-    /// makes them, on the engine stand-in with the level's game camera. The screens come from a UI
-    /// factory that answers at once; the build step sets the campaign's item factory.
+    /// A campaign battle loaded through CampaignLayer and built by its mission controller from a
+    /// small level's data (a 3x3 grid, the player's team and an AI team), on the engine stand-in
+    /// with the level's game camera. The screens come from a UI factory that answers at once; the
+    /// build step sets the campaign's item factory.
     /// </summary>
     [Collection("Engine")]
     public class CampaignMissionBuildTests
@@ -79,12 +73,13 @@ namespace RENSAREN.Tests
         private const int PlayerId = 1;
         private const int EnvironmentTemplateId = 721504;
         private const int SavedCommandSequenceId = 5;
+        private const int MercTemplateId = 721506;
 
         /// <summary>
-        /// The level's mercenary, placed in the player's team 0 before the simulation starts (where
-        /// the level's spawns leave the campaign's mercenaries), and the teams whose turns start.
+        /// Places the campaign's mercenary in the player's team 0 before the simulation starts
+        /// (where the level's spawns place it), and notes the teams whose turns start.
         /// </summary>
-        private sealed class LevelMercenary : IEventListener<GameworldInstanceCreatedEvent>, IEventListener<TurnPhaseChangedEvent>
+        internal sealed class LevelMercenary : IEventListener<GameworldInstanceCreatedEvent>, IEventListener<TurnPhaseChangedEvent>
         {
             public Entity Merc;
             public readonly List<int> TurnsStarted = new List<int>();
@@ -93,25 +88,9 @@ namespace RENSAREN.Tests
             {
                 var entitySystem = eventData.GameworldInstance.MetaSystemsContext.EntitySystem;
                 var team = eventData.GameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>()[0];
-                Merc = entitySystem.CreateEntity();
-                entitySystem.Register(Merc);
-                entitySystem.AddComponent(Merc, new StatusValueContainer
-                {
-                    new StatusValue(AgentStatusValues.StandardActions, 2), new StatusValue(AgentStatusValues.MovementActions, 2),
-                    new StatusValue(AgentStatusValues.RestingActions, 0), new StatusValue(AgentStatusValues.Health, 10),
-                    new StatusValue(AgentStatusValues.BaseFirearmChanceToHit, 1)
-                });
+                Merc = entitySystem.GetEntitiesAndComponent<IsPlayerAgentComponent>().Single().Key;
                 entitySystem.AddComponent(Merc, new PositionComponent(new IntVector2D(1, 1), new IntVector2D(0, 1)));
                 entitySystem.AddComponent(Merc, new TileOccupationComponent());
-                entitySystem.AddComponent(Merc, new HealthStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Healthy } });
-                entitySystem.AddComponent(Merc, new ConsciousnessStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Conscious } });
-                entitySystem.AddComponent(Merc, new GameplayPropertiesComponent { IsActivatable = true });
-                entitySystem.AddComponent(Merc, ControlComponent.CreateForHumanPlayer(PlayerId));
-                entitySystem.AddComponent(Merc, new CurrentSelectedItemComponent());
-                entitySystem.AddComponent(Merc, new SlotsComponent());
-                entitySystem.AddComponent(Merc, new SkillLoadoutComponent());
-                entitySystem.AddComponent(Merc, new IsPlayerAgentComponent());
-                entitySystem.AddComponent(Merc, new TemplateReferenceComponent { Name = "Merc" });
                 entitySystem.AddComponent(Merc, new TeamComponent(team));
                 team.Add(Merc);
             }
@@ -124,15 +103,24 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
+        /// The launcher's part that runs the input manager's coroutines.
+        /// </summary>
+        private sealed class Coroutines : MonoBehaviour, RENSAREN.UnityCommons.ICoroutineService
+        {
+        }
+
+        /// <summary>
         /// What the campaign holds around one mission build.
         /// </summary>
-        private sealed class Campaign
+        internal sealed class Campaign
         {
+            public CampaignLayer Layer;
             public MetaSystemsContext MetaSystemsContext;
             public UpdateDispatcher UpdateDispatcher;
             public MissionController MissionController;
             public Fake<ISavegameManager> SavegameManager;
-            public Fake<IDialogueManager> DialogueManager;
+            public Fake<IMainMenuManager> MainMenuManager;
+            public Dictionary<string, Delegate> MultiplayerEvents;
             public LevelMercenary Level;
             public List<string> LoadedLevels;
 
@@ -158,9 +146,32 @@ namespace RENSAREN.Tests
             // The AI team's data, which the AI makes for each of its teams.
             var commanderData = new EntityTemplate { Id = 721505, InternalName = "CommanderData" };
             commanderData.Add(new StatusValueContainer());
+            // The campaign's state and its mercenary, as a new campaign makes them.
+            var campaign = new EntityTemplate { Id = 720898, InternalName = "Campaign" };
+            campaign.Add(new StatusValueContainer { new StatusValue(1638400, 0), new StatusValue(1638404, 12) });
+            campaign.Add(new CampaignDataComponent());
+            campaign.Add(new WorldMapComponent { LevelName = "WorldMap" });
+            var merc = new EntityTemplate { Id = MercTemplateId, InternalName = "Merc" };
+            merc.Add(new StatusValueContainer
+            {
+                new StatusValue(AgentStatusValues.StandardActions, 2), new StatusValue(AgentStatusValues.MovementActions, 2),
+                new StatusValue(AgentStatusValues.RestingActions, 0), new StatusValue(AgentStatusValues.Health, 10),
+                new StatusValue(AgentStatusValues.BaseFirearmChanceToHit, 1)
+            });
+            merc.Add(new HealthStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Healthy } });
+            merc.Add(new ConsciousnessStateComponent { CurrentState = new StateDefinition { Id = GameLogicIDs.States.Conscious } });
+            merc.Add(new GameplayPropertiesComponent { IsActivatable = true });
+            merc.Add(ControlComponent.CreateForHumanPlayer(PlayerId));
+            merc.Add(new CurrentSelectedItemComponent());
+            merc.Add(new SlotsComponent());
+            merc.Add(new SkillLoadoutComponent());
+            merc.Add(new IsPlayerAgentComponent());
+            merc.Add(new TemplateReferenceComponent { Reference = MercTemplateId, Name = "Merc" });
             var gameData = new Composite();
             gameData.Add(environment);
             gameData.Add(commanderData);
+            gameData.Add(campaign);
+            gameData.Add(merc);
             gameData.Add(new ExpectedCommandSequence { Id = SavedCommandSequenceId });
             // The activities the simulation's start, every skill's end, every turn's and every
             // round's end, the remaining hostiles' count, the battle's clean-up of the player's
@@ -168,7 +179,7 @@ namespace RENSAREN.Tests
             var activities = new ActivityData();
             foreach (var activityId in new[] { GameLogicIDs.Activities.SpawnInventoryItems, GameLogicIDs.TriggerActivities.StartMapSetCurrentRoundValue,
                 GameLogicIDs.Activities.GetUpFromFallenStance, GameLogicIDs.Activities.LeaveSideStepping, GameLogicIDs.TriggerActivities.RaiseRoundValue,
-                393242, GameLogicIDs.Activities.BattleCleanup, 393523, 393527, 393528 })
+                393242, GameLogicIDs.Activities.BattleCleanup, 393523, 393527, 393528, 99961 })
                 activities.Add(new Activity { Id = activityId });
             activities.Add(new Activity { Id = GameLogicIDs.Activities.EndTeamTurn, Calculation = new EndTeamTurnCalculation() });
             var globals = new Composite();
@@ -183,7 +194,7 @@ namespace RENSAREN.Tests
         /// <summary>
         /// A 3x3 battle map: the player's team 0 and the AI's team 1.
         /// </summary>
-        private static IRuntimeLevel SmallBattleLevel()
+        internal static IRuntimeLevel SmallBattleLevel()
         {
             var cells = new List<Cell>();
             for (int id = 0; id < 9; id++)
@@ -197,81 +208,74 @@ namespace RENSAREN.Tests
                     new TeamDefinition { ID = 1, AIControlled = true, HostileTeams = new[] { 0 } },
                 },
             };
-            return new RuntimeLevel(LevelData.CreateFromSerializableLevel("SmallBattle", level), null, null);
+            // Its bundle holds no scene of its own; the portrait scene loads at once.
+            var sceneLoader = Fake<ISceneLoader>.New();
+            sceneLoader.Handle = (name, args) => { ((Action)args[1])(); return null; };
+            return new RuntimeLevel(LevelData.CreateFromSerializableLevel("SmallBattle", level),
+                new AssetBundleWrapper(AssetBundle.LoadFromMemory(new byte[1])), sceneLoader.Obj);
         }
 
         /// <summary>
-        /// The campaign's systems as CampaignLayer.Instantiate makes them, the mission factory and
-        /// controller over them, and the mission built on the level.
+        /// A new campaign with its mercenary, its layer instantiated as the main menu does over
+        /// the test's system and profile layers: the static data, the screens, input, the update
+        /// loop and the runtime platform's level loader, which gives the test's level.
         /// </summary>
-        private static Campaign BuildMission(IRuntimeLevel level, ISavegameSnapshotStorage savegame = null)
+        private static Campaign StartCampaign(IRuntimeLevel level)
         {
-            var staticData = StaticData();
-            IRandomNumberGenerator randomNumberGenerator = new XORShiftRandomNumberGenerator(1, 2, 3, 4);
-            var context = new MetaSystemsContext();
-            var eventSystem = new EventSystem();
-            var entitySystem = new EntitySystem();
-            EventRegistration.RegisterEvents(entitySystem);
-            var statusValueSystem = new StatusValueSystem(entitySystem);
-            var entityFactory = new EntityFactory(staticData, entitySystem, new AgentEntityQueue());
-            var inventorySystem = new InventorySystem(context, entityFactory, staticData, randomNumberGenerator);
-            var dialogueManager = Fake<IDialogueManager>.New();
-            var dialogueSystem = new DialogueSystem(dialogueManager.Obj, randomNumberGenerator);
-            context.StateSystem = new StateSystem(entitySystem, statusValueSystem);
-            context.EntitySystem = entitySystem;
-            context.InventorySystem = inventorySystem;
-            context.EquipmentSystem = new EquipmentSystem(entitySystem, inventorySystem);
-            context.EventSystem = eventSystem;
-            context.StatusValueSystem = statusValueSystem;
-            context.DialogueSystem = dialogueSystem;
-            context.FactionSystem = new FactionSystem(entitySystem);
-            context.DebugContext = new DebugContext();
-            context.Add(new DayNightCycleSystem());
-            context.Add(new RebelSupportSystem(entityFactory, entitySystem));
-            context.Add(dialogueSystem);
-            context.Intialize();
-            // The campaign's state entity, as CampaignLayer's CreateCampaignEntity and InitCampaignEntity make it.
-            var campaignStatusValues = new StatusValueContainer();
-            campaignStatusValues.Add(new StatusValue(1638404, 12));
-            context.CampaignEntity = entitySystem.CreateEntity();
-            entitySystem.AddComponent(context.CampaignEntity, campaignStatusValues);
-            entitySystem.AddComponent(context.CampaignEntity, new RENSAREN.Client.Mission.State.CampaignVisualStateComponent(campaignStatusValues));
-
             var savegameManager = Fake<ISavegameManager>.New();
             savegameManager.Handle = (name, args) => name == nameof(ISavegameManager.SaveAuto) ? Resolved(new Nothing()) : null;
             var systemUi = Fake<ISystemUIViewModel>.New();
             systemUi.Handle = (name, args) => name == "get_" + nameof(ISystemUIViewModel.GenericLoadingScreenViewModel)
                 ? Fake<IGenericLoadingScreenViewModel>.New().Obj : null;
-            var multiplayerManager = Fake<IMultiplayerManager>.New().Obj;
-            // Input as CampaignUnityLauncher makes it, over the scene's mouse cursor.
+            // Input as CampaignUnityLauncher makes and joins it, on its coroutines, over the scene's mouse cursor.
             new GameObject("MouseCursor").AddComponent<UnityEngine.UI.Image>();
-            var inputManager = new InputManager(1, Fake<RENSAREN.UnityCommons.ICoroutineService>.New().Obj);
+            var inputManager = new InputManager(1, new GameObject("CampaignUnityLauncher").AddComponent<Coroutines>());
             var unityFunctions = new InputUnityFunctionWrapper();
             var mouseButtons = new MouseInputBehavior(new MouseButtonController(inputManager, 0), new MouseButtonController(inputManager, 1), new MouseButtonController(inputManager, 2));
             var inputController = new InputController(unityFunctions, new MouseInputController(unityFunctions, mouseButtons, inputManager),
                 new KeyboardInputController(unityFunctions, new KeyObserverFactory()));
-            var visualizationContext = new VisualizationBuilderContext(systemUi.Obj, Fake<IProfileUIViewModel>.New().Obj, inputManager,
-                inputController, Fake<Dalvevio.Audio.IAudioEngine>.New().Obj, Fake<IOverGuiCheck>.New().Obj, Fake<IMainMenuManager>.New().Obj);
+            inputManager.SetInputController(inputController);
             var updateDispatcher = new UpdateDispatcher(false);
-            var factory = new MissionInstanceFactory(UiFactory(), new BaseConfiguration(), updateDispatcher, entityFactory, context, multiplayerManager,
-                savegameManager.Obj, visualizationContext, randomNumberGenerator, staticData);
-            var levelLoader = Fake<ILevelLoader>.New();
             var loadedLevels = new List<string>();
-            levelLoader.Handle = (name, args) => { loadedLevels.Add(((LevelDataDefinition)args[0]).LevelName); return null; };
-            var controller = new MissionController(context, factory, systemUi.Obj, levelLoader.Obj, Fake<IPlatform>.New().Obj,
-                Fake<IRuntimePlatform>.New().Obj, inputManager, Fake<IMainMenuManager>.New().Obj);
-            eventSystem.Register(controller);
-            // The campaign layer, the gameworld's game state controller, as its Instantiate leaves
-            // it: the campaign's world map and the mission starter over the controller.
-            var campaignLayer = new CampaignLayer(null, null, null, null, null, null);
-            context.CampaignEntity.AddComponent(new WorldMapComponent { LevelName = "WorldMap" });
-            typeof(CampaignLayer).GetProperty(nameof(CampaignLayer.MissionController)).SetValue(campaignLayer, controller);
-            typeof(CampaignLayer).GetField("mCampaignEntity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaignLayer, context.CampaignEntity);
-            typeof(CampaignLayer).GetField("mMissionStarter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(campaignLayer, new MissionStarter(controller));
-            new EventSystem().Register(campaignLayer);
-            context.GameStateController = campaignLayer;
+            var levelLoader = Fake<ILevelLoader>.New();
+            levelLoader.Handle = (name, args) =>
+            {
+                loadedLevels.Add(((LevelDataDefinition)args[0]).LevelName);
+                if (loadedLevels.Last() == level.Name)
+                    ((Action<LoadResult<IRuntimeLevel>>)args[1])(new LoadResult<IRuntimeLevel>(level));
+                return null;
+            };
+            var runtimePlatform = Fake<IRuntimePlatform>.New();
+            runtimePlatform.Handle = (name, args) => name == nameof(IRuntimePlatform.CreateLevelLoader) ? levelLoader.Obj : null;
+            var staticData = StaticData();
+            var systemLayer = Fake<ISystemLayer>.New();
+            systemLayer.Handle = (name, args) => name switch
+            {
+                "get_StaticData" => staticData, "get_UIFactory" => UiFactory(), "get_SystemUIViewModel" => systemUi.Obj, "get_InputManager" => inputManager,
+                "get_InputController" => inputController, "get_AudioEngine" => Fake<Dalvevio.Audio.IAudioEngine>.New().Obj, "get_BaseConfiguration" => new BaseConfiguration(),
+                "get_UpdateDispatcher" => updateDispatcher, "get_RuntimePlatform" => runtimePlatform.Obj, _ => null
+            };
+            var multiplayerEvents = new Dictionary<string, Delegate>();
+            var multiplayerManager = Fake<IMultiplayerManager>.New();
+            multiplayerManager.Handle = (name, args) => name.StartsWith("add_") ? multiplayerEvents[name.Substring(4)] = (Delegate)args[0] : null;
+            var mainMenuManager = Fake<IMainMenuManager>.New();
+            var profileLayer = Fake<IProfileLayer>.New();
+            profileLayer.Handle = (name, args) => name switch
+            {
+                "get_SavegameManager" => savegameManager.Obj, "get_MultiplayerManager" => multiplayerManager.Obj, "get_MainMenuManager" => mainMenuManager.Obj,
+                "get_ViewModel" => Fake<IProfileUIViewModel>.New().Obj, "get_AchievementStorage" => Fake<IAchievementStorage>.New().Obj, _ => null
+            };
+            // The storage the achievements are written to.
+            var storage = Fake<ISavegameStorage>.New();
+            storage.Handle = (name, args) => name == nameof(ISavegameStorage.Write) ? Resolved(new Nothing()) : null;
+            // The scene's dialogue callbacks, which the campaign's dialogue manager joins.
+            new GameObject("DialogueManager").AddComponent<DialogueEventCallbacks>();
+
+            var layer = new CampaignLayer(systemLayer.Obj, profileLayer.Obj, () => { }, Fake<IOverGuiCheck>.New().Obj, Fake<IPlatform>.New().Obj, storage.Obj);
+            layer.Instantiate();
+            layer.StartNewCampaign(0, new[] { MercTemplateId }, new int[0]);
             var levelMercenary = new LevelMercenary();
-            eventSystem.Register(levelMercenary);
+            layer.MetaSystemsContext.EventSystem.Register(levelMercenary);
 
             // The level camera, as the level's scene holds it, and the parts the picker's prefabs hold.
             new GameObject("GameCamera").AddComponent<GameCameraUnityComponent>();
@@ -285,11 +289,25 @@ namespace RENSAREN.Tests
             PrefabWith<LineRenderer>("Prefabs/Map/AimLineRenderer");
             CharacterPrefab("Prefabs/Templates/Merc");
 
-            // The match as MissionController makes it for the campaign's human players.
-            var match = new MatchConfigurationBuilder(level).WithMapName(level.Name).WithHumanPlayers(new[] { PlayerId }).FillEmptySlotsWithAIPlayers().Build();
-            factory.CreateMissionInstance(new MissionInstanceData(match, level, savegame != null, savegame ?? new NullSavegameSnapshotStorage()));
-            return new Campaign { MetaSystemsContext = context, UpdateDispatcher = updateDispatcher, MissionController = controller, SavegameManager = savegameManager,
-                DialogueManager = dialogueManager, Level = levelMercenary, LoadedLevels = loadedLevels };
+            return new Campaign { Layer = layer, MetaSystemsContext = layer.MetaSystemsContext, UpdateDispatcher = updateDispatcher,
+                MissionController = (MissionController)layer.MissionController, SavegameManager = savegameManager, MainMenuManager = mainMenuManager,
+                MultiplayerEvents = multiplayerEvents, Level = levelMercenary, LoadedLevels = loadedLevels };
+        }
+
+        /// <summary>
+        /// The campaign's battle on the level, loaded through the layer as the world map loads a
+        /// battle (or opened from the savegame), built and started by its mission controller.
+        /// </summary>
+        internal static Campaign BuildMission(IRuntimeLevel level, ISavegameSnapshotStorage savegame = null)
+        {
+            var campaign = StartCampaign(level);
+            if (savegame == null)
+                campaign.Layer.LoadBattle(level.Name);
+            else
+                campaign.Layer.OpenLoadedMap(level.Name, savegame);
+            // The levels loaded from here on.
+            campaign.LoadedLevels.Clear();
+            return campaign;
         }
 
         /// <summary>
@@ -321,10 +339,13 @@ namespace RENSAREN.Tests
 
         private static IUserInterfaceElementFactory UiFactory()
         {
+            // The paperdoll scene's render, from the scene's paperdoll root.
+            var paperdoll = Fake<IPaperdollManager>.New();
+            paperdoll.Handle = (name, args) => name == nameof(IPaperdollManager.SetupPaperdoll) ? new PaperdollSceneData(UnityEngine.SceneManagement.SceneManager.GetActiveScene()) : null;
             var uiFactory = Fake<IUserInterfaceElementFactory>.New();
             uiFactory.Handle = (name, args) =>
                 name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
-                : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(Fake<IPaperdollManager>.New().Obj)
+                : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(paperdoll.Obj)
                 : name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface) || name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface)
                     ? Resolved(Fake<IUserInterfaceScene>.New().Obj)
                 : null;
@@ -346,7 +367,7 @@ namespace RENSAREN.Tests
                 Assert.Same(mission.VisualizationManager, mission.InteractionServices.Selection.VisualizationManager);
                 // The dialogue's client functions are there for the dialogue scripts.
                 Lua.Run("JanShowAlert('Alert')");
-                Assert.Contains("ShowAlert", campaign.DialogueManager.Calls);
+                Assert.Equal("Alert", DialogueManager.LastAlert);
 
                 // The first round started with the player's team: its turn's autosave was recorded
                 // by the gameworld and plays in the visualization manager's queue.
@@ -407,6 +428,33 @@ namespace RENSAREN.Tests
 
                 campaign.Frame(45);
                 Assert.Equal(new[] { "WorldMap" }, campaign.LoadedLevels);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// A multiplayer request that comes while the campaign runs no mission waits in the layer
+        /// until the battle is ready for its first turn, then plays in the battle's queue ahead of
+        /// the turn's own steps and takes the player to the main menu.
+        /// </summary>
+        [Fact]
+        public void AMultiplayerRequestBeforeTheBattleWaitsAndPlaysAheadOfItsFirstTurn()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var level = SmallBattleLevel();
+                var campaign = StartCampaign(level);
+                var savesBeforeTheMenu = new List<string>();
+                campaign.MainMenuManager.Handle = (name, args) => { savesBeforeTheMenu.AddRange(campaign.SavegameManager.Calls); return null; };
+                campaign.MultiplayerEvents["MultiplayerRequested"].DynamicInvoke();
+                Assert.Empty(campaign.MainMenuManager.Calls);
+
+                campaign.Layer.LoadBattle(level.Name);
+                campaign.Frame(3);
+                Assert.Equal(new[] { "LoadMainMenuFromCampaign" }, campaign.MainMenuManager.Calls);
+                Assert.DoesNotContain("SaveAuto", savesBeforeTheMenu);
+                Assert.Contains("SaveAuto", campaign.SavegameManager.Calls);
             }
             finally { PlayerLoop.Reset(); }
         }
