@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's asset loading (Resources, TextAsset, ScriptableObject, AssetBundle,
 // Caching). Resources load from the folder Resources/ under Application.StandInRoot: a file found there
-// is read (text, bytes, image size; a sound file is an audio clip); missing art comes back as a blank
-// placeholder of the asked type (a missing TextAsset is null, as text is data, not art).
+// is read (text, bytes, image size); missing art comes back as a blank placeholder of the asked type
+// (a missing TextAsset is null, as text is data, not art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -121,8 +121,7 @@ namespace UnityEngine
         {
             byte[] bytes = file != null ? File.ReadAllBytes(file) : null;
             bool text = file != null && new[] { ".txt", ".json", ".xml", ".bytes", ".csv", ".yaml", ".html", ".htm", ".lua" }.Contains(Path.GetExtension(file).ToLowerInvariant());
-            bool sound = file != null && new[] { ".ogg", ".wav", ".mp3" }.Contains(Path.GetExtension(file).ToLowerInvariant());
-            if (type == typeof(Object)) type = text ? typeof(TextAsset) : sound ? typeof(AudioClip) : bytes != null && IsImage(bytes) ? typeof(Texture2D) : typeof(GameObject);
+            if (type == typeof(Object)) type = text ? typeof(TextAsset) : bytes != null && IsImage(bytes) ? typeof(Texture2D) : typeof(GameObject);
             Object result;
             if (type == typeof(TextAsset))
             {

@@ -191,7 +191,7 @@ namespace RENSAREN.Tests
         }
 
         // The menu's music, as the content holds it.
-        private sealed class MenuMusic : Dalvevio.Unity.ResourceLoading.IResourceLoader
+        internal sealed class MenuMusic : Dalvevio.Unity.ResourceLoading.IResourceLoader
         {
             public T Load<T>(string path) where T : UnityEngine.Object { return path == "Sound/Music/Music_Menu_0000" ? UnityEngine.AudioClip.Create(path, 1, 1, 44100, false) as T : null; }
         }

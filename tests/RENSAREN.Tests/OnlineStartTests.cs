@@ -118,8 +118,7 @@ namespace RENSAREN.Tests
             RunOnShippedData(c => c, (config, host) =>
             {
                 // The menu music is the one piece of art before the main menu's own panels.
-                Directory.CreateDirectory(Path.Combine(Resources.Folder, "Sound", "Music"));
-                File.WriteAllBytes(Path.Combine(Resources.Folder, "Sound", "Music", "Music_Menu_0000.ogg"), new byte[0]);
+                Dalvevio.Unity.ResourceLoading.UnityResources.AddLoader(new OnlineMatchTests.MenuMusic());
                 // As GameClientUnityLauncher.LoadLocalization and the GameClientNonUnity constructor do.
                 Dalvevio.Unity.LocalizationManagment.LocalizationData localization = null;
                 ClientRuntimePlatform.Instance.LocalizationLoader.Load().Then(p => localization = p.Value);
