@@ -100,8 +100,9 @@ namespace RENSAREN.Tests
 
         // The server accepts a match start against the AI: its configuration lists the AI's team
         // first. The skeleton hands the gameworld channel on as the client's gameworld object and
-        // the adapter raises the mission with the players read from the configuration.
-        private static (MissionInstanceReceivedEventArgs, MissionInfo, GameworldCommunicationObject) AcceptMatchStart()
+        // the adapter raises the mission with the players read from the configuration (and the
+        // match's data over the static data given).
+        internal static (MissionInstanceReceivedEventArgs, MissionInfo, GameworldCommunicationObject) AcceptMatchStart(IStaticData staticData = null)
         {
             var configuration = new MatchConfiguration { Mapname = "Level01" };
             configuration.Teams.Add(new Team(new AIControlledPlayer { ID = 7, Name = "Bot", MatchType = MatchType.VsArtificialIntelligence }) { ID = 0 });
@@ -112,7 +113,7 @@ namespace RENSAREN.Tests
             containment.Handle = (name, args) => { if (name == nameof(IAPlayContainment.CreateMissionCommunicationAdapter)) created = (MissionInfo)args[0]; return null; };
             // As the connection creates it when the server sends it (__MetaGameplayCommunicationObject.readFromStream).
             APlayInitializer.SetInitializer(new LoadedMetaGameplayObject());
-            var meta = new MetaGameplayCommunicationObject(containment.Obj, null);
+            var meta = new MetaGameplayCommunicationObject(containment.Obj, staticData);
             APlayInitializer.SetInitializer(null);
             var adapter = new MetaGameplayCommunicationAdapter();
             adapter.Init(meta, null, null, null);

@@ -143,7 +143,9 @@ namespace RENSAREN.Tests
                 chat.Handle = (name, args) => connected;
                 var fetched = new Promise<IEnumerable<Achievement>>();
                 var achievements = Fake<IAchievementService>.New();
-                achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched : null;
+                Action<Achievement> achieved = null;
+                achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched
+                    : name == "SubscribeForAchievementChanges" ? Call(() => achieved = (Action<Achievement>)args[2]) : null;
                 var instrumentation = new RENSAREN.Client.Instrumentations.Instrumentation();
                 MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
                     Fake<RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene.ILoginAndRegistrationScene>.New().Obj, containment,
@@ -184,6 +186,83 @@ namespace RENSAREN.Tests
                 // The main-menu step builds the menu: its notification scene comes from the UI
                 // factory just before the menu's panels, which stop on their missing art.
                 Assert.Contains("CreateNotificationScene", ui.Calls);
+
+                // The service reports that achievement reached (and seen): the rate dialog's triggers
+                // are read (MetaUserinterfaceController.CheckRateTheGameDialogue), and it is none of them.
+                achieved(new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new[] { "Seen" }), IsComplete = true,
+                    AchievementType = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData) });
+                Assert.DoesNotContain(sent, m => m.Message.Contains("MarkRateDialogueAchievementAsTriggered"));
+            });
+        }
+
+        [Fact]
+        public void ShippedStaticDataCarriesANewAndALevelledAccountIntoTheMainMenu()
+        {
+            RunOnShippedData(c => c, (config, host) =>
+            {
+                var staticData = ShippedStaticData();
+                var metagameplay = staticData.StaticMetagameplayData;
+                // The main quest's lock label (MainMenuPanelLogic.BindMainQuestGroup), past the panels'
+                // missing art: the menu's view model over the static data, as PrepareMainMenu builds it.
+                var menu = new RENSAREN.Client.UserInterface.ViewModels.MetaUI.MainMenuViewModel(null, null, null, null, null, null, null, null, null, null, null, null,
+                    metagameplay.AchievementFeatureUnlockRequirementData, metagameplay.SavePointFeatureUnlockRequirementData, metagameplay.Achievements,
+                    staticData.PresentationData, null, null, null, null);
+                Assert.Equal("Tutorial", menu.GetAchievementPresentationDataForUnlockAchievementRequirement(1572883).Title);
+
+                // The menu's level-up step for a new account and for a levelled one with a level-up
+                // due: the level-up scene (from the UI factory) gets its view model, its close shows the menu.
+                foreach (var (level, experience) in new[] { (0, 0), (2, 100) })
+                {
+                    var account = NewAccount();
+                    account.AccountMetaGameplay.Level = level;
+                    account.AccountMetaGameplay.Experience = account.AccountMetaGameplay.ExperienceRequired = experience;
+                    var server = Fake<IMetaGameplayCommunicationObject>.New();
+                    var containment = new APlayContainment(new GameClientCommunicationAdapter());
+                    containment.MetaGameplayCommunicationAdapter.Init(server.Obj, account, null, null);
+                    IMetaGameplayInstance meta = new MetaGameplayInstanceFactory(Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop.IItemShopController>.New().Obj,
+                            Fake<IAchievementService>.New().Obj, staticData, containment.MetaGameplayCommunicationAdapter, containment.GameClientCommunicationAdapter, new UpdateDispatcher())
+                        .InstantiateMetaGameplay(account, Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Progression.IAchievementServiceAdapter>.New().Obj,
+                            Fake<RENSAREN.Client.Interfaces.Metagameplay.Shop.IBuyFlowController>.New().Obj, config.CatalogueGameName, Guid.Empty, null);
+                    var scene = Fake<RENSAREN.Client.Interfaces.UserInterface.LevelUpScene.ILevelUpScene>.New();
+                    RENSAREN.Client.Interfaces.ViewModels.MetaUI.ILevelUpSceneViewModel levelUp = null;
+                    scene.Handle = (name, args) => name == "SetData" ? Call(() => levelUp = (RENSAREN.Client.Interfaces.ViewModels.MetaUI.ILevelUpSceneViewModel)args[0]) : null;
+                    var scenes = Fake<RENSAREN.Client.Interfaces.Metagameplay.IMetagameplayUserinterfaceFactory>.New();
+                    scenes.Handle = (name, args) => name == "CreateLevelUpScene" ? scene.Obj : null;
+                    var metaUi = Fake<RENSAREN.Client.Interfaces.Metagameplay.IMetaUserinterfaceController>.New();
+                    new RENSAREN.Client.Transitioning.MainMenu.HandleLevelUpStep().Execute(new RENSAREN.Client.Transitioning.EnterMainMenuTransitionContext(staticData, meta,
+                        Fake<IMetaGameplayViewmodelFactory>.New().Obj, scenes.Obj, null, containment.MetaGameplayCommunicationAdapter, null, metaUi.Obj, null, true,
+                        Fake<RENSAREN.Client.Interfaces.Metagameplay.Shop.IBuyFlowController>.New().Obj, config, null, null, null), () => { });
+                    Assert.Equal(level == 0, levelUp == null);
+                    if (levelUp != null) levelUp.OnCloseCallback(scene.Obj);
+
+                    Assert.Equal(level == 0 ? 0 : level + 1, meta.AccountMetaDataController.Level);
+                    Assert.Contains("ShowMainMenuFull", metaUi.Calls);
+                }
+            });
+        }
+
+        [Fact]
+        public void ShippedStaticDataCarriesAMatchThroughItsBuildsReaders()
+        {
+            RunOnShippedData(c => c, (config, host) =>
+            {
+                // The server starts a match against the AI, read over the static data. The shipped
+                // data holds no cores or skins, so the gameworld stops before the build's steps: their
+                // readers are called as the steps call them.
+                var staticData = ShippedStaticData();
+                var (received, _, _) = OnlineMatchTests.AcceptMatchStart(staticData);
+
+                // GameworldController.SpawnCores: the second player's core gets the mission's aether bonus.
+                var modifiers = new List<IEnumerable<RENSAREN.ServerClientCommons.Interfaces.Matchmaking.IAgentSpawnModifier>>();
+                var triggers = Fake<RENSAREN.ServerClientCommons.Interfaces.Trigger.ITriggerFactory>.New();
+                triggers.Handle = (name, args) => Call(() => modifiers.Add((IEnumerable<RENSAREN.ServerClientCommons.Interfaces.Matchmaking.IAgentSpawnModifier>)args[3]));
+                Assert.Equal(2, received.MatchSpecificData.GetCoreTriggers(triggers.Obj).Count());
+                Assert.Equal(0, Assert.IsType<RENSAREN.ServerClientCommons.Gameworld.AetherAdditionSpawnModifier>(modifiers[1].Single()).StartingAether);
+
+                // InitVisualizationsBuildStep.CreateScene lays the tiles from the mission's tile prefab.
+                new RENSAREN.Client.Visualization.Tiles.VisualTileFactory(staticData.PresentationData.Mission.TilePrefab, new RENSAREN.Client.Visualization.Picker.PrefabFactory("Tiles"),
+                    Fake<RENSAREN.ServerClientCommons.Interfaces.Gameworld.Map.IMapRepresentation>.New().Obj).Create(new RENSAREN.Core.Compatibility.Math.IntVector2D(0, 0));
+                Assert.NotNull(UnityEngine.GameObject.Find("/Tiles/Tile(Clone)"));
             });
         }
 
