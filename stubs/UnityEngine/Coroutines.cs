@@ -60,7 +60,9 @@ namespace UnityEngine
                     continue;
                 }
                 var y = top.Current;
-                if (y is IEnumerator nested) { mStack.Push(nested); continue; }
+                // A custom yield instruction (a WWW) is asked from the next frame on, as the engine asks it
+                // after Update, so a routine never resumes inside the StartCoroutine that began it.
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { mStack.Push(nested); continue; }
                 mWait = y;
                 if (y is WaitForSeconds ws) mWaitUntil = Time.time + ws.mSeconds;
                 if (y is Coroutine co && co.mDone) continue;

@@ -117,74 +117,125 @@ namespace RENSAREN.Tests
         {
             RunOnShippedData(c => c, (config, host) =>
             {
-                // The menu music is the one piece of art before the main menu's own panels.
-                Dalvevio.Unity.ResourceLoading.UnityResources.AddLoader(new OnlineMatchTests.MenuMusic());
-                // As GameClientUnityLauncher.LoadLocalization and the GameClientNonUnity constructor do.
-                Dalvevio.Unity.LocalizationManagment.LocalizationData localization = null;
-                ClientRuntimePlatform.Instance.LocalizationLoader.Load().Then(p => localization = p.Value);
-                PlayerLoop.Run(500, () => { Thread.Sleep(5); return localization != null; });
-                Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.LoadData(localization.Translations, localization.Language);
-                var staticData = ShippedStaticData();
-                var containment = new APlayContainment(new GameClientCommunicationAdapter());
-                var adapter = containment.MetaGameplayCommunicationAdapter;
-                var dispatcher = new UpdateDispatcher();
-                var roots = new UserInterfaceRootHolder();
-                var errorView = new ErrorView(roots.LogicRoot);
-                var ui = Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory>.New();
-                var account = Fake<IAccountSystemCommunication>.New();
-                string displayName = null;
-                account.Handle = (name, args) =>
-                {
-                    if (name == "SetDisplayName") displayName = (string)args[0];
-                    return Unanswered<IAccountSystemCommunication>(name);
-                };
-                var connected = new Promise<ISession>();
-                var chat = Fake<IChatAndFriendsService>.New();
-                chat.Handle = (name, args) => connected;
-                var fetched = new Promise<IEnumerable<Achievement>>();
-                var achievements = Fake<IAchievementService>.New();
-                achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched : null;
-                var instrumentation = new RENSAREN.Client.Instrumentations.Instrumentation();
-                MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
-                    Fake<RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene.ILoginAndRegistrationScene>.New().Obj, containment,
-                    Fake<RENSAREN.Client.Interfaces.Mission.IMissionController>.New().Obj, account.Obj, chat.Obj, account.Obj, host, roots.LogicRoot, dispatcher, config,
-                    new RENSAREN.Client.GamingPlatform.DefaultDataProvider(), Services(config),
-                    new RENSAREN.Client.Tutorial.TutorialSystem(new RENSAREN.Client.Tutorial.PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials),
-                    new LoadingScreenManager(Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj, ui.Obj, instrumentation),
-                    errorView, staticData, ClientRuntimePlatform.Instance.StreamingAssetLoader, ui.Obj,
-                    new MetaGameplayInstanceFactory(Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop.IItemShopController>.New().Obj, achievements.Obj,
-                        staticData, adapter, containment.GameClientCommunicationAdapter, dispatcher),
-                    new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator(), new Dalvevio.Unity.Multithreading.SynchronisationContextExecutor(),
-                    new RENSAREN.Client.Metagameplay.MasterImage.MasterImageRemoteLookupUtility(account.Obj, staticData.StaticMetagameplayData.MasterImages, adapter),
-                    Fake<RENSAREN.Client.Interfaces.Metagameplay.HardCurrency.IInAppPurchaseServiceProvider>.New().Obj, achievements.Obj, ClientRuntimePlatform.Instance,
-                    Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
-                    new RENSAREN.Client.Commands.UnityClientCommandContextFactory(containment), instrumentation,
-                    new UiContext(dispatcher, config.UI, errorView, new UserInputHistory()));
-
-                // The game server welcomes a new account; then the chat server and the achievement
-                // service (which knows the achievement that ends the tutorial) answer.
-                var server = Fake<IMetaGameplayCommunicationObject>.New();
-                var sent = new List<(string Message, ulong Id)>();
-                server.Handle = (name, args) => name == "SendMessage" ? Call(() => sent.Add(((string)args[0], (ulong)args[1])))
-                    : name == "get_AccountHash" ? Guid.NewGuid().ToString() : null;
-                adapter.Init(server.Obj, NewAccount(), new Dalvevio.Core.Compatibility.TimeProvider(), new UserCredentials("entity"));
-                connected.Set(new RENSAREN.Client.UserInterface.ViewModels.MetaUI.NullChatSession());
-                fetched.Set(new[] { new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new string[0]),
-                    AchievementType = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData) } });
-                // The daily quest update the main menu waits for.
-                server.Events["OnRespondToMessage"].DynamicInvoke(server.Obj, new RENSAREN.Client.Interfaces.Events.MessageResponseEventArgs
-                {
-                    Id = sent.Single(m => m.Message.Contains("ProcessDailyQuestUpdateMessage")).Id,
-                    SerializedData = new Dalvevio.Core.Compatibility.Serialization.JsonFxSerializer(false).Serialize(new MessageResponse(MessageResponse.StatusCodes.OK,
-                        new DailyQuestUpdate { Updates = new DailyQuestUpdate.DailyQuestSlotUpdate[0] }))
-                });
-                PlayerLoop.Run(500, () => { Thread.Sleep(5); return ui.Calls.Contains("CreateNotificationScene"); });
+                var (ui, displayName) = LogInToTheMainMenu(config, host, MessageResponse.StatusCodes.OK);
 
                 Assert.Equal("Player", displayName);
                 // The main-menu step builds the menu: its notification scene comes from the UI
                 // factory just before the menu's panels, which stop on their missing art.
                 Assert.Contains("CreateNotificationScene", ui.Calls);
             });
+        }
+
+        [Fact]
+        public void APreloadThatFailsBeforeTheLastOneSucceedsStillEntersTheMainMenu()
+        {
+            RunOnShippedData(c => c, (config, host) =>
+            {
+                // The daily quest update fails in the server's answer; the news preload succeeds
+                // frames later, the last of the main menu's preloads, and the menu is still built.
+                var (ui, _) = LogInToTheMainMenu(config, host, MessageResponse.StatusCodes.Error);
+
+                Assert.Contains("CreateNotificationScene", ui.Calls);
+            });
+        }
+
+        [Fact]
+        public void TheMainMenuQueuesPreloadEndsWithTheErrorOfAPreloadThatFailedBeforeTheLastSucceeded()
+        {
+            // Two steps' preloads joined as MetaUserinterfaceController.StartMainMenuEntering joins
+            // its queue's: the first fails, then the last succeeds.
+            var queue = new RENSAREN.Client.Transitioning.TransitionStepQueue<RENSAREN.Client.Transitioning.EnterMainMenuTransitionContext>(
+                new RENSAREN.Client.Instrumentations.Instrumentation());
+            var preloads = new[] { new Promise<Nothing>(false), new Promise<Nothing>(false) };
+            foreach (var preload in preloads)
+            {
+                var step = Fake<RENSAREN.Client.Interfaces.Transitioning.ITransitionStep<RENSAREN.Client.Transitioning.EnterMainMenuTransitionContext>>.New();
+                step.Handle = (name, args) => name == "Preload" ? preload : null;
+                queue.Add(step.Obj);
+            }
+            var ends = new List<string>();
+            queue.Preload(null).Then(p => ends.Add("Then")).OnError(p => ends.Add("OnError"));
+
+            preloads[0].Set(new InvalidOperationException("The news info file is missing."));
+            preloads[1].Set(new Nothing());
+
+            Assert.Equal(new[] { "OnError" }, ends);
+        }
+
+        /// <summary>
+        /// Builds MetaController as GameClientNonUnity does, welcomes a new account from the game
+        /// server, answers the daily quest update the main menu's preload asks for with the given
+        /// status, and runs frames until the main menu's first step has asked the UI factory for
+        /// its notification scene. Returns the UI factory and the display name the account got.
+        /// </summary>
+        private static (Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory> Ui, string DisplayName) LogInToTheMainMenu(
+            BaseConfiguration config, Coroutines host, MessageResponse.StatusCodes dailyQuestStatus)
+        {
+            // The menu music is the one piece of art before the main menu's own panels.
+            Dalvevio.Unity.ResourceLoading.UnityResources.AddLoader(new OnlineMatchTests.MenuMusic());
+            // As GameClientUnityLauncher.LoadLocalization and the GameClientNonUnity constructor do.
+            Dalvevio.Unity.LocalizationManagment.LocalizationData localization = null;
+            ClientRuntimePlatform.Instance.LocalizationLoader.Load().Then(p => localization = p.Value);
+            PlayerLoop.Run(500, () => { Thread.Sleep(5); return localization != null; });
+            Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.LoadData(localization.Translations, localization.Language);
+            var staticData = ShippedStaticData();
+            var containment = new APlayContainment(new GameClientCommunicationAdapter());
+            var adapter = containment.MetaGameplayCommunicationAdapter;
+            var dispatcher = new UpdateDispatcher();
+            var roots = new UserInterfaceRootHolder();
+            var errorView = new ErrorView(roots.LogicRoot);
+            var ui = Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory>.New();
+            var account = Fake<IAccountSystemCommunication>.New();
+            string displayName = null;
+            account.Handle = (name, args) =>
+            {
+                if (name == "SetDisplayName") displayName = (string)args[0];
+                return Unanswered<IAccountSystemCommunication>(name);
+            };
+            var connected = new Promise<ISession>();
+            var chat = Fake<IChatAndFriendsService>.New();
+            chat.Handle = (name, args) => connected;
+            var fetched = new Promise<IEnumerable<Achievement>>();
+            var achievements = Fake<IAchievementService>.New();
+            achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched : null;
+            var instrumentation = new RENSAREN.Client.Instrumentations.Instrumentation();
+            MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene.ILoginAndRegistrationScene>.New().Obj, containment,
+                Fake<RENSAREN.Client.Interfaces.Mission.IMissionController>.New().Obj, account.Obj, chat.Obj, account.Obj, host, roots.LogicRoot, dispatcher, config,
+                new RENSAREN.Client.GamingPlatform.DefaultDataProvider(), Services(config),
+                new RENSAREN.Client.Tutorial.TutorialSystem(new RENSAREN.Client.Tutorial.PlayerPreferencesTutorialStorage(), staticData.PresentationData.AllTutorials),
+                new LoadingScreenManager(Fake<RENSAREN.Client.Interfaces.UserInterface.LoadingSceneInit.ILoadingSceneInit>.New().Obj, ui.Obj, instrumentation),
+                errorView, staticData, ClientRuntimePlatform.Instance.StreamingAssetLoader, ui.Obj,
+                new MetaGameplayInstanceFactory(Fake<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Shop.IItemShopController>.New().Obj, achievements.Obj,
+                    staticData, adapter, containment.GameClientCommunicationAdapter, dispatcher),
+                new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator(), new Dalvevio.Unity.Multithreading.SynchronisationContextExecutor(),
+                new RENSAREN.Client.Metagameplay.MasterImage.MasterImageRemoteLookupUtility(account.Obj, staticData.StaticMetagameplayData.MasterImages, adapter),
+                Fake<RENSAREN.Client.Interfaces.Metagameplay.HardCurrency.IInAppPurchaseServiceProvider>.New().Obj, achievements.Obj, ClientRuntimePlatform.Instance,
+                Fake<IApplicationPauseRegistry>.New().Obj, Fake<IApplicationFocusRegistry>.New().Obj,
+                new RENSAREN.Client.Commands.UnityClientCommandContextFactory(containment), instrumentation,
+                new UiContext(dispatcher, config.UI, errorView, new UserInputHistory()));
+
+            // The game server welcomes a new account; then the chat server and the achievement
+            // service (which knows the achievement that ends the tutorial) answer.
+            var server = Fake<IMetaGameplayCommunicationObject>.New();
+            var sent = new List<(string Message, ulong Id)>();
+            server.Handle = (name, args) => name == "SendMessage" ? Call(() => sent.Add(((string)args[0], (ulong)args[1])))
+                : name == "get_AccountHash" ? Guid.NewGuid().ToString() : null;
+            adapter.Init(server.Obj, NewAccount(), new Dalvevio.Core.Compatibility.TimeProvider(), new UserCredentials("entity"));
+            connected.Set(new RENSAREN.Client.UserInterface.ViewModels.MetaUI.NullChatSession());
+            fetched.Set(new[] { new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new string[0]),
+                AchievementType = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData) } });
+            // The daily quest update the main menu waits for. The news preload reads its files
+            // from the next frame on, so the menu is not entered inside the answer.
+            server.Events["OnRespondToMessage"].DynamicInvoke(server.Obj, new RENSAREN.Client.Interfaces.Events.MessageResponseEventArgs
+            {
+                Id = sent.Single(m => m.Message.Contains("ProcessDailyQuestUpdateMessage")).Id,
+                SerializedData = new Dalvevio.Core.Compatibility.Serialization.JsonFxSerializer(false).Serialize(new MessageResponse(dailyQuestStatus,
+                    new DailyQuestUpdate { Updates = new DailyQuestUpdate.DailyQuestSlotUpdate[0] }))
+            });
+            Assert.DoesNotContain("CreateNotificationScene", ui.Calls);
+            PlayerLoop.Run(500, () => { Thread.Sleep(5); return ui.Calls.Contains("CreateNotificationScene"); });
+            return (ui, displayName);
         }
 
         [Fact]
@@ -212,14 +263,28 @@ namespace RENSAREN.Tests
                     {
                         // A won match ends as ShowMissionEndScreenVisualizationItem ends it: the rewards,
                         // then the screens, which read the rest of the data and stop on their scene's art.
+                        var statistics = new RENSAREN.ServerClientCommons.Gameworld.Statistics.MatchStatisticsManager(null, new Dictionary<ulong, string>(), null);
+                        var players = new RENSAREN.Client.Mission.Player.ClientPlayerInfos(new[] { player.Obj });
                         var screens = missionUi.CreateMissionEndScreenManager(new UserInterfaceRootHolder().LogicRoot, id => true,
-                            new RENSAREN.ServerClientCommons.Gameworld.Statistics.MatchStatisticsManager(null, new Dictionary<ulong, string>(), null), containment.MetaGameplayCommunicationAdapter,
-                            staticData, new RENSAREN.Client.Mission.Player.ClientPlayerInfos(new[] { player.Obj }), type, meta, null, Fake<IMissionEndTransitionController>.New().Obj, Services(config));
+                            statistics, containment.MetaGameplayCommunicationAdapter,
+                            staticData, players, type, meta, null, Fake<IMissionEndTransitionController>.New().Obj, Services(config));
                         screens.SetData(0, 1, true);
                         Assert.Contains("MissionEndSceneLogic..ctor", Record.Exception(screens.Show).StackTrace);
                         Assert.Equal(type == MatchType.Ranked, meta.DelayedRewardRepository.DelayedRewards.Get<RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd.ILeaguePointsReward>().Any());
 
-                        // Their first screen, the league dialog, as the manager adds it to the sequence.
+                        // Their first screen, the league dialog, as the manager adds it to the sequence, with
+                        // the view model the manager builds over the rewards the match left to apply.
+                        var league = staticData.StaticMetagameplayData.CurrentLeague;
+                        var rewards = new RENSAREN.Client.UserInterface.ViewModels.CombatUI.RewardScreenStateViewModel(meta.AccountMetaDataViewModel,
+                            meta.ClientMasterImageViewModel, meta.DelayedRewardRepository, RENSAREN.ServerClientCommons.Interfaces.Metagameplay.MatchOutcomeType.Win,
+                            new RENSAREN.Client.UserInterface.MissionEndScreen.ClientMissionRewardVisitor(meta.AccountMetagameplayData,
+                                new RENSAREN.ServerClientCommons.Metagameplay.MetaMissionGameplayController(meta.AccountMetaDataController, meta.InventoryController, meta.LoadoutController)),
+                            new RENSAREN.ServerClientCommons.Gameworld.MissionEnd.BadgeRewardProvider(statistics, staticData.GameplayData.MatchRewardBadges), 0, league,
+                            new RENSAREN.ServerClientCommons.Metagameplay.LeagueTierCalculator(league.Tiers),
+                            new RENSAREN.Client.Metagameplay.Progression.MissionBonusController(meta.MissionBonusReward, containment.MetaGameplayCommunicationAdapter, meta.AccountMetaDataController),
+                            players, meta.PlayerLevelDataLookup,
+                            new RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression.AchievementFactory(staticData.StaticMetagameplayData.Achievements, staticData.PresentationData, meta.AchievementServiceAdapter),
+                            Services(config), new RENSAREN.ServerClientCommons.Metagameplay.Leagues.LeagueSeasonCalculator());
                         var dialog = Fake<RENSAREN.Client.Interfaces.UserInterface.RankedProgressionDialogPanel.IRankedProgressionDialogPanel>.New();
                         var scene = Fake<RENSAREN.Client.Interfaces.UserInterface.MissionEndScene.IMissionEndScene>.New();
                         scene.Handle = (name, args) => name == "get_RankedProgressionDialogPanel" ? dialog.Obj : null;
@@ -227,8 +292,7 @@ namespace RENSAREN.Tests
                         var sequence = new RENSAREN.Client.UserInterface.MissionEndScreen.MissionEndScreenStateManager(() => over = true);
                         sequence.Add((RENSAREN.Client.Interfaces.UserInterface.MissionEndScreen.IMissionEndScreenState)Activator.CreateInstance(
                             typeof(RENSAREN.Client.UserInterface.MissionEndScreen.MissionEndScreenManager).Assembly.GetType("RENSAREN.Client.UserInterface.MissionEndScreen.RankedProgressionState"),
-                            scene.Obj, (Action)sequence.Next, new RENSAREN.Client.UserInterface.WindowTesting.FakeRewardScreenStateViewModel(
-                                new RENSAREN.Client.UserInterface.WindowTesting.RewardScreenData { IsLeagueMatch = type == MatchType.Ranked }), true, null));
+                            scene.Obj, (Action)sequence.Next, rewards, true, null));
                         sequence.Show();
                         Assert.Equal(type == MatchType.Ranked, dialog.Calls.Contains("Show"));
                         Assert.Equal(type != MatchType.Ranked, over);

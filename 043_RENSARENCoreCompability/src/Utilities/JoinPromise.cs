@@ -46,10 +46,17 @@ namespace RENSAREN.Core.Compability.Utilities
 
         private void OnResult(IPromise<TPromise> onResult)
         {
-            // Only the last sub-promise to finish goes past this check. The converter then
-            // receives values in the same order as the promises array.
+            // Only the last sub-promise to finish goes past this check. After an earlier error
+            // the error callbacks fire; otherwise the converter receives values in the same order
+            // as the promises array.
             if (!mPromises.All(p => p.HasFinished))
                 return;
+            if (Error != null)
+            {
+                if (mErrorCallbacks != null)
+                    mErrorCallbacks(this);
+                return;
+            }
             Value = mConverter(mPromises.Select(p => p.Value));
             HasFinished = true;
             if (mCallbacks != null)
