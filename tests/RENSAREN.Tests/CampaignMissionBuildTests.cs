@@ -54,6 +54,7 @@ using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
 using Xunit;
 using IInventoryVisualEntity = RENSAREN.Client.Visualization.IInventoryVisualEntity;
+using IComponent = RENSAREN.Core.Compatibility.Components.IComponent;
 using CharacterController = RENSAREN.UnityCommons.CharacterControls.CharacterController;
 using AgentStatusValues = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AgentStatusValues;
 using AnimatorParameterSettings = RENSAREN.UnityCommons.CharacterControls.AnimatorParameterSettings;
@@ -149,6 +150,8 @@ namespace RENSAREN.Tests
         {
             var environment = new EntityTemplate { Id = EnvironmentTemplateId, InternalName = "Environment" };
             environment.Add(new TeamInfoComponent());
+            // The level's objects spawned so far, by unique id.
+            environment.Add(new SpawnedWorldObjectsComponent());
             var statusValues = new StatusValueContainer();
             statusValues.Add(new StatusValue(524291, 0));
             statusValues.Add(new StatusValue(524288, 0));
@@ -617,37 +620,107 @@ namespace RENSAREN.Tests
             finally { PlayerLoop.Reset(); }
         }
 
+        /// <summary>
+        /// The rifle template's blank prefab as an item's world object: an interactive object's
+        /// controller, with a collider the pointer picks.
+        /// </summary>
+        private static void RiflePrefab()
+        {
+            var rifleObject = Resources.Load<GameObject>("Prefabs/Templates/Rifle");
+            if (rifleObject.GetComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>() != null)
+                return;
+            rifleObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+            rifleObject.AddComponent<BoxCollider>();
+            rifleObject.layer = LayerMask.NameToLayer("Pickable");
+        }
+
+        /// <summary>
+        /// A rifle that the gameworld spawns on the map's cell, with the components given (a level
+        /// object's unique id).
+        /// </summary>
+        private static Entity SpawnRifle(Campaign campaign, IntVector2D cell, params IComponent[] components)
+        {
+            var entitySystem = campaign.MetaSystemsContext.EntitySystem;
+            var rifle = entitySystem.CreateEntity();
+            entitySystem.Register(rifle);
+            entitySystem.AddComponents(rifle, new IComponent[] { new ItemInfoComponent(), new StatusValueContainer(), new TemplateReferenceComponent { Name = "Rifle" } }.Concat(components).ToList());
+            using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
+                campaign.Mission.GameworldInstance.EntityService.SpawnWorldObject(rifle, cell, new Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext());
+            campaign.Frame();
+            return rifle;
+        }
+
+        /// <summary>
+        /// A level's item shows as the level's own object; the pick-up destroys that object and
+        /// the gameworld takes the item's unique id, so the item dropped from the merc's inventory
+        /// gets the template's object, which stands on the cell it is dropped on.
+        /// </summary>
         [Fact]
-        public void AnItemOnTheMapGetsItsWorldObjectBesideItsInventoryViewAndLosesItWhenPickedUp()
+        public void ALevelItemHasTheLevelsObjectBesideItsInventoryViewLosesItWhenPickedUpAndDroppedAgainStandsOnItsCell()
         {
             PlayerLoop.Reset();
             try
             {
-                var rifleObject = Resources.Load<GameObject>("Prefabs/Templates/Rifle");
-                if (rifleObject.GetComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>() == null)
-                    rifleObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+                RiflePrefab();
+                // The level scene's rifle, found by its unique id.
+                var levelRifle = new GameObject("LevelRifle");
+                levelRifle.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+                levelRifle.AddComponent<RENSAREN.UnityCommons.UniqueGameObjectIdentifier>().Id = "LevelRifle";
                 var campaign = BuildMission(SmallBattleLevel());
                 var mission = campaign.Mission;
                 var registry = mission.InteractionServices.VisualEntityRegistry;
                 campaign.Frame(3);
-                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
-                var rifle = entitySystem.CreateEntity();
-                entitySystem.Register(rifle);
-                entitySystem.AddComponent(rifle, new ItemInfoComponent());
-                entitySystem.AddComponent(rifle, new StatusValueContainer());
-                entitySystem.AddComponent(rifle, new TemplateReferenceComponent { Name = "Rifle" });
-
-                using (new VisualizationUnitPublisher(mission.GameworldInstance))
-                    mission.GameworldInstance.EntityService.SpawnWorldObject(rifle, new IntVector2D(0, 0), new Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext());
-                campaign.Frame();
-                Assert.IsType<WorldObjectView>(registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id));
+                var rifle = SpawnRifle(campaign, new IntVector2D(0, 0), new UniqueIdComponent { Id = "LevelRifle" });
+                Assert.Same(levelRifle, registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id).CharacterController.GameObject);
                 Assert.True(registry.ExistsAs<IVisualInventoryItemEntity>(rifle.Id));
 
                 using (new VisualizationUnitPublisher(mission.GameworldInstance))
-                    new PickUpItemCalculationResult(campaign.Level.Merc, rifle).ApplySingleStateChange(entitySystem, mission.GameworldInstance);
+                    new PickUpItemCalculationResult(campaign.Level.Merc, rifle).ApplySingleStateChange(campaign.MetaSystemsContext.EntitySystem, mission.GameworldInstance);
                 campaign.Frame();
                 Assert.False(registry.ExistsAs<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id));
                 Assert.True(registry.ExistsAs<IVisualInventoryItemEntity>(rifle.Id));
+                PlayerLoop.Step();
+                Assert.True(levelRifle == null);
+
+                var cell = new IntVector2D(2, 1);
+                using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                    new SpawnItemFromInventoryCalculationResult(rifle, cell, new Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext(), true)
+                        .ApplyLogicStateChanges(campaign.MetaSystemsContext.EntitySystem, mission.GameworldInstance);
+                campaign.Frame();
+                var grid = mission.GameworldInstance.RuntimeGrid;
+                var cellCentre = grid.MapToWorldCoordinates(cell);
+                Assert.Equal(new Vector3(cellCentre.X, grid[cell].Height, cellCentre.Y),
+                    registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id).CharacterController.GameObject.transform.position);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The pointer, as the camera hands it the mouse, resting on an item on the map marks the
+        /// item hovered.
+        /// </summary>
+        [Fact]
+        public void ThePointerOnAnItemOnTheMapMarksItHovered()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                RiflePrefab();
+                // The level scene's main camera, which the game camera looks through.
+                new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<UnityEngine.Camera>();
+                var campaign = BuildMission(SmallBattleLevel());
+                campaign.Frame(3);
+                var rifle = SpawnRifle(campaign, new IntVector2D(2, 1));
+                var worldObject = campaign.Mission.InteractionServices.VisualEntityRegistry.Get<RENSAREN.Client.Visualization.IVisualEntity>(rifle.Id);
+
+                var pointer = (IPointerObserver)campaign.Mission.InteractionServices.PointerTracker;
+                var screenPosition = UnityEngine.Camera.main.WorldToScreenPoint(worldObject.WorldPosition);
+                for (int frame = 0; frame < 5; frame++)
+                {
+                    PlayerLoop.Step();
+                    pointer.Update(new Vector2D(screenPosition.x, screenPosition.y));
+                }
+                Assert.True(worldObject.EntityViewModel.IsHovered.Value);
             }
             finally { PlayerLoop.Reset(); }
         }

@@ -1,3 +1,4 @@
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
@@ -5,6 +6,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationEvents;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
+using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.UnityCommons.Animation;
 using RENSAREN.UnityCommons.ResourceLoading;
@@ -49,12 +51,18 @@ namespace RENSAREN.Client.Visualization.Campaign
 
 		public IVisualEntity CreateInteractiveObject(Entity entity)
 		{
-			return new WorldObjectView(entity, GetLevelOrTemplateObject(entity).GetComponent<IUnityEntityController>());
+			return CreateWorldObject(entity);
 		}
 
+		/// <summary>
+		/// The view gets its entity view model, which the hover highlighters mark, as a character's
+		/// view gets it.
+		/// </summary>
 		public IVisualEntity CreateWorldObject(Entity entity)
 		{
-			return new WorldObjectView(entity, GetLevelOrTemplateObject(entity).GetComponent<IUnityEntityController>());
+			var view = new WorldObjectView(entity, GetLevelOrTemplateObject(entity).GetComponent<IUnityEntityController>());
+			view.Initialize(null, null, null, null, null, null, new EntityViewModel(view), null);
+			return view;
 		}
 
 		public IVisualMetaAgentEntity CreateWorldMapAgent(Entity entity)
@@ -97,13 +105,21 @@ namespace RENSAREN.Client.Visualization.Campaign
 			entity.UpdatePrefab(LoadPrefabFromTemplate(entity.Entity).GetComponent<IUnityEntityController>());
 		}
 
+		/// <summary>
+		/// The level's object stands where the level placed it; the template's object is put on
+		/// the entity's cell.
+		/// </summary>
 		private GameObject GetLevelOrTemplateObject(Entity entity)
 		{
 			UniqueIdComponent uniqueIdComponent;
 			if (entity.TryGetComponent(out uniqueIdComponent))
 				return mScene.IdentifiableGameObjectRegistry.GameObjects[uniqueIdComponent.Id].EngineObject;
 
-			return LoadPrefabFromTemplate(entity);
+			var templateObject = LoadPrefabFromTemplate(entity);
+			var cell = entity.GetAgentGridPosition();
+			var worldPosition = mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(cell);
+			templateObject.transform.position = new Vector3(worldPosition.X, mGameworldInstance.RuntimeGrid[cell].Height, worldPosition.Y);
+			return templateObject;
 		}
 	}
 }
