@@ -1,35 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalvevio.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
-using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationEvents;
-using Dalvevio.RENSAREN.ServerClientCommons.Matchmaking;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
-using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Client;
 using RENSAREN.Client.Mission;
-using RENSAREN.Client.Selection;
-using RENSAREN.Client.ViewModels;
-using RENSAREN.Client.Visualization;
-using RENSAREN.Client.Visualization.Agents;
-using RENSAREN.Client.Visualization.Campaign;
-using Scene = RENSAREN.Client.Visualization.Campaign.Scene;
 using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
-using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.UserInterface.PrivivioUI;
-using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
 using RENSAREN.UnityCommons.Paperdolls;
@@ -42,9 +23,8 @@ namespace RENSAREN.Tests
 {
     /// <summary>
     /// The campaign's visualization item factory: on the campaign's battle, as its layer builds
-    /// it (CampaignMissionBuildTests), the turn, the mission end and the level changes move on only
-    /// when the visualization manager's queue plays the factory's items; on a small battle of two
-    /// teams of one agent each, what a spawn shows.
+    /// it (CampaignMissionBuildTests), the turn, the mission end, the level changes and the team
+    /// list's actions move on only when the visualization manager's queue plays the factory's items.
     /// </summary>
     [Collection("Engine")]
     public class CampaignItemFactoryTests : IDisposable
@@ -54,70 +34,6 @@ namespace RENSAREN.Tests
         public CampaignItemFactoryTests() { PlayerLoop.Reset(); }
 
         public void Dispose() { PlayerLoop.Reset(); }
-
-        private sealed class CampaignBattle
-        {
-            public readonly EntitySystem EntitySystem = new EntitySystem();
-            public readonly VisualizationManager VisualizationManager;
-            public readonly UpdateDispatcher UpdateDispatcher = new UpdateDispatcher(false);
-            public readonly GameworldInstance Gameworld;
-            public readonly BattleSimulation Simulation;
-            public readonly VisualizationItemFactory Factory;
-            public readonly Team PlayerTeam;
-            public readonly Entity Merc;
-
-            public CampaignBattle(IGameStateController gameStateController)
-            {
-                var environment = EntitySystem.CreateEntity();
-                EntitySystem.Register(environment);
-                EntitySystem.AddComponent(environment, new StatusValueContainer { new StatusValue(524291, 0) });
-                Merc = CreateAgent();
-                var teams = new TeamInfoComponent();
-                PlayerTeam = new TeamBuilder().SetTeamId(0).AddHumanPlayer(1).WithMembers(Merc).Build();
-                teams.Add(PlayerTeam);
-                teams.Add(new TeamBuilder().SetTeamId(1).SetAIControlled(true).WithMembers(CreateAgent()).Build());
-                EntitySystem.AddComponent(environment, teams);
-                EntitySystem.AddComponent(environment, new PlayerInfoComponent(new MatchConfiguration
-                {
-                    Teams = new List<MatchConfigurationTeam>
-                    {
-                        new MatchConfigurationTeam(new HumanPlayer { ID = 1 }) { ID = 0 },
-                        new MatchConfigurationTeam(new AIControlledPlayer { ID = 2 }) { ID = 1 }
-                    }
-                }));
-
-                var metaSystemsContext = new MetaSystemsContext { EntitySystem = EntitySystem, EventSystem = new EventSystem(), GameStateController = gameStateController };
-                Gameworld = new GameworldInstance
-                {
-                    MetaSystemsContext = metaSystemsContext, EnvironmentEntity = environment, VisualizationPublisher = new VisualizationPublisher(),
-                    GameworldPresentationSystem = new CompositeGameworldPresentationSystem(), MissionOutcomeTrackingSystem = new MissionOutcomeTrackingSystem(environment)
-                };
-                Gameworld.TriggerSystem = new TriggerSystem(Gameworld);
-                Simulation = new BattleSimulation(Gameworld, new XORShiftRandomNumberGenerator());
-                Gameworld.Simulation = Simulation;
-
-                // The scene of the local player, who controls team 0.
-                var scene = new Scene(EntitySystem, MissionFlowTests.Fake<IVisualEntityRegistry>.New().Obj, MissionFlowTests.Fake<IInteractionServices>.New().Obj,
-                    null, null, null, new List<int> { 0 }, null, null, MissionFlowTests.Fake<IMissionViewModel>.New().Obj);
-                VisualizationManager = new VisualizationManager(null, null, null, Gameworld, scene);
-                Factory = new VisualizationItemFactory(Gameworld, scene, VisualizationManager, null, null, null, UpdateDispatcher, null);
-                Gameworld.VisualizationItemFactory = Factory;
-                // As the mission's build step joins them: the manager plays every recorded unit.
-                Gameworld.AddGameworldFeedbackSystem(VisualizationManager);
-                VisualizationManager.Start(null);
-                Simulation.Start();
-            }
-
-            private Entity CreateAgent()
-            {
-                var agent = EntitySystem.CreateEntity();
-                EntitySystem.Register(agent);
-                EntitySystem.AddComponent(agent, new StatusValueContainer { new StatusValue(StandardActions, 2) });
-                EntitySystem.AddComponent(agent, new PositionComponent(new IntVector2D(agent.Id, 0), new IntVector2D(0, 1)));
-                EntitySystem.AddComponent(agent, new TileOccupationComponent());
-                return agent;
-            }
-        }
 
         /// <summary>
         /// A campaign started through its layer, running its small battle.
@@ -200,6 +116,8 @@ namespace RENSAREN.Tests
         {
             var (campaign, mission, levels) = CreateCampaign();
             Play(campaign, 1f);
+            // Until its end, leaving the battle counts as an abort.
+            Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
             mission.GameworldInstance.MissionOutcomeTrackingSystem.Track(new VictoryEvaluationResultBuilder().WithMissionEnd(true).WithVictoriousTeams(1).Build());
 
             // The command after which the simulation finds the battle over.
@@ -226,27 +144,27 @@ namespace RENSAREN.Tests
             Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
         }
 
+        /// <summary>
+        /// The level's spawned mercenary joins the team list with its actions once the first turn
+        /// makes its team the selection's; a change of those in the gameworld reaches it when the
+        /// queue plays it.
+        /// </summary>
         [Fact]
         public void ASpawnedCharacterJoinsTheTeamListWithItsActionsAndFollowsTheirChanges()
         {
-            var battle = new CampaignBattle(null);
-            var merc = battle.Merc;
-            battle.EntitySystem.AddComponent(merc, new GameplayPropertiesComponent { IsActivatable = true });
-            battle.EntitySystem.AddComponent(merc, new HealthStateComponent());
-            battle.EntitySystem.AddComponent(merc, new ConsciousnessStateComponent());
+            var campaign = BuildMission(SmallBattleLevel());
+            var merc = campaign.Level.Merc;
+            campaign.Frame(3);
+            var member = campaign.Mission.InteractionServices.Selection.ActiveTeam.TeamEntities.Single();
+            // The turn's start filled the actions up (to their open maximum in the test's data).
+            var actions = (int)merc.GetComponent<StatusValueContainer>()[StandardActions].Value;
+            Assert.Same(merc, member.Entity);
+            Assert.Equal(actions, member.StandardActions.Value);
 
-            battle.Factory.CreateCharacterSpawnItem(new CharacterSpawnVisualizationData(merc, PerceptionResult.Empty, new IntVector2D(1, 0), new IntVector2D(0, 1)));
-
-            // The team list, as the selection hands it the active team.
-            var visualMerc = MissionFlowTests.Fake<IGenericVisualEntity>.New();
-            visualMerc.Handle = (name, args) => name == "get_Entity" ? merc : null;
-            var teamList = new ActiveTeam(1, battle.EntitySystem, ActiveTeamType.Battle);
-            teamList.ActiveTeamChanged(battle.PlayerTeam, new[] { visualMerc.Obj }, new IGenericVisualEntity[0], null, MissionFlowTests.Fake<ISelection>.New().Obj);
-            var member = teamList.TeamEntities.Single();
-            Assert.Equal(2, member.StandardActions.Value);
-
-            var spent = merc.GetComponent<StatusValueContainer>().SetModifiedValue(StandardActions, 0);
-            battle.Factory.CreateStatusValueUpdate(merc, spent).Start();
+            using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
+                campaign.MetaSystemsContext.StatusValueSystem.SetModifiedValue(merc, StandardActions, 0);
+            Assert.Equal(actions, member.StandardActions.Value);
+            campaign.Frame();
             Assert.Equal(0, member.StandardActions.Value);
         }
     }

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
-using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
+using PixelCrushers.DialogueSystem;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Mission.ResourceLoading;
 using RENSAREN.Client.Mission.Timer;
@@ -14,6 +13,7 @@ using RENSAREN.Client.Visualization.Picker;
 using RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using RENSAREN.Core.Compability.Time;
 using Xunit;
+using static RENSAREN.Tests.CampaignMissionBuildTests; // BuildMission
 
 namespace RENSAREN.Tests
 {
@@ -38,8 +38,6 @@ namespace RENSAREN.Tests
                 return result;
             }
         }
-
-        private static object Forward(Action action) { action(); return null; }
 
         private sealed class LoggedStep : IMissionBuildStep
         {
@@ -66,48 +64,28 @@ namespace RENSAREN.Tests
             Assert.Throws<InvalidOperationException>(() => new RENSAREN.Client.Mission.MissionBuilder().Start());
         }
 
-        private static (CampaignMissionInstance, Fake<IGameworldController>, Fake<IGameworldCommunicationTarget>, List<string>) CreateMission()
-        {
-            // As CreateMissionInstanceBuildStep does; the gameworld lets the players go through the
-            // leave callback, and the command link passes a leave on to the gameworld.
-            var controller = Fake<IGameworldController>.New();
-            Action onLeave = null;
-            controller.Handle = (name, args) =>
-                name == nameof(IGameworldController.SetLeaveMissionCallback) ? Forward(() => onLeave = (Action)args[0])
-                : name == nameof(IGameworldController.LeaveMission) ? Forward(onLeave) : null;
-            var target = Fake<IGameworldCommunicationTarget>.New();
-            target.Handle = (name, args) => name == nameof(IGameworldCommunicationTarget.LeaveMission)
-                ? Forward(() => controller.Obj.LeaveMission((int[])args[0])) : null;
-            var disposed = new List<string>();
-            var resources = new DefaultMissionResourceManager(() => disposed.Add("engine clean-up"));
-            resources.Add(controller.Obj);
-            return (new CampaignMissionInstance(controller.Obj, target.Obj, null, resources), controller, target, disposed);
-        }
-
+        /// <summary>
+        /// Leaving the campaign (its layer's Dispose) leaves its won battle as an abort, through
+        /// the command link to the gameworld, which lets the player go: the battle disposes itself,
+        /// its dialogue functions with it.
+        /// </summary>
         [Fact]
-        public void MissionEndDecidesTheOutcomeThatIsAnAbortUntilThen()
+        public void LeavingTheCampaignLeavesItsBattleAsAnAbortAndTheBattleDisposesItself()
         {
-            var (mission, _, _, _) = CreateMission();
-            Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
-            mission.OnMissionEnd(false);
-            Assert.Equal(MissionOutcome.Defeat, mission.MissionOutcome);
-        }
-
-        [Fact]
-        public void LeavingGoesThroughTheCommandLinkAndTheMissionDisposesItselfOnce()
-        {
-            var (mission, controllerFake, targetFake, disposed) = CreateMission();
-            mission.LeaveMission(MissionOutcome.Victory);
-            Assert.Equal(MissionOutcome.Victory, mission.MissionOutcome);
-            Assert.Contains("LeaveMission", controllerFake.Calls);
-            // Left by the gameworld, the mission disposed itself; the controller that replaces the
-            // mission disposes it again: the link stops, the controller and engine go, once each.
-            for (int call = 0; call < 2; call++, mission.Dispose())
+            UnityEngine.PlayerLoop.Reset();
+            try
             {
-                Assert.Single(targetFake.Calls, c => c == "Stop");
-                Assert.Single(controllerFake.Calls, c => c == "Dispose");
-                Assert.Equal(new[] { "engine clean-up" }, disposed);
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                // Won, as the battle's end item tells the layer.
+                campaign.Layer.OnMissionEnd(true);
+                Lua.Run("JanShowAlert('Alert')");
+
+                campaign.Layer.Dispose();
+                Assert.Equal(MissionOutcome.Abort, mission.MissionOutcome);
+                Assert.Throws<InvalidOperationException>(() => Lua.Run("JanShowAlert('Alert')"));
             }
+            finally { UnityEngine.PlayerLoop.Reset(); }
         }
 
         [Theory]
