@@ -242,6 +242,7 @@ namespace RENSAREN.Client
 			this.mEventSystem = new EventSystem();
 
 			this.mEntitySystem = new EntitySystem();
+			EventRegistration.ScanForCustomEvents();
 			EventRegistration.RegisterEvents(this.mEntitySystem);
 
 			//StatusValues
