@@ -22,6 +22,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
@@ -75,6 +76,8 @@ namespace RENSAREN.Tests
         private const int EnvironmentTemplateId = 721504;
         private const int SavedCommandSequenceId = 5;
         private const int MercTemplateId = 721506;
+        private const int PickUpBodyActivity = 721508;
+        private const int DropBodyActivity = 721509;
 
         /// <summary>
         /// Places the campaign's mercenary in the player's team 0 before the simulation starts
@@ -130,6 +133,7 @@ namespace RENSAREN.Tests
             public MissionController MissionController;
             public Fake<ISavegameManager> SavegameManager;
             public Fake<IMainMenuManager> MainMenuManager;
+            public RENSAREN.Client.ViewModels.IBattleViewModel BattleViewModel;
             public Dictionary<string, Delegate> MultiplayerEvents;
             public LevelMercenary Level;
             public List<string> LoadedLevels;
@@ -192,6 +196,9 @@ namespace RENSAREN.Tests
                 393242, GameLogicIDs.Activities.BattleCleanup, 393523, 393527, 393528, 99961 })
                 activities.Add(new Activity { Id = activityId });
             activities.Add(new Activity { Id = GameLogicIDs.Activities.EndTeamTurn, Calculation = new EndTeamTurnCalculation() });
+            // The carry skill's two activities.
+            activities.Add(new Activity { Id = PickUpBodyActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new BodyPickUpCalculation() } });
+            activities.Add(new Activity { Id = DropBodyActivity, Calculation = new BodyDropDownCalculation() });
             var globals = new Composite();
             globals.Add(activities);
             return new StaticData(new Dictionary<string, IComposite>
@@ -258,10 +265,11 @@ namespace RENSAREN.Tests
             var runtimePlatform = Fake<IRuntimePlatform>.New();
             runtimePlatform.Handle = (name, args) => name == nameof(IRuntimePlatform.CreateLevelLoader) ? levelLoader.Obj : null;
             var staticData = StaticData();
+            Campaign campaign = null;
             var systemLayer = Fake<ISystemLayer>.New();
             systemLayer.Handle = (name, args) => name switch
             {
-                "get_StaticData" => staticData, "get_UIFactory" => UiFactory(), "get_SystemUIViewModel" => systemUi.Obj, "get_InputManager" => inputManager,
+                "get_StaticData" => staticData, "get_UIFactory" => UiFactory(battleViewModel => campaign.BattleViewModel = battleViewModel), "get_SystemUIViewModel" => systemUi.Obj, "get_InputManager" => inputManager,
                 "get_InputController" => inputController, "get_AudioEngine" => Fake<Dalvevio.Audio.IAudioEngine>.New().Obj, "get_BaseConfiguration" => new BaseConfiguration(),
                 "get_UpdateDispatcher" => updateDispatcher, "get_RuntimePlatform" => runtimePlatform.Obj, _ => null
             };
@@ -299,7 +307,7 @@ namespace RENSAREN.Tests
             PrefabWith<LineRenderer>("Prefabs/Map/AimLineRenderer");
             CharacterPrefab("Prefabs/Templates/Merc");
 
-            return new Campaign { Layer = layer, MetaSystemsContext = layer.MetaSystemsContext, UpdateDispatcher = updateDispatcher,
+            return campaign = new Campaign { Layer = layer, MetaSystemsContext = layer.MetaSystemsContext, UpdateDispatcher = updateDispatcher,
                 MissionController = (MissionController)layer.MissionController, SavegameManager = savegameManager, MainMenuManager = mainMenuManager,
                 MultiplayerEvents = multiplayerEvents, Level = levelMercenary, LoadedLevels = loadedLevels };
         }
@@ -347,18 +355,35 @@ namespace RENSAREN.Tests
             prefab.AddComponent<CharacterController>().AnimatorParameterSettings = new AnimatorParameterSettings[0];
         }
 
-        private static IUserInterfaceElementFactory UiFactory()
+        /// <summary>
+        /// The rifle template's blank prefab with the controller a world object's view takes.
+        /// </summary>
+        private static void RiflePrefab()
+        {
+            var rifleObject = Resources.Load<GameObject>("Prefabs/Templates/Rifle");
+            if (rifleObject.GetComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>() == null)
+                rifleObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+        }
+
+        /// <summary>
+        /// The battle screen is handed its view model, as BattleUIScene takes it.
+        /// </summary>
+        private static IUserInterfaceElementFactory UiFactory(Action<RENSAREN.Client.ViewModels.IBattleViewModel> battleScreen)
         {
             // The paperdoll scene's render, from the scene's paperdoll root.
             var paperdoll = Fake<IPaperdollManager>.New();
             paperdoll.Handle = (name, args) => name == nameof(IPaperdollManager.SetupPaperdoll) ? new PaperdollSceneData(UnityEngine.SceneManagement.SceneManager.GetActiveScene()) : null;
             var uiFactory = Fake<IUserInterfaceElementFactory>.New();
             uiFactory.Handle = (name, args) =>
-                name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
-                : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(paperdoll.Obj)
-                : name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface) || name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface)
-                    ? Resolved(Fake<IUserInterfaceScene>.New().Obj)
-                : null;
+            {
+                if (name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface))
+                    battleScreen((RENSAREN.Client.ViewModels.IBattleViewModel)args[0]);
+                return name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
+                    : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(paperdoll.Obj)
+                    : name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface) || name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface)
+                        ? Resolved(Fake<IUserInterfaceScene>.New().Obj)
+                    : null;
+            };
             return uiFactory.Obj;
         }
 
@@ -595,7 +620,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void ADespawnedMercAndADestroyedItemLoseTheirVisuals()
+        public void ADespawnedMercAndWorldMapAgentAndADestroyedItemLoseTheirVisuals()
         {
             PlayerLoop.Reset();
             try
@@ -604,15 +629,94 @@ namespace RENSAREN.Tests
                 var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
                 campaign.Frame(3);
                 Assert.True(registry.Exists(campaign.Level.Merc.Id) && registry.Exists(campaign.Level.Weapon.Id));
+                // A world-map agent on its node, with its figure.
+                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
+                var agent = entitySystem.CreateEntity();
+                entitySystem.Register(agent);
+                entitySystem.AddComponent(agent, new WorldMapAgentComponent());
+                entitySystem.AddComponent(agent, new NodeGraphPositionComponent { NodeId = "Node" });
+                var agentView = Fake<RENSAREN.Client.Visualization.IVisualMetaAgentEntity>.New();
+                agentView.Handle = (name, args) => name == "get_Entity" ? agent : null;
+                registry.AddVisualEntity(agentView.Obj);
 
                 using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
                 {
-                    campaign.MetaSystemsContext.EntitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
+                    entitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
+                    campaign.Mission.GameworldInstance.EntityService.DespawnWorldMapAgent(agent);
                     campaign.Mission.GameworldInstance.EntityService.DestroyEntity(campaign.Level.Weapon);
                 }
                 campaign.Frame();
                 Assert.False(registry.Exists(campaign.Level.Merc.Id));
+                Assert.False(registry.Exists(agent.Id));
+                Assert.Contains("Dispose", agentView.Calls);
                 Assert.False(registry.Exists(campaign.Level.Weapon.Id));
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The carry skill's activities, as a carrier beside the merc runs them: the carried merc
+        /// keeps its hidden figure but leaves the battle's lists, and dropped it is back on them,
+        /// so hovering it shows its stats again.
+        /// </summary>
+        [Fact]
+        public void ACarriedBodyKeepsItsFigureOffTheBattlesListsAndDroppedComesBackOnThem()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                var gameworld = campaign.Mission.GameworldInstance;
+                var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
+                campaign.Frame(3);
+                var merc = campaign.Level.Merc;
+                var body = registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id);
+                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
+                var carrier = entitySystem.CreateEntity();
+                entitySystem.Register(carrier);
+                entitySystem.AddComponent(carrier, new PositionComponent(new IntVector2D(2, 1), new IntVector2D(0, 1)));
+                entitySystem.AddComponent(carrier, new TileOccupationComponent());
+                void Run(int activity, params Entity[] targets)
+                {
+                    using (new VisualizationUnitPublisher(gameworld))
+                        gameworld.ActivitySystem.RunTriggerActivity(activity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, carrier, targets);
+                    campaign.Frame();
+                }
+
+                Run(PickUpBodyActivity, merc);
+                Assert.Same(body, registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id));
+                Assert.DoesNotContain(body, campaign.BattleViewModel.AllVisualEntities);
+
+                Run(DropBodyActivity);
+                Assert.Contains(body, campaign.BattleViewModel.AllVisualEntities);
+                body.EntityViewModel.SetIsHovered(true);
+                Assert.Contains(body, campaign.BattleViewModel.HoveredVisualEntities);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The merc's weapon, carried since the campaign, dropped on the map and seen there.
+        /// </summary>
+        [Fact]
+        public void ACarriedItemDroppedOnTheMapIsVisibleWhereItLies()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                RiflePrefab();
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                campaign.Frame(3);
+                var weapon = campaign.Level.Weapon;
+                campaign.MetaSystemsContext.EntitySystem.AddComponent(weapon, new TemplateReferenceComponent { Name = "Rifle" });
+
+                using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                    new SpawnItemFromInventoryCalculationResult(weapon, new IntVector2D(0, 0), Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, true)
+                        .ApplyLogicStateChanges(campaign.MetaSystemsContext.EntitySystem, mission.GameworldInstance);
+                campaign.Frame();
+                mission.InteractionServices.VisualDetetectionSystem.Update(new[] { new PerceptionChanges(campaign.Level.Merc, new Entity[0], new Entity[0], new Entity[0], 0) });
+                Assert.False(mission.GameworldInstance.VisualizationItemFactory.IsVisualEntityInvisible(weapon));
             }
             finally { PlayerLoop.Reset(); }
         }
@@ -623,9 +727,7 @@ namespace RENSAREN.Tests
             PlayerLoop.Reset();
             try
             {
-                var rifleObject = Resources.Load<GameObject>("Prefabs/Templates/Rifle");
-                if (rifleObject.GetComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>() == null)
-                    rifleObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+                RiflePrefab();
                 var campaign = BuildMission(SmallBattleLevel());
                 var mission = campaign.Mission;
                 var registry = mission.InteractionServices.VisualEntityRegistry;

@@ -1015,12 +1015,14 @@ namespace RENSAREN.Client.Visualization.Campaign
         }
 
         /// <summary>
-        /// An entity without a visual entity can't be seen either.
+        /// The entity's figure on the map is read where it has one (a dropped item's world object,
+        /// not the inventory view it got first), else its first visual entity (a world-map
+        /// agent's). An entity without a visual entity can't be seen either.
         /// </summary>
         public bool IsVisualEntityInvisible(Entity entity)
         {
-            IGenericVisualEntity visualEntity;
-            return !Registry.TryGet(entity.Id, out visualEntity) || visualEntity.Visibility == VisualEntityVisibility.Invisible;
+            IGenericVisualEntity visualEntity = VisualEntityOf(entity);
+            return (visualEntity == null && !Registry.TryGet(entity.Id, out visualEntity)) || visualEntity.Visibility == VisualEntityVisibility.Invisible;
         }
 
         public IVisualizationItem CreateSetDefaultOutlineVisualizationItem(Entity target)

@@ -16,6 +16,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.UIController.Inventory;
 using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.Client.Visualization.Items;
 using RENSAREN.Client.Visualization.Storyboards;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
@@ -30,10 +31,11 @@ namespace RENSAREN.Client.Visualization.Campaign
 	/// outro, last-mercenary selection) take the input and inventory UI managers from here. As the
 	/// gameworld's presentation system it receives every unit the gameworld records and shows each
 	/// turn's start and continuation on the scene; as its event interest it gives every spawned
-	/// entity its visual and takes every despawned or destroyed entity's away.
+	/// entity its visual and takes every despawned or destroyed entity's away, and gives a
+	/// respawned entity back to the mission's screen.
 	/// </summary>
 	public class VisualizationManager : IVisualizationManager, IUpdatableSystem, IGameworldPresentationSystem, IEventListener<EntitySpawnVisualizationEvent>,
-		IEventListener<EntityDespawnedEvent>, IEventListener<DestroyAllVisualEntitiesEvent>
+		IEventListener<EntityDespawnedEvent>, IEventListener<EntityRespawnedEvent>, IEventListener<DestroyAllVisualEntitiesEvent>
 	{
 		private readonly IContinuousVisualizationItemQueue mVisualizationItemQueue;
 		private readonly IGameworldInstance mGameworldInstance;
@@ -187,6 +189,16 @@ namespace RENSAREN.Client.Visualization.Campaign
 			mGameworldInstance.VisualizationPublisher.Publish(entity.IsWorldMapAgent() ? factory.CreateDespawnWorldMapAgentVisualizationItem(entity)
 				: entity.IsInventoryItem() ? factory.CreateDestroyWorldObjectVisualEntityItem(entity)
 				: factory.CreateDespawnVisualEntityVisualizationItem(entity, eventData.CanBeReactivated));
+		}
+
+		/// <summary>
+		/// The counterpart of the reactivatable despawn (a body dropped after being carried): its
+		/// kept visual entity goes back onto the mission's screen.
+		/// </summary>
+		public void On(EntityRespawnedEvent eventData)
+		{
+			mGameworldInstance.VisualizationPublisher.Publish(new VisualEntityActionVisualizationItem<IVisualEntity>(mScene.VisualEntityRegistry, eventData.Entity,
+				visualEntity => mScene.MissionViewModel.AddEntity(visualEntity)));
 		}
 
 		public void On(DestroyAllVisualEntitiesEvent eventData)
