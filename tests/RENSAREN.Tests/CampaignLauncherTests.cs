@@ -12,6 +12,7 @@ using RENSAREN.Client;
 using RENSAREN.Client.Debugging.Modules;
 using RENSAREN.Client.Dialogue;
 using RENSAREN.Client.RuntimePlatforms;
+using RENSAREN.Client.Settings;
 using RENSAREN.UnityCommons.Input.UINavigation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
@@ -102,6 +103,10 @@ namespace RENSAREN.Tests
 
                 Assert.Equal("New Campaign", CampaignLocalization.Translate("MainMenu.NewCampaign"));
                 Assert.Equal("Press any key", start.ScreenText("SplashScreen", "PressAnyKey"));
+                // The loading screen writes its view model's text into its blank part.
+                string loading = start.SystemLayer.SystemUIViewModel.GenericLoadingScreenViewModel.LoadingMenuText.Value;
+                Assert.NotEmpty(loading);
+                Assert.Equal(loading, start.ScreenText("LoadingScreen", "Message"));
                 Assert.False(CampaignLocalization.HasTranslation("Connecting_To_Gameserver_Message"));
             }
         }
@@ -161,12 +166,14 @@ namespace RENSAREN.Tests
 
         /// <summary>
         /// One campaign start on a copy of the shipped data (debug mode as asked, or another
-        /// configuration text), with the savegames under a home folder of its own. It runs
-        /// fullscreen on the settings' field defaults, as no default-settings asset is given.
+        /// configuration text), with the savegames under a home folder of its own or the one given,
+        /// and Steam not running or signed in as the given user. It runs fullscreen on the
+        /// settings' field defaults, as no default-settings asset is given.
         /// </summary>
-        private sealed class CampaignStart : IDisposable
+        internal sealed class CampaignStart : IDisposable
         {
-            public readonly List<string> Log = new List<string>();
+            // Appended to by whichever thread logs: read through the Log snapshot.
+            private readonly List<string> mLog = new List<string>();
             public readonly CampaignUnityLauncher Launcher;
             public readonly IPlatform Platform;
             public readonly GameObject NotificationCanvas;
@@ -184,7 +191,7 @@ namespace RENSAREN.Tests
             private static readonly string[] MainMenuPrefabs = { "UI/MainMenu/OptionsPanel", "UI/MainMenu/OptionsDetailsPanel", "UI/MainMenu/OptionsLeftRightPanel",
                 "UI/MainMenu/OptionsSliderPanel", "UI/Combat/InputActionInfoPanel", "UI/MainMenu/CharacterDetails", "UI/GammaCorrectionScene" };
 
-            public CampaignStart(bool debugMode, string configurationText = null)
+            public CampaignStart(bool debugMode, string configurationText = null, string home = null, string steamUser = null)
             {
                 mData = Path.Combine(Path.GetTempPath(), "CampaignLauncherTests-" + Guid.NewGuid().ToString("N"));
                 string root = AppContext.BaseDirectory;
@@ -201,28 +208,30 @@ namespace RENSAREN.Tests
                 }
                 string configuration = Path.Combine(mData, "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml");
                 File.WriteAllText(configuration, configurationText ?? File.ReadAllText(configuration).Replace("<DebugMode>false</DebugMode>", "<DebugMode>" + debugMode.ToString().ToLowerInvariant() + "</DebugMode>"));
-                Directory.CreateDirectory(Path.Combine(mData, "Documents"));
+                Directory.CreateDirectory(Path.Combine(home ?? mData, "Documents"));
 
                 mHome = Environment.GetEnvironmentVariable("HOME");
                 // Steam comes up once a process, and an earlier test of the run may have brought it
-                // up: the start runs with Steam not running, as the README's start command does.
+                // up: the start runs with Steam not running, as the README's start command does,
+                // unless a user is given.
                 mSteamUser = Environment.GetEnvironmentVariable("STEAMWORKS_STUB_USER_ID");
                 mSteamEverUp = (bool)SteamEverUp.GetValue(null);
-                Environment.SetEnvironmentVariable("STEAMWORKS_STUB_USER_ID", null);
+                Environment.SetEnvironmentVariable("STEAMWORKS_STUB_USER_ID", steamUser);
                 SteamEverUp.SetValue(null, false);
                 mFullScreen = Screen.fullScreen;
                 mDataBefore = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
                 Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", mData);
-                Environment.SetEnvironmentVariable("HOME", mData);
+                Environment.SetEnvironmentVariable("HOME", home ?? mData);
                 Screen.fullScreen = true;
-                mRecord = (text, stackTrace, type) => { lock (Log) Log.Add(text); };
+                mRecord = (text, stackTrace, type) => { lock (mLog) mLog.Add(text); };
                 Application.logMessageReceived += mRecord;
                 SceneManager.sceneLoaded += OnSceneLoaded;
                 // An earlier start of another test class may have left its scenes.
                 UnloadScenes();
                 PlayerLoop.Reset();
-                // Loaded text stays cached by its path, so an earlier start's configuration would be read.
-                foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset)))
+                // Loaded assets stay cached by their path, so an earlier start's configuration would be
+                // read, and its default settings, which share their entries with the settings it used.
+                foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset)).Concat(Resources.FindObjectsOfTypeAll(typeof(SettingsScriptableObject))))
                 {
                     Resources.UnloadAsset(asset);
                 }
@@ -242,6 +251,9 @@ namespace RENSAREN.Tests
 
             public ISystemLayer SystemLayer { get { return LauncherField<ISystemLayer>("mSystemLayer"); } }
 
+            /// <summary>The lines logged so far.</summary>
+            public List<string> Log { get { lock (mLog) return mLog.ToList(); } }
+
             public T LauncherField<T>(string name)
             {
                 return (T)typeof(CampaignUnityLauncher).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Launcher);
@@ -258,7 +270,7 @@ namespace RENSAREN.Tests
                 PlayerLoop.Run(1000, () =>
                 {
                     Thread.Sleep(millisecondsAFrame);
-                    lock (Log) return done();
+                    return done();
                 });
                 Assert.True(done(), "the start stopped before it got there:\n" + string.Join("\n", Log));
             }

@@ -4,14 +4,12 @@ using System.Threading;
 using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using RENSAREN.Client;
-using RENSAREN.Client.Configuration;
 using RENSAREN.Client.RuntimePlatforms;
 using RENSAREN.Client.Savegames;
 using RENSAREN.Client.Savegames.Encoders;
 using RENSAREN.Client.Savegames.Loading;
 using RENSAREN.Client.Savegames.Saving;
 using RENSAREN.Core.Compatibility.Logging;
-using RENSAREN.UnityCommons.Utilities;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -20,10 +18,9 @@ namespace RENSAREN.Tests
     /// The campaign's savegames: a component goes out through its delta encoder into a savegame and
     /// comes back into a fresh component; a record missing what its encoder needs ends the load.
     /// A platform error shows its notification under the localization id of the platform the game
-    /// runs on. The campaign's runtime platform reads the configuration through the campaign's own
-    /// loader, and a start without static data (the test run's stand-in folder ships none) logs the
-    /// loader's error and goes on. (The main menu itself, CampaignUnityLauncher, waits on
-    /// pending.txt with its chain.)
+    /// runs on. A start without static data (the test run's stand-in folder ships none) logs the
+    /// loader's error and goes on. (The configuration is read through the campaign's own loader in
+    /// CampaignLauncherTests' starts of CampaignUnityLauncher.)
     /// </summary>
     [Collection("Engine")]
     public class CampaignStartTests
@@ -66,19 +63,6 @@ namespace RENSAREN.Tests
             Assert.Equal("", PlatformErrorMessages.GetLocalizationId(PlatformError.NoError));
         }
 
-        [Theory]
-        [InlineData("<BaseConfiguration><Version>1.2.3</Version><DebugMode>true</DebugMode></BaseConfiguration>", "1.2.3")]
-        [InlineData("no configuration", null)]
-        public void CampaignConfigurationIsReadThroughTheCampaignLoader(string text, string version)
-        {
-            LoadResult<BaseConfiguration> result = null;
-            new DefaultConfigurationLoader(new RENSAREN.Client.ResourceLoading.ConfigloadingStrategy(new TextLoader(text), "clientBaseConfig"), null, null, null)
-                .Load(r => result = r);
-
-            Assert.Equal(version != null, result.Succeeded);
-            Assert.Equal(version, result.Value?.Version);
-        }
-
         [Fact]
         public void MissingStaticDataIsLoggedAndTheStartGoesOn()
         {
@@ -100,13 +84,6 @@ namespace RENSAREN.Tests
             {
                 Logger.Default = previous;
             }
-        }
-
-        private sealed class TextLoader : IResourceLoader
-        {
-            private readonly string mText;
-            public TextLoader(string text) { mText = text; }
-            public void LoadText(string path, Action<LoadResult<string>> callback) { callback(new LoadResult<string>(mText)); }
         }
 
         private sealed class ErrorLog : ALogger

@@ -23,7 +23,8 @@ namespace RENSAREN.Tests
 {
     /// <summary>
     /// Rules of the client's root systems: what counts for an achievement, what the LeaveMission
-    /// console command does, and the world light at a given hour.
+    /// console command does in a campaign (outside one CampaignLauncherTests' console refuses the
+    /// campaign commands), and the world light at a given hour.
     /// </summary>
     [Collection("Engine")]
     public class ClientRootTests
@@ -58,10 +59,9 @@ namespace RENSAREN.Tests
         }
 
         [Theory]
-        [InlineData("campaign", true, "LeaveMission")]
-        [InlineData("campaign", false, "There is no mission to leave")]
-        [InlineData("profile", true, "This command can only be executed while in a campaign")]
-        public void LeaveMissionAbortsTheRunningMissionOnlyInACampaign(string layer, bool missionRunning, string outcome)
+        [InlineData(true, "LeaveMission")]
+        [InlineData(false, "There is no mission to leave")]
+        public void LeaveMissionAbortsTheRunningMission(bool missionRunning, string outcome)
         {
             var mission = Fake<IMissionInstance>.Create();
             MissionOutcome? left = null;
@@ -74,9 +74,7 @@ namespace RENSAREN.Tests
 
             var finder = new CommandFinder(new[] { typeof(LeaveMissionCommand).Assembly });
             var processor = new CommandProcessor(finder);
-            processor.CommandContextFactory = layer == "campaign"
-                ? new CampaignCommandContextFactory(presentation.Object, finder, null, missionController.Object, null, null, null, null, null)
-                : (ICommandContextFactory)new ProfileCommandContextFactory(presentation.Object, finder, null, null);
+            processor.CommandContextFactory = new CampaignCommandContextFactory(presentation.Object, finder, null, missionController.Object, null, null, null, null, null);
 
             processor.Execute("LeaveMission");
 

@@ -35,22 +35,27 @@ namespace RENSAREN.Tests
             Assert.Equal(new ulong[] { 30202, 30203, 30203 }, loadout.AetherShellIds);
         }
 
+        /// <summary>
+        /// A win between equals; a win so sure that its change rounds to nothing still gains a
+        /// point; a loss that would go below 0 stops at 0.
+        /// </summary>
         [Theory]
-        [InlineData(1, 16)]
-        [InlineData(0, -16)]
-        public void TheEloRewardOfAMatchIsTheRatingChangeAndIsReportedToStatistics(int matchScoreValue, int expectedReward)
+        [InlineData(1500, 1500, 1, 16)]
+        [InlineData(3000, 0, 1, 1)]
+        [InlineData(10, 10, 0, -10)]
+        public void TheEloRewardOfAMatchIsTheRatingChangeAndIsReportedToStatistics(int elo, int opponentElo, int matchScoreValue, int expectedReward)
         {
             var rewardData = new EloPointRewardData { EloPointModifier = 32, MatchScoreValue = matchScoreValue };
             var calculation = new EloScoreCalculation(rewardData, new EloScoreCalculator(rewardData, new WinProbabilityCalculator()));
-            var player = new AccountMetagameplayData { EloScore = 1500, Level = 7, SoftCurrency = 250 };
-            var opponent = new AccountMetagameplayData { EloScore = 1500 };
+            var player = new AccountMetagameplayData { EloScore = elo, Level = 7, SoftCurrency = 250 };
+            var opponent = new AccountMetagameplayData { EloScore = opponentElo };
 
             var reward = (EloScoreReward)calculation.Calculate(1, player, 2, opponent);
 
             Assert.Equal(expectedReward, reward.EloPointsReward);
             var message = Assert.Single(reward.RewardStatisticsMessages);
             Assert.Equal("UPDATE_ELO_VALUE", message.EventName);
-            Assert.Equal((double)(1500 + expectedReward), message.EventParameters["updated-value"]);
+            Assert.Equal((double)(elo + expectedReward), message.EventParameters["updated-value"]);
             Assert.Equal(7, message.EventParameters["current-level"]);
         }
 

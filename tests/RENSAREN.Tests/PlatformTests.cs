@@ -9,6 +9,8 @@ using Xunit;
 
 namespace RENSAREN.Tests
 {
+    // The lobby test signs in to Steam, which CampaignLauncherTests' starts sign out of.
+    [Collection("Engine")]
     public class PlatformTests
     {
         [Fact]

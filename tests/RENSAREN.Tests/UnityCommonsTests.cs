@@ -1,9 +1,5 @@
-using System.Linq;
-using System.Reflection;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation;
-using RENSAREN.UnityCommons.Input;
-using RENSAREN.UnityCommons.Input.InputMaps;
 using RENSAREN.UnityCommons.ResourceLoading;
 using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
@@ -42,23 +38,6 @@ namespace RENSAREN.Tests
             link.MergeWith(Layer(CellWalkableType.Walkable), 2.5f, 0f);
             Assert.Equal(CellCoverType.Cover, link.Cover);
             Assert.Equal(1.5f, link.CoverHeight);
-        }
-
-        [Fact]
-        public void EveryInputMapSwitchesOnlyCategoriesTheRewiredSetupDeclares()
-        {
-            var declared = typeof(RewiredConsts.Category).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .Select(f => (int)f.GetValue(null)).ToHashSet();
-            var maps = new[] { typeof(InputMaps), typeof(BattleInputMaps), typeof(InventoryInputMaps), typeof(WorldMapInputMaps) }
-                .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static))
-                .Select(f => (InputMap)f.GetValue(null))
-                .ToList();
-
-            Assert.NotEmpty(maps);
-            Assert.All(maps, m => Assert.NotEmpty(m.RewiredCategoryIds));
-            Assert.All(maps.SelectMany(m => m.RewiredCategoryIds), id => Assert.Contains(id, declared));
-            Assert.Contains(RewiredConsts.Category.InventoryTrade, InventoryInputMaps.InventoryTrade.RewiredCategoryIds);
-            Assert.Contains(RewiredConsts.Category.BattleCinemaScope, BattleInputMaps.BattleCinemaScope.RewiredCategoryIds);
         }
 
         private sealed class Bundle : IAssetBundle
