@@ -81,8 +81,8 @@ namespace RENSAREN.Tests
         private const int DropBodyActivity = 721509;
 
         /// <summary>
-        /// Places the campaign's mercenary in the player's team 0 before the simulation starts
-        /// (where the level's spawns place it), and notes the teams whose turns start.
+        /// Places the campaign's mercenary in the player's team 0 before a battle's simulation
+        /// starts (where the level's spawns place it), and notes the teams whose turns start.
         /// </summary>
         internal sealed class LevelMercenary : IEventListener<GameworldInstanceCreatedEvent>, IEventListener<TurnPhaseChangedEvent>
         {
@@ -92,6 +92,8 @@ namespace RENSAREN.Tests
 
             public void On(GameworldInstanceCreatedEvent eventData)
             {
+                if (eventData.GameworldInstance.LevelInformations.IsWorldMap)
+                    return;
                 var entitySystem = eventData.GameworldInstance.MetaSystemsContext.EntitySystem;
                 var team = eventData.GameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>()[0];
                 Merc = entitySystem.GetEntitiesAndComponent<IsPlayerAgentComponent>().Single().Key;
@@ -150,7 +152,7 @@ namespace RENSAREN.Tests
 
         private static IPromise<T> Resolved<T>(T value) { return new Promise<T>().Set(value); }
 
-        private static IStaticData StaticData()
+        private static IStaticData StaticData(Action<Composite, ActivityData> addWorldMap)
         {
             var environment = new EntityTemplate { Id = EnvironmentTemplateId, InternalName = "Environment" };
             environment.Add(new TeamInfoComponent());
@@ -202,6 +204,7 @@ namespace RENSAREN.Tests
             // The carry skill's two activities.
             activities.Add(new Activity { Id = PickUpBodyActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new BodyPickUpCalculation() } });
             activities.Add(new Activity { Id = DropBodyActivity, Calculation = new BodyDropDownCalculation() });
+            addWorldMap?.Invoke(gameData, activities);
             var globals = new Composite();
             globals.Add(activities);
             return new StaticData(new Dictionary<string, IComposite>
@@ -240,7 +243,7 @@ namespace RENSAREN.Tests
         /// the test's system and profile layers: the static data, the screens, input, the update
         /// loop and the runtime platform's level loader, which gives the test's level.
         /// </summary>
-        private static Campaign StartCampaign(IRuntimeLevel level)
+        private static Campaign StartCampaign(IRuntimeLevel level, Action<Composite, ActivityData> addWorldMap = null)
         {
             var savegameManager = Fake<ISavegameManager>.New();
             savegameManager.Handle = (name, args) => name == nameof(ISavegameManager.SaveAuto) ? Resolved(new Nothing()) : null;
@@ -267,7 +270,7 @@ namespace RENSAREN.Tests
             };
             var runtimePlatform = Fake<IRuntimePlatform>.New();
             runtimePlatform.Handle = (name, args) => name == nameof(IRuntimePlatform.CreateLevelLoader) ? levelLoader.Obj : null;
-            var staticData = StaticData();
+            var staticData = StaticData(addWorldMap);
             Campaign campaign = null;
             var systemLayer = Fake<ISystemLayer>.New();
             systemLayer.Handle = (name, args) => name switch
@@ -378,6 +381,64 @@ namespace RENSAREN.Tests
                     : null;
             };
             return uiFactory.Obj;
+        }
+
+        /// <summary>
+        /// A new campaign's way onto its world map, as the intro's end takes it (no story battle on
+        /// the start node): the world map's start spawns the player's party on its node, and the
+        /// simulation reads that node from the party for its battle checks, first at its start,
+        /// then when the layer runs the post-battle turn end, after which the player's faction
+        /// starts its turn again.
+        /// </summary>
+        [Fact]
+        public void TheWorldMapStartsWithThePlayersPartyOnItsNodeAndRunsThePlayersTurns()
+        {
+            PlayerLoop.Reset();
+            // The world map's node graph, one start node from the resources.
+            var nodeGraph = System.IO.Path.Combine(Resources.Folder, "NodeGraph");
+            System.IO.Directory.CreateDirectory(nodeGraph);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(nodeGraph, "Start.json"), "{\"Template\": " + GameLogicIDs.NodeTemplates.DefaultNode + "}");
+            try
+            {
+                var worldMap = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Level
+                {
+                    IsWorldMap = true,
+                    Grid = new Grid { Width = 1, Height = 1, CellLength = 1f, Cells = new[] { new Cell { Id = 0, Links = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Link[0] } } },
+                    TeamDefinitions = new TeamDefinition[0],
+                };
+                var sceneLoader = Fake<ISceneLoader>.New();
+                sceneLoader.Handle = (name, args) => { ((Action)args[1])(); return null; };
+                var level = new RuntimeLevel(LevelData.CreateFromSerializableLevel("WorldMap", worldMap), new AssetBundleWrapper(AssetBundle.LoadFromMemory(new byte[1])), sceneLoader.Obj);
+                var campaign = StartCampaign(level, (gameData, activities) =>
+                {
+                    // The start node spawns the player's party, which belongs to the player's faction.
+                    const int partyTemplateId = 721510;
+                    var node = new EntityTemplate { Id = GameLogicIDs.NodeTemplates.DefaultNode, InternalName = "Node" };
+                    node.Add(new GraphNodeComponent());
+                    node.Add(new NodeSpawnComponent { IsPlayerSpawn = true, TemplateId = partyTemplateId });
+                    var party = new EntityTemplate { Id = partyTemplateId, InternalName = "PlayerParty" };
+                    party.Add(new WorldMapAgentComponent { IsPlayer = true });
+                    var faction = new EntityTemplate { Id = GameLogicIDs.Factions.AIM, InternalName = "AIM" };
+                    faction.Add(new TemplateReferenceComponent { Reference = GameLogicIDs.Factions.AIM });
+                    gameData.Add(node);
+                    gameData.Add(party);
+                    gameData.Add(faction);
+                    // The world map's start spawn and its world tick, empty here.
+                    activities.Add(new Activity { Id = GameLogicIDs.Activities.SpawnWorldMapEntities, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MetaGameplay.WorldMapInitialSpawnCalculation() });
+                    activities.Add(new Activity { Id = 393522 });
+                });
+
+                campaign.Layer.CheckForStoryBattle("Start");
+                Assert.Equal(new[] { "WorldMap" }, campaign.LoadedLevels);
+                Assert.True(campaign.Mission.GameworldInstance.Simulation.IsRunning);
+                campaign.Frame(3);
+                Assert.Equal(new[] { GameLogicIDs.Factions.AIM, GameLogicIDs.Factions.AIM }, campaign.Level.TurnsStarted);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(nodeGraph, true);
+                PlayerLoop.Reset();
+            }
         }
 
         [Fact]

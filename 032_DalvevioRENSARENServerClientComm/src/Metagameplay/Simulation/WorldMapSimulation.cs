@@ -19,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
     /// Turn flow on the world map. Changing the turn phase can cause a world tick or a battle
     /// check.
     /// </summary>
-    public class WorldMapSimulation : ASimulation, IWorldMapSimulation
+    public class WorldMapSimulation : ASimulation, IWorldMapSimulation, global::Dalvevio.Events.IEventListener<EntitySpawnedEvent>
     {
         private readonly INodeGraphSystem mNodeGraphSystem;
         private Entity mPlayerEntity;
