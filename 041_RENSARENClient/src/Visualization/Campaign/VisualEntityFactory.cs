@@ -116,9 +116,7 @@ namespace RENSAREN.Client.Visualization.Campaign
 				return mScene.IdentifiableGameObjectRegistry.GameObjects[uniqueIdComponent.Id].EngineObject;
 
 			var templateObject = LoadPrefabFromTemplate(entity);
-			var cell = entity.GetAgentGridPosition();
-			var worldPosition = mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(cell);
-			templateObject.transform.position = new Vector3(worldPosition.X, mGameworldInstance.RuntimeGrid[cell].Height, worldPosition.Y);
+			templateObject.transform.position = VisualizationItemFactory.CellToWorldPosition(mGameworldInstance.RuntimeGrid, entity.GetAgentGridPosition());
 			return templateObject;
 		}
 	}

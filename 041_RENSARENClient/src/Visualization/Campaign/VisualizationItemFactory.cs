@@ -325,15 +325,15 @@ namespace RENSAREN.Client.Visualization.Campaign
             return new ActionAsVisualizationItem(() =>
             {
                 var gameObject = UnityEngine.Object.Instantiate(new LocalResourceLoader().LoadResource<UnityEngine.GameObject>(prefabPath));
-                gameObject.transform.position = CellToWorldPosition(position);
+                gameObject.transform.position = CellToWorldPosition(mGameworldInstance.RuntimeGrid, position);
                 mScene.IdentifiableGameObjectRegistry.Add(guid, new Dalvevio.Core.Unity.GameObject(gameObject));
             });
         }
 
-        private UnityEngine.Vector3 CellToWorldPosition(IntVector2D position)
+        internal static UnityEngine.Vector3 CellToWorldPosition(IRuntimeGrid grid, IntVector2D position)
         {
-            var worldPosition = mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(position);
-            return new UnityEngine.Vector3(worldPosition.X, mGameworldInstance.RuntimeGrid[position].Height, worldPosition.Y);
+            var worldPosition = grid.MapToWorldCoordinates(position);
+            return new UnityEngine.Vector3(worldPosition.X, grid[position].Height, worldPosition.Y);
         }
 
         public IVisualizationItem DestroyVisualGameObjectVisualizationItem(string guid)
@@ -725,7 +725,7 @@ namespace RENSAREN.Client.Visualization.Campaign
                 return;
 
             var tile = UnityEngine.Object.Instantiate(new LocalResourceLoader().LoadResource<UnityEngine.GameObject>(areaOfEffect.PrefabPath));
-            tile.transform.position = CellToWorldPosition(position);
+            tile.transform.position = CellToWorldPosition(mGameworldInstance.RuntimeGrid, position);
             mAreaOfEffectTiles.Add(tileEffect, tile);
         }
 
@@ -817,7 +817,7 @@ namespace RENSAREN.Client.Visualization.Campaign
 
         public IVisualizationItem CreateFloatingTextVisualizationItem(IntVector2D position, string text, string style, bool callbackWaitForFinish = false)
         {
-            return new PositionFloatingTextVisualizationItem(mScene, CellToWorldPosition(position), text, style, callbackWaitForFinish);
+            return new PositionFloatingTextVisualizationItem(mScene, CellToWorldPosition(mGameworldInstance.RuntimeGrid, position), text, style, callbackWaitForFinish);
         }
 
         public IVisualizationItem CreateNodeMovementVisualization(Entity agentToMove, string startingGraphNodeID, Entity targetNode, bool teleport = false)
