@@ -231,10 +231,18 @@ namespace RENSAREN.Tests
                     new TeamDefinition { ID = 1, AIControlled = true, HostileTeams = new[] { 0 } },
                 },
             };
-            // Its bundle holds no scene of its own; the portrait scene loads at once.
+            return RuntimeLevel("SmallBattle", level);
+        }
+
+        /// <summary>
+        /// The level's data under its name; its bundle holds no scene of its own, and the portrait
+        /// scene loads at once.
+        /// </summary>
+        private static IRuntimeLevel RuntimeLevel(string name, Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Level level)
+        {
             var sceneLoader = Fake<ISceneLoader>.New();
-            sceneLoader.Handle = (name, args) => { ((Action)args[1])(); return null; };
-            return new RuntimeLevel(LevelData.CreateFromSerializableLevel("SmallBattle", level),
+            sceneLoader.Handle = (method, args) => { ((Action)args[1])(); return null; };
+            return new RuntimeLevel(LevelData.CreateFromSerializableLevel(name, level),
                 new AssetBundleWrapper(AssetBundle.LoadFromMemory(new byte[1])), sceneLoader.Obj);
         }
 
@@ -406,9 +414,7 @@ namespace RENSAREN.Tests
                     Grid = new Grid { Width = 1, Height = 1, CellLength = 1f, Cells = new[] { new Cell { Id = 0, Links = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization.Link[0] } } },
                     TeamDefinitions = new TeamDefinition[0],
                 };
-                var sceneLoader = Fake<ISceneLoader>.New();
-                sceneLoader.Handle = (name, args) => { ((Action)args[1])(); return null; };
-                var level = new RuntimeLevel(LevelData.CreateFromSerializableLevel("WorldMap", worldMap), new AssetBundleWrapper(AssetBundle.LoadFromMemory(new byte[1])), sceneLoader.Obj);
+                var level = RuntimeLevel("WorldMap", worldMap);
                 var campaign = StartCampaign(level, (gameData, activities) =>
                 {
                     // The start node spawns the player's party, which belongs to the player's faction.
