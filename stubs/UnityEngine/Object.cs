@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Object): the base of every engine object, with
-// instantiation (cloning a GameObject with its components, their field values and its children),
+// instantiation (cloning a GameObject with its components, their field values and its children, and
+// a ScriptableObject with its serialized fields),
 // destruction and the "destroyed object equals null" rule. Nothing is drawn.
 using System;
 using System.Collections;
@@ -46,13 +47,52 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // ---- cloning ----
-        /// <summary>Copy of a plain (non GameObject) object: its fields, with a new identity.</summary>
+        /// <summary>Copy of a plain (non GameObject) object: its fields, with a new identity. A ScriptableObject's
+        /// serialized fields are copied deeply, as the engine does.</summary>
         internal virtual Object CloneObject()
         {
             var copy = (Object)MemberwiseClone();
             copy.mInstanceId = sNextId++;
             copy.mDestroyed = false;
+            if (copy is ScriptableObject) CopySerializedFields(copy, 0);
             return copy;
+        }
+
+        private static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>Gives each serialized field (public or [SerializeField], not [NonSerialized] or readonly) a copy
+        /// of its value; the other fields keep what the memberwise copy gave them.</summary>
+        private static void CopySerializedFields(object copy, int depth)
+        {
+            for (var t = copy.GetType(); t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                        f.SetValue(copy, CopySerialized(f.GetValue(copy), depth));
+        }
+
+        /// <summary>Lists, arrays and [Serializable] classes of the program come back as new objects, each place its
+        /// own, down to the engine's ten levels; engine objects, values and the rest come back as they are.</summary>
+        private static object CopySerialized(object value, int depth)
+        {
+            if (value == null || value is Object || value is Delegate || depth >= 10) return value;
+            if (value is Array array)
+            {
+                var copy = (Array)array.Clone();
+                if (array.Rank == 1)
+                    for (int i = 0; i < copy.Length; i++) copy.SetValue(CopySerialized(array.GetValue(i), depth + 1), i);
+                return copy;
+            }
+            var type = value.GetType();
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (var item in (IList)value) list.Add(CopySerialized(item, depth + 1));
+                return list;
+            }
+            if (type.IsValueType || type.Assembly == typeof(object).Assembly || !type.IsDefined(typeof(SerializableAttribute), false)) return value;
+            object clone = sMemberwiseClone.Invoke(value, null);
+            CopySerializedFields(clone, depth + 1);
+            return clone;
         }
 
         public static Object Instantiate(Object original) { return InstantiateCore(original, null, false, null, null); }

@@ -12,7 +12,6 @@ using RENSAREN.Client;
 using RENSAREN.Client.Debugging.Modules;
 using RENSAREN.Client.Dialogue;
 using RENSAREN.Client.RuntimePlatforms;
-using RENSAREN.Client.Settings;
 using RENSAREN.UnityCommons.Input.UINavigation;
 using RENSAREN.UnityCommons.Visualization.JANCamera;
 using UnityEngine;
@@ -229,9 +228,8 @@ namespace RENSAREN.Tests
                 // An earlier start of another test class may have left its scenes.
                 UnloadScenes();
                 PlayerLoop.Reset();
-                // Loaded assets stay cached by their path, so an earlier start's configuration would be
-                // read, and its default settings, which share their entries with the settings it used.
-                foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset)).Concat(Resources.FindObjectsOfTypeAll(typeof(SettingsScriptableObject))))
+                // Loaded text stays cached by its path, so an earlier start's configuration would be read.
+                foreach (UnityEngine.Object asset in Resources.FindObjectsOfTypeAll(typeof(TextAsset)))
                 {
                     Resources.UnloadAsset(asset);
                 }

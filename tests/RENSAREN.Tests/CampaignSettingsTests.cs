@@ -14,9 +14,9 @@ namespace RENSAREN.Tests
 {
     /// <summary>
     /// The campaign's system layer as CampaignUnityLauncher builds it, on the shipped data: the
-    /// settings are loaded and saved on each start (the second reads the first's file), and the
-    /// static data's completion comes back on the frames' thread. The achievements' platform ids,
-    /// as the campaign layer's achievement system makes them.
+    /// settings are loaded and saved on each start (the second reads the first's file) and reset to
+    /// their defaults, and the static data's completion comes back on the frames' thread. The
+    /// achievements' platform ids, as the campaign layer's achievement system makes them.
     /// </summary>
     [Collection("Engine")]
     public class CampaignSettingsTests
@@ -33,8 +33,15 @@ namespace RENSAREN.Tests
                     // saved one is for Windows only).
                     Screen.fullScreen = false;
                     first.RunUntil(() => first.SystemLayer?.SystemUIViewModel != null);
-                    first.SystemLayer.SystemUIViewModel.SettingsViewModel.AudioSettingsViewModel.SetMasterVolume(0.25f);
-                    first.SystemLayer.SystemUIViewModel.SettingsViewModel.AudioSettingsViewModel.Apply(true);
+                    var audio = first.SystemLayer.SystemUIViewModel.SettingsViewModel.AudioSettingsViewModel;
+                    // The options' reset after a change gives back the default, which the change left
+                    // as it was.
+                    audio.SetMasterVolume(0.5f);
+                    audio.Apply(true);
+                    audio.RestoreDefault();
+                    Assert.Equal(1f, first.SystemLayer.SettingsSystem.Settings.AudioSettings.MasterVolume.Value);
+                    audio.SetMasterVolume(0.25f);
+                    audio.Apply(true);
                 }
                 using (var second = new CampaignStart(false, home: home))
                 {
