@@ -155,6 +155,12 @@ namespace RENSAREN.Client
 
         private void SettingsLoaded(Promise<Nothing> completed)
         {   
+            // The texts are in place before the system UI's view models, which translate when they
+            // are built, in the language the platform gives for the text language setting.
+            string language = Platform.GetPlatformLanguage(SettingsSystem.Settings.GameplaySettings.TextLanguage.Value.ToString());
+            RuntimePlatform.CreateLocalizationLoader(language).Load()
+                .Then(p => RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.LoadData(p.Value.Translations, language));
+
             SettingsViewModel settingsViewModel = new SettingsViewModel(SettingsSystem, AudioEngine, InputController, InputManager, Platform);
 
             var systemUIViewModel = new SystemUIViewModel(settingsViewModel, Platform.Application, mNotificationManager, Platform);
@@ -183,11 +189,6 @@ namespace RENSAREN.Client
             AudioEngine.Push(Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.global, Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.AudioParameters.GlobalState.menu);
 
             RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.ShowDebugString = BaseConfiguration.DebugMode;
-            // The texts are in place before the system UI is built, in the language the platform
-            // gives for the text language setting.
-            string language = Platform.GetPlatformLanguage(SettingsSystem.Settings.GameplaySettings.TextLanguage.Value.ToString());
-            RuntimePlatform.CreateLocalizationLoader(language).Load()
-                .Then(p => RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment.LocalizationManager.Instance.LoadData(p.Value.Translations, language));
 
             ScreenshotManager = new ScreenshotManager(InputManager, UnityCommons.Wrapper.ApplicationWrapper.Instance, mOverGuiCheck);
 

@@ -103,10 +103,10 @@ namespace RENSAREN.Tests
 
                 Assert.Equal("New Campaign", CampaignLocalization.Translate("MainMenu.NewCampaign"));
                 Assert.Equal("Press any key", start.ScreenText("SplashScreen", "PressAnyKey"));
-                // The loading screen writes its view model's text into its blank part.
-                string loading = start.SystemLayer.SystemUIViewModel.GenericLoadingScreenViewModel.LoadingMenuText.Value;
-                Assert.NotEmpty(loading);
-                Assert.Equal(loading, start.ScreenText("LoadingScreen", "Message"));
+                // The loading screen writes its view model's text, translated when the view model
+                // is built, into its blank part.
+                Assert.Equal("Loading...", start.SystemLayer.SystemUIViewModel.GenericLoadingScreenViewModel.LoadingMenuText.Value);
+                Assert.Equal("Loading...", start.ScreenText("LoadingScreen", "Message"));
                 Assert.False(CampaignLocalization.HasTranslation("Connecting_To_Gameserver_Message"));
             }
         }
