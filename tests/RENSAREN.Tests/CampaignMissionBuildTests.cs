@@ -382,6 +382,9 @@ namespace RENSAREN.Tests
             {
                 if (name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface))
                     battleScreen((RENSAREN.Client.ViewModels.IBattleViewModel)args[0]);
+                // The world map's screen gives the node manager its scene's root for the agents' figures.
+                if (name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface))
+                    ((IVisualNodeManager)args[2]).InitializeWorldMap(null, new GameObject("AgentRoot"), null);
                 return name == nameof(IUserInterfaceElementFactory.CreateInventoryManager) ? Fake<IInventoryUiManager>.New().Obj
                     : name == nameof(IUserInterfaceElementFactory.CreatePaperdollManager) ? Resolved(paperdoll.Obj)
                     : name == nameof(IUserInterfaceElementFactory.CreateBattleUserInterface) || name == nameof(IUserInterfaceElementFactory.CreateWorldMapUserInterface)
@@ -396,7 +399,7 @@ namespace RENSAREN.Tests
         /// the start node): the world map's start spawns the player's party on its node, and the
         /// simulation reads that node from the party for its battle checks, first at its start,
         /// then when the layer runs the post-battle turn end, after which the player's faction
-        /// starts its turn again.
+        /// starts its turn again. The party's figure goes when a calculation despawns the party.
         /// </summary>
         [Fact]
         public void TheWorldMapStartsWithThePlayersPartyOnItsNodeAndRunsThePlayersTurns()
@@ -415,6 +418,7 @@ namespace RENSAREN.Tests
                     TeamDefinitions = new TeamDefinition[0],
                 };
                 var level = RuntimeLevel("WorldMap", worldMap);
+                const int despawnAgentActivity = 721511;
                 var campaign = StartCampaign(level, (gameData, activities) =>
                 {
                     // The start node spawns the player's party, which belongs to the player's faction.
@@ -432,13 +436,26 @@ namespace RENSAREN.Tests
                     // The world map's start spawn and its world tick, empty here.
                     activities.Add(new Activity { Id = GameLogicIDs.Activities.SpawnWorldMapEntities, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MetaGameplay.WorldMapInitialSpawnCalculation() });
                     activities.Add(new Activity { Id = 393522 });
+                    activities.Add(new Activity { Id = despawnAgentActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MetaGameplay.DespawnWorldMapAgentCalculation() });
                 });
+                // The party's prefab with the controller its figure reads.
+                Resources.Load<GameObject>("Prefabs/Templates/PlayerParty").AddComponent<RENSAREN.UnityCommons.Gameplay.Levelrepresentation.MetaAgentControllerComponent>();
 
                 campaign.Layer.CheckForStoryBattle("Start");
                 Assert.Equal(new[] { "WorldMap" }, campaign.LoadedLevels);
                 Assert.True(campaign.Mission.GameworldInstance.Simulation.IsRunning);
                 campaign.Frame(3);
                 Assert.Equal(new[] { GameLogicIDs.Factions.AIM, GameLogicIDs.Factions.AIM }, campaign.Level.TurnsStarted);
+
+                var gameworld = campaign.Mission.GameworldInstance;
+                var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
+                var party = campaign.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<WorldMapAgentComponent>().Single().Key;
+                // The party has its figure, which its despawn by the calculation takes away.
+                Assert.True(registry.ExistsAs<RENSAREN.Client.Visualization.IVisualMetaAgentEntity>(party.Id));
+                using (new VisualizationUnitPublisher(gameworld))
+                    gameworld.ActivitySystem.RunTriggerActivity(despawnAgentActivity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, party);
+                campaign.Frame();
+                Assert.False(registry.Exists(party.Id));
             }
             finally
             {
@@ -680,7 +697,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void ADespawnedMercAndWorldMapAgentAndADestroyedItemLoseTheirVisuals()
+        public void ADespawnedMercAndADestroyedItemLoseTheirVisuals()
         {
             PlayerLoop.Reset();
             try
@@ -689,26 +706,15 @@ namespace RENSAREN.Tests
                 var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
                 campaign.Frame(3);
                 Assert.True(registry.Exists(campaign.Level.Merc.Id) && registry.Exists(campaign.Level.Weapon.Id));
-                // A world-map agent on its node, with its figure.
                 var entitySystem = campaign.MetaSystemsContext.EntitySystem;
-                var agent = entitySystem.CreateEntity();
-                entitySystem.Register(agent);
-                entitySystem.AddComponent(agent, new WorldMapAgentComponent());
-                entitySystem.AddComponent(agent, new NodeGraphPositionComponent { NodeId = "Node" });
-                var agentView = Fake<RENSAREN.Client.Visualization.IVisualMetaAgentEntity>.New();
-                agentView.Handle = (name, args) => name == "get_Entity" ? agent : null;
-                registry.AddVisualEntity(agentView.Obj);
 
                 using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
                 {
                     entitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
-                    campaign.Mission.GameworldInstance.EntityService.DespawnWorldMapAgent(agent);
                     campaign.Mission.GameworldInstance.EntityService.DestroyEntity(campaign.Level.Weapon);
                 }
                 campaign.Frame();
                 Assert.False(registry.Exists(campaign.Level.Merc.Id));
-                Assert.False(registry.Exists(agent.Id));
-                Assert.Contains("Dispose", agentView.Calls);
                 Assert.False(registry.Exists(campaign.Level.Weapon.Id));
             }
             finally { PlayerLoop.Reset(); }
