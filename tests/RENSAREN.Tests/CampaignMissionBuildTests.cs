@@ -717,7 +717,7 @@ namespace RENSAREN.Tests
         /// <summary>
         /// The carry skill's activities, as a carrier beside the merc runs them: the carried merc
         /// keeps its hidden figure but leaves the battle's lists, and dropped it is back on them,
-        /// so hovering it shows its stats again.
+        /// standing on its cell, so hovering it shows its stats again.
         /// </summary>
         [Fact]
         public void ACarriedBodyKeepsItsFigureOffTheBattlesListsAndDroppedComesBackOnThem()
@@ -747,7 +747,20 @@ namespace RENSAREN.Tests
                 Assert.Same(body, registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id));
                 Assert.DoesNotContain(body, campaign.BattleViewModel.AllVisualEntities);
 
-                Run(DropBodyActivity);
+                // Crouched when it was picked up, the body is dropped on a bare cell: its figure is
+                // placed there and stands, and the battle's queue logs no error.
+                var animator = ((CharacterController)body.CharacterController).GetComponent<Animator>();
+                animator.SetFloat("Crouched", 1);
+                var log = Fake<RENSAREN.Core.Compatibility.Logging.ILogger>.New();
+                var thread = Environment.CurrentManagedThreadId;
+                var errors = 0;
+                log.Handle = (name, args) => { if (name == "Error" && Environment.CurrentManagedThreadId == thread) errors++; return null; };
+                var defaultLog = RENSAREN.Core.Compatibility.Logging.Logger.Default;
+                RENSAREN.Core.Compatibility.Logging.Logger.Default = log.Obj;
+                try { Run(DropBodyActivity); }
+                finally { RENSAREN.Core.Compatibility.Logging.Logger.Default = defaultLog; }
+                Assert.Equal(0, errors);
+                Assert.Equal(0, animator.GetFloat("Crouched"));
                 Assert.Contains(body, campaign.BattleViewModel.AllVisualEntities);
                 body.EntityViewModel.SetIsHovered(true);
                 Assert.Contains(body, campaign.BattleViewModel.HoveredVisualEntities);

@@ -18,6 +18,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
@@ -599,8 +600,9 @@ namespace RENSAREN.Client.Visualization.Campaign
 
         public IVisualizationItem CreateInstantMoveToVisualization(Entity target, IntVector2D targetPosition)
         {
+            var properties = new PathPositionProperties(false, PathEvaluator.EvaluatePositionProperties(mGameworldInstance.RuntimeGrid[targetPosition], null, target.GetEntityHeightAtRoot()));
             return OnVisualEntity(target, visualEntity => visualEntity.SetPosition(targetPosition,
-                mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(targetPosition), null));
+                mGameworldInstance.RuntimeGrid.MapToWorldCoordinates(targetPosition), properties));
         }
 
         public IVisualizationItem CreateRotateToDirectionVisualizationItem(Entity target, IntVector2D lookDirection)
