@@ -79,6 +79,8 @@ namespace RENSAREN.Tests
         private const int MercTemplateId = 721506;
         private const int PickUpBodyActivity = 721508;
         private const int DropBodyActivity = 721509;
+        private const int CrateTemplateId = 721511;
+        private const int LootActivity = 721512;
 
         /// <summary>
         /// Places the campaign's mercenary in the player's team 0 before a battle's simulation
@@ -204,6 +206,15 @@ namespace RENSAREN.Tests
             // The carry skill's two activities.
             activities.Add(new Activity { Id = PickUpBodyActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new BodyPickUpCalculation() } });
             activities.Add(new Activity { Id = DropBodyActivity, Calculation = new BodyDropDownCalculation() });
+            // A crate of the level's and the container a body's loot is gathered in, each with the
+            // slot the loot window shows, and the loot skill's activity.
+            foreach (var containerTemplateId in new[] { CrateTemplateId, 2163400 })
+            {
+                var container = new EntityTemplate { Id = containerTemplateId, InternalName = "Container" };
+                container.Add(new SlotsComponent { Slots = { { 2293860, new Slot { Id = 2293860, InventorySize = 4 } } } });
+                gameData.Add(container);
+            }
+            activities.Add(new Activity { Id = LootActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new OpenLootWindowCalculation() } });
             addWorldMap?.Invoke(gameData, activities);
             var globals = new Composite();
             globals.Add(activities);
@@ -217,7 +228,7 @@ namespace RENSAREN.Tests
         /// <summary>
         /// A 3x3 battle map: the player's team 0 and the AI's team 1.
         /// </summary>
-        internal static IRuntimeLevel SmallBattleLevel()
+        internal static IRuntimeLevel SmallBattleLevel(params InteractiveObjectDefinition[] interactiveObjects)
         {
             var cells = new List<Cell>();
             for (int id = 0; id < 9; id++)
@@ -230,6 +241,7 @@ namespace RENSAREN.Tests
                     new TeamDefinition { ID = 0, HostileTeams = new[] { 1 } },
                     new TeamDefinition { ID = 1, AIControlled = true, HostileTeams = new[] { 0 } },
                 },
+                InteractiveObjects = interactiveObjects,
             };
             return RuntimeLevel("SmallBattle", level);
         }
@@ -884,6 +896,96 @@ namespace RENSAREN.Tests
                 Assert.True(worldObject.EntityViewModel.IsHovered.Value);
             }
             finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The loot skill, as the merc runs it on a crate that the level places and on a fallen
+        /// enemy's body (whose loot the gameworld gathers in a container), opens the loot window
+        /// beside the merc's inventory, showing the looted inventory's slot; the player's turn
+        /// waits while it is open and goes on to the other teams after its close.
+        /// </summary>
+        [Fact]
+        public void ACrateOnTheMapAndABodyLootedShowTheirInventoryAndTheTurnGoesOnAfterTheWindowsClose()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                // The level scene's crate, found by its unique id.
+                var crateObject = new GameObject("Crate");
+                crateObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+                crateObject.AddComponent<RENSAREN.UnityCommons.UniqueGameObjectIdentifier>().Id = "Crate";
+                var campaign = BuildMission(SmallBattleLevel(new InteractiveObjectDefinition
+                {
+                    TemplateId = CrateTemplateId, UnqiueId = "Crate", Position = new IntVector2D(0, 0),
+                    InteractiveObjectStateComponent = new InteractiveObjectStateComponent { States = { new StateDefinition { Id = 1 } }, InitialStateId = 1 },
+                }));
+                var gameworld = campaign.Mission.GameworldInstance;
+                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
+                var participants = new List<Entity>();
+                var closeWindow = LootScreen(campaign, participants);
+                campaign.Frame(3);
+                void Loot(Entity target)
+                {
+                    using (new VisualizationUnitPublisher(gameworld))
+                        gameworld.ActivitySystem.RunTriggerActivity(LootActivity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, campaign.Level.Merc, target);
+                    campaign.Frame();
+                }
+
+                var body = entitySystem.CreateEntity();
+                entitySystem.Register(body);
+                entitySystem.AddComponents(body, new List<IComponent> { new PositionComponent(new IntVector2D(2, 2), new IntVector2D(0, 1)),
+                    new HealthStateComponent(), new ConsciousnessStateComponent() });
+                Loot(body);
+                Assert.Contains(participants, participant => participant.HasComponent<MultiLootIdentifierComponent>());
+                closeWindow();
+
+                var crate = entitySystem.GetEntitiesAndComponent<UniqueIdComponent>().Single(p => p.Value.Id == "Crate").Key;
+                Loot(crate);
+                Assert.Contains(crate, participants);
+                campaign.Mission.InteractionServices.Selection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
+                campaign.Frame(3);
+                Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
+                closeWindow();
+                campaign.Frame(3);
+                Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The loot window's screen as the battle screen holds it: the inventory manager's layers,
+        /// a blank one each, the panels' blank art with the code accesses their views read, and
+        /// the paperdoll scene's root. The entities whose inventories the window shows are noted;
+        /// the close that the manager is handed is the one returned, as the player closes it.
+        /// </summary>
+        private static Action LootScreen(Campaign campaign, List<Entity> participants)
+        {
+            var layers = Fake<RENSAREN.Client.UserInterface.PrivivioUI.IUnityUIManager>.New();
+            layers.Handle = (name, args) => name == "GetLayer" ? Fake<RENSAREN.Client.UserInterface.PrivivioUI.IPrivivioUILayer>.New().Obj : null;
+            Action close = null;
+            var inventory = (Fake<IInventoryUiManager>)(object)((RENSAREN.Client.Visualization.Campaign.VisualizationManager)campaign.Mission.VisualizationManager).InventoryUiManager;
+            inventory.Handle = (name, args) =>
+            {
+                if (name == nameof(IInventoryUiManager.AddParticipant))
+                    participants.Add((Entity)args[0]);
+                return name == "get_" + nameof(IInventoryUiManager.UiManager) ? layers.Obj
+                    : name == nameof(IInventoryUiManager.SetInventoryCloseAction) ? close = (Action)args[0] : null;
+            };
+            foreach (var (path, subAccesses) in new[] { ("UI/Meta/Inventory/InventoryLayout", ""), ("UI/Meta/Inventory/InventoryRow", ""),
+                ("UI/Items/InventoryItemPanel", ""), ("UI/Meta/Inventory/GenericInventoryPanel", ""), ("UI/Meta/Inventory/CharacterInfoPanel", "RageBarMax"),
+                ("UI/Meta/Inventory/CharacterPanel", "Anchor_InventorySlots,PaperdollGroup,PaperdollGroup/Paperdoll,Anchor_CharDetails") })
+            {
+                var prefab = Resources.Load<GameObject>(path);
+                if (prefab.GetComponent<Codify.CodeAccess>() != null)
+                    continue;
+                prefab.AddComponent<Codify.CodeAccess>();
+                foreach (var subAccess in subAccesses.Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    prefab.transform.Find(subAccess).gameObject.AddComponent<Codify.CodeAccess>();
+            }
+            var root = new GameObject("Root");
+            foreach (var part in new[] { new GameObject("PaperdollRoot", typeof(RENSAREN.UnityCommons.Paperdolls.PaperdollRootComponent)), new GameObject("_CameraAnchor"), new GameObject("Camera", typeof(Camera)) })
+                part.transform.SetParent(root.transform);
+            return () => close();
         }
     }
 }

@@ -55,13 +55,15 @@ namespace RENSAREN.Client.Visualization.Campaign
 		}
 
 		/// <summary>
-		/// The view gets its entity view model, which the hover highlighters mark, as a character's
-		/// view gets it.
+		/// The view gets its inventory view model, which the loot window and the inventory updates
+		/// read, and its entity view model, which the hover highlighters mark, as a character's
+		/// view gets them.
 		/// </summary>
 		public IVisualEntity CreateWorldObject(Entity entity)
 		{
 			var view = new WorldObjectView(entity, GetLevelOrTemplateObject(entity).GetComponent<IUnityEntityController>());
-			view.Initialize(null, null, null, null, null, null, new EntityViewModel(view), null);
+			view.Initialize(null, null, null, null, null, new InventoryViewModel(mScene.VisualEntityRegistry, view, mGameworldInstance.MetaSystemsContext.InventorySystem),
+				new EntityViewModel(view), null);
 			return view;
 		}
 
@@ -86,9 +88,14 @@ namespace RENSAREN.Client.Visualization.Campaign
 			return new InventoryItemView(entity, new InventoryItemViewModel(entity, mGameworldInstance.StaticData));
 		}
 
+		/// <summary>
+		/// The loot window shows the container through the view's inventory view model.
+		/// </summary>
 		public IInventoryVisualEntity CreateMultiLootItem(Entity entity)
 		{
-			return new MultiLootView(entity);
+			var view = new MultiLootView(entity);
+			view.Initialize(new InventoryViewModel(mScene.VisualEntityRegistry, view, mGameworldInstance.MetaSystemsContext.InventorySystem));
+			return view;
 		}
 
 		public GameObject LoadPrefabFromTemplate(Entity spawnEventEntity)
