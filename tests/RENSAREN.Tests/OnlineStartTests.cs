@@ -117,18 +117,29 @@ namespace RENSAREN.Tests
         {
             RunOnShippedData(c => c, (config, host) =>
             {
-                var (ui, displayName, achieved, sent) = LogInToTheMainMenu(config, host, MessageResponse.StatusCodes.OK);
+                // The shipped rate-dialog trigger list is empty; here the achievement that ends the
+                // tutorial is one.
+                var staticData = ShippedStaticData();
+                long endTutorial = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(staticData);
+                ulong trigger = staticData.StaticMetagameplayData.Achievements.Single(a => a.ServiceId == endTutorial).Id;
+                staticData.StaticMetagameplayData.RateDialogueTriggerAchievements.Add(
+                    new RENSAREN.ServerClientCommons.Interfaces.Metagameplay.RateDialogueTriggerAchievementData { Id = trigger });
+                var (ui, displayName, achieved, sent, menu) = LogInToTheMainMenu(config, host, staticData, MessageResponse.StatusCodes.OK);
 
                 Assert.Equal("Player", displayName);
                 // The main-menu step builds the menu: its notification scene comes from the UI
                 // factory just before the menu's panels, which stop on their missing art.
                 Assert.Contains("CreateNotificationScene", ui.Calls);
+                // The main quest's lock label (MainMenuPanelLogic.BindMainQuestGroup), past the panels'
+                // missing art, from the menu's view model over the static data.
+                Assert.Equal("Tutorial", menu.GetAchievementPresentationDataForUnlockAchievementRequirement(1572883).Title);
 
-                // The service reports that achievement reached (and seen): the rate dialog's triggers
-                // are read (MetaUserinterfaceController.CheckRateTheGameDialogue), and it is none of them.
-                achieved(new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new[] { "Seen" }), IsComplete = true,
-                    AchievementType = RENSAREN.ServerClientCommons.Metagameplay.GameDataAchievementUtility.GetEndTutorialStartRotationAchievementId(ShippedStaticData()) });
+                // The service reports that achievement reached (and seen): it is checked against the
+                // rate dialog's triggers (MetaUserinterfaceController.CheckRateTheGameDialogue), and
+                // the game server is told it triggered the dialog.
                 Assert.DoesNotContain(sent, m => m.Message.Contains("MarkRateDialogueAchievementAsTriggered"));
+                achieved(new Achievement { Flags = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new[] { "Seen" }), IsComplete = true, AchievementType = endTutorial });
+                Assert.Contains(sent, m => m.Message.Contains("MarkRateDialogueAchievementAsTriggered"));
             });
         }
 
@@ -138,14 +149,6 @@ namespace RENSAREN.Tests
             RunOnShippedData(c => c, (config, host) =>
             {
                 var staticData = ShippedStaticData();
-                var metagameplay = staticData.StaticMetagameplayData;
-                // The main quest's lock label (MainMenuPanelLogic.BindMainQuestGroup), past the panels'
-                // missing art: the menu's view model over the static data, as PrepareMainMenu builds it.
-                var menu = new RENSAREN.Client.UserInterface.ViewModels.MetaUI.MainMenuViewModel(null, null, null, null, null, null, null, null, null, null, null, null,
-                    metagameplay.AchievementFeatureUnlockRequirementData, metagameplay.SavePointFeatureUnlockRequirementData, metagameplay.Achievements,
-                    staticData.PresentationData, null, null, null, null);
-                Assert.Equal("Tutorial", menu.GetAchievementPresentationDataForUnlockAchievementRequirement(1572883).Title);
-
                 // The menu's level-up step for a new account and for a levelled one with a level-up
                 // due: the level-up scene (from the UI factory) gets its view model, its close shows the menu.
                 foreach (var (level, experience) in new[] { (0, 0), (2, 100) })
@@ -179,7 +182,7 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
-        public void ShippedStaticDataCarriesAMatchThroughItsBuildsReaders()
+        public void AMatchAgainstTheAiGivesOnlyTheSecondCoreAnAetherBonusAndLaysTheShippedTilePrefab()
         {
             RunOnShippedData(c => c, (config, host) =>
             {
@@ -189,12 +192,14 @@ namespace RENSAREN.Tests
                 var staticData = ShippedStaticData();
                 var (received, _, _) = OnlineMatchTests.AcceptMatchStart(staticData);
 
-                // GameworldController.SpawnCores: the second player's core gets the mission's aether bonus.
+                // GameworldController.SpawnCores: of the two cores only the second player's gets the
+                // mission's aether bonus (whose amount the shipped data leaves out).
                 var modifiers = new List<IEnumerable<RENSAREN.ServerClientCommons.Interfaces.Matchmaking.IAgentSpawnModifier>>();
                 var triggers = Fake<RENSAREN.ServerClientCommons.Interfaces.Trigger.ITriggerFactory>.New();
                 triggers.Handle = (name, args) => Call(() => modifiers.Add((IEnumerable<RENSAREN.ServerClientCommons.Interfaces.Matchmaking.IAgentSpawnModifier>)args[3]));
                 Assert.Equal(2, received.MatchSpecificData.GetCoreTriggers(triggers.Obj).Count());
-                Assert.Equal(0, Assert.IsType<RENSAREN.ServerClientCommons.Gameworld.AetherAdditionSpawnModifier>(modifiers[1].Single()).StartingAether);
+                Assert.Empty(modifiers[0]);
+                Assert.IsType<RENSAREN.ServerClientCommons.Gameworld.AetherAdditionSpawnModifier>(modifiers[1].Single());
 
                 // InitVisualizationsBuildStep.CreateScene lays the tiles from the mission's tile prefab.
                 new RENSAREN.Client.Visualization.Tiles.VisualTileFactory(staticData.PresentationData.Mission.TilePrefab, new RENSAREN.Client.Visualization.Picker.PrefabFactory("Tiles"),
@@ -210,7 +215,7 @@ namespace RENSAREN.Tests
             {
                 // The daily quest update fails in the server's answer; the news preload succeeds
                 // frames later, the last of the main menu's preloads, and the menu is still built.
-                var (ui, _, _, _) = LogInToTheMainMenu(config, host, MessageResponse.StatusCodes.Error);
+                var (ui, _, _, _, _) = LogInToTheMainMenu(config, host, ShippedStaticData(), MessageResponse.StatusCodes.Error);
 
                 Assert.Contains("CreateNotificationScene", ui.Calls);
             });
@@ -240,15 +245,17 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
-        /// Builds MetaController as GameClientNonUnity does, welcomes a new account from the game
-        /// server, answers the daily quest update the main menu's preload asks for with the given
-        /// status, and runs frames until the main menu's first step has asked the UI factory for
-        /// its notification scene. Returns the UI factory, the display name the account got, the
-        /// achievement service's change callback and the messages sent to the game server.
+        /// Builds MetaController as GameClientNonUnity does over the given static data, welcomes a
+        /// new account from the game server, answers the daily quest update the main menu's preload
+        /// asks for with the given status, and runs frames until the main menu's first step has asked
+        /// the UI factory for its notification scene. Returns the UI factory, the display name the
+        /// account got, the achievement service's change callback, the messages sent to the game
+        /// server and the main menu's view model (MetaUserinterfaceController's, from PrepareMainMenu).
         /// </summary>
         private static (Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory> Ui, string DisplayName, Action<Achievement> Achieved,
-            List<(string Message, ulong Id)> Sent) LogInToTheMainMenu(
-            BaseConfiguration config, Coroutines host, MessageResponse.StatusCodes dailyQuestStatus)
+            List<(string Message, ulong Id)> Sent, RENSAREN.Client.Interfaces.ViewModels.MetaUI.IMainMenuViewModel Menu) LogInToTheMainMenu(
+            BaseConfiguration config, Coroutines host, RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.IStaticData staticData,
+            MessageResponse.StatusCodes dailyQuestStatus)
         {
             // The menu music is the one piece of art before the main menu's own panels.
             Dalvevio.Unity.ResourceLoading.UnityResources.AddLoader(new OnlineMatchTests.MenuMusic());
@@ -257,7 +264,6 @@ namespace RENSAREN.Tests
             ClientRuntimePlatform.Instance.LocalizationLoader.Load().Then(p => localization = p.Value);
             PlayerLoop.Run(500, () => { Thread.Sleep(5); return localization != null; });
             Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.LoadData(localization.Translations, localization.Language);
-            var staticData = ShippedStaticData();
             var containment = new APlayContainment(new GameClientCommunicationAdapter());
             var adapter = containment.MetaGameplayCommunicationAdapter;
             var dispatcher = new UpdateDispatcher();
@@ -280,7 +286,7 @@ namespace RENSAREN.Tests
             achievements.Handle = (name, args) => name == "GetAchievementsForAccount" ? fetched
                 : name == "SubscribeForAchievementChanges" ? Call(() => achieved = (Action<Achievement>)args[2]) : null;
             var instrumentation = new RENSAREN.Client.Instrumentations.Instrumentation();
-            MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
+            IMetaController meta = MetaController.Create(Fake<IClientConnectionStateDispatcher>.New().Obj,
                 Fake<RENSAREN.Client.Interfaces.UserInterface.LoginAndRegistrationScene.ILoginAndRegistrationScene>.New().Obj, containment,
                 Fake<RENSAREN.Client.Interfaces.Mission.IMissionController>.New().Obj, account.Obj, chat.Obj, account.Obj, host, roots.LogicRoot, dispatcher, config,
                 new RENSAREN.Client.GamingPlatform.DefaultDataProvider(), Services(config),
@@ -316,7 +322,9 @@ namespace RENSAREN.Tests
             });
             Assert.DoesNotContain("CreateNotificationScene", ui.Calls);
             PlayerLoop.Run(500, () => { Thread.Sleep(5); return ui.Calls.Contains("CreateNotificationScene"); });
-            return (ui, displayName, achieved, sent);
+            object metaUi = typeof(MetaController).GetField("mMetaUserinterfaceController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(meta);
+            return (ui, displayName, achieved, sent, (RENSAREN.Client.Interfaces.ViewModels.MetaUI.IMainMenuViewModel)
+                typeof(MetaUserinterfaceController).GetField("mMainMenuViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(metaUi));
         }
 
         [Fact]
