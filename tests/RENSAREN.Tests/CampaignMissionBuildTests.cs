@@ -430,7 +430,7 @@ namespace RENSAREN.Tests
                     TeamDefinitions = new TeamDefinition[0],
                 };
                 var level = RuntimeLevel("WorldMap", worldMap);
-                const int despawnAgentActivity = 721511;
+                const int despawnAgentActivity = 721513;
                 var campaign = StartCampaign(level, (gameData, activities) =>
                 {
                     // The start node spawns the player's party, which belongs to the player's faction.
