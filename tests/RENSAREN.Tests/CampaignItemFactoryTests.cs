@@ -8,12 +8,8 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay;
 using RENSAREN.Client;
 using RENSAREN.Client.Mission;
-using VisualizationManager = RENSAREN.Client.Visualization.Campaign.VisualizationManager;
-using RENSAREN.Client.UIController.Inventory;
-using RENSAREN.Client.UserInterface.PrivivioUI;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.Core.Compatibility.Timing;
-using RENSAREN.UnityCommons.Paperdolls;
 using UnityEngine;
 using Xunit;
 using static RENSAREN.Tests.CampaignMissionBuildTests; // BuildMission
@@ -51,61 +47,6 @@ namespace RENSAREN.Tests
         {
             for (var time = 0f; time < seconds; time += 0.5f)
                 ((UpdateDispatcher)campaign.SystemLayer.UpdateDispatcher).Update(new DeltaTime(0.5f, 0.5f));
-        }
-
-        /// <summary>
-        /// The loot window the battle's queue opens (on the merc's own body, as on a fallen
-        /// teammate's) holds the player's turn: its end turn goes no further until the window's
-        /// close, as the inventory screen calls it, sends the loot activity; then the AI's turn
-        /// and the player's next one follow.
-        /// </summary>
-        [Fact]
-        public void AnOpenLootWindowKeepsTheTurnUntilItsCloseSendsItsCommand()
-        {
-            var campaign = BuildMission(SmallBattleLevel());
-            var mission = campaign.Mission;
-            var merc = campaign.Level.Merc;
-            // The inventory screen's layers and close, the panels' art and the paperdoll scene.
-            var layers = Fake<IUnityUIManager>.New();
-            layers.Handle = (name, args) => name == nameof(IUnityUIManager.GetLayer) ? Fake<IPrivivioUILayer>.New().Obj : null;
-            Action close = null;
-            var inventory = (Fake<IInventoryUiManager>)(object)((VisualizationManager)mission.VisualizationManager).InventoryUiManager;
-            inventory.Handle = (name, args) => name == "get_" + nameof(IInventoryUiManager.UiManager) ? layers.Obj
-                : name == nameof(IInventoryUiManager.SetInventoryCloseAction) ? close = (Action)args[0] : null;
-            Codified("UI/Meta/Inventory/InventoryLayout");
-            Codified("UI/Meta/Inventory/InventoryRow");
-            Codified("UI/Items/InventoryItemPanel");
-            Codified("UI/Meta/Inventory/CharacterInfoPanel", "RageBarMax");
-            Codified("UI/Meta/Inventory/CharacterPanel", "Anchor_InventorySlots", "PaperdollGroup", "PaperdollGroup/Paperdoll", "Anchor_CharDetails");
-            var root = new GameObject("Root");
-            new GameObject("PaperdollRoot").AddComponent<PaperdollRootComponent>().transform.SetParent(root.transform);
-            new GameObject("_CameraAnchor").transform.SetParent(root.transform);
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(root.transform);
-
-            var gameworld = mission.GameworldInstance;
-            using (new VisualizationUnitPublisher(gameworld))
-                gameworld.VisualizationPublisher.Publish(gameworld.VisualizationItemFactory.CreateLootWindow(merc, merc));
-            mission.InteractionServices.MissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, merc);
-            campaign.Frame(3);
-            Assert.Equal(new[] { 0 }, campaign.Level.TurnsStarted);
-
-            close();
-            campaign.Frame(3);
-            Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
-        }
-
-        /// <summary>
-        /// The blank prefab of the path with a code access and the nested ones named, as its
-        /// view reads them.
-        /// </summary>
-        private static void Codified(string path, params string[] subAccesses)
-        {
-            var prefab = Resources.Load<GameObject>(path);
-            if (prefab.GetComponent<Codify.CodeAccess>() != null)
-                return;
-            prefab.AddComponent<Codify.CodeAccess>();
-            foreach (var subAccess in subAccesses)
-                prefab.transform.Find(subAccess).gameObject.AddComponent<Codify.CodeAccess>();
         }
 
         /// <summary>

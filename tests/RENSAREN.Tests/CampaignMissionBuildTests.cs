@@ -459,14 +459,11 @@ namespace RENSAREN.Tests
                 campaign.Frame(3);
                 Assert.Equal(new[] { GameLogicIDs.Factions.AIM, GameLogicIDs.Factions.AIM }, campaign.Level.TurnsStarted);
 
-                var gameworld = campaign.Mission.GameworldInstance;
                 var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
                 var party = campaign.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<WorldMapAgentComponent>().Single().Key;
                 // The party has its figure, which its despawn by the calculation takes away.
                 Assert.True(registry.ExistsAs<RENSAREN.Client.Visualization.IVisualMetaAgentEntity>(party.Id));
-                using (new VisualizationUnitPublisher(gameworld))
-                    gameworld.ActivitySystem.RunTriggerActivity(despawnAgentActivity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, party);
-                campaign.Frame();
+                RunActivity(campaign, despawnAgentActivity, party);
                 Assert.False(registry.Exists(party.Id));
             }
             finally
@@ -718,11 +715,10 @@ namespace RENSAREN.Tests
                 var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
                 campaign.Frame(3);
                 Assert.True(registry.Exists(campaign.Level.Merc.Id) && registry.Exists(campaign.Level.Weapon.Id));
-                var entitySystem = campaign.MetaSystemsContext.EntitySystem;
 
                 using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
                 {
-                    entitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
+                    campaign.MetaSystemsContext.EntitySystem.RemoveComponents<PositionComponent>(campaign.Level.Merc);
                     campaign.Mission.GameworldInstance.EntityService.DestroyEntity(campaign.Level.Weapon);
                 }
                 campaign.Frame();
@@ -744,7 +740,6 @@ namespace RENSAREN.Tests
             try
             {
                 var campaign = BuildMission(SmallBattleLevel());
-                var gameworld = campaign.Mission.GameworldInstance;
                 var registry = campaign.Mission.InteractionServices.VisualEntityRegistry;
                 campaign.Frame(3);
                 var merc = campaign.Level.Merc;
@@ -754,14 +749,8 @@ namespace RENSAREN.Tests
                 entitySystem.Register(carrier);
                 entitySystem.AddComponent(carrier, new PositionComponent(new IntVector2D(2, 1), new IntVector2D(0, 1)));
                 entitySystem.AddComponent(carrier, new TileOccupationComponent());
-                void Run(int activity, params Entity[] targets)
-                {
-                    using (new VisualizationUnitPublisher(gameworld))
-                        gameworld.ActivitySystem.RunTriggerActivity(activity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, carrier, targets);
-                    campaign.Frame();
-                }
 
-                Run(PickUpBodyActivity, merc);
+                RunActivity(campaign, PickUpBodyActivity, carrier, merc);
                 Assert.Same(body, registry.Get<RENSAREN.Client.Visualization.IVisualEntity>(merc.Id));
                 Assert.DoesNotContain(body, campaign.BattleViewModel.AllVisualEntities);
 
@@ -775,7 +764,7 @@ namespace RENSAREN.Tests
                 log.Handle = (name, args) => { if (name == "Error" && Environment.CurrentManagedThreadId == thread) errors++; return null; };
                 var defaultLog = RENSAREN.Core.Compatibility.Logging.Logger.Default;
                 RENSAREN.Core.Compatibility.Logging.Logger.Default = log.Obj;
-                try { Run(DropBodyActivity); }
+                try { RunActivity(campaign, DropBodyActivity, carrier); }
                 finally { RENSAREN.Core.Compatibility.Logging.Logger.Default = defaultLog; }
                 Assert.Equal(0, errors);
                 Assert.Equal(0, animator.GetFloat("Crouched"));
@@ -843,6 +832,27 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
+        /// An interactive object of the level's scene, found by its unique id.
+        /// </summary>
+        private static GameObject LevelObject(string id)
+        {
+            var levelObject = new GameObject(id);
+            levelObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
+            levelObject.AddComponent<RENSAREN.UnityCommons.UniqueGameObjectIdentifier>().Id = id;
+            return levelObject;
+        }
+
+        /// <summary>
+        /// The activity as the source runs it on the targets, its items played in the next frame.
+        /// </summary>
+        private static void RunActivity(Campaign campaign, int activity, Entity source, params Entity[] targets)
+        {
+            using (new VisualizationUnitPublisher(campaign.Mission.GameworldInstance))
+                campaign.Mission.GameworldInstance.ActivitySystem.RunTriggerActivity(activity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, source, targets);
+            campaign.Frame();
+        }
+
+        /// <summary>
         /// A level's item shows as the level's own object; the pick-up destroys that object and
         /// the gameworld takes the item's unique id, so the item dropped from the merc's inventory
         /// gets the template's object, which stands on the cell it is dropped on.
@@ -854,10 +864,7 @@ namespace RENSAREN.Tests
             try
             {
                 RiflePrefab();
-                // The level scene's rifle, found by its unique id.
-                var levelRifle = new GameObject("LevelRifle");
-                levelRifle.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
-                levelRifle.AddComponent<RENSAREN.UnityCommons.UniqueGameObjectIdentifier>().Id = "LevelRifle";
+                var levelRifle = LevelObject("LevelRifle");
                 var campaign = BuildMission(SmallBattleLevel());
                 var mission = campaign.Mission;
                 var registry = mission.InteractionServices.VisualEntityRegistry;
@@ -929,37 +936,27 @@ namespace RENSAREN.Tests
             PlayerLoop.Reset();
             try
             {
-                // The level scene's crate, found by its unique id.
-                var crateObject = new GameObject("Crate");
-                crateObject.AddComponent<RENSAREN.UnityCommons.CharacterControls.InteractiveObjectController>();
-                crateObject.AddComponent<RENSAREN.UnityCommons.UniqueGameObjectIdentifier>().Id = "Crate";
+                LevelObject("Crate");
                 var campaign = BuildMission(SmallBattleLevel(new InteractiveObjectDefinition
                 {
                     TemplateId = CrateTemplateId, UnqiueId = "Crate", Position = new IntVector2D(0, 0),
                     InteractiveObjectStateComponent = new InteractiveObjectStateComponent { States = { new StateDefinition { Id = 1 } }, InitialStateId = 1 },
                 }));
-                var gameworld = campaign.Mission.GameworldInstance;
                 var entitySystem = campaign.MetaSystemsContext.EntitySystem;
                 var participants = new List<Entity>();
                 var closeWindow = LootScreen(campaign, participants);
                 campaign.Frame(3);
-                void Loot(Entity target)
-                {
-                    using (new VisualizationUnitPublisher(gameworld))
-                        gameworld.ActivitySystem.RunTriggerActivity(LootActivity, Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, campaign.Level.Merc, target);
-                    campaign.Frame();
-                }
 
                 var body = entitySystem.CreateEntity();
                 entitySystem.Register(body);
                 entitySystem.AddComponents(body, new List<IComponent> { new PositionComponent(new IntVector2D(2, 2), new IntVector2D(0, 1)),
                     new HealthStateComponent(), new ConsciousnessStateComponent() });
-                Loot(body);
+                RunActivity(campaign, LootActivity, campaign.Level.Merc, body);
                 Assert.Contains(participants, participant => participant.HasComponent<MultiLootIdentifierComponent>());
                 closeWindow();
 
                 var crate = entitySystem.GetEntitiesAndComponent<UniqueIdComponent>().Single(p => p.Value.Id == "Crate").Key;
-                Loot(crate);
+                RunActivity(campaign, LootActivity, campaign.Level.Merc, crate);
                 Assert.Contains(crate, participants);
                 campaign.Mission.InteractionServices.Selection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
                 campaign.Frame(3);
@@ -990,21 +987,31 @@ namespace RENSAREN.Tests
                 return name == "get_" + nameof(IInventoryUiManager.UiManager) ? layers.Obj
                     : name == nameof(IInventoryUiManager.SetInventoryCloseAction) ? close = (Action)args[0] : null;
             };
-            foreach (var (path, subAccesses) in new[] { ("UI/Meta/Inventory/InventoryLayout", ""), ("UI/Meta/Inventory/InventoryRow", ""),
-                ("UI/Items/InventoryItemPanel", ""), ("UI/Meta/Inventory/GenericInventoryPanel", ""), ("UI/Meta/Inventory/CharacterInfoPanel", "RageBarMax"),
-                ("UI/Meta/Inventory/CharacterPanel", "Anchor_InventorySlots,PaperdollGroup,PaperdollGroup/Paperdoll,Anchor_CharDetails") })
-            {
-                var prefab = Resources.Load<GameObject>(path);
-                if (prefab.GetComponent<Codify.CodeAccess>() != null)
-                    continue;
-                prefab.AddComponent<Codify.CodeAccess>();
-                foreach (var subAccess in subAccesses.Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    prefab.transform.Find(subAccess).gameObject.AddComponent<Codify.CodeAccess>();
-            }
+            Codified("UI/Meta/Inventory/InventoryLayout");
+            Codified("UI/Meta/Inventory/InventoryRow");
+            Codified("UI/Items/InventoryItemPanel");
+            Codified("UI/Meta/Inventory/GenericInventoryPanel");
+            Codified("UI/Meta/Inventory/CharacterInfoPanel", "RageBarMax");
+            Codified("UI/Meta/Inventory/CharacterPanel", "Anchor_InventorySlots", "PaperdollGroup", "PaperdollGroup/Paperdoll", "Anchor_CharDetails");
             var root = new GameObject("Root");
-            foreach (var part in new[] { new GameObject("PaperdollRoot", typeof(RENSAREN.UnityCommons.Paperdolls.PaperdollRootComponent)), new GameObject("_CameraAnchor"), new GameObject("Camera", typeof(Camera)) })
-                part.transform.SetParent(root.transform);
+            new GameObject("PaperdollRoot").AddComponent<RENSAREN.UnityCommons.Paperdolls.PaperdollRootComponent>().transform.SetParent(root.transform);
+            new GameObject("_CameraAnchor").transform.SetParent(root.transform);
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(root.transform);
             return () => close();
+        }
+
+        /// <summary>
+        /// The blank prefab of the path with a code access and the nested ones named, as its
+        /// view reads them.
+        /// </summary>
+        private static void Codified(string path, params string[] subAccesses)
+        {
+            var prefab = Resources.Load<GameObject>(path);
+            if (prefab.GetComponent<Codify.CodeAccess>() != null)
+                return;
+            prefab.AddComponent<Codify.CodeAccess>();
+            foreach (var subAccess in subAccesses)
+                prefab.transform.Find(subAccess).gameObject.AddComponent<Codify.CodeAccess>();
         }
     }
 }

@@ -322,9 +322,8 @@ namespace RENSAREN.Tests
             });
             Assert.DoesNotContain("CreateNotificationScene", ui.Calls);
             PlayerLoop.Run(500, () => { Thread.Sleep(5); return ui.Calls.Contains("CreateNotificationScene"); });
-            object metaUi = typeof(MetaController).GetField("mMetaUserinterfaceController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(meta);
             return (ui, displayName, achieved, sent, (RENSAREN.Client.Interfaces.ViewModels.MetaUI.IMainMenuViewModel)
-                typeof(MetaUserinterfaceController).GetField("mMainMenuViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(metaUi));
+                CampaignSettingsTests.Field(CampaignSettingsTests.Field(meta, "mMetaUserinterfaceController"), "mMainMenuViewModel"));
         }
 
         [Fact]
