@@ -85,7 +85,7 @@ namespace PrilaVik.Generated.Intern.Client {
         }
         /// <summary>
         /// Order matters: the entity must exist before sub-entity setup, and loadingFinished
-        /// dereferences the entity. With networking off, entity is null and loadingFinished throws.
+        /// dereferences the entity. With networking off, entity is null and loadingFinished skips it.
         /// </summary>
         public static __LoadoutResponseForServer Create() {
             var instance__ = new __LoadoutResponseForServer();
@@ -134,7 +134,9 @@ namespace PrilaVik.Generated.Intern.Client {
         /// </summary>
         public virtual void loadingFinished(byte reason) {
             loadingFinished_ = true;
-            entity.LoadingFinished(reason);
+            if(APClient.NetworkingEnabled) {
+                entity.LoadingFinished(reason);
+            }
         }
         public virtual void writeReferenceToStream(MessageWriter writer_) {
             if(entity != null) {
