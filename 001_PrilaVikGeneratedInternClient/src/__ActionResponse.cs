@@ -161,8 +161,8 @@ namespace PrilaVik.Generated.Intern.Client
 		public virtual void loadingFinished(byte reason)
 		{
 			loadingFinished_ = true;
-			// Throws if entity is null, which is the case whenever networking is off.
-			entity.LoadingFinished(reason);
+			// Entity is null whenever networking is off, so there is nothing to notify then.
+			if (APClient.NetworkingEnabled) entity.LoadingFinished(reason);
 		}
 
 		
