@@ -187,7 +187,9 @@ namespace PrilaVik.Generated.Intern.Client {
         }
         virtual public void loadingFinished(byte reason) {
             loadingFinished_ = true;
-            entity.LoadingFinished(reason);
+            if (JalroRix.APClient.NetworkingEnabled) {
+                entity.LoadingFinished(reason);
+            }
         }
         virtual public void writeReferenceToStream(TormeTo.Protocol.MessageWriter writer_) {
             // The tag must be 6 so readReferenceFromStream takes the AnClientConnection branch;
@@ -497,7 +499,9 @@ namespace PrilaVik.Generated.Intern.Client {
         }
         virtual public void loadingFinished(byte reason) {
             loadingFinished_ = true;
-            entity.LoadingFinished(reason);
+            if (JalroRix.APClient.NetworkingEnabled) {
+                entity.LoadingFinished(reason);
+            }
         }
         /// <summary>
         /// No type tag is written, matching readReferenceFromStream, which reads the id alone.

@@ -259,7 +259,10 @@ namespace PrilaVik.Generated.Intern.Client
         public override void loadingFinished(byte reason)
         {
             this.loadingFinished_ = true;
-            entity.LoadingFinished(reason);
+            if (APClient.NetworkingEnabled)
+            {
+                entity.LoadingFinished(reason);
+            }
         }
         
         public override void writeReferenceToStream(MessageWriter  writer_)
