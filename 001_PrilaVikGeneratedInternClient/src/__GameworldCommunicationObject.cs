@@ -166,8 +166,9 @@ public class __GameworldCommunicationObject : __IGameworldCommunicationObjectAPI
 
 	public virtual void loadingFinished (byte reason) { 
 		loadingFinished_ = true;
-		// Needs a non-null entity, so with networking off this throws NullReferenceException.
-		entity.LoadingFinished (reason);
+		// Needs a non-null entity, so with networking off the entity is not notified.
+		if (APClient.NetworkingEnabled)
+			entity.LoadingFinished (reason);
 
 	}
 	#region SubEntities
@@ -187,7 +188,7 @@ public class __GameworldCommunicationObject : __IGameworldCommunicationObjectAPI
 
 
 	/// <summary>
-	/// Like loadingFinished, this throws when no entity has been set.
+	/// This throws when no entity has been set.
 	/// </summary>
 	public virtual ulong getReferenceId () { return entity.getId (); }
 
