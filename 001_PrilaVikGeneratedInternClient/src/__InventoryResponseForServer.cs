@@ -164,7 +164,10 @@ namespace PrilaVik.Generated.Intern.Client
     
     public virtual void loadingFinished(byte reason) {
       loadingFinished_ = true;
-      entity.LoadingFinished(reason);
+      if (APClient.NetworkingEnabled)
+      {
+        entity.LoadingFinished(reason);
+      }
     }     
 
 
