@@ -174,7 +174,7 @@ namespace PrilaVik.Generated.Intern.Client
 		public virtual void loadingFinished(byte reason)
 		{
 			loadingFinished_ = true;
-			entity.LoadingFinished(reason);
+			if (entity != null) entity.LoadingFinished(reason);
 		}
 
 		
