@@ -116,12 +116,14 @@ namespace PrilaVik.Generated.Intern.Client
 			return lResult;
 		}
 		/// <summary>
-		/// This marks the object loaded and forwards the reason to the entity. The entity must be
-		/// bound before this is called.
+		/// This marks the object loaded and forwards the reason to the entity. The reason is
+		/// forwarded only when an entity is bound, which is the case when networking is on.
 		/// </summary>
 		public virtual void loadingFinished(System.Byte reason) {
 			loadingFinished_ = true;
-			entity.LoadingFinished(reason);
+			if (entity != null) {
+				entity.LoadingFinished(reason);
+			}
 		}
 		/// <summary>
 		/// A missing entity is written as reference 0, which readReferenceFromStream turns back
