@@ -163,7 +163,9 @@ namespace PrilaVik.Generated.Intern.Client
     
     public virtual void loadingFinished(byte reason) {
       loadingFinished_ = true;
-      entity.LoadingFinished(reason);
+      if (APClient.NetworkingEnabled) {
+        entity.LoadingFinished(reason);
+      }
     }     
 
 
