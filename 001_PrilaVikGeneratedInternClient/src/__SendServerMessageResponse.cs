@@ -171,7 +171,10 @@ namespace PrilaVik.Generated.Intern.Client
         public virtual void loadingFinished(byte reason)
         {
             this.loadingFinished_ = true;
-            entity.LoadingFinished(reason);
+            if (APClient.NetworkingEnabled)
+            {
+                entity.LoadingFinished(reason);
+            }
         }
         
         /// <summary>
