@@ -637,7 +637,17 @@ namespace JalroRix
 			Data__.FromServerId = this.serverReceiveSource;
 			if (event_ != null)
 			{
-				StoreFailedFieldEvent(e, Field__, Data__, MessageReader.FromRawData(Data__));
+				if (e == null)
+				{
+					event_.data = Data__;
+					event_.entity = Entity__;
+					event_.event_ = 2;
+					event_.field = Field__;
+				}
+				else
+				{
+					StoreFailedFieldEvent(e, Field__, Data__, MessageReader.FromRawData(Data__));
+				}
 			}
 			else if (e.getHandler() != null)
 			{
