@@ -72,6 +72,12 @@ namespace JalroRix.Networking
         public void reconnect()
         {
             reconnecting = true;
+            // The old transports are stopped with the outer handler muted, so their disconnect
+            // does not reach it and the new connect is not ignored.
+            IConnectionEventHandler outer = handler;
+            handler = new EmptyEventHandler();
+            stop();
+            handler = outer;
             pollingTried = false;
             // Clearing xmlCon and pollingTried lets the whole socket-then-polling sequence run
             // again.
@@ -132,7 +138,7 @@ namespace JalroRix.Networking
                 handler.onDisconnect();
             }
             else
-                start();
+                onConnectError();
         }
 
         public void onReceive(ByteData data)
