@@ -39,6 +39,9 @@ namespace JalroRix.Networking.Polling
 
         public void trySend()
         {
+		    URLRequest toLoad;
+		    lock (events)
+		    {
 		    // While a request is pending, new events stay queued for onLoadComplete.
 		    if (waiting)
             {
@@ -56,13 +59,18 @@ namespace JalroRix.Networking.Polling
                 request.addVariable("msg" + i, events[i]);
 		    }
 		    events.Clear();
-		    request.load(this);
+		    toLoad = request;
+		    }
+		    toLoad.load(this);
 	    }
 
         public void addEvent(ByteData data)
         {
 		    String event_ = Convert.ToBase64String(data.getData(), 0, data.getSize());
-		    events.Add(event_);
+		    lock (events)
+		    {
+		        events.Add(event_);
+		    }
 
             // Base64 output has no spaces, since spaces would be encoded as '+', so a space here
             // means the data is corrupt.
@@ -75,9 +83,14 @@ namespace JalroRix.Networking.Polling
 
         public void onLoadComplete(URLResponse response)
         {
-            waiting = false;
+            bool pending;
+            lock (events)
+            {
+                waiting = false;
+                pending = events.Count > 0;
+            }
             // Sends what accumulated while the last request was in flight.
-            if (events.Count > 0)
+            if (pending)
             {
                 trySend();
             }
@@ -86,11 +99,17 @@ namespace JalroRix.Networking.Polling
         public void onLoadError(Exception e)
         {
             Console.WriteLine("EventSender Error");
-		    // A failed send clears nothing: waiting stays true, so later events queue but no new
-		    // request starts.
+		    // A failed send is retried up to maxRetries times; after that waiting is cleared so
+		    // later events can be sent.
 		    if (retries < maxRetries)
             {
 			    Console.WriteLine("retrying");
+			    retries++;
+			    request.load(this);
+		    }
+		    else
+		    {
+			    onLoadComplete(null);
 		    }
 	    }
     }
