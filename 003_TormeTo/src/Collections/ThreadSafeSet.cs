@@ -23,8 +23,10 @@ namespace TormeTo.Collections
 			}
 		}
 		public bool contains(T key) {
-			// Reads take no lock; null keys are never stored, so they always report false.
-			return key != null && this.map.Contains(key);
+			// Reads take the same lock as mutations; null keys are never stored, so they always report false.
+			lock (this.map) {
+				return key != null && this.map.Contains(key);
+			}
 		}
 		public int size() {
 			return this.map.Count;
