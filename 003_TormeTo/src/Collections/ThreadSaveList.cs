@@ -24,11 +24,12 @@ namespace TormeTo.Collections {
         }
 
         /// <summary>
-        /// Reads without the lock. A missing item gives -1, which the uint cast turns into
-        /// uint.MaxValue.
+        /// A missing item gives -1, which the uint cast turns into uint.MaxValue.
         /// </summary>
         public uint indexOf(T ob) {
-            return (uint)list.IndexOf( ob );
+            lock (list) {
+                return (uint)list.IndexOf( ob );
+            }
         }
 
         //erstezt ein item mit den nachfolgenden
@@ -79,7 +80,9 @@ namespace TormeTo.Collections {
         }
 
         public T get(int pos) {
-            return this.list[pos];
+            lock (list) {
+                return this.list[pos];
+            }
         }
 
         public int size() {
@@ -135,7 +138,9 @@ namespace TormeTo.Collections {
 
         public bool contains(T ob)
         {
-            return this.list.Contains(ob);
+            lock (list) {
+                return this.list.Contains(ob);
+            }
         }
 
         public IEnumerable<T> getIterator() {
@@ -238,7 +243,9 @@ namespace TormeTo.Collections {
         }
 
         public bool contains(T entityId) {
-            return this.map.ContainsKey(entityId);
+            lock (this.map) {
+                return this.map.ContainsKey(entityId);
+            }
         }
     }
 }
