@@ -15,7 +15,7 @@ namespace TormeTo.DataTypes {
         }
 
         public RawData(byte[] p) {
-            this.stream = new MemoryStream(p);
+            this.stream = new MemoryStream(p, 0, p.Length, true, true);
             stream.Position = 0;
         }
 
