@@ -195,6 +195,7 @@ namespace TormeTo.DebugRecording
         private string filename;
         private string name;
         private long eventStart;
+        private bool eventPending;
         public Dictionary<int, DebugEntityDef> Entities { get; private set; }
 
         private FileStream file =null;
@@ -319,6 +320,7 @@ namespace TormeTo.DebugRecording
                 this.EventType = (RecordEventType) this.reader.ReadInt32();
                 this.EventTime = new DateTime(this.reader.ReadInt64());
                 this.ThreadId = this.reader.ReadInt32();
+                this.eventPending = true;
                 return true;
             }
             return false;
@@ -330,8 +332,9 @@ namespace TormeTo.DebugRecording
         /// </summary>
         public bool ReadNextEvent(IDebugReaderEvents handler)
         {
-            if (this.file.Position < this.file.Length)
+            if (this.eventPending || this.file.Position < this.file.Length)
             {
+                this.eventPending = false;
                 switch (this.EventType)
                 {
                     case RecordEventType.SetVersionInfo:
