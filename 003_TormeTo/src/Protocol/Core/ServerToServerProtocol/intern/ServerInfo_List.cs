@@ -26,6 +26,7 @@ namespace TormeTo.Protocol.Core.ServerToServerProtocol.intern
 		/// </summary>
 		public ServerInfo_List( MessageReader reader_ )
 		{
+			list_ = new ThreadSafeList<ServerInfo>();
 			readFromStream( reader_ );
 		}
 
