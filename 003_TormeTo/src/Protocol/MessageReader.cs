@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using TormeTo.DataTypes;
 using TormeTo.Networking.LowLevel;
 using TormeTo.Utils;
@@ -184,11 +185,11 @@ namespace TormeTo.Protocol {
                             break;
                         }
                     case "native[float64]": {
-                            res = read_float64().ToString();
+                            res = read_float64().ToString(CultureInfo.InvariantCulture);
                             break;
                         }
                     case "native[float32]": {
-                            res = read_float32().ToString();
+                            res = read_float32().ToString(CultureInfo.InvariantCulture);
 
                             break;
                         }
@@ -201,7 +202,7 @@ namespace TormeTo.Protocol {
                             break;
                         }
                     case "native[boolean]": {
-                            res = PrilaVikUtils.JsonSafeString(this.read_boolean().ToString());
+                            res = this.read_boolean() ? "true" : "false";
                             break;
                         }
                     case "native[Date]": {
