@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using TormeTo.DataTypes;
 using TormeTo.Networking.LowLevel;
 using TormeTo.Utils;
@@ -396,9 +397,8 @@ namespace TormeTo.Protocol
 
         public void addWSData( String dataType, String body ) {
             // Treats "name:type,..." lists as a record when the first ':' comes before the first
-            // '['. A dataType with no '[' gives IndexOf -1, so this test fails and the whole type
-            // goes to WriteWSValue.
-            if ( dataType.Contains( ":" ) && dataType.IndexOf(":") < dataType.IndexOf("[") ) {
+            // '['. A dataType with a ':' and no '[' is also treated as a record.
+            if ( dataType.Contains( ":" ) && ( dataType.IndexOf("[") < 0 || dataType.IndexOf(":") < dataType.IndexOf("[") ) ) {
                     String output = "";
                     Dictionary<String, String> list = GetParams( body );
 
@@ -457,8 +457,8 @@ namespace TormeTo.Protocol
             return list;
         }
         /// <summary>
-        /// Parses with the current culture, so a float like "1.5" can fail or misparse under a
-        /// comma-decimal culture. Dates, enums and collections are not supported here.
+        /// Floats are parsed with the invariant culture, so "1.5" is read with a dot decimal
+        /// separator. Dates, enums and collections are not supported here.
         /// </summary>
         public void WriteWSValue( String typeName, String value ) {
             if ( typeName.StartsWith( "object" ) ) {
@@ -509,12 +509,12 @@ namespace TormeTo.Protocol
                             break;
                         }
                     case "native[float64]": {
-                            write_float64( double.Parse( value ) );
+                            write_float64( double.Parse( value, CultureInfo.InvariantCulture ) );
 
                             break;
                         }
                     case "native[float32]": {
-                            write_float32( float.Parse( value ) );
+                            write_float32( float.Parse( value, CultureInfo.InvariantCulture ) );
 
                             break;
                         }
