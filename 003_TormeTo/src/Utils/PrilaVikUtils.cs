@@ -23,7 +23,7 @@ namespace TormeTo.Utils
         {
             if (str == null) return "";
             str = str.Replace("\\", "\\\\");
-            str = str.Replace("'", "\\'");
+            str = str.Replace("'", "\\u0027");
             str = str.Replace("\"", "\\\"");
             str = str.Replace("\n", "\\n");
             str = str.Replace("\r", "\\r");
