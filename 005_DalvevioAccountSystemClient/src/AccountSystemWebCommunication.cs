@@ -30,9 +30,9 @@ namespace Dalvevio.AccountSystem.Client
 
 		public IPromise<Nothing> Heartbeat(Guid sessionHash)
 		{
-			// The heartbeat reply body is discarded; only success or failure of the post reaches
+			// The heartbeat reply body is discarded after Peel; only success or failure reaches
 			// the caller, as Nothing.
-			return RestClient.Post<HeartbeatArgs, AResult>(new Uri("Accounts/Sessions/Heartbeat", UriKind.Relative), new HeartbeatArgs { AppKey = AppKey, SessionHash = sessionHash })
+			return ServerResultExtractor.Peel(RestClient.Post<HeartbeatArgs, AResult>(new Uri("Accounts/Sessions/Heartbeat", UriKind.Relative), new HeartbeatArgs { AppKey = AppKey, SessionHash = sessionHash }))
 				.ForwardTo(x => new Nothing());
 		}
 
