@@ -42,14 +42,20 @@ namespace Dalvevio.AccountSystem.Client.PromiseCaches
         }
 
         /// <summary>
-        /// Walks the results only to update the list cache. A failed entry throws and fails the
-        /// whole batch promise.
+        /// Walks the results only to update the list cache. Every entry is stored, a failed one as
+        /// its error; the batch promise still resolves, so the cache settles each hash from it.
         /// </summary>
         private GetMultipleDisplayNamesResult ProcessMultipleDisplayNameResult(GetMultipleDisplayNamesResult result)
         {
             foreach (GetDisplayNameResult displayNameResult in result.DisplayNameResults)
             {
-                ExtractDisplayNameFromPromise(displayNameResult.IdentityHash, displayNameResult);
+                try
+                {
+                    ExtractDisplayNameFromPromise(displayNameResult.IdentityHash, displayNameResult);
+                }
+                catch (AccountSystemException)
+                {
+                }
             }
             return result;
         }
