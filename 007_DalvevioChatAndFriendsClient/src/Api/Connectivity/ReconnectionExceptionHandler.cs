@@ -10,7 +10,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
 {
     /// <summary>
     /// Decides, for a failed request, whether to rethrow it or repeat it after reconnecting. The
-    /// two flags stay set once raised, so the handler tracks one disconnect episode.
+    /// two flags are cleared once the reconnect is reported, so each disconnect episode is tracked.
     /// </summary>
     internal sealed class ReconnectionExceptionHandler : IExceptionHandler
     {
@@ -90,8 +90,8 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
         }
 
         /// <summary>
-        /// OnReconnected fires only after a disconnect was seen and a Connect succeeded. Because
-        /// neither flag is reset, it fires on every later successful request.
+        /// OnReconnected fires only after a disconnect was seen and a Connect succeeded. Both
+        /// flags are then reset, so it fires once per disconnect.
         /// </summary>
         public void RequestSucceeded(Uri uri)
         {
@@ -99,6 +99,8 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
                 return;
             if (!mIsConnectSucceeded)
                 return;
+            mIsDisconnected = false;
+            mIsConnectSucceeded = false;
             SessionContext.ReconnectionManager.OnReconnected();
         }
     }
