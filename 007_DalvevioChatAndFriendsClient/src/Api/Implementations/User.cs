@@ -50,12 +50,14 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
         /// </summary>
         public IDisposable SubscribeForPropertyChanged(Action<IUser, string> handler)
         {
+            var lastIsOnline = this.IsOnline;
             return this.SessionContext.Dispatcher.Subscribe<FriendChangedMessage>(m=>
                 {
                     if (m.UserData.AccountId != this.AccountId)
                         return;
-                    if (this.IsOnline != m.UserData.IsOnline)
+                    if (lastIsOnline != m.UserData.IsOnline)
                     {
+                        lastIsOnline = m.UserData.IsOnline;
                         this.IsOnline = m.UserData.IsOnline;
                         handler(this, "IsOnline");
                     }
