@@ -60,11 +60,15 @@ namespace Dalvevio.ChatAndFriends.Client.Messaging
             // The cast is valid because handlers are stored under typeof(TMessage) and called only
             // for messages of exactly that type.
             Action<Message> particularMessageHandler = m => handler((TMessage)m);
-            var messageHandlers = mHandlers.Get(typeof(TMessage));
-            messageHandlers.Add(particularMessageHandler);
+            IList<Action<Message>> messageHandlers;
+            lock (mHandlers)
+            {
+                messageHandlers = mHandlers.Get(typeof(TMessage));
+                messageHandlers.Add(particularMessageHandler);
+            }
             // Removes this one delegate instance, so subscribing the same handler twice gives two
             // independent subscriptions.
-            return new AutoDisposable(() => messageHandlers.Remove(particularMessageHandler));
+            return new AutoDisposable(() => { lock (mHandlers) messageHandlers.Remove(particularMessageHandler); });
         }
 
         public void StopPolling()
@@ -87,12 +91,18 @@ namespace Dalvevio.ChatAndFriends.Client.Messaging
 
             Logger.Debug("Message [{0}]", message.GetType().Name);
 
-            IList<Action<Message>> handlers;
-            // TryGetValue is used instead of Get so that a message type nobody subscribed to does
-            // not create an empty list.
-            mHandlers.TryGetValue(message.GetType(), out handlers);
-            if (handlers == null)
-                return;
+            Action<Message>[] handlers;
+            lock (mHandlers)
+            {
+                IList<Action<Message>> registered;
+                // TryGetValue is used instead of Get so that a message type nobody subscribed to does
+                // not create an empty list.
+                mHandlers.TryGetValue(message.GetType(), out registered);
+                if (registered == null)
+                    return;
+                handlers = new Action<Message>[registered.Count];
+                registered.CopyTo(handlers, 0);
+            }
 
             // Each handler is posted on its own, so delivery happens on the synchronization
             // context rather than on the polling thread.

@@ -47,19 +47,28 @@ namespace Dalvevio.ChatAndFriends.Client.Services.Implementations.Messaging
         public IDisposable Subscribe<TMessage>(Action<TMessage> handler) where TMessage : Message
         {
             Action<Message> wrappedHandler = m => handler((TMessage) m);
-            IList<Action<Message>> combinedHandlers = mHandlers.Get(typeof (TMessage));
-            combinedHandlers.Add(wrappedHandler);
-            return new AutoDisposable(() => combinedHandlers.Remove(wrappedHandler));
+            IList<Action<Message>> combinedHandlers;
+            lock (mHandlers)
+            {
+                combinedHandlers = mHandlers.Get(typeof (TMessage));
+                combinedHandlers.Add(wrappedHandler);
+            }
+            return new AutoDisposable(() => { lock (mHandlers) combinedHandlers.Remove(wrappedHandler); });
         }
 
         public void OnNewMessage(Message message)
         {
-            IList<Action<Message>> handlers;
-
-            if (!mHandlers.TryGetValue(message.GetType(), out handlers))
+            Action<Message>[] handlers;
+            lock (mHandlers)
             {
-                mLogger.Warning("No handlers registered for message type {0}", message.GetType().Name);
-                return;
+                IList<Action<Message>> registered;
+                if (!mHandlers.TryGetValue(message.GetType(), out registered))
+                {
+                    mLogger.Warning("No handlers registered for message type {0}", message.GetType().Name);
+                    return;
+                }
+                handlers = new Action<Message>[registered.Count];
+                registered.CopyTo(handlers, 0);
             }
 
             foreach (Action<Message> handler in handlers)
