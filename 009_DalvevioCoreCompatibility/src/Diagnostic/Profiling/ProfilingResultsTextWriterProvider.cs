@@ -15,6 +15,7 @@ namespace Dalvevio.Core.Compatibility.Diagnostic.Profiling {
 		private int mLastLogIndex = 0;
 		private FileInfo mLogFile;
 		private TextWriter mTextWriter;
+		private readonly object mRotationLock = new object();
 
 		public ProfilingResultsTextWriterProvider() {
 			mDirectoryInfo = new DirectoryInfo(OUTPUT_PATH);
@@ -28,15 +29,17 @@ namespace Dalvevio.Core.Compatibility.Diagnostic.Profiling {
 		public bool WriteHeader { get; set; }
 		public TextWriter TextWriter {
 			get {
-				mLogFile.Refresh();
-				// 10000 KB is 10,240,000 bytes; past that the index is bumped and WriteHeader is
-				// set so the new file gets a header row.
-				if (mLogFile.Exists && mLogFile.Length > OUTPUT_MAX_SIZE_KB*1024) {
-					mLogFile = GetNextLogFile();
-					PrepareOutputStream(mLogFile);
-					WriteHeader = true;
+				lock (mRotationLock) {
+					mLogFile.Refresh();
+					// 10000 KB is 10,240,000 bytes; past that the index is bumped and WriteHeader is
+					// set so the new file gets a header row.
+					if (mLogFile.Exists && mLogFile.Length > OUTPUT_MAX_SIZE_KB*1024) {
+						mLogFile = GetNextLogFile();
+						PrepareOutputStream(mLogFile);
+						WriteHeader = true;
+					}
+					return mTextWriter;
 				}
-				return mTextWriter;
 			}
 		}
 
