@@ -12,7 +12,7 @@ namespace Dalvevio.Core.Compatibility.Format
 			// Encoding.Convert re-encodes the sourceEncoding bytes into targetEncoding.
 			var resultBytes = Encoding.Convert(sourceEncoding, targetEncoding, bytes);
 
-			return Encoding.UTF8.GetString(resultBytes);
+			return targetEncoding.GetString(resultBytes);
 		}
 	}
 }
