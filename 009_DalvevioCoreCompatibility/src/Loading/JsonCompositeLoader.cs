@@ -30,12 +30,15 @@ namespace Dalvevio.Core.Compatibility.Loading
 	    {
             // The index stream must hold a JSON array of stream names, and each name is passed
             // back to the same callback to open that composite.
-            var newComposites = JsonFxSerializer.Deserialize<string[]>(getStreamForComposite(indexName));
-            var result = new Dictionary<string, IComposite>();
-            // Composites load in index order; a duplicate name makes Dictionary.Add throw partway
-            // through, after earlier composites were already dispatched.
-            newComposites.Apply(n => LoadSingleStream(getStreamForComposite, n, result));
-	        return result;
+            using (var indexStream = getStreamForComposite(indexName))
+            {
+                var newComposites = JsonFxSerializer.Deserialize<string[]>(indexStream);
+                var result = new Dictionary<string, IComposite>();
+                // Composites load in index order; a duplicate name makes Dictionary.Add throw partway
+                // through, after earlier composites were already dispatched.
+                newComposites.Apply(n => LoadSingleStream(getStreamForComposite, n, result));
+                return result;
+            }
 	    }
 
 	    private void LoadSingleStream(
@@ -43,10 +46,13 @@ namespace Dalvevio.Core.Compatibility.Loading
             string streamName,
             IDictionary<string, IComposite> result)
 	    {
-            var newComposite = JsonFxSerializer.Deserialize<Composite>(getStreamForComposite(streamName));
-            // Adding before dispatch means a failing duplicate is never reported to listeners.
-            result.Add(streamName, newComposite);
-            DispatchOnCompositeLoaded(streamName, newComposite);
+            using (var compositeStream = getStreamForComposite(streamName))
+            {
+                var newComposite = JsonFxSerializer.Deserialize<Composite>(compositeStream);
+                // Adding before dispatch means a failing duplicate is never reported to listeners.
+                result.Add(streamName, newComposite);
+                DispatchOnCompositeLoaded(streamName, newComposite);
+            }
         }
 
         #region OnCompositeLoadedObserver
