@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
+using System.Threading;
 using Dalvevio.Core.Compatibility.Promises;
 
 namespace Dalvevio.Core.Compatibility.Networking
@@ -20,7 +22,7 @@ namespace Dalvevio.Core.Compatibility.Networking
             mWebRequest.Accept = decoder.ContentType;
             // A negative timeout such as -1 ms gives -1, which HttpWebRequest treats as infinite.
             mWebRequest.Timeout = (int)timeout.TotalMilliseconds;
-            mWebRequest.Method = method.ToString();
+            mWebRequest.Method = method.ToString().ToUpperInvariant();
         }
 
         /// <summary>
@@ -75,9 +77,18 @@ namespace Dalvevio.Core.Compatibility.Networking
             // asynchronous call.
             var promise = new Promise<IHttpResponse>(false);
 
-            mWebRequest.BeginGetResponse(Callback, promise);
+            var asyncResult = mWebRequest.BeginGetResponse(Callback, promise);
+            ThreadPool.RegisterWaitForSingleObject(asyncResult.AsyncWaitHandle, TimeoutCallback, mWebRequest, mWebRequest.Timeout, true);
 
             return promise;
+        }
+
+        private static void TimeoutCallback(object state, bool timedOut)
+        {
+            if (timedOut)
+            {
+                ((HttpWebRequest)state).Abort();
+            }
         }
 
         private void Callback(IAsyncResult asyncResult)
@@ -108,9 +119,9 @@ namespace Dalvevio.Core.Compatibility.Networking
                     {
                         var reader = new StreamReader(response);
                         var readToEnd = reader.ReadToEnd();
-                        // The position is rewound so the HttpResponse made below can read the body
-                        // again; this needs a seekable response stream.
-                        reader.BaseStream.Position = 0;
+                        // The network stream cannot be rewound, so the HttpResponse made below
+                        // reads the body again from a copy in memory.
+                        var body = new MemoryStream(Encoding.UTF8.GetBytes(readToEnd));
                         // Replies that report a lost session fail the promise with the body as the
                         // message, instead of passing on as an ordinary error response.
                         if (readToEnd.Contains("SessionLost") || readToEnd.Contains("Session is missing in AccountSystem. Try to logon to Account System again"))
@@ -119,7 +130,7 @@ namespace Dalvevio.Core.Compatibility.Networking
                         }
                         else
                         {
-                            state.Set(new HttpResponse((HttpWebResponse)exception.Response));
+                            state.Set(new HttpResponse((HttpWebResponse)exception.Response, body));
                         }
                     }
                     else

@@ -7,10 +7,21 @@ namespace Dalvevio.Core.Compatibility.Networking
     public class HttpResponse : IHttpResponse
     {
         private readonly Net.HttpWebResponse mWebResponse;
+        private readonly Stream mBody;
 
         public HttpResponse(Net.HttpWebResponse response)
         {
             mWebResponse = response;
+        }
+
+        /// <summary>
+        /// For a response whose body was already read off the network: the body is handed out
+        /// from the given stream instead.
+        /// </summary>
+        public HttpResponse(Net.HttpWebResponse response, Stream body)
+            : this(response)
+        {
+            mBody = body;
         }
 
         public string GetHeader(string name)
@@ -32,7 +43,7 @@ namespace Dalvevio.Core.Compatibility.Networking
 
         public Stream GetResponseStream()
         {
-            return mWebResponse.GetResponseStream();
+            return mBody ?? mWebResponse.GetResponseStream();
         }
     }
 }
