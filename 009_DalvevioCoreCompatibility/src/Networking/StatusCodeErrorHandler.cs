@@ -8,9 +8,9 @@ namespace Dalvevio.Core.Compatibility.Networking
     {
         public bool IsError(IHttpResponse response)
         {
-            // Every status other than 200 counts as an error, including other 2xx codes such as
-            // 201 and 204.
-            return response.StatusCode != HttpStatusCode.OK;
+            // Every status outside the 2xx range counts as an error; other 2xx codes such as
+            // 201 and 204 are successes.
+            return (int)response.StatusCode < 200 || (int)response.StatusCode > 299;
         }
         public Exception Create(IHttpResponse response)
         {
