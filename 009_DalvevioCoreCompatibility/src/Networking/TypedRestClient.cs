@@ -139,9 +139,11 @@ namespace Dalvevio.Core.Compatibility.Networking
                     with.RequestSerializer(mUrlSerializer)
                         .ResponseDeserializer(mBodySerializer));
 
-                // The result of Wait is ignored, so on timeout promise.Value is read from an
-                // unfinished promise.
-                promise.Wait(Timeout, WebClient.SynchronizationContext);
+                // A timeout is reported before promise.Value is read from an unfinished promise.
+                if (!promise.Wait(Timeout, WebClient.SynchronizationContext))
+                {
+                    throw new TimeoutException(string.Format("a call to {0} ended with timeout ({1})", targetUri, Timeout));
+                }
 
                 return promise.Value;
             }
@@ -202,8 +204,11 @@ namespace Dalvevio.Core.Compatibility.Networking
                         .ResponseDeserializer(mBodySerializer)
                         .ErrorHandler(new StatusCodeErrorHandler()));
 
-                // As in the plain GET, a timeout is not checked before Value is read.
-                promise.Wait(Timeout, WebClient.SynchronizationContext);
+                // As in the plain GET, a timeout is checked before Value is read.
+                if (!promise.Wait(Timeout, WebClient.SynchronizationContext))
+                {
+                    throw new TimeoutException(string.Format("a call to {0} ended with timeout ({1})", targetUri, Timeout));
+                }
 
                 return promise.Value;
             }
