@@ -110,7 +110,9 @@ namespace Dalvevio.Core.Compatibility.NewPromises
         public static Promise<TResult> Transform<TResult>(this Promise self, Action<PromiseCompletionSource<TResult>> deferredTransformingSuccessHandler)
         {
             var rv = self.Factory.CreateSource<TResult>();
-            deferredTransformingSuccessHandler(rv);
+            self.Observe(
+                s => s.Success(() => deferredTransformingSuccessHandler(rv)),
+                e => e.Catch(x => rv.SetException(x)));
             return rv.Promise;
         }
 
