@@ -19,17 +19,24 @@ namespace Dalvevio.Core.Compatibility.Promises
         public SequentialPromiseScheduler()
         {
             mThread = new Thread(OnStart);
+            mThread.IsBackground = true;
             mThread.Start();
         }
 
         private void OnStart()
         {
-            // The loop never exits, and an exception thrown by an action ends the thread, so later
-            // actions would never run.
+            // The loop never exits; an exception thrown by an action is caught so later actions
+            // still run.
             while (true)
             {
                 var action = mQueue.Dequeue();
-                action();
+                try
+                {
+                    action();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
