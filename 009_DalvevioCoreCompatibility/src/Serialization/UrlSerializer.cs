@@ -72,8 +72,11 @@ namespace Dalvevio.Core.Compatibility.Serialization
                 var serializationMemberAttribute = memberInfo.GetCustomAttributes(typeof(SerializationMemberAttribute), true).FirstOrDefaultAotCompatible() as SerializationMemberAttribute;
                 var name = serializationMemberAttribute != null && !string.IsNullOrEmpty(serializationMemberAttribute.Name) ? serializationMemberAttribute.Name : memberInfo.Name;
                 var value = memberInfo.GetValue();
-                // A null member value throws NullReferenceException here; the dictionary path
-                // skips nulls instead.
+                // A null member value is skipped, as on the dictionary path.
+                if (value == null)
+                {
+                    continue;
+                }
                 var convertedValue = Uri.EscapeDataString(value.ToString()).Replace("%20", "+");
                 // A separator is added before every pair but the first, so the output never starts
                 // or ends with "&".
@@ -119,7 +122,7 @@ namespace Dalvevio.Core.Compatibility.Serialization
                         }
                         // The nested call receives its own name formatter, so brackets in the
                         // nested names are left unescaped.
-                        result = SerializeDictionary(dict, i => string.Format("{0}[{1}]", name, i));
+                        result = SerializeDictionary(dict, i => string.Format("{0}[{1}]", getItemName(name), i));
                         sb.Append(result);
                     }
                     else
