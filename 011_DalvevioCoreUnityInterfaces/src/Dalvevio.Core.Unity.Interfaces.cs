@@ -345,7 +345,7 @@ namespace Dalvevio.Core.Unity.Interfaces
 
 		/// --------------------------------------------------------------------
 		[JsonName ("status")]
-		public TStoreProductData Status { get; set; }
+		public TStoreStatus Status { get; set; }
 		
 		/// --------------------------------------------------------------------
 		[JsonName ("startDate")]
