@@ -50,6 +50,7 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
             lock (mLock)
             {
                 mPredicateCallbackCollection
+                    .ToList()
                     .Where(predicateCallbackItem => predicateCallbackItem.Predicate.Invoke(achievement))
                     .Apply(
                         predicateCallbackItem => predicateCallbackItem.Callback.Invoke(achievement));
