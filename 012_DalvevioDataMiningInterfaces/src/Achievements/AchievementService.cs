@@ -90,9 +90,9 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
                                      [NotNull]
                                      IAchievementEntityContextFactory factory)
         {
-            // Passes a null logger through to every context, so the ILogger calls in the contexts
-            // need a logger that is not null.
-            Initialize(achievementReceiver, timer, utilitiesFactory, factory, null);
+            // Passes a NullLogger through to every context, so the ILogger calls in the contexts
+            // always have a logger that is not null.
+            Initialize(achievementReceiver, timer, utilitiesFactory, factory, new NullLogger());
         }
 
         private void Initialize(IAchievementReceiver achievementReceiver,
