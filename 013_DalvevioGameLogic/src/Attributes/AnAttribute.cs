@@ -89,7 +89,7 @@ namespace Dalvevio.GameLogic.Attributes
 
             if (cappedValue > value)
             {
-                return Math.Min(original, cappedValue);
+                return Math.Min(Math.Max(original, value), cappedValue);
             }
 
             return value;
