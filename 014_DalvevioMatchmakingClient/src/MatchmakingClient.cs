@@ -64,7 +64,10 @@ namespace Dalvevio.Matchmaking.Client {
         }
         
         public IPromise<SearchResult> StartSearching(IEnumerable<ParameterGroup> parameterGroups) {
-            // Replaces the previous search promise without settling it.
+            // Settles a previous search still running as aborted, then replaces its promise.
+            if (mCurrentSearch != null && !mCurrentSearch.HasFinished) {
+                mCurrentSearch.Set(SearchResult.Aborted);
+            }
             mCurrentSearch = new Promise<SearchResult>();
             // A start sent before the stop finishes could be cancelled by it, so the start is kept
             // until the stop succeeds or fails. Only the latest waiting start is kept.
@@ -78,13 +81,14 @@ namespace Dalvevio.Matchmaking.Client {
         }
 
         void DoStartSearch(IEnumerable<ParameterGroup> parameterGroups) {
+            var search = mCurrentSearch;
             var startSearchPromise = SendStartSearchCall(parameterGroups);
 
             startSearchPromise
                 .Then(_ => {
-                    StartPollingForFoundMatch();
+                    if (search == mCurrentSearch) StartPollingForFoundMatch();
                 })
-                .OnError(startSearchWebPromise => { mCurrentSearch.Set(startSearchWebPromise.Error); });
+                .OnError(startSearchWebPromise => { if (search == mCurrentSearch) search.Set(startSearchWebPromise.Error); });
         }
 
         void StartPollingForFoundMatch() {
@@ -102,12 +106,14 @@ namespace Dalvevio.Matchmaking.Client {
             };
             // Overrides the default string deserializer so the body arrives as a
             // PollResultResponse.
+            var search = mCurrentSearch;
             var promise = mWebClient.Post<PollResultResponse>(BuildUri("Search/GetResult"), x => x.Body(gameAndPlayerIdentifier).ResponseDeserializer(mJsonFxSerializer));
             promise
                 .Then(p => {
+                    if (search != mCurrentSearch) return;
                     ProcessPollResponse(p.Value.Body);
                 })
-                .OnError(p => mCurrentSearch.Set(p.Error));
+                .OnError(p => { if (search == mCurrentSearch) search.Set(p.Error); });
         }
         void ProcessPollResponse(PollResultResponse result) {
             LogResultIfChanged(result);
@@ -125,9 +131,10 @@ namespace Dalvevio.Matchmaking.Client {
             // The wait runs on a pool thread, and the next poll is posted back to the
             // synchronization context so client state is touched only there. At the default 0.2 s
             // this gives about five polls a second.
+            var search = mCurrentSearch;
             ThreadPool.QueueUserWorkItem(_ => {
                 Thread.Sleep(PollingInterval);
-                mSynchronizationContext.Post(PollForFoundMatch);
+                mSynchronizationContext.Post(() => { if (search == mCurrentSearch) PollForFoundMatch(); });
             });
         }
         void LogResultIfChanged(PollResultResponse getResultModel) {
@@ -199,6 +206,7 @@ namespace Dalvevio.Matchmaking.Client {
 
         }
         public void CancelSearch() {
+            mSearchWaitingToStart = null;
             SendStopSearchCall();
             // Settling happens in SendStopSearchCall first; the null then ends any poll loop still
             // queued.
