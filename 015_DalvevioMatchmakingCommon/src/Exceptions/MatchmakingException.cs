@@ -11,7 +11,7 @@ namespace Dalvevio.Matchmaking.Common.Exceptions
     {
         public MatchmakingExceptionDataContainer Container { get; set; }
         /// <summary>
-        /// Container.Errors stays null until assigned, and ToString enumerates it.
+        /// Container.Errors stays null until assigned; ToString skips it while null.
         /// </summary>
         public MatchmakingException()
             : base()
@@ -38,6 +38,7 @@ namespace Dalvevio.Matchmaking.Common.Exceptions
         public override string ToString()
         {
             var _sb = new StringBuilder();
+            if (Container.Errors != null)
             foreach (var _exception in Container.Errors)
             {
                 _sb.Append(String.Format("ErrorCode = {0}; ParameterName = {1}; ErrorMessage = {2};{3}", _exception.ErrorCode, _exception.ParameterName, _exception.ErrorMessage, Environment.NewLine));
