@@ -52,8 +52,13 @@ namespace Dalvevio.Unity.Audio
 			Stop();
 
 			mCurrentAudioHandle = SoundManager.PlaySound(clipPath, new AudioMixer(AudioChannel.ChannelType.Music) {Loop = true});
+			if (mCurrentAudioHandle == null)
+			{
+				LogWarning("Could not play music {0}", clipPath);
+				return null;
+			}
 			// Starting at 0 before the lerp avoids a burst at the mixer's default volume; a failed
-			// load leaves a null handle here and throws.
+			// load returns null above.
 			mCurrentAudioHandle.SetVolume(0f);
 			mCurrentAudioHandle.StartLerp(targetVolume, fadeInDuration);
 			return mCurrentAudioHandle;
@@ -73,9 +78,18 @@ namespace Dalvevio.Unity.Audio
 
 		public IAudioHandle CrossFadeTo(string clipPath, float duration, float targetVolume)
 		{
+			if (mCrossingToAudioHandle != null)
+			{
+				LerpDone();
+			}
 			// Starts silent so the fade-in begins from nothing while the old track fades to 0 over
 			// the same duration.
 			mCrossingToAudioHandle = SoundManager.PlaySound(clipPath, new AudioMixer(AudioChannel.ChannelType.Music) { Loop = true, Volume = 0 });
+			if (mCrossingToAudioHandle == null)
+			{
+				LogWarning("Could not play music {0}", clipPath);
+				return null;
+			}
 
 			if (mCurrentAudioHandle != null && mCurrentAudioHandle.IsValid)
 			{
@@ -89,6 +103,10 @@ namespace Dalvevio.Unity.Audio
 
 		private void LerpDone()
 		{
+			if (mCrossingToAudioHandle == null)
+			{
+				return;
+			}
 			if (mCurrentAudioHandle != null)
 			{
 				mCurrentAudioHandle.Stop();
