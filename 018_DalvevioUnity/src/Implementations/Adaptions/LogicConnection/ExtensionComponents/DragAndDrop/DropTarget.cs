@@ -68,9 +68,9 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComp
                     NewOwner = args.Actors
                 });
 
-                if (swap)
+                if (swap && oldOwner != null)
                 {
-                    oldContainer.Owner.InvokeOnDragDrop(new DropArguments
+                    oldOwner.InvokeOnDragDrop(new DropArguments
                     {
                         Actors = oldSwapArgs,
                         Type = DropType.Triggered
