@@ -146,6 +146,7 @@ public class UIPopupList : MonoBehaviour
     public string backgroundSprite;
     public string highlightSprite;
     public Color backgroundColor = Color.white;
+    public Color textColor = Color.white;
     public Color highlightColor = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Vector2 padding = new Vector2(4f, 4f);
     public bool isAnimated = true;

@@ -100,13 +100,12 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 		}
 		
 		/// <summary>
-		/// This reads and writes backgroundColor, so setting TextColor also changes
-		/// BackgroundColor.
+		/// This reads and writes textColor, the colour of the list's entries.
 		/// </summary>
 		public Color TextColor
 		{
-			get { return mUIPopUpList.backgroundColor; }
-			set { mUIPopUpList.backgroundColor = value; }
+			get { return mUIPopUpList.textColor; }
+			set { mUIPopUpList.textColor = value; }
 		}
 		
 		public Color BackgroundColor
