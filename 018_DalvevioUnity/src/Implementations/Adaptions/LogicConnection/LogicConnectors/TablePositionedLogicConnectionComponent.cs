@@ -178,6 +178,9 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
         {
             var group = CreateGroupObject();
             AddPanelToGroup(panel, group);
+            // Existing groups get fresh IDs in their current order, so none of them keeps the
+            // lowest ID.
+            Table.transform.Cast<UnityEngine.Transform>().Where(t => t != group.transform).OrderBy(t => t.name).ToArray().Apply(t => t.name = GenerateNextId());
             // Renamed to the lowest ID so that name ordering puts it before groups made by earlier
             // adds.
             group.name = 0.ToString(ID_FORMAT);
