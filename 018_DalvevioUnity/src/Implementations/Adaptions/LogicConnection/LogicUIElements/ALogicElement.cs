@@ -128,6 +128,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
         protected ALogicElement()
         {
             mOptionalComponents = new OptionalComponentAccessor(this);
+            Children = new List<ILogicElement>();
             Name = "<not set>";
         }
 
@@ -861,9 +862,14 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
                 // of it.
                 mConnectorComponent.IsEnabled = value;
 
-                // OnEnabled is raised after the connector has taken the new value, so handlers
-                // read the updated state.
+                // OnEnabled is raised on every change (enabled bindings read IsEnabled from it), and
+                // OnDisabled too when disabling, after the connector has taken the new value, so
+                // handlers read the updated state.
                 InvokeOnEnabled();
+                if (!value)
+                {
+                    InvokeOnDisabled();
+                }
             }
         }
 
