@@ -20,9 +20,13 @@ namespace RENSAREN.UnityCommons.Utilities
         public DelayedActionRunner()
         {
             var gameObject = new GameObject(string.Format("DelayedActionRunner_{0}", Guid.NewGuid()));
-            mCoroutineRunner = gameObject.AddComponent<MonoBehaviour>();
+            mCoroutineRunner = gameObject.AddComponent<CoroutineHost>();
         }
         #endregion
+
+        private class CoroutineHost : MonoBehaviour
+        {
+        }
 
         #region dispose
 

@@ -29,7 +29,11 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
         public void ExecuteDelayed(Action action)
         {
             var coroutineStarter = new GameObject("_xxx_");
-            coroutineStarter.AddComponent<MonoBehaviour>().StartCoroutine(WaitForUpdate(coroutineStarter, action));                
+            coroutineStarter.AddComponent<CoroutineHost>().StartCoroutine(WaitForUpdate(coroutineStarter, action));                
+        }
+
+        private class CoroutineHost : MonoBehaviour
+        {
         }
 
         static IEnumerator WaitForUpdate(GameObject coroutineStarter, Action action)
