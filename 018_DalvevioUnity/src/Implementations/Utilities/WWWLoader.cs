@@ -86,11 +86,11 @@ namespace Dalvevio.Unity.Implementations.Utilities
         private IEnumerator WaitForBinaryFileLoad(WWW www, Action<byte[]> callback)
         {
             yield return www;
-            // On error the callback is never invoked, so a caller waiting on it gets no signal of
-            // the failure.
+            // On error the callback gets null instead of the bytes, so callers have to handle null.
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError(string.Format("Error loading file {0}: {1}", www.url, www.error));
+                callback(null);
             }
             else
             {
