@@ -88,8 +88,12 @@ namespace Dalvevio.Unity.NGUI.DataBinding
 
         protected virtual void OnItemRemoved(TCollection data)
         {
-            // Matches by reference, so an equal but distinct value does not remove the entry.
-            var entryIndex = mEntries.FindIndex(e => ReferenceEquals(e.Data, data));
+            // Matches reference types by reference, so an equal but distinct object does not remove
+            // the entry; value types match by value.
+            var byValue = typeof(TCollection).IsValueType;
+            var entryIndex = mEntries.FindIndex(e => byValue
+                ? EqualityComparer<TCollection>.Default.Equals(e.Data, data)
+                : ReferenceEquals(e.Data, data));
             if (entryIndex != -1)
             {
                 var entry = mEntries[entryIndex];
