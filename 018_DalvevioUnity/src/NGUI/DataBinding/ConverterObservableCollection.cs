@@ -118,7 +118,7 @@ namespace Dalvevio.Unity.NGUI.DataBinding
             // temporary array and then back into the target array.
             var destArray = array.Cast<TSource>().ToArray();
             mSourceCollection.CopyTo(destArray, arrayIndex);
-            destArray.CopyTo(array, arrayIndex);
+            Array.Copy(destArray, arrayIndex, array, arrayIndex, mSourceCollection.Count);
         }
 
         public bool Remove(TTarget item)
