@@ -124,10 +124,15 @@ namespace Dalvevio.Unity.NGUI.DataBinding
             var observedItem = mObservedItems.First(i => i.Item.Equals(item));
             // Disposing first stops the evaluator's subscriptions, so no viability event follows
             // the removal.
+            var wasViable = observedItem.IsViable;
             observedItem.Dispose();
-            // No ItemRemoved is raised here, so a viable item that leaves the source raises no
-            // removal event from this class.
+            // A viable item that leaves the source raises ItemRemoved and CollectionUpdated
+            // from this class.
             mObservedItems.Remove(observedItem);
+            if (wasViable)
+            {
+                ItemBecameUnviable(item);
+            }
         }
 
         #endregion
