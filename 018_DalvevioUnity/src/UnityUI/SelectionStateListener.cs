@@ -39,8 +39,8 @@ namespace Dalvevio.Unity.UnityUI
                 return;
             }
 
-            // 0 to 3 are mapped as Normal, Highlighted, Pressed, Disabled; any other value keeps
-            // the last color.
+            // 0, 1, 2 and 4 are mapped as Normal, Highlighted, Pressed, Disabled; any other value,
+            // such as 3 (Selected), keeps the last color.
             switch (mTargetSelectable.GetButtonState())
             {
                 case 0:
@@ -52,7 +52,7 @@ namespace Dalvevio.Unity.UnityUI
                 case 2:
                     mImage.color = Pressed;
                     break;
-                case 3:
+                case 4:
                     mImage.color = Disabled;
                     break;
             }

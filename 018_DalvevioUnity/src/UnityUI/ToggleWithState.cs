@@ -64,7 +64,7 @@ namespace Dalvevio.Unity.UnityUI
         }
 
         /// <summary>
-        /// Maps 0 to 3 of the base SelectionState to ButtonState; any other value, such as
+        /// Maps Normal, Highlighted, Pressed and Disabled of the base SelectionState to ButtonState; any other value, such as
         /// Selected, gives Unknown.
         /// </summary>
         public ButtonState GetButtonState()
@@ -77,7 +77,7 @@ namespace Dalvevio.Unity.UnityUI
                     return ButtonState.Highlighted;
                 case 2:
                     return ButtonState.Pressed;
-                case 3:
+                case (int)SelectionState.Disabled:
                     return ButtonState.Disabled;
                 default:
                     return ButtonState.Unknown;

@@ -64,7 +64,7 @@ namespace Dalvevio.Unity.UnityUI
         }
 
         /// <summary>
-        /// Values outside 0 to 3 map to Unknown.
+        /// Values other than 0 to 2 and Disabled, such as Selected, map to Unknown.
         /// </summary>
         public ButtonState GetButtonState()
         {
@@ -76,7 +76,7 @@ namespace Dalvevio.Unity.UnityUI
                     return ButtonState.Highlighted;
                 case 2:
                     return ButtonState.Pressed;
-                case 3:
+                case (int)SelectionState.Disabled:
                     return ButtonState.Disabled;
                 default:
                     return ButtonState.Unknown;
