@@ -34,7 +34,7 @@ namespace Dalvevio.Unity.UnityUI
         /// </summary>
         public UnityEngine.Vector2 WordToScenePoint(UnityEngine.Vector3 wordPosition)
         {
-            var canvasScaler = mRectTransform.gameObject.GetComponentInParent<UnityEngine.UI.CanvasScaler>();
+            var canvasScaler = mRect.gameObject.GetComponentInParent<UnityEngine.UI.CanvasScaler>();
             var referenceWidth = canvasScaler.referenceResolution.x;
             var referenceHeight = canvasScaler.referenceResolution.y;
             var fraction = canvasScaler.matchWidthOrHeight;
