@@ -42,9 +42,9 @@ namespace Dalvevio.Unity.Utilities
             // diagonal gap starts movement sooner than its straight-line length would.
             if (!mExecute)
             {
-                var distancex = Mathf.Abs(Target.position.x - transform.position.x);
-                var distancey = Mathf.Abs(Target.position.y - transform.position.y);
-                var distancez = Mathf.Abs(Target.position.z - transform.position.z);
+                var distancex = FollowXAxis ? Mathf.Abs(Target.position.x + Offset.x - transform.position.x) : 0f;
+                var distancey = FollowYAxis ? Mathf.Abs(Target.position.y + Offset.y - transform.position.y) : 0f;
+                var distancez = FollowZAxis ? Mathf.Abs(Target.position.z + Offset.z - transform.position.z) : 0f;
 
                 if (distancex + distancey + distancez >= MinDistance)
                 {
