@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Dalvevio.Core.Compatibility.Functional;
 using UnityEngine;
 
@@ -34,9 +35,11 @@ namespace Dalvevio.Unity.AudioController
         private float mRuntime;
         private float mLerpDuration;
         private bool mDoAdjustVolumes;
+        private readonly SynchronizationContext mMainThreadContext;
 
         public AudioChannel(ChannelType audioChannelChannelType, IAudioController parentAudioController)
         {
+            mMainThreadContext = SynchronizationContext.Current;
             Type = audioChannelChannelType;
             ParentAudioController = parentAudioController;
             Volume = 1.0f;
@@ -69,12 +72,20 @@ namespace Dalvevio.Unity.AudioController
         }
 
         /// <summary>
-        /// Handles are destroyed on the finalizer thread, which runs at a time the game does not
-        /// control.
+        /// Handles are destroyed on the thread that created the channel, posted from the finalizer,
+        /// which runs at a time the game does not control.
         /// </summary>
         ~AudioChannel()
         {
-            mAllLists.Apply(l => l.DestroyAllHandles());
+            var lists = mAllLists;
+            if (mMainThreadContext != null)
+            {
+                mMainThreadContext.Post(_ => lists.Apply(l => l.DestroyAllHandles()), null);
+            }
+            else
+            {
+                lists.Apply(l => l.DestroyAllHandles());
+            }
         }
 
         private float mDuckModifier = 1.0f;
