@@ -196,8 +196,12 @@ namespace Dalvevio.Unity.AudioController
 
         public void Mute()
         {
+            if (!mIsMuted)
+            {
+                mVolumePreMute = mAudioSource.Volume;
+            }
+
             mIsMuted = true;
-            mVolumePreMute = mAudioSource.Volume;
             mAudioSource.Volume = 0.0f;
         }
 
