@@ -27,7 +27,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
             // The 100 start acts as the cap for "no one near". The score comes only from whichever
             // entity, enemy or neutral, is the nearest.
             float distanceToClosestEnemy = 100f;
-            float rating = 0f;
+            float rating = 1f;
             if (context.KnownEnemySnapshots.Any())
             {
                 foreach (var enemy in context.AllEnemySnapshots)
