@@ -63,8 +63,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.TargetProvi
                 mPreviousSourcePosition = context.AIAgent.Entity.GetAgentGridPosition();
             }
 
-            // Positions of path entries that carry a Link. When the path is non-empty, only area
-            // cells on this list are candidates.
+            // Positions of path entries that carry a Link. When the path is non-empty, area
+            // cells on this list are not candidates.
             var blockList = new List<IntVector2D>();
             if (!path.IsEmpty())
             {
@@ -77,7 +77,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.TargetProvi
                 result = context.GetActivityAssessmentCache(activityAssessment).CreateOrGet("TargetPositions", () =>
                 {
                     return aoi.Area
-                        .Where(p => !runtimeGrid[p].IsBlocked && blockList.Contains(p))
+                        .Where(p => !runtimeGrid[p].IsBlocked && !blockList.Contains(p))
                         .OrderBy(p => context.AIAgent.GridPosition.DistanceTo(p))
                         .ToList();
                 });
