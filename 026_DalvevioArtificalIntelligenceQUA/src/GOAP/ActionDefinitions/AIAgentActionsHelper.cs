@@ -42,7 +42,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
         /// <param name="aiAgent">Ai agent.</param>
         public static float MinusOne(IAIAgent aiAgent)
         {
-            return 0;
+            return -1;
         }
         #region Conditions
 
