@@ -105,7 +105,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             .WithPath(ActivityAssessmentTargetPositionProviders.ClosestPointInTargetAoI, 2f, 1f, 0.25f).WithEnemyAvoidance().WithOptimalDistanceToEnemies()
             .WithMoveAndShootMovement(2f, false).BuildReachablePositionsActivityAssessmentAdapter(false).WithPrecondition(AIAgentStateValueDefinitions.StanceProne == 0f)
             .WithPrecondition(AIAgentStateValueDefinitions.HasActiveSquadCommand.IsOne()).WithPrecondition(AIAgentStateValueDefinitions.AwarenessState >= 0f)
-            .WithPrecondition(AIAgentStateValueDefinitions.SquadCommandType == 1f).WithActionTag(AgentActionTags.Movement_Walking).Build();
+            .WithPrecondition(AIAgentStateValueDefinitions.SquadCommandType == -1f).WithActionTag(AgentActionTags.Movement_Walking).Build();
 
         /// <summary>
         /// Carries the Movement_Sprinting tag and passes sprint and includeOwnPosition true. It has
