@@ -16,9 +16,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
 
         public override int GetHashCode()
         {
-            // Name can differ in case between two instances that Equals treats as equal, so their
-            // hash codes can differ.
-            return Name.GetHashCode();
+            // Name can differ in case between two instances that Equals treats as equal, so the
+            // hash code ignores case the same way Equals does.
+            return System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(Name);
         }
 
         public override bool Equals(object obj)
@@ -31,7 +31,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
 
         public static bool operator ==(AiAgentStateValueParameterDefinition a, AiAgentStateValueParameterDefinition b)
         {
-            // Either argument being null throws here, because Name is read without a check.
+            // Two null references are equal; a null and a non-null reference are not.
+            if (ReferenceEquals(a, b)) return true;
+            if ((object)a == null || (object)b == null) return false;
             return string.Equals(a.Name, b.Name, System.StringComparison.InvariantCultureIgnoreCase);
         }
 
