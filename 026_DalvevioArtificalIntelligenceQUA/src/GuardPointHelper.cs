@@ -71,7 +71,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 				var guardTrigger = mAIAgentContext.GameworldInstance.AreaOfInterestController.RuntimeAreaOfInterestTriggers.SelectMany(a => a.RuntimeGuardPoints).FirstOrDefault(a => a.ID == guardPointID);
 				if(guardTrigger != null)
 				{
-					SetGuardPoint(guardTrigger);
+					mRuntimeGuardPoint = guardTrigger;
+					mGuardPoint = new GuardPoint(mRuntimeGuardPoint, mAIAgentContext, mRandomNumberGenerator);
 				}
 				else
 				{
@@ -92,6 +93,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 			}
 
 			mRuntimeGuardPoint = guardPoint;
+			mGuardPoint = null;
 
 			// Clearing resets the persisted execution progress, so even reassigning the same point
 			// starts it over.
@@ -100,8 +102,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 			if(mRuntimeGuardPoint != null)
 			{
 				mAIAgentContext.AIAgentGuardPointDataComponent.CurrentGuardPointID = mRuntimeGuardPoint.ID;
-				// When guardPoint is null, mGuardPoint is left unchanged, so CurrentGuardPoint may
-				// still return the old wrapper.
+				// When guardPoint is null, mGuardPoint stays null, so CurrentGuardPoint returns null.
 				mGuardPoint = new GuardPoint(mRuntimeGuardPoint, mAIAgentContext, mRandomNumberGenerator);
 			}
 		}
