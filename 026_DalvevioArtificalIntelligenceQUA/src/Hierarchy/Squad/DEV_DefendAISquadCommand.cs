@@ -39,16 +39,20 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
             var occupiedGuardPoints = AreaOfInterest.GuardPoints.Where(a => a.GuardPointTags.Contains(Tags.GuardPoint.Guard))
                 .Where(a => !a.Free).Count();
 
-            if (requiredGuardPointsCount - occupiedGuardPoints > 0)
+            int missingGuardPoints = requiredGuardPointsCount - occupiedGuardPoints;
+            if (missingGuardPoints > 0)
             {
                 // The list is copied with ToList before the loop, because assigning an agent
-                // changes Free. The loop stops early once no unassigned member is left.
+                // changes Free. The loop stops early once no unassigned member is left or the
+                // missing count is filled.
                 foreach (var guardPoint in AreaOfInterest.GuardPoints.Where(a => a.Free).ToList())
                 {
                     var agent = aiSquad.FirstOrDefault(a => a.GuardPoint == null && a.PatrolRoute == null);
                     if (agent == null)
                         break;
                     guardPoint.AssociatedAIAgent = agent;
+                    if (--missingGuardPoints <= 0)
+                        break;
                 }
             }
 
