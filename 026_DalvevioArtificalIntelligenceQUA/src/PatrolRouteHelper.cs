@@ -137,8 +137,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 
         /// <summary>
         /// The setter mirrors the ID into the agent data component, and an empty string stands for
-        /// no point; the constructor path writes the field directly so it does not overwrite the
-        /// stored ID.
+        /// no point.
         /// </summary>
         private PatrolPoint LastPatrolPoint
         {
@@ -204,7 +203,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 
                         //last patrol point may have been removed
                         if (lastPatrolPoint != null) //update the value
-                            mLastPatrolPoint = lastPatrolPoint;
+                            LastPatrolPoint = lastPatrolPoint;
 
                         //update the current patrol point
                         SetCurrentPatrolPoint(patrolPoint);
@@ -273,9 +272,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
                 // The next point is looked up by ID in this helper's wrappers so their runtime
                 // state is used; if the ID is not found, or there is no next point, the route
                 // ends.
-                if (mCurrentPatrolPoint.NextGuardAndPatrolPoint != null)
+                PatrolPoint finishedPatrolPoint = mCurrentPatrolPoint;
+                mCurrentPatrolPoint = null;
+                if (finishedPatrolPoint.NextGuardAndPatrolPoint != null)
                     SetCurrentPatrolPoint(
-                        mPatrolPoints.FirstOrDefault(a => a.ID == mCurrentPatrolPoint.NextGuardAndPatrolPoint.ID));
+                        mPatrolPoints.FirstOrDefault(a => a.ID == finishedPatrolPoint.NextGuardAndPatrolPoint.ID));
                 else
                     SetCurrentPatrolPoint(null);
             }
