@@ -50,8 +50,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
         {
             var targetAreaOfInterest = AreasOfInterest.FirstOrDefault(a => a.AreaTags.Contains(Tags.AreaOfInterest.OuterPerimeter));
             // Only non-empty squads count. A new squad is sent only when no such squad still holds
-            // a Defend command.
-            var defendingSquad = AITeam.GetSquads(false).Where(squad => squad.Any()).FirstOrDefault(a => a.CurrentCommand.CommandType == AISquadCommandType.Defend);
+            // an attack command.
+            var defendingSquad = AITeam.GetSquads(false).Where(squad => squad.Any()).FirstOrDefault(a => a.CurrentCommand is DEV_AttackAISquadCommand);
             
             // Every round needs an outer-perimeter area to attack, so its absence is treated as
             // fatal.
@@ -60,9 +60,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             if (defendingSquad == null || !defendingSquad.Any())
             {
                 defendingSquad = null;
-                // Candidates are the non-empty squads whose command is not Defend. This set can be
+                // Candidates are the non-empty squads whose command is not an attack. This set can be
                 // empty even when squads exist.
-                var squadCandidates = AITeam.GetSquads(false).Where(squad => squad.Any()).Where(a => a.CurrentCommand.CommandType != AISquadCommandType.Defend).ToList();
+                var squadCandidates = AITeam.GetSquads(false).Where(squad => squad.Any()).Where(a => !(a.CurrentCommand is DEV_AttackAISquadCommand)).ToList();
                 if (squadCandidates.Any()) defendingSquad = RandomNumberGenerator.SelectRandomItem(squadCandidates);
                 if (defendingSquad == null)
                 {
