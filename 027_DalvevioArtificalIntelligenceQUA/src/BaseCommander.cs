@@ -391,9 +391,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                                                                             && !s.Tags.Contains(RENSAREN.ServerClientCommons.Gameworld.Tags.Tags.SquadTags.Inactive))
                                                     .ToArray();
 
-            // Passing null lets each defender keep its current command area or take its closest
-            // one.
-            this.SetSquadsToDefendArea(null, squadsToUpdate);
+            // Without a default defend area each defender keeps its current command area or takes
+            // its closest one.
+            this.SetSquadsToDefendArea(this.DefaultDefendArea, squadsToUpdate);
 
             //SET COMMANDS
             if (this.IsPhysicalCommanderAlive())
