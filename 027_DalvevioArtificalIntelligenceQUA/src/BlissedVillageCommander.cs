@@ -129,9 +129,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders {
 		private void ExecutePhaseFive() {
 			PlayCommanderDialog(DIALOG_PHASEFIVE);
 			RemoveInactiveTagFromSquads();
-			// Only acts if AllAttack was already set, and nothing in this class sets it except
+			// Only acts if AllAttack is not yet set; nothing in this class sets it except
 			// EverySquadAttack.
-			if(mRuntimeData.AllAttack) {
+			if(!mRuntimeData.AllAttack) {
 				EverySquadAttack();
 			}
 		}
