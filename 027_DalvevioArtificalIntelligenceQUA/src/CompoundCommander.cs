@@ -85,17 +85,20 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 				var busyCount = AITeam.GetSquads(false).Where(squad => squad.CurrentCommand.CommandType == AISquadCommandType.Attack).Sum(a => a.Count());
 				if (busyCount <= 2)
 				{
-					// If every non-empty squad is already attacking, this list is empty while
-					// SelectRandomItem is still called.
+					// If every non-empty squad is already attacking, this list is empty and no
+					// squad is sent.
 					var squads = AITeam.GetSquads(false).Where(a => a.Any()).ToList().Where(a => a.CurrentCommand.CommandType != AISquadCommandType.Attack).ToList();
 
-					var squad = RandomNumberGenerator.SelectRandomItem(squads);
-					// Uses only the first known enemy snapshot; if memory holds none,
-					// FirstOrDefault passes null.
-					AreaUnderAttack = this.GetClosestAreaOfInterestForLastKnownPosition(AITeam.AITeamMemory.KnownEnemySnapshots.FirstOrDefault());
-					squad.Attack(AreaUnderAttack, 0.5f);
-					this.GameworldInstance.VisualizationItemFactory.StartConversation(CommandingAgent.Entity, null, "[level]/Commander/Custom", $"{squad.SquadID} Squad engage {AreaUnderAttack.RuntimeAreaOfInterestTrigger.Id}. Shoot to kill!");
-					mRuntimeData.IdleTurns = 0;
+					if (squads.Count > 0)
+					{
+						var squad = RandomNumberGenerator.SelectRandomItem(squads);
+						// Uses only the first known enemy snapshot; if memory holds none,
+						// FirstOrDefault passes null.
+						AreaUnderAttack = this.GetClosestAreaOfInterestForLastKnownPosition(AITeam.AITeamMemory.KnownEnemySnapshots.FirstOrDefault());
+						squad.Attack(AreaUnderAttack, 0.5f);
+						this.GameworldInstance.VisualizationItemFactory.StartConversation(CommandingAgent.Entity, null, "[level]/Commander/Custom", $"{squad.SquadID} Squad engage {AreaUnderAttack.RuntimeAreaOfInterestTrigger.Id}. Shoot to kill!");
+						mRuntimeData.IdleTurns = 0;
+					}
 				}
 
 				// Deaths bring reinforcements sooner: 7 alarm ticks plus 4 dead gives 11 and
