@@ -191,7 +191,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             var closestAgent = jettyArea.GetClosestAgentFromList(routeStart, agents);
             // Unlike AssignDrugCarrier this start-up path tolerates no candidate, and the
             // null-conditional call skips the move if no Special squad exists.
-            if (closestAgent != null)
+            if (closestAgent != null && DrugCarrier == null && !mRuntimeData.BoatIsLoaded)
             {
                 AITeam.GetSquadsWithAnyTag(Tags.SquadTags.Special).First()
                     ?.AddAgent(closestAgent);
