@@ -52,8 +52,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 			{
 				// A squad that already had an area moves on to a random connected area other than
 				// its current one; otherwise any area is picked at random. If an area's only
-				// connections lead back to itself, the candidate list is empty.
-				var aoi = squad.CurrentCommand == null || squad.CurrentCommand.AreaOfInterest == null ? this.RandomNumberGenerator.SelectRandomItem(this.AreasOfInterest) : this.RandomNumberGenerator.SelectRandomItem(squad.CurrentCommand.AreaOfInterest.ConnectedAreas.Where(a => a != squad.CurrentCommand.AreaOfInterest).ToList());
+				// connections lead back to itself, any area is picked at random as well.
+				var connectedCandidates = squad.CurrentCommand == null || squad.CurrentCommand.AreaOfInterest == null ? null : squad.CurrentCommand.AreaOfInterest.ConnectedAreas.Where(a => a != squad.CurrentCommand.AreaOfInterest).ToList();
+				var aoi = connectedCandidates == null || connectedCandidates.Count == 0 ? this.RandomNumberGenerator.SelectRandomItem(this.AreasOfInterest) : this.RandomNumberGenerator.SelectRandomItem(connectedCandidates);
 				squad.SetCommand(new DEV_DefendAISquadCommand(aoi));
 			}
 		}
