@@ -217,8 +217,8 @@ namespace Dalvevio.Multiplayer
       NetworkTransmitter?.Reset();
 
       // The matchmaking promise is cleared before being resolved so OnMatchmakingCompleted or
-      // continuations that run during Set see no pending matchmaking. OnMatchmakingCompleted
-      // itself does not check for null, so a late completion after this point would throw.
+      // continuations that run during Set see no pending matchmaking. A late completion after
+      // this point is ignored by OnMatchmakingCompleted.
       if (mMatchmakingPromise != null)
       {
         var prom = mMatchmakingPromise;
@@ -683,7 +683,7 @@ namespace Dalvevio.Multiplayer
     {
       Promise<MatchmakingResult> promise = mMatchmakingPromise;
       mMatchmakingPromise = null;
-      promise.Set(result);
+      promise?.Set(result);
     }
 
     public void FireMessage(MultiplayerMessage msg)
