@@ -433,8 +433,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons
                 // value container, otherwise GetComponent returns null here.
                 return component.Slots.SelectMany(s => s.Value.Items
                     .Where(i => i.HasComponent<TemplateReferenceComponent>())
-                    .Where(i => i.GetComponent<TemplateReferenceComponent>().Reference == caliberId)
-                    .OrderBy(i => i.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(262145, 0f))).ToList();
+                    .Where(i => i.GetComponent<TemplateReferenceComponent>().Reference == caliberId))
+                    .OrderBy(i => i.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(262145, 0f)).ToList();
             }
             // Null rather than an empty list signals that the entity has no slots at all; callers
             // must distinguish it from a list with no matching stacks.
