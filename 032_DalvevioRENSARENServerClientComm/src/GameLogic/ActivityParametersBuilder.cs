@@ -42,6 +42,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
                 Source = original.Source,
                 ExecutingEntity = original.ExecutingEntity,
                 TargetArea = original.TargetArea,
+                OriginalTargetAreaId = original.OriginalTargetAreaId,
+                TargetAreaId = original.TargetAreaId,
                 TargetAreaDiameter = original.TargetAreaDiameter,
                 TargetConeAngle = original.TargetConeAngle,
                 TargetPosition = original.TargetPosition,
