@@ -7,7 +7,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation
     {
         /// <summary>
         /// Walks the calculation tree depth first, yielding this node if it needs context entries,
-        /// then every nested node. Only children exposed as IEnumerable&lt;AnEntityCalculation&gt;
+        /// then every nested node. Only children exposed as IEnumerable&lt;IEntityCalculation&gt;
         /// are visited.
         /// </summary>
         public static IEnumerator<IRequiredContextEntries> DetermineRequiredContextEntries(this IEntityCalculation entityCalculation)
@@ -16,7 +16,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation
             if (requiredCalculation != null)
                 yield return requiredCalculation;
 
-            var combinedCalculation = entityCalculation as IEnumerable<AnEntityCalculation>;
+            var combinedCalculation = entityCalculation as IEnumerable<IEntityCalculation>;
             if (combinedCalculation != null)
             {
                 foreach (var innerCalculation in combinedCalculation)

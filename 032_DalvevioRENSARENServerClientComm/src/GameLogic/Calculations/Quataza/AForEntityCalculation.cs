@@ -85,7 +85,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         /// Walks the calculation tree depth first, yielding the node itself if it needs context
         /// entries and then the same for each child when the node is enumerable.
         /// </summary>
-        private IEnumerator<IRequiredContextEntries> DetermineRequiredContextEntries(AnEntityCalculation anEntityCalculation)
+        private IEnumerator<IRequiredContextEntries> DetermineRequiredContextEntries(IEntityCalculation anEntityCalculation)
         {
             {
                 if (anEntityCalculation is IRequiredContextEntries esCondition)
@@ -94,7 +94,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 }
             }
 
-            if (anEntityCalculation is IEnumerable<AnEntityCalculation> calculationEnumerable)
+            if (anEntityCalculation is IEnumerable<IEntityCalculation> calculationEnumerable)
             {
                 foreach (var innerCalculation in calculationEnumerable)
                 {

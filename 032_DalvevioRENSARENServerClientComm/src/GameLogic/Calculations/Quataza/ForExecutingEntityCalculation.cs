@@ -87,7 +87,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		/// Walks the calculation tree depth first, yielding every node that declares required
 		/// context entries, parent before children.
 		/// </summary>
-		IEnumerator<IRequiredContextEntries> DetermineRequiredContextEntries(AnEntityCalculation anEntityCalculation)
+		IEnumerator<IRequiredContextEntries> DetermineRequiredContextEntries(IEntityCalculation anEntityCalculation)
 		{
 			var requiredContextEntries = anEntityCalculation as IRequiredContextEntries;
 			if (requiredContextEntries != null)
@@ -95,7 +95,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 				yield return requiredContextEntries;
 			}
 
-			var enumerable = anEntityCalculation as IEnumerable<AnEntityCalculation>;
+			var enumerable = anEntityCalculation as IEnumerable<IEntityCalculation>;
 			if (enumerable == null)
 			{
 				yield break;
