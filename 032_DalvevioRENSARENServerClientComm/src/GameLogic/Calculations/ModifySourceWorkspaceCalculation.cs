@@ -43,8 +43,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 			activityContext.SourceWorkspace.ModifierMaxCtH += ModifierMaxCtH;
 			activityContext.SourceWorkspace.ModifierDamage += ModifierDamage;
 			// Unlike the other two values, the range multiplier replaces the workspace value, so
-			// the last calculation applied wins.
-			activityContext.SourceWorkspace.RangeMultiplier = RangeMultiplier;
+			// the last calculation applied with a non-zero multiplier wins.
+			if (RangeMultiplier != 0f)
+				activityContext.SourceWorkspace.RangeMultiplier = RangeMultiplier;
 		}
 		#endregion
 	}
