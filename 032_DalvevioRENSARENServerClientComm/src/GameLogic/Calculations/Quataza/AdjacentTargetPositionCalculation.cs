@@ -118,8 +118,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
             // Cells are tried from the cheapest movement cost; the first one that meets the
             // condition wins, and the last one tried stays set even when the method fails.
+            var lookAtPosition = activityParameters.SourceWorkspace.ModifiedLookAtPosition;
             foreach (var cellToDistance in validCellsToDistance.OrderBy(kvp => kvp.Value)) {
                 SetMatchingPosition(activityParameters, cellToDistance.Key);
+                activityParameters.SourceWorkspace.ModifiedLookAtPosition = lookAtPosition;
                 if (TargetCondition == null || TargetCondition.IsFulfilledBy(
                         new EntityCalculationParameters(activityParameters.EntityForTargetSelection,
                             activityParameters))) {
