@@ -106,6 +106,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     // Half the width of the cone at that distance; for example, a 20 degree cone
                     // at 10 cells gives tan(10°)*10 ≈ 1.76.
                     var lengthAtDistance = Math.Tan(angle*Math.PI/180)*distanceToCurrent;
+                    if (lengthAtDistance == 0)
+                    {
+                        // A cone with no width here gives no weight to compare against; the cell is dropped.
+                        continue;
+                    }
 
                     float distanceWeight = 0;
                     if (distanceToCurrent <= targetAbsDistance)
