@@ -82,6 +82,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 }
                 return;
             }
+            if (parameters.WeightedBulletDistributionArea.Count == 0)
+            {
+                return;
+            }
             var bulletPos = CalculateBulletDeviation(parameters);
             parameters.TargetPosition = bulletPos;
             // A cell off the grid still becomes TargetPosition, but nothing is hit there.
