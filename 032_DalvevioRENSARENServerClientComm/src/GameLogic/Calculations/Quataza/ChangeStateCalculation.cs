@@ -26,11 +26,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             Entity entity)
         {
             // A negative id, -1 by default, means the state id is read from the trigger activity
-            // context. The value is written back to the property, so later calls reuse the first
-            // resolved id.
-            if (NewStateId < 0)
+            // context on each call.
+            int newStateId = NewStateId;
+            if (newStateId < 0)
             {
-                NewStateId =
+                newStateId =
                     calculationParameters.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(ContextEntries
                         .StateId);
             }
@@ -38,7 +38,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             T component;
             if (entity.TryGetComponent(out component))
             {
-                return new ChangeStateCalculationResult(entity, component, NewStateId);
+                return new ChangeStateCalculationResult(entity, component, newStateId);
             }
 
             // A null result is returned for entities that lack a component of type T.
