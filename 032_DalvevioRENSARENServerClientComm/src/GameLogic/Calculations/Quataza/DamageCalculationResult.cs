@@ -278,7 +278,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             if (mCanStealthKill)
             {
-                mIsStealthKill = mParameters.SourceWorkspace.IsStealthKill;
+                mIsStealthKill = mParameters != null && mParameters.SourceWorkspace.IsStealthKill;
 
                 // A stealth kill replaces all earlier text and forces the damage to 999.
                 if (mIsStealthKill)
