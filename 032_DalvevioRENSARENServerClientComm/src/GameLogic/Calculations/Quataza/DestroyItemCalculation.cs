@@ -32,8 +32,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
             TeamComponent invokerTeamComponent;
             // Team members are tried in the team's order, and the first one holding a match gives
-            // up the item. CheckTeammates is not read here, so the team is always searched.
-            if (calculationParameters.Source.TryGetComponent(out invokerTeamComponent)) {
+            // up the item. The team is searched only when CheckTeammates is set.
+            if (CheckTeammates && calculationParameters.Source.TryGetComponent(out invokerTeamComponent)) {
                 foreach (Entity teamMember in invokerTeamComponent.Team.Members) {
                     item = SearchAndReturnItem(teamMember);
                     if (item != null) {
