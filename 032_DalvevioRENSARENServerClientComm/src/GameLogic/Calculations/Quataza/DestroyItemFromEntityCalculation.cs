@@ -24,7 +24,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 // inside that slot.
                 itemToRemove = slotsComponent
                     .Slots.FirstOrDefault(s => s.Value.Items.Where(i => i.HasComponent<TemplateReferenceComponent>()).Any(i => i.GetComponent<TemplateReferenceComponent>().Reference == Item))
-                    .Value.Items.Where(i => i.HasComponent<TemplateReferenceComponent>() && i.GetComponent<TemplateReferenceComponent>().Reference == Item).FirstOrDefault();
+                    .Value?.Items.Where(i => i.HasComponent<TemplateReferenceComponent>() && i.GetComponent<TemplateReferenceComponent>().Reference == Item).FirstOrDefault();
+            }
+            if (itemToRemove == null)
+            {
+                return;
             }
             // FullStack overwrites Amount with the item's own stack count, and that value stays on
             // this instance for later runs.
