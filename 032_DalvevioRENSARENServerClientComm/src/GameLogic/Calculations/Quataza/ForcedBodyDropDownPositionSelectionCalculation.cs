@@ -30,10 +30,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
       var targetPositions = CalculateArea(activityParameters)
           .Where(e => TargetSelectionCondition.IsFulfilledBy(new EntityCalculationParameters(null, activityParameters) {TargetPosition = e}))
           .OrderBy(a => a.DistanceTo(activityParameters.Source.GetAgentGridPosition())).ToList();
-      // With no candidate only an error is logged; FirstOrDefault then leaves TargetPosition at
-      // the default IntVector2D, not at the source.
-      if (!targetPositions.Any())
+      // With no candidate an error is logged and TargetPosition falls back to the source's grid
+      // position.
+      if (!targetPositions.Any()) {
         Logger.Debug.Error("ForcedBodyDropDown found no valid location");
+        activityParameters.TargetPosition = activityParameters.Source.GetAgentGridPosition();
+        return;
+      }
 
 
       activityParameters.TargetPosition = targetPositions.FirstOrDefault();
