@@ -22,12 +22,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
                 return null;
             }
 
-            // Returns null only when a slot or amount entry is missing while a source is present;
-            // when the source is also missing, the reads below go ahead.
+            // Returns null when a slot, amount or source entry is missing;
+            // otherwise the reads below go ahead.
             if ((!triggerActivityContext.HasNumber(ContextEntries.InventoryTargetSlotIndex) 
                 || !triggerActivityContext.HasNumber(ContextEntries.InventoryTargetSlotId) 
                 || !triggerActivityContext.HasNumber(ContextEntries.ItemAmount))
-                && triggerActivityContext.HasNumber(ContextEntries.InventorySource))
+                || !triggerActivityContext.HasNumber(ContextEntries.InventorySource))
             {
                 return null;
             }
