@@ -73,6 +73,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
                 // Subtracts the moved amount, not the requested one, so a partial move keeps the
                 // remainder on the source. Example: request 10, 6 fit, source drops by 6.
                 statusValueSystem.ApplyDelta(mSourceItem, StackAmountStatusId, -movedAmount);
+                // A split entity that was only partly merged and not placed in a target slot
+                // holds the unmoved remainder, which stays on the source, so it is discarded.
+                if (movedAmount < mSourceAmount && inventorySystem.FindSlotOfItem(Target, sourceSplittedEntity) == null)
+                {
+                    gameworldInstance.EntityService.DestroyEntity(sourceSplittedEntity);
+                }
             }
             else
             {
