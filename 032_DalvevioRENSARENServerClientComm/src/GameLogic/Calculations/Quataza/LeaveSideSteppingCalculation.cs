@@ -83,8 +83,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     .RemoveComponents<IsSideSteppingComponent>(Target);
             }
 
-            // Relies on the position component found above; a target without one is not handled
-            // here.
+            // Relies on the position component found above; a target without one has no
+            // neighbours to check.
+            if (positionComponent == null)
+            {
+                return LogicStateResult.Continue;
+            }
+
             var adjacentPositions = positionComponent.GridPosition.CreateAdjacentPositions();
             mCharactersOnAdjacentTiles = false;
             var runtimeGrid = gameworldInstance.RuntimeGrid;
