@@ -100,8 +100,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             if (mDoUpdatePerception)
             {
-                // Perception is updated for the target, not for the source that turned.
-                mPerceptionResult = gameworldInstance.DetectionSystem.UpdatePerception(Target);
+                // Perception is updated for the source that turned.
+                mPerceptionResult = gameworldInstance.DetectionSystem.UpdatePerception(mSource);
             }
 
             return LogicStateResult.Continue;
