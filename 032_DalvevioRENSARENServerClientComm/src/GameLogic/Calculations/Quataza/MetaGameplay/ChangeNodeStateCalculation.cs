@@ -23,18 +23,19 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
         protected override ICalculationResult GenerateCalculationResult(ICalculationParameters calculationParameters,
             Entity entity)
         {
-            // A negative NewStateId means the state comes from the trigger context. Writing it
-            // back into the property means later calls reuse this first value instead of reading
-            // the context again.
-            if (NewStateId < 0)
+            // A negative NewStateId means the state comes from the trigger context. It is
+            // kept in a local so that every call reads the current context
+            // again.
+            var stateId = NewStateId;
+            if (stateId < 0)
             {
                 var context = calculationParameters.SourceWorkspace.TriggerActivityContext;
-                NewStateId = context.GetNumberAsInt(TriggerActivity.ContextEntries.StateId);
+                stateId = context.GetNumberAsInt(TriggerActivity.ContextEntries.StateId);
             }
 
             if (entity.TryGetComponent(out T stateComponent))
             {
-                return new ChangeNodeStateCalculationResult(entity, stateComponent, NewStateId);
+                return new ChangeNodeStateCalculationResult(entity, stateComponent, stateId);
             }
 
             return null;
