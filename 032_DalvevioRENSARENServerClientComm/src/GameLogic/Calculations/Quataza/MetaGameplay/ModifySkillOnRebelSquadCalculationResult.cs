@@ -35,10 +35,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
             else
             {
                 // Adding always creates a further component rather than merging into an existing
-                // one, and it shares the caller's list instance instead of copying it.
+                // one, and it gives that component its own copy of the caller's list.
                 Target.AddComponent(new StartSkillsComponent
                 {
-                    Skills = mSkillIDs
+                    Skills = new List<int>(mSkillIDs)
                 });
             }
 
