@@ -32,11 +32,6 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
             IVisualizationItemFactory visualizationItemFactory) {
             switch (mMovementType) {
                 case CameraMovementType.Follow:
-                    // A follow between identical positions would not move the camera, so no item
-                    // is produced.
-                    if (mSourcePosition == mTargetPosition) {
-                        return null;
-                    }
                     return visualizationItemFactory.CreateCameraMoveToAndFollowTargetVisualizationItem(Target);
                 case CameraMovementType.MoveTo:
                     return visualizationItemFactory.CreateCameraMoveToTargetVisualizationItem(Target, mBorder,
