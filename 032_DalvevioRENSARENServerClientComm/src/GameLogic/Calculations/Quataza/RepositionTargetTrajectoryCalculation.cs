@@ -98,6 +98,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 }
 
                 validShuffledGridPositionFound = true;
+                parameters.TargetPosition = shuffledGridPosition;
                 trajectoryResult.ThrowStyleID = throwStyle;
                 // An unsuccessful trajectory still counts: the target moves to the cell where the
                 // arc actually ends, and the result is marked successful.
