@@ -43,10 +43,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
                     // When no item is active and none qualifies for battle, nothing is selected
                     // and the hand stays as it was.
                     if (activeWeapon.Any()) {
-                        gameworldInstance.MetaSystemsContext.EquipmentSystem.SelectItem(activeWeapon.First(), Target, false);
+                        mWeapon = activeWeapon.First();
+                        gameworldInstance.MetaSystemsContext.EquipmentSystem.SelectItem(mWeapon, Target, false);
                     }
                     else if (weaponsInBattle.Any()) {
-                        gameworldInstance.MetaSystemsContext.EquipmentSystem.SelectItem(weaponsInBattle.First(), Target, false);
+                        mWeapon = weaponsInBattle.First();
+                        gameworldInstance.MetaSystemsContext.EquipmentSystem.SelectItem(mWeapon, Target, false);
                     }
                 }
             }
@@ -55,8 +57,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
         }
 
         /// <summary>
-        /// mWeapon is never assigned in this class, so this returns null and the selection above is
-        /// never visualized.
+        /// Shows the weapon switch for the weapon selected above, or returns null when nothing was
+        /// selected.
         /// </summary>
         public override IVisualizationItem CreateVisualizationItem(IVisualizationItemFactory visualizationItemFactory) {
             if (mWeapon != null) {
