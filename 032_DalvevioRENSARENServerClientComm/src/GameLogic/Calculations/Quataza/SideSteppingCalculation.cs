@@ -43,7 +43,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		protected override IEnumerable<ICalculationResult> GenerateMultipleCalculationResults(ICalculationParameters calculationParameters, Entity entity)
 		{
 			// An empty movement path forces a fresh side step in the visualization. The flag is a
-			// field, so once set it stays set for later calls on this instance.
+			// field, so it is cleared at the start of every call on this instance.
+			mForceNewSideStepping = false;
 			if (calculationParameters.SourceWorkspace.MovementPath.IsEmpty())
 			{
 				mForceNewSideStepping = true;
