@@ -33,7 +33,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         public LogicStateResult ApplyLogicStateChanges(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
         {
-            if (mItem == null)
+            if (mItem == null || !gameworldInstance.RuntimeGrid.IsPositionOnGrid(mPosition))
             {
                 return LogicStateResult.Continue;
             }
@@ -121,8 +121,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         private void SpawnOnNewPosition(IGameworldInstance gameworldInstance, IntVector2D position, Entity item, ITriggerActivityContext context)
         {
-            // Positions off the grid are skipped silently; by then the item has already left the
-            // inventory.
+            // Positions off the grid are skipped silently; the item then stays in the inventory.
             if (item != null && gameworldInstance.RuntimeGrid.IsPositionOnGrid(position))
             {
                 gameworldInstance.EntityService.SpawnWorldObject(item, position, context);
