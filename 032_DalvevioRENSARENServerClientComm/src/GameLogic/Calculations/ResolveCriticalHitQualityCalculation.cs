@@ -44,11 +44,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 					critRating += GetCritChanceFromWeaponClass(sourceStatus, calculationParameters.ExecutingEntity, IsSingleShot);
 					break;
 				case AttackTypes.Throwing:
-					critRating += sourceStatus
+					critRating += sourceStatus == null ? 0 : sourceStatus
 						.GetByIdOrReturnDefault(458771);
 					break;
 				case AttackTypes.Melee:
-					critRating += sourceStatus
+					critRating += sourceStatus == null ? 0 : sourceStatus
 						.GetByIdOrReturnDefault(458772);
 					break;
 				default:
