@@ -26,11 +26,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations {
                 // is being modified.
                 int[] teamIds = teamInfoComponent.Select(t => t.ID).ToArray();
                 foreach (int teamIdA in teamIds) {
+                    bool ignoresTeamZero = teamInfoComponent.GetRelationship(teamIdA, 0) ==
+                                           Relationship.IgnoreRelationship;
                     foreach (int teamIdB in teamIds) {
                         // Only teams whose relationship with team 0 is Ignore are changed, and
                         // they become enemies of every other team.
-                        if ((teamIdA != teamIdB) && (teamInfoComponent.GetRelationship(teamIdA, 0) ==
-                                                     Relationship.IgnoreRelationship)) {
+                        if ((teamIdA != teamIdB) && ignoresTeamZero) {
                             // Only teamIdA's side of each pair is set here; the reverse
                             // relationship changes only when teamIdB meets the condition too.
                             teamInfoComponent.SetRelationship(teamIdA, teamIdB, Relationship.EnemyRelationship);
