@@ -46,7 +46,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             if (distance != 0f)
             {
                 // generate random value within bounds
-                randomValue = context.RandomNumberGenerator.GetRandomUnsignedInt() % (distance + 1) + minValue;
+                randomValue = (float)(context.RandomNumberGenerator.GetRandomUnsignedInt() % ((double)distance + 1)) + minValue;
             }
             else
             {
