@@ -69,7 +69,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 			var logicSpawnResult = gameworldInstance.EntityService.SpawnAgent(spawnGroupId, mCharacterSpawnInfo, "Summoned",mTriggerActivityContext);
 			
 			// The summoned agent is queued to move into cover after spawning.
-			logicResult.AddQueued(new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MoveIntoCoverCalculationResult(logicSpawnResult.Entity));
+			if (logicSpawnResult != null)
+			{
+				logicResult.AddQueued(new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.MoveIntoCoverCalculationResult(logicSpawnResult.Entity));
+			}
 			return logicResult;
 		}
 
