@@ -22,12 +22,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Audio
         }
 
         /// <summary>
-        /// Copy used by Instantiate. OrderToApply is reset to 1 instead of taken from the template,
+        /// Copy used by Instantiate. OrderToApply is taken from the template,
         /// and the parameter list is rebuilt from the template's list.
         /// </summary>
         private ActiveAudioParametersComponent(ActiveAudioParametersComponent template)
         {
-            OrderToApply = 1;
+            OrderToApply = template.OrderToApply;
             Parameters = new AudioParameterList(template.Parameters);
         }
 
