@@ -38,13 +38,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
 
         public object Instantiate ()
         {
-            // OverwatchArea is not copied, so the copy starts with an empty area.
+            // OverwatchArea is copied into a new set, so the copy does not share it.
             return new OverwatchComponent
             {
                 ActivityID = ActivityID,
                 Armed = Armed,
                 Permanent = Permanent,
-                IsAreaOverwatch = IsAreaOverwatch
+                IsAreaOverwatch = IsAreaOverwatch,
+                OverwatchArea = new HashSet<IntVector2D>(OverwatchArea)
             };
         }
     }
