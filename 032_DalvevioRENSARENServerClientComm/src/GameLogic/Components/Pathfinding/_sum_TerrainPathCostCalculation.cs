@@ -53,8 +53,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding
         }
 
         /// <summary>
-        /// The constructor sets the field directly, not the Entity property, so mEntityHeightAtRoot
-        /// keeps its default until Entity is assigned.
+        /// The constructor assigns through the Entity property, so mEntityHeightAtRoot is set from
+        /// the start.
         /// </summary>
         public TerrainPathCostCalculation(Entity entity, ICoverSystem coverSystem, IConcealmentSystem concealmentSystem, float noCoverCost, float coverCost, float sightBlocker, float concealmentCost)
         {
@@ -63,7 +63,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding
             SightBlocker = sightBlocker;
             ConcealmentCost = concealmentCost;
 
-            this.mEntity = entity;
+            this.Entity = entity;
             this.mCoverSystem = coverSystem;
             this.mConcealmentSystem = concealmentSystem;
         }
