@@ -44,7 +44,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components {
 				}
 
 				int maxRange = desiredRanges.Last().Key;
-				while ( GetRangeFalloff( maxRange + 1 ) >= 1.0f ) {
+				while ( maxRange < RangeThresholds.Keys.Max() && GetRangeFalloff( maxRange + 1 ) >= 1.0f ) {
 					++maxRange;
 				}
 				return new float[] {minRange, maxRange};
