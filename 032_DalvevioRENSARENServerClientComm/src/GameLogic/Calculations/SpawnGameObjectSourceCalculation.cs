@@ -21,6 +21,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 
 		#region Logic Calculation
 		private string mGuid;
+		private string mPrefabPath;
 		private IntVector2D mTargetPosition;
 
 		[fsIgnore]
@@ -48,7 +49,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 
 		public IVisualizationItem CreateVisualizationItem(IVisualizationItemFactory visualizationItemFactory)
 		{
-			return visualizationItemFactory.CreateVisualGameObjectVisualizationItem(mGuid, PrefabPath, mTargetPosition);
+			return visualizationItemFactory.CreateVisualGameObjectVisualizationItem(mGuid, mPrefabPath, mTargetPosition);
 		}
 		#endregion // Logic Calculation
 
@@ -56,9 +57,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 		{
 			// A guid from the context is used when present; otherwise a new one is made.
 			mGuid = activityContext.SourceWorkspace.TriggerActivityContext.GetString(ContextEntries.GUID) ?? AGuidProvider.Current.NewGuid().ToString();
-			// A configured PrefabPath is kept, so the context entry is only read when none is set,
-			// and once read it stays set on this instance.
-			PrefabPath = PrefabPath ?? activityContext.SourceWorkspace.TriggerActivityContext.GetString(ContextEntries.PrefabPath);
+			// A configured PrefabPath is kept, so the context entry is only read when none is set.
+			mPrefabPath = PrefabPath ?? activityContext.SourceWorkspace.TriggerActivityContext.GetString(ContextEntries.PrefabPath);
 			mTargetPosition = activityContext.TargetPosition;
 			activityContext.ResultBuilder.AddSourceResult(this);
 		}

@@ -23,16 +23,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             // A negative StateId means none was configured, so it is read from the trigger
-            // context. The value is written back, so every later call on this instance reuses the
-            // first one read.
-            if (StateId < 0)
+            // context. The value is kept local, so every call on this instance reads it afresh.
+            int stateId = StateId;
+            if (stateId < 0)
             {
-                StateId = context.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(TriggerActivity.ContextEntries.StateId);
+                stateId = context.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(TriggerActivity.ContextEntries.StateId);
             }
 
             // Any, not the first component, because a source may carry several components of type
             // T.
-            return context.Source.GetComponents<T>().Any(c => c.CurrentState != null && c.CurrentState.Id == StateId);
+            return context.Source.GetComponents<T>().Any(c => c.CurrentState != null && c.CurrentState.Id == stateId);
         }
     }
 
