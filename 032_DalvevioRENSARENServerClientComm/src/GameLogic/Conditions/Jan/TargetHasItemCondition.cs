@@ -26,12 +26,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
     public override bool IsFulfilledBy(ActivityParameters context)
     {
       var inventorySystem = context.GameworldInstance.MetaSystemsContext.InventorySystem;
-      // When both properties are 0 they are filled from the trigger context. The values are then
-      // kept on the instance, so later calls use them instead of the context.
+      // When both properties are 0 they are filled from the trigger context. The values are read
+      // on each call and are not kept on the instance.
+      var itemId = ItemId;
+      var amount = Amount;
       if (ItemId == 0 && Amount == 0)
       {
-        Amount = context.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(ContextEntries.ItemAmount);
-        ItemId = Convert.ToInt32(context.SourceWorkspace.TriggerActivityContext.GetString(ContextEntries.ItemId));
+        amount = context.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(ContextEntries.ItemAmount);
+        itemId = Convert.ToInt32(context.SourceWorkspace.TriggerActivityContext.GetString(ContextEntries.ItemId));
       }
       return context.TargetWorkspaces.All(p =>
       {
@@ -41,7 +43,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
           // A target with no inventory fails the whole check.
           return false;
         }
-        return inventorySystem.GetItemCount(ItemId, inventory) >= Amount;
+        return inventorySystem.GetItemCount(itemId, inventory) >= amount;
       });
     }
   }
