@@ -22,6 +22,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 
         public override bool IsFulfilledBy(EntityCalculationParameters context)
         {
+            if (context.Target == null)
+            {
+                return false;
+            }
             var targetPosition = context.Target.GetAgentGridPosition();
             TileOccupationComponent tileOccupationComponent = context.Target.GetComponent<TileOccupationComponent>();
             var sourcePosition = context.Source.GetAgentGridPosition();
