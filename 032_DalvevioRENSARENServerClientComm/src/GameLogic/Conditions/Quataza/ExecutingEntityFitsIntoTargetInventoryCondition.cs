@@ -27,7 +27,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza
 
                 SlotsComponent slotsComponent;
                 // An entity without a SlotsComponent has no room.
-                if (context.Source.TryGetComponent(out slotsComponent))
+                if (context.Target.TryGetComponent(out slotsComponent))
                 {
                     // Groups are tried in priority order and the first with enough room ends the
                     // search.
