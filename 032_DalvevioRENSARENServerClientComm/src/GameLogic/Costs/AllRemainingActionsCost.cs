@@ -30,12 +30,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 			// be spent.
 			context.SourceWorkspace.ActivityCost = actionCost;
 
-			// This passes if any pool is zero or more. Because zero counts, it also passes when
+			// This passes if any pool is above zero, so it fails when
 			// nothing is left.
-			return actionCost.StandardActions >= 0
-					|| actionCost.MovementActions >= 0
-					|| actionCost.RestingActions >= 0
-					|| actionCost.RageActions >= 0;
+			return actionCost.StandardActions > 0
+					|| actionCost.MovementActions > 0
+					|| actionCost.RestingActions > 0
+					|| actionCost.RageActions > 0;
 		}
 
 		public override ActionCost GetActionCost(ActivityParameters context)
