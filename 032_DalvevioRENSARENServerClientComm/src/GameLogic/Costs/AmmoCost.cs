@@ -35,12 +35,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 
         public override ActionCost GetActionCost(ActivityParameters context)
         {
-            // Reports Amount as standard actions, so callers adding action costs will count it
-            // there.
-            return new ActionCost
-            {
-                StandardActions = Amount
-            };
+            // Ammunition is not an action, so no action cost is reported.
+            return new ActionCost();
         }
 
         public override void DeductFrom(ActivityParameters context)
