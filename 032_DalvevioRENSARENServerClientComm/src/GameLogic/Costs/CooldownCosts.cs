@@ -37,12 +37,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 
         public override ActionCost GetActionCost(ActivityParameters context)
         {
-            // Reports Rounds as standard actions, so callers adding action costs will count it
-            // there.
-            return new ActionCost
-            {
-                StandardActions = Rounds
-            };
+            // A cooldown takes no actions; Rounds is reported through the cooldown instead.
+            return new ActionCost();
         }
 
         public override void UpdateTooltipInformations(TooltipCollectorParameters parameters)
