@@ -39,8 +39,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs
 
         public override void DeductFrom(ActivityParameters context)
         {
-            // Deducts mActionCost, which is a separate field from the cost computed in
-            // GetActionCost.
+            // Deducts the capped cost computed in GetActionCost.
+            mActionCost = GetActionCost(context).StandardActions;
             context.ResultBuilder.AddSourceCostResult(new ActionCalculationResult(context.Source, 0, (int) mActionCost, 0, 0));
         }
 	}
