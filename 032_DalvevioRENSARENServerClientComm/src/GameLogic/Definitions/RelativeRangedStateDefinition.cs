@@ -29,10 +29,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions
 
         public override bool IsInRange(StatusValue statusValue)
         {
-            // Widened by EPSILON against float error. Max 50, From 0.2, To 0.4 gives the range
-            // [9.999, 20.001), so the value 20 counts in both this and the next band.
+            // Both bounds shifted down by EPSILON against float error. Max 50, From 0.2, To 0.4 gives the range
+            // [9.999, 19.999), so the value 20 counts only in the next band. A band reaching the maximum keeps it.
             var valueFrom = statusValue.MaxValue * From - EPSILON;
-            var valueTo = statusValue.MaxValue * To + EPSILON;
+            var valueTo = To >= 1f ? statusValue.MaxValue * To + EPSILON : statusValue.MaxValue * To - EPSILON;
             return statusValue.Value >= valueFrom && statusValue.Value < valueTo;
         }
     }
