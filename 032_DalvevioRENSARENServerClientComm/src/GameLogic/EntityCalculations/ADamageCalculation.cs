@@ -30,13 +30,15 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations {
 			lastAttackedByComponent.LastAttacker = source;
 			lastAttackedByComponent.LastAttackersPosition = (SerializableIntVector2)sourcePosition;
 			CurrentSelectedItemComponent currentSelectedItem;
-			// If the source has no selected item, the weapon and stealth flag keep their previous
-			// values.
+			lastAttackedByComponent.IsStealthKill = isStealthKill;
+			// If the source has no selected item, the weapon is cleared.
 			if(!source.TryGetComponent(out currentSelectedItem))
+			{
+				lastAttackedByComponent.LastAttackersWeapon = default(Entity);
 				return;
+			}
 
 			lastAttackedByComponent.LastAttackersWeapon = currentSelectedItem.Entity;
-			lastAttackedByComponent.IsStealthKill = isStealthKill;
 		}
 	}
 }
