@@ -147,8 +147,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityCalculations
             var results = new List<ICalculationResult>();
             AwarenessStateComponent awarenessStateComponent;
 
-            // Moves the target into the LowSta awareness state unless it is already there.
-            if (this.mTarget.TryGetComponent(out awarenessStateComponent)
+            // Moves the target into the LowSta awareness state when stamina drops below the
+            // threshold, unless it is already there.
+            var targetStamina = this.mTarget.GetComponent<StatusValueContainer>()
+                .GetByIdOrReturnDefault(StatusValueIds.Stamina);
+            if (targetStamina < LOWSTA_THRESHOLD * this.mTargetMaxStamina
+                && this.mTarget.TryGetComponent(out awarenessStateComponent)
                 && awarenessStateComponent.CurrentState.Id != StateIds.LowSta)
             {
                 results.Add(
