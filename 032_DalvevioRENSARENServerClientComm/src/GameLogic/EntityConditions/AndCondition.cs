@@ -62,7 +62,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
         public void Add(IEnumerable<IEntityCondition> conditions)
         {
             // A null sequence is ignored instead of throwing.
-            if (conditions != null)
+            var single = conditions as IEntityCondition;
+            if (single != null)
+            {
+                Conditions.Add(single);
+            }
+            else if (conditions != null)
             {
                 foreach (var condition in conditions)
                 {
