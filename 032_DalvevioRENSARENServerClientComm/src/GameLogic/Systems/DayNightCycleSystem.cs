@@ -118,8 +118,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
 			// ignored.
 			if (eventData.Entity == campaignEntity && eventData.StatusValueModification.ID == STATUSVALUE_TIME_OF_DAY)
 			{
-				// Updates only the visuals; interactive object states are not changed here.
+				// Updates the visuals and the interactive object states.
 				UpdateVisualDayNightCycle(eventData.StatusValueModification.Value);
+				UpdateInteractiveDayNightEntities(eventData.StatusValueModification.Value);
 			}
 		}
 
