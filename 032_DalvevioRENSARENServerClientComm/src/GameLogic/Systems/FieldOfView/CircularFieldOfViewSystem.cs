@@ -239,13 +239,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
 
         public void On(StatusValueChangedEvent eventData)
         {
-            if (eventData.StatusValueModification.ID == FovRangeStatusValueId)
+            if (eventData.StatusValueModification.ID == FovRangeStatusValueId ||
+                eventData.StatusValueModification.ID == FovAngleStatusValueId)
             {
                 FieldOfViewComponent fieldOfViewComponent;
                 if (eventData.Entity.TryGetComponent <FieldOfViewComponent>(out fieldOfViewComponent))
                 {
                     // Invalidating the stored position forces a recompute at the same spot under
-                    // the new range; only the range id triggers this, not the angle id.
+                    // the new range or angle; both the range id and the angle id trigger this.
                     fieldOfViewComponent.ComputedPosition = IntVector2D.InvalidVector;
                     UpdateFieldOfView(eventData.Entity, fieldOfViewComponent, eventData.Entity.GetComponent <IPositionComponent>());
                 }
