@@ -175,7 +175,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
                 }
 
                 // The origin cell is always included, even for range 0.
-                fov.TotalResult.Add(cell.Position);
+                if (cell == position || IsInsideViewCone(cell.Position - origin, direction, angle))
+                {
+                    fov.TotalResult.Add(cell.Position);
+                }
             }
 
             var message = new System.Text.StringBuilder();
@@ -192,6 +195,23 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
             Logger.Default.Info(message.ToString());
 
             return fov;
+        }
+
+        private static bool IsInsideViewCone(IntVector2D delta, IntVector2D direction, int angle)
+        {
+            if (angle <= 0 || angle >= 360)
+            {
+                return true;
+            }
+
+            double lengths = Math.Sqrt(delta.SquaredAbs()) * Math.Sqrt(direction.SquaredAbs());
+            if (lengths <= 0)
+            {
+                return true;
+            }
+
+            double dot = (double)delta.X * direction.X + (double)delta.Y * direction.Y;
+            return dot / lengths >= Math.Cos(angle * Math.PI / 360.0);
         }
 
         private class FrustrumPlane
