@@ -269,7 +269,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             if (this.mChangeStateDictionary.TryGetValue(component, out Queue<int> stateQueue))
             {
                 var nextState = 0;
-                if (stateQueue.Count > 0)
+                while (nextState == 0 && stateQueue.Count > 0)
                 {
                     nextState = stateQueue.Dequeue();
                 }
