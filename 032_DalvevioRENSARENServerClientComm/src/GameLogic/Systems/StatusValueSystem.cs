@@ -238,9 +238,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                     }
                     return false;
                 case StatusValueConditionTarget.Campaign:
-                    // The campaign entity is expected to exist here; only a missing container is
-                    // logged.
-                    if (this.CampaignEntity.TryGetComponent<StatusValueContainer>(out component))
+                    // A missing campaign entity or a missing container is logged.
+                    if (this.CampaignEntity != null && this.CampaignEntity.TryGetComponent<StatusValueContainer>(out component))
                     {
                         return component.Evaluate(condition);
                     }
