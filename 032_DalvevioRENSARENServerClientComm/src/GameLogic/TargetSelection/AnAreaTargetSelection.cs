@@ -61,11 +61,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
         // cells can appear more than once, so the Contains check below prevents duplicates.
         foreach (Entity entity in grid.GetEntitiesFromPosition(position).Where(e => e.HasOccupationAt(position) || e.IsInteractiveObject()))
         {
-          // Entities without GameplayPropertiesComponent are not guarded here, so every candidate
-          // is assumed to have one.
+          // Entities without GameplayPropertiesComponent are treated as not ignored in target
+          // selection.
           if (activityContext.TargetWorkspaces.Contains(entity) || entity == null
                 || !entity.HasComponent<IPositionComponent>()
-                || activityContext.EntitySystem.GetComponent<GameplayPropertiesComponent>(entity).IgnoredInTargetSelection)
+                || (activityContext.EntitySystem.TryGetComponent(entity, out GameplayPropertiesComponent gameplayProperties)
+                    && gameplayProperties.IgnoredInTargetSelection))
           {
             continue;
           }

@@ -86,11 +86,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
                 {
                     if (otherEntity != null && otherEntity.HasComponent<IPositionComponent>())
                     {
-                        // Every positioned entity here must have GameplayPropertiesComponent, or
-                        // this lookup fails.
-                        GameplayPropertiesComponent gameplayPropertyComponent =
-                            activityContext.EntitySystem.GetComponent<GameplayPropertiesComponent>(otherEntity);
-                        if (gameplayPropertyComponent.IgnoredInTargetSelection)
+                        // Entities without GameplayPropertiesComponent are treated as not ignored in
+                        // target selection.
+                        GameplayPropertiesComponent gameplayPropertyComponent;
+                        if (activityContext.EntitySystem.TryGetComponent(otherEntity, out gameplayPropertyComponent)
+                            && gameplayPropertyComponent.IgnoredInTargetSelection)
                         {
                             continue;
                         }

@@ -28,7 +28,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
       }
 
       // Needs at least one non-ignored entity on the clicked cell, otherwise nothing is hit.
-      if (!entitiesInArea.Any(p => !activityContext.EntitySystem.GetComponent<GameplayPropertiesComponent>(p).IgnoredInTargetSelection))
+      if (!entitiesInArea.Any(p => !activityContext.EntitySystem.TryGetComponent(p, out GameplayPropertiesComponent gameplayProperties) || !gameplayProperties.IgnoredInTargetSelection))
       {
         return NoTargetsInArea;
       }

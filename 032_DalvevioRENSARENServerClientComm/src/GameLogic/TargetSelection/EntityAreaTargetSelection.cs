@@ -34,8 +34,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
         .ToList())
       {
         if (
-          activityContext.EntitySystem.GetComponent<GameplayPropertiesComponent>(
-            targetEntityWithPosition.Key).IgnoredInTargetSelection)
+          activityContext.EntitySystem.TryGetComponent(
+            targetEntityWithPosition.Key, out GameplayPropertiesComponent gameplayProperties) && gameplayProperties.IgnoredInTargetSelection)
           continue;
 
         // A null condition is only logged here; the filter call below still uses it.
