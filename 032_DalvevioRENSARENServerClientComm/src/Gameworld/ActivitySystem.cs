@@ -207,7 +207,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
                                                          executingEntity,
                                                          default(IntVector2D),
                                                          activityTriggerContext,
-                                                         ActivityUsage.Run);
+                                                         ActivityUsage.Run,
+                                                         targetAreaId);
 
                     // Each activity runs and is visualized even if it fails; a failure is only
                     // logged and the loop continues.
