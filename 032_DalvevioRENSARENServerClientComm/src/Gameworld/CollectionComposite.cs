@@ -56,6 +56,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
                 return;
             }
 
+            object cached;
+            if (this.mComponents.TryGetValue(component.GetType(), out cached) && cached.GetType() != component.GetType())
+            {
+                this.mComponents.Remove(component.GetType());
+            }
+
             this.mComponents.Add(component.GetType(), component);
             var type = component.GetType();
 
@@ -156,7 +162,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         }
 
         /// <summary>
-        /// A list missing for a type is built once from every stored list whose key type derives
+        /// A list missing for a type is built once from every stored component whose exact type derives
         /// from it, then kept and updated by later adds and removes.
         /// </summary>
         private IList GetEntriesForType(Type type)
@@ -165,14 +171,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             if (!this.mEntries.TryGetValue(type, out result))
             {
                 result = CreateCollection(type);
-                foreach (var entry in this.mEntries)
+                foreach (var keyvalue in this.mComponents)
                 {
-                    if (type.IsAssignableFrom(entry.Key))
+                    if (keyvalue.Key == keyvalue.Value.GetType() && type.IsAssignableFrom(keyvalue.Key))
                     {
-                        foreach (var value in entry.Value)
-                        {
-                            result.Add(value);
-                        }
+                        result.Add(keyvalue.Value);
                     }
                 }
 
