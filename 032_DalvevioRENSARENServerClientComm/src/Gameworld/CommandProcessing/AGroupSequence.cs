@@ -101,6 +101,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
                 return;
             }
 
+            int removedIdx = Groups.IndexOf(group);
             Groups.Remove(group);
 
             if (mTemporaryGroups.TryGetValue(group, out var temporaryGroup))
@@ -111,6 +112,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
                     CurrentGroupIdx--;
                 }
                 mTemporaryGroups.Remove(group);
+            }
+            else if (removedIdx != -1 && removedIdx < CurrentGroupIdx)
+            {
+                CurrentGroupIdx--;
+            }
+            else if (removedIdx == CurrentGroupIdx && CurrentGroupIdx >= Groups.Count)
+            {
+                CurrentGroupIdx = 0;
             }
         }
 
