@@ -51,6 +51,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
             }
         }
 
+        private DialogueState() : this(0, 0, new List<Response>())
+        {
+        }
+
         private DialogueState(int conversationId, int dialogueId, List<Response> responses)
         {
             mConversationId = conversationId;
@@ -74,16 +78,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
         }
 
         /// <summary>
-        /// Calls Equals on the left operand, so a null left side throws instead of comparing.
+        /// Two null operands are equal; a null operand never equals a non-null one.
         /// </summary>
         public static bool operator ==(DialogueState left, DialogueState right)
         {
-            return left.Equals(right);
+            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
         }
 
         public static bool operator !=(DialogueState left, DialogueState right)
         {
-            return !left.Equals(right);
+            return !(left == right);
         }
 
         /// <summary>
@@ -92,7 +96,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
         /// </summary>
         public bool Equals(DialogueState other)
         {
-            return other.ConversationId == ConversationId && other.DialogueId == DialogueId;
+            return !ReferenceEquals(other, null) && other.ConversationId == ConversationId && other.DialogueId == DialogueId;
         }
 
         public override bool Equals(object obj)
