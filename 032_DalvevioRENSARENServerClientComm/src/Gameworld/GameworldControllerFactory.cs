@@ -124,11 +124,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
         /// </summary>
         static void SetHumanPlayersStatusValue(Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.IStatusValueSystem statusValueSystem, MatchConfiguration matchConfiguration, Entity environmentEntity)
         {
-            // Each player is counted once per team that lists them, so unlike GetAllPlayerIds this
-            // count does not remove duplicates.
+            // Each player is counted once, even if more than one team lists them, as in
+            // GetAllPlayerIds.
             int numberOfHumans = matchConfiguration.Teams.SelectMany(team => team.Players, (team, player) => new {team, player})
                 .Where(a => a.player is HumanPlayer)
                 .Select(a => a.player.ID)
+                .Distinct()
                 .Count();
 
             global::RENSAREN.Core.Compatibility.Logging.Logger.Debug.Info("Setting number of distinct Human players to {0}", numberOfHumans);
