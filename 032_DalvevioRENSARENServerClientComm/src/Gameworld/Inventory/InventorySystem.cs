@@ -388,9 +388,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 				return true;
 	        
 			// check if items can actually be put in the target slot
-	        if (!targetSlot.Condition.IsFulfilledBy(targetSlotContext))
+	        if (targetSlot.Condition != null && !targetSlot.Condition.IsFulfilledBy(targetSlotContext))
 				return false;
-	        if (!sourceSlot.Condition.IsFulfilledBy(sourceSlotContext))
+	        if (sourceSlot.Condition != null && !sourceSlot.Condition.IsFulfilledBy(sourceSlotContext))
 				return false;
 
 			// setup rollback structures in case the swap fails
@@ -411,7 +411,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 				return false;
 
 			if (!RemoveItemFromSlot(targetItem, targetEntity, targetSlot))
+			{
+				if (!TryAdd(sourceItem, sourceEntity, sourceSlot, sourceSlotIndex, true, false))
+					TryAdd(sourceItem, sourceEntity, sourceSlot, true, false);
+				sourceSlot.Inventory = sourceInventories[sourceSlot];
 				return false;
+			}
 
 			int sourceItemSize = GetItemSize(sourceItem);
 			int targetItemSize = GetItemSize(targetItem);
@@ -506,7 +511,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 			TryAdd(targetItem, targetEntity, targetSlot, targetSlotIndex, true, targetReduced);
 			TryAdd(sourceItem, sourceEntity, sourceSlot, sourceSlotIndex, true, sourceReduced);
 			TryAdd(itemToBackfill, 
-				backfillTargetEntity,
+				backfillSlotEntity,
 				backfillSourceSlot, 
 				targetSlotIndexBackfill, 
 				true, backfillReduced);
