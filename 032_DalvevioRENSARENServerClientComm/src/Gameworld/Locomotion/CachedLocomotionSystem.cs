@@ -39,11 +39,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion
         }
 
         /// <summary>
-        /// The wrapped call always receives true for updateCrouched, whatever the caller passed in.
+        /// The wrapped call receives the updateCrouched value the caller passed in.
         /// </summary>
         public bool MoveEntityOnPath(Entity entity, IntVector2D targetPosition, IPathResult path, bool updateCrouched)
         {
-            return this.mLocomotionSystem.MoveEntityOnPath(entity, targetPosition, path, true);
+            return this.mLocomotionSystem.MoveEntityOnPath(entity, targetPosition, path, updateCrouched);
         }
 
         public void MoveEntity(Entity entity, IntVector2D targetPosition, bool includeVisuals = true)
