@@ -296,8 +296,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 				
 				if ((direction.X == 1 && direction.Y == -1) || (direction.X == -1 && direction.Y == 1)) // SE(1,-1) or NW(-1,1)
 				{
-					IntVector2D first = new IntVector2D(myPos.X - 1, myPos.Y + 1);
-					IntVector2D second = new IntVector2D(myPos.X + 1, myPos.Y - 1);
+					IntVector2D first = new IntVector2D(myPos.X + 1, myPos.Y + 1);
+					IntVector2D second = new IntVector2D(myPos.X - 1, myPos.Y - 1);
 					
 					if (posToCheck == first || posToCheck == second)
 					{
