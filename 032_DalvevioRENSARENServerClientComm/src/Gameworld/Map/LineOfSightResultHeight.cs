@@ -110,8 +110,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             }
             else
             {
-                // Returns early, so for a later last link the target cell is not checked.
-                return TestCell(Links[i - 1].Cell, mCalculatedLinkHeights[Links[i - 1]], mCalculatedLinkHeights[Links[i]]
+                // For a later last link the target cell is checked below as well.
+                result &= TestCell(Links[i - 1].Cell, mCalculatedLinkHeights[Links[i - 1]], mCalculatedLinkHeights[Links[i]]
                     );
             }
 
