@@ -170,11 +170,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
 
                     var endCell = trajectoryPath.Last();
                     // Find returns null when no link starts at the bounce cell; the condition
-                    // below then reads preEndCell.Height only if its first half is false.
+                    // below then skips the half that reads preEndCell.Height.
                     var preEndCell = trajectoryPath.Find(c => c.FromCell.Position == bounceGridPosition);
                     // A bounce is skipped when the last link, or the link leaving the bounce cell,
                     // stands higher than both the end cell and the bounce cell.
-                    if (!((endCell.Cell.Height < endCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < endCell.Height) || (endCell.Cell.Height < preEndCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < preEndCell.Height)))
+                    if (!((endCell.Cell.Height < endCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < endCell.Height) || (preEndCell != null) && (endCell.Cell.Height < preEndCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < preEndCell.Height)))
                     {
                         contactPosition = new Vector3D(contactPosition.X, gameworldInstance.RuntimeGrid[bounceGridPosition].Height, contactPosition.Z);
 
@@ -336,13 +336,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
                     var endCell = path.Last();
                     var preEndCell = path.Find(c => c.FromCell.Position == bounceGridPosition);
                     if (!((endCell.Cell.Height < endCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < endCell.Height)
-                        || (endCell.Cell.Height < preEndCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < preEndCell.Height)))
+                        || (preEndCell != null) && (endCell.Cell.Height < preEndCell.Height) && (gameworldInstance.RuntimeGrid[bounceGridPosition].Height < preEndCell.Height)))
                     {
 
                         contactPosition = new Vector3D(contactPosition.X, gameworldInstance.RuntimeGrid[bounceGridPosition].Height, contactPosition.Z);
-                        // Passes the integer grid Y of the bounce cell as a height, and feeds the
-                        // result in as the speed cap of the bounce search.
-                        var speedBeforeTrow = TrajectoryUtility.GetSpeed(adjustedDistance, angle, startPoint.Y, bounceGridPosition.Y);
+                        // Uses the ground height at the contact point as the end height, and feeds
+                        // the result in as the speed cap of the bounce search.
+                        var speedBeforeTrow = TrajectoryUtility.GetSpeed(adjustedDistance, angle, startPoint.Y, contactPosition.Y);
                         if (currentTrajectory.EndCellPosition.Y <= contactPosition.Y)
                         {
                             var newPath = new List<IRuntimeGridLink>();
