@@ -387,10 +387,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills {
                         // The filtered list is materialized before AddSkills, and the selected
                         // item becomes the executing entity for unlock checks.
                         var list = itemComponent.Skills.Where(s => {
-                            // The indexer is used here rather than TryGet, so an id missing from
-                            // static data is not filtered out at this point. AddSkills logs
-                            // missing ids.
-                            var skillDefinition = mGameworldInstance.StaticData.GameData.Skills[s];
+                            // An id missing from static data is passed through rather than
+                            // filtered out at this point. AddSkills logs missing ids.
+                            if (!mGameworldInstance.StaticData.GameData.Skills.TryGet(s, out var skillDefinition)) {
+                                return true;
+                            }
 
                             // Items may carry default skills for both modes. Only the default that
                             // matches the current simulation is kept, while every non-default
