@@ -15,7 +15,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags
         public string Type { get; }
 
         /// <summary>
-        /// The parameterless constructor leaves Name and Type null, so GetHashCode then throws.
+        /// The parameterless constructor leaves Name and Type null.
         /// </summary>
         [UsedImplicitly]
         public Tag()
@@ -40,12 +40,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags
         }
 
         /// <summary>
-        /// Mixes in Type although Equals ignores it, so two equal tags with different types, or
-        /// names differing only in case, hash differently and break dictionary lookups.
+        /// Hashes only Name, ignoring case, to agree with Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return Name.GetHashCode() ^ Type.GetHashCode();
+            return Name == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Name);
         }
 
         public override string ToString()
