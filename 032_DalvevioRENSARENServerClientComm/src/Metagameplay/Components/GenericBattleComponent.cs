@@ -57,6 +57,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
                 AgentType = AgentType,
                 Priority = Priority,
                 DeactivateAfterExecution = DeactivateAfterExecution,
+                DeactivateAfterBattle = DeactivateAfterBattle,
                 TickInterval = TickInterval,
                 Activities = Activities != null ? Activities.ToArray() : new Activity[0],
                 ParameterContext = ParameterContext
