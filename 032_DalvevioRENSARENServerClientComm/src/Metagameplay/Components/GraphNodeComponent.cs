@@ -26,6 +26,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
             return new GraphNodeComponent
             {
                 Id = Id,
+                GroupId = GroupId,
             };
         }
     }
