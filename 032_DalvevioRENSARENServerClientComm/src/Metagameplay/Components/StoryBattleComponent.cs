@@ -56,6 +56,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
                 LocaId = LocaId,
                 Icon = Icon,
                 StoryRelationship = StoryRelationship,
+                DeactivateAfterBattle = DeactivateAfterBattle,
+                AgentType = AgentType,
                 DeactivateAfterExecution = DeactivateAfterExecution,
                 TickInterval = TickInterval,
                 Activities = Activities != null ? Activities.ToArray() : new Activity[0],
