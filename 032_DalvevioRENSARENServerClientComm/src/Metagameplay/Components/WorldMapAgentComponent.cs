@@ -46,7 +46,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
         }
 
         /// <summary>
-        /// Copies IsPlayer, AgentType and Priority into the new instance.
+        /// Copies IsPlayer, AgentType, Priority and TravelTime into the new instance.
         /// </summary>
         public object Instantiate()
         {
@@ -54,7 +54,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
             {
                 IsPlayer = IsPlayer,
                 AgentType = AgentType,
-                Priority = Priority
+                Priority = Priority,
+                TravelTime = TravelTime
             };
         }
     }
