@@ -40,12 +40,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Factions
     }
 
     /// <summary>
-    /// Assumes Faction was assigned at membership; an unassigned component gives a null Faction
-    /// here.
+    /// Skips members whose Faction was not assigned at membership; an unassigned component gives a
+    /// null Faction here.
     /// </summary>
     public void On(EntityDespawnedEvent eventData)
     {
-      if (eventData.Entity.TryGetComponent(out FactionMemberComponent component))
+      if (eventData.Entity.TryGetComponent(out FactionMemberComponent component) && component.Faction != null)
       {
         component.Faction.Remove(eventData.Entity);
       }
