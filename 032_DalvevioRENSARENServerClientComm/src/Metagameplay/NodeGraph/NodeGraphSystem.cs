@@ -105,9 +105,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph
                 if (node.TryGetComponent(out GraphNodeComponent graphNodeComponent))
                 {
                     IGraphNode targetGraphNode = GetGraphNodeFromId(graphNodeComponent.Id);
-                    // currentNode and targetGraphNode are used without null checks, so both ids
-                    // must name nodes in the graph.
-                    if (currentNode.Connections.FirstOrDefault(p => p.Node.Id == targetGraphNode.Id) != null || !requiresNodeConnection)
+                    // targetGraphNode is used without a null check, so its id must name a node
+                    // in the graph.
+                    if (!requiresNodeConnection || (currentNode != null && currentNode.Connections.FirstOrDefault(p => p.Node.Id == targetGraphNode.Id) != null))
                     {
                         // The position is changed before Update and the event, so listeners of
                         // NodeReachedEvent already see the entity on the new node.
