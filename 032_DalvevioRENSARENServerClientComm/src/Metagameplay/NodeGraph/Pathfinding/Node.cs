@@ -75,12 +75,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph.Pathfindi
     }
 
     /// <summary>
-    /// Id is not compared here although GetHashCode hashes it, so two entries for different nodes
-    /// with equal costs count as equal.
+    /// Id is compared along with the costs, matching what GetHashCode hashes.
     /// </summary>
     public bool Equals(Node other)
     {
-      return WeightEstimate.Equals(other.WeightEstimate) && PathWeight.Equals(other.PathWeight) && MovementCost.Equals(other.MovementCost) && MovementSteps == other.MovementSteps && CostDelta.Equals(other.CostDelta);
+      return string.Equals(mNode?.Id, other.mNode?.Id) && WeightEstimate.Equals(other.WeightEstimate) && PathWeight.Equals(other.PathWeight) && MovementCost.Equals(other.MovementCost) && MovementSteps == other.MovementSteps && CostDelta.Equals(other.CostDelta);
     }
 
     public override bool Equals(object obj)
