@@ -68,6 +68,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph.Pathfindi
         currentNode = reachabilty[currentNode.ConnectionToNode.Origin];
       }
 
+      if (path.Count == 0)
+      {
+        return GraphNodePath.EmptyPath;
+      }
+
       // Only the final element of the backward walk is kept, the first step out of the start, so
       // the caller gets one step at a time and Partial stays true.
       var newPath = new List<IGraphNode>
