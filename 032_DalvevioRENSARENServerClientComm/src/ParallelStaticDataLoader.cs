@@ -133,7 +133,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons {
             }
             var data = fsJsonParser.Parse( dataAsString );
             object resultObj = null;
-            serializer.TryDeserialize( data, typeof (T), ref resultObj );
+            serializer.TryDeserialize( data, typeof (T), ref resultObj ).AssertSuccess();
 
             return (T)resultObj;
         }

@@ -29,6 +29,15 @@ namespace FullSerializer
 
         public bool Failed { get { return !mSucceeded; } }
 
+        /// <summary>
+        /// Throws with the gathered messages when the step failed; returns this result otherwise.
+        /// </summary>
+        public fsResult AssertSuccess()
+        {
+            if (!mSucceeded) throw new InvalidOperationException(FormattedMessages);
+            return this;
+        }
+
         public string FormattedMessages
         {
             get { return string.Join(",\n", mMessages); }
