@@ -67,6 +67,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Pathfinding
                 PathLogger.CurrentOpenList(mOpenList);
                 var currentNode = mOpenList.RemoveNextNode();
                 PathLogger.NodeToExpand(ref currentNode);
+                if (currentNode.Position.Equals(destination.Position))
+                {
+                    break;
+                }
 
                 if (currentNode.CanExpandNode(movementRange))
                 {
@@ -76,7 +80,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Pathfinding
                 {
                     PathLogger.CantExpand(ref currentNode);
                 }
-            } while (mOpenList.Count > 0 && !HasViableNodeFor(destination));
+            } while (mOpenList.Count > 0);
             PathLogger.Finish();
             
             if (HasViableNodeFor(destination))
