@@ -217,6 +217,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             if (MovementTriggerDefinition.OneShotTrigger)
             {
                 mOneShotToBeRemoved = true;
+                UpdateVisualStatus();
             }
         }
     
