@@ -16,8 +16,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger.Event
         {
             // The delta is cast to int before comparing, so any fractional part is dropped.
             // Condition must be set or this throws.
-            var conditionIsTrue = Condition.CompareWith((int)eventData.StatusValueModification.OriginalDelta);
-            return base.IsValid(eventData, triggerComponent) && conditionIsTrue;
+            return base.IsValid(eventData, triggerComponent)
+                && Condition.CompareWith((int)eventData.StatusValueModification.OriginalDelta);
         }
     }
 }
