@@ -82,6 +82,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             lightSourceLosInfo.Height = new EntityHeight(lightSourcePosition.Y - runtimeGrid[lightSourceLosInfo.Position].Height);
 
             var targetLosInfo = LosEntity.FromEntity(entity);
+            targetLosInfo.Position = position;
 
             //see if the target tile is in LOS.
             return GameworldInstance.LineOfSightEvaluator.Evaluate(lightSourceLosInfo, targetLosInfo, int.MaxValue);
