@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using Dalvevio.AccountSystem.Client;
+using Dalvevio.AccountSystem.Client.PromiseCaches;
+using Dalvevio.AccountSystem.Interfaces.DTOs;
 using Dalvevio.Core.Compatibility.Loading;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Core.Compatibility.Serialization;
@@ -33,6 +37,37 @@ namespace RENSAREN.Tests
         public void UnhandledPromiseErrorIsRethrownToTheSetter()
         {
             Assert.Throws<PromiseHasError>(() => new Promise<int>().Set(new Exception("nobody listens")));
+        }
+
+        [Fact]
+        public void ABatchOfDisplayNamesWithOneUnknownIdentitySettlesEveryName()
+        {
+            // Composed as the account system's static context composes its display-name cache.
+            Guid known = Guid.NewGuid(), unknown = Guid.NewGuid();
+            var web = OnlineStartTests.Fake<IAccountSystemWebCommunication>.New();
+            web.Handle = (name, args) => name == "GetMultipleDisplayNames"
+                ? new Promise<GetMultipleDisplayNamesResult>().Set(new GetMultipleDisplayNamesResult
+                {
+                    DisplayNameResults = new List<GetDisplayNameResult>
+                    {
+                        new GetDisplayNameResult { IdentityHash = unknown, Code = ResultCode.IdentityNotFound, Message = "IdentityNotFound" },
+                        new GetDisplayNameResult { IdentityHash = known, CurrentDisplayName = "Ada" },
+                    }
+                })
+                : null;
+            var listCache = new PromiseListCache();
+            var cache = new DisplayNameCache(new DisplayNameFactory(web.Obj, "RENSAREN", listCache), listCache);
+
+            IPromise<DisplayNameCacheResult> cached = cache.CacheMultipleDisplayNames(new[] { unknown, known });
+            IPromise<string> knownName = cache.GetDisplayName(known);
+            IPromise<string> unknownName = cache.GetDisplayName(unknown);
+
+            Assert.True(cached.HasFinished && cached.Error == null);
+            Assert.Equal(new[] { unknown }, cached.Value.IdentityHashesWithErrors);
+            Assert.True(knownName.HasFinished);
+            Assert.Equal("Ada", knownName.Value);
+            Assert.True(unknownName.HasFinished);
+            Assert.Equal("IdentityNotFound", unknownName.Error.Message);
         }
 
         [Fact]
