@@ -527,6 +527,46 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AnErrorStatusFailsTheHttpRequestWithTheServersBody()
+        {
+            var http = new HttpListener();
+            int port = FreePort();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            var server = new Thread(() =>
+            {
+                try
+                {
+                    HttpListenerContext context = http.GetContext();
+                    context.Response.StatusCode = 500;
+                    context.Response.Close(Encoding.UTF8.GetBytes("achievements are offline"), false);
+                }
+                catch (HttpListenerException)
+                {
+                    // The listener was closed by a test that ended early.
+                }
+            });
+            server.Start();
+            try
+            {
+                // The .NET request with the status-code error handler, as the achievement service's web client.
+                var web = new WebClientImpl(new HttpWebRequestFactory(TimeSpan.FromSeconds(5)));
+                IPromise<WebResponse<string>> answer = web.ProcessRequest<string>("http://127.0.0.1:" + port + "/achievements", HttpRequestMethod.Get,
+                    with => with.RequestSerializer(new IdentitySerializer<string>()).ResponseDeserializer(new IdentitySerializer<string>()).ErrorHandler(new StatusCodeErrorHandler()));
+                for (int i = 0; i < 500 && !answer.HasFinished; i++) Thread.Sleep(10);
+
+                Assert.True(answer.HasFinished);
+                Assert.IsType<StatusCodeErrorHandler.StatusCodeException>(answer.Error);
+                Assert.EndsWith("Response body: achievements are offline", answer.Error.Message);
+            }
+            finally
+            {
+                server.Join(5000);
+                http.Close();
+            }
+        }
+
+        [Fact]
         public void TheSteamSessionReadsTicketAndIdFromTheSteamClient()
         {
             // The signed-in user of the Steamworks stand-in, the same as PlatformTests' user.
