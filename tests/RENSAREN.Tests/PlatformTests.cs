@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Dalvevio.Multiplayer;
 using Dalvevio.Platform;
 using RENSAREN.Core.Compatibility.Time;
@@ -63,6 +64,40 @@ namespace RENSAREN.Tests
             public void QuitGame() { }
             public void StartCoroutine(System.Collections.IEnumerator routine) { }
             public void ExecuteNextFrame(System.Action action) => action();
+        }
+
+        // Leaving the lobby cancels a running search for a second player; the search switch turned
+        // off after that finds no search left to cancel.
+        [Fact]
+        public void StoppingMatchmakingAfterAResetCancelledItLeavesTheManagerReady()
+        {
+            // Steam comes up once a process; the flag that says so is put back afterwards for the
+            // other lobby test.
+            var steamEverUp = typeof(SteamManager).GetField("s_EverInialized", BindingFlags.NonPublic | BindingFlags.Static);
+            object wasUp = steamEverUp.GetValue(null);
+            steamEverUp.SetValue(null, false);
+            System.Environment.SetEnvironmentVariable("STEAMWORKS_STUB_USER_ID", "76561190000000001");
+            var platform = new Dalvevio.Platform.Platform(new TestApplication());
+            try
+            {
+                var manager = new MultiplayerManager(platform, new UpdateDispatcher(false));
+                manager.Initialize();
+                manager.CreateLobby();
+                platform.Update(new DeltaTime(0.1f, 0.1f));
+                MatchmakingResult? result = null;
+                manager.StartMatchmaking().Then(promise => result = promise.Value);
+
+                manager.Reset("lobby left");
+                manager.StopMatchmaking();
+
+                Assert.Equal(MatchmakingResult.Canceled, result);
+                Assert.Equal(MultiplayerState.Initialized, manager.CurrentState);
+            }
+            finally
+            {
+                platform.Dispose();
+                steamEverUp.SetValue(null, wasUp);
+            }
         }
 
         [Fact]

@@ -11,6 +11,9 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
+using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.BattleUI;
@@ -133,6 +136,27 @@ namespace RENSAREN.Tests
 
             var call = Assert.Single(activated);
             Assert.Equal(new object[] { GameLogicIDs.Activities.DeselectCurrentItem, agent, agent }, new[] { call[0], call[1], call[3] });
+        }
+
+        // A button greyed out by its panel's logic: the enabled binding (what the button's state
+        // animations follow) hears every change, and the element's disable listeners hear it too.
+        [Fact]
+        public void DisablingAnElementTellsItsEnabledBindingAndItsDisableListeners()
+        {
+            var button = new LogicGameObject(null, "/Panel/Button");
+            button.ConnectorComponent = new GameObject("Button").AddComponent<GameObjectLogicConnectionComponent>();
+            var enabled = new List<bool>();
+            var bindings = new BindingRepository();
+            bindings.Enabled(button, enabled.Add);
+            bindings.Initialize();
+            int disabled = 0;
+            button.OnDisabled += (element, args) => disabled++;
+
+            button.IsEnabled = false;
+            button.IsEnabled = true;
+
+            Assert.Equal(new[] { true, false, true }, enabled);
+            Assert.Equal(1, disabled);
         }
 
         private static WorldMapPanelView Panel()

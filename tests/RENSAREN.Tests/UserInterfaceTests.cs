@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.UserInterface.Paging;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using Xunit;
@@ -32,6 +34,25 @@ namespace RENSAREN.Tests
 
             Assert.False(slots.IsValid());
             Assert.Equal(2, slots.ToArray().Length);
+        }
+
+        // The loadout shop pages through a list filtered to the items not owned yet; an item that
+        // leaves the underlying list leaves the shown page too.
+        [Fact]
+        public void AnItemRemovedUnderAFilteredListLeavesThePage()
+        {
+            var owned = new Dictionary<string, ObservableBool>
+            {
+                { "ship", new ObservableBool(false) }, { "shell", new ObservableBool(false) }, { "skin", new ObservableBool(true) }
+            };
+            var items = new ObservableCollection<string>(new List<string> { "ship", "shell", "skin" });
+            var page = new PagingViewModel<string>(6);
+            page.ObservedCollection = new FilteredObservableCollection<string>(items, new ViabilityEvaluationFactory<string>(i => owned[i], o => !o));
+            Assert.Equal(new[] { "ship", "shell" }, page.Content);
+
+            items.Remove("ship");
+
+            Assert.Equal(new[] { "shell" }, page.Content);
         }
 
         // A panel hidden by two screens opens again only when both have shown it; extra shows
