@@ -1,19 +1,27 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dalvevio.ArtificalIntelligence.QUATAZA;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Commanders;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Planner;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Results;
 using Dalvevio.ArtificalIntelligence.QUATAZA.RuntimeDataEvents;
+using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.RoleModifier;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
+using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Roles;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
+using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using RENSAREN.Core.Compatibility.Math;
 using Xunit;
 
@@ -104,6 +112,25 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AnAgentOnASinglePointLoopStartsThatPointAgainWhenItIsDone()
+        {
+            var agent = NewAgent();
+            var point = new PatrolPointDefinition { ID = "P1", Position = new IntVector2D(0, 0), ViewDirection = new IntVector2D(1, 0),
+                ExecutionCount = 1, MaximumDistance = 2f };
+            point.NextPatrolPointDefintion = point;
+            var patrol = agent.AIAgentContext.PatrolRouteHelper;
+            patrol.SetPatrolRoute(new RuntimePatrolRoute(new PatrolRouteDefinition { ID = "Loop", PatrolPointDefinitions = { point } }));
+            patrol.UpdateAgentPosition(new IntVector2D(0, 0));
+            patrol.CurrentPatrolPoint.ActivitiesExecuted();
+
+            patrol.UpdateAgentPosition(new IntVector2D(0, 0));
+
+            // The point follows itself, so it starts over instead of staying done.
+            Assert.False(patrol.CurrentPatrolPoint.Finished());
+            Assert.Equal("P1", agent.AIAgentContext.AIAgentPatrolRouteDataComponent.CurrentPatrolPointID);
+        }
+
+        [Fact]
         public void TheAdapterBuilderKeepsOneAssessmentPerTypeWithTheMandatoryOnesFirst()
         {
             var definition = new AIAgentActionDefinitionBuilder().WithName("Test").BeginAssessments()
@@ -115,6 +142,28 @@ namespace RENSAREN.Tests
             Assert.Equal(2, assessments.Count);
             Assert.IsType<EnemyAvoidanceActivityAssessment>(assessments[0]);
             Assert.Equal(5f, assessments.OfType<CoverAgainstEnemiesActivityAssessment>().Single().Weight);
+        }
+
+        [Fact]
+        public void AnAlarmedCompoundCommanderWhoseOnlySquadAlreadyAttacksEndsItsTurn()
+        {
+            var agent = NewAgent();
+            var gameworld = (GameworldInstance)agent.AIAgentContext.GameworldInstance;
+            gameworld.AreaOfInterestController = new AreaOfInterestController(null, new LevelData("Compound"), null, null);
+            var entitySystem = gameworld.MetaSystemsContext.EntitySystem;
+            entitySystem.Register(entitySystem.CreateEntity(), new CommanderTeamReferenceComponent(),
+                new AnAITeamCommanderRuntimeDataComponent { HasUpdatedBefore = true }, new CompoundCommanderRuntimeDataComponent { Alarm = true });
+            var team = new AITeam(gameworld, new TeamBuilder().SetAIControlled(true).Build(), new XORShiftRandomNumberGenerator());
+            agent.AIAgentContext.AIBehaviourConfigurationComponent = new AIBehaviourConfigurationComponent { SquadInfo = SquadSpawnInfo.Create("Alpha", new List<string>()) };
+            team.AddAIAgent(agent);
+            var squad = team.GetSquads().Single();
+            squad.SetCommand(new AISquadCommand_Attack(null, 0f));
+            var commander = new CompoundCommander(agent, team, gameworld, new XORShiftRandomNumberGenerator());
+
+            commander.Update(1);
+
+            // No other squad is left to send, so the attacking one keeps its order.
+            Assert.Equal(AISquadCommandType.Attack, squad.CurrentCommand.CommandType);
         }
 
         [Fact]
