@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Pathfinding;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
@@ -87,6 +89,38 @@ namespace RENSAREN.Tests
             unbroken.Enqueue(environment, new SetSpottedFirstEnemyCalculationResult(environment));
             Assert.Equal(ControlFlowResult.Continue, unbroken.ApplyLogicStateChanges(null, gameworldInstance).Result);
             Assert.True(environment.HasComponent<SpottedFirstEnemyComponent>());
+        }
+
+        [Fact]
+        public void DestroyingAnItemTheSourceDoesNotCarryLeavesNothingToApply()
+        {
+            var gameworldInstance = new GameworldInstance { VisualizationPublisher = new VisualizationPublisher(), EnvironmentEntity = new Entity(0) };
+            var merc = new Entity(1);
+            var rifle = new Entity(2);
+            rifle.AddComponent(new TemplateReferenceComponent { Reference = 100 });
+            merc.AddComponent(new SlotsComponent { Slots = { { 1, new Slot { Id = 1, Items = { rifle } } } } });
+            var results = new CalculationResultQueueBuilder(merc);
+            var activityContext = new ActivityParametersBuilder().WithSource(merc).WithCalculationResultBuilder(results).Build();
+
+            new DestroyItemFromEntityCalculation { Item = 200, FullStack = true }.ApplyTo(activityContext);
+
+            Assert.Equal(ControlFlowResult.Continue, results.Build().ApplyLogicStateChanges(null, gameworldInstance).Result);
+        }
+
+        [Fact]
+        public void AmmoStacksOfACaliberComeSmallestFirstOverAllSlots()
+        {
+            Entity Stack(int id, float amount)
+            {
+                var stack = new Entity(id);
+                stack.AddComponent(new TemplateReferenceComponent { Reference = 300 });
+                stack.AddComponent(new StatusValueContainer { new StatusValue(262145, amount) });
+                return stack;
+            }
+            var merc = new Entity(1);
+            merc.AddComponent(new SlotsComponent { Slots = { { 1, new Slot { Id = 1, Items = { Stack(2, 20) } } }, { 2, new Slot { Id = 2, Items = { Stack(3, 5) } } } } });
+
+            Assert.Equal(new[] { 3, 2 }, merc.GetAmmoStacks(300).Select(stack => stack.Id));
         }
 
         [Fact]
