@@ -81,6 +81,7 @@ namespace RENSAREN.Tests
         private const int DropBodyActivity = 721509;
         private const int CrateTemplateId = 721511;
         private const int LootActivity = 721512;
+        private const int UpToOneActionActivity = 721514;
 
         /// <summary>
         /// Places the campaign's mercenary in the player's team 0 before a battle's simulation
@@ -215,6 +216,8 @@ namespace RENSAREN.Tests
                 gameData.Add(container);
             }
             activities.Add(new Activity { Id = LootActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new OpenLootWindowCalculation() } });
+            // A skill that costs up to one standard action.
+            activities.Add(new Activity { Id = UpToOneActionActivity, Cost = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs.UpToStandardActionsCost { TargetedActionCost = 1 } });
             addWorldMap?.Invoke(gameData, activities);
             var globals = new Composite();
             globals.Add(activities);
@@ -776,6 +779,28 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
+        /// A skill that costs up to one standard action takes one of the merc's two.
+        /// </summary>
+        [Fact]
+        public void ASkillCostingUpToOneStandardActionTakesOneOfTheMercsTwo()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                campaign.Frame(3);
+                var merc = campaign.Level.Merc;
+                // Two standard actions, and the rage pool that an action cost's result spends from too.
+                var statusValues = merc.GetComponent<StatusValueContainer>();
+                statusValues.SetUnmodifiedValue(AgentStatusValues.StandardActions, 2);
+                statusValues.Add(new StatusValue(AgentStatusValues.Rage, 0));
+                RunActivity(campaign, UpToOneActionActivity, merc);
+                Assert.Equal(1f, statusValues[AgentStatusValues.StandardActions].Value);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
         /// The merc's weapon, carried since the campaign, dropped on the map and seen there.
         /// </summary>
         [Fact]
@@ -797,6 +822,28 @@ namespace RENSAREN.Tests
                 campaign.Frame();
                 mission.InteractionServices.VisualDetetectionSystem.Update(new[] { new PerceptionChanges(campaign.Level.Merc, new Entity[0], new Entity[0], new Entity[0], 0) });
                 Assert.False(mission.GameworldInstance.VisualizationItemFactory.IsVisualEntityInvisible(weapon));
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// The merc's weapon dropped on a cell off the map stays in the merc's inventory.
+        /// </summary>
+        [Fact]
+        public void ACarriedItemDroppedOffTheMapStaysInTheInventory()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var campaign = BuildMission(SmallBattleLevel());
+                var mission = campaign.Mission;
+                campaign.Frame(3);
+                var weapon = campaign.Level.Weapon;
+
+                using (new VisualizationUnitPublisher(mission.GameworldInstance))
+                    new SpawnItemFromInventoryCalculationResult(weapon, new IntVector2D(5, 5), Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, true)
+                        .ApplyLogicStateChanges(campaign.MetaSystemsContext.EntitySystem, mission.GameworldInstance);
+                Assert.True(mission.GameworldInstance.MetaSystemsContext.InventorySystem.OwnsItem(campaign.Level.Merc, weapon));
             }
             finally { PlayerLoop.Reset(); }
         }
