@@ -82,6 +82,7 @@ namespace RENSAREN.Tests
         private const int CrateTemplateId = 721511;
         private const int LootActivity = 721512;
         private const int UpToOneActionActivity = 721514;
+        private const int AreaActivity = 721515;
 
         /// <summary>
         /// Places the campaign's mercenary in the player's team 0 before a battle's simulation
@@ -218,6 +219,8 @@ namespace RENSAREN.Tests
             activities.Add(new Activity { Id = LootActivity, Calculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculation.ForEachTargetCalculation { InnerCalculation = new OpenLootWindowCalculation() } });
             // A skill that costs up to one standard action.
             activities.Add(new Activity { Id = UpToOneActionActivity, Cost = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Costs.UpToStandardActionsCost { TargetedActionCost = 1 } });
+            // A skill on the cells around its target position.
+            activities.Add(new Activity { Id = AreaActivity, PreCalculation = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection.CircularAreaTargetSelectionAny { Radius = 1 } });
             addWorldMap?.Invoke(gameData, activities);
             var globals = new Composite();
             globals.Add(activities);
@@ -890,6 +893,19 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
+        /// The level's crate at (0, 0), with its scene object.
+        /// </summary>
+        private static InteractiveObjectDefinition LevelCrate()
+        {
+            LevelObject("Crate");
+            return new InteractiveObjectDefinition
+            {
+                TemplateId = CrateTemplateId, UnqiueId = "Crate", Position = new IntVector2D(0, 0),
+                InteractiveObjectStateComponent = new InteractiveObjectStateComponent { States = { new StateDefinition { Id = 1 } }, InitialStateId = 1 },
+            };
+        }
+
+        /// <summary>
         /// The activity as the source runs it on the targets, its items played in the next frame.
         /// </summary>
         private static void RunActivity(Campaign campaign, int activity, Entity source, params Entity[] targets)
@@ -983,12 +999,7 @@ namespace RENSAREN.Tests
             PlayerLoop.Reset();
             try
             {
-                LevelObject("Crate");
-                var campaign = BuildMission(SmallBattleLevel(new InteractiveObjectDefinition
-                {
-                    TemplateId = CrateTemplateId, UnqiueId = "Crate", Position = new IntVector2D(0, 0),
-                    InteractiveObjectStateComponent = new InteractiveObjectStateComponent { States = { new StateDefinition { Id = 1 } }, InitialStateId = 1 },
-                }));
+                var campaign = BuildMission(SmallBattleLevel(LevelCrate()));
                 var entitySystem = campaign.MetaSystemsContext.EntitySystem;
                 var participants = new List<Entity>();
                 var closeWindow = LootScreen(campaign, participants);
@@ -1011,6 +1022,33 @@ namespace RENSAREN.Tests
                 closeWindow();
                 campaign.Frame(3);
                 Assert.Equal(new[] { 0, 1, -1, 0 }, campaign.Level.TurnsStarted);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        /// <summary>
+        /// An area skill aimed at the level's crate, which occupies its cell but has no gameplay
+        /// properties, runs and takes no target.
+        /// </summary>
+        [Fact]
+        public void AnAreaSkillAimedAtTheLevelsCrateRunsWithoutTargets()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var crate = LevelCrate();
+                crate.AdditionalComponents.Add(new TileOccupationComponent { new OccupationTile { BlocksPosition = true } });
+                var campaign = BuildMission(SmallBattleLevel(crate));
+                campaign.Frame(3);
+                var gameworldInstance = campaign.Mission.GameworldInstance;
+                Assert.NotEmpty(gameworldInstance.RuntimeGrid.GetEntitiesFromPosition(new IntVector2D(0, 0)));
+
+                ActivityEvaluationResult result;
+                using (new VisualizationUnitPublisher(gameworldInstance))
+                    result = gameworldInstance.ActivitySystem.TryRunActivity(AreaActivity,
+                        Dalvevio.RENSAREN.ServerClientCommons.Trigger.NullTriggerActivityContext.Instance, campaign.Level.Merc, new IntVector2D(0, 0));
+                Assert.True(result.SkillWasSuccessful);
+                Assert.Empty(result.TargetWorkspaces.GetTargets());
             }
             finally { PlayerLoop.Reset(); }
         }
