@@ -74,6 +74,65 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void PathTakesTheCheaperWayAroundWhenTheShortWayFirstReachesTheGoalOverABump()
+        {
+            // A 3x2 level with straight links; the link from (1,0) into the goal (2,0) climbs a
+            // bump, so the short way costs 2 + up + down and the way round through row 1 costs 4.
+            var directions = new[] { DirectionType.North, DirectionType.East, DirectionType.South, DirectionType.West };
+            var cells = new List<Cell>();
+            for (int y = 0; y < 2; y++)
+            {
+                for (int x = 0; x < 3; x++)
+                {
+                    var links = new List<Link>();
+                    foreach (var direction in directions)
+                    {
+                        IntVector2D target = new IntVector2D(x, y) + direction.ToVector();
+                        if (target.X < 0 || target.Y < 0 || target.X > 2 || target.Y > 1) continue;
+                        bool overTheBump = x == 1 && y == 0 && target.X == 2 && target.Y == 0;
+                        links.Add(new Link { CellId = target.Y * 3 + target.X, Direction = direction, WalkableType = CellWalkableType.Walkable, Height = overTheBump ? 1f : 0f });
+                    }
+                    cells.Add(new Cell { Id = y * 3 + x, Links = links.ToArray() });
+                }
+            }
+            var gameGrid = new GameGrid();
+            gameGrid.Import(new Grid { Width = 3, Height = 2, CellLength = 1f, Cells = cells.ToArray() });
+            var pathfinder = new Pathfinder(new DynamicGrid(gameGrid), new PathfindingUtilities());
+
+            IPathResult path = pathfinder.FindPath(new IntVector2D(0, 0), new IntVector2D(2, 0), 10f,
+                new CellAlwaysValidCondition(),
+                new List<IPathCostCalculation> { new DistancePathCostCalculation(), new TerrainHeightCostCalculation(5f, 5f, 0f) },
+                new List<IPathCostCalculation> { new DistancePathCostCalculation() },
+                new List<ILinkValidCondition> { new IsLinkWalkableCondition() });
+
+            Assert.Equal(new IntVector2D(2, 1), path.Positions.Reverse().Skip(1).First());
+            Assert.Equal(4f, path.MovementCost);
+        }
+
+        [Fact]
+        public void SightLineIsBlockedByABorderInTheTargetsCell()
+        {
+            // A row of three cells; the target's cell (2,0) has a blocking border at 0.7, which the
+            // line from an eye at 1.8 down to a crouching target at 0.5 crosses in that cell.
+            var cells = new List<Cell>();
+            for (int x = 0; x < 3; x++)
+            {
+                var links = new List<Link>();
+                if (x > 0) links.Add(new Link { CellId = x - 1, Direction = DirectionType.West, WalkableType = CellWalkableType.Walkable });
+                if (x < 2) links.Add(new Link { CellId = x + 1, Direction = DirectionType.East, WalkableType = CellWalkableType.Walkable });
+                var lineOfSightData = new HeightData<CellLoSBlockingType>();
+                if (x == 2) lineOfSightData.Add(CellLoSBlockingType.IsBlocking, 0.75f, 0.7f);
+                cells.Add(new Cell { Id = x, Links = links.ToArray(), LineOfSightData = lineOfSightData });
+            }
+            var gameGrid = new GameGrid();
+            gameGrid.Import(new Grid { Width = 3, Height = 1, CellLength = 1f, Cells = cells.ToArray() });
+            var grid = new DynamicGrid(gameGrid);
+            var evaluator = new LineOfSightEvaluatorHeight(new Bresenham(grid), null, grid, null);
+
+            Assert.False(evaluator.Evaluate(new LosEntity(new IntVector2D(0, 0), new EntityHeight(1.8f)), new LosEntity(new IntVector2D(2, 0), new EntityHeight(0.5f))));
+        }
+
+        [Fact]
         public void QueuedBreakStopsTheResultsAfterIt()
         {
             var gameworldInstance = new GameworldInstance { VisualizationPublisher = new VisualizationPublisher(), EnvironmentEntity = new Entity(0) };
