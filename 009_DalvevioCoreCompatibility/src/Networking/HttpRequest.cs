@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using Dalvevio.Core.Compatibility.Promises;
 
@@ -117,11 +116,15 @@ namespace Dalvevio.Core.Compatibility.Networking
                     var response = exception.Response.GetResponseStream();
                     if (response != null)
                     {
-                        var reader = new StreamReader(response);
+                        // The network stream cannot be rewound, so the body is copied into memory.
+                        var body = new MemoryStream();
+                        response.CopyTo(body);
+                        body.Position = 0;
+                        var reader = new StreamReader(body);
                         var readToEnd = reader.ReadToEnd();
-                        // The network stream cannot be rewound, so the HttpResponse made below
-                        // reads the body again from a copy in memory.
-                        var body = new MemoryStream(Encoding.UTF8.GetBytes(readToEnd));
+                        // The position is rewound so the HttpResponse made below can read the body
+                        // again.
+                        reader.BaseStream.Position = 0;
                         // Replies that report a lost session fail the promise with the body as the
                         // message, instead of passing on as an ordinary error response.
                         if (readToEnd.Contains("SessionLost") || readToEnd.Contains("Session is missing in AccountSystem. Try to logon to Account System again"))
