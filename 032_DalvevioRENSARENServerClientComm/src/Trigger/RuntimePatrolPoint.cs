@@ -57,9 +57,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
 
         public override string ToString()
         {
-            // Needs RuntimePatrolRoute to be set. Next[] calls ToString on the next point, so a
-            // route that loops back to itself recurses without end.
-            return $"RuntimePatrolPoint[{ID}] Pos[{Position}] Route[{RuntimePatrolRoute.ID}] Next[{NextPatrolPoint}]";
+            // Needs RuntimePatrolRoute to be set. Next[] shows only the ID of the next point, so a
+            // route that loops back to itself is printed safely.
+            return $"RuntimePatrolPoint[{ID}] Pos[{Position}] Route[{RuntimePatrolRoute.ID}] Next[{NextPatrolPoint?.ID}]";
         }
     }
 }
