@@ -244,8 +244,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
 
         private void RemoveEventTriggerComponent(Entity eventDataEntity, IEventTriggerComponent eventTriggerComponent)
         {
-            List<EntityComponentTrigger> triggers;
-            if (mEntityComponentTriggers.TryGetValue(eventTriggerComponent.GetType(), out triggers))
+            foreach (var triggers in mEntityComponentTriggers.Values)
             {
                 // Entries are matched by both entity and component instance, so the same component
                 // type on other entities stays registered.
@@ -422,8 +421,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             } while (currentIteration < MAX_ITERATIONS);
 
             // This check is reached with currentIteration at the limit only when the fifth round
-            // still found matches. A round that finds none breaks out first with a lower count.
-            if (currentIteration >= MAX_ITERATIONS)
+            // still found matches. It throws only if a sixth round would still match.
+            if (currentIteration >= MAX_ITERATIONS && triggerList.Any(trigger => !trigger.Scheduled && trigger.Active && trigger.CheckActivationConditions(runtimeTriggerContext)))
             {
                 Logger.Debug.Error(TriggerSystemStateToText(matchingTriggers));
                 throw new InvalidOperationException($"{nameof(TriggerSystem)} tried to iterate more than {MAX_ITERATIONS} times.");
