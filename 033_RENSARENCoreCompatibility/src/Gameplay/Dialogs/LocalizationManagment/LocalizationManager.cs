@@ -94,9 +94,9 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
       }
       catch (Exception ex)
       {
-        // This log line calls ToString on each parameter, so a null parameter makes the catch
-        // block throw NullReferenceException.
-        Logger.Default.Error(string.Format("Error translating '{0}' with {1} parameters '{2}':\n{3}", (object) key, (object) parameters.Length, (object) string.Join("','", ((IEnumerable<object>) parameters).Select<object, string>((Func<object, string>) (p => p.ToString())).ToArray<string>()), (object) ex));
+        // This log line calls ToString on each non-null parameter and writes "null" for a null
+        // parameter or a null parameter array.
+        Logger.Default.Error(string.Format("Error translating '{0}' with {1} parameters '{2}':\n{3}", (object) key, (object) (parameters == null ? 0 : parameters.Length), (object) string.Join("','", ((IEnumerable<object>) (parameters ?? new object[0])).Select<object, string>((Func<object, string>) (p => p == null ? "null" : p.ToString())).ToArray<string>()), (object) ex));
         return string.Format("<color=#FF00FF>{0}</color>", (object) key);
       }
     }
