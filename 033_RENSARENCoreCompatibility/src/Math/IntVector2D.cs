@@ -63,8 +63,8 @@ namespace RENSAREN.Core.Compatibility.Math
         {
             var n = Abs();
             return new IntVector2D(
-                (int)System.Math.Ceiling(this.X / n),
-                (int)System.Math.Ceiling(this.Y / n)
+                (int)(System.Math.Sign(this.X) * System.Math.Ceiling(System.Math.Abs(this.X / n))),
+                (int)(System.Math.Sign(this.Y) * System.Math.Ceiling(System.Math.Abs(this.Y / n)))
             );
         }
 
