@@ -158,9 +158,8 @@ namespace RENSAREN.Core.Compatibility.Math
 
         public override int GetHashCode()
         {
-            // Hashes the array reference, so equal matrices in separate arrays usually hash
-            // differently.
-            return mValues == null ? 0 : mValues.GetHashCode();
+            // Hashes the row values, so equal matrices in separate arrays hash alike.
+            return mValues == null ? 0 : unchecked((mValues[0].GetHashCode() * 397) ^ mValues[1].GetHashCode());
         }
 
         #endregion
