@@ -18,6 +18,8 @@ namespace RENSAREN.Core.Compatibility.TextProcessing
 
 		public string Replace (string text)
 		{
+			if (text == null)
+				return string.Empty;
             var match = sFindValues.Match(text);
             while (match.Success)
             {
