@@ -17,7 +17,13 @@ namespace RENSAREN.Core.Compatibility.TextureCombinationConfig
         {
             get
             {
-                return this.mTypes[identifier];
+                ITextureItemType item;
+                if (this.mTypes.TryGetValue(identifier, out item))
+                {
+                    return item;
+                }
+                int id;
+                return int.TryParse(identifier, out id) ? this[id] : null;
             }
             internal set
             {
