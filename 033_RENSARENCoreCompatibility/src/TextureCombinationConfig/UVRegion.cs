@@ -1,6 +1,7 @@
 namespace RENSAREN.Core.Compatibility.TextureCombinationConfig
 {
 	using System.Text.RegularExpressions;
+    using System.Globalization;
     using System.Xml.Linq;
     using RENSAREN.Core.Compatibility.Math;
     using RENSAREN.Core.Compatibility.Utilities;
@@ -67,13 +68,13 @@ namespace RENSAREN.Core.Compatibility.TextureCombinationConfig
             // throws InvalidStaticDataException.
             var match = this.mVector2DRegex.Match(node.GetAttributeValue(name));
             float x;
-            // float.TryParse without a culture uses the current culture's number format.
-            if (!float.TryParse(match.Groups["x"].Value, out x))
+            // float.TryParse with the invariant culture expects a dot as the decimal separator.
+            if (!float.TryParse(match.Groups["x"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x))
             {
                 throw new InvalidStaticDataException(string.Format("{0} not in correct format", name));
             }
             float y;
-            if (!float.TryParse(match.Groups["y"].Value, out y))
+            if (!float.TryParse(match.Groups["y"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
             {
                 throw new InvalidStaticDataException(string.Format("{0} not in correct format", name));
             }
