@@ -18,9 +18,9 @@ namespace RENSAREN.Core.Compatibility.Timing
 
         public void Update(IDeltaTime delta)
         {
-            // ScaledDeltaTime is read as milliseconds here, while the other timers in this library
-            // treat it as seconds.
-            var elapsed = TimeSpan.FromMilliseconds(delta.ScaledDeltaTime);
+            // ScaledDeltaTime is read as seconds here, as the other timers in this library
+            // treat it.
+            var elapsed = TimeSpan.FromSeconds(delta.ScaledDeltaTime);
 
             if (mUpdateAction != null)
             {
