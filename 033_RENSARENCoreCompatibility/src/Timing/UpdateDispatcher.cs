@@ -118,7 +118,10 @@ namespace RENSAREN.Core.Compatibility.Timing
 				catch(Exception e)
 				{
 					Logger.Default.Error("An error occurred while updating an updatable task of type '{0}'.\r\n{1}", task.GetType(), e);
-					task.Callback.Invoke();
+					if (task.Callback != null)
+					{
+						task.Callback.Invoke();
+					}
 				}
 
 				if (task.Completed)
