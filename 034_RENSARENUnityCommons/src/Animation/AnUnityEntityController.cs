@@ -131,7 +131,7 @@ namespace RENSAREN.UnityCommons.Animation {
 			protected set;
 		}
 
-		private bool mVisible;
+		private bool mVisible = true;
 		public virtual bool Visible {
 			get {
 				return mVisible;
@@ -290,7 +290,7 @@ namespace RENSAREN.UnityCommons.Animation {
 		public void SetMaterialRenderQueue(int renderQueue) {
 			foreach(var renderer in Components.Renderers) {
 				foreach(var material in renderer.materials) {
-					material.renderQueue = 2500;
+					material.renderQueue = renderQueue;
 				}
 			}
 		}
