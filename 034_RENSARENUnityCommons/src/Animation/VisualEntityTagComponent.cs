@@ -29,6 +29,11 @@ namespace RENSAREN.UnityCommons.Animation
                 sFieldPrefab = resourceLoader.LoadResource<GameObject>("Prefabs/Tags/Tag");
             }
 
+            if (mTagGameObject != null)
+            {
+                Destroy(mTagGameObject);
+            }
+
             mTagGameObject = Instantiate(sFieldPrefab);
             // Parented at the local origin with no rotation so the tag follows this object.
             mTagGameObject.transform.SetParent(transform);
