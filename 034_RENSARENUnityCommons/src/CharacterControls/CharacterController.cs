@@ -676,6 +676,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
 
             if (mEndActionFinishedCallbackAlreadyExecuted == true)
             {
+                mEndActionFinishedCallbackAlreadyExecuted = false;
                 if (callback != null)
                 {
                     callback();
@@ -1043,8 +1044,8 @@ namespace RENSAREN.UnityCommons.CharacterControls
 
         public override void PauseIdleBarks()
         {
-            mEnabledIdleBarks = GetComponentsInChildren<BarkOnIdle>(true)
-                .Where(v => v.enabled)
+            mEnabledIdleBarks = mEnabledIdleBarks.Union(GetComponentsInChildren<BarkOnIdle>(true)
+                .Where(v => v.enabled))
                 .ToList();
             
             foreach (var barkOnIdle in mEnabledIdleBarks)
