@@ -155,11 +155,11 @@ namespace RENSAREN.UnityCommons.CharacterControls
             // With OverrideDuration and a Duration of 0.1, the step completes at one tenth of the
             // state's length.
             float t2 = OverrideDuration
-                ? normalizedTime / Duration
+                ? Mathf.Min(normalizedTime / Duration, 1f)
                 : normalizedTime;
 
-            // The turn is not clamped, so it keeps rotating past the corrected angle once t2
-            // exceeds 1; the position lerp stops at the target.
+            // With OverrideDuration t2 stops at 1, so the turn ends at the corrected angle; the
+            // position lerp stops at the target.
             t.forward = Quaternion.AngleAxis(mCorrectedAngle * t2, Vector3.up) * mInitialViewDirection;
             t.localPosition = Vector3.Lerp(mInitialPosition, mTargetPosition, t2); // Needed if rootMotions are disabled
             
