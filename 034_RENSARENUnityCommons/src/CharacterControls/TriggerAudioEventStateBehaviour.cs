@@ -1,6 +1,7 @@
 using RENSAREN.Core.Compatibility.Logging;
 using RENSAREN.UnityCommons.Animation;
 using UnityEngine;
+using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 
 namespace RENSAREN.UnityCommons.CharacterControls
 {
