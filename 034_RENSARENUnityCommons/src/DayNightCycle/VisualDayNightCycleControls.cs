@@ -120,6 +120,11 @@ namespace RENSAREN.UnityCommons.DayNightCycle
 
 			    yield return null;
 		    }
+
+		    foreach( var dayNightController in mDayNightCycleControllers.ToArray() )
+		    {
+			    dayNightController.SetTimeOfDay( newDayTime );
+		    }
         }
 	}
 }
