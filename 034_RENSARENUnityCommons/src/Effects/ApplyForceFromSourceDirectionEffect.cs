@@ -28,6 +28,7 @@ namespace RENSAREN.UnityCommons.Effects {
 				return;
 			}
 			// Finishes on the next Update, one frame after the push was set.
+			mStarted = false;
 			OwningTimeline.EffectFinished(this);
 		}
 	}
