@@ -120,6 +120,7 @@ namespace RENSAREN.UnityCommons.Effects {
 				}
 
 				if (!Projectile.IsAlive()) {
+					mIsActive = false;
 					OwningTimeline.EffectFinished(this);
 				}
 			}
