@@ -27,6 +27,11 @@ namespace RENSAREN.UnityCommons.Effects {
 		private Transform mOriginalGameCameraAngle;
 		private Transform mOriginalGameCameraDistance;
 
+		private Vector3    mOriginalRootPosition;
+		private Quaternion mOriginalRootRotation;
+		private Quaternion mOriginalAngleRotation;
+		private Vector3    mOriginalDistancePosition;
+
 		private Transform mReferenceRoot;
 		private Transform mReferenceAngle;
 		private Transform mReferenceDistance;
@@ -42,12 +47,15 @@ namespace RENSAREN.UnityCommons.Effects {
 				mGameCameraAngle = mGameCameraRoot.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == ANGLE_NAME);
 				mGameCameraDistance = mGameCameraRoot.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == DISTANCE_NAME);
 
-				// These hold the same Transforms as the live fields, so each frame lerps from the
-				// camera's current pose, not a pose saved at the start; the motion eases in toward
-				// the reference.
+				// These hold the same Transforms as the live fields; the pose values saved below
+				// are what each frame lerps from.
 				mOriginalGameCameraRoot = mGameCameraRoot;
 				mOriginalGameCameraAngle = mGameCameraAngle;
 				mOriginalGameCameraDistance = mGameCameraDistance;
+				mOriginalRootPosition = mGameCameraRoot.localPosition;
+				mOriginalRootRotation = mGameCameraRoot.localRotation;
+				mOriginalAngleRotation = mGameCameraAngle.localRotation;
+				mOriginalDistancePosition = mGameCameraDistance.localPosition;
 			} else {
 				Logger.Default.Warning($"{nameof(CinematicMoveCameraEffect)}, {nameof(Execute)}:  Could not find {nameof(GameCameraUnityComponent)}!");
 				FinishEffect();
@@ -85,11 +93,11 @@ namespace RENSAREN.UnityCommons.Effects {
 			float t = Mathf.Clamp01(mT / this.Duration);
 			float value = this.Curve.Evaluate(t);
 
-			this.mGameCameraRoot.localPosition = Vector3.Lerp(this.mOriginalGameCameraRoot.localPosition, this.mReferenceRoot.localPosition,value);
-			this.mGameCameraRoot.localRotation = Quaternion.Lerp(this.mOriginalGameCameraRoot.localRotation, this.mReferenceRoot.localRotation, value);
+			this.mGameCameraRoot.localPosition = Vector3.Lerp(this.mOriginalRootPosition, this.mReferenceRoot.localPosition,value);
+			this.mGameCameraRoot.localRotation = Quaternion.Lerp(this.mOriginalRootRotation, this.mReferenceRoot.localRotation, value);
 
-			this.mGameCameraAngle.localRotation = Quaternion.Lerp(this.mOriginalGameCameraAngle.localRotation, this.mReferenceAngle.localRotation, value);
-			this.mGameCameraDistance.localPosition = Vector3.Lerp(this.mOriginalGameCameraDistance.localPosition, this.mReferenceDistance.localPosition, value);
+			this.mGameCameraAngle.localRotation = Quaternion.Lerp(this.mOriginalAngleRotation, this.mReferenceAngle.localRotation, value);
+			this.mGameCameraDistance.localPosition = Vector3.Lerp(this.mOriginalDistancePosition, this.mReferenceDistance.localPosition, value);
 
 			// Snaps exactly onto the reference so curve or lerp error leaves no gap at the end.
 			if (t >= 1f) {
