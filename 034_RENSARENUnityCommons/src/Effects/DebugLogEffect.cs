@@ -35,7 +35,8 @@ namespace RENSAREN.UnityCommons.Effects
             if(!mStarted)
                 return;
 
-            // mStarted is never cleared, so EffectFinished is sent on every frame after execution.
+            // mStarted is cleared so EffectFinished is sent once per execution.
+            mStarted = false;
             OwningTimeline.EffectFinished(this);
         }
     }
