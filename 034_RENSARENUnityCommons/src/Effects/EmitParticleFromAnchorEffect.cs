@@ -100,6 +100,11 @@ namespace RENSAREN.UnityCommons.Effects
 
         private void OnFinish()
         {
+            if (mParticleInstance != null)
+            {
+                Destroy(mParticleInstance);
+                mParticleInstance = null;
+            }
             OwningTimeline.EffectFinished(this);
             mStarted = false;
         }
@@ -108,13 +113,15 @@ namespace RENSAREN.UnityCommons.Effects
         {
             if(mParticleInstance != null)
             {
-                // The instance is stopped but not destroyed, so reset effects leave it in the
-                // scene.
+                // The instance is stopped and then destroyed, so reset effects do not leave it in
+                // the scene.
                 mParticleInstance.GetComponent<ParticleSystem>().Stop();
                 if (Attach)
                 {
                     mParticleInstance.transform.parent = mOldParent;
                 }
+                Destroy(mParticleInstance);
+                mParticleInstance = null;
             }
 
             mStarted = false;
