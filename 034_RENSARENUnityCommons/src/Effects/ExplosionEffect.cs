@@ -30,6 +30,7 @@ namespace RENSAREN.UnityCommons.Effects {
 		private float mElapsedTime;
 		private MeshRenderer mMeshRenderer;
 		private bool mParticleEmitted;
+		private Material mMaterialInstance;
 		/// <summary>
 		/// Must match the array length the shader declares; Start sizes the material array with
 		/// this count, and later uploads are padded to it.
@@ -53,6 +54,8 @@ namespace RENSAREN.UnityCommons.Effects {
 		
 		private void Start() {
 			mMeshRenderer = this.GetComponent<MeshRenderer>();
+			this.mMaterialInstance = new Material(this.mMeshRenderer.sharedMaterial);
+			this.mMeshRenderer.sharedMaterial = this.mMaterialInstance;
 
 			// Unity fixes a material array's size on its first set, so these calls reserve
 			// full-length arrays before the shorter lists are uploaded.
@@ -66,6 +69,13 @@ namespace RENSAREN.UnityCommons.Effects {
 
 			this.SetShaderParameter();
 			this.CheckSurrounding();
+		}
+
+
+		private void OnDestroy() {
+			if (this.mMaterialInstance != null) {
+				Destroy(this.mMaterialInstance);
+			}
 		}
 
 
@@ -114,13 +124,12 @@ namespace RENSAREN.UnityCommons.Effects {
 
 		private void CheckDirection(Vector3 direction)  {
 	    				Ray ray = new Ray(this.transform.position, direction);
-						RaycastHit[] result = new RaycastHit[2];
+						RaycastHit[] result;
 						float distance = RaycastDistance; 
             
 			
-			// Casts against 1 << the LayerMask's raw value, so the layer field is read as a single
-			// layer index, not a mask.
-			Physics.RaycastNonAlloc(ray,result,distance,1<<this.GeometryLayer.value, QueryTriggerInteraction.Ignore);
+			// Casts against the LayerMask's value as a mask and keeps every hit along the ray.
+			result = Physics.RaycastAll(ray,distance,this.GeometryLayer.value, QueryTriggerInteraction.Ignore);
        
 			// A negative start means no hit yet; the first blocking hit replaces it, and later
 			// hits replace it only if closer.
