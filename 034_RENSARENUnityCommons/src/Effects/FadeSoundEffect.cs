@@ -58,9 +58,11 @@ namespace RENSAREN.UnityCommons.Effects
                 return;
             }
 
-            // The object created above gets no AudioSource, so this lookup finds none.
+            // Nothing plays until the effect is ported to the new audio system, so the object may
+            // carry no AudioSource to fade.
             AudioSource audioSource = mAudioTarget.GetComponent<AudioSource>();
-            audioSource.volume = VolumeCurve.Evaluate(deltaT);
+            if (audioSource != null)
+                audioSource.volume = VolumeCurve.Evaluate(deltaT);
         }
     }
 }
