@@ -200,6 +200,7 @@ namespace RENSAREN.UnityCommons.Effects
             {
                 arc.Destroy();
             }
+            mArcs = null;
         }
 
         /// <summary>
@@ -295,6 +296,10 @@ namespace RENSAREN.UnityCommons.Effects
             {
                 Destroy(mCollider.gameObject);
             }
+            if (mArcs != null)
+            {
+                DestroyArcs();
+            }
         }
     }
 
@@ -326,7 +331,7 @@ namespace RENSAREN.UnityCommons.Effects
             Vector3 targetPos = (mTarget != null) ? mTarget.position : mFixedTarget;
             // For example a 6 unit distance with 4 vertices per unit gives 24 vertices, and with
             // VerticesPerArcPoint 3 gives 8 arc points.
-            var vertices = (int) (Vector3.Distance(mSource.position, targetPos)*verticesPerUnit);
+            var vertices = Mathf.Max(2, (int) (Vector3.Distance(mSource.position, targetPos)*verticesPerUnit));
             mPositions = new Vector3[vertices];
             mArcPoints = new Vector3[vertices/mEffect.VerticesPerArcPoint];
             mLineRenderer.positionCount = vertices;
