@@ -28,15 +28,15 @@ namespace RENSAREN.UnityCommons.Effects {
 
 
 		protected override void Execute() {
+			float distance = Distance;
 			// Only whether the parameter exists is checked; its value is ignored.
 			if (VisualEffectParameters.Context.TryGetParameter<bool>("CheckIsSamePosition", out _)) {
 				Animator animator = VisualEffectParameters.Target.GameObject.GetComponent<Animator>();
 
 				if (animator != null
 				    && animator.GetBool(AnimatorParameters.IsSamePosition.Name)) {
-					// This overwrites the serialized field, so later runs of this component also
-					// use zero.
-					Distance = 0;
+					// This only affects the current run; the serialized field keeps its value.
+					distance = 0;
 					Logger.Default.Info($"{nameof(MoveIntoDistanceTowardsTargetDirection)} | {OwningTimeline}: {nameof(Distance)} reset to zero due to isSamePosition check!");
 				}
 			}
@@ -68,7 +68,7 @@ namespace RENSAREN.UnityCommons.Effects {
 				? VisualEffectParameters.OriginalTargetWorldPosition
 				: VisualEffectParameters.TargetWorldPosition;
 			// A world-position option overrides the direction and Distance entirely.
-			mTargetPosition = useTargetWorldPosition ? worldPosition : effectSource.WorldPosition + (targetDirection * Distance);
+			mTargetPosition = useTargetWorldPosition ? worldPosition : effectSource.WorldPosition + (targetDirection * distance);
 
 			if (MoveInstantly) {
 				TargetObjectController.WorldPosition = mTargetPosition;
