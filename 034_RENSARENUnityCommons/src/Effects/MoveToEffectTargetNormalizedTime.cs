@@ -24,6 +24,7 @@ namespace RENSAREN.UnityCommons.Effects {
 
 
         protected override void Execute() {
+            mOldNormalizedTime = float.MinValue;
             mOppositeEntity = (TargetObjectController == VisualEffectParameters.Target) 
                 ? VisualEffectParameters.Source 
                 : VisualEffectParameters.Target;
@@ -93,7 +94,7 @@ namespace RENSAREN.UnityCommons.Effects {
         /// DoNotSetFinalPosition is set.
         /// </summary>
         public override void FinishEffect() {
-            if (!DoNotSetFinalPosition) {
+            if (!DoNotSetFinalPosition && mOppositeEntity != null) {
                 TargetObjectController.WorldPosition = mOppositeEntity.WorldPosition;
             }
             base.FinishEffect();
