@@ -28,9 +28,9 @@ namespace RENSAREN.UnityCommons.Effects {
 				if (mAnimationTarget != null) {
 					if (!string.IsNullOrEmpty(ClipName)) {
 						mAnimationTarget.Play(ClipName);
-						// The duration comes from the component's default clip, not from ClipName,
-						// so a different ClipName may end early or late.
-						mDuration = mAnimationTarget.clip.length;
+						// The duration comes from the animation state of ClipName.
+						AnimationState clipState = mAnimationTarget[ClipName];
+						mDuration = clipState != null ? clipState.length : 0f;
 						started = true;
 					} else {
 						Logger.Default.Warning($"{nameof(PlayAnimationClipEffect)}, {nameof(Execute)}: {ClipName} is null or empty!");
