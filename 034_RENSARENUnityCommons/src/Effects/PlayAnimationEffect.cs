@@ -18,10 +18,10 @@ namespace RENSAREN.UnityCommons.Effects {
 			if (Target != null) {
 				mAnimation = Target.GetComponent<UnityEngine.Animation>();
 			}
-			if (AnimationClip != null) {
+			if (AnimationClip != null && mAnimation != null) {
 				mAnimation.clip = AnimationClip;
 			}
-			if (Target != null && AnimationClip != null) {
+			if (mAnimation != null && AnimationClip != null) {
 				mAnimation.Play();
 				// Without both Target and clip, mDuration keeps its previous value (0 at first),
 				// so Update finishes on the next frame.
@@ -47,7 +47,8 @@ namespace RENSAREN.UnityCommons.Effects {
 			mTimeAccum = 0.0f;
 			mStarted = false;
 			// Clearing the clip lets a later Execute on another target start without the old clip.
-			mAnimation.clip = null;
+			if (mAnimation != null)
+				mAnimation.clip = null;
 			mAnimation = null;
 		}
 	}
