@@ -69,7 +69,7 @@ namespace RENSAREN.UnityCommons.Effects
 
 			var activeCameraTransform = VisualEffectParameters.ActiveCamera.Camera.transform;
 
-			var cameraProjectedOnNormalPosition = UnityEngine.Vector3.Project(activeCameraTransform.position - BloodSplatter.transform.position, normal);
+			var cameraProjectedOnNormalPosition = BloodSplatter.transform.position + UnityEngine.Vector3.Project(activeCameraTransform.position - BloodSplatter.transform.position, normal);
 
 			// Find out how much we should rotate around (the normal) direction to make sure the blood is always visible (towards up)
 			var rotationAmount = UnityEngine.Vector3.Angle(activeCameraTransform.position - cameraProjectedOnNormalPosition, UnityEngine.Vector3.up); // Called y
@@ -95,6 +95,8 @@ namespace RENSAREN.UnityCommons.Effects
 			{
 				return;
 			}
+
+			mStarted = false;
 
 			OwningTimeline.EffectFinished(this);
 		}
