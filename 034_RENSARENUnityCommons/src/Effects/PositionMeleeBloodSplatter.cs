@@ -73,9 +73,10 @@ namespace RENSAREN.UnityCommons.Effects
 			// CapsuleCollider. A radius of 0.4 places the splatter 0.1 units out.
 			BloodSplatter.transform.position = targetPosition + (normal.normalized * targetCollider.radius * 0.25f);
 
-			// BackFacingSprite negates the camera's world position, so the sprite is aimed at the
-			// mirrored point.
-			BloodSplatter.transform.LookAt(activeCameraTransform.position * (BackFacingSprite ? -1 : 1), normal);
+			// BackFacingSprite mirrors the camera's position through the splatter, so the sprite is
+			// aimed away from the camera.
+			var splatterPosition = BloodSplatter.transform.position;
+			BloodSplatter.transform.LookAt(BackFacingSprite ? splatterPosition * 2f - activeCameraTransform.position : activeCameraTransform.position, normal);
 		}
 
 		#endregion
@@ -91,6 +92,7 @@ namespace RENSAREN.UnityCommons.Effects
 			}
 
 			// The effect finishes one frame after Execute.
+			mStarted = false;
 			OwningTimeline.EffectFinished(this);
 		}
 	}
