@@ -12,7 +12,7 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
     {
         protected override void Execute()
         {
-            var targetGameObject = this.TargetObjectController.GameObject;
+            var targetGameObject = this.TargetObjectController != null ? this.TargetObjectController.GameObject : null;
             var weaponDefinition = VisualEffectParameters.Context.Get<WeaponDefinitionComponent>();
             PlayClickSound(targetGameObject, weaponDefinition);
             FinishEffect();
@@ -21,12 +21,12 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
         private void PlayClickSound(GameObject targetGameObject, WeaponDefinitionComponent weaponDefinition)
         {
             // An empty ShootSound only logs a warning; the effect still finishes.
-            if (!string.IsNullOrEmpty(weaponDefinition.ShootSound))
+            if (weaponDefinition != null && !string.IsNullOrEmpty(weaponDefinition.ShootSound))
             {
                 var sound = Resources.Load(weaponDefinition.ShootSound, typeof(AudioClip)) as AudioClip;
                 if (sound != null)
                 {
-                    if(targetGameObject.gameObject == null)
+                    if(targetGameObject != null)
                     {
                         var temporaryAudioGameObject = new GameObject("3DSoundOrigin");
                         temporaryAudioGameObject.transform.position = targetGameObject.transform.position;
