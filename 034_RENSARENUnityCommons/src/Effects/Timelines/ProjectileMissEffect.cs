@@ -63,6 +63,8 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
             // Default surface normal for the impact particles when nothing is hit, so they point
             // straight up.
             mReflectVector = Vector3.up;
+            mHitSomething = false;
+            mImpactMaterial = null;
 
             var hits = Physics.RaycastAll(mSourcePosition, mDirectionVector.normalized,
                                             Vector3.Distance(mTargetPosition, mSourcePosition), RaycastLayerMask);
@@ -105,13 +107,14 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
             {
                 if (!string.IsNullOrEmpty(weaponDefinition.ProjectilePrefab))
                 {
-                    mProjectileInstance = Instantiate(Resources.Load<GameObject>(weaponDefinition.ProjectilePrefab),
-                                                      mSourcePosition, Quaternion.identity);
-                    // Instantiate is called before the null check, so a missing prefab throws
-                    // inside Instantiate or on this line rather than reaching the warning branch.
-                    mProjectileInstance.transform.forward = (mTargetPosition - mSourcePosition).normalized;
+                    var projectilePrefab = Resources.Load<GameObject>(weaponDefinition.ProjectilePrefab);
+                    mProjectileInstance = projectilePrefab != null
+                        ? Instantiate(projectilePrefab, mSourcePosition, Quaternion.identity)
+                        : null;
+                    // A missing prefab leaves the instance null and reaches the warning branch.
                     if (mProjectileInstance != null)
                     {
+                        mProjectileInstance.transform.forward = (mTargetPosition - mSourcePosition).normalized;
                         mXWeaponTrailComponent = mProjectileInstance.GetComponent<XWeaponTrail>();
                         if (mXWeaponTrailComponent != null)
                         {
