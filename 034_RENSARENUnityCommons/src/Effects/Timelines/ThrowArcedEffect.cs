@@ -232,6 +232,8 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
 
             mStarted = false;
             mEffectFinished = true;
+            mEndEffectMovement = false;
+            mBouncing = false;
 			mTimeAccum = 0;
 			mStartPoint = Vector3.zero;
 
@@ -408,7 +410,10 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
 
                 // The projectile is destroyed after DestroyDelay; FinishEffect is called straight
                 // away and does not wait for it.
-                mProjectile.gameObject.AddComponent<DestroyInTime>().Execute(DestroyDelay);
+                if (UseItemInHand)
+                {
+                    mProjectile.gameObject.AddComponent<DestroyInTime>().Execute(DestroyDelay);
+                }
 
                 FinishEffect();
             }
