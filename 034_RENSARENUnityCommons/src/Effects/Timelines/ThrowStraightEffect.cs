@@ -6,7 +6,7 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
 {
     /// <summary>
     /// Moves an item in a straight line from the source's hand anchor to the target's anchor, then
-    /// destroys it.
+    /// destroys it, or hides it when it comes from the inspector field.
     /// </summary>
     public class ThrowStraightEffect : AVisualEffect
     {
@@ -58,6 +58,7 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
             else
             {
                 mProjectile = Projectile;
+                mProjectile.gameObject.SetActive(true);
                 mProjectile.transform.position = mStartPoint;
             }
 
@@ -90,19 +91,26 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
                 return;
             }
 
-            // Speed is counted twice here and in mDuration, so the flight takes distance / Speed²,
-            // e.g. 4 units at speed 2 take 1 s.
-            mTimeAccum += Time.deltaTime * Speed;
+            // Speed is already counted in mDuration, so the flight takes distance / Speed,
+            // e.g. 4 units at speed 2 take 2 s.
+            mTimeAccum += Time.deltaTime;
 
             var t = Mathf.Clamp01(mTimeAccum / mDuration);
             mProjectile.transform.position = Vector3.Lerp(mStartPoint, mEndPoint, t);
 
-            // The projectile is destroyed even when it came from the inspector field, so a shared
-            // reference is gone after one throw.
+            // The item from the hand is destroyed; the inspector projectile is only hidden so that
+            // it can be thrown again.
             if (t >= 1)
             {
                 mStarted = false;
-                Destroy(mProjectile.gameObject);
+                if (UseItemInHand)
+                {
+                    Destroy(mProjectile.gameObject);
+                }
+                else
+                {
+                    mProjectile.gameObject.SetActive(false);
+                }
                 FinishEffect();
             }
         }
