@@ -15,9 +15,12 @@ namespace RENSAREN.UnityCommons.Effects {
 
         private int mTriggerCount;
 
+        private readonly HashSet<AVisualEffect> mReported = new HashSet<AVisualEffect>();
+
         protected override void Execute() {
             // Reset here so a reused instance starts counting from zero each run.
             mTriggerCount = 0;
+            mReported.Clear();
 
             if (Input.Count == 0) {
                 OnFinish();
@@ -26,14 +29,14 @@ namespace RENSAREN.UnityCommons.Effects {
         }
 
         public void Process(EffectCallerEffect effectCallerEffect) {
-            if (Input.Contains(effectCallerEffect)) {
+            if (Input.Contains(effectCallerEffect) && mReported.Add(effectCallerEffect)) {
                 mTriggerCount++;
-            }
 
-            // Equality, not greater-or-equal, so finishing happens once; a duplicate report after
-            // that pushes the count past Input.Count and never matches again.
-            if (mTriggerCount == Input.Count) {
-                OnFinish();
+                // Equality, not greater-or-equal, so finishing happens once; a duplicate report is
+                // not counted and never reaches this check.
+                if (mTriggerCount == Input.Count) {
+                    OnFinish();
+                }
             }
         }
 
