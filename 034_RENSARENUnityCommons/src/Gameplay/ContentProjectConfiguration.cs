@@ -16,7 +16,7 @@ namespace RENSAREN.UnityCommons.Gameplay
 
         private static readonly object sConfigurationLock = new object();
         
-        public bool UseOmniGrid { get; private set; }
+        public bool UseOmniGrid { get; set; }
 
         public static ContentProjectConfiguration GetConfiguration()
         {
