@@ -96,6 +96,8 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         {
             HasWalkableHeight = false;
             IncoherentWalkabilityCollider = false;
+            Walkability = CellWalkableType.Unassigned;
+            LineOfSightData = null;
 
             Height = INIT_MIN_HEIGHT;
             Normal = Vector3.up;
