@@ -2,6 +2,7 @@
  * This script exports meshes into external .obj files.
  */
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -30,7 +31,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export
 
                     //This is sort of ugly - inverting x-component since we're in
                     //a different coordinate system than "everyone" is "used to".
-                    sb.Append(string.Format("v {0} {1} {2}\n", -wv.x, wv.y, wv.z));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}\n", -wv.x, wv.y, wv.z));
                 }
 
                 sb.Append("\n");
@@ -41,13 +42,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export
                 {
                     Vector3 wv = mf.transform.TransformDirection(lv);
 
-                    sb.Append(string.Format("vn {0} {1} {2}\n", -wv.x, wv.y, wv.z));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "vn {0} {1} {2}\n", -wv.x, wv.y, wv.z));
                 }
                 sb.Append("\n");
 
                 foreach (Vector2 v in m.uv)
                 {
-                    sb.Append(string.Format("vt {0} {1}\n", v.x, v.y));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "vt {0} {1}\n", v.x, v.y));
                 }
 
                 // All submeshes go into one group with no material split, and every face reuses
@@ -81,7 +82,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export
                 sb.Append("g ").Append(name).Append("\n");
                 foreach (Vector3 v in vertices)
                 {
-                    sb.Append(string.Format("v {0} {1} {2}\n", -v.x, v.y, v.z));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}\n", -v.x, v.y, v.z));
                 }
 
                 sb.Append("\n");
@@ -109,7 +110,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Export
                 sb.Append("g ").Append(name).Append("\n");
                 foreach (Vector3 v in vertices)
                 {
-                    sb.Append(string.Format("v {0} {1} {2}\n", -v.x, v.y, v.z));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}\n", -v.x, v.y, v.z));
                 }
 
                 sb.Append("\n");
