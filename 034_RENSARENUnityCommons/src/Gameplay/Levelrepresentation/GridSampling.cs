@@ -226,10 +226,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 //No Hit
                 if (hits.Count == 0)
                 {
-                    // A cell with no grid collider under its centre defaults to walkable. It skips
+                    // A cell with no grid collider under its centre takes the default walkability. It skips
                     // every direction, additional and audio scan, so its AudioEnvironment keeps
                     // whatever Reset left.
-                    cellViewModel.Walkability = CellWalkableType.Walkable;
+                    cellViewModel.Walkability = mDefaultCellWalkableType;
 
                     foreach (KeyValuePair<NeighbourRelation, LinkViewModel> neighbourLinkViewPair in cellViewModel.NeighbourLinks)
                     {
@@ -237,7 +237,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                         // link is kept.
                         if (neighbourLinkViewPair.Value.Walkability == CellWalkableType.Unassigned)
                         {
-                            neighbourLinkViewPair.Value.Walkability = CellWalkableType.Walkable;
+                            neighbourLinkViewPair.Value.Walkability = mDefaultCellWalkableType;
                         }
                     }
 
@@ -394,6 +394,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                         continue;
                     }
 
+                    if (topDownHit.collider == null)
+                        continue;
+
                     GameLogicParametersHolder parameters = topDownHit.collider.gameObject.GetComponentInParent<GameLogicParametersHolder>();
                     if (parameters != null)
                     {
@@ -493,7 +496,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             // up the parent chain.
             hit.ValidLink = collider.gameObject.GetComponent<InteractiveObjectValidLink>();
 
-            var gameParameters = topDownHit.collider.gameObject.GetComponentInParent<GameLogicParametersHolder>();
+            var gameParameters = collider.gameObject.GetComponentInParent<GameLogicParametersHolder>();
             if (gameParameters != null)
             {
                 hit.GameLogicParameters = gameParameters;
@@ -504,13 +507,13 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             // cell rather than per direction.
             if (isCenter)
             {
-                InteractiveObjectSkill skills = topDownHit.collider.gameObject.GetComponent<InteractiveObjectSkill>();
+                InteractiveObjectSkill skills = collider.gameObject.GetComponent<InteractiveObjectSkill>();
                 if (skills != null)
                 {
                     hit.Skills = skills;
                 }
 
-                InteractiveObjectBlockade blockade = topDownHit.collider.gameObject.GetComponent<InteractiveObjectBlockade>();
+                InteractiveObjectBlockade blockade = collider.gameObject.GetComponent<InteractiveObjectBlockade>();
                 if (blockade != null)
                 {
                     hit.Blockade = blockade;
