@@ -103,7 +103,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation {
         }
 
         /// <summary>
-        /// Records each state's activeInHierarchy before forcing it active. Add throws if one
+        /// Records each state's activeSelf before forcing it active. Add throws if one
         /// GameObject is reached through two roots.
         /// </summary>
         private void ActivateAllInteractiveObjectStates() {
@@ -113,7 +113,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation {
             foreach (InteractiveObjectRoot root in objectRoots) {
                 InteractiveObjectState[] states = root.GetComponentsInChildren<InteractiveObjectState>( true );
                 foreach (InteractiveObjectState state in states) {
-                    mInteractiveObjectStateVisibility.Add( state.gameObject, state.gameObject.activeInHierarchy );
+                    mInteractiveObjectStateVisibility.Add( state.gameObject, state.gameObject.activeSelf );
                     state.gameObject.SetActive( true );
                 }
             }
