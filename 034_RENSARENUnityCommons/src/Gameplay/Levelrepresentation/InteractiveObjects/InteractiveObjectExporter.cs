@@ -342,11 +342,11 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
                     state.Components.Add(new TileInteractionComponent());
                 }
 
-                // Any descendant whose name contains "anchor_" becomes an anchor. Its position is
+                // Any descendant whose name contains "anchor_", ignoring case, becomes an anchor. Its position is
                 // in world space.
                 var anchors = interactiveObjectState.gameObject
-                    .GetComponentsInChildren<Transform>()
-                    .Where(c => c.name.Contains("anchor_"));
+                    .GetComponentsInChildren<Transform>(true)
+                    .Where(c => c.name.ToLower().Contains("anchor_"));
 
                 var anchorsComponent = new InteractiveObjectAnchorsComponent();
 
