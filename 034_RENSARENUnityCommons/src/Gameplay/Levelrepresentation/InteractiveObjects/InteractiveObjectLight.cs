@@ -139,11 +139,11 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
 
         public void SetLogicalLightType(LightType lightType)
         {
-            // Keeps the previous logical type when there is no light or it is directional or area.
-            // This checks the stored light, so FindLight sets the type before LightComponent is
-            // replaced.
-            if (LightComponent == null || LightComponent.type == LightType.Directional ||
-                LightComponent.type == LightType.Area)
+            // Keeps the previous logical type when the light is directional or area.
+            // This checks the given type, not the stored light, which FindLight replaces
+            // afterwards.
+            if (lightType == LightType.Directional ||
+                lightType == LightType.Area)
             {
                 return;
             }
