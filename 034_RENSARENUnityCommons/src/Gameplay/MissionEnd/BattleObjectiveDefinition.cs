@@ -46,7 +46,7 @@ namespace RENSAREN.UnityCommons.Gameplay.MissionEnd
                     Visiblity = Visiblity,
                     TextId = TextId,
                     Style = Style,
-                    StatusValueIds = StatusValueIds,
+                    StatusValueIds = StatusValueIds?.ToList(),
                     IsInitialState = IsInitialState,
                     StylePath = StylePath
                 };
