@@ -119,13 +119,18 @@ namespace RENSAREN.UnityCommons.Gameplay.MissionEnd
 
 
         /// <summary>
-        /// The new team id is the current count. For example, with 3 teams the new team gets id
-        /// 2... rather, it gets id 3, and is appended at the end of the initiative order.
+        /// The new team id is the lowest id no existing team uses. For example, with teams 0, 1
+        /// and 2 the new team gets id 3, and is appended at the end of the initiative order.
         /// </summary>
         public void AddTeamConfiguration()
         {
             var config = ScriptableObject.CreateInstance<TeamConfiguration>();
-            config.Team = TeamConfigurations.Count;
+            int newTeam = 0;
+            while (TeamConfigurations.Any(t => t.Team == newTeam))
+            {
+                newTeam++;
+            }
+            config.Team = newTeam;
             InitiativeOrder.Add(config.Team);
             TeamConfigurations.Add(config);
         }
