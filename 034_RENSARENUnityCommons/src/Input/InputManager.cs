@@ -191,7 +191,7 @@ namespace RENSAREN.UnityCommons.Input
 		{
 			if(obj == null)
 				return;
-			var currentObject = mInputMapStack.Peek();
+			var currentObject = mInputMapStack.Count > 0 ? mInputMapStack.Peek() : null;
 			if (currentObject == obj)
 			{
 				mCoroutineService.StartCoroutine(PopMap());
