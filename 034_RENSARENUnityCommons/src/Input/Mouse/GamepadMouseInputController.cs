@@ -117,8 +117,8 @@ namespace RENSAREN.UnityCommons.Input.Mouse
 
         /// <summary>
         /// The sign comes from the axis, and the curve maps its absolute value, which gives a dead
-        /// zone and a response profile. Speed scales with deltaTime. Camera is dereferenced without
-        /// a null check when slow-down is on.
+        /// zone and a response profile. Speed scales with deltaTime. Slow-down is skipped while
+        /// Camera is not set.
         /// </summary>
         private void MouseCursorHorizontalActive(IInputEventArgs data)
         {
@@ -126,7 +126,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             // slow-down settings come from the loaded asset mCameraConfiguration.
             var forceWithDeadZone = CameraConfiguration.ControllerSpeedInterpolationCurve.Evaluate(Mathf.Abs(data.GetAxis())) * (data.GetAxis() < 0 ? -1f : 1f);
             var amount = forceWithDeadZone * Time.deltaTime * CameraConfiguration.MovementSpeedController;
-            if(mCameraConfiguration.CameraSlowDown)
+            if(Camera != null && mCameraConfiguration.CameraSlowDown)
             {
                 mLastPosition = mEmulatedWorldMouseCursor.GetScreenPosition();
                 Vector3 cursorPos = new Vector3(mLastPosition.X, mLastPosition.Y);
@@ -143,7 +143,7 @@ namespace RENSAREN.UnityCommons.Input.Mouse
         {
             var forceWithDeadZone = CameraConfiguration.ControllerSpeedInterpolationCurve.Evaluate(Mathf.Abs(data.GetAxis())) * (data.GetAxis() < 0 ? -1f : 1f);
             float amount = forceWithDeadZone * Time.deltaTime * CameraConfiguration.MovementSpeedController;
-            if(mCameraConfiguration.CameraSlowDown)
+            if(Camera != null && mCameraConfiguration.CameraSlowDown)
             {
                 mLastPosition = mEmulatedWorldMouseCursor.GetScreenPosition();
                 Vector3 cursorPos = new Vector3(mLastPosition.X, mLastPosition.Y);
