@@ -82,7 +82,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
             // The factor mTimeAccum / mDuckDuration reaches 1 at the end, where the volume becomes
             // mOriginalVolume * mDuckVolume.
-            TargetAudioSource.volume = mOriginalVolume * Mathf.Lerp(TargetAudioSource.volume, mDuckVolume, mTimeAccum / mDuckDuration);
+            TargetAudioSource.volume = Mathf.Lerp(TargetAudioSource.volume, mOriginalVolume * mDuckVolume, mTimeAccum / mDuckDuration);
 
             if (mTimeAccum >= mDuckDuration)
             {
