@@ -26,7 +26,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
             if (StateChange == StateChanges.OnEnable && Target != null)
             {
                 if (Clip != null)
-                    Target[Clip.name].time = StartTime;
+                    Target[Clip.name].normalizedTime = StartTime;
                 Target.Play();
             }
         }
@@ -36,7 +36,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
             if (StateChange == StateChanges.OnDisable && Target != null)
             {
                 if (Clip != null)
-                    Target[Clip.name].time = StartTime;
+                    Target[Clip.name].normalizedTime = StartTime;
                 Target.Play();
             }
         }
