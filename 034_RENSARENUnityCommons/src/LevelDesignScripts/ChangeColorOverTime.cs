@@ -60,14 +60,12 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
                 return;
 
             mT += Time.deltaTime;
-            // Wraps instead of clamping so the pulse keeps looping; a zero duration makes the
-            // ratio below undefined.
+            // Wraps instead of clamping so the pulse keeps looping.
             if (mT >= mDuration)
                 mT -= mDuration;
 
-            // The curve is sampled on a 0..1 axis, so keys should span 0 to 1 for the full shape
-            // to show.
-            float value = Curve.Evaluate(mT / mDuration);
+            // The curve is sampled on its own time axis, from 0 to duration.
+            float value = Curve.Evaluate(mT);
 
             Target.color = Color.Lerp(From, To, value);
         }

@@ -30,8 +30,8 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
             if (mT >= mDuration)
                 mT -= mDuration;
 
-            // The curve is sampled on a 0..1 axis regardless of duration.
-            float value = Curve.Evaluate(mT / mDuration);
+            // The curve is sampled on its own time axis, from 0 to duration.
+            float value = Curve.Evaluate(mT);
 
             Target.localScale = Vector3.Lerp(From, To, value);
         }

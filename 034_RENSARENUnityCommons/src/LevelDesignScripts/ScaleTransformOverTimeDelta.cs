@@ -52,8 +52,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
                 mDuration = Curve.keys[Curve.length - 1].time;
             }
 
-            // The curve is sampled in seconds, unlike ScaleTransformOverTime which uses a 0..1
-            // ratio.
+            // The curve is sampled in seconds, as in ScaleTransformOverTime.
             float value = Curve.Evaluate(mT);
 
             Target.localScale = Vector3.Lerp(From, To, value);
