@@ -31,7 +31,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
         private void OnEnable()
         {
-            From = transform.localScale;
+            From = (Target != null ? Target : transform).localScale;
         }
 
         private void OnDisable()
@@ -39,7 +39,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
             // A zero From counts as never captured, so the scale is left as is.
             if (From != Vector3.zero)
             {
-                transform.localScale = From;
+                (Target != null ? Target : transform).localScale = From;
             }
         }
 
