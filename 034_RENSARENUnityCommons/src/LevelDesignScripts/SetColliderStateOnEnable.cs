@@ -28,13 +28,16 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
                     col.enabled = Enable;
             }
 
-            // GetComponent reads only the target itself; colliders on its children keep their
-            // state.
+            // GetComponent reads only the target itself; colliders on its children are also set
+            // unless IgnoreChildren is true.
             foreach (var target in TargetTransform)
             {
                 var col = target.GetComponent<Collider>();
                 if (col != null)
                     col.enabled = Enable;
+                if (!IgnoreChildren)
+                    foreach (var childCol in target.GetComponentsInChildren<Collider>())
+                        childCol.enabled = Enable;
             }
         }
     }
