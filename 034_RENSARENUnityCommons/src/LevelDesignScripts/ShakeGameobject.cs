@@ -27,9 +27,9 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
         private void Update()
         {
-            // The offset replaces the local position rather than adding to it, so Target sits
-            // around the origin while shaking.
-            Target.localPosition = mShake.GetShakeOffset(Time.deltaTime);
+            // The offset is added to the original local position, so Target shakes around where
+            // it started.
+            Target.localPosition = mOriginalPosition + mShake.GetShakeOffset(Time.deltaTime);
             if (mShake.IsFinished)
             {
                 Target.localPosition = mOriginalPosition;
