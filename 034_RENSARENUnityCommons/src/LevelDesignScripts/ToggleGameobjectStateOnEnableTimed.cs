@@ -21,7 +21,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
         public float Timer;
         public GameObject[] ToggleObjects;
 
-        void Start()
+        void Awake()
         {
             mEnableCounter = 0;
         }
