@@ -51,8 +51,8 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
         void OnTriggerEnter(Collider other)
         {
-            // Enter and exit are both ignored until a manager exists, which keeps the count
-            // balanced.
+            // Enter and exit are both ignored until a manager exists. Exits that would take the
+            // count below zero are ignored too, so units counted before that are not miscounted.
             if (!mMeshVisibilityManager)
             {
                 return;
@@ -84,6 +84,11 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
             }
 
             if (other.GetComponentInParent<TriggersCastShadowChange>() == null)
+            {
+                return;
+            }
+
+            if (mUnitsInside == 0)
             {
                 return;
             }
