@@ -68,7 +68,7 @@ namespace RENSAREN.UnityCommons.Messaging
             // logged, not rethrown.
             try
             {
-                foreach (var receiver in mRegistry[typeof (T)])
+                foreach (var receiver in mRegistry[typeof (T)].ToArray())
                 {
                     // Receivers run in registration order; DynamicInvoke wraps their exceptions in
                     // TargetInvocationException.
