@@ -35,8 +35,9 @@ namespace RENSAREN.UnityCommons.ResourceLoading
 
 		public IAudioClip LoadAudioClip(string path)
 		{
-			// The wrapper is built even when the load returned null.
-			return new AudioClip(LoadResource<UnityEngine.AudioClip>(path));
+			// No wrapper is built when the load returned null.
+			UnityEngine.AudioClip clip = LoadResource<UnityEngine.AudioClip>(path);
+			return clip == null ? null : new AudioClip(clip);
 		}
 
         public void LoadText(string path, Action<LoadResult<string>> callback)
