@@ -178,13 +178,13 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
             // The change in speed decides how long the speed-up lasts: going from 0 to 2 with
             // speedupTime 0.5 takes 1 second.
             float delta = Mathf.Abs(mAnimatorSpeed - animatorSpeedParameter);
+            float currentTransformSpeed = mAnimatorSpeed > 0f ? Mathf.Lerp(mSourceTransformSpeed, mTargetedTransformSpeed, Mathf.Clamp01(mSpeedupT)) : 0f;
             mAnimatorSpeed = animatorSpeedParameter;
             mAnimator.SetFloat(AnimatorParameters.Speed.Name, mAnimatorSpeed);
 
             mAnimator.speed = animatorSpeedFactor;
-            // Reads back the value just written, so the lerp starts from the new animator speed
-            // and not from the previous transform speed.
-            mSourceTransformSpeed = mAnimator.GetFloat(AnimatorParameters.Speed.Name);
+            // The lerp starts from the transform speed the character currently moves at.
+            mSourceTransformSpeed = currentTransformSpeed;
 
             mTargetedTransformSpeed = transformSpeed;
             mSpeedupTime = speedupTime * delta;
