@@ -85,6 +85,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
             if (UnityEngine.Input.GetKeyUp(KeyCode.Z))
             {
                 mDesiredLookPosition = GetRandomTestPosition(LookAtPositions, "LookAt", mTargetLookVector);
+                mCurrentLookAtIndex = mLatestIndex;
 
                 if (!mIsMoving)
                 {
@@ -205,13 +206,13 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
 
         private bool SetMoveToValues()
         {
+            mSplitValues = false;
+
             if ((mIsMoving)
                 || (!mDesiredMoveToPosition.HasValue))
             {
                 return false;
             }
-
-            mSplitValues = false;
 
             mTargetMoveToPosition = mDesiredMoveToPosition.Value;
             mDesiredMoveToPosition = null;
@@ -358,7 +359,7 @@ namespace RENSAREN.UnityCommons.TechArt.CharacterExtensions
                 {
                     var position = LookAtPositions[i];
                     GUI.enabled = position.TargetTransform != null;
-                    if (GUILayout.Button(position.Name, GUILayout.Width(BUTTON_SIZE), GUILayout.Height(BUTTON_SIZE))) mDesiredLookPosition = position.TargetTransform.position;
+                    if (GUILayout.Button(position.Name, GUILayout.Width(BUTTON_SIZE), GUILayout.Height(BUTTON_SIZE))) { mDesiredLookPosition = position.TargetTransform.position; mCurrentLookAtIndex = i; }
                     GUI.enabled = true;
 
                     if ((i + 1) % 3 == 0)
