@@ -301,6 +301,10 @@ namespace RENSAREN.UnityCommons.TechArt.FinalIKExtensions
             ResetCurrentBehaviour();
 
             mQueuedBehaviours.Clear();
+
+            mCallback = null;
+            mDesiredState = null;
+            mLingerTime = 0f;
         }
 
         public struct QueuedBehaviour
