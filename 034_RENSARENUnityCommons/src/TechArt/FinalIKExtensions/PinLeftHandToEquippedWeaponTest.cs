@@ -51,10 +51,10 @@ namespace RENSAREN.UnityCommons.TechArt.FinalIKExtensions
                             if (goal != null)
                             {
                                 ik.solver.chain[1].bendConstraint.bendGoal = goal;
+                                bendGoal = goal;
                             }
                         }
-                        // Uses the bend goal read before the assignment, so a goal assigned just
-                        // above still gets weight 0 until the next run.
+                        // Uses the current bend goal, including one assigned just above.
                         ik.solver.chain[1].bendConstraint.weight = bendGoal != null ? 1f : 0f;
 
                         return true;

@@ -166,11 +166,11 @@ namespace RENSAREN.Client.Visualization.Agents
                         if (newBendGoal != null)
                         {
                             fullBodyBipedIk.solver.chain[1].bendConstraint.bendGoal = newBendGoal;
+                            leftElbowBendGoal = newBendGoal;
                         }
                     }
 
-                    // Uses the bend goal read before the lookup, so a newly found goal still gets
-                    // weight 0 on this pin and takes effect only on a later pin.
+                    // Uses the current bend goal, including one found just above.
                     fullBodyBipedIk.solver.chain[1].bendConstraint.weight = leftElbowBendGoal != null ? 1f : 0f;
                 }
                 else
