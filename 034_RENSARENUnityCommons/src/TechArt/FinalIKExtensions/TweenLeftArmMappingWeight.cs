@@ -19,9 +19,9 @@ namespace RENSAREN.UnityCommons.TechArt.FinalIKExtensions
         [UsedImplicitly]
         public void Initialize(float targetValue, float duration = 0.1f)
         {
-            // Targets within 0.01 of the last target are ignored, so repeating a call does not
-            // restart the tween.
-            if (Mathf.Abs(targetValue - mTargetValue) <= .01f)
+            // While a tween runs, targets within 0.01 of its target are ignored, so repeating a
+            // call does not restart the tween.
+            if (mStarted && Mathf.Abs(targetValue - mTargetValue) <= .01f)
             {
                 return;
             }
