@@ -12,6 +12,7 @@ namespace RENSAREN.UnityCommons.TechArt
         private GameObject mMovementOutline;
         private GameObject mConcealmentGrass;
         private GameObject mMetaSkillBar;
+        private GameObject mIsoGrid;
 
         public void Awake()
         {
@@ -20,6 +21,19 @@ namespace RENSAREN.UnityCommons.TechArt
             foreach (var player in ReInput.players.AllPlayers)
             {
                 player.AddInputEventDelegate(ToggleUI, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, 350);
+            }
+        }
+
+        public void OnDestroy()
+        {
+            if (!ReInput.isReady)
+            {
+                return;
+            }
+
+            foreach (var player in ReInput.players.AllPlayers)
+            {
+                player.RemoveInputEventDelegate(ToggleUI);
             }
         }
 
@@ -75,7 +89,10 @@ namespace RENSAREN.UnityCommons.TechArt
                 mHighlighting.SetActive(!mHighlighting.activeSelf);
             }
 
-            mMovementOutline = GameObject.Find("LineRenderer(Clone)");
+            if (mMovementOutline == null)
+            {
+                mMovementOutline = GameObject.Find("LineRenderer(Clone)");
+            }
             if (mMovementOutline != null)
             {
                 mMovementOutline.SetActive(!mMovementOutline.activeSelf);
@@ -88,10 +105,13 @@ namespace RENSAREN.UnityCommons.TechArt
                 OutlineController.Instance.enabled = !OutlineController.Instance.enabled;
             }
 
-            var isoGrid = GameObject.Find ("grid_playerPos_scaling");
-			if (isoGrid != null)
+            if (mIsoGrid == null)
+            {
+                mIsoGrid = GameObject.Find ("grid_playerPos_scaling");
+            }
+			if (mIsoGrid != null)
 			{
-				isoGrid.SetActive (!isoGrid.activeSelf);
+				mIsoGrid.SetActive (!mIsoGrid.activeSelf);
 			}
 
             if (mConcealmentGrass == null)
