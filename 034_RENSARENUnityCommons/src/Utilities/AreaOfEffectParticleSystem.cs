@@ -64,7 +64,7 @@ namespace RENSAREN.UnityCommons.Utilities
                 mMeshFilter.mesh = mMesh;
             }
 
-            int subMeshIndex = 0;
+            int subMeshIndex = mTileEffects.Count;
             var origin = gameworldInstance.RuntimeGrid.MapToWorldCoordinates(tileEffectOrigin);
             var activeEffects = areaOfEffectComponent.ActiveEffectTiles;
             foreach (var tileEffect in activeEffects)
