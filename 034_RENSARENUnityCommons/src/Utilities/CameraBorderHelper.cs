@@ -18,14 +18,14 @@ namespace RENSAREN.UnityCommons.Utilities
         /// <returns></returns>
         public static bool IsScreenPositionAtWindowBorder(Vector2 position, int screenWidth, int screenHeight, float borderWidth = 20)
         {
-            // The first test, |borderWidth - x| <= borderWidth, holds for x from 0 to 2 *
-            // borderWidth, so the left band is twice the border width.
-            if (Math.Abs(borderWidth - position.x) <= borderWidth || Math.Abs(screenWidth - position.x) <= borderWidth)
+            // The first test, |x| <= borderWidth, holds for x from 0 to borderWidth, so the
+            // left band matches the right band.
+            if (Math.Abs(position.x) <= borderWidth || Math.Abs(screenWidth - position.x) <= borderWidth)
             {
                 return true;
             }
-            // Same double width applies at the bottom edge.
-            if (Math.Abs(borderWidth - position.y) <= borderWidth || Math.Abs(screenHeight - position.y) <= borderWidth)
+            // Same band width applies at the bottom edge.
+            if (Math.Abs(position.y) <= borderWidth || Math.Abs(screenHeight - position.y) <= borderWidth)
             {
                 return true;
             }
