@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using RENSAREN.Core.Compatibility.Logging;
+using Logger = RENSAREN.Core.Compatibility.Logging.Logger;
 using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
 
