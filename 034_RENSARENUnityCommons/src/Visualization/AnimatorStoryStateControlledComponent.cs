@@ -37,7 +37,7 @@ namespace RENSAREN.UnityCommons.Visualization
 
                 SetChapter(currentChapter);
             }
-            else
+            else if (Storyline == story)
             {
                 mChapterToSetOnStart = currentChapter;
             }
@@ -63,14 +63,17 @@ namespace RENSAREN.UnityCommons.Visualization
         [UsedImplicitly]
         private void OnEnable()
         {
-            SetChapter(mCurrentChapter);
+            if (null != mAnimator)
+            {
+                SetChapter(mCurrentChapter);
+            }
         }
 
         [UsedImplicitly]
         private void Start()
         {
             // Chapter zero is treated as nothing to apply.
-            if (0 != mChapterToSetOnStart)
+            if (0 != mChapterToSetOnStart && null != mAnimator)
             {
                 SetChapter(mChapterToSetOnStart);
             }
