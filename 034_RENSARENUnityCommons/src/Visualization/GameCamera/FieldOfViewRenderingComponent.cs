@@ -94,8 +94,8 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
         }
 
         /// <summary>
-        /// Rejects coordinates outside the texture size, not the grid size; with several pixels per
-        /// cell an out-of-grid cell can pass this test.
+        /// Rejects coordinates outside the grid size, which is the texture size divided by the
+        /// pixels per cell.
         /// </summary>
         public void SetCell(IntVector2D cell, bool isVisible, bool wasOnceSeen)
         {
@@ -110,7 +110,7 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
             var x = cell.X;
             var y = cell.Y;
 
-            if ((x < 0) || (x >= this.mTextureWidth) || (y < 0) || (y >= this.mTextureHeight))
+            if ((x < 0) || (x >= this.mTextureWidth / this.mGenerator.PixelsPerCell) || (y < 0) || (y >= this.mTextureHeight / this.mGenerator.PixelsPerCell))
             {
                 return;
             }
