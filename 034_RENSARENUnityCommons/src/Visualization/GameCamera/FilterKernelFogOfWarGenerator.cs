@@ -149,7 +149,7 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
 
             if (span <= 1)
             {
-                return span;
+                return 1f - span;
             }
 
             return 0f;
