@@ -186,8 +186,9 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
             //initializes texture color array and other needed array
             this.Initialize(gridWidth, gridHeight, PIXEL_PER_CELL);
 
-            // Calling Initialize a second time would append 16 more nulls, leaving the list at 32
-            // entries.
+            // Clearing first keeps the list at 16 entries when Initialize is called a second
+            // time.
+            this.mPatterns.Clear();
             for (var i = 0; i < this.mPatterns.Capacity; i++)
             {
                 this.mPatterns.Add(null);
