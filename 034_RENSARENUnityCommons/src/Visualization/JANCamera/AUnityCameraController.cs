@@ -227,6 +227,8 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 }
             }
 
+            this.SetPosition(oldPosition);
+
             if (CameraConfiguration.UseRotationAdjustment)
             {
                 Action rotationAction = null;
@@ -338,7 +340,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                     }
                 }
 
-                if (!arePointsInFrustum)
+                if (!arePointsInFrustum && !CameraConfiguration.UseZoomAdjustment)
                 {
                     FallBackMovement(movementType, sourcePosition, targetPosition, interruptable, callback);
                     return;
