@@ -207,7 +207,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 			{
 				case CameraBehaviourType.ACTION:
 				{
-					// No controller is created here, so LateUpdate would call Update on null for
+					// No controller is created here, so LateUpdate skips the controller work for
 					// this type.
 					Debug.Log("No Controller for Action Camera Implemented.");
 					break;
@@ -310,7 +310,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
         private void LateUpdate()
         {
-			if( DebugMode )
+			if( DebugMode && mUnityCameraController != null )
 			{
 				DoDebugInputUpdates();
 			}
@@ -318,6 +318,11 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 			// Pitch is set before the controller update, so it follows the zoom of the previous
 			// frame.
 			AdjustZoomPitchToBounds();
+
+			if( mUnityCameraController == null )
+			{
+				return;
+			}
 
 			mUnityCameraController.Update( Time.deltaTime );
 			
