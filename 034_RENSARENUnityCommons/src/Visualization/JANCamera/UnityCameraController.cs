@@ -676,7 +676,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
                 if (mMoveCamera)
                 {
-                    mSpeedUpEval += deltaTime;
+                    mSpeedUpEval = Mathf.Min(mSpeedUpEval + deltaTime, SPEED_UP_TIME);
 
                     // Speed scales with distance up to MaxSpeedDistance and never drops below 0.1.
                     // Example: distance 2 with MaxSpeedDistance 4 gives 0.5.
@@ -866,12 +866,13 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 if (mCurrentRotationTime >= mTimeForRotation)
                 {
                     mRotateToTargetRotation = false;
-                    // The callback runs before the field is cleared. If it starts a new RotateTo,
-                    // that new callback is then removed.
+                    // The field is cleared before the callback runs. If it starts a new RotateTo,
+                    // that new callback is kept.
                     if (mRotationCallback != null)
                     {
-                        mRotationCallback();
+                        var callb = mRotationCallback;
                         mRotationCallback = null;
+                        callb();
                     }
                 }
             }
@@ -920,8 +921,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                     mZoomToTarget = false;
                     if (mZoomCallback != null)
                     {
-                        mZoomCallback();
+                        var callb = mZoomCallback;
                         mZoomCallback = null;
+                        callb();
                     }
                 }
             }
