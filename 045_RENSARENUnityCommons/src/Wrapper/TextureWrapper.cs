@@ -41,6 +41,7 @@ namespace RENSAREN.UnityCommons.Wrapper
 				// ReadPixels copies from the active render texture, so it must be set first.
 				RenderTexture.active = renderTexture;
 				texture2d.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
+				texture2d.Apply();
 				Texture = texture2d;
 				mIsRenderTexture = false;
 			}
