@@ -149,9 +149,9 @@ namespace FENREREN.Core.Network
             string tempParams = string.Empty;
             if (requestParams != null && requestParams.Count > 0) {
                 foreach (string key in requestParams.Keys) {
-                    // Keys and values are concatenated without URL-encoding, and values are
-                    // converted with ToString. For example, {a:1, b:"x y"} gives "a=1&b=x y&".
-                    tempParams += key + "=" + requestParams[key] + "&";
+                    // Keys are concatenated as given, and values are converted with ToString and
+                    // URL-encoded. For example, {a:1, b:"x y"} gives "a=1&b=x%20y&".
+                    tempParams += key + "=" + Uri.EscapeDataString(Convert.ToString(requestParams[key])) + "&";
                 }
                 // This drops the trailing "&" from the last pair. The guard above ensures the
                 // string is non-empty here.
@@ -164,6 +164,12 @@ namespace FENREREN.Core.Network
         private IEnumerator send(string method, string path, Dictionary<string, string> header, ContentType contentType, 
             bool saveCookie, Dictionary<string, object> requestParams, HttpEventHandler responseHandler)
         {
+            return send(method, path, header, contentType, saveCookie, requestParams, responseHandler, false);
+        }
+
+        private IEnumerator send(string method, string path, Dictionary<string, string> header, ContentType contentType, 
+            bool saveCookie, Dictionary<string, object> requestParams, HttpEventHandler responseHandler, bool retried)
+        {
 			// With no token yet, nothing is sent. A new token is requested and the whole send is
 			// restarted as a fresh coroutine. The current coroutine then ends at once, so callers
 			// waiting on it finish before the response arrives.
@@ -174,13 +180,16 @@ namespace FENREREN.Core.Network
 					{
 						// The restart runs on the main behaviour's coroutine runner. The response
 						// handler is then only called from that new coroutine.
-						FENRERENMain.Instance.StartCoroutine(send(method, path, header, contentType, saveCookie, requestParams, responseHandler));
+						FENRERENMain.Instance.StartCoroutine(send(method, path, header, contentType, saveCookie, requestParams, responseHandler, retried));
 					}
 					else
 					{
-						// On token failure the handler is never invoked, so callers get no
-						// response at all.
+						// On token failure the handler is invoked with a response carrying
+						// an exception message and no status.
 						Logger.C("Auth: Unable to generate a new access token!");
+						HttpResponse failed = packageResponseData(null, RestConfigurationUtils.GetRestConfigurationTypeString(contentType), method, path);
+						failed.Exception = "Auth: Unable to generate a new access token";
+						responseHandler(failed);
 					}
 				});
 				yield break;
@@ -217,12 +226,12 @@ namespace FENREREN.Core.Network
                 yield return null;
             }
 
-			// A 401 triggers one token refresh and a full resend. The resend ignores whether the
-			// refresh produced a token, so a persistent 401 keeps retrying indefinitely.
-			if(mTokenProvider != null && r.response != null && r.response.status == 401)
+			// A 401 triggers one token refresh and a full resend. A 401 on the resend is
+			// passed to the response handler.
+			if(!retried && mTokenProvider != null && r.response != null && r.response.status == 401)
 			{
 				mTokenProvider.GenerateAccessToken((token)=>{
-					FENRERENMain.Instance.StartCoroutine(send(method, path, header, contentType, saveCookie, requestParams, responseHandler));
+					FENRERENMain.Instance.StartCoroutine(send(method, path, header, contentType, saveCookie, requestParams, responseHandler, true));
 				});
 				yield break;
 			}
