@@ -37,7 +37,7 @@ namespace FENREREN.Core.Network
 			// The inner coroutine is driven by hand so that its yields pass through to the
 			// caller's coroutine. A token restart in the inner send continues on a separate
 			// coroutine that this loop does not wait for.
-			IEnumerator enumeratorGet = httpClient.getMethod(path, contentType, header, requestParams, getResponseHandler);
+			IEnumerator enumeratorGet = httpClient.getMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorGet.MoveNext())
 			{
 				yield return enumeratorGet.Current;
@@ -49,7 +49,7 @@ namespace FENREREN.Core.Network
 		{
 			postRestResponseHandler = eventHandler;
 
-			IEnumerator enumeratorPost = httpClient.postMethod(path, contentType, header, requestParams, postResponseHandler);
+			IEnumerator enumeratorPost = httpClient.postMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorPost.MoveNext())
 			{
 				yield return enumeratorPost.Current;
@@ -61,7 +61,7 @@ namespace FENREREN.Core.Network
 		{
 			putRestResponseHandler = eventHandler;
 
-			IEnumerator enumeratorPut = httpClient.putMethod(path, contentType, header, requestParams, putResponseHandler);
+			IEnumerator enumeratorPut = httpClient.putMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorPut.MoveNext())
 			{
 				yield return enumeratorPut.Current;
@@ -73,7 +73,7 @@ namespace FENREREN.Core.Network
 		{
 			deleteRestResponseHandler = eventHandler;
 
-			IEnumerator enumeratorDelete = httpClient.deleteMethod(path, contentType, header, requestParams, deleteResponseHandler);
+			IEnumerator enumeratorDelete = httpClient.deleteMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorDelete.MoveNext())
 			{
 				yield return enumeratorDelete.Current;
