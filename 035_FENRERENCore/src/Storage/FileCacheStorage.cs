@@ -30,8 +30,8 @@ namespace FENREREN.Core.Storage{
 
 			byte[] dataBuffer;
 			if (compressAndEncodeData) {
-				// ASCII here must match the ASCII decode in LoadSyncHelper.
-				dataBuffer = CLZF2.Compress(System.Text.Encoding.ASCII.GetBytes(json));
+				// UTF-8 here must match the UTF-8 decode in LoadSyncHelper.
+				dataBuffer = CLZF2.Compress(System.Text.Encoding.UTF8.GetBytes(json));
 			} else {
 				dataBuffer = null;
 			}
@@ -78,7 +78,7 @@ namespace FENREREN.Core.Storage{
 				if (compressAndEncodeData) {
 					byte[] dataBuffer = (byte[])binaryFormatter.Deserialize (stream);
 					byte[] decompBuffer = CLZF2.Decompress (dataBuffer);
-					json = Encoding.ASCII.GetString (decompBuffer);
+					json = Encoding.UTF8.GetString (decompBuffer);
 					Logger.I ("json: " + json);
 				} else {
 					json = (string)binaryFormatter.Deserialize (stream);
