@@ -22,7 +22,7 @@ namespace FENREREN.Core.Storage
         void DeleteAll();
 
         /// <summary>
-        /// Writes in the background; callback, if given, gets whether it worked.
+        /// Writes, in the background where the store allows it; callback, if given, gets whether it worked.
         /// </summary>
         void Save(Action<bool> callback);
 

@@ -144,11 +144,9 @@ namespace FENREREN.Core.Storage
         }
 
 		public void Save(Action<bool> callback) {
-			Lib.Loom.Loom.RunAsync(() => {
-				bool result = false;
-				try { result = SaveSync(); }
-				finally { if (callback != null) callback(result); }
-			});
+			bool result = false;
+			try { result = SaveSync(); }
+			finally { if (callback != null) callback(result); }
         }
 
         public bool SaveSync() {
