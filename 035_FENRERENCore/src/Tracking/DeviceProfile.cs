@@ -46,7 +46,7 @@ namespace FENREREN.Core.Tracking
                 foreach (string key in original.Keys)
                 {
                     // Exact type match, so a subclass of Dictionary is copied by reference.
-                    if (original[key].GetType() == typeof(Dictionary<string, object>))
+                    if (original[key] != null && original[key].GetType() == typeof(Dictionary<string, object>))
                     {
                         clone.Add(key, new Dictionary<string, object>());
                         CloneDeviceIdentity(original[key] as Dictionary<string, object>, clone[key] as Dictionary<string, object>);
@@ -91,7 +91,18 @@ namespace FENREREN.Core.Tracking
             {
                 foreach (string key in dict1.Keys)
                 {
-                    if (dict1[key].GetType() == typeof(Dictionary<string, object>))
+                    if (!dict2.ContainsKey(key))
+                    {
+                        return false;
+                    }
+                    if (dict1[key] == null || dict2[key] == null)
+                    {
+                        if (dict1[key] != dict2[key])
+                        {
+                            return false;
+                        }
+                    }
+                    else if (dict1[key].GetType() == typeof(Dictionary<string, object>))
                     {
                         if (!IsDictionaryTheSame(dict1[key] as Dictionary<string, object>, dict2[key] as Dictionary<string, object>))
                         {
