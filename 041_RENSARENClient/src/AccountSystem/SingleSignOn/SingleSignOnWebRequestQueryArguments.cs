@@ -83,8 +83,16 @@ namespace RENSAREN.Client.AccountSystem.SingleSignOn {
                     queryReader.Add(key, value);
             }
 
-            if (mPromise != null)
-                mPromise.Set(ConvertToExternalLoginParameters(queryReader));
+            if (mPromise != null) {
+                ExternalLoginParameters loginParameters;
+                try {
+                    loginParameters = ConvertToExternalLoginParameters(queryReader);
+                } catch (System.Exception e) {
+                    mPromise.Set(e);
+                    return;
+                }
+                mPromise.Set(loginParameters);
+            }
         }
 
         /// <summary>
