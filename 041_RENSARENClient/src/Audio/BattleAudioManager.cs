@@ -306,9 +306,9 @@ namespace RENSAREN.Client.Audio
             {
                 foreach (Entity entity in mAwarenessStates.Keys)
                 {
-                    // This compares entity ids against team ids; a match on any key keeps the flag
-                    // true.
-                    if (mHostileTeams.Contains(entity.Id))
+                    // This checks each tracked entity's team against the hostile teams; a match on
+                    // any key keeps the flag true.
+                    if (mHostileTeams.Contains(mAwarenessStates[entity].Team))
                     {
                         battleGoesOn = true;
                         break;
