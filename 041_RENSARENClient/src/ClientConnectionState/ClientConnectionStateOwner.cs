@@ -256,6 +256,7 @@ namespace RENSAREN.Client.ClientConnectionState
 
         public void Dispose()
         {
+            mJalroRix.ValueChanged -= OnJalroRixChanged;
             DisposeCurrentJalroRix();
         }
 
