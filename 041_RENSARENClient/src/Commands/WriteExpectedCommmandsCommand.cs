@@ -94,7 +94,7 @@ namespace RENSAREN.Client.Commands
     {nameof(ExpectedCommand.SkillIdVerification)} = {EqualsVerificationCode<int>(GameLogicIdCode(recordedCommand.ActivityId))},
     {nameof(ExpectedCommand.TriggerActivityContextVerification)} = new {nameof(TriggerContextVerification)}
     {{
-        {string.Join(",\n", recordedCommand.TriggerActivityContext.GetAllStringParameters().Select(p => $"{{\"{p.Key}\",\"{p.Value}\"}}").ToArray())}
+        {string.Join(",\n", recordedCommand.TriggerActivityContext.GetAllStringParameters().Select(p => $"{{\"{p.Key}\",\"{p.Value}\"}}").ToArray())}{(recordedCommand.TriggerActivityContext.GetAllStringParameters().Any() ? "," : "")}
         {string.Join(",\n", recordedCommand.TriggerActivityContext.GetAllFloatParameters().Select(p => $"{{\"{p.Key}\", {p.Value}}}").ToArray())}
     }},
     
