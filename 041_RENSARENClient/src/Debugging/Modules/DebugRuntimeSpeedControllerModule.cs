@@ -114,7 +114,7 @@ namespace RENSAREN.Client.Debugging.Modules
             else if (Event.current.shift && Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.KeypadPlus)
             {
                 // if shift pressed, change in 0.25s
-                Time.timeScale = Mathf.Min(Speed + 0.25f, maxSpeed);
+                Time.timeScale = Mathf.Min(Time.timeScale + 0.25f, maxSpeed);
                 Speed = Time.timeScale;
                 // Used events stop other handlers reacting to the same key.
                 Event.current.Use();
@@ -122,7 +122,7 @@ namespace RENSAREN.Client.Debugging.Modules
             }
             else if (Event.current.shift && Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.KeypadMinus)
             {
-                Time.timeScale = Mathf.Max(Speed - 0.25f, minSpeed);
+                Time.timeScale = Mathf.Max(Time.timeScale - 0.25f, minSpeed);
                 Speed = Time.timeScale;
                 Event.current.Use();
                 this.play = true;
