@@ -169,7 +169,7 @@ namespace RENSAREN.Client.Interfaces.Configuration
         {
             var hierarchyName = GetHierarchyName(xElement);
             if (xElement.HasAttributes)
-                mAttributesDictionary.Add(hierarchyName, xElement.Attributes());
+                mAttributesDictionary[hierarchyName] = xElement.Attributes();
 
             foreach (var child in xElement.Elements())
             {
