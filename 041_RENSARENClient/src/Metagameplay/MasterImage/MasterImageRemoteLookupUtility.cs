@@ -80,8 +80,11 @@ namespace RENSAREN.Client.Metagameplay.MasterImage
             var dictionary = new Dictionary<Guid, IPlayerData>(new AotCompatibleComparer<Guid>());
             var result = new Promise<Dictionary<Guid, IPlayerData>>(false);
             // Counted once so each callback can tell when every guid has an entry; an empty list
-            // never sets the result.
+            // sets the result at once.
             int idCount = guidList.Count();
+            if(idCount == 0) {
+                result.Set(dictionary);
+            }
             foreach(var id in guidList) {
                 playerInfos.Value[id].Then(v => ProcessPlayerData(v.Value, id, dictionary, result, idCount))
                     .OnError(v => OnPlayerDataFail(v.Error, id, dictionary, result, idCount));
