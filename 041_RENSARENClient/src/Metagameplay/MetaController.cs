@@ -621,9 +621,15 @@ namespace RENSAREN.Client.Metagameplay
         private void SingleSignOnLogin()
         {
             mInstrumentation.StartTimeScope("SingleSignOn.LoginDataReceive");
-            // Only the success path is handled. If the promise fails, no error is shown from here.
+            // If the promise fails, the error is shown and the application closes.
             IPromise<ExternalLoginParameters> prom = new SingleSignOnUtility(new SingleSignOnProxy()).RetrieveSingleSignOnData();
-            prom.Then(p => HandleSingleSignOnResult(p.Value));
+            prom.Then(p => HandleSingleSignOnResult(p.Value))
+                .OnError(p =>
+                {
+                    mInstrumentation.StopTimeScope("SingleSignOn.LoginDataReceive");
+                    mMetaUserinterfaceController.ShowErrorAndCloseApplication(LocalizationHelper.GetAutoLoginErrorMessage(p.Error.Message));
+                    Logger.Error(p.Error.ToString());
+                });
         }
 
         private void HandleSingleSignOnResult(ExternalLoginParameters parameters)
@@ -759,6 +765,9 @@ namespace RENSAREN.Client.Metagameplay
             mMetaGameplayCommunicationAdapter.OnMetaGameplayInitialized -= OnMetaGameplayInitialized;
             if (mMetaGameplayInstance != null)
                 mMetaGameplayInstance.AchievementServiceAdapter.OnAchievementCompleted -= OnAchievementCompleted;
+            mClientConnectionStateDispatcher.OnSoftDisconnected -= mMetaUserinterfaceController.OnSoftDisconnected;
+            mClientConnectionStateDispatcher.OnReconnected -= mMetaUserinterfaceController.OnReconnected;
+            mClientConnectionStateDispatcher.OnHardDisconnected -= mMetaUserinterfaceController.OnHardDisconnected;
             mMetaUserinterfaceController.Dispose();
             if (mChatViewModel != null)
                 mChatViewModel.Dispose();
