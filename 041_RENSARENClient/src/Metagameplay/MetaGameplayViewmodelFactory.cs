@@ -279,7 +279,7 @@ namespace RENSAREN.Client.Metagameplay
         }
 
         /// <summary>
-        /// onClose is not passed on. The dialog closes with an empty callback.
+        /// onClose is passed on and runs when the dialog is closed.
         /// </summary>
         public IOkDialogViewModel CreateServerDisconnectError(Action onClose)
         {
@@ -287,7 +287,7 @@ namespace RENSAREN.Client.Metagameplay
             const string messageToken = "OkDialogue_ServerDisconnectMessage";
             const string okButtonToken = "OkDialogue_DefaultOkButton";
 
-            return new OkDialogViewModel(LocalizationManager.Instance.TranslateText(titleToken), LocalizationManager.Instance.TranslateText(messageToken), LocalizationManager.Instance.TranslateText(okButtonToken), ()=>{ });
+            return new OkDialogViewModel(LocalizationManager.Instance.TranslateText(titleToken), LocalizationManager.Instance.TranslateText(messageToken), LocalizationManager.Instance.TranslateText(okButtonToken), onClose);
         }
 
         public IChatViewModel CreateNullChat()
