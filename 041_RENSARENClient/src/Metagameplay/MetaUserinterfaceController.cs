@@ -712,7 +712,7 @@ namespace RENSAREN.Client.Metagameplay
 					})
 				.OnError(promise =>
 					{
-						throw promise.Error;
+						finishPromise.Set(promise.Error);
 					});
 
 			return finishPromise;
