@@ -168,7 +168,6 @@ namespace RENSAREN.Client.Metagameplay.Shop
                    .Then(p => this.mShopTransactionService.BuySkinWithSoftCurrency(skinContentViewModel.ShopData.Identifier))
                    .Then(p => this.CloseTransactionInProgressPanel())
                    .Then(p => this.OpenThankYou(skinContentViewModel, onFinishedCallback))
-                   .Then(p => onFinishedCallback())
                    .OnError(this.HandleError);
         }
 
@@ -179,7 +178,6 @@ namespace RENSAREN.Client.Metagameplay.Shop
                    .Then(p => this.mShopTransactionService.BuyShellWithSoftCurrency(shellContentViewModel.ShopData.Identifier))
                    .Then(p => this.CloseTransactionInProgressPanel())
                    .Then(p => this.OpenThankYou(shellContentViewModel, onFinishedCallback))
-                   .Then(p => onFinishedCallback())
                    .OnError(this.HandleError);
         }
 
@@ -332,7 +330,6 @@ namespace RENSAREN.Client.Metagameplay.Shop
                 .Then(p => this.CloseTransactionInProgressPanel())
                 .Then(p => this.OpenThankYou(skinContentViewModel, onFinishedCallback))
                 .Then(p => this.InvokeOnHardCurrencyBalanceUpdated())
-                .Then(p => onFinishedCallback())
                 .OnError(this.HandleError);
         }
 
