@@ -93,6 +93,13 @@ namespace RENSAREN.Client.Mission
 
                 Logger.Info("Asset bundle has been loaded");
 
+                if (mCallbackInvoked)
+                {
+                    // The level load has already been reported as failed; the bundle is not needed.
+                    result.Value.Unload(true);
+                    return;
+                }
+
                 mAssetBundle = result.Value;
                 InvokeCallbackIfReady();
             }
@@ -151,6 +158,12 @@ namespace RENSAREN.Client.Mission
                 }
 
                 mCallbackInvoked = true;
+
+                if (!result.Succeeded && mAssetBundle != null)
+                {
+                    // The level load has failed; the bundle already loaded is not needed.
+                    mAssetBundle.Unload(true);
+                }
 
                 // Note that it should technically not matter that this call being made at the wrong moment because we have a fixed execution
                 // order for Unity's main thread determined by coroutines -> update -> tick -> render, but whatever.
