@@ -145,7 +145,7 @@ namespace RENSAREN.Client.Mission
         {
             // A pending action blocks end turn without any report, unlike skills, which return a
             // failed result.
-            if (IsActionPending)
+            if (IsActionPending || entity == null)
                 return;
 
             var entityPosition = entity != null ? entity.GetAgentGridPosition() : IntVector2D.InvalidVector;
