@@ -92,8 +92,13 @@ namespace RENSAREN.Client.Mission.State
 
         public void SpawnCore(CoreSpawnVisualizationEvent @event)
         {
-            // Only buffered here. The tracker sees these in StartGameworld, so cores reported
-            // after that point never reach it.
+            // Buffered until the tracker exists. The tracker sees buffered cores in StartGameworld,
+            // and cores reported after that point go to it directly.
+            if (mBattle != null)
+            {
+                mBattle.SpawnCore(@event);
+                return;
+            }
             mCoreEvents.Add(@event);
         }
 
