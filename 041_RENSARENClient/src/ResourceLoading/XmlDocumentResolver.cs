@@ -211,6 +211,12 @@ namespace RENSAREN.Client.ResourceLoading
                 }
                 else if (child.HasElements)
                 {
+                    // A single child may be a list shortened to one item; keep it so that an origin
+                    // list at the same path is swapped for it.
+                    if (child.Elements().Count() == 1)
+                    {
+                        mChildElementsDictionary[childKey] = child.Elements();
+                    }
                     ParseElementValues(child);
                 }
                 else
