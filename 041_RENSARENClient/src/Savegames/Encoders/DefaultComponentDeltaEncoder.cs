@@ -195,10 +195,10 @@ namespace RENSAREN.Client.Savegames.Encoders
 				Properties = new List<PropertyInformation> ( properties.Length );
 				foreach ( PropertyInfo property in properties )
 				{
-					// Properties whose getter on the declaring type cannot read, or that have no
-					// setter, are skipped, so a read-only or write-only property is never saved or
-					// restored even when it carries IncludeInSavegameAttribute.
-					if ( property.DeclaringType.GetProperty ( property.Name ).CanRead && property.CanWrite )
+					// Properties that cannot be read, or that have no setter, are skipped, so a
+					// read-only or write-only property is never saved or restored even when it
+					// carries IncludeInSavegameAttribute.
+					if ( property.CanRead && property.CanWrite )
 					{
 						Properties.Add ( new PropertyInformation ( property ) );
 					}
@@ -342,7 +342,7 @@ namespace RENSAREN.Client.Savegames.Encoders
 					bool keySupported = DefaultComponentDeltaEncoder<T>.IsSupportedType ( templateStorage, keyType, out keyResult );
 					DeltaEncoderSupportedMemberResult valueResult;
 					bool valueSupported = DefaultComponentDeltaEncoder<T>.IsSupportedType ( templateStorage, valueType, out valueResult );
-					if ( keySupported && valueSupported )
+					if ( keySupported && valueSupported && keyResult.Succeeded && valueResult.Succeeded )
 					{
 						return true;
 					}
