@@ -76,8 +76,9 @@ namespace RENSAREN.Client.Savegames.Encoders
 
                     instance.StartItems.Add(new StartItem(id, amount));
                 }
+                return true;
             }
-            // Even after handling StartItems, the result of the base call is what gets returned.
+            // For every other field, the result of the base call is what gets returned.
             return base.ApplyLoadedMember(instance, setValue, getValue, fieldName, memberType, loadedValue, utilities);
         }
 
