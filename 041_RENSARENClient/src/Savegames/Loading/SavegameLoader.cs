@@ -485,7 +485,15 @@ namespace RENSAREN.Client.Savegames.Loading
 			{
 				foreach (string removedComponentType in savedComponentTypes)
 				{
-					Type type = resolveUtilities.LookupComponentType(removedComponentType);
+					Type type;
+					try
+					{
+						type = resolveUtilities.LookupComponentType(removedComponentType);
+					}
+					catch (LoadGameException)
+					{
+						type = null;
+					}
 
 					// Types that can no longer be resolved, runtime-added ones and ones marked not
 					// to report are left out of the warning.

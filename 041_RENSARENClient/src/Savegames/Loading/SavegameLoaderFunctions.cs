@@ -146,13 +146,13 @@ namespace RENSAREN.Client.Savegames.Loading
             // Normalizes an empty culture value so the name can match an assembly-qualified form.
             componentTypeName = componentTypeName.Replace("Culture=,", "Culture=neutral,");
             
-            // Every assembly whose name prefixes the type name appends its full name, so more than
-            // one match yields several suffixes.
+            // The first assembly whose name prefixes the type name appends its full name.
             foreach (var assemblyName in this.mAssemblies)
             {
                 if (componentTypeName.StartsWith(assemblyName.Name))
                 {
                     componentTypeName = componentTypeName + string.Format(", {0}", assemblyName.FullName);
+                    break;
                 }
             }
 
@@ -333,8 +333,16 @@ namespace RENSAREN.Client.Savegames.Loading
                     if (!withoutTemplateInformation.LoadedObject.TryGet("__type__", out typeName))
                         typeName = "<unkown>";
                     // LookupComponentType throws instead of returning null, so an unknown name,
-                    // including the placeholder, aborts the report.
-                    var type = this.LookupComponentType(typeName);
+                    // including the placeholder, is treated as a null type and still reported.
+                    Type type;
+                    try
+                    {
+                        type = this.LookupComponentType(typeName);
+                    }
+                    catch (LoadGameException)
+                    {
+                        type = null;
+                    }
                     if (!(type != null) ||
                         !type.IsDefined(typeof(DontReportNotRestoredComponentsAttribute), true))
                     {
