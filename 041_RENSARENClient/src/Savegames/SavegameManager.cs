@@ -489,7 +489,7 @@ namespace RENSAREN.Client.Savegames {
                                           out byte[] savegameVersion) {
             brief = null;
 
-            if (decompressor.Read(preambleBuffer, 0, PreambleSize) != PreambleSize) {
+            if (ReadFully(decompressor, preambleBuffer, PreambleSize) != PreambleSize) {
                 Logger.Default.Error(string.Format("Couldn't read preamble for {0}", savegame));
                 savegameVersion = null;
                 return false;
@@ -503,7 +503,7 @@ namespace RENSAREN.Client.Savegames {
 
             // The brief length takes 4 bytes, matching what BitConverter.GetBytes wrote for an int
             // in Save.
-            if (decompressor.Read(dataBuffer, 0, 4) != 4) {
+            if (ReadFully(decompressor, dataBuffer, 4) != 4) {
                 Logger.Default.Error(string.Format("Couldn't read brief length for {0}", savegame));
                 return false;
             }
@@ -516,7 +516,7 @@ namespace RENSAREN.Client.Savegames {
                 Array.Resize(ref dataBuffer, briefLength);
             }
 
-            if (decompressor.Read(dataBuffer, 0, briefLength) != briefLength) {
+            if (ReadFully(decompressor, dataBuffer, briefLength) != briefLength) {
                 Logger.Default.Error(string.Format("Couldn't read brief for {0}", savegame));
                 return false;
             }
@@ -548,7 +548,7 @@ namespace RENSAREN.Client.Savegames {
                         throw new LoadGameException(string.Format("Couldn't read savegame {0}", savegame));
                     }
 
-                    if (decompressor.Read(sDataBuffer, 0, 4) != 4) {
+                    if (ReadFully(decompressor, sDataBuffer, 4) != 4) {
                         throw new LoadGameException(string.Format("Couldn't read data length for {0}", savegame));
                     }
 
@@ -557,7 +557,7 @@ namespace RENSAREN.Client.Savegames {
                         Array.Resize(ref sDataBuffer, dataLength);
                     }
 
-                    if (decompressor.Read(sDataBuffer, 0, dataLength) != dataLength) {
+                    if (ReadFully(decompressor, sDataBuffer, dataLength) != dataLength) {
                         throw new LoadGameException(string.Format("Couldn't read savegamedata for {0}", savegame));
                     }
 
@@ -818,6 +818,24 @@ namespace RENSAREN.Client.Savegames {
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Reads until count bytes are in the buffer or the stream ends, since a decompressing
+        /// stream may return fewer bytes per read.
+        /// </summary>
+        private static int ReadFully(Stream stream, byte[] buffer, int count) {
+            var totalRead = 0;
+            while (totalRead < count) {
+                var bytesRead = stream.Read(buffer, totalRead, count - totalRead);
+                if (bytesRead <= 0) {
+                    break;
+                }
+
+                totalRead += bytesRead;
+            }
+
+            return totalRead;
         }
 
         private static bool IsKnownPreamble(byte[] preamble) {
