@@ -767,7 +767,7 @@ namespace RENSAREN.Client.Savegames {
 
                         // Names longer than 19 characters are cut to 18 and given a trailing "_",
                         // so a 25-character name becomes 19 characters long.
-                        var imageDisplayName = savegame.Brief.LevelName.Length > 19
+                        var imageDisplayName = savegame.Brief.LevelName?.Length > 19
                             ? savegame.Brief.LevelName.Substring(0, 18) + "_"
                             : savegame.Brief.LevelName;
 

@@ -99,8 +99,7 @@ namespace RENSAREN.Client.Savegames.Saving
             // Format version marker of the savegame root, currently 1.
             root.Store("_Version_", valueFactory.CreateInt(1));
 
-            // The brief reads context.MissionInstance unconditionally, so a save with no mission
-            // instance fails here even though the block above tolerates it.
+            // The brief also tolerates a missing mission instance; its level name is then null.
             var brief = CreateBrief(context);
 
             return new Savegame
@@ -131,14 +130,15 @@ namespace RENSAREN.Client.Savegames.Saving
         {
             Entity campaignEntity = context.MetaSystemsContext.CampaignEntity;
             var campaignData = campaignEntity.GetComponent<CampaignDataComponent>();
+            string levelName = context.MissionInstance?.Level.Name;
             var brief = new SavegameBrief
             {
                 CampaignGuid = campaignData.Guid,
-                CurrentProgress = GetProgressionLocaID(campaignEntity, context.MissionInstance.Level.Name, context.MetaSystemsContext),
+                CurrentProgress = GetProgressionLocaID(campaignEntity, levelName, context.MetaSystemsContext),
                 PlayTime = campaignData.GetCurrentPlaytime(),
                 CampaignId = campaignData.CampaignIndex,
                 Difficulty = GetDifficultyLocaID(campaignEntity),
-                LevelName = context.MissionInstance.Level.Name,
+                LevelName = levelName,
             };
 
             // Collects the template reference of each player agent for the summary; an agent
