@@ -787,10 +787,10 @@ namespace RENSAREN.Client.Selection
 			// Steps backwards with wrap-around, for example with a count of 4 and a current index
 			// of 0 the next index is 3. Position and area skills stop the loop at once. Other
 			// skills stop only if a dry run succeeds, and if none do the loop ends back on the
-			// current skill. When the current skill is not in the list, IndexOf gives -1 and the
-			// loop can run to -1 without stopping.
+			// current skill. When the current skill is not in the list, the search starts as if
+			// the first skill were the current one.
 			List<SkillDefinition> skillLoadOutSelectableSkills = mActiveEntity.GetCurrentSkillLoadout().AvailableSkills;
-			int currentIndex = skillLoadOutSelectableSkills.IndexOf(this.ActiveEntity.ActiveSkill.Skill);
+			int currentIndex = System.Math.Max(0, skillLoadOutSelectableSkills.IndexOf(this.ActiveEntity.ActiveSkill.Skill));
 			int nextIndex = currentIndex - 1;
 
 			if (nextIndex < 0)
@@ -905,6 +905,11 @@ namespace RENSAREN.Client.Selection
 
 		private void SelectSkillForCurrentPosition()
 		{
+			if (this.CurrentPointerPosition == null)
+			{
+				return;
+			}
+
 			var cursorPosition = this.CurrentPointerPosition.CellCoordinate;
 			Entity pointerVisualEntity = null;
 			if (this.CurrentPointerPosition.VisualEntity != null)
@@ -1109,6 +1114,7 @@ namespace RENSAREN.Client.Selection
 				if (!this.mIsrunning)
 				{
 					
+					this.mIsrunning = true;
 					this.mBackgroundWorker = new BackgroundWorker();
 					this.mBackgroundWorker.DoWork += (obj, e) => this.SelectSkillForAsync(position, entity, e);
 					this.mBackgroundWorker.RunWorkerCompleted += this.WorkerCompleted;
@@ -1163,8 +1169,7 @@ namespace RENSAREN.Client.Selection
 
 		private void SelectSkillForAsync(IntVector2D position, Entity entity, DoWorkEventArgs e)
 		{
-			// The running flag is set inside the worker, so a second call made before the worker
-			// starts can still start another one.
+			// The running flag is already set by the caller before the worker starts.
 			this.mIsrunning = true;
 			SkillDefinition result = this.mActiveEntity.SelectSkillForAsync(position, entity);
 			e.Result = result;
