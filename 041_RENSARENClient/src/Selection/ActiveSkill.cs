@@ -524,7 +524,7 @@ namespace RENSAREN.Client.Selection
         /// </summary>
         public int CycleSkillConfiguration()
         {
-            if (this.Skill == null)
+            if (this.Skill == null || this.mSource == null)
             {
                 return this.SkillConfigurationIndex;
             }
