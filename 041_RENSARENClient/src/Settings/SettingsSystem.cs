@@ -69,8 +69,14 @@ namespace RENSAREN.Client.Settings
       if (languages.Count == 0)
       {
         var sysLanguage = Application.systemLanguage.ToString();
-        // Throws when the system language has no member in the enum, for example Unknown or Dutch.
-        languages.Add((LanguageDefinition.DefinitionType)Enum.Parse(typeof(LanguageDefinition.DefinitionType), sysLanguage, true));
+        // A system language with no member in the enum, for example Unknown or Dutch, gives
+        // English, the default voice language, so the list is never empty.
+        LanguageDefinition.DefinitionType sysLanguageType;
+        if (!Enum.TryParse(sysLanguage, true, out sysLanguageType))
+        {
+          sysLanguageType = LanguageDefinition.DefinitionType.English;
+        }
+        languages.Add(sysLanguageType);
       }
 
       var displayInstalledLanguges = LanguageDefinition.Entries.Where(e => languages.Contains(e.Type)).ToList();
@@ -151,6 +157,7 @@ namespace RENSAREN.Client.Settings
               if (result2.Failed)
               {
                 mSettings = UnityEngine.Object.Instantiate(mDefaultSettings);
+                mSettings.GameplaySettings.AvailableVoiceLanguages = mDefaultSettings.GameplaySettings.AvailableVoiceLanguages;
                 Logger.Default.Info($"[{nameof(SettingsSystem)}] parsing Settings failed");
                 mPlatform.ShowNotification(PlatformError.SavegameError);
                 settingsLoadError = true;
