@@ -21,8 +21,9 @@ namespace RENSAREN.Client.Stats
 		/// </summary>
 		public void On(EntityDiedEvent eventData)
 		{
-			// LastAttacker is not null-checked here, unlike the other stats.
+			// LastAttacker is null-checked here, like the other stats.
 			if (eventData.Entity != null && eventData.Entity.TryGetComponent(out LastAttackedByComponent attackedByComponent) && attackedByComponent.IsStealthKill &&
+			    attackedByComponent.LastAttacker != null &&
 			    attackedByComponent.LastAttacker.TryGetComponent(out ControlComponent attackedByControlComponent) && !attackedByControlComponent.IsAIControlled && //player killed something
 			    eventData.Entity.TryGetComponent(out ControlComponent killedControlComponent) && killedControlComponent.IsAIControlled)
 			{
