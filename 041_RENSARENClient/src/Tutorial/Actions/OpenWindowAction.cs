@@ -16,6 +16,7 @@ namespace RENSAREN.Client.Tutorial.Actions {
 		private readonly IDynamicWindowController mDynamicWindowController;
 		private readonly ITriggerableElement mTriggerableElement;
 		private IDynamicWindowScene mOpenedWindow;
+		private bool mDisposed;
 
 		public OpenWindowAction(ulong windowId, ulong dataId, IDynamicWindowController dynamicWindowController, ITriggerableElement triggerableElement) {
 			this.mWindowId = windowId;
@@ -25,11 +26,14 @@ namespace RENSAREN.Client.Tutorial.Actions {
 		}
 
 		/// <summary>
-		/// Relies on Execute having run and the window promise having resolved; before that the
-		/// opened window is still null.
+		/// If the window promise has not resolved yet, the window is disposed as soon as it
+		/// is created.
 		/// </summary>
 		public void Dispose() {
-			this.mOpenedWindow.Dispose();
+			this.mDisposed = true;
+			if (this.mOpenedWindow != null) {
+				this.mOpenedWindow.Dispose();
+			}
 		}
 
 
@@ -42,6 +46,10 @@ namespace RENSAREN.Client.Tutorial.Actions {
 		/// </summary>
 		private void ShowWindow(IPromise<IDynamicWindowScene> window) {
 			this.mOpenedWindow = window.Value;
+			if (this.mDisposed) {
+				this.mOpenedWindow.Dispose();
+				return;
+			}
 			this.mOpenedWindow.Show();
 		}
 
