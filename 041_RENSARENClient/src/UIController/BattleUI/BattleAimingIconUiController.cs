@@ -163,7 +163,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 					rawTarget = evaluationResult.TargetWorkspaces.GetTargets().FirstOrDefault();
 				}
 
-				if (IsValidTarget(evaluationResult.Target))
+				if (IsValidTarget(rawTarget))
 				{
 					targetVisualEntity = GetVisualEntity(rawTarget);
 				}
