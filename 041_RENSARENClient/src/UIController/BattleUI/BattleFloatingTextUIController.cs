@@ -38,11 +38,13 @@ namespace RENSAREN.Client.UIController.BattleUI
         {
             var currentTime = Time.time;
             // A text that arrives within 0.1 s of the last one is delayed. For example, if the
-            // last text appeared at 5.00 and a new one arrives at 5.04, the delay is currentTime -
-            // last + 0.1 = 0.14 s.
+            // last text appeared at 5.00 and a new one arrives at 5.04, the delay is last + 0.1 -
+            // currentTime = 0.06 s.
             if (currentTime < (mLastFloatingTextTime + 0.1f))
             {
-                mCoroutineService.StartCoroutine(TriggerFloatingTextTimed(currentTime - mLastFloatingTextTime + 0.1f, floatingText));
+                var delay = mLastFloatingTextTime + 0.1f - currentTime;
+                mLastFloatingTextTime += 0.1f;
+                mCoroutineService.StartCoroutine(TriggerFloatingTextTimed(delay, floatingText));
             }
             else
             {
@@ -79,9 +81,9 @@ namespace RENSAREN.Client.UIController.BattleUI
             floatingTextPanel.FloatingText.Text = floatingText.Text;
             floatingTextPanel.gameObject.SetActive(true);
 
-            // Set when a text actually appears, not when it arrives, so delayed texts push back
-            // the spacing for later ones.
-            mLastFloatingTextTime = Time.time;
+            // Set when a text appears, and reserved ahead when a text is delayed, so delayed texts
+            // push back the spacing for later ones.
+            mLastFloatingTextTime = System.Math.Max(mLastFloatingTextTime, Time.time);
         }
 
         private IEnumerator TriggerFloatingTextTimed(double time, FloatingTextParameters floatingText)
