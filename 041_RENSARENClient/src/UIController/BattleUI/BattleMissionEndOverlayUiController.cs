@@ -64,8 +64,8 @@ namespace RENSAREN.Client.UIController.BattleUI
 
             // This re-evaluates whenever CurrentLevelLoadedFromSavegame changes: Restart is
             // disabled for a level loaded from a save, and also in multiplayer.
-            BindingRepository.Bind(gameworldInstance.CurrentLevelLoadedFromSavegame, value => mView.BattleEndDefeatPanel.RestartLevelButton.JANButton.interactable = !value && !campaignViewModel.OptionsMenu.IsMultiplayerGame);
             mView.BattleEndDefeatPanel.RestartLevelButton.JANButton.interactable = !campaignViewModel.OptionsMenu.IsMultiplayerGame;
+            mBindingRepository.Bind(gameworldInstance.CurrentLevelLoadedFromSavegame, value => mView.BattleEndDefeatPanel.RestartLevelButton.JANButton.interactable = !value && !campaignViewModel.OptionsMenu.IsMultiplayerGame);
             mView.BattleEndDefeatPanel.BackToMainMenuButton.JANButton.interactable = true;
 
             // These click handlers only take effect after Initialize below.
