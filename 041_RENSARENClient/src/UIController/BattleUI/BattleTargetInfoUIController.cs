@@ -135,6 +135,11 @@ namespace RENSAREN.Client.UIController.BattleUI
                     && IsValidTarget())
                 {
                     bool showChanceForSuccess = SetChanceForSuccessText(lastMousePositionEvaluatorResult);
+                    SetModifierText(lastMousePositionEvaluatorResult);
+                    SetActionPoints(activeEntity, lastMousePositionEvaluatorResult);
+                    SetSkillName();
+                    UpdateBulletBar(lastMousePositionEvaluatorResult);
+                    mTargetSkillCostPanel.SkillGroup.gameObject.SetActive(true);
                     SetPanelVisibility(lastMousePositionEvaluatorResult, showChanceForSuccess);
                 }
                 else
