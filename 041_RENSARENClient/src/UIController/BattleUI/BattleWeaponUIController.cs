@@ -245,9 +245,14 @@ namespace RENSAREN.Client.UIController.BattleUI
                         }
                         else
                         {
-                            // An item grants the melee skill; it is only used for the durability
-                            // binding below, the name and icon fields are not updated from it.
+                            // An item grants the melee skill; it is displayed and also used for the
+                            // durability binding below.
                             item = testExecutionEntity;
+                            mWeaponPanelView.ItemName.Text = "";
+                            mWeaponPanelView.NoItem.gameObject.SetActive(false);
+                            UpdateItemName(item);
+                            UpdateItemIcon(item);
+                            UpdateDamageForMelee(testExecutionEntity, meleeSkill);
                         }
                     }
                 }
