@@ -139,7 +139,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 		{
 			// Saving is only allowed while a player-controlled team is active. This overrides the
 			// value set by the view model binding.
-			mView.SaveButton.JANButton.interactable = (mViewModel.IsSavegameEnabled && mSelection.ActiveTeam.IsControlledByPlayer);
+			mView.SaveButton.JANButton.interactable = (mViewModel.IsSavegameEnabled && !mViewModel.IsMultiplayerGame && mSelection.ActiveTeam.IsControlledByPlayer);
 		}
 
 		public override void Show(bool active)
