@@ -346,8 +346,7 @@ namespace RENSAREN.Client.UIController.BattleUI
                         mCurrentTargetArea = kvp.TargetHitAreaComponent;
                 }
 
-                // This dereferences mCurrentTargetArea, so a current zone must already be set when
-                // the menu is visible.
+                // With no current zone set, no button matches and null is returned.
                 var targetAreaButton = GetCurrentTargetAreaButton();
                 if (targetAreaButton != null)
                 {
@@ -381,6 +380,7 @@ namespace RENSAREN.Client.UIController.BattleUI
         {
             return mInUseContextMenuButtonViews.FirstOrDefault(kvp =>
                 kvp?.TargetHitAreaComponent != null &&
+                mCurrentTargetArea != null &&
                 kvp.TargetHitAreaComponent.Id == mCurrentTargetArea.Id);
         }
 
