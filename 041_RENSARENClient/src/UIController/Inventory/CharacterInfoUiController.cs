@@ -56,6 +56,8 @@ namespace RENSAREN.Client.UIController.Inventory
 
 	    public void Dispose()
 	    {
+	        ReleaseStatControllers();
+
 	        if (mView != null)
 	        {
                 UnityEngine.Object.Destroy(GameObject);
@@ -64,6 +66,25 @@ namespace RENSAREN.Client.UIController.Inventory
 
             // The bindings are disposed even when the view is already gone.
             mBindings.Dispose();
+	    }
+
+	    private void ReleaseStatControllers()
+	    {
+	        ReleaseStatController(ref mHealthController);
+	        ReleaseStatController(ref mRageController);
+	        ReleaseStatController(ref mHydrationController);
+	        ReleaseStatController(ref mImmuneController);
+	        ReleaseStatController(ref mNaturalArmorController);
+	        ReleaseStatController(ref mAPController);
+	    }
+
+	    private void ReleaseStatController(ref CharacterBaseStatUiController controller)
+	    {
+	        if (controller == null)
+	            return;
+	        mInventoryUiManager.RemoveNavigable(controller);
+	        controller.Dispose();
+	        controller = null;
 	    }
 
 	    private void Setup()
@@ -235,6 +256,7 @@ namespace RENSAREN.Client.UIController.Inventory
             // Clearing first removes the previous character's bindings so repeated calls do not
             // stack callbacks.
             mBindings.Clear();
+            ReleaseStatControllers();
 
             //  Health
             mBindings.MultiValue<int, int>(mCharacterViewModel.MaximumHealth, mCharacterViewModel.CurrentHealth, UpdateHealth);
@@ -246,7 +268,7 @@ namespace RENSAREN.Client.UIController.Inventory
                 mView.HealthUIHandler, mInventoryUiManager);
 
             // Each stat controller is registered for navigation on every Update call; earlier
-            // controllers are not removed here.
+            // controllers are removed at the start of Update.
             mInventoryUiManager.AddNavigable(mHealthController);
 
             //  Rage
