@@ -125,7 +125,7 @@ namespace RENSAREN.Client.UIController.Inventory
         public InventoryItemUiController GetFirstSelectableItemController()
         {
             // Null if the base inventory slot has not been bound.
-            return mBaseInventoryController.Inventory.SelectKeys().FirstOrDefault();
+            return mBaseInventoryController?.Inventory.SelectKeys().FirstOrDefault();
         }
 
         public void SetCloseButtonVisibility(bool isEnabled) {
@@ -231,7 +231,12 @@ namespace RENSAREN.Client.UIController.Inventory
 
         private void OnSlotRemoved(ISlotsViewModel viewModel)
         {
-            mController.Find(p => p.ViewModel == viewModel);
+            var controller = mController.Find(p => p.ViewModel == viewModel);
+            if (controller != null)
+            {
+                controller.Dispose();
+                mController.Remove(controller);
+            }
         }
 
         private void OnSlotAdded(ISlotsViewModel viewModel, BindingRepository bindings)
