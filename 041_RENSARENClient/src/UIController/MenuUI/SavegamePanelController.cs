@@ -290,9 +290,9 @@ namespace RENSAREN.Client.UIController.MenuUI
             }
             else
             {
-                // Hours come from the TimeSpan Hours component, so play time of a day or more
-                // wraps; 26h 5m shows as "2h 5m".
-                view.Playtime.Text      = $"{brief.PlayTime.Hours}h {brief.PlayTime.Minutes}m";
+                // Hours are the whole total hours of the TimeSpan, so play time of a day or more
+                // shows in full; 26h 5m shows as "26h 5m".
+                view.Playtime.Text      = $"{(int)brief.PlayTime.TotalHours}h {brief.PlayTime.Minutes}m";
                 view.Progress.Text      = LocalizationManager.Translate(brief.CurrentProgress);
                 view.Difficulty.Text    = LocalizationManager.Translate(brief.Difficulty);
 
