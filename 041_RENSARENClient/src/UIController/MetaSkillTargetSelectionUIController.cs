@@ -364,6 +364,11 @@ namespace RENSAREN.Client.UIController
 				ICharacterViewModel viewModel,
 				MetaSkillTargetSelectionEntryUIController squadEntryController)
 			{
+				Entity entryKey = mSquadEntries.FirstOrDefault(p => p.Value == squadEntryController).Key;
+				if (entryKey != null)
+				{
+					mSquadEntries.Remove(entryKey);
+				}
 				squadEntryController.Dispose();
 			}
 
