@@ -51,12 +51,12 @@ namespace RENSAREN.Client.UIController.Misc
 				Dispose();
 			});
 			mInputHandle = mInputManager.PushMap(InputMaps.ConfirmOrCancelDialog);
-			// Cancel listens on 353 and confirm on 347, while the confirm glyph below shows 352.
+			// Cancel listens on 353 and confirm on 352, matching the glyphs below.
 			mInputActionList = mInputManager.Register(new InputActionDelegate(353, delegate
 			{
 				onCancel?.Invoke();
 				Dispose();
-			}), new InputActionDelegate(347, delegate
+			}), new InputActionDelegate(352, delegate
 			{
 				onConfirm?.Invoke();
 				Dispose();
