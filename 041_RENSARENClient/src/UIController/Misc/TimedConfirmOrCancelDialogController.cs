@@ -68,26 +68,26 @@ namespace RENSAREN.Client.UIController.Misc
 		}
 
 		/// <summary>
-		/// Releases input registrations, glyphs and the input map; safe to call more than once for
-		/// the map because the handle is nulled.
+		/// Releases input registrations, glyphs and the input map; safe to call more than once
+		/// because the handle is nulled.
 		/// </summary>
 		private void DisposeInput()
 		{
-			mInputActionList.Dispose();
-			mGlyphBindings.Dispose();
 			if (mInputHandle != null)
 			{
+				mInputActionList.Dispose();
+				mGlyphBindings.Dispose();
 				mInputManager.PopMap(mInputHandle);
 				mInputHandle = null;
 			}
 		}
 
 		/// <summary>
-		/// Destroys only the views; input is released only by the button or input handlers, so an
-		/// owner-side Dispose alone leaves the map pushed and the actions registered.
+		/// Releases input if still held and destroys the views.
 		/// </summary>
 		public void Dispose()
 		{
+			DisposeInput();
 			if (mView != null)
 			{
 				mView.YesButton.onClick.RemoveAllListeners();
