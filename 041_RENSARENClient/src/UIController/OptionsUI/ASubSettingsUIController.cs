@@ -208,6 +208,11 @@ namespace RENSAREN.Client.UIController.OptionsUI
             mInputActionDelegates?.Dispose();
             mMenuGlyphBarUiController.Dispose();
             mInputManager.ActiveControllerChanged -= OnActiveControllerChanged;
+            if (mInputMapObject != null)
+            {
+                mInputManager.PopMap(mInputMapObject);
+                mInputMapObject = null;
+            }
         }
 
         /// <summary>
