@@ -120,6 +120,8 @@ namespace RENSAREN.Client.UIController
             // Empty squads are skipped during cycling, so the index below is into this filtered
             // list, not into mRebelSquads.
             var rebelSquadsWithRebels = mRebelSquads.Where(p => p.RebelViewModels.Count > 0).ToList();
+            if (rebelSquadsWithRebels.Count == 0)
+                return;
             var currentIndex = rebelSquadsWithRebels.IndexOf(p => p.RebelSquadEntity == currentEntity);
             // If the current squad is empty, IndexOf gives -1 when nothing matches. Decrementing
             // then wraps to the last squad. With squads A,B,C and current A, the index goes 0 to
@@ -140,6 +142,8 @@ namespace RENSAREN.Client.UIController
             if (mRebelSquads.All(p => p.RebelSquadEntity != currentEntity))
                 return;
             var rebelSquadsWithRebels = mRebelSquads.Where(p => p.RebelViewModels.Count > 0).ToList();
+            if (rebelSquadsWithRebels.Count == 0)
+                return;
             var currentIndex = rebelSquadsWithRebels.IndexOf(p => p.RebelSquadEntity == currentEntity);
             // The step wraps past the end back to 0. With squads A,B,C and current C, the index
             // goes 2 to 3 and wraps to 0, so A is chosen. A current squad that is empty (-1)
