@@ -1213,7 +1213,7 @@ namespace RENSAREN.Client.UIController.Skillbar
         {
             // The confirm button is shown only when a mouse controller is absent, there are
             // targets and neither mode is Undefined.
-            bool hasMouse = !this.mInputManager.HasMouseController();
+            bool hasMouse = this.mInputManager.HasMouseController();
             SkillMode currentMode = this.mSelection.SkillMode.Value;
             if (hasMouse || !hasTargets || mode == SkillMode.Undefined || currentMode == SkillMode.Undefined)
             {
