@@ -47,15 +47,14 @@ namespace RENSAREN.Client.UIController.Tooltip
             var statMapEntry = map.FindEntry(currentValue);
             var statMapTemplateEntry = map.FindEntry(templateValue);
 
-            // This dereferences both lookups without a null check, so both values must fall inside
-            // a map entry.
-            bool isLower = statMapEntry.Stage < statMapTemplateEntry.Stage;
+            // A value outside every map entry gives a null lookup, which counts as not lower.
+            bool isLower = statMapEntry != null && statMapTemplateEntry != null && statMapEntry.Stage < statMapTemplateEntry.Stage;
 
             for (int i = 1; i < 5; i++)
             {
                 var pointEntryClone = new ItemInfoStatEntryView.StatPointEntryView(pointEntry.CloneAndActivate());
                 pointEntryClone.Icon.gameObject.SetActive(false);
-                if (statMapEntry != null)
+                if (statMapEntry != null && statMapTemplateEntry != null)
                 {
                     // Points above the template stage are left unfilled, showing the capacity the
                     // item never had.
