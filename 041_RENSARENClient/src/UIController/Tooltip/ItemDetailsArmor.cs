@@ -104,9 +104,9 @@ namespace RENSAREN.Client.UIController.Tooltip
                 reliability = 1;
             }
 
-            // Example: reliability 0.95 gives 10 - 95 = -85, and "{0:#0}" prints it rounded to a
+            // Example: reliability 0.95 gives 100 - 95 = 5, and "{0:#0}" prints it rounded to a
             // whole number with no decimals.
-            var value = string.Format("{0:#0}", 10 - (reliability * 100));
+            var value = string.Format("{0:#0}", 100 - (reliability * 100));
             mReliability = new BarStat(mView.AnchorStat_01, "ItemInfo.Stats.Reliability", value, reliability, mViewModel.TemplateReliability, ItemInfoStatsMapper.ReliabilityMap);
         }
 
