@@ -64,5 +64,11 @@ namespace RENSAREN.Client.UIController.Tooltip
         {          
             CreateText(mView.AnchorStat_02, mViewModel.Description);
         }
+
+        public override void Dispose()
+        {
+            mBindings.Clear();
+            base.Dispose();
+        }
     }
 }

@@ -68,6 +68,7 @@ namespace RENSAREN.Client.UIController.Tooltip
         /// </summary>
         public override void Dispose()
         {
+            mBindings.Clear();
             mDamage?.Dispose();
             base.Dispose();
         }
