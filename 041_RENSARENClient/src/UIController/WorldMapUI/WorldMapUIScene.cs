@@ -574,6 +574,11 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 		{
 			if (!mWorldMapViewModel.Selection.ActiveTeam.IsControlledByPlayer)
 			{
+				if (!isBusy && mIsBusyInputMap != null)
+				{
+					mInputManager.PopMap(mIsBusyInputMap);
+					mIsBusyInputMap = null;
+				}
 				return;
 			}
 
@@ -937,12 +942,11 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
 		private void EnableRestingCamera(bool enabled)
 		{
-			// mRestingCamera is only assigned when a "Main Camera" tagged MainCamera exists. This
-			// line dereferences it before the null check below, so a scene without that camera
-			// fails here.
-			mRestingCamera.enabled = enabled;
+			// mRestingCamera is only assigned when a "Main Camera" tagged MainCamera exists, so it
+			// is only touched after the null check below.
 			if (mRestingCamera != null)
 			{
+				mRestingCamera.enabled = enabled;
 				// Depth 1 draws the resting camera over the map cameras, and depth -1 sends it
 				// behind them.
 				mRestingCamera.depth = enabled.ToFloat(1f, -1f);
