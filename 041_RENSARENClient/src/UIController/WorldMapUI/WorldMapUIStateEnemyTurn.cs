@@ -20,8 +20,8 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         }
 
         /// <summary>
-        /// This constructor leaves mInputManager unset, so OnEnable would throw on an instance
-        /// built this way.
+        /// This constructor leaves mInputManager unset, so OnEnable does not change the input map
+        /// on an instance built this way.
         /// </summary>
         public WorldMapUIStateEnemyTurn(System.Collections.Generic.IEnumerable<IUIController> controller) : base(controller, "EnemyTurn")
         {
@@ -33,7 +33,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
             // ChangeMap is used rather than PushMap, so nothing is popped when the state is
             // disabled.
-            mInputManager.ChangeMap(BattleInputMaps.BattleAITurn);
+            mInputManager?.ChangeMap(BattleInputMaps.BattleAITurn);
         }
     }
 }
