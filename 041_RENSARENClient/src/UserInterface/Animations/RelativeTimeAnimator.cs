@@ -74,9 +74,12 @@ namespace RENSAREN.Client.UserInterface.Animations
 
 		public void Start(AnimationDirection direction)
 		{
-			// Stopping a running animation jumps it to its end and starts the follow-ups before
-			// the new run begins.
-			Stop();
+			// Restarting the same direction jumps a running animation to its end and starts the
+			// follow-ups before the new run begins; reversing keeps the current t.
+			if (direction == mDirection)
+				Stop();
+			else
+				mDispatcher.Unregister(this);
 			mDirection = direction;
 
 			switch (direction)
