@@ -15,6 +15,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 		private readonly ManualAnimationChain mPressed;
 		private bool mMouseEntered;
 		private bool mIsPressed;
+		private bool mCursorOver;
 
 		public ButtonStateAnimations(ILogicCheckbox checkbox, AnimationRepository animations, BindingRepository bindings)
 			: this((ILogicElement) checkbox, animations, bindings, false)
@@ -28,7 +29,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 		public ButtonStateAnimations(ILogicRadioButton radioButton, AnimationRepository animations, BindingRepository bindings)
 			: this((ILogicElement) radioButton, animations, bindings, false)
 		{
-			mBindings.MouseDown(radioButton, () => OnValueChanged(!radioButton.Value));
+			mBindings.MouseDown(radioButton, OnPressed);
 			mBindings.ValueChanged(radioButton, OnValueChanged);
 		}
 
@@ -58,8 +59,8 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 			mInactive = animations.CreateManual();
 			mMouseOver = animations.CreateManual();
 			mPressed = animations.CreateManual();
-			mBindings.MouseEnter(button, OnMouseEnter);
-			mBindings.MouseLeave(button, OnMouseLeave);
+			mBindings.MouseEnter(button, () => { mCursorOver = true; OnMouseEnter(); });
+			mBindings.MouseLeave(button, () => { mCursorOver = false; OnMouseLeave(); });
 			mBindings.Enabled(button, OnEnabled);
 			// While the mouse is held the hover look is taken away, and it comes back on release
 			// if the cursor is still over the button.
@@ -69,7 +70,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 
 		private void OnMouseUp()
 		{
-			if (mMouseEntered)
+			if (mCursorOver)
 				OnMouseEnter();
 		}
 
