@@ -183,9 +183,10 @@ namespace RENSAREN.Client.UserInterface.ButtonRoundLtRPanel
                 bindings.MultiBind(content.IsOwned, content.ShopData.RequirementsFullfilled, mIsVisible.SetValue(), (owned, fulfilled) => content.ShopData.HardCurrencyPrice > 0 && !owned && fulfilled);
                 // Unlike the other modes, the button also enables when the discounted price is
                 // unaffordable but the hard-currency shop is shown, as long as requirements are
-                // met. Visibility here is computed into mIsVisible but not bound to the panel, so
-                // it only takes effect through the show animation.
+                // met. Visibility here is computed into mIsVisible and bound to the panel, so
+                // it updates whenever ownership or requirements change.
                 bindings.MultiBind(content.ShopData.IsAffordableWithHardCurrencyDismissalDiscount, content.ShopData.RequirementsFullfilled, Button.Enabled(), (affordable, fulfilled) => (affordable || mUiContext.PaymentModelConfig.ShowHcShop) && fulfilled);
+                bindings.Bind(mIsVisible, Utilities.Panel.Visible(this));
                 bindings.Click(Button, () =>
                 {
                     DisableButton(Button);
