@@ -145,7 +145,7 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 	
 					c => c.Tween(this.HealthHighlightObjectTween)
 				)
-				.Do(() => this.Health.Text = LocalizationManager.Instance.TranslateText("Character_CurrentHealth", activeCharacter.CurrentHealth.Value.ToString(CultureInfo.InvariantCulture)));
+				.Do(() => this.Health.Text = LocalizationManager.Instance.TranslateText("CharacterPanel_Health", activeCharacter.CurrentHealth.Value.ToString(CultureInfo.InvariantCulture)));
 
 			// Same clamp-before-compare rule as health, against MaxAether: values below zero count
 			// as zero and values above MaxAether count as MaxAether.
