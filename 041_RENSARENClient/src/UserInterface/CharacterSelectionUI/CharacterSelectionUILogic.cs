@@ -87,6 +87,11 @@ namespace RENSAREN.Client.UserInterface.CharacterSelectionUI
         private void OnSelectionChangedLeft(object sender, Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling.SelectionChangedEventArgs e)
         {
             var selectedAgentTemplate = PopupListLeft.GetSelectedItem<ServerClientCommons.Interfaces.GameLogic.AgentTemplate>();
+            // The "Select Agent" placeholder carries a null item, so choosing it is a no-op.
+            if (selectedAgentTemplate == null)
+            {
+                return;
+            }
 
             var scene = mMissionInstance.World.Scene;
 
@@ -119,8 +124,13 @@ namespace RENSAREN.Client.UserInterface.CharacterSelectionUI
 
             // The enemy is the first visual entity whose ID differs from the active one, so this
             // assumes the scene holds exactly one other agent worth replacing; with none,
-            // FirstOrDefault yields null and reading its ID throws.
-            ActivateReplaceCharacterSkill(scene.Selection.ActiveEntity.ID, scene.VisualEntityManager.FirstOrDefaultAotCompatible(agent => agent.ID != scene.Selection.ActiveEntity.ID).ID, selectedAgentTemplate, new int[0]);
+            // FirstOrDefault yields null and the choice is ignored.
+            var enemy = scene.VisualEntityManager.FirstOrDefaultAotCompatible(agent => agent.ID != scene.Selection.ActiveEntity.ID);
+            if (enemy == null)
+            {
+                return;
+            }
+            ActivateReplaceCharacterSkill(scene.Selection.ActiveEntity.ID, enemy.ID, selectedAgentTemplate, new int[0]);
         }
 
         private void PopulateList(IEnumerable<ServerClientCommons.Interfaces.GameLogic.AgentTemplate> agentTemplates)
