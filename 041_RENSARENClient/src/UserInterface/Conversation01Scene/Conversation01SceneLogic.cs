@@ -129,6 +129,7 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 		private readonly BindingRepository mBindings = new BindingRepository();
 		private int mCurrentConversationItemIndex;
 		private float mPreviousTimeScale;
+		private bool mConversationEnded;
 		private IEnumerable<ConversationItem> mConversationItems;
 		private ITriggerableElement mTriggerableElement;
 		private ConversationData mContent;
@@ -167,6 +168,10 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 		}
 		public override void Dispose()
 		{
+			if (this.mContent != null && this.mContent.PauseGame && !this.mConversationEnded)
+			{
+				Time.timeScale = ((this.mPreviousTimeScale == 0f) ? 1f : this.mPreviousTimeScale);
+			}
 			this.mBindings.Dispose();
 			base.Dispose();
 		}
@@ -213,6 +218,12 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 				this.ShowConversationItem(conversationItem);
 				return;
 			}
+			// Extra clicks after the end do nothing.
+			if (this.mConversationEnded)
+			{
+				return;
+			}
+			this.mConversationEnded = true;
 			// A saved scale of 0 is restored as 1, so a window opened while the game was already
 			// paused still resumes the game at normal speed.
 			if (this.mContent.PauseGame)
@@ -227,8 +238,7 @@ namespace RENSAREN.Client.UserInterface.Conversation01Scene
 				SpokenText = string.Empty
 			});
 			// Only positive callback ids fire, so 0 or a negative value means no follow-up
-			// trigger. Extra clicks after the end run this branch again and fire the trigger
-			// again.
+			// trigger.
 			if (this.mContent.TriggerCallback > 0)
 			{
 				this.mTriggerableElement.Fire((ulong)this.mContent.TriggerCallback);
