@@ -255,7 +255,7 @@ using RENSAREN.Client.UserInterface.Observables;
             // Claim sequence: after 0.25s the panel tweens out, the displayed achievement is
             // swapped for the slot's current one while hidden, then after 0.65s it tweens back in
             // and the in-progress flag clears, re-enabling the claim button.
-            mAnimations.TriggerOn(mIsClaiming, c => c).Wait(0.25f).Tween(OutroTween).Do(() => mCurrentAchievement.Value = slot.CurrentAchievement.Value).Wait(0.65f).Tween(IntroTween).Do(() => mIsInProgress.Value = false);
+            mAnimations.TriggerOn(mIsClaiming, c => c).Do(() => mIsClaiming.Value = false).Wait(0.25f).Tween(OutroTween).Do(() => mCurrentAchievement.Value = slot.CurrentAchievement.Value).Wait(0.65f).Tween(IntroTween).Do(() => mIsInProgress.Value = false);
             // Same out/swap/in sequence, triggered whenever the slot reports a non-null current
             // achievement, so a bought or replaced quest is also swapped in while the panel is
             // hidden.
