@@ -29,6 +29,7 @@ namespace RENSAREN.Client.UserInterface.EnemyShipPanel {
 
         private IUiConfiguration mUiConfig;
         private AnimationRepository mAnimations;
+        private AnimationRepository mShipAnimations;
 
         private readonly BindingRepository mBindings = new BindingRepository();
 
@@ -101,7 +102,7 @@ namespace RENSAREN.Client.UserInterface.EnemyShipPanel {
 
             // Bindings made for a ship belong to the nested repository, so they are dropped when
             // the ship value changes; a null ship binds nothing.
-            mBindings.BindHierarchicalNotNull(shipProperty, (viewModel, bindings, animations) => OnEnemyShipSpawned(viewModel, bindings), updateDispatcher);
+            mBindings.BindHierarchicalNotNull(shipProperty, (viewModel, bindings, animations) => { mShipAnimations = animations; OnEnemyShipSpawned(viewModel, bindings); }, updateDispatcher);
 
             mBindings.Bind(isVisible, this.Visible());
             mBindings.Initialize();
@@ -131,11 +132,11 @@ namespace RENSAREN.Client.UserInterface.EnemyShipPanel {
 
             // Health drops fade the highlight from the damage color to clear over 1; rises use the
             // heal color, and equal values flash nothing.
-            mAnimations.Linear(viewModel.CurrentHealth, (old, v) => v < old, HealthHighlightColor.Color(), damageColor, damageColor.Alpha(0), 1);
-            mAnimations.Linear(viewModel.CurrentHealth, (old, v) => v > old, HealthHighlightColor.Color(), healColor, healColor.Alpha(0), 1);
+            mShipAnimations.Linear(viewModel.CurrentHealth, (old, v) => v < old, HealthHighlightColor.Color(), damageColor, damageColor.Alpha(0), 1);
+            mShipAnimations.Linear(viewModel.CurrentHealth, (old, v) => v > old, HealthHighlightColor.Color(), healColor, healColor.Alpha(0), 1);
 
             // Any energy update flashes, with no comparison of old and new values.
-            mAnimations.Linear(viewModel.Aether, (o, v) => true, AetherHighlightColor.Color(), highlightAetherColor, highlightAetherColor.Alpha(0), 1);
+            mShipAnimations.Linear(viewModel.Aether, (o, v) => true, AetherHighlightColor.Color(), highlightAetherColor, highlightAetherColor.Alpha(0), 1);
 
             mAnimations.Initialize();
         }
