@@ -487,11 +487,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 			// The filtered collections are created by this class and are disposed here together
 			// with the bindings that read them.
+			if ( mFactionAchievementListViewModels != null )
 			foreach ( var achievementsCollection in mFactionAchievementListViewModels.Values )
 			{
 				achievementsCollection.Dispose();
 			}
 
+			if ( mFactionAchievementListViewModels != null )
 			mFactionAchievementListViewModels.Clear ();
 
 			base.Dispose ();
