@@ -78,8 +78,9 @@ namespace RENSAREN.Client.UserInterface.HelpMessagePanel
 
 		public override void Dispose()
 		{
-			// mAnimations is created only in SetData, so this assumes SetData ran before disposal.
-			this.mAnimations.Dispose();
+			// mAnimations is created only in SetData, so it may still be null here.
+			if (this.mAnimations != null)
+				this.mAnimations.Dispose();
 			this.mBindings.Dispose();
 			base.Dispose();
 		}
@@ -89,7 +90,7 @@ namespace RENSAREN.Client.UserInterface.HelpMessagePanel
 		#region Encapsulated
 
 		/// <summary>
-		/// Must be called once before Dispose; it creates the animation repository.
+		/// Should be called once; it creates the animation repository.
 		/// </summary>
 		public void SetData(IObservableValue<bool> isVisible, IHelpTextViewModel helpText, IUIContext uiContext)
 		{
