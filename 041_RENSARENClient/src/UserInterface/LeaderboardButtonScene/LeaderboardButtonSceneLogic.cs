@@ -92,8 +92,11 @@ namespace RENSAREN.Client.UserInterface.LeaderboardButtonScene
             LeaderboardButtonPanel.SetData(mainMenuViewModel, playerViewModel, uiContext);
 
             // The binding is registered before Initialize is called on the repository.
-            mBindings.Bind(mShowHideManager.IsCurrentlyOpen, OnIsOpenChanged);
-            mBindings.Initialize();
+            if (mShowHideManager != null)
+            {
+                mBindings.Bind(mShowHideManager.IsCurrentlyOpen, OnIsOpenChanged);
+                mBindings.Initialize();
+            }
             mAnimations.Initialize();
         }
 
@@ -118,11 +121,21 @@ namespace RENSAREN.Client.UserInterface.LeaderboardButtonScene
         /// </summary>
         public override void Show()
         {
+            if (mShowHideManager == null)
+            {
+                base.Show();
+                return;
+            }
             mShowHideManager.OnShow();
         }
 
         public override void Hide()
         {
+            if (mShowHideManager == null)
+            {
+                base.Hide();
+                return;
+            }
             mShowHideManager.OnHide();
         }
 
@@ -133,7 +146,8 @@ namespace RENSAREN.Client.UserInterface.LeaderboardButtonScene
             if (mAnimations != null)
                 mAnimations.Dispose();
 
-            mBindings.Dispose();
+            if (mBindings != null)
+                mBindings.Dispose();
             base.Dispose();
         }
     }
