@@ -90,7 +90,10 @@ namespace RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel
         {
             // The animations and bindings are released before the base disposes the elements they
             // refer to.
-            this.mAnimations.Dispose();
+            if (this.mAnimations != null)
+            {
+                this.mAnimations.Dispose();
+            }
             this.mBindings.Dispose();
 
             base.Dispose();
@@ -142,7 +145,10 @@ namespace RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel
             mBindings.Initialize();
             // The animations are started after the bindings, once the icon visibility for this
             // call has been set.
-            mAnimations.Initialize();
+            if (mAnimations != null)
+            {
+                mAnimations.Initialize();
+            }
         }
     }
 }
