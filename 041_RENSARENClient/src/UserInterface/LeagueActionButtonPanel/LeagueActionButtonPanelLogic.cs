@@ -63,8 +63,8 @@ namespace RENSAREN.Client.UserInterface.LeagueActionButtonPanel
 		{
 			mBindings.Dispose();
 			// The panel disposes the view model it was given in SetData, so the caller must not
-			// use it afterwards. If SetData was never called, this dereferences null.
-			mViewModel.Dispose();
+			// use it afterwards. If SetData was never called, there is no view model to dispose.
+			if (mViewModel != null) mViewModel.Dispose();
 			base.Dispose();
 		}
 
