@@ -267,7 +267,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             CleanupOld();
             CommonPrepare(addPanel, removePanel, uiContext);
             // The panel is visible only while a tier exists and the parent is visible. The rank
-            // binding below also writes to visibility, so whichever fires last decides it.
+            // binding below also writes to visibility and applies the same condition.
             mBindings.MultiBind(playerLeagueViewModel.CurrentTier,
                                isParentVisible,
                                this.Visible(),
@@ -275,7 +275,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             // Each change of tier, points or rank rebuilds the stars and the animation through the
             // dispatcher, using fresh bindings and animations passed in by Hierarchical.Bind.
             mBindings.MultiValue(playerLeagueViewModel.CurrentTier, playerLeagueViewModel.ObLeaguePoints, playerLeagueViewModel.Rank, Hierarchical.Bind<LeagueTier, int, int>(OnPlayerLeagueTierChanged, uiContext.UpdateDispatcher));
-            mBindings.Bind(playerViewModel.PlayerSeasonViewModel.Rank, this.Visible(), i => i > 0);
+            mBindings.Bind(playerViewModel.PlayerSeasonViewModel.Rank, this.Visible(), i => playerLeagueViewModel.CurrentTier.Value != null && isParentVisible.Value);
 
             CommonInitialize();
         }
@@ -425,7 +425,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                     .Parallel(c => c.Tween(TweenNumberAlphaOut),
                               c =>
                               c.Wait(delay: 0.24f)
-                               .Do(() => TierNumber.Text = LocalizationManager.Instance.TranslateText(oldTier.Name)),
+                               .Do(() => TierNumber.Text = LocalizationManager.Instance.TranslateText(newTier.Name)),
                               c =>
                               c.Wait(delay: 0.25f)
                                .Tween(TweenNumberAlphaOut, AnimationDirection.Backward))
