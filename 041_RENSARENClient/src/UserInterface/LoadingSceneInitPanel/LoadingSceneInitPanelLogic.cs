@@ -343,7 +343,8 @@ namespace RENSAREN.Client.UserInterface.LoadingSceneInitPanel
         /// </summary>
         public override void Dispose()
         {
-            mUiContext.UpdateDispatcher.Unregister(this);
+            if (mUiContext != null)
+                mUiContext.UpdateDispatcher.Unregister(this);
 
             if (mInstrumentation != null)
             {
