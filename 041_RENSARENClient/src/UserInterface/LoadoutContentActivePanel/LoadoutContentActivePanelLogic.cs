@@ -465,7 +465,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentActivePanel
 
             // Each skin change rebuilds the 3D preview. CreateRenderTextureStudio disposes the
             // previous studio first, so only one exists at a time.
-            bindings.Bind(character.CurrentSkin, (skinContentViewModel) => CreateRenderTextureStudio(skinContentViewModel.SkinPresentationData));
+            bindings.Bind(character.CurrentSkin, (skinContentViewModel) => { if (skinContentViewModel != null) CreateRenderTextureStudio(skinContentViewModel.SkinPresentationData); else DisposeTextureRenderStudio(); });
         }
 
 
@@ -495,7 +495,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentActivePanel
             //Observable des currentskin, loadoutskin, usedinloadout
             bindings.MultiBind(ship.LoadoutSkin, ship.CurrentSkin, ship.UsedInLoadout, Element.Enabled(InLoadoutGroup), (loadoutSkin, selectedSkin, usedInLoadout) => selectedSkin == loadoutSkin && usedInLoadout != false && mIsLoadout);
             // Each skin change rebuilds the ship's 3D preview and replaces the previous studio.
-            bindings.Bind(ship.CurrentSkin, (skinContentViewModel) => CreateRenderTextureStudio(skinContentViewModel.SkinPresentationData));
+            bindings.Bind(ship.CurrentSkin, (skinContentViewModel) => { if (skinContentViewModel != null) CreateRenderTextureStudio(skinContentViewModel.SkinPresentationData); else DisposeTextureRenderStudio(); });
         }
 
 

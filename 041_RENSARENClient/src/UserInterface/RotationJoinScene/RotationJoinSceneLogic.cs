@@ -145,7 +145,7 @@ namespace RENSAREN.Client.UserInterface.RotationJoinScene
 		{
 			DisposeRenderTextureStudio();
 			CharacterContentViewModel characterContentViewModel = contentViewModel as CharacterContentViewModel;
-			if (characterContentViewModel != null)
+			if (characterContentViewModel != null && characterContentViewModel.CurrentSkin.Value != null)
 			{
 				// The preview uses the skin selected at this moment; a later change to CurrentSkin
 				// is not picked up until SetData runs again.

@@ -146,7 +146,7 @@ namespace RENSAREN.Client.UserInterface.RotationLeaveScene
         {
             DisposeRenderTextureStudio();
             var characterContentViewModel = contentViewModel as CharacterContentViewModel;
-            if (characterContentViewModel != null)
+            if (characterContentViewModel != null && characterContentViewModel.CurrentSkin.Value != null)
             {
                 // The preview uses the skin current at this moment. If CurrentSkin changes later,
                 // this studio is not rebuilt.
