@@ -165,5 +165,33 @@ namespace RENSAREN.Tests
             }
             finally { MissionInstance.ResetMessaging(); }
         }
+
+        private sealed class Alarm : Dalvevio.Events.IEvent { }
+        private sealed class AlarmTrigger : Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.EventTriggerComponent<Alarm> { }
+
+        /// <summary>
+        /// An event trigger component of a derived type (as a battle of the world map) that the
+        /// mission deactivates (as after its one run) no longer hears the event it listens to.
+        /// </summary>
+        [Fact]
+        public void ADeactivatedEventTriggerComponentNoLongerHearsItsEvent()
+        {
+            var entitySystem = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.EntitySystem();
+            entitySystem.RegisterCustomEvent<Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.IEventTriggerComponent>();
+            var events = new Dalvevio.Events.EventSystem();
+            events.Register(entitySystem);
+            events.Register(new Dalvevio.RENSAREN.ServerClientCommons.Trigger.TriggerSystem(new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameworldInstance
+                { MetaSystemsContext = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.MetaSystemsContext { EntitySystem = entitySystem } }));
+            var component = new AlarmTrigger { TickInterval = 10 };
+            var entity = entitySystem.CreateEntity();
+            entitySystem.AddComponent(entity, component);
+            var publisher = new Dalvevio.RENSAREN.ServerClientCommons.Events.EventPublisher(events);
+            publisher.PublishEvent(new Alarm());
+            Assert.Equal(1, component.CurrentTickCount);
+
+            entitySystem.DeactivateComponent(entity, component);
+            publisher.PublishEvent(new Alarm());
+            Assert.Equal(1, component.CurrentTickCount);
+        }
     }
 }
