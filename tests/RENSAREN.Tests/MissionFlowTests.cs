@@ -193,5 +193,29 @@ namespace RENSAREN.Tests
             publisher.PublishEvent(new Alarm());
             Assert.Equal(1, component.CurrentTickCount);
         }
+
+        /// <summary>
+        /// A chain of five triggers, each one met once the one before has run, runs to its end in
+        /// one turn phase: the limit of five rounds is reached but no sixth round is due.
+        /// </summary>
+        [Fact]
+        public void AChainOfFiveTriggersRunsWithinTheLimitOfFiveRounds()
+        {
+            var triggers = new Dalvevio.RENSAREN.ServerClientCommons.Trigger.TriggerSystem(new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameworldInstance
+                { MetaSystemsContext = new Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.MetaSystemsContext { EntitySystem = new Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.EntitySystem() } });
+            var phase = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.TurnPhase.SimulationStart;
+            int consumed = 0;
+            for (int i = 0; i < 5; i++)
+            {
+                int step = i; bool scheduled = false;
+                var fake = Fake<Dalvevio.RENSAREN.ServerClientCommons.Trigger.ITrigger>.New();
+                fake.Handle = (name, args) => name switch { "get_TurnPhases" => new[] { phase }, "get_Active" => true, "get_Scheduled" => scheduled,
+                    "CheckActivationConditions" => consumed == step, "SetScheduled" => scheduled = true, "Consume" => ++consumed, _ => null };
+                triggers.AddTrigger(fake.Obj);
+            }
+
+            triggers.Evaluate(phase, null);
+            Assert.Equal(5, consumed);
+        }
     }
 }
