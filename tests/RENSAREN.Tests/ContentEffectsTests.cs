@@ -138,6 +138,54 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AnEffectFinishingOnTheNextFrameTellsTheTimelineOnce()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var effect = new GameObject("log").AddComponent<DebugLogEffect>();
+                effect.LogMessage = "hit";
+                effect.Severity = DebugLogSeverity.Info;
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualEffectParametersBuilder().Build());
+
+                PlayerLoop.RunFrames(3);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void ThrownItemFliesAtItsSpeedAndTheInspectorItemOutlivesTheThrow()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var hand = new GameObject("handR").transform;
+                var body = new GameObject("body").transform;
+                body.position = new UnityEngine.Vector3(4, 0, 0);
+                var anchors = MissionFlowTests.Fake<RENSAREN.UnityCommons.Animation.IAnchorController>.New();
+                anchors.Handle = (name, args) => (string)args[0] == "handR" ? hand : body;
+                var thrower = MissionFlowTests.Fake<RENSAREN.UnityCommons.Animation.IUnityEntityController>.New();
+                thrower.Handle = (name, args) => name == "get_Anchors" ? anchors.Obj : null;
+                var effect = new GameObject("throw").AddComponent<RENSAREN.UnityCommons.Effects.Timelines.ThrowStraightEffect>();
+                effect.Projectile = new GameObject("knife").transform;
+                effect.Speed = 2f;
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualEffectParametersBuilder().WithSource(thrower.Obj).WithTarget(thrower.Obj).Build());
+
+                // 4 units at speed 2: halfway after one second, there after two.
+                PlayerLoop.RunFrames(60);
+                Assert.Equal(2f, effect.Projectile.position.x, 1);
+                PlayerLoop.RunFrames(65);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+                // The timeline's own item is kept for its next run.
+                Assert.True(effect.Projectile != null);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
         public void FilteredAgentSplitsTheTargetsBySelfTeamAndCore()
         {
             PlayerLoop.Reset();
