@@ -40,6 +40,22 @@ namespace RENSAREN.Tests
             Assert.Equal(1.5f, link.CoverHeight);
         }
 
+        [Fact]
+        public void ACellSampledAgainKeepsNothingOfABlockingColliderThatIsGone()
+        {
+            var cell = new CellViewModel();
+            cell.MergeCellLogicParameters(Layer(CellWalkableType.NotWalkable));
+            cell.AddLineOfSightData(CellLoSBlockingType.IsBlocking, 2f, 0f);
+
+            // The next sampling pass finds only a walkable floor in the cell.
+            cell.Reset();
+            cell.AddLineOfSightData(CellLoSBlockingType.IsNotBlocking, 0f, 0f);
+            cell.MergeCellLogicParameters(Layer(CellWalkableType.Walkable));
+
+            Assert.Equal(CellWalkableType.Walkable, cell.Walkability);
+            Assert.Empty(cell.LineOfSightData);
+        }
+
         private sealed class Bundle : IAssetBundle
         {
             public readonly System.Collections.Generic.Dictionary<string, object> Assets = new System.Collections.Generic.Dictionary<string, object>();
