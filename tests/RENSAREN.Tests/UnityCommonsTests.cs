@@ -97,5 +97,21 @@ namespace RENSAREN.Tests
             Assert.Same(localized, provider.LoadAudioClip("c").EngineObject);
             Assert.Null(provider.LoadAudioClip("d"));
         }
+
+        [Fact]
+        public void AReceiverThatUnregistersOnAMessageLeavesTheNextReceiverGettingIt()
+        {
+            var messaging = new RENSAREN.UnityCommons.Messaging.MessagingSystem();
+            var received = new System.Collections.Generic.List<string>();
+            System.Action<string> once = null;
+            once = m => { received.Add("once " + m); messaging.Unregister(once); };
+            messaging.Register(once);
+            messaging.Register<string>(m => received.Add("always " + m));
+
+            messaging.SendMessage("a");
+            messaging.SendMessage("b");
+
+            Assert.Equal(new[] { "once a", "always a", "always b" }, received);
+        }
     }
 }
