@@ -717,6 +717,20 @@ namespace RENSAREN.Tests
             return port;
         }
 
+        // A local configuration that lists one fallback port takes the place of the shipped list.
+        [Fact]
+        public void ALocalConfigurationWithOneFallbackPortReplacesTheShippedList()
+        {
+            string shipped = File.ReadAllText(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData", "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml"))
+                .Replace("<Port>8091</Port>", "<Port>8091</Port><Port>8097</Port>");
+            var files = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IFileLoader>.New();
+            files.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
+                (string)args[0] == "local" ? "<BaseConfiguration><FallbackPorts><Port>9000</Port></FallbackPorts></BaseConfiguration>" : shipped)));
+            BaseConfiguration config = null;
+            new RENSAREN.Client.ResourceLoading.DefaultConfigurationLoader("base", files.Obj, null, "local", files.Obj).Load(result => config = result.Value);
+            Assert.Equal(new[] { 9000 }, config.FallbackPorts);
+        }
+
         /// <summary>
         /// Points the engine stand-in at a copy of the shipped data (its configuration edited),
         /// initializes the runtime platform as GameClientUnityLauncher.Awake does, loads the
