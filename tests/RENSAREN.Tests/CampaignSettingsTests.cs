@@ -60,6 +60,26 @@ namespace RENSAREN.Tests
             }
         }
 
+        /// <summary>
+        /// A system language with no voice of the game's (Dutch) starts with the default voice,
+        /// English.
+        /// </summary>
+        [Fact]
+        public void ASystemLanguageWithoutAVoiceStartsWithTheEnglishVoice()
+        {
+            Application.systemLanguage = SystemLanguage.Dutch;
+            try
+            {
+                using (var start = new CampaignStart(false))
+                {
+                    start.RunUntil(() => start.SystemLayer?.SystemUIViewModel != null);
+                    Assert.Equal(new[] { LanguageDefinition.DefinitionType.English },
+                        start.SystemLayer.SettingsSystem.Settings.GameplaySettings.AvailableVoiceLanguages.Select(l => l.Type));
+                }
+            }
+            finally { Application.systemLanguage = SystemLanguage.English; }
+        }
+
         [Fact]
         public void TheStaticDataArrivesOnTheFramesThread()
         {
