@@ -15,10 +15,15 @@ using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Mission;
+using RENSAREN.Client.Savegames;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UIController.BattleUI;
 using RENSAREN.Client.UIController.Inventory;
+using RENSAREN.Client.UIController.MenuUI;
 using RENSAREN.Client.UIController.WorldMapUI;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.UserInterface.PrivivioUI;
+using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.ViewModels;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
@@ -157,6 +162,29 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new[] { true, false, true }, enabled);
             Assert.Equal(1, disabled);
+        }
+
+        // The load panel lists a save that was played for a day and more with all its hours.
+        [Fact]
+        public void ASavegameEntryShowsAPlayTimeOfMoreThanADayInWholeHours()
+        {
+            var prefabs = new[] { "UI/MainMenu/SavegamePanel", "UI/MainMenu/SavegameEntryPanel", "UI/Combat/InputActionInfoPanel" }.Select(Resources.Load<GameObject>).ToList();
+            try
+            {
+                prefabs.ForEach(p => p.AddComponent<Codify.CodeAccess>());
+                var savegames = new ObservableCollection<SavegameBrief>(new List<SavegameBrief>());
+                var viewModel = Fake<ISavegamePanelViewModel>.Create();
+                viewModel.Answers["get_Savegames"] = a => savegames;
+                viewModel.Answers["get_AllSaveGamesAdded"] = a => new ObservableVariable<bool>(false);
+                var panel = new SavegamePanelView();
+                new SavegamePanelController(Fake<IUnityUIManager>.Create().Object, new InputManager(1, Fake<RENSAREN.UnityCommons.ICoroutineService>.Create().Object),
+                    panel, viewModel.Object, "MainMenu.LoadGame", null, null);
+
+                savegames.Add(new SavegameBrief { SavegamePath = "save1", PlayTime = new TimeSpan(1, 2, 5, 0) });
+
+                Assert.Equal("26h 5m", new SavegameEntryPanelView(panel.ContentGroup.GetChild(0).gameObject).Playtime.Text);
+            }
+            finally { prefabs.ForEach(Resources.UnloadAsset); }
         }
 
         private static WorldMapPanelView Panel()
