@@ -217,5 +217,25 @@ namespace RENSAREN.Tests
             triggers.Evaluate(phase, null);
             Assert.Equal(5, consumed);
         }
+
+        // A conversation that pauses the game and is closed before its last line (the mission left
+        // under it) lets the game run again.
+        [Fact]
+        public void AConversationClosedBeforeItsLastLineLetsTheGameRunAgain()
+        {
+            var button = Fake<RENSAREN.Client.Interfaces.UserInterface.ConversationButtonPanel.IConversationButtonPanel>.New();
+            button.Handle = (name, args) => name == "get_Button" ? Fake<Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicButton>.New().Obj : null;
+            var scene = new RENSAREN.Client.UserInterface.Conversation01Scene.Conversation01SceneLogic(new RENSAREN.Client.UserInterface.UserInterfaceRootHolder().LogicRoot, button.Obj,
+                Fake<RENSAREN.Client.Interfaces.UserInterface.ChatBubbleRightPanel.IChatBubbleRightPanel>.New().Obj, Fake<RENSAREN.Client.Interfaces.UserInterface.CharacterLeftPanel.ICharacterLeftPanel>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.UserInterface.ChatBubbleLeftPanel.IChatBubbleLeftPanel>.New().Obj, Fake<RENSAREN.Client.Interfaces.UserInterface.CharacterRightPanel.ICharacterRightPanel>.New().Obj);
+            var line = new RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData.ConversationItem { SpokenText = "Hold the gate." };
+            UnityEngine.Time.timeScale = 1f;
+
+            scene.SetData(null, new RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData.ConversationData { PauseGame = true, ConversationList = new[] { line, line } }, null);
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
+            scene.Dispose();
+
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+        }
     }
 }
