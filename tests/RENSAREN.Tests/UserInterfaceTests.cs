@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Paging;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
@@ -76,6 +77,23 @@ namespace RENSAREN.Tests
             manager.OnHide();
             Assert.False(manager.IsCurrentlyOpen.Value);
             Assert.Contains(true, seen);
+        }
+
+        // A hover look left half way runs back from where it stood, without jumping to its end
+        // first.
+        [Fact]
+        public void AnAnimationReversedHalfWayRunsBackFromWhereItStood()
+        {
+            var dispatcher = new RENSAREN.Core.Compability.Timing.UpdateDispatcher();
+            var steps = new List<float>();
+            var animator = new RelativeTimeAnimator(1f, steps.Add, dispatcher);
+
+            animator.Start(AnimationDirection.Forward);
+            dispatcher.Update(new RENSAREN.Core.Compability.Time.DeltaTime(0.25f, 0.25f));
+            animator.Start(AnimationDirection.Backward);
+            dispatcher.Update(new RENSAREN.Core.Compability.Time.DeltaTime(0.25f, 0.25f));
+
+            Assert.Equal(new[] { 0.25f, 0f }, steps);
         }
     }
 }
