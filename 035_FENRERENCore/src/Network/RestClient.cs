@@ -14,10 +14,6 @@ namespace FENREREN.Core.Network
 	internal class RestClient
 	{
 		internal HttpAsyncClient httpClient;
-		internal HttpEventHandler getRestResponseHandler;
-		internal HttpEventHandler postRestResponseHandler;
-		internal HttpEventHandler putRestResponseHandler;
-		internal HttpEventHandler deleteRestResponseHandler;
 
 		public RestClient(string baseUrl)
 		{
@@ -32,8 +28,6 @@ namespace FENREREN.Core.Network
 		public IEnumerator getMethod(string path, ContentType contentType, Dictionary<string, string> header, 
 			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
 		{
-			getRestResponseHandler = eventHandler;
-
 			// The inner coroutine is driven by hand so that its yields pass through to the
 			// caller's coroutine. A token restart in the inner send continues on a separate
 			// coroutine that this loop does not wait for.
@@ -47,8 +41,6 @@ namespace FENREREN.Core.Network
 		public IEnumerator postMethod(string path, ContentType contentType, Dictionary<string, string> header,
 			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
 		{
-			postRestResponseHandler = eventHandler;
-
 			IEnumerator enumeratorPost = httpClient.postMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorPost.MoveNext())
 			{
@@ -59,8 +51,6 @@ namespace FENREREN.Core.Network
 		public IEnumerator putMethod(string path, ContentType contentType, Dictionary<string, string> header,
 			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
 		{
-			putRestResponseHandler = eventHandler;
-
 			IEnumerator enumeratorPut = httpClient.putMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorPut.MoveNext())
 			{
@@ -71,34 +61,11 @@ namespace FENREREN.Core.Network
 		public IEnumerator deleteMethod(string path, ContentType contentType, Dictionary<string, string> header, 
 			Dictionary<string, object> requestParams, HttpEventHandler eventHandler)
 		{
-			deleteRestResponseHandler = eventHandler;
-
 			IEnumerator enumeratorDelete = httpClient.deleteMethod(path, contentType, header, requestParams, eventHandler);
 			while (enumeratorDelete.MoveNext())
 			{
 				yield return enumeratorDelete.Current;
 			}
-		}
-		
-		internal void getResponseHandler(HttpResponse responseData)
-		{
-			// This throws a NullReferenceException if no GET handler was ever stored.
-			getRestResponseHandler(responseData);
-		}
-
-		internal void postResponseHandler(HttpResponse responseData)
-		{
-			postRestResponseHandler(responseData);
-		}
-
-		internal void putResponseHandler(HttpResponse responseData)
-		{
-			putRestResponseHandler(responseData);
-		}
-
-		internal void deleteResponseHandler(HttpResponse responseData)
-		{
-			deleteRestResponseHandler(responseData);
 		}
 	}
 
