@@ -148,7 +148,7 @@ namespace RENSAREN.Client.Mission
             if (IsActionPending || entity == null)
                 return;
 
-            var entityPosition = entity != null ? entity.GetAgentGridPosition() : IntVector2D.InvalidVector;
+            var entityPosition = entity.GetAgentGridPosition();
             ActivateActiveSkill(endTurnActivity, NullTriggerActivityContext.Instance, entity, entityPosition, entity, null, 0);
         }
 
