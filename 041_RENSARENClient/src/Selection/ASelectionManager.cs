@@ -1169,8 +1169,6 @@ namespace RENSAREN.Client.Selection
 
 		private void SelectSkillForAsync(IntVector2D position, Entity entity, DoWorkEventArgs e)
 		{
-			// The running flag is already set by the caller before the worker starts.
-			this.mIsrunning = true;
 			SkillDefinition result = this.mActiveEntity.SelectSkillForAsync(position, entity);
 			e.Result = result;
 		}
