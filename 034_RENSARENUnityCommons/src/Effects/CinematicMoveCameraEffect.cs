@@ -23,10 +23,6 @@ namespace RENSAREN.UnityCommons.Effects {
 		private Transform mGameCameraAngle;
 		private Transform mGameCameraDistance;
 
-		private Transform mOriginalGameCameraRoot;
-		private Transform mOriginalGameCameraAngle;
-		private Transform mOriginalGameCameraDistance;
-
 		private Vector3    mOriginalRootPosition;
 		private Quaternion mOriginalRootRotation;
 		private Quaternion mOriginalAngleRotation;
@@ -47,11 +43,7 @@ namespace RENSAREN.UnityCommons.Effects {
 				mGameCameraAngle = mGameCameraRoot.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == ANGLE_NAME);
 				mGameCameraDistance = mGameCameraRoot.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == DISTANCE_NAME);
 
-				// These hold the same Transforms as the live fields; the pose values saved below
-				// are what each frame lerps from.
-				mOriginalGameCameraRoot = mGameCameraRoot;
-				mOriginalGameCameraAngle = mGameCameraAngle;
-				mOriginalGameCameraDistance = mGameCameraDistance;
+				// The start pose is saved as values; each frame lerps from it.
 				mOriginalRootPosition = mGameCameraRoot.localPosition;
 				mOriginalRootRotation = mGameCameraRoot.localRotation;
 				mOriginalAngleRotation = mGameCameraAngle.localRotation;
