@@ -13,13 +13,10 @@ namespace RENSAREN.UnityCommons.Effects {
     internal class TriggerSwitchEffect : AVisualEffect {
         public HashSet<AVisualEffect> Input = new HashSet<AVisualEffect>();
 
-        private int mTriggerCount;
-
         private readonly HashSet<AVisualEffect> mReported = new HashSet<AVisualEffect>();
 
         protected override void Execute() {
             // Reset here so a reused instance starts counting from zero each run.
-            mTriggerCount = 0;
             mReported.Clear();
 
             if (Input.Count == 0) {
@@ -30,11 +27,9 @@ namespace RENSAREN.UnityCommons.Effects {
 
         public void Process(EffectCallerEffect effectCallerEffect) {
             if (Input.Contains(effectCallerEffect) && mReported.Add(effectCallerEffect)) {
-                mTriggerCount++;
-
                 // Equality, not greater-or-equal, so finishing happens once; a duplicate report is
                 // not counted and never reaches this check.
-                if (mTriggerCount == Input.Count) {
+                if (mReported.Count == Input.Count) {
                     OnFinish();
                 }
             }
