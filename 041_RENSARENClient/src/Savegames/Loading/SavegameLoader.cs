@@ -486,14 +486,7 @@ namespace RENSAREN.Client.Savegames.Loading
 				foreach (string removedComponentType in savedComponentTypes)
 				{
 					Type type;
-					try
-					{
-						type = resolveUtilities.LookupComponentType(removedComponentType);
-					}
-					catch (LoadGameException)
-					{
-						type = null;
-					}
+					resolveUtilities.TryGetType(removedComponentType, out type);
 
 					// Types that can no longer be resolved, runtime-added ones and ones marked not
 					// to report are left out of the warning.

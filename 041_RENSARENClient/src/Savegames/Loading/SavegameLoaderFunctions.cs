@@ -84,7 +84,14 @@ namespace RENSAREN.Client.Savegames.Loading
 
         public bool TryGetType(string typeName, out Type type)
         {
-            type = this.LookupComponentType(typeName);
+            try
+            {
+                type = this.LookupComponentType(typeName);
+            }
+            catch (LoadGameException)
+            {
+                type = null;
+            }
             return type != null;
         }
 
@@ -332,17 +339,10 @@ namespace RENSAREN.Client.Savegames.Loading
                     string typeName;
                     if (!withoutTemplateInformation.LoadedObject.TryGet("__type__", out typeName))
                         typeName = "<unkown>";
-                    // LookupComponentType throws instead of returning null, so an unknown name,
-                    // including the placeholder, is treated as a null type and still reported.
+                    // An unknown name, including the placeholder, gives a null type and is still
+                    // reported.
                     Type type;
-                    try
-                    {
-                        type = this.LookupComponentType(typeName);
-                    }
-                    catch (LoadGameException)
-                    {
-                        type = null;
-                    }
+                    this.TryGetType(typeName, out type);
                     if (!(type != null) ||
                         !type.IsDefined(typeof(DontReportNotRestoredComponentsAttribute), true))
                     {
