@@ -266,8 +266,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
 
             CleanupOld();
             CommonPrepare(addPanel, removePanel, uiContext);
-            // The panel is visible only while a tier exists and the parent is visible. The rank
-            // binding below also writes to visibility and applies the same condition.
+            // The panel is visible only while a tier exists and the parent is visible.
             mBindings.MultiBind(playerLeagueViewModel.CurrentTier,
                                isParentVisible,
                                this.Visible(),
@@ -275,7 +274,6 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             // Each change of tier, points or rank rebuilds the stars and the animation through the
             // dispatcher, using fresh bindings and animations passed in by Hierarchical.Bind.
             mBindings.MultiValue(playerLeagueViewModel.CurrentTier, playerLeagueViewModel.ObLeaguePoints, playerLeagueViewModel.Rank, Hierarchical.Bind<LeagueTier, int, int>(OnPlayerLeagueTierChanged, uiContext.UpdateDispatcher));
-            mBindings.Bind(playerViewModel.PlayerSeasonViewModel.Rank, this.Visible(), i => playerLeagueViewModel.CurrentTier.Value != null && isParentVisible.Value);
 
             CommonInitialize();
         }
