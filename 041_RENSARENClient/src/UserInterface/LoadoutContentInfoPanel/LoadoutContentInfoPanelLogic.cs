@@ -436,9 +436,9 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentInfoPanel
 
         public override void Show()
         {
-            // Only the meta-UI SetData assigns mSelectedContent, so this check depends on that
-            // overload having run. The panel opens only while a content item is selected.
-            if (mSelectedContent.Value != null) base.Show();
+            // Only the meta-UI SetData assigns mSelectedContent. In that case the panel opens
+            // only while a content item is selected; otherwise it opens unconditionally.
+            if (mSelectedContent == null || mSelectedContent.Value != null) base.Show();
         }
 
         #endregion
