@@ -64,6 +64,7 @@ namespace RENSAREN.Client.UserInterface.MainMenuPanel
         private IBalanceViewModels mBalanceViewModels;
         private readonly BindingRepository mBindings = new BindingRepository();
         private readonly List<IUnlockableMainMenuButtonViewModel> mMainMenuButtons = new List<IUnlockableMainMenuButtonViewModel>();
+        private readonly List<ProgressStarPanelLogic> mProgressStarPanels = new List<ProgressStarPanelLogic>();
         private readonly IObservableVariable<bool> mIsVisible = new ObservableBool(true);
         private bool mIsDailyQuestsButtonUnlocked;
         private IUIContext mUiContext;
@@ -678,11 +679,17 @@ namespace RENSAREN.Client.UserInterface.MainMenuPanel
             ILogicGameObject[] starObjects = new[] {Anchor_01, Anchor_02, Anchor_03, Anchor_04, Anchor_05, Anchor_06};
             // The first AILevel anchors get a filled star and the rest get an empty one. For
             // example, AILevel 2 fills anchors 01 and 02 and leaves 03 to 06 empty. Each call
-            // creates and adds six new star panels.
+            // replaces the previous star panels with six new ones.
+            foreach(ProgressStarPanelLogic oldPanel in mProgressStarPanels)
+            {
+                mRemovePanel(oldPanel);
+            }
+            mProgressStarPanels.Clear();
             foreach(ILogicGameObject logicGameObject in starObjects)
             {
                 ProgressStarPanelLogic progressStarPanelLogic = new ProgressStarPanelLogic(null);
                 mAddPanelAdvanced(progressStarPanelLogic, logicGameObject);
+                mProgressStarPanels.Add(progressStarPanelLogic);
                 progressStarPanelLogic.Panel.Depth = depth;
                 progressStarPanelLogic.SetData(aiProgressStarCount > 0, false, mUiContext);
                 aiProgressStarCount--;
