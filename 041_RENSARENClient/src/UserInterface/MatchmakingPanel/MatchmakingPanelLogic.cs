@@ -249,13 +249,17 @@ namespace RENSAREN.Client.UserInterface.MatchmakingPanel
 		/// <param name="isEnabled">If set to <c>true</c> this instance is enabled.</param>
 		private void EnableButtons(bool isEnabled)
 		{
-			// Only Join1v1MatchButton has IsEnabled set here; the other buttons keep their state.
+			// The three join buttons have IsEnabled set here; the other buttons keep their state.
 			Join1v1MatchButton.IsEnabled = isEnabled;
+			JoinSecondMapButton.IsEnabled = isEnabled;
+			JoinRandom1v1Button.IsEnabled = isEnabled;
             if (isEnabled)
             {
                 // Removing every "_pressed" undoes the suffix added below, e.g. "btn_pressed"
                 // becomes "btn".
                 Join1v1MatchButton.Background = Join1v1MatchButton.Background.Replace("_pressed", "");
+                JoinSecondMapButton.Background = JoinSecondMapButton.Background.Replace("_pressed", "");
+                JoinRandom1v1Button.Background = JoinRandom1v1Button.Background.Replace("_pressed", "");
             }
             else if(mSelectedButton != null)
             {
