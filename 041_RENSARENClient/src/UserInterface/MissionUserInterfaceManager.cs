@@ -85,9 +85,9 @@ namespace RENSAREN.Client.UserInterface
                 mUserInterfaceElements.Remove(tutorialWindow);
             };
 
-            // The window is only ever removed from mUserInterfaceElements, never added, so Dispose
-            // does not close tutorial windows.
+            // The window is tracked in mUserInterfaceElements so Dispose also closes tutorial windows.
             tutorialWindow = mUiFactory.CreateCombatTutorialWindow(new TutorialDialogViewModel(tutorial, closeCallback + disposeWindowAction));
+            mUserInterfaceElements.Add(tutorialWindow);
             tutorialWindow.Show();
         }
 
