@@ -151,7 +151,7 @@ namespace RENSAREN.Client.UserInterface.OrderButtonPanel
 
             // Health drop flashes red and fades to the friend or foe colour over 1.75 seconds; a
             // rise does the same from green. Equal values trigger neither.
-            mAnimations.Linear(
+            animations.Linear(
                             character.CurrentHealth,
                             (old, v) => v < old,
                             Utilities.Element.Color(Background),
@@ -159,7 +159,7 @@ namespace RENSAREN.Client.UserInterface.OrderButtonPanel
                             friendfoeColor,
                             1.75f
                             );
-            mAnimations.Linear(
+            animations.Linear(
                 character.CurrentHealth,
                 (old, v) => v > old,
                 Utilities.Element.Color(Background),
