@@ -163,7 +163,14 @@ namespace RENSAREN.Client.UserInterface.ScrollLeaguePanel
             ContentTable.Add(image);
             image.SetData(currentSeason.RewardImage);
 
+            var mapTitle = new LeagueTitlePanelLogic(null);
+            ContentTable.Add(mapTitle);
+            var mapImage = new LeagueImagePanelLogic(null);
+            ContentTable.Add(mapImage);
+            UpdateMapUi(viewModel, mapTitle, mapImage);
+
             var endTime = viewModel.NextMapStartTime;
+            ScheduleUpdateTask(ref mMapUpdateTask, endTime, () => UpdateMapUi(viewModel, mapTitle, mapImage));
             // When the season ends the content is rebuilt with the overview flag's current value,
             // which may by then show the tier list.
             ScheduleUpdateTask(ref mPanelUpdateTask, currentSeason.EndDate, () => UpdateContent(mIsShowingOverview.Value));
