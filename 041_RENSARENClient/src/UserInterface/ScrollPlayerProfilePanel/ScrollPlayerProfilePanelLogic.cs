@@ -151,6 +151,7 @@ namespace RENSAREN.Client.UserInterface.ScrollPlayerProfilePanel
             }
             else
             {
+                HandlePreviousPageChange(false, playerProfile);
                 // The previous button goes first in the table so it sits above the content.
                 mPreviousButton = new RENSAREN.Client.UserInterface.LeaderboardEntryButtonPanel.LeaderboardEntryButtonPanelLogic(null, mUiContext);
                 ContentTable.AddFirst(mPreviousButton);
@@ -182,8 +183,9 @@ namespace RENSAREN.Client.UserInterface.ScrollPlayerProfilePanel
             }
             else
             {
-                // A true value arriving while a button already exists replaces the reference
-                // without removing or disposing the old button.
+                // A true value arriving while a button already exists first removes and disposes
+                // the old button.
+                HandleNextPageChange(false, playerProfile);
                 mNextButton = new LeaderboardEntryButtonPanelLogic(null, mUiContext);
                 ContentTable.Add(mNextButton);
                 IncreasePanelDepth(mNextButton.Panel);
