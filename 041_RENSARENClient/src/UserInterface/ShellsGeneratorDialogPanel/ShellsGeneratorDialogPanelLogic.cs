@@ -96,7 +96,9 @@ namespace RENSAREN.Client.UserInterface.ShellsGeneratorDialogPanel
         public void SetData(IShellContentViewModel viewModel, IUIContext uiContext)
         {
             // A new animation repository is created on every call, and the one from an earlier
-            // call is not disposed here; only the last one is disposed in Dispose.
+            // call is disposed first.
+            if (mAnimations != null)
+                mAnimations.Dispose();
             mAnimations = new AnimationRepository(uiContext.UpdateDispatcher);
 
             // Bindings from an earlier call are cleared so that showing the dialog again does not
