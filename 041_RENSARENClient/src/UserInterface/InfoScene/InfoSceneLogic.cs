@@ -98,7 +98,7 @@ namespace RENSAREN.Client.UserInterface.InfoScene
 			}
 			mBindings.Dispose();
 			base.Dispose();
-			mOnDisposed(this);
+			if (mOnDisposed != null) mOnDisposed(this);
 		}
 	}
 }

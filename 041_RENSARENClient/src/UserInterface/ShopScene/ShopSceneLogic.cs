@@ -363,8 +363,8 @@ using RENSAREN.Client.UserInterface.Observables;
             base.Dispose();
 
             // mOnDestroy is set only by the runtime constructor; with the other constructors it is
-            // null and this call throws.
-            mOnDestroy(this);
+            // null and this call is skipped.
+            if (mOnDestroy != null) mOnDestroy(this);
 		}
 		void InitializeLogic()
 		{

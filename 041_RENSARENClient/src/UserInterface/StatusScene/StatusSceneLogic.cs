@@ -93,8 +93,8 @@ namespace RENSAREN.Client.UserInterface.StatusScene
         }
 
         /// <summary>
-        /// mOnDestroy is set only here; the other constructors leave it null, so Dispose would then
-        /// fail when it invokes it.
+        /// mOnDestroy is set only here; the other constructors leave it null, so Dispose then
+        /// skips it.
         /// </summary>
         public StatusSceneLogic(
             ILogicRoot logicRoot,
@@ -119,7 +119,7 @@ namespace RENSAREN.Client.UserInterface.StatusScene
         public override void Dispose()
         {
             base.Dispose();
-            mOnDestroy(this);
+            if (mOnDestroy != null) mOnDestroy(this);
         }
     }
 }
