@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UserInterface.SystemMessagePanel
         {
             // Bindings and animations are released before the base class so they stop touching
             // elements the base tears down.
-            mAnimations.Dispose();
+            if (mAnimations != null) mAnimations.Dispose();
             mBindings.Dispose();
             base.Dispose();
         }
@@ -63,7 +63,7 @@ namespace RENSAREN.Client.UserInterface.SystemMessagePanel
         #region Methods
 
         /// <summary>
-        /// Must be called once before Dispose; it creates the animation repository. The panel shows
+        /// Creates the animation repository. The panel shows
         /// the help text's temporary message, the help message panel its permanent one.
         /// </summary>
         public void SetData(Dalvevio.Unity.NGUI.DataBinding.IObservableValue<bool> isVisible, IHelpTextViewModel helpText, Interfaces.UserInterface.IUIContext uiContext)
