@@ -42,7 +42,9 @@ namespace RENSAREN.Client.UserInterface
 
         private void RemoveEntry(IUserHistoryEntry entry)
         {
-            // Throws if the stack is empty, for example after Clear.
+            // Does nothing if the stack is empty, for example after Clear.
+            if (mStack.IsEmpty())
+                return;
             IUserHistoryEntry topEntry = mStack.Peek();
             if (entry != topEntry)
                 Logger.Error($"Trying to pop a userInputHistory entry that is not at the top of the stack. Offending Entry: {entry.Context}. Top Entry: {topEntry.Context}");
