@@ -241,6 +241,7 @@ namespace RENSAREN.Client.UserInterface.Utilities
     bindings.BindOnce(false, Element.Visible(priceGroup));
     return;
    }
+   bindings.BindOnce(true, Element.Visible(priceGroup));
 	
    // The dismissal price applies only to hard currency. Soft currency always shows its regular
    // price, and hasDismissalDiscount is ignored there.
