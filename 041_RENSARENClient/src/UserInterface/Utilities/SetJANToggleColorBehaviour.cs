@@ -21,10 +21,10 @@ namespace RENSAREN.Client.UserInterface.Utilities
       var graphic = GetComponent<JANToggle>();
       if (graphic != null)
       {
-        // colorMultiplier is not set here, so it keeps the ColorBlock struct default rather than
-        // 1.
+        // colorMultiplier is set here to 1 rather than left at the ColorBlock struct default.
         var block = new ColorBlock
         {
+          colorMultiplier = 1f,
           normalColor = ColorManager.Get(NormalColorID),
           highlightedColor = ColorManager.Get(HighlightedColorID),
           disabledColor = ColorManager.Get(DisabledColorID),
