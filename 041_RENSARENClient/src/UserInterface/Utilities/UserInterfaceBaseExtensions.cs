@@ -39,10 +39,12 @@ namespace RENSAREN.Client.UserInterface.Utilities
             {
                 scrollPanel.OnHidden -= oldStateHidden;
                 onHidden();
-                // Without a DraggablePanel, finishedAction is never called, so this code never
-                // shows the panel again and onFinished never runs.
+                // Without a DraggablePanel, there are no bounds to update, so finishedAction is
+                // called at once.
                 if (scrollPanel.Panel.DraggablePanel != null)
                     scrollPanel.Panel.DraggablePanel.UpdateBounds(finishedAction);
+                else
+                    finishedAction();
             };
 
             // Handlers are attached before Hide() so a hide that completes at once is still seen.
