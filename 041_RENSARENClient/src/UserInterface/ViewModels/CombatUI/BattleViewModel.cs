@@ -112,7 +112,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
     public override void RemoveAllVisualEntities(int targetId)
     {
       foreach (var visual in mVisualEntityRegistry.GetAllVisualEntitiesFor(targetId).OfType<IVisualEntity>())
-        AllVisualEntities.Remove(visual);
+        RemoveEntity(visual);
     }
 
     public override void EndMission(bool hasWon)
