@@ -20,7 +20,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
     {
         private readonly ICharacterSelectionViewModel mCharacterSelection;
         private readonly ISelection mSelection;
-        private int mCurrentIndex;
+        private int mCurrentIndex = -1;
         private readonly ObservableSpawnCandidateViewModel[] mCandidates;
 
         public IEnumerable<IObservableValue<ISpawnCandidateViewModel>> Candidates
@@ -55,8 +55,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
                 candidateIndex++;
             }
 
-            // mCurrentIndex starts at 0, so when the match is at index 0 the scene selection call
-            // is skipped; the IsSelected flag set above covers the display.
+            // mCurrentIndex starts at -1, so the scene selection call runs for any matched index,
+            // including index 0.
             SelectCandidate(mCandidates[selectedIndex].Value);
         }
 
