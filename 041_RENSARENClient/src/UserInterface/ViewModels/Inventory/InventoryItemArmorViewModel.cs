@@ -68,12 +68,13 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
         }
 
         /// <summary>
-        /// Only the additional space observer is disposed here; the reliability and protection
-        /// observers are left as they are.
+        /// The additional space, reliability and protection observers are disposed here.
         /// </summary>
         public override void Dispose()
         {
             mAdditionalSpaceObserver?.Dispose();
+            mReliabilityObserver?.Dispose();
+            mProtectionObserver?.Dispose();
             base.Dispose();
         }
 
