@@ -47,7 +47,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
 
 		public void Dispose()
 		{
-			Items.DisposeAll();
+			Items.Clear();
 		}
 
 		public Slot Slot
