@@ -202,7 +202,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 			{
 				HandleMessageAdding(e.Message, p.Value.MasterImage, p.Value.DisplayName);
 			})
-			.OnError(error => Logger.Error(LogMessage.CreateFromException(error.Error)));
+			.OnError(error =>
+			{
+				Logger.Error(LogMessage.CreateFromException(error.Error));
+				HandleMessageAdding(e.Message, string.Empty, string.Empty);
+			});
 		}
 
 		private void HandleMessageAdding(TextMessage message, string icon, string name)
