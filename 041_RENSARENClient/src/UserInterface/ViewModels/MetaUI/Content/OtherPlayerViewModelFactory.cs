@@ -70,6 +70,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             // as current.
             IEnumerable<LeagueSeason> startedLeagueSeasons = ((IEnumerable<LeagueSeason>)league.Seasons)
                 .Where(leagueSeason => leagueSeason.StartDate <= mTimeProvider.UtcNow);
+            if (!startedLeagueSeasons.Any())
+            {
+                return null;
+            }
             LeagueSeason currentLeagueSeason = startedLeagueSeasons
                 .OrderByDescendingAotCompatible(leagueSeason => (float)leagueSeason.StartDate.Ticks)
                 .First();
