@@ -143,14 +143,17 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 		private void OnSeasonStart()
 		{
 			// Between seasons the previous season stands in for the current one, so the score
-			// service and the end timer still have a season to work with.
+			// service still has a season to work with.
 			mCurrentSeason = mLeagueSeasonCalculator.CurrentSeason(mCurrentLeague, ATimeProvider.Current) ?? mLeagueSeasonCalculator.PreviousSeason(mCurrentLeague, ATimeProvider.Current);
 			// Falls back to the running season when no next season is known; its start date is
 			// then already past, so OnSeasonEnd will not schedule a restart.
 			mNextSeason = mLeagueSeasonCalculator.NextSeason(mCurrentLeague, ATimeProvider.Current) ?? mLeagueSeasonCalculator.CurrentSeason(mCurrentLeague, ATimeProvider.Current) ;
 			mSeasonScoreService = mServiceFactory.CreateScoreServiceForSeason(mCurrentSeason, mCurrentLeague.Tiers);
 			// The score service must exist before RefreshScore, which reads it.
-			ScheduleUpdateTask(ref mSeasonEndScoreUpdateTask, mCurrentSeason.EndDate, OnSeasonEnd);
+			if (mCurrentSeason.EndDate > ATimeProvider.Current.UtcNow)
+				ScheduleUpdateTask(ref mSeasonEndScoreUpdateTask, mCurrentSeason.EndDate, OnSeasonEnd);
+			else if (mNextSeason != null)
+				ScheduleUpdateTask(ref mSeasonStartScoreUpdateTask, mNextSeason.StartDate, OnSeasonStart);
 			RefreshScore();
 			SignupIfNecessary();
 		}
