@@ -142,7 +142,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 
         private void UpdateAllInLoadout()
         {
-            var usedInLoadout = this.mLoadout.Shells.Any(s => s.Id == this.mSkillData.Id);
+            var usedInLoadout = this.mLoadout != null && this.mLoadout.Shells.Any(s => s.Id == this.mSkillData.Id);
             this.mUsedInLoadout.Value = usedInLoadout;
         }
 
