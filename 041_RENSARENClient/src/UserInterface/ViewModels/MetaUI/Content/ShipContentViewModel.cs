@@ -334,7 +334,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             mLoadout.Ship.ValueChanged -= ItemsInLoadoutChanged;
             // This class takes ownership of ShopData and disposes it, even though ShopData was
             // passed in.
-            ShopData.Dispose();
+            if (ShopData != null)
+                ShopData.Dispose();
             mBindingRepository.Dispose();
         }
 
