@@ -146,9 +146,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 			scores.Take(mRequestedSize).Apply(s =>
 			{
 				var isOwnPlayer = s.EntityId == entityId;
-				// Looks up by the parsed GUID, so every shown score needs a parseable entity id
-				// and an entry in the lookup result, or this throws.
-				var pData = profileImages[new Guid(s.EntityId)];
+				// Looks up by the parsed GUID; a score whose entity id does not parse or has no
+				// entry in the lookup result is skipped.
+				var guid = TryParseGuid(s.EntityId);
+				IPlayerData pData;
+				if (!guid.HasValue || !profileImages.TryGetValue(guid.Value, out pData))
+					return;
 				Entries.Add(new LeagueBoardEntry()
 				{
 					AvatarImage = pData.MasterImage,
