@@ -59,14 +59,14 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
         public void PopulatePage(int pageStart, int pageEnd, string entityId)
         {
 
-            // The service is asked for pageEnd - pageStart items, for example 10 for pageStart 0
-            // and pageEnd 10.
-            mSurvivalModeScoreboardService.GetPage(pageStart, pageEnd - pageStart).Then(p => CacheDisplayNames(p.Value,entityId)).OnError(OnGetPageError);
+            // The service is asked for pageEnd - pageStart + 2 items, one more than the page holds,
+            // for example 12 for pageStart 0 and pageEnd 10.
+            mSurvivalModeScoreboardService.GetPage(pageStart, pageEnd - pageStart + 2).Then(p => CacheDisplayNames(p.Value,entityId)).OnError(OnGetPageError);
 
             // Stored after the request is issued; a second PopulatePage before the first reply
             // arrives changes the numbers used for the first reply.
             mRequestedTopEntry = pageStart;
-            // One more than requested from the service, for example 11 for 0..10; the page is then
+            // One less than requested from the service, for example 11 for 0..10; the page is then
             // trimmed with Take and MoreAvailable compares against this.
             mRequestedSize     = pageEnd - pageStart + 1;
         }
@@ -130,8 +130,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
                     // format difference does not mark the own row.
                     var isOwnPlayer = s.EntityId==entityId;
 
-                    // Throws if a score's id was unparsable or has no entry in the lookup result.
-                    var profileData = profileImages[new Guid(s.EntityId)];
+                    // Skipped if a score's id was unparsable or has no entry in the lookup result.
+                    var guid = TryParseGuid(s.EntityId);
+                    IPlayerData profileData;
+                    if (!guid.HasValue || !profileImages.TryGetValue(guid.Value, out profileData))
+                        return;
                     
                     ((ICollection<LeagueBoardEntry>) Entries).Add(new LeagueBoardEntry
                                                                   {
