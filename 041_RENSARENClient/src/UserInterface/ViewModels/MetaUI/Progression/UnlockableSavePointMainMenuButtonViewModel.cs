@@ -26,6 +26,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression
         private readonly Action mUnlockedAction;
         private readonly Action<long> mLockedAction;
 
+        private readonly IAccountMetaDataViewModel mAccountMetaDataViewModel;
+
         public UnlockableSavePointMainMenuButtonViewModel(IAccountMetaDataViewModel accountMetaDataViewModel,
             int showAtSavePoint,
             int unlockAtSavePoint,
@@ -41,7 +43,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression
             mAssociatedAchievement = associatedAchievement;
             mUnlockedAction = unlockedAction;
             mLockedAction = lockedAction;
-            // Subscribed here but never removed, because Dispose does nothing.
+            // Subscribed here and removed in Dispose.
+            mAccountMetaDataViewModel = accountMetaDataViewModel;
             accountMetaDataViewModel.LastTutorialSavePoint.ValueChanged += OnSavePointChanged;
 
             mIsButtonVisible = new ObservableBool(true);
@@ -72,6 +75,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Progression
 
         public void Dispose()
         {
+            mAccountMetaDataViewModel.LastTutorialSavePoint.ValueChanged -= OnSavePointChanged;
         }
 
         public IObservableValue<bool> IsButtonVisible { get { return mIsButtonVisible; } }
