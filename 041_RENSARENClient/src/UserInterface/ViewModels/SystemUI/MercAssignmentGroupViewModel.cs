@@ -38,15 +38,15 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         /// <summary>
         /// GetMercenaryInfo returns null when the template or its character definition is missing,
-        /// and the portrait read below then throws.
+        /// and the portrait and name are then cleared.
         /// </summary>
         public void SetMercenaryId(int mercenaryId)
         {
             var mercInfo = GetMercenaryInfo(mercenaryId);
 
             mMercenaryId.Value = mercenaryId;
-            mMercPortrait.Value = mercInfo.Portrait;
-            mName.Value = mercInfo.Name;
+            mMercPortrait.Value = mercInfo?.Portrait;
+            mName.Value = mercInfo?.Name;
         }
 
         /// <summary>
