@@ -84,8 +84,11 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
         public void AutoInvite()
         {
             // Uses the lobby's auto invite user, which may be null. CanAutoInvite does not check
-            // whether that user is set.
-            mMultiplayerManager.InviteUser(mLobbyViewModel.AutoInviteUser.Value, LocalizationManager.Translate("Multiplayer.InvitationText"));
+            // whether that user is set, so nothing is sent when it is null.
+            var autoInviteUser = mLobbyViewModel.AutoInviteUser.Value;
+            if (autoInviteUser == null)
+                return;
+            mMultiplayerManager.InviteUser(autoInviteUser, LocalizationManager.Translate("Multiplayer.InvitationText"));
         }
 
         public void Match()
