@@ -228,6 +228,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
         
         private void OnLobbyMemberChanged(Lobby lobby)
         {
+            SyncPlayerGroups(lobby);
             // PlayerIds returns a fresh array, so reassigning entries inside the loop never
             // changes the values still being read.
             var assignments = PlayerIds;
