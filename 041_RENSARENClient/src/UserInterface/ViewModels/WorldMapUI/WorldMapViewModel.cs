@@ -258,21 +258,21 @@ namespace RENSAREN.Client.UserInterface.ViewModels.WorldMapUI
 
         public override void RemoveAllVisualEntities(int targetId)
         {
-            // Battle characters are removed, while agents and nodes for the target go through
-            // AddAgent and AddVisualNode.
+            // Battle characters, agents and nodes for the target are all removed.
             foreach (IGenericVisualEntity visualEntity in mVisualEntityRegistry.GetAllVisualEntitiesFor(targetId))
             {
                 if (visualEntity is IVisualEntity)
                 {
                     RemoveBattleCharacter(visualEntity as IVisualEntity);
                 }
-                else if (visualEntity is IVisualMetaAgentEntity)
+                else if (visualEntity is IVisualMetaAgentEntity agent)
                 {
-                    AddAgent(visualEntity as IVisualMetaAgentEntity, new CharacterFactionWorldMapViewModel());
+                    mEntityToVisualEntityMap.Remove(agent.Entity);
+                    VisualAgents.Remove(agent);
                 }
-                else if (visualEntity is IVisualWorldMapNodeEntity)
+                else if (visualEntity is IVisualWorldMapNodeEntity node)
                 {
-                    AddVisualNode(visualEntity as IVisualWorldMapNodeEntity);
+                    VisualNodes.Remove(node);
                 }
             }
         }
