@@ -97,8 +97,8 @@ namespace RENSAREN.Client.Visualization.AIDebugging
 
         public static bool ShouldDebug(IGameworldInstance gameworldInstance, object aiTurnResult)
         {
-            // A non-agent result becomes null here, and the team lookup below then dereferences
-            // it, so only agents may reach past the settings checks.
+            // A non-agent result becomes null here and is not debugged once a filter is active,
+            // so only agents reach the team lookup below.
             var aiAgent = aiTurnResult as IAIAgent;
             
             // without settings everything is debugged
@@ -112,6 +112,11 @@ namespace RENSAREN.Client.Visualization.AIDebugging
             if (settings.AllDeactivated)
             {
                 return true;
+            }
+
+            if (aiAgent == null)
+            {
+                return false;
             }
 
             // only debug selected team
@@ -137,7 +142,9 @@ namespace RENSAREN.Client.Visualization.AIDebugging
 
             // this will be called for EVERY vantage point agent
             // so we have to get rid of everything previous
+            var previousAgent = InitialAgent;
             Destroy();
+            InitialAgent = previousAgent;
             var aiAgent = aiAgentObj as IAIAgent;
 
             // remember initial agent
@@ -226,8 +233,8 @@ namespace RENSAREN.Client.Visualization.AIDebugging
 
             // (just to be sure) start fresh
             sDebuggingRoot = null;
-            // Clearing the agent here means any caller of Destroy also drops the fallback that
-            // Create uses for null input.
+            // Clearing the agent here means any caller of Destroy other than Create drops the
+            // fallback that Create uses for null input.
             InitialAgent = null;
 
             OnDebugModeDeactivated();
