@@ -499,7 +499,7 @@ namespace RENSAREN.Client.Visualization.AIDebugging
             // last round it stays put, so stepping never wraps.
             if (nextTurnIndex >= currentRound.Results.Count) {
                 int nextRoundIndex = mRoundIndex + 1;
-                if (nextRoundIndex >= mAITurnResultEntries.Count) {
+                if (nextRoundIndex >= mAITurnResultEntries.Count || mAITurnResultEntries[nextRoundIndex].Results.Count == 0) {
                     return;
                 }
 
