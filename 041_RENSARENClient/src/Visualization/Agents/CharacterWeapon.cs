@@ -254,6 +254,7 @@ namespace RENSAREN.Client.Visualization.Agents
                 // Parent to null if no anchor was found.
                 GameObject.transform.SetParent(null, false);
                 mIsVisible = false;
+                UpdateVisibility();
             }
 
             GameObject.transform.localScale = Vector3.one;
