@@ -173,6 +173,11 @@ namespace RENSAREN.Client.Visualization.Debugging
 
             mData.Remove(entity);
             mSourceEntities.Remove(entity);
+
+            foreach (Entity source in mData.Keys)
+            {
+                RemoveTargetEntity(source, entity);
+            }
         }
 
         public void AddSourceEntity(Entity entity)
