@@ -43,8 +43,8 @@ namespace RENSAREN.Client.Visualization.Effects
                     // Moves are added keyed by time key, so one agent's moves stay ordered by the
                     // time steps they occurred in.
                     ProcessAgentMoveEffects(results[step.Key], step.Value, timeKey);
-                    // Runs once per time step and overwrites the flags, so the stored values
-                    // reflect only the last time step processed for that agent.
+                    // Runs once per time step and accumulates the flags, so the stored values
+                    // reflect every time step processed for that agent.
                     ProcessAgentEvents(results[step.Key], step.Value);
                 }
             }
@@ -66,9 +66,9 @@ namespace RENSAREN.Client.Visualization.Effects
 			// Materialized once so the two Any checks do not enumerate the source twice.
 			var list = timeStep.ToList();
 
-			result.IncludesFallDown = list.Any(val => val is FallDownEffectFeedback);
+			result.IncludesFallDown |= list.Any(val => val is FallDownEffectFeedback);
 			// Collisions are treated the same as squashes for the visual result.
-			result.IncludesSquash = list.Any(val => val is SquashEffectFeedback || val is CollisionEffectFeedback);
+			result.IncludesSquash |= list.Any(val => val is SquashEffectFeedback || val is CollisionEffectFeedback);
 		}
 	}
 }
