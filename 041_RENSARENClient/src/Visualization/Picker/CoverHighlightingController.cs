@@ -1,5 +1,6 @@
 namespace RENSAREN.Client.Visualization.Picker
 {
+    using System;
     using System.Linq;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
     using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
@@ -21,9 +22,9 @@ namespace RENSAREN.Client.Visualization.Picker
             mGrid = grid;
             mCoverHighlighter = coverHighlighter;
             mEntitySystem = entitySystem;
-            // Listens to cell changes rather than raw pointer moves. The subscription is never
-            // disposed, and Dispose does nothing.
-            mPointerTracker.CellPositionChanges.Subscribe(OnCellPositionChanged);
+            // Listens to cell changes rather than raw pointer moves. The subscription is
+            // disposed in Dispose.
+            mCellPositionSubscription = mPointerTracker.CellPositionChanges.Subscribe(OnCellPositionChanged);
         }
 
         #endregion
@@ -49,6 +50,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
         public void Dispose()
         {
+            mCellPositionSubscription.Dispose();
         }
 
         #endregion
@@ -106,6 +108,7 @@ namespace RENSAREN.Client.Visualization.Picker
         readonly IRuntimeGrid mGrid;
 
         readonly IPointerTracker mPointerTracker;
+        readonly IDisposable mCellPositionSubscription;
 
         bool mPaused;
         PointerPosition mLastPosition;
