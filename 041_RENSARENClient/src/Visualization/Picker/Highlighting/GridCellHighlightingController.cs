@@ -182,6 +182,11 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
             }
             else
             {
+                if (mLastPosition == null)
+                {
+                    return;
+                }
+
                 evaluationResult = EvaluateTarget();
                 cellPosition = mLastPosition.CellCoordinate;
             }
