@@ -77,6 +77,10 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 			}
 			if (mVisualizationObject == null || mCurrentTargetPositionMarkger != mActiveEntity.ActiveSkill?.Skill?.Activity.VisualizationFlags.TargetPositionMarker)
 			{
+				if (mVisualizationObject != null)
+				{
+					Object.Destroy(mVisualizationObject);
+				}
 				mCurrentTargetPositionMarkger = mActiveEntity.ActiveSkill?.Skill?.Activity.VisualizationFlags.TargetPositionMarker;
 				mVisualizationObject = mPrefabFactory.CreateGameObjectFromPrefab(mActiveEntity.ActiveSkill?.Skill?.Activity.VisualizationFlags.TargetPositionMarker);
 				return base.Highlight(grid, cellPosition, activityEvaluationResult);
