@@ -686,6 +686,11 @@ namespace RENSAREN.Client.Visualization.Picker
                                         outline.Add(nextPosition);
                                         lastPosition = nextPosition;
                                     }
+                                    else
+                                    {
+                                        // no valid outline indicators available
+                                        break;
+                                    }
                                 }
                             }
                         }
