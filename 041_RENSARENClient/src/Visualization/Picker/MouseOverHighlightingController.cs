@@ -21,14 +21,14 @@ namespace RENSAREN.Client.Visualization.Picker
         private ISelection mSelection;
         private HighlightFreezer mFriendlyFreezer;
         private HighlightFreezer mEnemyFreezer;
+        private readonly IDisposable mPointerSubscription;
 
         public MouseOverHighlightingController(IActiveEntity activeEntity, IPointerTracker pointerTracker, params IEntityHighlighter[] entityHighlighters)
         {
             mActiveEntity = activeEntity;
             mEntityHighlighters = entityHighlighters;
-            // The pointer subscription is not removed in Dispose, so the tracker may still call
-            // this controller after it is disposed.
-            pointerTracker.PointerPositionChanges.Subscribe(OnPointerPositionChanged);
+            // The pointer subscription is removed in Dispose.
+            mPointerSubscription = pointerTracker.PointerPositionChanges.Subscribe(OnPointerPositionChanged);
             mActiveEntity.ActiveSkill.OnActiveSkillChanged += OnActiveSkillChanged;
             mActiveEntity.OnSelectedItemChanged += OnSelectedItemChanged;
         }
@@ -86,6 +86,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
         public void Dispose()
         {
+            mPointerSubscription.Dispose();
             foreach (var entityHighlighter in mEntityHighlighters)
             {
                 entityHighlighter.Dispose();
