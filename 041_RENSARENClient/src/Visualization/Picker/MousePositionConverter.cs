@@ -52,7 +52,7 @@ namespace RENSAREN.Client.Visualization.Picker
             {
                 // The model position of a single-tile entity maps the click to the entity's own
                 // cell; multi-tile entities keep the hit point to tell their tiles apart.
-                finalPosition = entity.Entity.IsMultiTile() ? raycastResult.ColliderPosition : entity.WorldPosition;
+                finalPosition = entity.Entity.IsMultiTile() ? raycastResult.Position : entity.WorldPosition;
             }
             return new Result(finalPosition, entity);
         }
