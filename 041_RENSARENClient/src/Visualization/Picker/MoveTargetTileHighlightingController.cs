@@ -15,6 +15,7 @@ namespace RENSAREN.Client.Visualization.Picker {
         private readonly IPointerTracker mPointerTracker;
         private readonly List<ITileHighlighter> mTileHighlighters;
         private PointerPosition mLastPosition;
+        private readonly IDisposable mCellPositionSubscription;
         /// <summary>
         /// Starts paused, so nothing is drawn until Resume is called, even if events arrive first.
         /// </summary>
@@ -26,9 +27,9 @@ namespace RENSAREN.Client.Visualization.Picker {
             mTileHighlighters = new List<ITileHighlighter>(tileHighlighters);
             mActiveEntity = activeEntity;
 
-            // The returned subscription is not kept, so Dispose does not remove this handler from
-            // the pointer tracker.
-            mPointerTracker.CellPositionChanges.Subscribe(OnCellPositionChanged);
+            // The returned subscription is kept, so Dispose removes this handler from the pointer
+            // tracker.
+            mCellPositionSubscription = mPointerTracker.CellPositionChanges.Subscribe(OnCellPositionChanged);
             mActiveEntity.OnReachableRangesChanged += OnActiveEntityReachableRangesChanged;
             mActiveEntity.ActiveSkill.OnActiveSkillChanged += OnActiveSkillChanged;
         }
@@ -50,6 +51,7 @@ namespace RENSAREN.Client.Visualization.Picker {
         }
 
         public void Dispose() {
+            mCellPositionSubscription.Dispose();
             mActiveEntity.OnReachableRangesChanged -= OnActiveEntityReachableRangesChanged;
             mActiveEntity.ActiveSkill.OnActiveSkillChanged -= OnActiveSkillChanged;
         }
