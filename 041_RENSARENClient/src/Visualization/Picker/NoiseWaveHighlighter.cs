@@ -252,6 +252,14 @@ namespace RENSAREN.Client.Visualization.Picker {
 				).Select(a => a.entity).ToList();
 
 			INoiseSystem noiseSystem = mGameworldInstance.NoiseSystem;
+			foreach (Entity entity in mAffectedEntities) {
+				if (mVisualEntityRegistry.TryGet(entity.Id, out IVisualEntity visualEntity)) {
+					SkinnedMeshRenderer skinnedMeshRenderer = visualEntity.CharacterController.GameObject.GetComponentInChildren<SkinnedMeshRenderer>();
+					if (skinnedMeshRenderer != null) {
+						skinnedMeshRenderer.material.SetColor("_HighlightColor", Vector4.zero);
+					}
+				}
+			}
 			mAffectedEntities.Clear();
 			foreach (Entity detectableAgent in detectableAgents) {
 				// Detection alone is not enough; only agents with hearing that the noise system
