@@ -96,6 +96,7 @@ namespace RENSAREN.Client.Visualization.Picker
             if (mOutlines.TryGetValue(entity, out handle))
             {
                 entity.CharacterController.Outline.Remove(handle);
+                mOutlines.Remove(entity);
 
                 Logger.Default.Error($"{nameof(TargetEntityHighlighter)}.{nameof(SetOutline)}(entity: {entity}, color: {color}): Outline is added twice. Please investigate why as this shouldn't happen under normal circumstances!");
             }
