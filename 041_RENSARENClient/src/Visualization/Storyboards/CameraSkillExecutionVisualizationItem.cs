@@ -54,13 +54,11 @@ namespace RENSAREN.Client.Visualization.Storyboards
             if (mSkill.CameraMovement == CameraMovement.CenterBetweenActors)
             {
                 var sourcePosition = mSource.GetAgentGridPosition();
-                // Midpoint in grid space, e.g. source (2,2) and target (6,4) give offset (4,2) and
-                // midpoint (4,3).
-                Vector2D offset = (mTargetPosition - sourcePosition).ToVector2D();
-                Vector2D midPosition = mSource.GetAgentGridPosition().ToVector2D() + (offset * 0.5f); 
+                // Midpoint in world space, halfway between the world positions of source and target.
+                Vector2D offset = mGrid.MapToWorldCoordinates(mTargetPosition) - mGrid.MapToWorldCoordinates(sourcePosition);
+                Vector2D midPosition = mGrid.MapToWorldCoordinates(sourcePosition) + (offset * 0.5f); 
                 var target = new Vector2(midPosition.X,midPosition.Y);
-                // Visibility is tested on world coordinates, while the move target above stays in
-                // grid units.
+                // Visibility is tested on world coordinates, like the move target above.
                 Vector2D desiredPos = mGrid.MapToWorldCoordinates(mTargetPosition);
                 Vector2D desiredPosSource = mGrid.MapToWorldCoordinates(sourcePosition);
                 var vector3 = mUnityCameraController.ConvertToVector3(target);
