@@ -177,9 +177,10 @@ namespace RENSAREN.Client.Visualization.Storyboards {
             else {
                 RENSAREN.Core.Compatibility.Logging.Logger.Debug.Error(string.Format("{0}.{1}): Unable to retrieve one of more VisualEntities: Source {2} Target {3}", "VisualizationManager", "LootVisualizationItem", mLooter != null, target != null));
             }
-            // Runs even when the lookup failed, so it depends on the layout having been created
-            // earlier.
-            LayoutRebuilder.ForceRebuildLayoutImmediate(mLayout.gameObject.GetComponent<RectTransform>());
+            // Skipped when the lookup failed, because the layout is only created when both
+            // entities were found.
+            if (mLayout != null)
+                LayoutRebuilder.ForceRebuildLayoutImmediate(mLayout.gameObject.GetComponent<RectTransform>());
         }
 
 
