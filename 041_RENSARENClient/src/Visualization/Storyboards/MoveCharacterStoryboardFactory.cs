@@ -38,7 +38,7 @@ namespace RENSAREN.Client.Visualization.Storyboards {
                     new JANMoveCharacterVisualizationGenerator(
                         mScene.VisualDetectionSystem,
                         evaluatedPath,
-                        visualEntity.CharacterController as IJanCharacterMovementControls,
+                        visualEntity.CharacterController.MovementControls as IJanCharacterMovementControls,
                         mTimelineController,
                         mScene.VisualizationObserver,
                         mObstacleThresholds,
