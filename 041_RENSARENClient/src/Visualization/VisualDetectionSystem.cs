@@ -214,8 +214,8 @@ namespace RENSAREN.Client.Visualization
             foreach (var nonFriendlyEntity in nonFriendlyEntites)
             {
                 mEntityPerceptions.Remove(nonFriendlyEntity);
-                // mLoSVisualization is used here without the null check that UpdateLoS applies.
-                mLoSVisualization.Update(nonFriendlyEntity);
+                // mLoSVisualization is used here with the same null check that UpdateLoS applies.
+                mLoSVisualization?.Update(nonFriendlyEntity);
             }
         }
 
