@@ -30,8 +30,8 @@ namespace RENSAREN.Content.CharacterCreation
         private int mOriginalLookAtIndex;
         public CameraScripts.CharacterCreationCamera DragCameraAroundComponent
         {
-            // Whichever of the two cameras is enabled receives look-at and height changes.
-            get { return NormalCamera.enabled ? NormalCamera : GameCamera; }
+            // Whichever of the two cameras is active receives look-at and height changes.
+            get { return NormalCamera.gameObject.activeSelf ? NormalCamera : GameCamera; }
         }
 
         public Transform CurrentTarget
