@@ -36,6 +36,7 @@ namespace RENSAREN.Content.Effects
         private int mCount;
         private bool mFinished;
         private bool mDone;
+        private int mGeneration;
 
         protected override void EffectExecute()
         {
@@ -64,8 +65,9 @@ namespace RENSAREN.Content.Effects
         {
             IMecanimManager manager = target.MecanimManager;
             IAnimationParameterSetter setter = manager[AnimationType].GetPersistentSetter(AnimationId);
+            int generation = mGeneration;
             manager.SetNewTransition(
-                manager.TransitionFactory.CreateAnimationTransition(setter, () => mCount--, false)
+                manager.TransitionFactory.CreateAnimationTransition(setter, () => { if (generation == mGeneration) mCount--; }, false)
                 );
             mCount++;
         }
@@ -89,6 +91,7 @@ namespace RENSAREN.Content.Effects
             mDone = false;
             mFinished = false;
             mCount = 0;
+            mGeneration++;
         }
     }
 }
