@@ -77,6 +77,7 @@ namespace RENSAREN.Content.Effects
         /// </summary>
         public override void ResetAndDeactivate()
         {
+            Anchors = null;
             if (InternalTargetTransform != null)
             {
                 if( DestroyOnReset)
@@ -107,8 +108,8 @@ namespace RENSAREN.Content.Effects
 
         /// <summary>
         /// Reads anchors from the core object of the chosen entity and not from the entity itself.
-        /// If it is missing, base.EffectExecute is never called and the effect never reports
-        /// finished.
+        /// If it is missing, a warning is logged and the effect reports finished without moving
+        /// anything.
         /// </summary>
         protected override void EffectExecute()
         {
@@ -127,6 +128,8 @@ namespace RENSAREN.Content.Effects
             if (ent == null)
             {
                 UnityEngine.Debug.LogWarning("core == null");
+                OwningTimeline.EffectFinished(this);
+                enabled = false;
             }
             else
             {
@@ -134,6 +137,8 @@ namespace RENSAREN.Content.Effects
                 if (core == null)
                 {
                     UnityEngine.Debug.LogWarning("ship == null");
+                    OwningTimeline.EffectFinished(this);
+                    enabled = false;
                 }
                 else
                 {
