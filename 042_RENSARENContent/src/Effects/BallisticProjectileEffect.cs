@@ -75,7 +75,7 @@ namespace RENSAREN.Content.Effects
 				DeactivateMe();
 			}
 
-			var progress = mTimeAccum/mDuration;
+			var progress = mDuration > 0f ? mTimeAccum/mDuration : 1f;
 			Projectile.position = PositionForOffset(progress);
 			// Aiming at a point slightly further along the arc turns the projectile along its
 			// flight direction.
@@ -87,7 +87,7 @@ namespace RENSAREN.Content.Effects
 			var area = CalculateArea(value);
 			// Alpha is the share of the total sampled speed covered so far, so higher SpeedCurve
 			// values move the projectile faster at that part of the flight.
-			var alpha = area / mSampleSum;
+			var alpha = mSampleSum > 0f ? area / mSampleSum : 1f;
 
 
 			var dist = Vector3.Distance(StartPosition, EndPosition);
