@@ -30,6 +30,8 @@ namespace RENSAREN.Content.Effects
             if (Cam == null)
             {
                 bActive = false;
+                // A direct run has no timeline to notify.
+                if (!OverrideBActive) OwningTimeline.EffectFinished(this);
                 return;
             }
             startPosition = Cam.transform.localPosition;
