@@ -36,7 +36,10 @@ namespace RENSAREN.Content.Effects
 
             TargetRenderer = TargetTransform.GetComponentInChildren<Renderer>();
 			if (TargetRenderer == null)
+			{
+				DeactivateMe();
 				return;
+			}
 
 			mOriginalShader = TargetRenderer.material.shader;
 
