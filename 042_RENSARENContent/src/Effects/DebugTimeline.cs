@@ -34,6 +34,7 @@ namespace RENSAREN.Content.Effects
 		[ContextMenu("LogAllEvents")]
         private void LogAllEvents()
         {
+            if (mTimeline == null) return;
             while (mTimeline.DebugEvents.EventCount > 0) Debug.Log(mTimeline.DebugEvents.Get());
         }
 
