@@ -75,6 +75,7 @@ namespace RENSAREN.Content.Effects
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             this.mOwningTimeline = owningTimeline;
+            this.mTimeAccum      = 0f;
             this.mPlaying        = true;
         }
 
