@@ -17,14 +17,24 @@ namespace RENSAREN.Content.Effects
         
         private void LateUpdate()
         {
-            if (particleSystem != null && particleSystem.isPlaying)
-                mWasAlive = true;
-
-            if (mWasAlive && (particleSystem == null || particleSystem.IsAlive()))
+            if (mCount <= 0 || ParticlesToObserve == null)
                 return;
-            mCount--;
-            // Checking for exactly zero means the event fires once; further frames drive the
-            // counter negative.
+
+            int alive = 0;
+            foreach (GameObject observed in ParticlesToObserve)
+            {
+                ParticleSystem system = observed != null ? observed.GetComponent<ParticleSystem>() : null;
+                if (system != null && system.isPlaying)
+                    mWasAlive = true;
+                if (system != null && system.IsAlive())
+                    alive++;
+            }
+
+            if (!mWasAlive)
+                return;
+            mCount = alive;
+            // Checking for exactly zero means the event fires once; the early return above
+            // skips further frames.
             if (mCount != 0)
                 return;
 
@@ -34,6 +44,7 @@ namespace RENSAREN.Content.Effects
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             mOwningTimeline = owningTimeline;
+            mWasAlive = false;
             mCount = ParticlesToObserve.Length;
         }
 
