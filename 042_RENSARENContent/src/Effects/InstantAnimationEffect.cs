@@ -33,7 +33,10 @@ namespace RENSAREN.Content.Effects
         {
             // Only the first Animator found, including ones on inactive children, is played.
             var animator = agent.GameObject.GetComponentsInChildren<Animator>(true).FirstOrDefaultAotCompatible();
-            animator.Play(mAnimationName);
+            if (animator != null)
+            {
+                animator.Play(mAnimationName);
+            }
         }
 
         public void ResetAndDeactivate()
