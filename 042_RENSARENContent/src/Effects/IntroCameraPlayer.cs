@@ -70,7 +70,7 @@ namespace RENSAREN.Content.Effects
                     FinishEffect();
                 }
 
-                if (mMainCamera != null)
+                if (mMainCamera != null && mIntroCamera != null)
                 {
                     mMainCamera.enabled = false;
                 }
@@ -126,7 +126,10 @@ namespace RENSAREN.Content.Effects
                 // The subscription is added on every Execute, and ResetAndDeactivate removes only
                 // one, so the matching number of resets is needed to keep FinishEffect from
                 // running more than once.
-                mAnimationFinishedTriggerDelegator.OnAnimationFinished += FinishEffect;
+                if (mAnimationFinishedTriggerDelegator != null)
+                    mAnimationFinishedTriggerDelegator.OnAnimationFinished += FinishEffect;
+                else
+                    Log.Logger.Error("IntroCameraPlayer.FindMembers(): Could not find AnimationFinishedTriggerDelegator in IntroCamContainer.");
 
             }
             else
@@ -141,8 +144,10 @@ namespace RENSAREN.Content.Effects
             {
                 mEventHandler.Unsubscribe(this);
             }
-            mIntroCamera.enabled = false;
-            mAnimationFinishedTriggerDelegator.OnAnimationFinished -= FinishEffect;
+            if (mIntroCamera != null)
+                mIntroCamera.enabled = false;
+            if (mAnimationFinishedTriggerDelegator != null)
+                mAnimationFinishedTriggerDelegator.OnAnimationFinished -= FinishEffect;
         }
 
 
