@@ -42,6 +42,7 @@ namespace RENSAREN.Content.Effects
             // The source moves in a straight line from its current position to that movement's end
             // point.
             mForwardVector = mConfiguration.Movements[forcedMovementId].EndPosition - mStartPosition;
+            mCurrentTime = 0f;
             mRunning = true;
         }
 
