@@ -53,9 +53,9 @@ namespace RENSAREN.Content.Effects
             }
 
             Transform mainLigthAnchor = SourceAnchors.FindGlobalAnchor("Directional_MasterLight");
-            // Throws if the anchor "Directional_MasterLight" is not found, because mainLigthAnchor
-            // is then null.
-            if (mainLigthAnchor.light == null)
+            // Ends the effect if the anchor "Directional_MasterLight" is not found or has no
+            // light.
+            if (mainLigthAnchor == null || mainLigthAnchor.light == null)
             {
                 endEffect();
                 return;
@@ -79,6 +79,8 @@ namespace RENSAREN.Content.Effects
         {
             bActive = false;
             timer = 0;
+            inOut = true;
+            lastInOut = true;
         }
 
         void Update()
@@ -86,12 +88,13 @@ namespace RENSAREN.Content.Effects
             if (!bActive)
                 return;
 
-            // lastInOut is never updated, so this runs on every frame while inOut is false.
+            // Runs once, on the frame where inOut changes from true to false.
             if (lastInOut && !inOut)
             {
                 timer = outDuration * normalizedTime;
                 pause = false;
             }
+            lastInOut = inOut;
 
             if (pause)
                 return;
@@ -106,7 +109,7 @@ namespace RENSAREN.Content.Effects
             ShaderGlobals._globalColor = Color.Lerp(startGlobalColor, endGlobalColor, normalizedTime);
 
             // Holds at full blend until inOut changes.
-            if (timer >= inDuration)
+            if (inOut && timer >= inDuration)
             {
                 pause = true;
                 print("lightPause");
