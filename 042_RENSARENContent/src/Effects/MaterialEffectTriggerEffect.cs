@@ -120,7 +120,7 @@ namespace RENSAREN.Content.Effects
             {
                 // A missing agent, game object or CharacterAnchorPoints component throws
                 // NullReferenceException, which is written to the console. No effect starts in
-                // that case, and the effect is not finished.
+                // that case, and the effect ends itself.
                 try
                 {
                     UnityEngine.Transform targetObject = null;
@@ -154,6 +154,7 @@ namespace RENSAREN.Content.Effects
                 catch (NullReferenceException e)
                 {
                     Console.WriteLine(gameObject.GetFullHierarchyPath() + ":" + e);
+                    EndSubEffect();
                 }
             }
         }
@@ -183,6 +184,9 @@ namespace RENSAREN.Content.Effects
                     if (FadeIn) effect.FadeIn();
                     else effect.FadeOut();
                 }
+
+                if (!matEffects.Any(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty))
+                    EndSubEffect();
             }
             else
             {
