@@ -92,9 +92,12 @@ namespace RENSAREN.Content.Effects
             // it returns the top of the hierarchy.
             mEffectParentName = GetRootParent("_Timelines", transform).name;
 
-            // Without a shader nothing is started and Finish is never called from here.
+            // Without a shader nothing is started, so the effect finishes at once.
             if (shader == null)
+            {
+                Finish();
                 return;
+            }
 
             mFinishedEffect = false;
             if (!UseNewWayToGetAgent)

@@ -43,15 +43,15 @@ namespace RENSAREN.Content.Effects
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             mOwningTimeline = owningTimeline;
+            mFinishedEffect = false;
 
             if (shader == null)
             {
                 LogWarning("Oops, forgot to set shact effect effect on {0}", gameObject.name);
-                // Without a shader the timeline is never told the effect finished.
+                // Without a shader the effect finishes at once.
+                EndEffect();
                 return;
             }
-
-            mFinishedEffect = false;
 
             VisualActivityParameters entity = EffectHelper.ToParameters(programmingEnvironment);
             var target = Target.FilterTarget(entity);
@@ -60,12 +60,13 @@ namespace RENSAREN.Content.Effects
 
         private void ApplyMaterialEffect(Transform target)
         {
-            var matEffects = target.GetComponentsInChildren<BaseMaterialEffect>(true);
+            // An empty MeshTag selects every material effect under the target.
+            var matEffects = target.GetComponentsInChildren<BaseMaterialEffect>(true)
+                .Where(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty).ToArray();
 
             if (matEffects.Length > 0)
             {
-                // An empty MeshTag selects every material effect under the target.
-                foreach (var effect in matEffects.Where(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty))
+                foreach (var effect in matEffects)
                 {
                     // Effects are recorded so ResetAndDeactivate can undo them if they have not
                     // finished.
@@ -88,7 +89,7 @@ namespace RENSAREN.Content.Effects
             else
             {   
                 LogWarning("set but not found material ? Character={0}", target.name);
-                // A target with no material effects finishes the effect at once, even if other
+                // A target with no matching material effects finishes the effect at once, even if other
                 // targets still have effects running.
                 EndEffect();
             }
