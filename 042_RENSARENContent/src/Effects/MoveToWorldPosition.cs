@@ -18,6 +18,7 @@ namespace RENSAREN.Content.Effects
 
         private bool mIsStarted = false;
         private float mTimeAccum = 0.0f;
+        private float mDuration;
 
         private ITimeline mOwningTimeline;
 
@@ -30,11 +31,13 @@ namespace RENSAREN.Content.Effects
             mFromWorldPosition = mMovingObject.position;
             mToWorldPosition = entity.TargetWorldPosition.ToVector3();
 
-            // Duration is multiplied in place, so each Execute multiplies the result of the
-            // previous one again.
+            // The effective duration is derived from Duration on each Execute.
+            mDuration = Duration;
             if (DurationPerMeter)
-                Duration *= Vector3.Distance(mFromWorldPosition, mToWorldPosition);
+                mDuration *= Vector3.Distance(mFromWorldPosition, mToWorldPosition);
 
+            mTimeAccum = 0.0f;
+            this.enabled = true;
             mIsStarted = true;
         }
 
@@ -47,7 +50,7 @@ namespace RENSAREN.Content.Effects
 
 			// A Duration of zero gives a NaN or infinite ratio, and the clamp does not make it
 			// usable.
-			float pct = Mathf.Clamp(mTimeAccum / Duration, 0.0f, 1.0f);
+			float pct = Mathf.Clamp(mTimeAccum / mDuration, 0.0f, 1.0f);
 
 			mMovingObject.position = Vector3.Lerp(mFromWorldPosition, mToWorldPosition, BlendCurve.Evaluate(pct));
 
@@ -61,7 +64,7 @@ namespace RENSAREN.Content.Effects
 		{
 			mMovingObject.position = mToWorldPosition;
 			mOwningTimeline.EffectFinished(this);
-			// Update stops until the component is enabled again, and Execute does not enable it.
+			// Update stops until the component is enabled again by Execute.
 			this.enabled = false;
 		}
 
