@@ -37,6 +37,7 @@ namespace RENSAREN.Content.Effects
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             mOwningTimeline = owningTimeline;
+            enabled = true;
 
             var environment = programmingEnvironment.ToParameters();
 
@@ -68,6 +69,7 @@ namespace RENSAREN.Content.Effects
             // takes 2 s. A speed of zero gives infinity, or NaN when the distance is also zero.
             mDuration = mDistance / MovementSpeed;
 
+            mTimeAccum = 0f;
             mIsStarted = true;
         }
 
