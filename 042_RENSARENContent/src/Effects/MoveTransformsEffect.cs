@@ -45,9 +45,8 @@ namespace RENSAREN.Content.Effects
 
             GetTransformsFromAnchor();
 
-            // Only the first entry is reactivated when inactive, and it must have a transform or
-            // this throws.
-            if(MoveObjects.Length > 0 && MoveObjects[0].TargetTransform.gameObject.activeSelf == false)
+            // Only the first entry is reactivated when inactive, and only if it has a transform.
+            if(MoveObjects.Length > 0 && MoveObjects[0].TargetTransform != null && MoveObjects[0].TargetTransform.gameObject.activeSelf == false)
                 MoveObjects[0].TargetTransform.gameObject.SetActive(true);
 
             mTimeAccum = 0f;
