@@ -15,6 +15,7 @@ namespace RENSAREN.Content.Effects
         public float HitInterval = 0.2f;
 
         private ITimeline mOwningTimeline;
+        private int mRunning;
         private readonly int HIT = Animator.StringToHash("hit");
         private readonly int MULTIHIT = Animator.StringToHash("multihit");
         
@@ -22,10 +23,13 @@ namespace RENSAREN.Content.Effects
         {
             VisualActivityParameters entity = EffectHelper.ToParameters(programmingEnvironment);
             var target = TargetAgent.FilterTarget(entity);
+            mRunning = 0;
             target.Apply(StartMultiHit);
             // The owning timeline is stored after the coroutines start; no coroutine reaches
             // EffectFinished before its first wait.
             mOwningTimeline = owningTimeline;
+            if (mRunning == 0)
+                mOwningTimeline.EffectFinished(this);
         }
 
         private void StartMultiHit(ITimelineEntity target)
@@ -34,6 +38,7 @@ namespace RENSAREN.Content.Effects
             // Each loop pass plays hit and then multihit, so doubling Hits gives one pass for each
             // hit.
             int doubleHits = Hits*2;
+            mRunning++;
             StartCoroutine(DoubleHit(anim, doubleHits));
         }
 
@@ -47,8 +52,10 @@ namespace RENSAREN.Content.Effects
                 anim.Play(MULTIHIT);
                 hits--;
             }
-            // Each target runs its own coroutine, so EffectFinished is sent once for each target.
-            mOwningTimeline.EffectFinished(this);
+            // Each target runs its own coroutine; EffectFinished is sent once, when the last one ends.
+            mRunning--;
+            if (mRunning == 0)
+                mOwningTimeline.EffectFinished(this);
         }
 
         public void ResetAndDeactivate()
