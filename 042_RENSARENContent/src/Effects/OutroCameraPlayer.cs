@@ -71,11 +71,11 @@ namespace RENSAREN.Content.Effects
         
 
         /// <summary>
-        /// Assumes FindMembers found a camera; if it did not, this throws.
+        /// Disables the camera if FindMembers found one; otherwise does nothing.
         /// </summary>
         public void ResetAndDeactivate()
         {
-            mOutroCamera.enabled = false;
+            if (mOutroCamera != null) mOutroCamera.enabled = false;
         }
 
 
