@@ -17,6 +17,7 @@ namespace RENSAREN.Content.Effects
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             mOwningTimeline = owningTimeline;
+            enabled = true;
 
             // With nothing to observe it finishes at once instead of waiting forever.
             if (Observed == null)
