@@ -78,11 +78,13 @@ namespace RENSAREN.Content.Effects
                     targets.Apply(target => this.ProcessTarget(owningTimeline, target));
                     break;
 
-                // A missing core starts nothing and never reports finished.
+                // A missing core starts nothing, so the effect finishes right away.
                 case EffectTargetType.SourceCore:
                     ITimelineEntity core = envParams.GetCoreForTimelineEntity(envParams.Source);
                     if(core != null)
                         this.ProcessTarget(owningTimeline, core);
+                    else
+                        this.OnFinished(owningTimeline);
                     break;
 
                 default:
