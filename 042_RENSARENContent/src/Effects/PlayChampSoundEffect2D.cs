@@ -82,9 +82,9 @@ namespace RENSAREN.Content.Effects
         {
             // The lists are emptied, not nulled, so Update keeps reporting finished only while an
             // owning timeline is set.
-            mAudioClips.Clear();
+            mAudioClips?.Clear();
             mOwningTimeline = null;
-            mAudioHandles.Clear();
+            mAudioHandles?.Clear();
         }
     }
 }
