@@ -56,11 +56,12 @@ namespace RENSAREN.Content.Effects
             BuildAudioClipsByGameObject();
 
             mStartPlaying = true;
-            // The spawn comment is rejected here and finished at once, but mStartPlaying stays set
-            // while mHelper is never created.
+            // The spawn comment is rejected here and finished at once, and playback is not started
+            // because mHelper is never created.
             if (SoundType == CharacterSoundType.SpawnCommentator)
             {
                 Logger.Error("PlayGetDamageSoundEffect-Execute: For commentator, use PlaySpawnCommentEffect");
+                mStartPlaying = false;
                 owningTimeline.EffectFinished(this);
             }
             else
