@@ -41,6 +41,7 @@ namespace RENSAREN.Content.Effects
         private IEnumerable<ITimelineEntity>         mTargets;
         private Transform                            mMainCameraTransform;
         private Transform                            mStartParent;
+        private bool                                 mHasStartParent;
 
         private bool mIsPlaying;
         private Transform targetAnchor;
@@ -119,10 +120,13 @@ namespace RENSAREN.Content.Effects
 
             Init();
 
-            // With no main camera the effect returns without playing or reporting finished.
+            // With no main camera the effect reports finished at once without playing.
             var mainCam = Camera.main;
             if (mainCam == null)
+            {
+                FinishAnimation();
                 return;
+            }
             mMainCameraTransform = mainCam.transform;
 
             // Deactivates the whole root of the main camera, not only the camera, so it must be
@@ -135,6 +139,7 @@ namespace RENSAREN.Content.Effects
             // Remembers the original parent so ResetAndDeactivate can undo the reparenting done by
             // the anchor attach calls.
             mStartParent = AnimTarget.transform.parent;
+            mHasStartParent = true;
             if (EaseCameraMovement)
                 AnimTarget.transform.rotation = targetAnchor.transform.rotation;
             else if (UseGlobalAnchor)
@@ -174,7 +179,8 @@ namespace RENSAREN.Content.Effects
             if (AnimTarget != null)
             {
                 AnimTarget.animation.Stop();
-                AnimTarget.transform.parent = mStartParent;
+                if (mHasStartParent)
+                    AnimTarget.transform.parent = mStartParent;
             }
             RenderInSpecialLayer(mSource, false);
             if(mTargets!=null)
