@@ -140,6 +140,7 @@ namespace RENSAREN.Content.Effects
             // than the frame after the player starts.
             if (mWasPlaying && mFinishedPlaying.HasFinished && mFinishedPlaying.Value)
             {
+                mWasPlaying = false;
                 mOwningTimeline.EffectFinished(this);
             }
 

@@ -110,10 +110,11 @@ namespace RENSAREN.Content.Effects {
                 return;
             }
 
-            // This check repeats on every Update after playback ends, so EffectFinished is
-            // reported again each frame.
+            // This check runs on every Update, but EffectFinished is reported only once after
+            // playback ends.
             if (mWasPlaying && mFinishedPlaying.HasFinished && mFinishedPlaying.Value)
             {
+		        mWasPlaying = false;
 		        mOwningTimeline.EffectFinished(this);
             }
 
