@@ -86,8 +86,8 @@ namespace RENSAREN.Content.Effects
                     break;
             }
 
-            // A missing agent ends the effect at once; the returned zero still lets Execute carry
-            // on and spawn the projectile.
+            // A missing agent ends the effect at once; Execute sees the effect is no longer
+            // active and stops before spawning the projectile.
             if (target == null)
             {
                 Logger.Warning("ProjecitleEffect: Could not find agent as '{0}'. Ending Effect prematurely.", filter);
@@ -107,10 +107,14 @@ namespace RENSAREN.Content.Effects
         {
             mOwningTimeline = owningTimeline;
             var parameters = EffectHelper.ToParameters(programmingEnvironment);
+            mIsActive = true;
 
             mStartPosition = GetPosition(StartAgent, parameters, SourceAnchor) + StartPositionOffset;
+            if (!mIsActive)
+                return;
             mEndPosition = GetPosition(TargetAgent, parameters, TargetAnchor) + EndPositionOffset;
-            mEndPosition += EndPositionOffset;
+            if (!mIsActive)
+                return;
             mProjectile = Instantiate(ProjectileBlueprint, mStartPosition, Quaternion.identity) as GameObject;
 
             mProjectile.SetActive(true);
