@@ -39,6 +39,8 @@ namespace RENSAREN.Content.Effects
             // The direction is not normalised, so the distance travelled is its length times Speed
             // times Duration; with Speed 1 and Duration 1 it lands on EndPosition.
             mDirection = ( EndPosition - StartPosition );
+            Projectile.position = StartPosition;
+            Projectile.gameObject.SetActive( true );
         }
 
         private void Update()
