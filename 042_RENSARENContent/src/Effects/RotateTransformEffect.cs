@@ -38,9 +38,9 @@ namespace RENSAREN.Content.Effects
                 return;
 
             mTimeAccum += Time.deltaTime;
-            // Each frame adds a rotation step; the curve is sampled at the frame's share of
-            // Duration, not at elapsed time.
-            Transform.Rotate(Angles*BlendCurve.Evaluate(Time.deltaTime/Duration));
+            // Each frame adds a rotation step; the curve is sampled at elapsed time and the
+            // step is scaled by the frame's share of Duration.
+            Transform.Rotate(Angles*BlendCurve.Evaluate(mTimeAccum/Duration)*(Time.deltaTime/Duration));
             if (mTimeAccum >= Duration)
                 DeactivateMe();
         }
