@@ -12,7 +12,7 @@ namespace RENSAREN.Content.Effects
 {
 	/// <summary>
 	/// Plays each listed particle object and finishes once a cleanup callback has arrived for every
-	/// slot.
+	/// present object.
 	/// </summary>
 	public class RunParticles : MonoBehaviour, IVisualEffect
 	{
@@ -32,9 +32,13 @@ namespace RENSAREN.Content.Effects
 		public void Execute( ITimeline owningTimeline, object programmingEnvironment )
 		{
 			mOwningTimeline = owningTimeline;
-			// The count includes null entries, which never call back, so a null in the array keeps
-			// the effect from finishing.
-			mParticleCount = Particles.Length;
+			// Only entries that are present are counted, since null or destroyed entries never call back.
+			mParticleCount = Particles.Count( p => p != null );
+			if( mParticleCount == 0 )
+			{
+				mOwningTimeline.EffectFinished( this );
+				return;
+			}
 
 			foreach( GameObject particleObject in Particles.Where( p => p != null ) )
 			{
