@@ -29,8 +29,9 @@ namespace RENSAREN.Content.Effects
             }
             else
             {
-                // No target leaves the effect unfinished; the timeline is not told it ended.
+                // No target: the effect ends early and the timeline is told it ended.
                 Logger.Warning("SetAnimationControllerVariableEffect: could not find agent of Type={0}, GameObject={1}. Terminating prematurely.", Target, transform.root.name);
+                owningTimeline.EffectFinished(this);
             }
         }
 
