@@ -124,6 +124,7 @@ namespace RENSAREN.Content.Effects
         private void Finish()
         {
             mIsPlaying = false;
+            mWasPlaying = false;
             SetAllSegmentsActive(false);
             mOwningTimeline.EffectFinished(this);
         }
