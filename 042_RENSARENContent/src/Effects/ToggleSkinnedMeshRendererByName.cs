@@ -21,7 +21,8 @@ namespace RENSAREN.Content.Effects
             VisualActivityParameters entity = EffectHelper.ToParameters(programmingEnvironment);
             // The renderer search starts at the anchor's parent, so sibling meshes of the anchor
             // are included.
-            Transform anchor = Target.FilterTarget(entity).FirstOrDefaultAotCompatible().parent;
+            var firstAnchor = Target.FilterTarget(entity).FirstOrDefaultAotCompatible();
+            Transform anchor = firstAnchor != null ? firstAnchor.parent : null;
 
             if (anchor == null)
             {
