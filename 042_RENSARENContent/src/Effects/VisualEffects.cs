@@ -61,10 +61,14 @@ namespace RENSAREN.Content.Effects
         protected override void EffectExecute()
         {
             Transform anchor = SourceAnchors.FindGlobalAnchor(anchorName);
-            // Anchors without a renderer are skipped. The effect then never reports itself
-            // finished.
+            // Anchors without a renderer are skipped. The effect then reports itself finished
+            // at once.
             if (anchor.renderer == null)
+            {
+                bActive = false;
+                OwningTimeline.EffectFinished(this);
                 return;
+            }
 
             this.currentRenderer = anchor.renderer;
 
@@ -76,6 +80,11 @@ namespace RENSAREN.Content.Effects
                 currentRenderer.material.SetColor(colorParam, startColor);
                 currentColor = startColor;
                 timer = 0f;
+            }
+            else
+            {
+                bActive = false;
+                OwningTimeline.EffectFinished(this);
             }
         }
 
@@ -422,11 +431,11 @@ namespace RENSAREN.Content.Effects
             // The abstract timeline length is the highest filtered movement key over all
             // configurations plus one, so the last keyed step still gets a full unit of time. Keys
             // 0..3 give mAbstractDuration 4.
-            mAbstractDuration = mConfigurations.MaxAotCompatible(c => c.Movements.Any() ? FilteredMovements(c).MaxAotCompatible(m => m.Key) : 0) + 1;
+            mAbstractDuration = mConfigurations.MaxAotCompatible(c => FilteredMovements(c).Any() ? FilteredMovements(c).MaxAotCompatible(m => m.Key) : 0) + 1;
             // Playback starts at the earliest filtered key, scaled into seconds. With keys
             // starting at 1, Duration 2 and mAbstractDuration 4, mCurrentTime starts at 0.5, so
             // the idle lead-in is skipped.
-            mCurrentTime = mConfigurations.MinAotCompatible(c => c.Movements.Any() ? FilteredMovements(c).MinAotCompatible(m => m.Key) : int.MaxValue) * Duration / mAbstractDuration;
+            mCurrentTime = mConfigurations.MinAotCompatible(c => FilteredMovements(c).Any() ? FilteredMovements(c).MinAotCompatible(m => m.Key) : int.MaxValue) * Duration / mAbstractDuration;
 
             // Behaviours are only created for configurations. Targets without a configuration are
             // left alone.
