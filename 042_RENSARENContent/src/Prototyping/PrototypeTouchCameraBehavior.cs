@@ -102,9 +102,10 @@ namespace RENSAREN.Content.Prototyping
             
                 if (Input.touches[1].deltaPosition.sqrMagnitude > 0)
                 {
-                    // Angle in radians between the second finger's old and new offsets from the
+                    // Signed angle in radians between the second finger's old and new offsets from the
                     // first finger. The clamp keeps float error out of Acos's -1..1 domain.
                     dot = Mathf.Acos(Mathf.Clamp(Vector3.Dot(oldVector.normalized, newVector.normalized), -1f, 1f));    
+                    dot *= Mathf.Sign(oldVector.x * newVector.y - oldVector.y * newVector.x);
                 }            
             
                 deltaX = dot;     
