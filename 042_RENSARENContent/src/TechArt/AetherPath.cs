@@ -49,11 +49,13 @@ namespace RENSAREN.Content.TechArt
             stop = false;
 
             // Each pass moves at most one unit per axis; the loop ends once the last point lies
-            // within 0.99 of the end point.
+            // within 0.99 of the end point on the x/z plane.
             while(!stop) {
                 // Rounding the normalized direction gives each axis a value of -1, 0 or 1, so a
                 // diagonal step such as (1,0,1) has a length of about 1.41.
-                Vector3 direction = RoundVector(Vector3.Normalize(endVector - path[last]));
+                Vector3 toEnd = endVector - path[last];
+                toEnd.y = 0;
+                Vector3 direction = RoundVector(Vector3.Normalize(toEnd));
                 Vector3 newPath = path[last];
                 // Every new point is set to HeightOffset, so only the start point keeps the
                 // rounded start height.
@@ -74,7 +76,9 @@ namespace RENSAREN.Content.TechArt
                     last++;
                 }
                 
-                if(Vector3.Distance(path[last], endVector) < 0.99f) {
+                Vector3 remaining = endVector - path[last];
+                remaining.y = 0;
+                if(remaining.magnitude < 0.99f) {
                     stop = true;
                     break;
                 }
