@@ -59,16 +59,15 @@ namespace RENSAREN.Content.TechArt
             GetHeight();
 
             float xPos = 0;
-            // In pixel mode the current world position is kept and written back as local position,
-            // with the offset added.
+            // In pixel mode the current local position is kept as it is.
             if(PixelPositionX)
-                xPos = transform.position.x;
+                xPos = transform.localPosition.x - pixelOffsetX;
             else
                 xPos = Screen.width * percPositionX * mHeightModifier;
 
             float yPos = 0;
             if(PixelPositionY)
-                yPos = transform.position.y;
+                yPos = transform.localPosition.y - pixelOffsetY;
             else
                 yPos = Screen.height * percPositionY * mHeightModifier;
 
