@@ -93,7 +93,7 @@ namespace RENSAREN.Content.TechArt.GameGUI
         {
             Vector3 forward = (mTargetPosition - mStartPosition);
             forward.Normalize();
-            mTrans.forward = forward;
+            mTrans.localRotation = Quaternion.LookRotation(forward);
 
         }
 
