@@ -144,7 +144,6 @@ namespace RENSAREN.Content.TechArt
             // Set after parenting, so the offset is in the anchor's local space and replaces the
             // position set just above.
             Target.localPosition    = positionOffset;
-            Target.localEulerAngles = Vector3.zero;
             if (rotate)
                 Target.rotation = anchorObj.rotation;
             return true;

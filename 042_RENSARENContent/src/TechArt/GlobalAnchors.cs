@@ -65,8 +65,8 @@ namespace RENSAREN.Content.TechArt
         public Transform FindAnchor( string search ) 
         {
             //check for the transform name
-            if (AnchorPoints.ContainsKey(name))
-                return AnchorPoints[name];
+            if (AnchorPoints.ContainsKey(search))
+                return AnchorPoints[search];
 
             //find a suitable transform
             IEnumerable<string> results = AnchorPoints.Keys.Where(key => key.Contains(search));
@@ -129,12 +129,14 @@ namespace RENSAREN.Content.TechArt
             }
             Target.parent = trans;
             Target.position = trans.position;
-            // Zeroing the local values after parenting places the target exactly at the anchor.
+            // Zeroing the local position after parenting places the target exactly at the anchor.
             // Rotation copies the anchor's world rotation only when requested.
             Target.localPosition = Vector3.zero;
-            Target.localEulerAngles = Vector3.zero;
             if(rotate)
+            {
+                Target.localEulerAngles = Vector3.zero;
                 Target.rotation = trans.rotation;
+            }
 
             return true;
         }
