@@ -25,9 +25,13 @@ namespace RENSAREN.Content.Test
             mTime += Time.deltaTime*Speed;
             // The clamp keeps the weight at 1 once the ramp completes.
             mTime = Mathf.Min(mTime, 1);
+            mAnimator.rootPosition = Vector3.one;
+        }
+
+        public void OnAnimatorIK(int layerIndex)
+        {
             mAnimator.SetLookAtPosition(LookAtTarget.position);
             mAnimator.SetLookAtWeight(mTime, BodyWeight, 1, 1, 1);
-            mAnimator.rootPosition = Vector3.one;
         }
     }
 }
