@@ -31,7 +31,7 @@ namespace RENSAREN.Core.Compability.DataDriven
         {
             // This item receives the operation before Apply runs over its children.
             operation(this);
-            this.Apply(operation);
+            this.Apply(c => c.Traverse(operation));
         }
 
         public IVisualItem LoadFromXml(XElement node, ITextureItemTypeRepository typeRepository, IUVTemplateRepository templateRepository, IVisualItemRepository itemRepository)
