@@ -146,10 +146,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation
 
 		public IntVector2D MapToCellCoordinates(Vector2D coordinates)
 		{
-			// The int cast truncates toward zero, so positions just west or north of the origin
-			// map to cell 0 rather than -1. The result is not checked against the grid bounds.
-			// Source must be set, or this throws.
-			return new IntVector2D((int)((coordinates.X - Source.WorldPosition.X) / CellLength), (int)((coordinates.Y - Source.WorldPosition.Y) / CellLength));
+			// Flooring rounds toward negative infinity, so positions just west or north of the origin
+			// map to cell -1. The result is not checked against the grid bounds. Without a source,
+			// world coordinates are measured from (0,0).
+			Vector2D origin = mSource == null ? Vector2D.Zero : mSource.WorldPosition;
+			return new IntVector2D((int)System.Math.Floor((coordinates.X - origin.X) / CellLength), (int)System.Math.Floor((coordinates.Y - origin.Y) / CellLength));
 		}
 	}
 }

@@ -33,8 +33,7 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
 		public void Initialize(IntVector2D dimension, float innerRadius)
 		{
 			// The second argument becomes the cell length. FakeSource pins the grid origin to
-			// world (0,0). MapToCellCoordinates reads Source without a null check, so it must be
-			// set here.
+			// world (0,0).
 			mGrid = new GenericGrid<GameGridCell>(dimension, innerRadius, (p, k) => new GameGridCell(k, p)) { Source = new FakeSource() };
 		}
 

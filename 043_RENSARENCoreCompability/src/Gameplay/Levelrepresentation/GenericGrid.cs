@@ -182,10 +182,11 @@ namespace RENSAREN.Core.Compability.Gameplay.Levelrepresentation
 		/// <returns>The cell coordinates.</returns>
 		public IntVector2D MapToCellCoordinates(Vector2D coordinates)
 		{
-			// The int cast truncates toward zero. With CellLength 2, x=5 maps to 2, and x=-1 maps
-			// to 0 instead of -1. The result is not checked against the grid bounds. Unlike
-			// Origin, this reads Source directly and needs it to be non-null.
-			return new IntVector2D((int)((coordinates.X - Source.WorldPosition.X) / CellLength), (int)((coordinates.Y - Source.WorldPosition.Y) / CellLength));
+			// Flooring rounds toward negative infinity. With CellLength 2, x=5 maps to 2, and x=-1 maps
+			// to -1. The result is not checked against the grid bounds. Like Origin, a missing
+			// source is treated as (0,0).
+			Vector2D origin = Origin;
+			return new IntVector2D((int)System.Math.Floor((coordinates.X - origin.X) / CellLength), (int)System.Math.Floor((coordinates.Y - origin.Y) / CellLength));
 		}
 
 		public IEnumerator<T> GetEnumerator()
