@@ -133,7 +133,7 @@ namespace RENSAREN.Core.Compability.Interfaces.Math
 
         public override Int32 GetHashCode()
         {
-            return this.mValues != null ? this.mValues.GetHashCode() : 0;
+            return this.mValues != null ? unchecked((this.mValues[0].GetHashCode() * 397) ^ this.mValues[1].GetHashCode()) : 0;
         }
     }
 
