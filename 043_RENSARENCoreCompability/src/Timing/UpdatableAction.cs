@@ -30,7 +30,7 @@ namespace RENSAREN.Core.Compability.Timing
 
         public override string ToString()
         {
-            return String.Format("UpdatableAction({0}.{1}, completed: {2})", Callback.Target, Callback.Method, Completed);
+            return String.Format("UpdatableAction({0}.{1}, completed: {2})", mActionToUpdate.Target, mActionToUpdate.Method, Completed);
         }
     }
 }
