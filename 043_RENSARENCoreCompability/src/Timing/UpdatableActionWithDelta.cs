@@ -31,6 +31,8 @@ namespace RENSAREN.Core.Compability.Timing
 
         public override string ToString()
         {
+            if (Callback == null)
+                return String.Format("UpdatableActionWithDelta(no callback, completed: {0})", Completed);
             return String.Format("UpdatableActionWithDelta({0}.{1}, completed: {2})", Callback.Target, Callback.Method, Completed);
         }
     }
