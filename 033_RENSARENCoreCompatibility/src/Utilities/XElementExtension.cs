@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using RENSAREN.Core.Compatibility.TextureCombinationConfig;
 
@@ -74,9 +75,9 @@ namespace RENSAREN.Core.Compatibility.Utilities
         {
             var attributeValue = element.GetAttributeValue(attributeName);
             var result = 0f;
-            // Parsing uses the current culture, so a decimal comma or a decimal point may fail
-            // depending on the locale.
-            if (!float.TryParse(attributeValue, out result))
+            // Parsing uses the invariant culture, so a decimal point reads the same whatever the
+            // machine's locale.
+            if (!float.TryParse(attributeValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 throw new InvalidStaticDataException(String.Format("{0} is not a float value", attributeName));
             }
@@ -100,7 +101,7 @@ namespace RENSAREN.Core.Compatibility.Utilities
             }
 
             var result = 0f;
-            if (!float.TryParse(attributeValue, out result))
+            if (!float.TryParse(attributeValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 throw new InvalidStaticDataException(String.Format("{0} is not an integer value", attributeName));
             }

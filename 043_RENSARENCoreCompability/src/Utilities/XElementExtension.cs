@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using RENSAREN.Core.Compability.Interfaces.TextureCombinationConfig;
 using InvalidStaticDataException = RENSAREN.Core.Compatibility.TextureCombinationConfig.InvalidStaticDataException;
@@ -80,9 +81,9 @@ namespace RENSAREN.Core.Compability.Utilities
 		public static float GetFloatAttribute(this XElement element, String attributeName)
 		{
 			float result;
-			// Single.TryParse uses the current culture, so "1.5" can fail where the decimal
-			// separator is a comma.
-			if(!Single.TryParse(element.GetAttributeValue(attributeName), out result))
+			// Single.TryParse uses the invariant culture here, so "1.5" reads the same whatever
+			// the machine's decimal separator.
+			if(!Single.TryParse(element.GetAttributeValue(attributeName), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
 			{
 				throw new InvalidStaticDataException(attributeName + " is not a float value");
 			}
@@ -103,7 +104,7 @@ namespace RENSAREN.Core.Compability.Utilities
 		    }
 		    
 			float result;
-			if(!Single.TryParse(value, out result))
+			if(!Single.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
 			{
 				throw new InvalidStaticDataException(attributeName + " is not a float value");
 			}
