@@ -40,11 +40,13 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         /// </summary>
         public IEnumerable<int> ExtractAreaOfEffectAffections()
         {
+            if (mActivityResult.Workspace == null) return Enumerable.Empty<int>();
             return GetOrAddAreaOfEffectSimulationResult().AffectedAgentsPerIteration.SelectMany(p => p.Value).Distinct(new AotCompatibleComparer<int>());
         }
 
         public IEnumerable<IntVector2D> ExtractAreaOfEffect()
         {
+            if (mActivityResult.Workspace == null) return Enumerable.Empty<IntVector2D>();
             return GetOrAddAreaOfEffectSimulationResult().AffectedPositionsPerIteration.SelectMany(p => p.Value).Distinct(new AotCompatibleComparer<IntVector2D>());
         }
 
