@@ -52,7 +52,9 @@ namespace RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect
                     // With unevenWidth 3 this gives offsets -1, 0, 1; with Width 0 it gives a
                     // single offset of 0.
                     var offset = (int)Math.Floor(offsetWidth - (unevenWidth / 2d));
-                    var affectedPos = new IntVector2D(movePos.X + offset, movePos.Y);
+                    var affectedPos = unitMoveDir.X != 0
+                        ? new IntVector2D(movePos.X, movePos.Y + offset)
+                        : new IntVector2D(movePos.X + offset, movePos.Y);
 
                     // Off-grid cells are dropped, so a distance key exists only if one of its
                     // cells is on the grid.
