@@ -38,12 +38,15 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Communication
         }
 
         /// <summary>
-        /// Runs without mSync, so it can overlap a concurrent action call.
+        /// Holds mSync, so it does not overlap a concurrent action call.
         /// </summary>
         public void Start()
         {
-            mStarted = true;
-            ProcessCommands();
+            lock (mSync)
+            {
+                mStarted = true;
+                ProcessCommands();
+            }
         }
 
         /// <summary>
