@@ -58,7 +58,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
 
         public bool Remove(ISimulationParticipant agent)
         {
-            bool ret = !mPendingAgentCollisions.Contains(agent);
+            bool ret = mPendingAgentCollisions.Contains(agent);
             mPendingAgentCollisions.Remove(agent);
             mRemovedAgents.Add(agent);
             return ret;
