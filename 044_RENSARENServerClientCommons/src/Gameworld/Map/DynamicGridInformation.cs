@@ -41,9 +41,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Map
 
         public object GetEntityAt(IntVector2D position)
         {
-            // Unlike GetLockedCells this calls GetComponent on every agent without checking
-            // HasComponent first.
-            return mEntitySystem.GetAllAgents().FirstOrDefaultAotCompatible(a => mEntitySystem.GetComponent<IPositionComponent>(a).BlockedGridPositions.ContainsAotCompatible(position));
+            // Like GetLockedCells this skips agents without a position component.
+            return mEntitySystem.GetAllAgents().FirstOrDefaultAotCompatible(a => mEntitySystem.HasComponent<IPositionComponent>(a) && mEntitySystem.GetComponent<IPositionComponent>(a).BlockedGridPositions.ContainsAotCompatible(position));
         }
 
         public void AddTileStatusEffect(IntVector2D position, TileStatusEffect statusEffect)
