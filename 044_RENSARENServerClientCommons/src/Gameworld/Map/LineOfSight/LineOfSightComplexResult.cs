@@ -68,6 +68,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Map.LineOfSight
         private bool IsAgentBlocking(IntVector2D currentPosition, IRuntimeGridCell gridCell)
         {
             var agent = gridCell.Entity as Agent;
+            if (agent != null)
+                mAgentsInLineOfSight.Add(agent);
             // A unit on the target cell does not block, so a shot at an occupied target is still
             // possible.
             if (agent != null && currentPosition != mTarget)
