@@ -17,8 +17,8 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect
     {
       if (mAffectedAgents.ContainsKey(distance))
       {
-        // Within an existing bucket an agent is listed at most once.
-        if (!mAffectedAgents[distance].Contains(agentId))
+        // An agent is listed at most once across all distance buckets.
+        if (!mAffectedAgents.SelectMany(a => a.Value).Any(v => v == agentId))
           mAffectedAgents[distance].Add(agentId);
       }
       else
