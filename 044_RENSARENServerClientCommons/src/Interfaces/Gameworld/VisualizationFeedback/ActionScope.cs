@@ -29,7 +29,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedbac
 
         public bool AreAnyActionsLeft
         {
-            get { return RemainingStandardActions > 0; }
+            get { return RemainingStandardActions > 0 || RemainingMovementActions > 0; }
         }
     }
 }
