@@ -46,7 +46,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
 
 		public IPromise<Nothing> SetFlag(string entityId, long achievementType, string flag)
 		{
-			return null;
+			return new Promise<Nothing>().Set(new Nothing());
 		}
 
 		public void Refresh(string entityId)
