@@ -57,8 +57,12 @@ namespace RENSAREN.UnityCommons.Animation.BodyPart
 			private void UpdateTarget (BodyTransitionInfo targetState, float duration, Action newCallback)
 			{
 				mCurrentState += mDeltaState*Mathf.Min (mDuration, mCurrentTime);
-				// Per-second rate; a duration of zero divides by zero.
-				mDeltaState = (targetState - mCurrentState)*(1f/duration);
+				// Per-second rate; a duration of zero snaps straight to the target.
+				if (duration == 0f) {
+					mCurrentState = targetState;
+					mDeltaState = new BodyTransitionInfo (Vector3.zero, 0, 0);
+				} else
+					mDeltaState = (targetState - mCurrentState)*(1f/duration);
 				mDuration = duration;
 				// A replaced target's callback still fires, early, so every callback runs exactly
 				// once.
