@@ -113,6 +113,12 @@ namespace RENSAREN.UnityCommons.CharacterCreation
                     ).ToArray ()
             };
 
+            cloneMesh.subMeshCount = mesh.subMeshCount;
+            for (int subMeshIndex = 0; subMeshIndex < mesh.subMeshCount; subMeshIndex++)
+            {
+                cloneMesh.SetTriangles (mesh.GetTriangles (subMeshIndex), subMeshIndex);
+            }
+
             return cloneMesh;
         }
     }
