@@ -185,7 +185,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
             // The new anchor's position and rotation are derived from this object's transform. It
             // is then parented to the target node with the same parent name, or to the target root
             // if none matches.
-            newAnchor.position = mObj.transform.TransformPoint (anchor.position);
+            newAnchor.position = mObj.transform.InverseTransformPoint (anchor.position);
             newAnchor.localRotation = Quaternion.Inverse (mObj.transform.localRotation) * anchor.rotation;
 
             newAnchor.parent = root.GetComponentsInChildren<Transform> ()
