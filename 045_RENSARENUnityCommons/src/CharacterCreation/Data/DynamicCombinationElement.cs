@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.UnityCommons.Interfaces.CharacterCreation;
 using RENSAREN.UnityCommons.Interfaces.CharacterCreation.Data;
@@ -23,7 +24,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation.Data
             // Children's textures are merged into this element's own texture and not handed up to
             // the parent.
             var subTextures = new List<TextureCombinationElement>();
-            this.Apply(c => subTextures.AddRange(c.CombineTextures(target, loader, combiner)));
+            this.ToList().Apply(c => subTextures.AddRange(c.CombineTextures(target, loader, combiner)));
             Texture = combiner.CombineTextures(target, subTextures);
             // Texture is consumed here, so the parent receives nothing to merge.
             return new List<TextureCombinationElement>();
