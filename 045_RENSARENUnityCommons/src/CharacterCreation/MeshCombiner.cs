@@ -98,7 +98,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 
 			foreach( var renderer in renderers )
 			{
-				Matrix4x4 transform = objCoordinateAccessorFunction.Invoke( renderer ).localToWorldMatrix * root.worldToLocalMatrix;
+				Matrix4x4 transform = root.worldToLocalMatrix * objCoordinateAccessorFunction.Invoke( renderer ).localToWorldMatrix;
 				Mesh mesh = meshAccessorFunction.Invoke( renderer );
 
 				// Indices shift by the vertices already appended. After a 100-vertex part, index 0
