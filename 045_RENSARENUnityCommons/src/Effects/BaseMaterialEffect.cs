@@ -41,7 +41,7 @@ namespace RENSAREN.UnityCommons.Effects
         {
             if (mCallback != null)
             {
-                mCallback();
+                EndMainEffect();
             }
             bActive = false;
             enabled = true;
@@ -106,7 +106,7 @@ namespace RENSAREN.UnityCommons.Effects
                 mTimer = Duration;
                 if (mCallback != null)
                 {
-                    mCallback();
+                    EndMainEffect();
                 }
             }
             else if (!inOut && mTimer <= 0.0f)
