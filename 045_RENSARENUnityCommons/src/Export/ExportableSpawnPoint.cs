@@ -49,7 +49,7 @@ namespace RENSAREN.UnityCommons.Export
             SpawnPointDefinition spawnPointDefinition = new SpawnPointDefinition()
             {
                 GridPosition = gridPosition,
-                ViewDirection = new IntVector2D((int)forward.x * 100, (int)forward.z * 100),
+                ViewDirection = new IntVector2D(Mathf.RoundToInt(forward.x * 100), Mathf.RoundToInt(forward.z * 100)),
                 AgentId = mId,
                 TeamId = mTeamId
             };
