@@ -155,7 +155,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.Cell
         public override bool Equals(object obj)
         {
             if (ReferenceEquals(null, obj)) return false;
-            if (obj.GetType() != typeof (IGridCell)) return false;
+            if (!(obj is IGridCell)) return false;
             return Equals((IGridCell) obj);
         }
 
