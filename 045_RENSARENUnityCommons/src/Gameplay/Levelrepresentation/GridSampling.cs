@@ -50,8 +50,9 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 int ignoreLayer = (1 << LayerMask.NameToLayer("Grid Collider")) | (1 << LayerMask.NameToLayer("Grid Plane"));
                 RaycastHit[] hits = Physics.RaycastAll(world, Vector3.down, samplingDistance, ignoreLayer);
                 Debug.DrawRay(world, Vector3.down * samplingDistance);
-                // RaycastAll returns hits in no guaranteed order, so when several height-setting
-                // hits occur the last one evaluated wins.
+                // RaycastAll returns hits in no guaranteed order, so marker hits are moved to the end
+                // and evaluated last; among other height-setting hits the last one evaluated wins.
+                System.Array.Sort(hits, (a, b) => IsMarker(a).CompareTo(IsMarker(b)));
                 foreach (RaycastHit hit in hits)
                 {
                     EvaluateHit(hit, gridCell, tileEffectData, agentSpawnPointData, coreSpawnPointData);
@@ -63,6 +64,11 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
             mGrid.TileEffects = tileEffectData;
             mGrid.AgentSpawnPoints = agentSpawnPointData;
             mGrid.CoreSpawnPoints = coreSpawnPointData;
+        }
+
+        private static bool IsMarker(RaycastHit hit)
+        {
+            return hit.collider != null && hit.collider.GetComponent<ACellRepresentation>();
         }
 
         private static void EvaluateHit(RaycastHit hit, IEditableGridCell gridCell, ICollection<TileEffectDefinition> tileEffectData, ICollection<SpawnPointDefinition> agentSpawnPointData, ICollection<SpawnPointDefinition> coreSpawnPointData)
