@@ -87,12 +87,13 @@ namespace RENSAREN.UnityCommons.Input.Gesture
 				case TouchPhase.Stationary:
 				case TouchPhase.Moved:
 				default:
-					// First throws if no record has this id, for example when no Began was seen
+					// Skipped if no record has this id, for example when no Began was seen
 					// for it.
-					mTouchMetrics.First(
+					var metrics = mTouchMetrics.FirstOrDefault(
                         t => t.Id == touch.Id
-                    )
-					.Update(touch.Position);
+                    );
+					if (metrics != null)
+						metrics.Update(touch.Position);
 					break;
 			}
 		}
