@@ -30,7 +30,7 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         {
             // set the animation value
             if (mOrderedKeyframes == null) return;
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
+            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
             var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
             // Nothing is set before the first key, after the last key, or when both neighbours
