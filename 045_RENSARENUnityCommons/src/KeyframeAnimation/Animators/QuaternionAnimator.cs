@@ -30,7 +30,7 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             // set the animation value
             if (mOrderedKeyframes == null) return;
             var m1 = mOrderedKeyframes.NextKeyFrame(f => f.Key < (time * 1000));
-            var m2 = mOrderedKeyframes.PrevKeyFrame(f => f.Key > (time * 1000));
+            var m2 = mOrderedKeyframes.PrevKeyFrame(f => f.Key >= (time * 1000));
 
 
             // Past the final key, both m1 and m2 become that key, so the guard below returns.
