@@ -31,10 +31,10 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         {
             // set the animation value
             if (mOrderedKeyframes == null) return;
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
+            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
             var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
-            // A frame landing exactly on a key's millisecond matches neither side and sets
+            // A frame landing exactly on the last key's millisecond has no later key and sets
             // nothing. The same holds for any time before the first key or after the last one.
             if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
                 return;
