@@ -33,8 +33,14 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
             var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
-            // Nothing is set before the first key, after the last key, or when both neighbours
-            // hold the same Key object.
+            // At or after the last key, that key's value is set.
+            if (m1.Value != null && m2.Value == null)
+            {
+                mSetter(m1.Value.Value);
+                return;
+            }
+
+            // Nothing is set before the first key, or when both neighbours hold the same Key object.
             if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
                 return;
             

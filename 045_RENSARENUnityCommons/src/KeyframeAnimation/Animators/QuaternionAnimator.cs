@@ -33,10 +33,14 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             var m2 = mOrderedKeyframes.PrevKeyFrame(f => f.Key >= (time * 1000));
 
 
-            // Past the final key, both m1 and m2 become that key, so the guard below returns.
+            // Past the final key, that key's value is set.
             // Before the first key, m1 is default and nothing is set.
-            if (m2.Value == null)
-                m2 = mOrderedKeyframes.LastKeyFrame();
+            if (m1.Value != null && m2.Value == null)
+            {
+                mSetter(m1.Value.Value);
+                return;
+            }
+
             if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
                 return;
 

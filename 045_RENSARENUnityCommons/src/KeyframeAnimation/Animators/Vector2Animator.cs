@@ -34,8 +34,14 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
             var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
-            // A frame landing exactly on the last key's millisecond has no later key and sets
-            // nothing. The same holds for any time before the first key or after the last one.
+            // At or after the last key, that key's value is set.
+            if (m1.Value != null && m2.Value == null)
+            {
+                mSetter(m1.Value.Value);
+                return;
+            }
+
+            // Nothing is set before the first key.
             if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
                 return;
             var t1 = (m2.Key - m1.Key) / 1000.0f;

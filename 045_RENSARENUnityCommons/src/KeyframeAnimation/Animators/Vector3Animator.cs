@@ -31,8 +31,14 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             if (mOrderedKeyframes == null) return;
             // Time is in seconds and key times are in milliseconds, hence the factor 1000 in both
             // searches.
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
+            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
             var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
+
+            if (m1.Value != null && m2.Value == null)
+            {
+                mSetter(m1.Value.Value);
+                return;
+            }
 
             if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
                 return;
