@@ -72,6 +72,8 @@ namespace RENSAREN.UnityCommons.Wrapper
                 RenderTexture.active = renderTexture;
                 texture2D.ReadPixels(new Rect(0,0,renderTexture.width,renderTexture.height), 0, 0);
                 texture2D.Apply();
+                RenderTexture.active = null;
+                renderTexture.Release();
                 // The wrapped texture is replaced by the readback copy, so later calls return it
                 // without reading again.
                 Texture = texture2D;

@@ -42,6 +42,8 @@ namespace RENSAREN.UnityCommons.Wrapper
 				RenderTexture.active = renderTexture;
 				texture2d.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
 				texture2d.Apply();
+				RenderTexture.active = null;
+				renderTexture.Release();
 				Texture = texture2d;
 				mIsRenderTexture = false;
 			}
