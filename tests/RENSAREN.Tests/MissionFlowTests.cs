@@ -237,5 +237,24 @@ namespace RENSAREN.Tests
 
             Assert.Equal(1f, UnityEngine.Time.timeScale);
         }
+
+        // A tutorial window still open when the mission's UI manager is disposed at mission end
+        // is disposed with it.
+        [Fact]
+        public void ATutorialWindowStillOpenAtMissionEndIsDisposedWithTheManager()
+        {
+            var window = Fake<Dalvevio.Unity.Interfaces.LogicConnection.CreatedUI.IUserInterfaceScene>.New();
+            var factory = Fake<RENSAREN.Client.Interfaces.UserInterface.IUserInterfaceElementFactory>.New();
+            factory.Handle = (name, args) => name == "CreateCombatTutorialWindow" ? window.Obj : null;
+            Action<RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.TutorialPresentationData, Action> present = null;
+            var tutorials = Fake<RENSAREN.Client.Interfaces.Tutorial.ITutorialSystem>.New();
+            tutorials.Handle = (name, args) => name == "add_PresentTutorial" ? present = (Action<RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.TutorialPresentationData, Action>)args[0] : null;
+            var manager = new RENSAREN.Client.UserInterface.MissionUserInterfaceManager(factory.Obj, null, tutorials.Obj, null, null, null);
+
+            present(new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.TutorialPresentationData { Title = "Cover" }, () => { });
+            manager.Dispose();
+
+            Assert.Equal(new[] { "Show", "Dispose" }, window.Calls);
+        }
     }
 }

@@ -95,5 +95,22 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new[] { 0.25f, 0f }, steps);
         }
+
+        // The combat UI clears the input history when it goes; a screen that disposes its entry
+        // afterwards leaves the history empty and usable.
+        [Fact]
+        public void AnEntryDisposedAfterTheHistoryWasClearedLeavesItUsable()
+        {
+            var history = new RENSAREN.Client.UserInterface.UserInputHistory();
+            int runs = 0;
+            var stale = history.CreateEntry(() => runs += 10, () => true, "LeagueScene.Close");
+            history.Clear();
+
+            stale.Dispose();
+            history.CreateEntry(() => runs++, () => true, "SurrenderDialog");
+            history.ExecuteTopEntry();
+
+            Assert.Equal(1, runs);
+        }
     }
 }
