@@ -1,8 +1,19 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using Dalvevio.ChatAndFriends.Client.Api;
+using Dalvevio.ChatAndFriends.Client.Api.Implementations;
+using Dalvevio.ChatAndFriends.Client.Messaging.DTOs;
+using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.DataMining.Interfaces.Scores;
 using Dalvevio.Unity.NGUI.DataBinding;
+using RENSAREN.Client;
+using RENSAREN.Client.Interfaces.Metagameplay.MasterImage;
+using RENSAREN.Client.Metagameplay.MasterImage;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Paging;
 using RENSAREN.Client.UserInterface.ViewModels.MetaUI;
+using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using Xunit;
 
@@ -111,6 +122,54 @@ namespace RENSAREN.Tests
             history.ExecuteTopEntry();
 
             Assert.Equal(1, runs);
+        }
+
+        // The survival ladder shows 1..20 as a full page of 20 and offers the next page while the
+        // board holds more scores.
+        [Fact]
+        public void SurvivalLadderShowsAFullPageAndOffersTheNextWhileMoreScoresExist()
+        {
+            var board = Enumerable.Range(1, 45).Select(r => new Score(0, Guid.NewGuid().ToString(), 100 - r, r, "survival")).ToList();
+            Promise<IEnumerable<Score>> window = null;
+            int asked = 0;
+            var scores = OnlineMatchTests.Auto.New<IScoreService>();
+            ((OnlineMatchTests.Auto)(object)scores).Answers["GetWindow"] = args => { asked = (int)args[2]; return window = new Promise<IEnumerable<Score>>(); };
+            var players = OnlineMatchTests.Auto.New<IMasterImageRemoteLookupUtility>();
+            ((OnlineMatchTests.Auto)(object)players).Answers["GetDataFor"] = args => new Promise<Dictionary<Guid, IPlayerData>>()
+                .Set(((IEnumerable<Guid>)args[0]).ToDictionary(g => g, g => (IPlayerData)new PlayerData("icon", "name", 1000)));
+            var ladder = new SurvivalModeLeaderBoardViewModel(new SimpleScoreboardService(scores, "survival"), null, players,
+                new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Color());
+
+            ladder.PopulatePage(1, 20, string.Empty);
+            window.Set(board.Take(asked).ToList());
+
+            Assert.Equal(20, ladder.Entries.Count);
+            Assert.True(ladder.MoreAvailable.Value);
+        }
+
+        // A chat message whose sender can't be looked up still shows, and so do the messages that
+        // came after it.
+        [Fact]
+        public void AChatMessageWhoseSenderLookupFailsDoesNotHoldBackLaterMessages()
+        {
+            Guid ann = Guid.NewGuid(), bob = Guid.NewGuid();
+            var lookups = new Dictionary<Guid, Promise<IPlayerData>>();
+            var players = OnlineMatchTests.Auto.New<IMasterImageRemoteLookupUtility>();
+            ((OnlineMatchTests.Auto)(object)players).Answers["GetDataFor"] = args => lookups[(Guid)args[0]] = new Promise<IPlayerData>();
+            EventHandler<MessageReceivedEventArgs> receive = null;
+            var channel = OnlineMatchTests.Auto.New<IChannel>();
+            ((OnlineMatchTests.Auto)(object)channel).Answers["add_MessageReceived"] = args => receive = (EventHandler<MessageReceivedEventArgs>)args[0];
+            ((OnlineMatchTests.Auto)(object)channel).Answers["get_Name"] = args => "lobby";
+            var session = OnlineMatchTests.Auto.New<ISession>();
+            ((OnlineMatchTests.Auto)(object)session).Answers["JoinChannel"] = args => new Promise<IChannel>().Set(channel);
+            var chat = new ChatViewModel(session, 50, players, null).JoinChannel("lobby").Value;
+
+            receive(channel, new MessageReceivedEventArgs(new TextMessage("hi") { FromUserId = ann }));
+            receive(channel, new MessageReceivedEventArgs(new TextMessage("still there?") { FromUserId = bob }));
+            lookups[bob].Set(new PlayerData("icon", "Bob", 1000));
+            lookups[ann].Set(new Exception("profile service down"));
+
+            Assert.Equal(new[] { "hi", "still there?" }, chat.Messages.Select(m => m.Text));
         }
     }
 }
