@@ -12,6 +12,7 @@ using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Mission.Timer;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
+using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Picker;
@@ -126,6 +127,24 @@ namespace RENSAREN.Tests
             entities.StartNextTurn();
             Assert.Equal(2, turnChanges);
             Assert.Equal(2, turnOrder.TotalTurnCount.Value);
+        }
+
+        // A lobby slot shows its merc's portrait and name; a merc id without a template leaves both
+        // empty.
+        [Fact]
+        public void MercSlotForAMercWithoutTemplateShowsNoPortraitOrName()
+        {
+            var template = new EntityTemplate { Id = ItemTemplateId };
+            template.Add(new CharacterDefinitionComponent { PortraitPath = "UI/Portraits/Merc" });
+            template.Add(new NameComponent { Name = "Merc.Name" });
+            var slot = new MercAssignmentGroupViewModel(StaticDataWith(template), null, null, 0, ItemTemplateId);
+            Assert.Equal("UI/Portraits/Merc", slot.MercPortrait.Value);
+
+            slot.SetMercenaryId(ItemTemplateId + 1);
+
+            Assert.Equal(ItemTemplateId + 1, slot.MercenaryId.Value);
+            Assert.Null(slot.MercPortrait.Value);
+            Assert.Null(slot.Name.Value);
         }
 
         private static ClientPlayerInfo Player(ulong id, ulong localPlayer)

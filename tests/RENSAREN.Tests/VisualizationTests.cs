@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
 using RENSAREN.Client.Mission;
+using RENSAREN.Client.Visualization.Effects;
 using RENSAREN.Client.Visualization.Storyboards;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Core.Compatibility.Time;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -110,6 +112,22 @@ namespace RENSAREN.Tests
             Assert.Equal(2, queue.Counter);
             Assert.Equal(0, queue.Count);
             Assert.Throws<InvalidOperationException>(() => queue.Peek());
+        }
+
+        // An agent pushed over several time steps falls in the first and collides in the second;
+        // its forced movement keeps both events.
+        [Fact]
+        public void ForcedMovementKeepsEventsOfEveryTimeStepOfAnAgent()
+        {
+            var slices = new TimeKeysToTimeSlices();
+            slices[0][7].AddEffectFeedback(new FallDownEffectFeedback());
+            slices[1][7].AddEffectFeedback(new CollisionEffectFeedback());
+
+            var configuration = Assert.Single(new ForcedMovementConfigurationFactory(null)
+                .CreateForceMovementConfigurations(new EffectFeedback(slices, 7, null, null)));
+
+            Assert.True(configuration.IncludesFallDown);
+            Assert.True(configuration.IncludesSquash);
         }
     }
 }
