@@ -156,6 +156,51 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AnchorEffectRunAgainAfterResetUsesTheNewSourcesAnchor()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                Entity WithHand(int id, float x)
+                {
+                    var entity = At(id, 1, new UnityEngine.Vector3(x, 0, 0));
+                    var hand = new GameObject("anchor_hand");
+                    hand.transform.parent = entity.GameObject.transform;
+                    hand.transform.localPosition = new UnityEngine.Vector3(0, 1, 0);
+                    entity.GameObject.AddComponent<CharacterAnchorPoints>();
+                    return entity;
+                }
+                var effect = new GameObject("attach").AddComponent<AttachToAnchorEffect>();
+                effect.TargetTransform = new GameObject("torch").transform;
+                effect.anchorName = "anchor_hand";
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(WithHand(1, 0)).Build());
+                Assert.Equal(new UnityEngine.Vector3(0, 1, 0), effect.TargetTransform.position);
+
+                effect.ResetAndDeactivate();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(WithHand(2, 5)).Build());
+                Assert.Equal(new UnityEngine.Vector3(5, 1, 0), effect.TargetTransform.position);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void MaterialChangeOnAnObjectWithoutRendererTellsTheTimelineItIsDone()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var effect = new GameObject("tint").AddComponent<ChangeMaterialEffect>();
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(At(1, 1, UnityEngine.Vector3.zero)).Build());
+
+                PlayerLoop.RunFrames(3);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
         public void ThrownItemFliesAtItsSpeedAndTheInspectorItemOutlivesTheThrow()
         {
             PlayerLoop.Reset();
