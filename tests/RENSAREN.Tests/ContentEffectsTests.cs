@@ -231,6 +231,60 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void MultipleHitOnTwoTargetsTellsTheTimelineOnceAfterTheLastHit()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var first = At(2, 2, UnityEngine.Vector3.zero);
+                var second = At(3, 2, UnityEngine.Vector3.zero);
+                first.GameObject.AddComponent<Animator>();
+                second.GameObject.AddComponent<Animator>();
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source)
+                    .WithTarget(first).WithTarget(second).Build();
+
+                var effect = new GameObject("hits").AddComponent<MultipleHitEffect>();
+                effect.TargetAgent = new FilteredAgent { Target = TargetType.AllTargetsWithoutSelf };
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, parameters);
+
+                // Two hits 0.2 s apart on each target: both series end after 0.4 s.
+                PlayerLoop.RunFrames(40);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void MoveToWorldPositionRunsAgainAtThePerMeterDurationOnItsSecondExecute()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source)
+                    .WithTargetWorldPosition(new RENSAREN.Core.Compatibility.Math.Vector2D(4, 0)).Build();
+                var effect = new GameObject("move").AddComponent<MoveToWorldPosition>();
+                effect.Duration = 0.125f;
+                effect.DurationPerMeter = true;
+                effect.BlendCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, parameters);
+                PlayerLoop.RunFrames(40);
+
+                // 4 m at 0.125 s a meter: halfway after a quarter second, there after half a second.
+                source.GameObject.transform.position = UnityEngine.Vector3.zero;
+                effect.Execute(timeline, parameters);
+                PlayerLoop.RunFrames(15);
+                Assert.Equal(2f, source.GameObject.transform.position.x, 1);
+                PlayerLoop.RunFrames(20);
+                Assert.Equal(new IVisualEffect[] { effect, effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
         public void FilteredAgentSplitsTheTargetsBySelfTeamAndCore()
         {
             PlayerLoop.Reset();
