@@ -307,5 +307,58 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void ForcedMovementWithNoMovementForItsHintFinishesAndLeavesTheEntity()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                var pulled = At(2, 2, UnityEngine.Vector3.zero);
+                var configuration = new ForcedMovementConfiguration(2);
+                configuration.Movements.Add(1, new TimelineEntityMovement(new RENSAREN.Core.Compatibility.Math.Vector2D(4, 0), "pull"));
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(source).WithTarget(pulled)
+                    .WithEnvironmentParameter(configuration).Build();
+
+                var effect = new GameObject("effect").AddComponent<ForcedMovementEffect>();
+                effect.VisualizationHint = "push";
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, parameters);
+                PlayerLoop.RunFrames(5);
+
+                Assert.Equal(0f, pulled.GameObject.transform.position.x);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void RunParticlesFinishesAgainOnTheSecondRunAfterItsParticlesWereCleanedUp()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var sparks = new GameObject("sparks");
+                var system = sparks.AddComponent<ParticleSystem>();
+                var main = system.main;
+                main.loop = false;
+                main.duration = 0.1f;
+                main.startLifetime = 0.1f;
+                var effect = new GameObject("run").AddComponent<RunParticles>();
+                effect.Particles = new[] { sparks };
+                var timeline = new RecordingTimeline();
+
+                effect.Execute(timeline, new VisualEffectParametersBuilder().Build());
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+
+                // The cleaned-up particle object is gone; the timeline runs the effect again.
+                effect.Execute(timeline, new VisualEffectParametersBuilder().Build());
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(new IVisualEffect[] { effect, effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }
