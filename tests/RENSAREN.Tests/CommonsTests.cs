@@ -4,6 +4,7 @@ using Dalvevio.GameLogic.Framework;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.MissionEnd.SerializableData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Account;
@@ -70,6 +71,17 @@ namespace RENSAREN.Tests
             Assert.Same(onTheCell, agents.CheckForCollision(new IntVector2D(3, 3)));
             Assert.Null(agents.CheckForCollision(new IntVector2D(3, 4)));
             Assert.Equal(new[] { 1, 2 }, agents.CheckForAdequatAgents(new IntVector2D(3, 3)).Select(a => a.AgentId));
+        }
+
+        [Fact]
+        public void AnAgentHitAtTwoDistancesIsListedForTheAreaEffectOnlyOnce()
+        {
+            var result = new AreaOfEffectSimulationResult();
+            result.AddAffectedAgent(1, 7);
+            result.AddAffectedAgent(2, 8);
+            result.AddAffectedAgent(2, 7);
+
+            Assert.Equal(new[] { 7, 8 }, result.AffectedAgentsPerIteration.SelectMany(p => p.Value));
         }
 
         [Fact]

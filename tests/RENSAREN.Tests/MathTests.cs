@@ -1,4 +1,5 @@
 using System;
+using RENSAREN.Core.Compability.Gameplay.Levelrepresentation;
 using RENSAREN.Core.Compatibility.Math;
 using Xunit;
 
@@ -24,6 +25,15 @@ namespace RENSAREN.Tests
             Assert.Equal(Math.PI / 2, Vector2D.CalculateAngle(Vector2D.Right, Vector2D.Up, RotationType.ClockWise), 4);
             Assert.Equal(3 * Math.PI / 2, Vector2D.CalculateAngle(Vector2D.Right, Vector2D.Up, RotationType.CounterClockwise), 4);
             Assert.Equal(Vector2D.Zero, Vector2D.Normalized(Vector2D.Zero));
+        }
+
+        [Fact]
+        public void AWorldPointJustBeforeTheGridOriginMapsToACellOffTheGrid()
+        {
+            var grid = new GameGrid();
+            grid.Initialize(new IntVector2D(4, 4), 2f);
+
+            Assert.Equal(new IntVector2D(-1, 2), grid.MapToCellCoordinates(new Vector2D(-1f, 5f)));
         }
     }
 }
