@@ -1,5 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using RENSAREN.UnityCommons.Gameplay.Levelrepresentation;
+using RENSAREN.UnityCommons.Interfaces.Animation;
 using RENSAREN.UnityCommons.ResourceLoading;
 using RENSAREN.UnityCommons.Wrapper;
 using UnityEngine;
@@ -112,6 +113,41 @@ namespace RENSAREN.Tests
             messaging.SendMessage("b");
 
             Assert.Equal(new[] { "once a", "always a", "always b" }, received);
+        }
+
+        [Fact]
+        public void ALookAtQueuedWithZeroDurationSnapsToItsTarget()
+        {
+            var utilities = ClientCommandsTests.Fake<RENSAREN.UnityCommons.Interfaces.Visualization.Animation.IAnimationUtilities>.Create();
+            var looks = new System.Collections.Generic.List<BodyTransitionInfo>();
+            utilities.Answers["LookAt"] = a => { looks.Add((BodyTransitionInfo)a[0]); return null; };
+            var transition = new RENSAREN.UnityCommons.Animation.BodyPart.BodyAnimationTransition();
+
+            transition.SetTarget(new TargetConfiguration(new BodyTransitionInfo(new Vector3(1, 2, 3), 1f, 0.5f), 0f, null));
+            transition.Update(utilities.Object, 0.1f);
+
+            Assert.Equal(new Vector3(1, 2, 3), looks[0].LookAt);
+            Assert.Equal(1f, looks[0].BodyWeight);
+        }
+
+        [Fact]
+        public void AKeyframeAnimationEndsOnItsLastKeysValue()
+        {
+            var position = Vector3.zero;
+            var animator = new RENSAREN.UnityCommons.KeyframeAnimation.Animators.Vector3Animator(p => position = p);
+            var start = new RENSAREN.UnityCommons.KeyframeAnimation.Keyframe();
+            start.Add(animator, Vector3.zero, RENSAREN.UnityCommons.KeyframeAnimation.Easing.LinearFunction.Instance);
+            var end = new RENSAREN.UnityCommons.KeyframeAnimation.Keyframe();
+            end.Add(animator, new Vector3(4, 0, 0), RENSAREN.UnityCommons.KeyframeAnimation.Easing.LinearFunction.Instance);
+            var manager = new RENSAREN.UnityCommons.KeyframeAnimation.AnimationManager();
+            manager.AddKeyframe(0, start);
+            manager.AddKeyframe(1000, end);
+
+            // The second step passes the end, so time is clamped to the last key and playback stops.
+            manager.Update(0.75f);
+            manager.Update(0.5f);
+
+            Assert.Equal(new Vector3(4, 0, 0), position);
         }
     }
 }
