@@ -96,7 +96,7 @@ namespace RENSAREN.Content.Effects
         /// Reports to the timeline before disabling, so the timeline hears about the effect even on
         /// the error paths.
         /// </summary>
-        private void FinishEffect()
+        protected void FinishEffect()
         {
             OwningTimeline.EffectFinished(this);
             enabled = false;
@@ -128,8 +128,7 @@ namespace RENSAREN.Content.Effects
             if (ent == null)
             {
                 UnityEngine.Debug.LogWarning("core == null");
-                OwningTimeline.EffectFinished(this);
-                enabled = false;
+                FinishEffect();
             }
             else
             {
@@ -137,8 +136,7 @@ namespace RENSAREN.Content.Effects
                 if (core == null)
                 {
                     UnityEngine.Debug.LogWarning("ship == null");
-                    OwningTimeline.EffectFinished(this);
-                    enabled = false;
+                    FinishEffect();
                 }
                 else
                 {

@@ -165,14 +165,14 @@ namespace RENSAREN.Content.Effects
         private void ApplyMaterialEffect(UnityEngine.Transform target)
         {
             // Passing true includes inactive children, so material effects on disabled meshes are
-            // also picked up.
-            var matEffects = target.GetComponentsInChildren<BaseMaterialEffect>(true);
+            // also picked up. An empty MeshTag matches every effect. Otherwise only effects with an
+            // equal tag are used.
+            var matEffects = target.GetComponentsInChildren<BaseMaterialEffect>(true)
+                .Where(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty).ToArray();
 
             if (matEffects.Length > 0)
             {
-                // An empty MeshTag matches every effect. Otherwise only effects with an equal tag
-                // are used.
-                foreach (var effect in matEffects.Where(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty))
+                foreach (var effect in matEffects)
                 {
                     mChangedEffects.Add(effect);
 
@@ -187,14 +187,11 @@ namespace RENSAREN.Content.Effects
                     if (FadeIn) effect.FadeIn();
                     else effect.FadeOut();
                 }
-
-                if (!matEffects.Any(effect => effect.MeshTag == MeshTag || MeshTag == string.Empty))
-                    EndSubEffect();
             }
             else
             {
-                // With no material effects under the target, the count goes from 0 to -1, which is
-                // still not above zero, so the effect finishes immediately.
+                // With no matching material effects under the target, the count goes from 0 to -1,
+                // which is still not above zero, so the effect finishes immediately.
                 EndSubEffect();
             }
         }

@@ -65,8 +65,7 @@ namespace RENSAREN.Content.Effects
             // at once.
             if (anchor.renderer == null)
             {
-                bActive = false;
-                OwningTimeline.EffectFinished(this);
+                Finish();
                 return;
             }
 
@@ -83,8 +82,7 @@ namespace RENSAREN.Content.Effects
             }
             else
             {
-                bActive = false;
-                OwningTimeline.EffectFinished(this);
+                Finish();
             }
         }
 

@@ -133,10 +133,7 @@ namespace RENSAREN.Content.TechArt
             // Rotation copies the anchor's world rotation only when requested.
             Target.localPosition = Vector3.zero;
             if(rotate)
-            {
-                Target.localEulerAngles = Vector3.zero;
                 Target.rotation = trans.rotation;
-            }
 
             return true;
         }
