@@ -849,15 +849,15 @@ namespace JalroRix
 							logger_.Debug("releasing queued event for " + x.entity);
 							if (x.event_ == 1)
 							{
-								this.onIntroduceSharedEntity(x.entity, (ushort)x.field, x.data);
+								this.onIntroduceSharedEntity(x.entity, x.field, x.data);
 							}
 							else if (x.event_ == 2)
 							{
-								this.onSharedFieldEvent(x.entity, (ushort)x.field, x.data);
+								this.onSharedFieldEvent(x.entity, x.field, x.data);
 							}
 							else if (x.event_ == 3)
 							{
-								this.onSharedEntitySetOwner(x.entity, (ushort)x.field);
+								this.onSharedEntitySetOwner(x.entity, x.field);
 							}
 							x.Released();
 						}
