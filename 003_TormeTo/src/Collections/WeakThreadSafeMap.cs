@@ -38,7 +38,7 @@ namespace TormeTo.Collections
 				if (this.map.ContainsKey(key)) {
 					WeakReference weakReference = this.map[key];
 					try {
-						T2 result = (T2)((object)weakReference.Target);
+						T2 result = (T2)weakReference.Target;
 						// IsAlive is checked after Target is read, so a value collected in between
 						// yields the default instead.
 						if (weakReference.IsAlive) {
@@ -153,7 +153,7 @@ namespace TormeTo.Collections
 					while (enumerator.MoveNext()) {
 						WeakReference current = enumerator.Current;
 						try {
-							T2 item = (T2)((object)current.Target);
+							T2 item = (T2)current.Target;
 							if (current.IsAlive) {
 								list.Add(item);
 							}

@@ -200,9 +200,7 @@ namespace TormeTo.Entities
 
         public IEnumerable<ulong> getOldIds()
         {
-            // The result depends on ThreadSafeSet.getIterator actually being an
-            // IEnumerable<ulong>; otherwise the cast throws.
-            return (IEnumerable<ulong>)this.oldIds.getIterator();
+            return this.oldIds.getIterator();
         }
 
         public abstract void onCallExternRoundMovedHandler();

@@ -160,7 +160,7 @@ namespace TormeTo.Protocol
 
         public virtual void write_null_int32()
         {
-            this.writer.Write((int)0);
+            this.writer.Write(0);
         }
 
         public virtual void write_null_int64()

@@ -97,7 +97,7 @@ namespace TormeTo.Utils
         {
             // low goes in the lower 32 bits and high in the upper; for example, low=5 and high=2
             // give 0x0000000200000005.
-            return (((UInt64)(low)) & (UInt64)0x00000000FFFFFFFFUL) |
+            return (low & 0x00000000FFFFFFFFUL) |
                    (((UInt64)(high) << 32) & 0xFFFFFFFF00000000UL);
         }
 

@@ -29,9 +29,9 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 				case 1:
 					// Hello-again fields in the order ClientSender writes them: id, secret, then
 					// the last server message number.
-					ulong param1 = (System.UInt64)0;
-					ulong param2 = (System.UInt64)0;
-					ulong param3 = (System.UInt64)0;
+					ulong param1 = 0;
+					ulong param2 = 0;
+					ulong param3 = 0;
 					param1 = reader_.read_uint64();
 					param2 = reader_.read_uint64();
 					param3 = reader_.read_uint64();
@@ -41,16 +41,16 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 					// The payload comes before the message number, so they must be read in that
 					// order.
 					RawData param1_ = null;
-					ulong param2_ = (System.UInt64)0;
+					ulong param2_ = 0;
 					param1_ = reader_.read_RawData();
 					param2_ = reader_.read_uint64();
 					ClientReceiver_.onSystemMessage(param1_, param2_);
 				break;
 				case 3:
 					// Direct system messages put the uint32 server ahead of the payload.
-					uint param1__ = (System.UInt32)0;
+					uint param1__ = 0;
 					RawData param2__ = null;
-					ulong param3__ = (System.UInt64)0;
+					ulong param3__ = 0;
 					param1__ = reader_.read_uint32();
 					param2__ = reader_.read_RawData();
 					param3__ = reader_.read_uint64();

@@ -25,9 +25,9 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 				case 0:
 					// Welcome fields are read as id, secret, then last client message number. This
 					// mirrors HelloAgain, with the message number counted from the other side.
-					ulong param1 = (System.UInt64)0;
-					ulong param2 = (System.UInt64)0;
-					ulong param3 = (System.UInt64)0;
+					ulong param1 = 0;
+					ulong param2 = 0;
+					ulong param3 = 0;
 					param1 = reader_.read_uint64();
 					param2 = reader_.read_uint64();
 					param3 = reader_.read_uint64();
@@ -37,16 +37,16 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 					// Types 1 and 3 share a layout. Only the type number tells queued and unqueued
 					// messages apart.
 					RawData param1_ = null;
-					ulong param2_ = (System.UInt64)0;
+					ulong param2_ = 0;
 					param1_ = reader_.read_RawData();
 					param2_ = reader_.read_uint64();
 					ServerReceiver_.onSystemMessage(param1_, param2_);
 				break;
 				case 2:
 					// Types 2 and 4 share a layout: sender, payload, message number.
-					uint param1__ = (System.UInt32)0;
+					uint param1__ = 0;
 					RawData param2__ = null;
-					ulong param3__ = (System.UInt64)0;
+					ulong param3__ = 0;
 					param1__ = reader_.read_uint32();
 					param2__ = reader_.read_RawData();
 					param3__ = reader_.read_uint64();
@@ -54,15 +54,15 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 				break;
 				case 3:
 					RawData param1___ = null;
-					ulong param2___ = (System.UInt64)0;
+					ulong param2___ = 0;
 					param1___ = reader_.read_RawData();
 					param2___ = reader_.read_uint64();
 					ServerReceiver_.onUnQueuedSystemMessage(param1___, param2___);
 				break;
 				case 4:
-					uint param1____ = (System.UInt32)0;
+					uint param1____ = 0;
 					RawData param2____ = null;
-					ulong param3____ = (System.UInt64)0;
+					ulong param3____ = 0;
 					param1____ = reader_.read_uint32();
 					param2____ = reader_.read_RawData();
 					param3____ = reader_.read_uint64();
@@ -71,9 +71,9 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 				case 5:
 					// The source is a uint64 client id, unlike the uint32 sender used by the
 					// direct messages.
-					ulong param1_____ = (System.UInt64)0;
+					ulong param1_____ = 0;
 					RawData param2_____ = null;
-					ulong param3_____ = (System.UInt64)0;
+					ulong param3_____ = 0;
 					param1_____ = reader_.read_uint64();
 					param2_____ = reader_.read_RawData();
 					param3_____ = reader_.read_uint64();
@@ -82,7 +82,7 @@ namespace TormeTo.Protocol.Core.ServerToClientProtocol
 				case 6:
 					// Force disconnect reads a string reason followed by a message number.
 					string param1______ = null;
-					ulong param2______ = (System.UInt64)0;
+					ulong param2______ = 0;
 					param1______ = reader_.read_String();
 					param2______ = reader_.read_uint64();
 					ServerReceiver_.onForceDisconnect(param1______, param2______);
