@@ -28,7 +28,7 @@ namespace Dalvevio.AccountSystem.Client
             // Clean up the timer.
             if (SessionContext.SequentialTimer != null)
             {
-                ((IDisposable)SessionContext.SequentialTimer).Dispose();
+                SessionContext.SequentialTimer.Dispose();
                 SessionContext.SequentialTimer = null;
             }
         }

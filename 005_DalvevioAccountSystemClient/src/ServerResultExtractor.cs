@@ -41,10 +41,10 @@ namespace Dalvevio.AccountSystem.Client
                     {
                         // Uses the server message when a body exists, otherwise the status name,
                         // for example "Unauthorized".
-                        throw new AccountSystemException(response.Body as IServerResult == null ? response.HttpStatusCode.ToString() : response.Body.Message);
+                        throw new AccountSystemException(response.Body == null ? response.HttpStatusCode.ToString() : response.Body.Message);
                     }
                 default:
-                    throw new AccountSystemException(response.Body as IServerResult == null ? response.HttpStatusCode.ToString() : response.Body.Message);
+                    throw new AccountSystemException(response.Body == null ? response.HttpStatusCode.ToString() : response.Body.Message);
             }
 
 
