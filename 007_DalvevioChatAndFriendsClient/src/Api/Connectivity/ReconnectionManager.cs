@@ -64,7 +64,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity {
                         SessionContext.Services.Logger.Error("Channel with name '{0}' denied to rejoin", channel);
                     return new Nothing();
                 });
-                    return (IPromise<Nothing>) joined;
+                    return joined;
                 });
         }
 
