@@ -46,7 +46,7 @@ namespace Dalvevio.Core.Compatibility.Reflection {
 		
 		private static SerializableMemberAttribute GetSerializableMemberAttribute(MemberInfo memberInfo) {
 			return
-				((IEnumerable)memberInfo.GetCustomAttributes(typeof(SerializableMemberAttribute), true))
+				memberInfo.GetCustomAttributes(typeof(SerializableMemberAttribute), true)
 					.OfType<SerializableMemberAttribute>()
 					.FirstOrDefaultAotCompatible();
 		}
