@@ -368,8 +368,8 @@ namespace Dalvevio.Core.Unity.Interfaces
 				// exactly 14 digits. Null, empty or malformed input clears StartDate to null
 				// instead of throwing.
 				StartDate = DateTime.TryParseExact(value, TSTORE_DATETIME_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
-					? (DateTime?) date
-					: (DateTime?) null;
+					? date
+					: null;
 			}
 		}
 
