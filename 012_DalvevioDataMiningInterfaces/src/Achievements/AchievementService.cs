@@ -153,7 +153,7 @@ namespace Dalvevio.DataMining.Interfaces.Achievements
                 return;
             }
 
-            ((IDisposable)mTimer).Dispose();
+            mTimer.Dispose();
             mTimer = null;
         }
 
