@@ -92,16 +92,16 @@ namespace TormeTo.Collections
 			this.changesSinceLastChecked++;
 			if (this.changesSinceLastChecked > 100) {
 				this.changesSinceLastChecked = 0;
-				List<T> list = new List<T>();
+				List<T> deadKeys = new List<T>();
 				IEnumerator<KeyValuePair<T, WeakReference>> enumerator = this.map.GetEnumerator();
 				while (enumerator.MoveNext()) {
 					KeyValuePair<T, WeakReference> current = enumerator.Current;
 					if (!current.Value.IsAlive) {
-						list.Add(current.Key);
+						deadKeys.Add(current.Key);
 					}
 				}
-				foreach (T current2 in list) {
-					this.map.Remove(current2);
+				foreach (T deadKey in deadKeys) {
+					this.map.Remove(deadKey);
 				}
 			}
 		}
@@ -119,43 +119,43 @@ namespace TormeTo.Collections
 			}
 		}
 		public IEnumerable<T> getKeyIterator() {
-			List<T> list;
+			List<T> keys;
 			lock (this.map) {
 				// The cached key list is reused only if nothing changed; keys whose values died
 				// are left out when rebuilding.
 				if (this.keyCache.Changed()) {
-					list = new List<T>();
-					this.keyCache.Set(list);
+					keys = new List<T>();
+					this.keyCache.Set(keys);
 					IEnumerator<KeyValuePair<T, WeakReference>> enumerator = this.map.GetEnumerator();
 					while (enumerator.MoveNext()) {
 						KeyValuePair<T, WeakReference> current = enumerator.Current;
 						if (current.Value.IsAlive) {
-							list.Add(current.Key);
+							keys.Add(current.Key);
 						}
 					}
 				} else {
 					// A cached list is handed back as is, so callers share it and must not change
 					// it.
-					list = this.keyCache.Get();
+					keys = this.keyCache.Get();
 				}
 			}
-			return list;
+			return keys;
 		}
 		public IEnumerable<T2> getValueIterator() {
-			List<T2> list;
+			List<T2> values;
 			lock (this.map) {
-				list = this.valueCache.Get();
+				values = this.valueCache.Get();
 				// A null cached list forces a rebuild even if no change was counted.
-				if (this.valueCache.Changed() || list == null) {
-					list = new List<T2>();
-					this.valueCache.Set(list);
+				if (this.valueCache.Changed() || values == null) {
+					values = new List<T2>();
+					this.valueCache.Set(values);
 					IEnumerator<WeakReference> enumerator = this.map.Values.GetEnumerator();
 					while (enumerator.MoveNext()) {
 						WeakReference current = enumerator.Current;
 						try {
-							T2 item = (T2)current.Target;
+							T2 value = (T2)current.Target;
 							if (current.IsAlive) {
-								list.Add(item);
+								values.Add(value);
 							}
 						}
 						catch (InvalidOperationException) {
@@ -163,7 +163,7 @@ namespace TormeTo.Collections
 					}
 				}
 			}
-			return list;
+			return values;
 		}
 		private static ILogger logger = LogManager.GetLogger("WeakThreadSafeMap");
 	}
