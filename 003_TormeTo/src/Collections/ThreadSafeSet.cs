@@ -93,9 +93,9 @@ namespace TormeTo.Collections
 		/// items.
 		/// </summary>
 		public void CopyTo(T[] array, int arrayIndex) {
-			int num = arrayIndex;
+			int targetIndex = arrayIndex;
 			foreach (T current in this) {
-				array[num++] = current;
+				array[targetIndex++] = current;
 			}
 		}
 		public int Count {
