@@ -101,17 +101,17 @@ namespace TormeTo.Utils
                    (((UInt64)(high) << 32) & 0xFFFFFFFF00000000UL);
         }
 
-        public static UInt32 getLowUInt(UInt64 num)
+        public static UInt32 getLowUInt(UInt64 value)
         {
             // Clearing the low 32 bits and subtracting leaves only those bits, the same as a plain
             // cast to UInt32.
-            UInt64 bits = (num >> 32) << 32;
-            return ((UInt32)(num - bits));
+            UInt64 highBits = (value >> 32) << 32;
+            return ((UInt32)(value - highBits));
         }
 
-        public static UInt32 getHighUInt(UInt64 num)
+        public static UInt32 getHighUInt(UInt64 value)
         {
-            return (UInt32)(num >> 32);
+            return (UInt32)(value >> 32);
     }
 
         public static String ExceptionToString(Exception e)
