@@ -101,9 +101,9 @@ namespace TormeTo.Utils
             return roundTrip;
         }
 
-        public void setSyncedTime(APDateTime t2)
+        public void setSyncedTime(APDateTime serverTime)
         {
-            DateTime ntpTime = new DateTime(t2.year, t2.month, t2.day, t2.hours, t2.minutes, t2.seconds, t2.miliseconds, DateTimeKind.Utc);
+            DateTime ntpTime = new DateTime(serverTime.year, serverTime.month, serverTime.day, serverTime.hours, serverTime.minutes, serverTime.seconds, serverTime.miliseconds, DateTimeKind.Utc);
 
             syncedTimeAdd = (ntpTime - DateTime.UtcNow).TotalMilliseconds;
         }
@@ -118,15 +118,15 @@ namespace TormeTo.Utils
 
         public DateTime getSyncedTime()
         {
-            double num = GetMsTime() + syncedTimeAdd;
+            double time = GetMsTime() + syncedTimeAdd;
 
-            if (highestTime < num)
+            if (highestTime < time)
             {
-                highestTime = num;
+                highestTime = time;
             }
 
-            // The cast truncates num to whole milliseconds before it is converted to ticks.
-            return new DateTime((long)num * TimeSpan.TicksPerMillisecond, DateTimeKind.Utc);
+            // The cast truncates time to whole milliseconds before it is converted to ticks.
+            return new DateTime((long)time * TimeSpan.TicksPerMillisecond, DateTimeKind.Utc);
         }
 
 
