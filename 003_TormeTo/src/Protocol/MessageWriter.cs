@@ -400,7 +400,7 @@ namespace TormeTo.Protocol
             // '['. A dataType with a ':' and no '[' is also treated as a record.
             if ( dataType.Contains( ":" ) && ( dataType.IndexOf("[") < 0 || dataType.IndexOf(":") < dataType.IndexOf("[") ) ) {
                     String output = "";
-                    Dictionary<String, String> list = GetParams( body );
+                    Dictionary<String, String> parameters = GetParams( body );
 
                     foreach (String[] it in GetTypesOfList( dataType ) ) {
                         // The output string is only built here and never used further.
@@ -408,8 +408,8 @@ namespace TormeTo.Protocol
                             output += ", ";
 
                         String val = null;
-                        if ( list.ContainsKey( it[ 0 ] ) )
-                            val = list[ it[ 0 ] ];
+                        if ( parameters.ContainsKey( it[ 0 ] ) )
+                            val = parameters[ it[ 0 ] ];
                         else
                             val = null;
 
@@ -431,8 +431,8 @@ namespace TormeTo.Protocol
                 result.Add( split[ 0 ], split[ 1 ] );
                 body = body.Substring( body.IndexOf( "&" ) + 1 );
             }
-            String[] split2 = body.Split( '=' );
-            result.Add( split2[ 0 ], split2[ 1 ] );
+            String[] lastPair = body.Split( '=' );
+            result.Add( lastPair[ 0 ], lastPair[ 1 ] );
             return result;
         }
         /// <summary>
