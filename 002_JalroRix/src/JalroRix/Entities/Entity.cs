@@ -129,12 +129,12 @@ namespace JalroRix.Entities
             {
                 // Read once into a local, so a concurrent reassignment cannot change it between
                 // the checks.
-                WeakObject<ISharedEntityEvents> temp = handler_;
-                if (temp == null)
+                WeakObject<ISharedEntityEvents> weakHandler = handler_;
+                if (weakHandler == null)
                     return null;
-                if (!temp.IsAlive)
+                if (!weakHandler.IsAlive)
                     return null;
-                ISharedEntityEvents target = temp.Target;
+                ISharedEntityEvents target = weakHandler.Target;
                 return target;
             }
             catch (InvalidOperationException)

@@ -88,11 +88,11 @@ namespace JalroRix.Entities
 	    /// </summary>
 	    internal void onReplaceEntityId (ulong oldId__, ulong newId__)
 	    {
-            string tmp = ToString ();
+            string oldDescription = ToString ();
             id_ = newId__;
             main.EntityManger.replaceEntity (oldId__, this, newId__);
             fixupIdRelatedInformations ();
-	        logger.Debug ("Another server took over " + tmp + " as " + this);
+	        logger.Debug ("Another server took over " + oldDescription + " as " + this);
 	    }
 
 	    public int TestOrderId

@@ -107,9 +107,9 @@ namespace JalroRix.Networking.XmlSocket
                 currentData += s;
 
             while (currentData.Contains("\0")) {
-                String tmp = currentData.Remove(currentData.IndexOf("\0"));
+                String encodedMessage = currentData.Remove(currentData.IndexOf("\0"));
                 currentData = currentData.Substring(currentData.IndexOf("\0") + 1);
-                ByteData bdata = new ByteData(Convert.FromBase64String(tmp));
+                ByteData bdata = new ByteData(Convert.FromBase64String(encodedMessage));
                 handler.onReceive (bdata);
             }
         }
