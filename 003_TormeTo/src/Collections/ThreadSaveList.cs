@@ -144,27 +144,27 @@ namespace TormeTo.Collections {
         }
 
         public IEnumerable<T> getIterator() {
-            List<T> erg;
+            List<T> copy;
             lock (this.list) {
-                erg = this.iterCache.CreateIterCopy(this.list);
+                copy = this.iterCache.CreateIterCopy(this.list);
             }
-            return erg;
+            return copy;
         }
 
         public IEnumerator<T> GetEnumerator() {
-            List<T> erg;
+            List<T> copy;
             lock (this.list) {
-                erg = this.iterCache.CreateIterCopy(this.list);
+                copy = this.iterCache.CreateIterCopy(this.list);
             }
-            return erg.GetEnumerator();
+            return copy.GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
-            List<T> erg;
+            List<T> copy;
             lock (this.list) {
-                erg = this.iterCache.CreateIterCopy(this.list);
+                copy = this.iterCache.CreateIterCopy(this.list);
             }
-            return erg.GetEnumerator();
+            return copy.GetEnumerator();
         }
     }
 

@@ -10,9 +10,9 @@ namespace TormeTo.DataTypes
     public class WeakObject<T>
     {
         private WeakReference weak;
-        public WeakObject(T ob)
+        public WeakObject(T target)
         {
-            weak = new WeakReference(ob);
+            weak = new WeakReference(target);
         }
         /// <summary>
         /// Returns default(T) once the target is collected, so callers must check the result before
@@ -20,10 +20,10 @@ namespace TormeTo.DataTypes
         /// </summary>
         public T get()
         {
-            T res = default(T);
+            T target = default(T);
             try
             {
-                res = (T)weak.Target;
+                target = (T)weak.Target;
             }
             catch (InvalidOperationException)
             {
@@ -31,8 +31,8 @@ namespace TormeTo.DataTypes
             }
             // The target can be collected between reading and this check; IsAlive is checked after
             // the read so a stale result is dropped.
-            if (!weak.IsAlive) res = default(T);
-            return res;
+            if (!weak.IsAlive) target = default(T);
+            return target;
         }
         
         public T Target

@@ -99,10 +99,10 @@ namespace TormeTo.Protocol {
         private MessageReader(MessageWriter data) {
             this.failedReferences = null;
             this.references = null;
-            RawData ret = data.asRawData();
+            RawData rawData = data.asRawData();
             // Copies the writer's bytes so reading never moves the writer's position. The stream
             // is writable with an exposed buffer so read_Reference can patch references in place.
-            this.stream = new MemoryStream(ret.toBytes(), 0, ret.getSize(), true, true);
+            this.stream = new MemoryStream(rawData.toBytes(), 0, rawData.getSize(), true, true);
             this.stream.Position = 0;
             this.reader = new BinaryReader(this.stream);
             this.referenceContext = null;
