@@ -257,9 +257,7 @@ namespace TormeTo.Designed
 
         public bool hasFieldState(int id)
         {
-            bool ret = fieldStates[id];
-
-            return ret;
+            return fieldStates[id];
         }
 
         /// <summary>
