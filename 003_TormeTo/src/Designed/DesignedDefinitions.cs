@@ -205,9 +205,7 @@ namespace TormeTo.Designed
 
         public bool getFieldCollection(int id)
         {
-            bool col = fieldCollection[id];
-
-            return col;
+            return fieldCollection[id];
         }
 
         public void setFieldReturnDataType(int id, string typeName)
@@ -291,9 +289,7 @@ namespace TormeTo.Designed
 
         public bool isFieldLazy(int id)
         {
-            bool lazy = fieldLazy[id];
-
-            return lazy;
+            return fieldLazy[id];
         }
 
         public int getFieldCount()
