@@ -43,8 +43,7 @@ namespace Dalvevio.Matchmaking.Common
             var settings = new JsonReaderSettings { };
             var reader = new JsonDataReader(settings);
             // The as-cast gives null when the result is not a T, rather than throwing.
-            var json = reader.Deserialize(textReader, typeof(T)) as T;
-            return json;
+            return reader.Deserialize(textReader, typeof(T)) as T;
         }
 
         private static T Deserialize<T>(Stream jsonStream)
