@@ -158,7 +158,7 @@ namespace TormeTo.DebugRecording
             // threads record at once; without it, prefixes and payloads could interleave.
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(60);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.SetVersionInfo);
 
                 // BinaryWriter writes strings with a length prefix; a null string throws instead
                 // of being written.
@@ -183,7 +183,7 @@ namespace TormeTo.DebugRecording
             {
                 // Types 10, 11 and 12 share the layout entity, type, data. 11 and 12 append the
                 // controlling server or client id after the data.
-                BinaryWriter writer = Instance.StartWriteEvent(10);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CreationByUser);
         
                 writer.Write(entityId);
                 writer.Write(typeId);
@@ -206,7 +206,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(11);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CreationByServer);
 
                 writer.Write(entityId);
                 writer.Write(typeId);
@@ -230,7 +230,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(12);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CreationByClient);
 
                 writer.Write(entityId);
                 writer.Write(typeId);
@@ -251,7 +251,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(13);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.Destruction);
 
                 writer.Write(entityId);
 
@@ -271,7 +271,7 @@ namespace TormeTo.DebugRecording
             lock (Instance)
             {
                 // Old id is written first, then the new one.
-                BinaryWriter writer = Instance.StartWriteEvent(40);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.EntityIdChange);
 
                 writer.Write(entityId);
                 writer.Write(entityIdNew);
@@ -293,7 +293,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(20);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CallFieldEvent);
         
                 writer.Write(entityId);               
                 writer.Write(fieldId);
@@ -315,7 +315,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(30);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientInterest);
 
                 writer.Write(entityId);
                 writer.Write(clientId);
@@ -335,7 +335,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(31);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientUnInterest);
 
                 writer.Write(entityId);
                 writer.Write(clientId);
@@ -354,7 +354,7 @@ namespace TormeTo.DebugRecording
             lock (Instance)
             {
                 // Marker record: prefix only, no payload.
-                BinaryWriter writer = Instance.StartWriteEvent(100);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerInitAsSingle);
 
                 Instance.FinishWriteEvent();
             }
@@ -372,7 +372,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(101);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerInitAsMaster);
 
                 writer.Write(publicAddress);
                 writer.Write(serverToServerAddress);
@@ -394,7 +394,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(102);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerInitAsSlave);
 
                 writer.Write(publicAddress);
                 writer.Write(serverToServerAddress);
@@ -413,7 +413,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(103);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerStartListenForClients);
 
                 writer.Write(address);
 
@@ -430,7 +430,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(104);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerStopListenForClients);
 
                 Instance.FinishWriteEvent();
             }
@@ -445,7 +445,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(130);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerShutdownStart);
 
                 Instance.FinishWriteEvent();
             }
@@ -460,7 +460,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(131);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerShutdownComplete);
 
                 Instance.FinishWriteEvent();
             }
@@ -477,7 +477,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(120);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerDiscovered);
 
                 writer.Write(serverId);
                 writer.Write(entityId);
@@ -496,7 +496,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(121);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerLost);
 
                 writer.Write(serverId);
 
@@ -515,7 +515,7 @@ namespace TormeTo.DebugRecording
             lock (Instance)
             {
                 // Types 600/601 and 200/201 are handler events and end with an event id.
-                BinaryWriter writer = Instance.StartWriteEvent(600);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientConnectEvent);
 
                 writer.Write(clientId);
                 writer.Write(entityId);
@@ -533,7 +533,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(601);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientDisconnectEvent);
 
                 return Instance.FinishWriteHandlerEvent();
             }
@@ -549,7 +549,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(200);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientAccepted);
 
                 writer.Write(clientId);
                 writer.Write(entityId);
@@ -568,7 +568,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(201);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ClientDisconnected);
 
                 writer.Write(clientId);
 
@@ -586,7 +586,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(110);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerCloudReady);
 
                 writer.Write(serverId);
                 writer.Write(entityId);
@@ -605,7 +605,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(111);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerCloudFailed);
 
                 writer.Write(reason);
 
@@ -627,7 +627,7 @@ namespace TormeTo.DebugRecording
             lock (Instance)
             {
                 // Sender server and client ids are written before the size-prefixed data.
-                BinaryWriter writer = Instance.StartWriteEvent(1100);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ReceiveFieldEvent);
 
                 writer.Write(entityId);
                 writer.Write(fieldId);
@@ -650,7 +650,7 @@ namespace TormeTo.DebugRecording
             lock (Instance)
             {
                 // Type 1 carries only the role id byte.
-                BinaryWriter writer = Instance.StartWriteEvent(1); // server construction (role id)
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.ServerConstruction); // server construction (role id)
                                 
                 writer.Write(roleId);
 
@@ -670,7 +670,7 @@ namespace TormeTo.DebugRecording
             {
                 // eventId ties this record to the handler event it starts; 501 marks the matching
                 // end.
-                BinaryWriter writer = Instance.StartWriteEvent(500); // handler called
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CallHandlerStart); // handler called
 
                 writer.Write(eventId);
 
@@ -688,7 +688,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(501); // handler called
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.CallHandlerEnd); // handler called
 
                 writer.Write(eventId);
 
@@ -708,7 +708,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(21);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.EntityRoundMove);
 
                 writer.Write(entityId);
                 writer.Write(round);
@@ -730,7 +730,7 @@ namespace TormeTo.DebugRecording
             {
                 // Definition records (10000-10002) describe types and fields so a reader can name
                 // ids found in later records.
-                BinaryWriter writer = Instance.StartWriteEvent(10000);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.DefineEntityType);
 
                 writer.Write(type);
                 writer.Write(name);
@@ -754,7 +754,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(10001);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.DefineEntityField);
 
                 writer.Write(type);
                 writer.Write(fieldId);
@@ -779,7 +779,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(10002);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.DefineEntityPK);
 
                 writer.Write(type);
                 writer.Write(fieldId);
@@ -799,7 +799,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(1000);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.SendToClient);
 
                 writer.Write(eventId);
                 writer.Write(client);
@@ -819,7 +819,7 @@ namespace TormeTo.DebugRecording
 
             lock (Instance)
             {
-                BinaryWriter writer = Instance.StartWriteEvent(1001);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.SendToServer);
 
                 writer.Write(eventId);
                 writer.Write(server);
@@ -842,7 +842,7 @@ namespace TormeTo.DebugRecording
             {
                 // Only type and namespace are written, not a message text; ns null is stored as an
                 // empty string.
-                BinaryWriter writer = Instance.StartWriteEvent(3000);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.LogEntry);
 
                 writer.Write((int)level);
                 writer.Write(type);
@@ -868,7 +868,7 @@ namespace TormeTo.DebugRecording
             {
                 // Both client and server ids are written for introducer and target alike; the
                 // field order is fixed for the reader.
-                BinaryWriter writer = Instance.StartWriteEvent(39);
+                BinaryWriter writer = Instance.StartWriteEvent((int)RecordEventType.SendEntityIntroduction);
 
                 writer.Write(intro_Client);
                 writer.Write(intro_Server);
