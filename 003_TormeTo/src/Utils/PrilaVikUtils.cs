@@ -32,17 +32,17 @@ namespace TormeTo.Utils
 
         public static IPEndPoint CreateIPEndPointWithHostname(string endPoint)
         {
-            string[] ep = endPoint.Split(':');
+            string[] parts = endPoint.Split(':');
             // Exactly one colon is required, so IPv6 literals are rejected here.
-            if (ep.Length != 2) throw new FormatException("Invalid endpoint format (address:port)");
-            int count = 0;
-            for (int i = 0; i < ep[0].Length; i++)
+            if (parts.Length != 2) throw new FormatException("Invalid endpoint format (address:port)");
+            int dotCount = 0;
+            for (int i = 0; i < parts[0].Length; i++)
             {
-                if (ep[0][i] == '.') count++;
+                if (parts[0][i] == '.') dotCount++;
             }
             // Exactly three dots are taken to mean a dotted IPv4 literal; any other count is
             // resolved through DNS.
-            if (count == 3)
+            if (dotCount == 3)
             {
                 return CreateIPEndPoint(endPoint);
             }
@@ -52,7 +52,7 @@ namespace TormeTo.Utils
                 try
                 {
                     // Only the first resolved address is used.
-                    ip = Dns.GetHostAddresses(ep[0])[0];
+                    ip = Dns.GetHostAddresses(parts[0])[0];
                 }
                 catch (Exception)
                 {
@@ -61,7 +61,7 @@ namespace TormeTo.Utils
                 int port;
                 // NumberStyles.None rejects signs and whitespace, but the port's upper range is
                 // not checked on this path.
-                if (!int.TryParse(ep[1], NumberStyles.None, NumberFormatInfo.CurrentInfo, out port))
+                if (!int.TryParse(parts[1], NumberStyles.None, NumberFormatInfo.CurrentInfo, out port))
                 {
                     throw new FormatException("Invalid port");
                 }
@@ -71,24 +71,24 @@ namespace TormeTo.Utils
 
         public static IPEndPoint CreateIPEndPoint(string endPoint)
         {
-            string[] ep = endPoint.Split(':');
-            if (2 > ep.Length)
+            string[] parts = endPoint.Split(':');
+            if (2 > parts.Length)
             {
                 throw new FormatException(string.Format("Invalid endpoint format '{0}'", endPoint));
             }
             IPAddress ip;
             // Everything before the last colon is treated as the address, so an IPv6 literal such
             // as "::1:80" splits into "::1" and port 80.
-            string ip_string = string.Join(":", ep, 0, ep.Length - 1);
+            string ip_string = string.Join(":", parts, 0, parts.Length - 1);
             if (!IPAddress.TryParse(ip_string, out ip))
             {
                 throw new FormatException(string.Format("Invalid endpoint ipaddress '{0}'", ip_string));
             }
-            string p = ep[ep.Length - 1];
+            string portText = parts[parts.Length - 1];
             int port;
-            if (!Int32.TryParse(p, out port) || port < 0 || port > 65535)
+            if (!Int32.TryParse(portText, out port) || port < 0 || port > 65535)
             {
-                throw new FormatException(string.Format("Invalid end point port '{0}'", p));
+                throw new FormatException(string.Format("Invalid end point port '{0}'", portText));
             }
             return new IPEndPoint(ip, port);
         }
