@@ -86,7 +86,7 @@ namespace TormeTo.Utils
             }
             string portText = parts[parts.Length - 1];
             int port;
-            if (!Int32.TryParse(portText, out port) || port < 0 || port > 65535)
+            if (!Int32.TryParse(portText, out port) || port < IPEndPoint.MinPort || port > IPEndPoint.MaxPort)
             {
                 throw new FormatException(string.Format("Invalid end point port '{0}'", portText));
             }
