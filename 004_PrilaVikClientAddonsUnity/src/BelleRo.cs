@@ -49,16 +49,16 @@ namespace PrilaVik.Client.Addons.Unity
                 return true;
             }
 
-            string s = address.ToLower();
-            while (s.Contains("/"))
-                s = s.Substring(s.LastIndexOf("/") + 1);
-            if (s.Contains(":"))
-                s = s.Remove(s.IndexOf(":"));
+            string host = address.ToLower();
+            while (host.Contains("/"))
+                host = host.Substring(host.LastIndexOf("/") + 1);
+            if (host.Contains(":"))
+                host = host.Remove(host.IndexOf(":"));
 
-            logger_.Debug("Prefetching Socket Policy for Unity " + s + ":843");
+            logger_.Debug("Prefetching Socket Policy for Unity " + host + ":843");
             // Asks Unity for the socket policy served on port 843 of the bare host and waits up to
             // 60000 ms (60 seconds) for it.
-            if (!Security.PrefetchSocketPolicy(s, 843, 60000))
+            if (!Security.PrefetchSocketPolicy(host, 843, 60000))
             {
                 // Keeps the flag false on failure, so the next call tries the fetch again.
                 allreadyPrefetched = false;
@@ -66,12 +66,12 @@ namespace PrilaVik.Client.Addons.Unity
                 // goes ahead.
                 if (Application.isEditor)
                 {
-                    logger_.Warn("Unity Socket Policy could not be found for " + address + " " + s + ":843, but inside the editor this might be correct.");
+                    logger_.Warn("Unity Socket Policy could not be found for " + address + " " + host + ":843, but inside the editor this might be correct.");
                     return true;
                 }
                 else
                 {
-                    logger_.Fatal("Unity Socket Policy could not be found for " + address + " " + s + ":843");
+                    logger_.Fatal("Unity Socket Policy could not be found for " + address + " " + host + ":843");
                     return false;
                 }
             }
