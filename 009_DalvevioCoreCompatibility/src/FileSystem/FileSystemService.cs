@@ -61,12 +61,12 @@ namespace Dalvevio.Core.Compatibility.FileSystem
 			var type = typeof(TRepository);
 			string typePart = type.Name;
 
-			var iface = type.GetInterfaces();
+			var interfaces = type.GetInterfaces();
 			// A type implementing IList<> with a generic argument is named "IList{Element}", e.g.
 			// List<GameEvent> gives "IList{GameEvent}"; other types keep their own Name.
-			var any = iface.Any(interfaceType => interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>));
+			var implementsList = interfaces.Any(interfaceType => interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>));
 
-			if (any)
+			if (implementsList)
 			{
 				var typeArgument = type.GetGenericArguments().FirstOrDefaultAotCompatible();
 				if (typeArgument != null)

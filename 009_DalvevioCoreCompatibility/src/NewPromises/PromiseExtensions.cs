@@ -109,11 +109,11 @@ namespace Dalvevio.Core.Compatibility.NewPromises
         /// </summary>
         public static Promise<TResult> Transform<TResult>(this Promise self, Action<PromiseCompletionSource<TResult>> deferredTransformingSuccessHandler)
         {
-            var rv = self.Factory.CreateSource<TResult>();
+            var source = self.Factory.CreateSource<TResult>();
             self.Observe(
-                s => s.Success(() => deferredTransformingSuccessHandler(rv)),
-                e => e.Catch(x => rv.SetException(x)));
-            return rv.Promise;
+                s => s.Success(() => deferredTransformingSuccessHandler(source)),
+                e => e.Catch(x => source.SetException(x)));
+            return source.Promise;
         }
 
         public static Promise<TTarget> Transform<TSource, TTarget>(this Promise<TSource> self, Func<TSource, TTarget> transformer)
