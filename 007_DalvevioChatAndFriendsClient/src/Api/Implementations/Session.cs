@@ -158,16 +158,16 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Implementations
                 return;
             }
             
-            var grp = SessionContext.GroupsCache.FirstOrDefaultAotCompatible(g=>g.GroupDescription.Id == (message.Group.Id));
+            var kickedGroup = SessionContext.GroupsCache.FirstOrDefaultAotCompatible(g=>g.GroupDescription.Id == (message.Group.Id));
 
             // If the group is not in the local cache, nothing is disposed and the event is not
             // raised.
-            if(grp == null)
+            if(kickedGroup == null)
                 return;
 
             // The group is disposed before it is removed from the cache, and handlers run only
             // after both steps, so they never see the kicked group still listed.
-            grp.Dispose();
+            kickedGroup.Dispose();
             SessionContext.GroupsCache.Remove(g=>g.GroupDescription.Id == (message.Group.Id));
 
             if (handler != null)
