@@ -111,28 +111,28 @@ namespace Dalvevio.Core.Compatibility.Serialization
 
         private static TMember GetValue<TMember>(object parent, Func<TParent, TMember> getterFunc) where TMember : class
         {
-            var p = ValidateParentType(parent);
-            return getterFunc(p);
+            var typedParent = ValidateParentType(parent);
+            return getterFunc(typedParent);
         }
 
         private static void SetValue<TMember>(object parent, object value, Action<TParent, TMember> setterFunc) where TMember : class
         {
-            var p = ValidateParentType(parent);
+            var typedParent = ValidateParentType(parent);
             // A null value passes this cast; a value of another reference type throws
             // InvalidCastException.
-            var val = (TMember)value;
-            setterFunc(p, val);
+            var typedValue = (TMember)value;
+            setterFunc(typedParent, typedValue);
         }
 
         private static TParent ValidateParentType(object parent)
         {
-            var p = parent as TParent;
-            if (p == null)
+            var typedParent = parent as TParent;
+            if (typedParent == null)
             {
                 // Also thrown for a null parent, since "as" yields null for it.
                 throw new ArgumentException(string.Format("{0} is not of expected type {1}", parent, typeof(TParent)));
             }
-            return p;
+            return typedParent;
         }
 
         public IDictionary<string, SerializableMember> Build()
