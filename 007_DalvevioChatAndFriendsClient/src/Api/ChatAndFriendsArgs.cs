@@ -45,7 +45,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api
             var iMessageDispatcherFactory = MessageDispatcher.Factory
                 .FromPollingInterval(Configuration.PollingInterval, Logger, SynchronizationContext);
 
-            var statiScServices = new StaticServices
+            var staticServices = new StaticServices
                 {
                     Logger = Logger,
 
@@ -60,10 +60,10 @@ namespace Dalvevio.ChatAndFriends.Client.Api
             
             // These two factories receive the services object itself, so they are assigned after
             // the initializer has filled the other members.
-            statiScServices.WebServiceFactory = new HttpWebServiceFactory(statiScServices);
-            statiScServices.SessionContextFactory = new SessionContextFactory(statiScServices);
+            staticServices.WebServiceFactory = new HttpWebServiceFactory(staticServices);
+            staticServices.SessionContextFactory = new SessionContextFactory(staticServices);
 
-            return statiScServices;
+            return staticServices;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api
         internal StaticServices Create()
         {
 
-            var statiScServices = new StaticServices
+            var staticServices = new StaticServices
                 {
                     Logger = Logger,
 
@@ -38,11 +38,11 @@ namespace Dalvevio.ChatAndFriends.Client.Api
 
             // Web services are replaced by the messaging service factory over the same
             // communication object that feeds the dispatcher.
-            statiScServices.WebServiceFactory = new MessagingServiceFactory(statiScServices, 
+            staticServices.WebServiceFactory = new MessagingServiceFactory(staticServices, 
                 ChatAndFriendsCommunication);
-            statiScServices.SessionContextFactory = new SessionContextFactory(statiScServices);
+            staticServices.SessionContextFactory = new SessionContextFactory(staticServices);
 
-            return statiScServices;
+            return staticServices;
         }
     }
 }
