@@ -199,21 +199,21 @@ namespace JalroRix.Networking.Polling
                 StringBuilder result = new StringBuilder();
                 byte[] buffer = new byte[512];
                 int pos = 0;
-                int aval;
+                int freeSpace;
                 int received;
                 do
                 {
-                    aval = buffer.Length - pos;
+                    freeSpace = buffer.Length - pos;
                     // When the 512-byte buffer fills, its content is flushed to the result and the
                     // buffer reused. The bytes are decoded as ASCII.
-                    if (aval < 1)
+                    if (freeSpace < 1)
                     {
                         result.Append(System.Text.Encoding.ASCII.GetString(buffer, 0, pos));
                         pos = 0;
-                        aval = buffer.Length;
+                        freeSpace = buffer.Length;
                         logger.Warn("Receive Buffer has been full");
                     }
-                    received = socket.Receive(buffer, pos, aval, SocketFlags.None);
+                    received = socket.Receive(buffer, pos, freeSpace, SocketFlags.None);
                     pos += received;
                 } while (received > 0);
 
