@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 
 namespace JalroRix.Networking.Polling
 {
@@ -36,7 +37,7 @@ namespace JalroRix.Networking.Polling
             {
                 return new URLResponse(HTTPResult.FAILED, 0, body);
             }
-            return new URLResponse(statusCode == 200 ? HTTPResult.OK : HTTPResult.FAILED, statusCode, body);
+            return new URLResponse(statusCode == (int)HttpStatusCode.OK ? HTTPResult.OK : HTTPResult.FAILED, statusCode, body);
         }
     }
 }
