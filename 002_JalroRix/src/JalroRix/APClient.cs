@@ -311,7 +311,7 @@ namespace JalroRix
 				eventParseTimer = null;
 				if (t!=null)
 				{
-					t.Change(-1, -1);
+					t.Change(Timeout.Infinite, Timeout.Infinite);
 				}
 				
 			}
@@ -355,7 +355,7 @@ namespace JalroRix
 				eventParseTimer = null;
 				if (t!=null)
 				{
-					t.Change(-1, -1);
+					t.Change(Timeout.Infinite, Timeout.Infinite);
 				}
 				
 			}
