@@ -16,10 +16,9 @@ namespace Dalvevio.Core.Compatibility.Networking
     public class TypedRestClient : ITypedRestClient, IAsyncTypedRestClient
     {
         /// <summary>
-        /// -1 ms matches Timeout.InfiniteTimeSpan, so constructors without a timeout wait with no
-        /// limit.
+        /// Constructors without a timeout wait with no limit.
         /// </summary>
-        private static readonly TimeSpan sNoTimeOut = TimeSpan.FromMilliseconds(-1);
+        private static readonly TimeSpan sNoTimeOut = System.Threading.Timeout.InfiniteTimeSpan;
         readonly IWebSerializer mBodySerializer;
         readonly IWebSerializer mUrlSerializer;
 
