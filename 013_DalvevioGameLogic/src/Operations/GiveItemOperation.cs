@@ -35,7 +35,7 @@ namespace Dalvevio.GameLogic.Operations
         if (!router.HasTarget)
         {
           RemoveItems(target, itemsAdded);
-          ThrowAbortion();
+          ThrowTransactionAborted();
         }
         router.Route();
         itemsAdded.Add(item);
@@ -51,7 +51,7 @@ namespace Dalvevio.GameLogic.Operations
       items.Apply(i => extractor.Extract(item => item == i));
     }
 
-    private static void ThrowAbortion()
+    private static void ThrowTransactionAborted()
     {
       throw new ItemCouldNotBeAddedException("At least one item could not be added - transaction aborted");
     }
