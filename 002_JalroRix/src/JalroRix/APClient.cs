@@ -760,8 +760,8 @@ namespace JalroRix
 				// The event counts the ids it still waits for. It is released only when
 				// releaseQueuedEventsFor has removed the last of them.
 				entityEvent.addRequiredEntity(id);
-				List<QueuedEntityEvent> inlist = queuedEntityEvents_[id];
-				inlist.Add(entityEvent);
+				List<QueuedEntityEvent> waitingEvents = queuedEntityEvents_[id];
+				waitingEvents.Add(entityEvent);
 				return entityEvent;
 			}
 
@@ -805,14 +805,14 @@ namespace JalroRix
 							// added to ref_'s list. This keeps them held until both are present.
 							if (queuedEntityEvents_.ContainsKey(id))
 							{
-								List<QueuedEntityEvent> inlist = queuedEntityEvents_[id];
-								if (inlist != null)
+								List<QueuedEntityEvent> eventsWaitingForId = queuedEntityEvents_[id];
+								if (eventsWaitingForId != null)
 								{
-									List<QueuedEntityEvent> idl = queuedEntityEvents_[ref_];
-									foreach (QueuedEntityEvent event_ in inlist)
+									List<QueuedEntityEvent> eventsWaitingForRef = queuedEntityEvents_[ref_];
+									foreach (QueuedEntityEvent event_ in eventsWaitingForId)
 									{
 										event_.addRequiredEntity(ref_);
-										idl.Add(event_);
+										eventsWaitingForRef.Add(event_);
 									}
 
 								}
