@@ -18,12 +18,12 @@ namespace Dalvevio.ChatAndFriends.Client.Api
         /// </summary>
         public IChannel CreateLocalObject(string name)
         {
-            var iChannelDescription = mSessionContext.Factory.GetOrCreateChannelDescription(name);
-            var iChannel = mSessionContext.Factory.GetOrCreateChannel(iChannelDescription);
+            var channelDescription = mSessionContext.Factory.GetOrCreateChannelDescription(name);
+            var channel = mSessionContext.Factory.GetOrCreateChannel(channelDescription);
 
-            mSessionContext.ChannelsCache.Add(iChannelDescription);
+            mSessionContext.ChannelsCache.Add(channelDescription);
 
-            return iChannel;
+            return channel;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api
 
             // The dispatcher polls at Configuration.PollingInterval and uses the logger and
             // synchronization context as they stand when Create runs.
-            var iMessageDispatcherFactory = MessageDispatcher.Factory
+            var dispatcherFactory = MessageDispatcher.Factory
                 .FromPollingInterval(Configuration.PollingInterval, Logger, SynchronizationContext);
 
             var staticServices = new StaticServices
@@ -51,7 +51,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api
 
                     WebClient = WebClient,
                     Configuration = Configuration,
-                    DispatcherFactory = iMessageDispatcherFactory,
+                    DispatcherFactory = dispatcherFactory,
 
                     ObservableEnumerableFactory = new ObservableEnumerableFactory(),
                     ModelObjectsFetcherFactory = new ModelObjectsFetcherFactory(),
