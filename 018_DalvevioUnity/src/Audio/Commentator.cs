@@ -60,7 +60,7 @@ namespace Dalvevio.Unity.Audio
 		[System.Diagnostics.Conditional("VERBOSE")]
 		private static void LogWarning(string message, params object[] parameters)
 		{
-			Logger.Warning(string.Format("{0}.cs:{1}", ((System.Reflection.MethodBase)System.Reflection.MethodInfo.GetCurrentMethod()).DeclaringType.Name, message), parameters);
+			Logger.Warning(string.Format("{0}.cs:{1}", System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, message), parameters);
 		}
 		#endregion
 

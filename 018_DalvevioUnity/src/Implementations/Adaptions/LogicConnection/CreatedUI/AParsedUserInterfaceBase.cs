@@ -316,7 +316,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI
                 var go = UnityResources.Instance.Load<GameObject>(mPrefabPath);
                 if (go != null)
                 {
-                    Instance = Object.Instantiate(go) as GameObject;
+                    Instance = Object.Instantiate(go);
                     Name = Instance.name;
                 }
             }

@@ -17,7 +17,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
 		/// implements IRadioButtonLogicConnectionComponent.
 		/// </summary>
 		private IRadioButtonLogicConnectionComponent ConnectionComponent
-		{ get { return ((ALogicElement)this).ConnectorComponent as IRadioButtonLogicConnectionComponent; } }
+		{ get { return this.ConnectorComponent as IRadioButtonLogicConnectionComponent; } }
 
 		public LogicRadioButton(ILogicElement parent, string path) : base(parent, path)
 		{ }
