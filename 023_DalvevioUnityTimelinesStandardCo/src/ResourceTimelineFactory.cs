@@ -24,7 +24,7 @@ namespace Dalvevio.Unity.Timelines.StandardComponents
 
             // When the Timeline component is missing, this instantiated object is left in the
             // scene after null is returned.
-            GameObject timelineObject = (GameObject) GameObject.Instantiate (timelineObjectResource);
+            GameObject timelineObject = GameObject.Instantiate (timelineObjectResource);
 
             var timeline = timelineObject.GetComponent<Timeline> ();
             if (timeline == null)
