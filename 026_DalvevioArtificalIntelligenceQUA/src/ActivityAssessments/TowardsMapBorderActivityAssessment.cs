@@ -34,11 +34,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
             // 20-wide map, x = 2 gives 1 - 2/9.5, about 0.79.
             if (xDistToCenter < yDistToCenter)
 		    {
-		        distToCenter = (float) xDistToCenter / (mapCenter.X - 0.5f);
+		        distToCenter = xDistToCenter / (mapCenter.X - 0.5f);
 		    }
             else
 		    {
-                distToCenter = (float)yDistToCenter / (mapCenter.Y - 0.5f);
+                distToCenter = yDistToCenter / (mapCenter.Y - 0.5f);
             }
 
             return 1f - distToCenter;

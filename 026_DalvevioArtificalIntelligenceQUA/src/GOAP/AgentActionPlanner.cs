@@ -34,7 +34,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 
             // Every plan step must be an agent action; a non-agent step makes the cast yield null
             // and aborts with an exception.
-            var aiAgentActions = solution.Plan.ConvertAll(a => (IAIAgentAction) (a as IAIAgentAction));
+            var aiAgentActions = solution.Plan.ConvertAll(a => a as IAIAgentAction);
 
             if (aiAgentActions.Any(a => a == null))
             {

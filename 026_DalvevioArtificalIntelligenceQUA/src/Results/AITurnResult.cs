@@ -59,10 +59,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Results
         private void FillAllOtherAgentsData(IAIAgent aiAgent)
         {
             var entitySystem = aiAgent.AIAgentContext.GameworldInstance.MetaSystemsContext.EntitySystem;
-            // The object cast compares against null by reference, bypassing any overloaded
-            // equality on the component type.
+            // The interface-typed component compares against null by reference, bypassing any
+            // overloaded equality on the component type.
             var allOtherEntitiesWithPositionComponent = entitySystem.GetEntitiesWithComponent<AIBehaviourConfigurationComponent>().Select(a => new {Entity = a, PositionComponent = a.GetComponent<IPositionComponent>()})
-                .Where(b => (object)b.PositionComponent != null && b.Entity != aiAgent.Entity)
+                .Where(b => b.PositionComponent != null && b.Entity != aiAgent.Entity)
                 .Select(b =>
                 {
                     return new AgentPositionDataResult()
