@@ -474,7 +474,7 @@ namespace Dalvevio.Multiplayer
         Logger.Default.Warning($"[{LOG_TAG}] RegisterHandler replacing {msgType}");
         mHandlers.Remove(msgType);
       }
-      Logger.Debug.Info($"[{LOG_TAG}] RegisterHandler id: {msgType} handler: {((object)handler).GetType()}");
+      Logger.Debug.Info($"[{LOG_TAG}] RegisterHandler id: {msgType} handler: {handler.GetType()}");
       mHandlers.Add(msgType, handler);
     }
 

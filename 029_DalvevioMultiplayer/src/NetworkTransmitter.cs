@@ -123,7 +123,7 @@ namespace Dalvevio.Multiplayer
             mOutgoing.Add(transmission);
             // The start message goes out immediately, before any chunk, so receivers queue it
             // ahead of its data.
-            mManager.SendToAll((short)7, transmission);
+            mManager.SendToAll(7, transmission);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Dalvevio.Multiplayer
                 {
                     // The end message carries no id, so receivers close whichever transfer from
                     // that sender is oldest.
-                    mManager.SendToAll((short)9);
+                    mManager.SendToAll(9);
                     currentTransmission.Data.Dispose();
                     mOutgoing.RemoveAt(0);
                 }
