@@ -299,10 +299,10 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.CreatedUI
                 var containsAssetKey = Source.Contains(name);
                 if (containsAssetKey)
                 {
-                    var obj = Source.Load(name);
-                    if (obj != null)
+                    var prefab = Source.Load(name);
+                    if (prefab != null)
                     {
-                        Instance = Object.Instantiate(obj) as GameObject;
+                        Instance = Object.Instantiate(prefab) as GameObject;
                         Name = Instance.name;
                     }
                     else
