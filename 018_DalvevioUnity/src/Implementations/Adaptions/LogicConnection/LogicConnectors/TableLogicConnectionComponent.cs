@@ -73,9 +73,9 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 
 		public void Add(IUserInterfaceBase panel)
 		{
-			var obj = CreateGroupObject();
+			var groupObject = CreateGroupObject();
 
-			AddPanelToGroup(panel, obj);
+			AddPanelToGroup(panel, groupObject);
 
 			BeginUpdatingCollider();
 		}
@@ -105,9 +105,9 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 			}
 		}
 
-		private void AddPanelToGroup(IUserInterfaceBase panel, GameObject obj)
+		private void AddPanelToGroup(IUserInterfaceBase panel, GameObject groupObject)
 		{
-			panel.InitializeWithAnchor(obj, (sender, args) => {});
+			panel.InitializeWithAnchor(groupObject, (sender, args) => {});
 
 			panel.Show();
 
@@ -176,11 +176,11 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 		/// </summary>
 		public void Add(IUserInterfaceBase[] panels)
 		{
-			var obj = CreateGroupObject();
+			var groupObject = CreateGroupObject();
 
 			foreach (var panel in panels)
 			{
-				AddPanelToGroup(panel, obj);
+				AddPanelToGroup(panel, groupObject);
 			}
 
 			BeginUpdatingCollider();
@@ -195,13 +195,13 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnecto
 
 		public void AddFirst(IUserInterfaceBase panel)
 		{
-			var obj = CreateGroupObject();
+			var groupObject = CreateGroupObject();
 
-			AddPanelToGroup(panel, obj);
+			AddPanelToGroup(panel, groupObject);
 
 			// Renaming to "0000000" puts this group first, unless another group already has that
 			// name.
-			obj.name = 0.ToString(ID_FORMAT);
+			groupObject.name = 0.ToString(ID_FORMAT);
 
 			BeginUpdatingCollider();
 		}
