@@ -68,8 +68,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.AssessmentC
         /// Unlike CreateOrGet, this always replaces any existing entry and records the object's
         /// runtime type.
         /// </summary>
-        public void CreateNotNull (string id, object obj) {
-            if (obj == null) {
+        public void CreateNotNull (string id, object value) {
+            if (value == null) {
                 throw new ArgumentNullException ($"ActivityAssessmentCache.CreateNotNull(): Argument for id [{id}] is null!");
             }
 
@@ -77,7 +77,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.AssessmentC
                 Logger.Debug.Warning ($"ActivityAssessmentCache.CreateNotNull(): Overwriting id[{id}] with new value!");
             }
 
-            mCache[id] = new CacheItem (obj, obj.GetType ());
+            mCache[id] = new CacheItem (value, value.GetType ());
         }
 
         private struct CacheItem {
