@@ -190,24 +190,24 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                 // Rescheduling happens before the pick, one turn ahead. The chain stops once
                 // IsBlissEvent is false or the commander is dead.
                 this.AddTurnEvent(1, this.mStartBlissEvent);
-                int r = -1;
+                int blissEvent = -1;
                 // Rejects any of the last three picks. With six possible values, three stay
                 // available each time.
                 do
                 {
-                    r = Math.Abs((int)this.RandomNumberGenerator.GetRandomUnsignedInt() % BLISS_EVENT_COUNT);
-                } while ((r == this.mRuntimeData.LastBlissEvent1) ||
-                         (r == this.mRuntimeData.LastBlissEvent2) ||
-                         (r == this.mRuntimeData.LastBlissEvent3));
+                    blissEvent = Math.Abs((int)this.RandomNumberGenerator.GetRandomUnsignedInt() % BLISS_EVENT_COUNT);
+                } while ((blissEvent == this.mRuntimeData.LastBlissEvent1) ||
+                         (blissEvent == this.mRuntimeData.LastBlissEvent2) ||
+                         (blissEvent == this.mRuntimeData.LastBlissEvent3));
 
                 // Shifts the history so the oldest pick drops out.
                 this.mRuntimeData.LastBlissEvent3 = this.mRuntimeData.LastBlissEvent2;
                 this.mRuntimeData.LastBlissEvent2 = this.mRuntimeData.LastBlissEvent1;
-                this.mRuntimeData.LastBlissEvent1 = r;
+                this.mRuntimeData.LastBlissEvent1 = blissEvent;
 
                 this.TriggerDialogActivity(this.GetPhysicalCommander(), DIALOG_BLISS_EVENT_CONTINUOUS);
                 // Activity names take the index, for example "Event:BlissEvent3".
-                this.TriggerGoalomatActivity("Event:BlissEvent" + r);
+                this.TriggerGoalomatActivity("Event:BlissEvent" + blissEvent);
                 this.mRuntimeData.BlissEventCount++;
             }
         }
