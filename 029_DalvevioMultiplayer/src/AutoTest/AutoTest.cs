@@ -83,12 +83,12 @@ namespace Dalvevio.Multiplayer.AutoTest
 
                 // Copied into a local so each lambda logs its own iteration number and not the
                 // final loop value.
-                int j1 = j;
+                int iteration = j;
                 queue.Add(() =>
                 {
                     Logger.Debug.Info("");
                     Logger.Debug.Info("");
-                    Logger.Debug.Info($"{j1}/{ITERATIONS} done");
+                    Logger.Debug.Info($"{iteration}/{ITERATIONS} done");
                     Logger.Debug.Info("");
                     Logger.Debug.Info("");
                 });
@@ -115,12 +115,12 @@ namespace Dalvevio.Multiplayer.AutoTest
                 queue.Add(GameTest.CreateTestAsHost());
                 queue.Add(new Wait(1.0f));
 
-                int j1 = j;
+                int iteration = j;
                 queue.Add(() =>
                 {
                     Logger.Debug.Info("");
                     Logger.Debug.Info("");
-                    Logger.Debug.Info($"{j1}/{ITERATIONS} done");
+                    Logger.Debug.Info($"{iteration}/{ITERATIONS} done");
                     Logger.Debug.Info("");
                     Logger.Debug.Info("");
                 });
