@@ -64,9 +64,9 @@ namespace FENREREN
 				UnityEngine.Debug.Log("AbstractAndroidAPI - GetAndroidJavaObject Merhod");
 				AndroidJavaClass pp = new AndroidJavaClass(ppObject);
 				UnityEngine.Debug.Log("AbstractAndroidAPI- GetActivity = "+GetActivity);
-				AndroidJavaObject obj =  pp.CallStatic <AndroidJavaObject> (ClassInstanceMethod, GetActivity,gameObjectName);
-				UnityEngine.Debug.Log("AbstractAndroidAPI- androidobject = "+ obj);
-				return obj;
+				AndroidJavaObject instance =  pp.CallStatic <AndroidJavaObject> (ClassInstanceMethod, GetActivity,gameObjectName);
+				UnityEngine.Debug.Log("AbstractAndroidAPI- androidobject = "+ instance);
+				return instance;
 			}
 		}
 		
