@@ -56,7 +56,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 
 		public PointOfInterest(object additional, StatusValueContainer gameworldStatusValues) : this()
 		{
-			mPoiDataData = new Data(){Additional = additional};
+			mData = new Data(){Additional = additional};
 			mGameworldStatusValues = gameworldStatusValues;
 		}
 
@@ -66,7 +66,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 		/// </summary>
 		public static explicit operator Data (PointOfInterest poi)
 		{
-			return poi.mPoiDataData;
+			return poi.mData;
 		}
 
 		/// <summary>
@@ -75,44 +75,44 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 		/// </summary>
 		public PointOfInterest(Data data, StatusValueContainer gameworldStatusValues)
 		{
-			mPoiDataData = data;
+			mData = data;
 			mGameworldStatusValues = gameworldStatusValues;
 		}
 
 		public IntVector2D Position
 		{
-			get => mPoiDataData.Position;
-			set => mPoiDataData.Position = value;
+			get => mData.Position;
+			set => mData.Position = value;
 		}
 		public PointOfInterestType Type
 		{
-			get => mPoiDataData.Type;
-			set => mPoiDataData.Type = value;
+			get => mData.Type;
+			set => mData.Type = value;
 		}
 		public List<Entity> Reporters
 		{
-			get => mPoiDataData.Reporters;
-			set => mPoiDataData.Reporters = value;
+			get => mData.Reporters;
+			set => mData.Reporters = value;
 		}
 		public Entity AssignedAgent
 		{
-			get => mPoiDataData.AssignedAgent;
-			set => mPoiDataData.AssignedAgent = value;
+			get => mData.AssignedAgent;
+			set => mData.AssignedAgent = value;
 		}
 		public Entity ReferenceEntity
 		{
-			get => mPoiDataData.ReferenceEntity;
-			set => mPoiDataData.ReferenceEntity = value;
+			get => mData.ReferenceEntity;
+			set => mData.ReferenceEntity = value;
 		}
 		public int CreatedTimestamp
 		{
-			get => mPoiDataData.CreatedTimestamp;
-			set => mPoiDataData.CreatedTimestamp = value;
+			get => mData.CreatedTimestamp;
+			set => mData.CreatedTimestamp = value;
 		}
 		public int LastUpdatedTimestamp
 		{
-			get => mPoiDataData.LastUpdatedTimestamp;
-			set => mPoiDataData.LastUpdatedTimestamp = value;
+			get => mData.LastUpdatedTimestamp;
+			set => mData.LastUpdatedTimestamp = value;
 		}
 
 		/// <summary>
@@ -138,11 +138,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 		/// </summary>
 		public T GetData<T>()
 		{
-			return (T)mPoiDataData.Additional;
+			return (T)mData.Additional;
 		}
 
 		[NotNull]
-		private readonly Data mPoiDataData;
+		private readonly Data mData;
 		[NotNull]
 		private readonly StatusValueContainer mGameworldStatusValues;
 
@@ -152,7 +152,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 		/// </summary>
 		public PointOfInterest Copy()
 		{
-			return new PointOfInterest(new Data(mPoiDataData), mGameworldStatusValues);
+			return new PointOfInterest(new Data(mData), mGameworldStatusValues);
 		}
 	}
 }
