@@ -243,7 +243,7 @@ namespace Dalvevio.Multiplayer
         /// <summary>
         /// Sends a message to all users.
         /// </summary>
-        void SendToAll(short msgTypeg);
+        void SendToAll(short msgType);
 
         /// <summary>
         /// Sends a message to the host.
