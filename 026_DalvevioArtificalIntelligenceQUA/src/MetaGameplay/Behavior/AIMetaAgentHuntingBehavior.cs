@@ -86,14 +86,14 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
 
             if (UpdateLastKnownPlayerPosition(playerTracking))
             {
-                var npd = GetGraphNodeFromID(mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID);
+                var lastKnownPlayerNode = GetGraphNodeFromID(mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID);
                 // Re-paths only when there is no path or the current one ends elsewhere, so an
                 // ongoing chase keeps its route.
-                if (!HasPath() || !PathLeadsTo(npd.Id))
+                if (!HasPath() || !PathLeadsTo(lastKnownPlayerNode.Id))
                 {
-                    if (GetPathTo(npd) && mAIMetaAgentHuntingBehaviorComponent.IsSleeping)
+                    if (GetPathTo(lastKnownPlayerNode) && mAIMetaAgentHuntingBehaviorComponent.IsSleeping)
                     {
-                        var pathLength = GraphNodeDistance(GetCurrentGraphNode(), npd);
+                        var pathLength = GraphNodeDistance(GetCurrentGraphNode(), lastKnownPlayerNode);
                         // Wakes only for a sighting at distance 1..ActivationRange. A sighting at
                         // distance 0 or beyond the range discards the new path, so the agent stays
                         // put.
@@ -117,11 +117,11 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
             // Breadcrumbs are ignored while dormant, so only a sighting can wake the agent.
             if (UpdatePlayerBreadCrumbs(playerTracking) && !mAIMetaAgentHuntingBehaviorComponent.IsSleeping)
             {
-                var npd = GetGraphNodeFromID(mAIMetaAgentHuntingBehaviorComponent.LastPlayerBreadCrumbTargetID);
+                var breadCrumbTargetNode = GetGraphNodeFromID(mAIMetaAgentHuntingBehaviorComponent.LastPlayerBreadCrumbTargetID);
                 // Keeps the current path if it already ends on the breadcrumb node.
-                if (!HasPath() || GraphNodePath.Last() != npd)
+                if (!HasPath() || GraphNodePath.Last() != breadCrumbTargetNode)
                 {
-                    GetPathTo(npd);
+                    GetPathTo(breadCrumbTargetNode);
                 }
                 if (!HasPath())
                 {
@@ -140,16 +140,16 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
         /// </summary>
         private bool UpdateLastKnownPlayerPosition(IPlayerTracking playerTracking)
         {
-            var plnpd = playerTracking.LastKnownPlayerGraphNode;
-            if (plnpd != null)
+            var lastKnownPlayerNode = playerTracking.LastKnownPlayerGraphNode;
+            if (lastKnownPlayerNode != null)
             {
-                if (plnpd.Id != mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID)
+                if (lastKnownPlayerNode.Id != mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID)
                     mAIMetaAgentHuntingBehaviorComponent.LastKnownPositionFresh = true;
-                if (plnpd == GetCurrentGraphNode())
+                if (lastKnownPlayerNode == GetCurrentGraphNode())
                 {
                     mAIMetaAgentHuntingBehaviorComponent.LastKnownPositionFresh = false;
                 }
-                mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID = plnpd.Id;
+                mAIMetaAgentHuntingBehaviorComponent.PlayerLastKnownPositionID = lastKnownPlayerNode.Id;
             }
             else
             {
@@ -165,8 +165,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
             // Cleared first, so a false result never leaves a stale breadcrumb target behind.
             mAIMetaAgentHuntingBehaviorComponent.LastPlayerBreadCrumbTargetID = null;
             var playerEntity = playerTracking.PlayerWorldMapEntity;
-            var nnpd = GetCurrentGraphNode();
-            var breadCrumbComponent = nnpd.BreadCrumbComponent;
+            var currentNode = GetCurrentGraphNode();
+            var breadCrumbComponent = currentNode.BreadCrumbComponent;
             if (breadCrumbComponent == null)
             {
                 return false;
@@ -178,12 +178,12 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
             {
                 return false;
             }
-            var userNpd = GetGraphNodeFromID(userBreadCrumb.GraphNodeID);
-            if (userNpd == null)
+            var breadCrumbNode = GetGraphNodeFromID(userBreadCrumb.GraphNodeID);
+            if (breadCrumbNode == null)
             {
                 return false;
             }
-            mAIMetaAgentHuntingBehaviorComponent.LastPlayerBreadCrumbTargetID = userNpd.Id;
+            mAIMetaAgentHuntingBehaviorComponent.LastPlayerBreadCrumbTargetID = breadCrumbNode.Id;
             return true;
         }
     }
