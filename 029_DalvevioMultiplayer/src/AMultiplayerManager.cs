@@ -221,9 +221,9 @@ namespace Dalvevio.Multiplayer
       // this point is ignored by OnMatchmakingCompleted.
       if (mMatchmakingPromise != null)
       {
-        var prom = mMatchmakingPromise;
+        var matchmakingPromise = mMatchmakingPromise;
         mMatchmakingPromise = null;
-        prom.Set(MatchmakingResult.Canceled);
+        matchmakingPromise.Set(MatchmakingResult.Canceled);
       }
 
       // Order matters: a game must be left (back to InLobby) before the lobby is left; both steps
