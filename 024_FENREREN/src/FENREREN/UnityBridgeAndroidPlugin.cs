@@ -100,8 +100,8 @@ namespace FENREREN
 		public void CheckMyObjectNameOnJava (string message)
 		{
 			if (message == "READY") {
-				string mymessage =CallAndroidStaticMethodWithReturnValue<string>(bridgeActivity, "GetMyObjName");
-				UnityEngine.Debug.Log (mymessage);
+				string objectName =CallAndroidStaticMethodWithReturnValue<string>(bridgeActivity, "GetMyObjName");
+				UnityEngine.Debug.Log (objectName);
 			}
 		}
 		#endregion
