@@ -69,16 +69,16 @@ namespace Dalvevio.Multiplayer
 
             // Message types 7, 8 and 9 are start, chunk and end of a transfer; other handlers must
             // not use them.
-            mManager.RegisterHandler(7, OnStartTransmission);
-            mManager.RegisterHandler(8, OnUpdateTransmission);
-            mManager.RegisterHandler(9, OnEndTransmission);
+            mManager.RegisterHandler(MultiplayerMsgType.START_TRANSMISSION, OnStartTransmission);
+            mManager.RegisterHandler(MultiplayerMsgType.UPDATE_TRANSMISSION, OnUpdateTransmission);
+            mManager.RegisterHandler(MultiplayerMsgType.END_TRANSMISSION, OnEndTransmission);
         }
 
         public void Dispose()
         {
-            mManager.UnregisterHandler(7);
-            mManager.UnregisterHandler(8);
-            mManager.UnregisterHandler(9);
+            mManager.UnregisterHandler(MultiplayerMsgType.START_TRANSMISSION);
+            mManager.UnregisterHandler(MultiplayerMsgType.UPDATE_TRANSMISSION);
+            mManager.UnregisterHandler(MultiplayerMsgType.END_TRANSMISSION);
         }
         #endregion
 
@@ -123,7 +123,7 @@ namespace Dalvevio.Multiplayer
             mOutgoing.Add(transmission);
             // The start message goes out immediately, before any chunk, so receivers queue it
             // ahead of its data.
-            mManager.SendToAll(7, transmission);
+            mManager.SendToAll(MultiplayerMsgType.START_TRANSMISSION, transmission);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Dalvevio.Multiplayer
                 {
                     // The end message carries no id, so receivers close whichever transfer from
                     // that sender is oldest.
-                    mManager.SendToAll(9);
+                    mManager.SendToAll(MultiplayerMsgType.END_TRANSMISSION);
                     currentTransmission.Data.Dispose();
                     mOutgoing.RemoveAt(0);
                 }
@@ -161,7 +161,7 @@ namespace Dalvevio.Multiplayer
             transmission.RemainingSize -= chunckSize;
             MultiplayerMessage message = new MultiplayerMessage
             {
-                Type = 8,
+                Type = MultiplayerMsgType.UPDATE_TRANSMISSION,
                 Data = chunckOfData
             };
             ((AMultiplayerManager)mManager).SendToAll(message);
