@@ -104,7 +104,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             // Each completed contamination raises the level by one; levels above four still count
             // up but are neither written to status nor announced.
             mRuntimeData.ContaminationLevel++;
-            if (mRuntimeData.ContaminationLevel >= 0 && mRuntimeData.ContaminationLevel <= 4)
+            if (mRuntimeData.ContaminationLevel >= 0 && mRuntimeData.ContaminationLevel <= CONTAMINATION_LEVELS)
             {
                 SetGameworldStatusValue(524294, mRuntimeData.ContaminationLevel);
             }
@@ -137,7 +137,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             var value = GetGameworldStatusValue(STATUS_VALUE_4);
             if (IsPhysicalCommanderAlive())
             {
-                if (mRuntimeData.ContaminationLevel < 4)
+                if (mRuntimeData.ContaminationLevel < CONTAMINATION_LEVELS)
                 {
                     this.TriggerGoalomatActivity("Event:SpawnPoisoner");
                     value = value + 1;
