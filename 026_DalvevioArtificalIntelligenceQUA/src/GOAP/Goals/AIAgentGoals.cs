@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals
 {
@@ -15,36 +16,36 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals
         /// </summary>
         private static readonly Dictionary<int, Func<int, IAIAgent, int, AIAgentGoal>> sGoals = new Dictionary<int, Func<int, IAIAgent, int, AIAgentGoal>>
         {
-            { 1769524, TestGoal2 },
-            { 1769523, TestGoal1 },
-            { 1769473, HealSelf },
-            { 1769497, StopBleeding },
-            { 1769498, InjectBlissSelf },
-            { 1769484, SoldierPanic },
-            { 1769485, CivilianPanic },
-            { 1769475, AlertTeamOrAuthority },
-            { 1769476, EngageEnemy },
-            { 1769487, EngageEnemyMoving },
-            { 1769488, DefendArea },
-            { 1769477, FindEnemy },
-            { 1769494, FindEnemyAgressively },
-            { 1769489, InvestigatePointsOfInterest },
-            { 1769478, IdleRoam },
-            { 1769479, IdleStationary },
-            { 1769483, Patrol },
-            { 1769493, PatrolSuspicious },
-            { 1769474, ReduceBoredom },
-            { 1769480, GuardDuty },
-            { 1769482, LookoutAtGuardPoint },
-            { 1769486, MoveToAreaOfInterest },
-            { 1769490, CalmDownFromSuspicious },
-            { 1769491, CalmDownFromAlarmed },
-            { 1769492, RecoverFromPacified },
-            { 1769495, CallReinforcements },
-            { 1769496, LookAtLastSuspiciousPosition },
-            { 1769499, ThrowSmokeGrenades },
-            { 1769500, ForcePatrol },
-            { 1769501, BurnRemainingActions },
+            { GameLogicIDs.AIGoals.TestGoal2, TestGoal2 },
+            { GameLogicIDs.AIGoals.TestGoal1, TestGoal1 },
+            { GameLogicIDs.AIGoals.HealSelf, HealSelf },
+            { GameLogicIDs.AIGoals.StopBleedingSelf, StopBleeding },
+            { GameLogicIDs.AIGoals.InjectBlissSelf, InjectBlissSelf },
+            { GameLogicIDs.AIGoals.SoldierPanic, SoldierPanic },
+            { GameLogicIDs.AIGoals.CivilianPanic, CivilianPanic },
+            { GameLogicIDs.AIGoals.AlertTeamOrAuthority, AlertTeamOrAuthority },
+            { GameLogicIDs.AIGoals.EngageEnemyFromCover, EngageEnemy },
+            { GameLogicIDs.AIGoals.EngageEnemyMoving, EngageEnemyMoving },
+            { GameLogicIDs.AIGoals.DefendArea, DefendArea },
+            { GameLogicIDs.AIGoals.FindEnemy, FindEnemy },
+            { GameLogicIDs.AIGoals.FindEnemyAgressively, FindEnemyAgressively },
+            { GameLogicIDs.AIGoals.InvestigatePointsOfInterest, InvestigatePointsOfInterest },
+            { GameLogicIDs.AIGoals.IdleRoam, IdleRoam },
+            { GameLogicIDs.AIGoals.IdleStationary, IdleStationary },
+            { GameLogicIDs.AIGoals.Patrol, Patrol },
+            { GameLogicIDs.AIGoals.PatrolSuspicious, PatrolSuspicious },
+            { GameLogicIDs.AIGoals.ReduceBoredom, ReduceBoredom },
+            { GameLogicIDs.AIGoals.GuardDuty, GuardDuty },
+            { GameLogicIDs.AIGoals.LookoutAtGuardPoint, LookoutAtGuardPoint },
+            { GameLogicIDs.AIGoals.MoveToAoI, MoveToAreaOfInterest },
+            { GameLogicIDs.AIGoals.CalmDownFromSuspicious, CalmDownFromSuspicious },
+            { GameLogicIDs.AIGoals.CalmDownFromAlarmed, CalmDownFromAlarmed },
+            { GameLogicIDs.AIGoals.RecoverFromPacified, RecoverFromPacified },
+            { GameLogicIDs.AIGoals.CallReinforcements, CallReinforcements },
+            { GameLogicIDs.AIGoals.LookAtLastSuspiciousPosition, LookAtLastSuspiciousPosition },
+            { GameLogicIDs.AIGoals.ThrowSmokeGrenades, ThrowSmokeGrenades },
+            { GameLogicIDs.AIGoals.ForcePatrol, ForcePatrol },
+            { GameLogicIDs.AIGoals.BurnRemainingActions, BurnRemainingActions },
         };
 
         private static AIAgentGoal BurnRemainingActions(int id, IAIAgent aiAgent, int priority)
@@ -378,7 +379,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals
                        .WithPrecondition(AIAgentStateValueDefinitions.AwarenessState <= 2)
                        .WithPrecondition(AIAgentStateValueDefinitions.Health <= AIAgentGoalsHelper.BandagingHealthThresholdRelative)
                        .WithPrecondition(AIAgentStateValueDefinitions.Health <= AIAgentGoalsHelper.BandagingHealthThresholdAbsolute)
-                       .WithGoalValue(AIAgentStateValueDefinitions.HasAffliction(1507330) == 0)
+                       .WithGoalValue(AIAgentStateValueDefinitions.HasAffliction(GameLogicIDs.Afflictions.Bleeding) == 0)
                        .Build();
             return goal;
         }

@@ -298,7 +298,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
 						Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
 						{
 							new AIAgentGoalComponent.AIAgentSerializableGoal{
-								GoalID = 1769486,
+								GoalID = RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AIGoals.MoveToAoI,
 								Priority = 600
 							},
 						}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.Core.Compatibility.Functional;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
 {
@@ -89,9 +90,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
                 Tag = COMMAND_GOAL_COMPONENT_OFFENSIVE_TAG,
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769476, Priority = 510 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769477, Priority = 508 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769478, Priority = 505 }
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.EngageEnemyFromCover, Priority = 510 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.FindEnemy, Priority = 508 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.IdleRoam, Priority = 505 }
                 }
             };
             return goalComponent;
@@ -105,7 +106,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
 
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769487, Priority = 615 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.EngageEnemyMoving, Priority = 615 },
                 }
             };
             return goalComponent;

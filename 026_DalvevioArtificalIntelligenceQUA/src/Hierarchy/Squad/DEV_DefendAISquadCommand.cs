@@ -7,6 +7,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Core.Compatibility.Logging;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
 {
@@ -192,8 +193,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad
                 Tag = COMMAND_GOAL_COMPONENT_TAG,
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769488, Priority = 608 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769480, Priority = 607 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.DefendArea, Priority = 608 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.GuardDuty, Priority = 607 },
 
                 }
             };

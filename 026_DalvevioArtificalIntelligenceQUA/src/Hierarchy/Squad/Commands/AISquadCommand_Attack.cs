@@ -6,6 +6,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Roles;
 using Dalvevio.Core.Compatibility.Functional;
 using RENSAREN.Core.Compatibility.Logging;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
 {
@@ -128,9 +129,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
                 Tag = COMMAND_GOAL_COMPONENT_OFFENSIVE_TAG,
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769476, Priority = 510 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769477, Priority = 508 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769478, Priority = 501 }
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.EngageEnemyFromCover, Priority = 510 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.FindEnemy, Priority = 508 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.IdleRoam, Priority = 501 }
                 }
             };
             return goalComponent;
@@ -144,7 +145,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
 
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769487, Priority = 615 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.EngageEnemyMoving, Priority = 615 },
                 }
             };
             return goalComponent;

@@ -5,6 +5,7 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning;
 using Dalvevio.Core.Compatibility.Functional;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Tags;
 using RENSAREN.Core.Compatibility.Math;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
 {
@@ -111,8 +112,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
                 Tag = COMMAND_GOAL_COMPONENT_TAG,
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769488, Priority = 608 },
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769480, Priority = 607 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.DefendArea, Priority = 608 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.GuardDuty, Priority = 607 },
                 }
             };
         }

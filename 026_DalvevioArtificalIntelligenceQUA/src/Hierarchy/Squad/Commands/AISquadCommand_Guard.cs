@@ -74,7 +74,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands
                 Tag = COMMAND_GOAL_COMPONENT_TAG,
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal>
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769480, Priority = 607 },
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.AIGoals.GuardDuty, Priority = 607 },
                 }
             };
         }
