@@ -58,7 +58,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
             
             // instantiate dictionaries and calculated properties to avoid thread clashes on first use.
             AIAgentActionDefinitions.AllActions();
-            AIAgentGoals.GetGoal(1769524, 0, new VerificationDummyAgent());
+            AIAgentGoals.GetGoal(GameLogicIDs.AIGoals.TestGoal2, 0, new VerificationDummyAgent());
         }
 
         public void StartGameworld()
@@ -91,7 +91,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
                 // Reads the current turn order number from the environment's status values; the
                 // same key is read as the current round in ProcessTurn, so both sides see one
                 // counter.
-                var turnOrderNumber = (int) mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[524291].Value;
+                var turnOrderNumber = (int) mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[GameLogicIDs.GameworldStatusValues.CurrentRound].Value;
                 IAITeam aiTeam = TeamRepository[mCurrentTeam];
                 using (new VisualizationUnitPublisher(mGameworldInstance))
                     aiTeam.Update(turnOrderNumber, isPreTurnUpdate:true);
@@ -257,7 +257,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
             
             if (InfoLogging)
                 Logger.Debug.Info($"AISystem.ProcessTurn(): [AI] Starting AI turn for Entity '{actingAgent.Entity.Id}'");
-            var currentRound = (int) mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[524291].Value;
+            var currentRound = (int) mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[GameLogicIDs.GameworldStatusValues.CurrentRound].Value;
             var aiTurnResult = CreateNewTurnResult(actingAgent, currentRound);
 
             // Only one planning thread may run at a time. The field is cleared only in

@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using JetBrains.Annotations;
 using RENSAREN.Core.Compatibility.Math;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA
 {
@@ -96,13 +97,13 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 			var range = 0;
 			if(currentSelectedItem != null)
 			{
-				range = (int) currentSelectedItem.GetStatusValueOrDefault(262246, 0f);
+				range = (int) currentSelectedItem.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Range, 0f);
 			}
 
-			var maxWalkRange = (int)statusValues[458754].MaxValue;
-			var maxSprintRange = (int)statusValues[458754].MaxValue;
-			var health = (int)statusValues[458753].Value;
-			var accuracy = statusValues[458757].Value;
+			var maxWalkRange = (int)statusValues[GameLogicIDs.AgentStatusValues.StandardActions].MaxValue;
+			var maxSprintRange = (int)statusValues[GameLogicIDs.AgentStatusValues.StandardActions].MaxValue;
+			var health = (int)statusValues[GameLogicIDs.AgentStatusValues.Health].Value;
+			var accuracy = statusValues[GameLogicIDs.AgentStatusValues.BaseFirearmChanceToHit].Value;
 
 			Range = range;
 			MaximumWalkRange = maxWalkRange;

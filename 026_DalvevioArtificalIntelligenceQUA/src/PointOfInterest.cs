@@ -129,7 +129,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
 		/// </summary>
 		public int GetAge()
 		{
-			return GetAge((int)mGameworldStatusValues[524291].Value);
+			return GetAge((int)mGameworldStatusValues[RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.GameworldStatusValues.CurrentRound].Value);
 		}
 
 		/// <summary>

@@ -159,7 +159,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 
         public List<IntVector2D> FullSightRangePositions(bool ignoreLoS, bool ignoreOwnPosition)
         {
-            StatusValue statusValue = mAIAgent.AIAgentContext.StatusValueContainer[458803];
+            StatusValue statusValue = mAIAgent.AIAgentContext.StatusValueContainer[GameLogicIDs.AgentStatusValues.VisualNearDetectionRange];
 
             // Sight status values are truncated to whole cells before building the area.
             List<IntVector2D> fovMap = CalculateAreaFromAiAgent((int) statusValue.Value, ignoreLoS).ToList();
@@ -174,7 +174,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
 
         public List<IntVector2D> PartialSightRangePositions(bool ignoreLoS, bool ignoreOwnPosition)
         {
-            StatusValue statusValue = mAIAgent.AIAgentContext.StatusValueContainer[458804];
+            StatusValue statusValue = mAIAgent.AIAgentContext.StatusValueContainer[GameLogicIDs.AgentStatusValues.VisualFarDetectionRange];
 
             List<IntVector2D> fovMap = CalculateAreaFromAiAgent((int) statusValue.Value, ignoreLoS).ToList();
 

@@ -267,7 +267,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
 			                                                  && teamReferenceComponent.TeamID == Team.ID).FirstOrDefault();
 			if (teamDataEntity == null)
 			{
-				teamDataEntity = mGameworldInstance.EntityFactory.CreateEntityFromTemplateId(721505);
+				teamDataEntity = mGameworldInstance.EntityFactory.CreateEntityFromTemplateId(GameLogicIDs.TemplateIdentifiers.Commander);
 				teamDataEntity.AddComponent(new CommanderTeamReferenceComponent { TeamID = Team.ID });
 			}
 			return teamDataEntity;

@@ -89,7 +89,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy
                 
                 knownEnemySnapshot.Entity.TryGetComponent<ConsciousnessStateComponent>(out ConsciousnessStateComponent consciousnessState);
 
-                return consciousnessState != null && consciousnessState.CurrentState.Id != 1441907;
+                return consciousnessState != null && consciousnessState.CurrentState.Id != GameLogicIDs.States.Unconscious;
             }).ToList();
             KnownThreatSnapshots.AddRange(knownThreats);
 

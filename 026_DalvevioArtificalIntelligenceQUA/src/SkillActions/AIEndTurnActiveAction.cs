@@ -14,7 +14,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions
         public AIEndTurnActiveAction(Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity entity,
             IntVector2D gridPosition, IGameworldCommunicationTarget communicationAdapter,
             IActivitySystemDryRunner activitySystemDryRunner, Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Communication.SeedPackage seedPackage)
-            : base(entity, 1376768, NullTriggerActivityContext.Instance,
+            : base(entity, GameLogicIDs.Skills.AI_EndTurn, NullTriggerActivityContext.Instance,
                 gridPosition, communicationAdapter, null, activitySystemDryRunner, seedPackage)
         {
         }

@@ -121,7 +121,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.TargetProvi
 
                 return context.AIAgent.AITeam.PointOfInterestManagement.PointsOfInterest
                 .Where (a => a.Type == PointOfInterestType.Noise)
-                .Where (a => a.GetData<NoiseData> ().Id == 1703938)
+                .Where (a => a.GetData<NoiseData> ().Id == RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs.Noise.Explosion)
                 .Where (a => a.GetAge () <= 2)
                 .OrderBy (a => a.Position.DistanceToSquared (agentGridPosition))
                 .Select (a => a.Position)

@@ -1,3 +1,5 @@
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
 {
     using System.Linq;
@@ -144,7 +146,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             // MaxValue 12 gives 0.25.
             weaponCharge =
                 statusValueContainer
-                    .TryGet(262244,
+                    .TryGet(GameLogicIDs.ItemStatusValues.Ammo,
                         out ammoStateStatusValue).ToFloat(() => ammoStateStatusValue.Value / ammoStateStatusValue.MaxValue, 1);
             // Ammunition matches when an item's template reference equals the weapon's caliber.
             // Every slot is searched and items without a template reference are skipped.
@@ -168,7 +170,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
             // container, not for this key. The cast drops the fraction, so 12.9 becomes 12.
             return
                 (int)
-                    entity.GetComponent<StatusValueContainer>()[262248].Value;
+                    entity.GetComponent<StatusValueContainer>()[GameLogicIDs.ItemStatusValues.DamageMaximum].Value;
         }
 
         /// <summary>
@@ -192,7 +194,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.ActionDefinitions
                 return false;
             }
             // Weapons of this type are never treated as ranged.
-            if (weaponDefinitionComponent.WeaponType == 2818050)
+            if (weaponDefinitionComponent.WeaponType == GameLogicIDs.WeaponTypes.MeleeWeapon)
             {
                 return false;
             }

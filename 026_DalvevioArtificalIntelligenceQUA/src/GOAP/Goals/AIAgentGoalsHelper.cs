@@ -1,3 +1,5 @@
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
+
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals {
     /// <summary>
     /// Relative thresholds scale the status value's MaxValue by a configured factor, while absolute
@@ -8,7 +10,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals {
         public static float HealingHealthThresholdRelative(IAIAgent aiAgent)
         {
             // For example, MaxValue 200 with a factor of 0.3 gives a threshold of 60.
-            return aiAgent.AIAgentContext.StatusValueContainer[458753].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.HealingHealthThresholdRelative;            
+            return aiAgent.AIAgentContext.StatusValueContainer[GameLogicIDs.AgentStatusValues.Health].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.HealingHealthThresholdRelative;            
         }
 
         public static float HealingHealthThresholdAbsolute(IAIAgent aiAgent)
@@ -20,7 +22,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals {
         {
             // Uses the same status entry and scaling as the healing threshold, with its own
             // factor.
-            return aiAgent.AIAgentContext.StatusValueContainer[458753].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.BandagingHealthThresholdRelative;
+            return aiAgent.AIAgentContext.StatusValueContainer[GameLogicIDs.AgentStatusValues.Health].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.BandagingHealthThresholdRelative;
         }
 
         public static float BandagingHealthThresholdAbsolute(IAIAgent aiAgent)
@@ -32,7 +34,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.Goals {
         {
             // Uses the same status entry and scaling as the healing threshold, with its own
             // factor.
-            return aiAgent.AIAgentContext.StatusValueContainer[458753].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.EnragingHealthThresholdRelative;            
+            return aiAgent.AIAgentContext.StatusValueContainer[GameLogicIDs.AgentStatusValues.Health].MaxValue * aiAgent.AIAgentContext.AIBehaviourConfigurationComponent.EnragingHealthThresholdRelative;            
         }
 
         public static float EnragingHealthThresholdAbsolute(IAIAgent aiAgent)

@@ -64,7 +64,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Commander
             if (commanderEntity == null)
             {
                 commanderEntity = this.GameworldInstance.EntityFactory
-                                                        .CreateEntityFromTemplateId(721505);
+                                                        .CreateEntityFromTemplateId(GameLogicIDs.TemplateIdentifiers.Commander);
                 commanderEntity
                     .AddComponent(new CommanderTeamReferenceComponent
                                       {
