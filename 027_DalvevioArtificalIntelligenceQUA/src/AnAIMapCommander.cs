@@ -328,7 +328,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 			{ mGameworldStatusValues = GameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>(); }
 
 			// Only work when not dead, else it's rather awkward
-			if (mGameworldStatusValues.GetByIdOrReturnDefault(524316, 0) < 1 && IsPhysicalCommanderAlive())
+			if (mGameworldStatusValues.GetByIdOrReturnDefault(GameLogicIDs.GameworldStatusValues.NoDetectionBarks, 0) < 1 && IsPhysicalCommanderAlive())
 			{ CommanderExtensions.TriggerDialogActivity(this, GetPhysicalCommander(), bark); }
 		}
 
@@ -495,7 +495,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 
 			// Runs a trigger activity rather than writing the container directly, so the change
 			// goes through the activity system.
-			GameworldInstance.ActivitySystem.TryRunActivity(393242,
+			GameworldInstance.ActivitySystem.TryRunActivity(GameLogicIDs.TriggerActivities.SetGameworldStatusValue,
 															activityContext,
 															GameworldInstance.EnvironmentEntity,
 															IntVector2D.InvalidVector,

@@ -378,7 +378,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                 this.OnSetTeamToAlarmedState(reportingAgent);
 
                 // Publishes the alarm to the gameworld status after the squads got their orders.
-                this.SetGameworldStatusValue(524289, 1); //Alarm
+                this.SetGameworldStatusValue(GameLogicIDs.GameworldStatusValues.AlarmLevel, 1); //Alarm
             }
         }
 
@@ -460,7 +460,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent aiAgentGoalComponent = new ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent();
             aiAgentGoalComponent.Tag = "THROW_SMOKE";
             ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal goal = new ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal();
-            goal.GoalID = 1769499;
+            goal.GoalID = GameLogicIDs.AIGoals.ThrowSmokeGrenades;
             goal.Priority = 1100;
             aiAgentGoalComponent.Goals = new List<ArtificalIntelligence.QUATAZA.Components.AIAgentGoalComponent.AIAgentSerializableGoal> { goal };
 

@@ -130,7 +130,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                     
                     // The goal check stops a repeat call from adding a second pacified goal
                     // component.
-                    if(!aiAgent.AIAgentGoalManager.HasGoalByID(1769480))
+                    if(!aiAgent.AIAgentGoalManager.HasGoalByID(GameLogicIDs.AIGoals.GuardDuty))
                         GameworldInstance.MetaSystemsContext.EntitySystem.AddComponent(aiAgent.Entity, CreatePacifiedGoalComponent());
                 }
             }
@@ -147,7 +147,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                     {
                         // Must match the ID checked in SetPacifiedGuardPoints, or the duplicate
                         // check fails.
-                        GoalID = 1769480,
+                        GoalID = GameLogicIDs.AIGoals.GuardDuty,
                         Priority = 507                        
                     }
                 }

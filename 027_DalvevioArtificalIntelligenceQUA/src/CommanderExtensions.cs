@@ -11,6 +11,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
+using GameLogicIDs = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.GameLogicIDs;
 
 namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 {
@@ -122,7 +123,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
         /// </summary>
         public static void TriggerGoalomatActivity(this IAITeamCommanderExtensions teamCommander, string goalomatId)
         {
-            teamCommander.ExecuteActivityOnEnvironment(393268, new SerializableActivityContext
+            teamCommander.ExecuteActivityOnEnvironment(GameLogicIDs.TriggerActivities.ExecuteTriggerScriptItem, new SerializableActivityContext
             {
                 { ContextEntries.TriggerScriptItemId, goalomatId }
             });
@@ -134,7 +135,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
         /// </summary>
         public static void TriggerDialogActivity(this IAITeamCommanderExtensions teamCommander, Entity source, string dialogId)
         {
-            teamCommander.ExecuteActivity(393750, new SerializableActivityContext
+            teamCommander.ExecuteActivity(GameLogicIDs.TriggerActivities.StartConversationWithIdentifier, new SerializableActivityContext
             {
                 { ContextEntries.DialogReference, dialogId }
             }, source);
@@ -144,7 +145,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             Entity source, params Entity[] targets)
         {
             // Takes no context; every target entity is passed on with the source.
-            teamCommander.ExecuteActivity(393263, NullTriggerActivityContext.Instance, source, targets);
+            teamCommander.ExecuteActivity(GameLogicIDs.TriggerActivities.DespawnTargets, NullTriggerActivityContext.Instance, source, targets);
         }
     }
 }

@@ -135,7 +135,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 				// after the call.
 				if (mRuntimeData.ReinforcementsTick > 5)
 				{
-					StatusValueModification statusModification = this.GameworldInstance.MetaSystemsContext.StatusValueSystem.ApplyDelta(this.GameworldInstance.EnvironmentEntity, 524289, 1);
+					StatusValueModification statusModification = this.GameworldInstance.MetaSystemsContext.StatusValueSystem.ApplyDelta(this.GameworldInstance.EnvironmentEntity, GameLogicIDs.GameworldStatusValues.AlarmLevel, 1);
 					this.GameworldInstance.VisualizationItemFactory.PublishGameworldStatusValueUpdate(statusModification, this.GameworldInstance.EnvironmentEntity);
 					this.GameworldInstance.VisualizationItemFactory.StartConversation(CommandingAgent.Entity, null, "[level]/Commander/ReinforcementsArrived");
 					var defendingIdleSquad = GetIdleSquads().FirstOrDefault();

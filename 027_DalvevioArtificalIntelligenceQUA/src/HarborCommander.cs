@@ -225,7 +225,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             {
                 DrugCarrier = null;
                 mRuntimeData.AllGuardsDead = true;
-                SetGameworldStatusValue(524294, 0);
+                SetGameworldStatusValue(GameLogicIDs.GameworldStatusValues.StatusValue_2, 0);
                 return;
             }
 
@@ -289,9 +289,9 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
                 var awarenessState = GameworldInstance.MetaSystemsContext.EntitySystem.GetComponent<AwarenessStateComponent>(DrugCarrier.Entity);
                 // The awareness state depends on whether the team is already alarmed.
                 if (mAlarm)
-                    GameworldInstance.MetaSystemsContext.StateSystem.ChangeState(DrugCarrier.Entity, awarenessState, 1441795);
+                    GameworldInstance.MetaSystemsContext.StateSystem.ChangeState(DrugCarrier.Entity, awarenessState, GameLogicIDs.States.AwarenessAlarmed);
                 else
-                    GameworldInstance.MetaSystemsContext.StateSystem.ChangeState(DrugCarrier.Entity, awarenessState, 1441793);
+                    GameworldInstance.MetaSystemsContext.StateSystem.ChangeState(DrugCarrier.Entity, awarenessState, GameLogicIDs.States.AwarenessUnaware);
             }
         }
 

@@ -96,7 +96,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
 
             this.TriggerGoalomatActivity("Event:PoisonSpawn");
             // Marks the poison event as started in the gameworld status.
-            SetGameworldStatusValue(524293, 1);
+            SetGameworldStatusValue(GameLogicIDs.GameworldStatusValues.StatusValue_1, 1);
         }
 
         private void ContaminationComplete()
@@ -106,7 +106,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders
             mRuntimeData.ContaminationLevel++;
             if (mRuntimeData.ContaminationLevel >= 0 && mRuntimeData.ContaminationLevel <= CONTAMINATION_LEVELS)
             {
-                SetGameworldStatusValue(524294, mRuntimeData.ContaminationLevel);
+                SetGameworldStatusValue(GameLogicIDs.GameworldStatusValues.StatusValue_2, mRuntimeData.ContaminationLevel);
             }
 
             // Without a loudspeaker, the status update above still happens but no announcement

@@ -62,7 +62,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Commanders.Goals {
                 Tag = "FORCE_PATROL_GOAL",
                 Goals = new List<AIAgentGoalComponent.AIAgentSerializableGoal> 
                 {
-                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = 1769500, Priority = 1499}
+                    new AIAgentGoalComponent.AIAgentSerializableGoal { GoalID = GameLogicIDs.AIGoals.ForcePatrol, Priority = 1499}
                 }
             };
         }
