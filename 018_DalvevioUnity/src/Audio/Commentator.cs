@@ -47,7 +47,7 @@ namespace Dalvevio.Unity.Audio
 		private AudioClip mCurrentAudioClip;
 		private readonly IAudioController mAudioController = DefaultAudioControllerFactory.GetController();
 		private readonly AudioMixer mCommentatorMixer = new AudioMixer(AudioChannel.ChannelType.Effects);
-		private float mNextUpdateIn = .3f;
+		private float mNextUpdateIn = CLIP_COLLECT_TIME;
 		private const float CLIP_COLLECT_TIME = .3f;
 
 		#region Logging
