@@ -32,8 +32,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
             {
                 foreach (var enemy in context.AllEnemySnapshots)
                 {
-                    var position2 = enemy.Entity.GetAgentGridPosition();
-                    var tempDistance = position.CalculateCustomDistance(position2);
+                    var enemyPosition = enemy.Entity.GetAgentGridPosition();
+                    var tempDistance = position.CalculateCustomDistance(enemyPosition);
                     if (tempDistance < distanceToClosestEnemy)
                     {
                         distanceToClosestEnemy = tempDistance;
@@ -48,8 +48,8 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments
             {
                 foreach (var neutral in context.AllNeutralSnapshots)
                 {
-                    var position2 = neutral.Entity.GetAgentGridPosition();
-                    var tempDistance = position.CalculateCustomDistance(position2);
+                    var neutralPosition = neutral.Entity.GetAgentGridPosition();
+                    var tempDistance = position.CalculateCustomDistance(neutralPosition);
                     if (tempDistance < distanceToClosestEnemy)
                     {
                         distanceToClosestEnemy = tempDistance;
