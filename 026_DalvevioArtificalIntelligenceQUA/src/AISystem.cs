@@ -215,10 +215,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA
         /// </summary>
         private void ChangeAIAgentTeam(IAIAgent aiAgent, Team targetTeam)
         {
-            var AIteam = TeamRepository.FirstOrDefault(a => a.Contains(aiAgent));
+            var currentAITeam = TeamRepository.FirstOrDefault(a => a.Contains(aiAgent));
 
-            if (AIteam != null)
-                AIteam.RemoveAIAgent(aiAgent);
+            if (currentAITeam != null)
+                currentAITeam.RemoveAIAgent(aiAgent);
 
             IAITeam targetAITeam = null;
             if (TeamRepository.TryGetValue(targetTeam, out targetAITeam))
