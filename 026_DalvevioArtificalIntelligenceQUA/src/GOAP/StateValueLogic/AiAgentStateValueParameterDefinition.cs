@@ -23,10 +23,10 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic
 
         public override bool Equals(object obj)
         {
-            var a = obj as AiAgentStateValueParameterDefinition;
-            if ((object)a == null) return false;
+            var other = obj as AiAgentStateValueParameterDefinition;
+            if ((object)other == null) return false;
 
-            return string.Equals(a.Name, Name, System.StringComparison.InvariantCultureIgnoreCase);
+            return string.Equals(other.Name, Name, System.StringComparison.InvariantCultureIgnoreCase);
         }
 
         public static bool operator ==(AiAgentStateValueParameterDefinition a, AiAgentStateValueParameterDefinition b)
