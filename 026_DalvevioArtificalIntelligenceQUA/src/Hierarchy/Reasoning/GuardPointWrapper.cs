@@ -35,17 +35,17 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Reasoning
             // freeing the point.
             set {
                 var agent = value;
-                Entity e = null;
+                Entity entity = null;
                 if (agent != null) {
-                    e = agent.Entity;
+                    entity = agent.Entity;
                     // A taken point cannot be handed to a different entity without clearing it
                     // first. Re-assigning the same entity is allowed and refreshes the agent's
                     // link.
-                    if (mRuntimeGuardPoint.AssociatedAIEntity != null && mRuntimeGuardPoint.AssociatedAIEntity != e) {
-                        throw new System.Exception($"GuardPointWrapper.AssociatedAIAgent(): Cannot associate GuardPoint with Entity {e} as it is already associated with {mRuntimeGuardPoint.AssociatedAIEntity}");
+                    if (mRuntimeGuardPoint.AssociatedAIEntity != null && mRuntimeGuardPoint.AssociatedAIEntity != entity) {
+                        throw new System.Exception($"GuardPointWrapper.AssociatedAIAgent(): Cannot associate GuardPoint with Entity {entity} as it is already associated with {mRuntimeGuardPoint.AssociatedAIEntity}");
                     }
 
-                    mRuntimeGuardPoint.AssociatedAIEntity = e;
+                    mRuntimeGuardPoint.AssociatedAIEntity = entity;
                     agent.SetGuardPoint(mRuntimeGuardPoint);
                 }
                 else {
