@@ -88,11 +88,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
 
         public override string ToString()
         {
-            var name = Gameworld.GameLogicIDs.GetShortPropertyName((int)Id);
+            var name = Gameworld.GameLogicIDs.GetShortPropertyName(Id);
             // Falls back to the numeric id when no short name is registered.
             if (string.IsNullOrEmpty(name))
             {
-                name = ((int)Id).ToString();
+                name = Id.ToString();
             }
             return $"Activity[{name}]";
         }

@@ -128,7 +128,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                 // Each spawned unit gets a queued move into cover, which runs after this result.
                 result.AddQueued(new MoveIntoCoverCalculationResult(logicSpawnResult.Entity));
             }
-            gameworldInstance.VisualizationPublisher.Publish((IVisualizationItem)visualizationQueue);
+            gameworldInstance.VisualizationPublisher.Publish(visualizationQueue);
 
             // The two lists are filled in step, so the same index refers to the same unit.
             for (var i = 0; i < spawnedEntities.Count; i++)

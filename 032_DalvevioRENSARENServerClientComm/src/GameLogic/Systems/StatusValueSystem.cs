@@ -23,7 +23,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
 
         public override string ToString()
         {
-            return string.Format("{0}(entity: {1}, modification: {2})", (object)nameof (StatusValueChangedEvent), (object)this.Entity, (object)this.StatusValueModification);
+            return string.Format("{0}(entity: {1}, modification: {2})", nameof (StatusValueChangedEvent), this.Entity, this.StatusValueModification);
         }
     }
 
@@ -86,9 +86,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             {
                 // Rethrown with the entity prepended to the message so the failing entity is
                 // visible in the log.
-                throw new InvalidOperationException(string.Format("{0}: {1}", (object)entity, (object)ex.Message), ex);
+                throw new InvalidOperationException(string.Format("{0}: {1}", entity, ex.Message), ex);
             }
-            return (StatusValueModification)null;
+            return null;
         }
 
         public StatusValueModification SetModifiedValue(Entity entity, int id, float value)
@@ -100,7 +100,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 this.PublishStatusValueChange(entity, svm);
                 return svm;
             }
-            return (StatusValueModification)null;
+            return null;
         }
 
         public StatusValueModification SetUnmodifiedValue(Entity entity, int id, float value)
@@ -112,7 +112,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                 this.PublishStatusValueChange(entity, svm);
                 return svm;
             }
-            return (StatusValueModification)null;
+            return null;
         }
 
         public StatusValueModification SetToMaximum(Entity entity, int id)
@@ -133,7 +133,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                     }
                 }
             }
-            return (StatusValueModification)null;
+            return null;
         }
 
         public StatusValueModification SetMinValue(Entity entity, int id, float value)
@@ -157,7 +157,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                     }
                 }
             }
-            return (StatusValueModification)null;
+            return null;
         }
 
         private void PublishStatusValueChange(Entity entity, StatusValueModification statusValueModification)
@@ -192,7 +192,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
 
                 return svm;
             }
-            return (IEnumerable<StatusValueModification>)null;
+            return null;
         }
 
         public IEnumerable<StatusValueModification> Detach(Entity entity, IEnumerable<StatusValueModifier> modifiers)
@@ -208,7 +208,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
 
                 return svm;
             }
-            return (IEnumerable<StatusValueModification>)null;
+            return null;
         }
 
         /// <summary>
@@ -229,12 +229,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                         }
                         else
                         {
-                            Logger.Default.Error(string.Format("{0}.{1}(): Environment entity doesn't have a {2}", (object)nameof(StatusValueSystem), (object)nameof(Evaluate), (object)nameof(StatusValueContainer)));
+                            Logger.Default.Error(string.Format("{0}.{1}(): Environment entity doesn't have a {2}", nameof(StatusValueSystem), nameof(Evaluate), nameof(StatusValueContainer)));
                         }
                     }
                     else
                     {
-                        Logger.Default.Error(string.Format("{0}.{1}(): No {2}", (object)nameof(StatusValueSystem), (object)nameof(Evaluate), (object)"GameworldInstance"));
+                        Logger.Default.Error(string.Format("{0}.{1}(): No {2}", nameof(StatusValueSystem), nameof(Evaluate), "GameworldInstance"));
                     }
                     return false;
                 case StatusValueConditionTarget.Campaign:
@@ -245,11 +245,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
                     }
                     else
                     {
-                        Logger.Default.Error(string.Format("{0}.{1}(): Campaign entity doesn't have a {2}", (object)nameof(StatusValueSystem), (object)nameof(Evaluate), (object)nameof(StatusValueContainer)));
+                        Logger.Default.Error(string.Format("{0}.{1}(): Campaign entity doesn't have a {2}", nameof(StatusValueSystem), nameof(Evaluate), nameof(StatusValueContainer)));
                     }
                     return false;
                 default:
-                    Logger.Default.Error(string.Format("Couldn't evaluate target {0} for {1}", (object)condition.Target, (object)nameof(StatusValueTriggerCondition)));
+                    Logger.Default.Error(string.Format("Couldn't evaluate target {0} for {1}", condition.Target, nameof(StatusValueTriggerCondition)));
                     return false;
             }
         }

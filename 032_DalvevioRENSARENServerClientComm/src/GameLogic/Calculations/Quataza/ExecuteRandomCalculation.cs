@@ -41,7 +41,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
             // The generator picks one candidate by relative weight. For example, weights 1 and 3
             // give a 25% and a 75% chance. A null pick is skipped without error.
-            var candidateItems = (from p in Candidates select (IWeightedItem<AnEntityCalculation>)p.ToWeightedItem()).ToList();
+            var candidateItems = (from p in Candidates select p.ToWeightedItem()).ToList();
             var selected = randomNumberGenerator.SelectRandomItemFromWeightedList( candidateItems);
             selected?.ApplyTo(parameters);
         }

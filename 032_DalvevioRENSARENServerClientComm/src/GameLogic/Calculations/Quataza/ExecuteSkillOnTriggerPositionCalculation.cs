@@ -67,7 +67,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             // The trigger's centre of gravity is a world position and has to be mapped to a grid
             // cell before it can be a target position.
-            global::RENSAREN.Core.Compatibility.Math.IntVector2D cellCoordinates = ((IGridCoordinateMapper)calculationParameters.GameworldInstance.RuntimeGrid).MapToCellCoordinates(spawnPreviewInformation.CenterOfGravity);
+            global::RENSAREN.Core.Compatibility.Math.IntVector2D cellCoordinates = calculationParameters.GameworldInstance.RuntimeGrid.MapToCellCoordinates(spawnPreviewInformation.CenterOfGravity);
 
             // Skill definitions take priority; the global activity list is only checked for ids
             // that are not skills.

@@ -96,7 +96,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             foreach (var adjacentPosition in adjacentPositions)
             {
-                if (runtimeGrid != null && ((IGridCoordinateMapper) runtimeGrid).IsPositionOnGrid(adjacentPosition))
+                if (runtimeGrid != null && runtimeGrid.IsPositionOnGrid(adjacentPosition))
                 {
                     var entitiesFoundOnAdjacentPosition =
                         new List<Entity>(runtimeGrid.GetEntitiesFromPosition(adjacentPosition));

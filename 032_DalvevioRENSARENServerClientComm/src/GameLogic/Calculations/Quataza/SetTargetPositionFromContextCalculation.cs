@@ -33,7 +33,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
 			// This converts a world position into grid cell coordinates through the runtime grid's
 			// mapping.
-			var newPosition = ((IGridCoordinateMapper)activityParameters.GameworldInstance.RuntimeGrid).MapToCellCoordinates(data.CenterOfGravity);
+			var newPosition = activityParameters.GameworldInstance.RuntimeGrid.MapToCellCoordinates(data.CenterOfGravity);
 			activityParameters.TargetPosition =newPosition;
 		}
 	}

@@ -43,7 +43,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 			{
 				// The trigger system's resume method is passed on as a delegate, and the queued
 				// result calls it with the chosen spawn manager id.
-				var resumeAction = (System.Action<string>)gameworldInstance.TriggerSystem.ResumeTriggerOperation;
+				var resumeAction = gameworldInstance.TriggerSystem.ResumeTriggerOperation;
 				result.AddQueued( new AddSuspendResumeTriggerOperationCalculationResult( @"Resuming", resumeAction, spawnmanagerId ) );
 			}
 

@@ -30,7 +30,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
       var statusValue = statusValueContainer.GetByIdOrReturnDefault(StatusValueID, 0f);
 
       // An exact float comparison, so 2.5 never equals 2 or 3.
-      return statusValue.Equals((float)Value);
+      return statusValue.Equals(Value);
     }
   }
 
@@ -57,7 +57,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
       }
       var statusValue = statusValueContainer.GetByIdOrReturnDefault(StatusValueID, 0f);
 
-      return statusValue.Equals((float)Value);
+      return statusValue.Equals(Value);
     }
   }
 }
