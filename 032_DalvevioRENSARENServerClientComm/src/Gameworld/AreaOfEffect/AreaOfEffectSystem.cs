@@ -184,7 +184,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.AreaOfEffect
 
                 if (visibilityTile != null)
                 {
-                    var visibilityTileCopy = (VisibilityTile)visibilityTile.Instantiate();
+                    var visibilityTileCopy = visibilityTile.Instantiate();
                     visibilityTileCopy.RelativePosition = (SerializableIntVector2)(effectTilePair.Key - entityPosition);
 
                     if (tileVisibility == null)

@@ -283,7 +283,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Awareness
 			
 			// For once-per-target reactions the target is recorded just before the activity runs,
 			// whether or not it then succeeds.
-			return CreateContext(reaction.Condition, reaction.Activity, source, target.GetAgentGridPosition(), target, reaction.Name, reaction.ReactOncePerTarget ? () => AddToOneTimeVisualReactions(source, target, reaction) : (Action) null);
+			return CreateContext(reaction.Condition, reaction.Activity, source, target.GetAgentGridPosition(), target, reaction.Name, reaction.ReactOncePerTarget ? () => AddToOneTimeVisualReactions(source, target, reaction) : null);
 		}
 
 		void AddToOneTimeVisualReactions(Entity source, Entity target, VisualReaction reaction)

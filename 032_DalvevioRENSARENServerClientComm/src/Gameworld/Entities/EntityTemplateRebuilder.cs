@@ -33,7 +33,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
             // Each snapshot component is instantiated, so the template gets its own instances, not
             // the snapshot's.
             foreach(IInstantiableComponent component in mPlayerEntityTemplate) {
-                mTemplate.Add((IInstantiableComponent) ((IInstantiable) component).Instantiate());
+                mTemplate.Add((IInstantiableComponent)component.Instantiate());
             }
             return this;
         }

@@ -141,7 +141,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation
 		public Vector2D MapCellToWorldCoordinates(int x, int y)
 		{
 			// Returns the cell centre, not its corner, which is why 0.5 is added.
-			return new Vector2D(mOrigin.X + ((float)x + 0.5f) * CellLength, mOrigin.Y + ((float)y + 0.5f) * CellLength);
+			return new Vector2D(mOrigin.X + (x + 0.5f) * CellLength, mOrigin.Y + (y + 0.5f) * CellLength);
 		}
 
 		public IntVector2D MapToCellCoordinates(Vector2D coordinates)

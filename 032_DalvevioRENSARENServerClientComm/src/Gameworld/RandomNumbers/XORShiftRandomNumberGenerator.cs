@@ -84,8 +84,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers
             long ticks = timeProvider.UtcNow.Ticks;
             mSeed0 = (uint)ticks;
             mSeed1 = (uint)((ticks ^ (ticks >> 15)));
-            mSeed2 = (uint)((mSeed0 ^ (mSeed0 << 13)));
-            mSeed3 = (uint)((mSeed0 ^ (mSeed0 << 17)));
+            mSeed2 = mSeed0 ^ (mSeed0 << 13);
+            mSeed3 = mSeed0 ^ (mSeed0 << 17);
         }
 
         public static XORShiftRandomNumberGenerator CreateFromTimeProvider(ATimeProvider timeProvider)
@@ -93,8 +93,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers
             long ticks = timeProvider.UtcNow.Ticks;
             uint seed0 = (uint)ticks;
             uint seed1 = (uint)((ticks ^ (ticks >> 15)));
-            uint seed2 = (uint)((seed0 ^ (seed0 << 13)));
-            uint seed3 = (uint)((seed0 ^ (seed0 << 17)));
+            uint seed2 = seed0 ^ (seed0 << 13);
+            uint seed3 = seed0 ^ (seed0 << 17);
 
             return new XORShiftRandomNumberGenerator(seed0, seed1, seed2, seed3);
         }

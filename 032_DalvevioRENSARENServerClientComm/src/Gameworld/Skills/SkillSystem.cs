@@ -366,7 +366,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills {
                 // The position is checked against the grid before indexing, and no grid means no
                 // tile skills.
                 if (mGameworldInstance.RuntimeGrid != null &&
-                    ((IGridCoordinateMapper)mGameworldInstance.RuntimeGrid).IsPositionOnGrid(positionComponent.GridPosition)) {
+                    mGameworldInstance.RuntimeGrid.IsPositionOnGrid(positionComponent.GridPosition)) {
                     var list = mGameworldInstance.RuntimeGrid[positionComponent.GridPosition].InteractionSkills;
                     if (list.Count > 0) {
                         AddSkills(list, entity, unlockedSkills, allSkills);

@@ -31,9 +31,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
 
         public ActivityData Activities
         {
-            // The cast to object compares the reference with null directly, skipping any
-            // overloaded equality operator on ActivityData.
-            get { if ((object)mActivityData == null)
+            get { if (mActivityData == null)
                       InitializeActivityData();
                 return mActivityData ; }
         }
@@ -47,9 +45,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData
             // repeated across skills, are not added again.
             foreach (var activityData in mGameDataComposite.GetComponents<SkillDefinition>().ToArray())
             {
-                // The cast selects the IEnumerable<Activity> Contains extension, so the membership
-                // test compares activities with their default equality.
-                if (!((System.Collections.Generic.IEnumerable<Activity>)mActivityData).Contains(activityData.Activity))
+                // The membership test is the IEnumerable<Activity> Contains extension, which
+                // compares activities with their default equality.
+                if (!mActivityData.Contains(activityData.Activity))
                     mActivityData.Add(activityData.Activity);
             }
         }
