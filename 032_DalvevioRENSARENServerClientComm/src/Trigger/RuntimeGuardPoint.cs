@@ -65,8 +65,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
         {
             // The normalisation uses the definition's full values, not the integer-cast
             // ViewDirection.
-            return new Vector2D((float)mGuardPointDefinition.ViewDirection.X,
-                (float)mGuardPointDefinition.ViewDirection.Y).Normalize();
+            return new Vector2D(mGuardPointDefinition.ViewDirection.X,
+                mGuardPointDefinition.ViewDirection.Y).Normalize();
         }
 
         public override string ToString()

@@ -171,7 +171,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             {
                 foreach (var component in entityAndComponents.Value)
                 {
-                    AddEntityComponentTrigger(entityAndComponents.Key, (IEventTriggerComponent)component);
+                    AddEntityComponentTrigger(entityAndComponents.Key, component);
                 }
             }
         }
