@@ -80,7 +80,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 
 			EntityHeight entityHeight = entity.GetEntityHeightAtRoot();
 			IntVector2D coverDirection = IntVector2D.Zero;
-			int num = 0;
+			int blockingWallCount = 0;
 			IRuntimeGridCell cell = mRuntimeGrid[entityGridPosition];
 			List<IRuntimeGridLink> coverLinks = new List<IRuntimeGridLink>();
 			foreach (IRuntimeGridLink link in cell.Links.All)
@@ -91,7 +91,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 					// walls give zero, just like no walls at all.
 					coverDirection += link.Direction.ToVector();
 					coverLinks.Add(link);
-					num++;
+					blockingWallCount++;
 				}
 			}
 
@@ -102,57 +102,57 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 				// as "right" depends on whether X and Y have the same sign.
 				if (coverDirection.X != 0 && coverDirection.Y != 0)
 				{
-					bool flag = coverDirection.X + coverDirection.Y != 0;
-					IntVector2D rightVector = flag ? new IntVector2D(0, coverDirection.Y) : new IntVector2D(coverDirection.X, 0);
-					IEnumerable<SideStepResult> source = from s in sideSteps
-					                                     where s.WallDirection.ToVector() == rightVector
-					                                     select s;
-					IntVector2D leftVector = flag ? new IntVector2D(coverDirection.X, 0) : new IntVector2D(0, coverDirection.Y);
-					IEnumerable<SideStepResult> source2 = from s in sideSteps
-					                                      where s.WallDirection.ToVector() == leftVector
-					                                      select s;
+					bool haveSameSign = coverDirection.X + coverDirection.Y != 0;
+					IntVector2D rightVector = haveSameSign ? new IntVector2D(0, coverDirection.Y) : new IntVector2D(coverDirection.X, 0);
+					IEnumerable<SideStepResult> rightSideSteps = from s in sideSteps
+					                                             where s.WallDirection.ToVector() == rightVector
+					                                             select s;
+					IntVector2D leftVector = haveSameSign ? new IntVector2D(coverDirection.X, 0) : new IntVector2D(0, coverDirection.Y);
+					IEnumerable<SideStepResult> leftSideSteps = from s in sideSteps
+					                                            where s.WallDirection.ToVector() == leftVector
+					                                            select s;
 					return new CoverType
 					{
 						ViewDirection = mover.ViewDirection,
 						Cover = FullCover.Instance,
 						AllowedPeeks =
 						{
-							CanPeekRight = source.Any<SideStepResult>(),
-							CanPeekLeft = source2.Any<SideStepResult>(),
+							CanPeekRight = rightSideSteps.Any<SideStepResult>(),
+							CanPeekLeft = leftSideSteps.Any<SideStepResult>(),
 							PeekInFront = true
 						}
 					};
 				}
 				// A single wall: a side step on the left side of the wall allows peeking right,
 				// and the reverse.
-				if (num == 1)
+				if (blockingWallCount == 1)
 				{
-					IEnumerable<SideStepResult> source3 = from s in sideSteps
-					                                      where s.WallDirection.ToVector() == coverDirection
-					                                      select s;
+					IEnumerable<SideStepResult> wallSideSteps = from s in sideSteps
+					                                            where s.WallDirection.ToVector() == coverDirection
+					                                            select s;
 					return new CoverType
 					{
 						ViewDirection = mover.ViewDirection,
 						Cover = FullCover.Instance,
 						AllowedPeeks =
 						{
-							CanPeekLeft = source3.Any((SideStepResult s) => !s.IsLeftSide),
-							CanPeekRight = source3.Any((SideStepResult s) => s.IsLeftSide)
+							CanPeekLeft = wallSideSteps.Any((SideStepResult s) => !s.IsLeftSide),
+							CanPeekRight = wallSideSteps.Any((SideStepResult s) => s.IsLeftSide)
 						}
 					};
 				}
 				// Three walls add up to the direction of the middle wall. Its perpendiculars point
 				// at the two side walls, and peeks depend on side steps along those walls.
-				if (num == 3)
+				if (blockingWallCount == 3)
 				{
 					IntVector2D rightVector = coverDirection.LeftPerpendicular();
-					IEnumerable<SideStepResult> source4 = from s in sideSteps
-					                                      where s.WallDirection.ToVector() == rightVector
-					                                      select s;
+					IEnumerable<SideStepResult> rightSideSteps = from s in sideSteps
+					                                             where s.WallDirection.ToVector() == rightVector
+					                                             select s;
 					IntVector2D leftVector = coverDirection.RightPerpendicular();
-					IEnumerable<SideStepResult> source5 = from s in sideSteps
-					                                      where s.WallDirection.ToVector() == leftVector
-					                                      select s;
+					IEnumerable<SideStepResult> leftSideSteps = from s in sideSteps
+					                                            where s.WallDirection.ToVector() == leftVector
+					                                            select s;
 					return new CoverType
 					{
 						ViewDirection = mover.ViewDirection,
@@ -160,8 +160,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 						AllowedPeeks =
 						{
 							PeekInFront = true,
-							CanPeekRight = source4.Any<SideStepResult>(),
-							CanPeekLeft = source5.Any<SideStepResult>()
+							CanPeekRight = rightSideSteps.Any<SideStepResult>(),
+							CanPeekLeft = leftSideSteps.Any<SideStepResult>()
 						}
 					};
 				}
@@ -169,7 +169,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 			else
 			{
 				// No blocking walls at all: there is no cover, and only peeking back is allowed.
-				if (num == 0)
+				if (blockingWallCount == 0)
 				{
 					return new CoverType
 					{
@@ -182,7 +182,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 				}
 				// Two parallel walls, like a corridor. The character faces along the corridor,
 				// with the orientation picked to allow more peeks. Ties favour the first group.
-				if (num == 2)
+				if (blockingWallCount == 2)
 				{
 					// The groups follow the enumeration order of sideSteps, so which group counts
 					// as first depends on GetSideSteps.
@@ -192,15 +192,15 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 					IGrouping<DirectionType, SideStepResult> second = groups.ElementAtOrDefault(1);
 					bool peekLeftFirst = first != null && first.Any((SideStepResult s) => s.IsLeftSide);
 					bool peekRightSecond = second != null && second.Any((SideStepResult s) => !s.IsLeftSide);
-					int num2 = (peekLeftFirst ? 1 : 0) + (peekRightSecond ? 1 : 0);
+					int firstOrientationPeeks = (peekLeftFirst ? 1 : 0) + (peekRightSecond ? 1 : 0);
 					bool peekRightFirst = first != null && first.Any((SideStepResult s) => !s.IsLeftSide);
 					bool peekLeftSecond = second != null && second.Any((SideStepResult s) => s.IsLeftSide);
-					int num3 = (peekRightFirst ? 1 : 0) + (peekLeftSecond ? 1 : 0);
+					int secondOrientationPeeks = (peekRightFirst ? 1 : 0) + (peekLeftSecond ? 1 : 0);
 					
 					IntVector2D direction;
 					bool peekLeft, peekRight;
 					
-					if (num2 >= num3)
+					if (firstOrientationPeeks >= secondOrientationPeeks)
 					{
 						if (peekLeftFirst)
 						{
@@ -213,7 +213,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 						else
 						{
 							// With no usable side step, the direction comes from the first
-							// blocking link. coverLinks holds two entries here, because num is 2.
+							// blocking link. coverLinks holds two entries here, because blockingWallCount is 2.
 							direction = coverLinks[0].Direction.LeftPerpendicular().ToVector();
 						}
 
@@ -253,7 +253,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Cover
 					};
 				}
 				// Walled in on all four sides: full cover, with peeking only in front.
-				if (num == 4)
+				if (blockingWallCount == 4)
 				{
 					return new CoverType
 					{
