@@ -151,24 +151,24 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
             int widthMult = 6;
 
             width = 2;
-            int num;
+            int rowCount;
 
             while (true)
             {
-                int size2 = (width * widthMult);
-                if (originalSize <= size2) { break; }
+                int sizeAtWidth = (width * widthMult);
+                if (originalSize <= sizeAtWidth) { break; }
                 width += 2;
             }
 
             // There is always at least one spare row, and a second one when there is a remainder.
             // For 13 and width 4: 13/4 = 3, plus 1, plus 1 gives 5 rows, so size = 20. A size of 0
             // gives width 2 and size 2.
-            num = (originalSize / (width)) + 1;
+            rowCount = (originalSize / (width)) + 1;
             if (originalSize % width > 0)
             {
-                num++;
+                rowCount++;
             }
-            size = num * width;
+            size = rowCount * width;
         }
 
         /// <summary>
