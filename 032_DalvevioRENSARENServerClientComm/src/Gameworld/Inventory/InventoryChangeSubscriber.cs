@@ -53,23 +53,23 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 
 			// An entity with an item info component goes into Items even if it also has slots;
 			// entities with neither are ignored.
-			foreach (var item in lootedEntities)
+			foreach (var lootedEntity in lootedEntities)
 			{
-				var dictionary = new Dictionary<int, List<Entity>>();
-				if (item.TryGetComponent<ItemInfoComponent>(out var _))
+				var slotItems = new Dictionary<int, List<Entity>>();
+				if (lootedEntity.TryGetComponent<ItemInfoComponent>(out var _))
 				{
-					Items.Add(item);
+					Items.Add(lootedEntity);
 				}
-				else if (item.TryGetComponent(out SlotsComponent component2))
+				else if (lootedEntity.TryGetComponent(out SlotsComponent containerSlots))
 				{
-					foreach (var item2 in component2.Slots)
+					foreach (var slot in containerSlots.Slots)
 					{
 						// ToList copies each slot's list, so later slot changes are not reflected
 						// here.
-						dictionary.Add(item2.Key, item2.Value.Items.ToList());
+						slotItems.Add(slot.Key, slot.Value.Items.ToList());
 					}
 					// Add throws if lootedEntities yields the same container twice.
-					Containers.Add(item, dictionary);
+					Containers.Add(lootedEntity, slotItems);
 				}
 			}
 		}
