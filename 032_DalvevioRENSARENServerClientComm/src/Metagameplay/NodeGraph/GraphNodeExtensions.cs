@@ -44,43 +44,43 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph
         {
             // The player entity itself is excluded, so a node holding only the player never yields
             // a battle.
-            Entity[] array = (from p in graphNode.OccupyingEntities
-                              where p != playerEntity && (p.IsFactionEnemyTo(playerEntity) || p.IsFactionNeutralTo(playerEntity))
-                              select p).ToArray();
+            Entity[] enemyOrNeutralOccupants = (from p in graphNode.OccupyingEntities
+                                                where p != playerEntity && (p.IsFactionEnemyTo(playerEntity) || p.IsFactionNeutralTo(playerEntity))
+                                                select p).ToArray();
             GenericBattleComponent[] genericBattleComponents = graphNode.Entity.GetComponents<GenericBattleComponent>().ToArray();
-            if (array.Any() && genericBattleComponents.Any())
+            if (enemyOrNeutralOccupants.Any() && genericBattleComponents.Any())
             {
                 // Occupants are tried from highest agent priority down, and the first one with any
                 // matching battle component is taken.
-                var array2 = (from a in array
-                              select new {
-                                  entity    = a,
-                                  component = a.GetComponent<WorldMapAgentComponent>()
-                              } into a
-                              orderby a.component.Priority descending
-                              select a).ToArray();
-                for (int i = 0; i < array2.Length; i++)
+                var occupantsByPriority = (from a in enemyOrNeutralOccupants
+                                           select new {
+                                               entity    = a,
+                                               component = a.GetComponent<WorldMapAgentComponent>()
+                                           } into a
+                                           orderby a.component.Priority descending
+                                           select a).ToArray();
+                for (int i = 0; i < occupantsByPriority.Length; i++)
                 {
-                    var t = array2[i];
-                    GenericBattleComponent[] array3 = (from a in genericBattleComponents
-                                                       where a.AgentType == t.component.AgentType
-                                                       select a).ToArray();
-                    if (!array3.Any())
+                    var occupant = occupantsByPriority[i];
+                    GenericBattleComponent[] matchingBattles = (from a in genericBattleComponents
+                                                                where a.AgentType == occupant.component.AgentType
+                                                                select a).ToArray();
+                    if (!matchingBattles.Any())
                     {
                         continue;
                     }
                     // Among matching battles only those sharing the highest priority are drawn
                     // from, so a lower-priority battle is never picked while a higher one exists.
-                    int priority = (from a in array3
+                    int priority = (from a in matchingBattles
                                     select a.Priority).Max();
-                    IBattleComponent battleComponent2 = randomNumberGenerator.SelectRandomItem(
-                        (from a in array3
+                    IBattleComponent selectedBattle = randomNumberGenerator.SelectRandomItem(
+                        (from a in matchingBattles
                          where a.Priority == priority
                          select a).ToArray());
-                    if (battleComponent2 != null)
+                    if (selectedBattle != null)
                     {
-                        enemy           = t.entity;
-                        battleComponent = battleComponent2;
+                        enemy           = occupant.entity;
+                        battleComponent = selectedBattle;
                         return true;
                     }
                 }
