@@ -43,16 +43,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity targetEntity = null;
             // A single pass finds both source and target; if several entities share an id, the
             // last one seen wins. Source and target may be the same entity when both ids match.
-            foreach (KeyValuePair<global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity, GameplayPropertiesComponent> keyValuePair in calculationParameters.EntitySystem.GetEntitiesAndComponent<GameplayPropertiesComponent>())
+            foreach (KeyValuePair<global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity, GameplayPropertiesComponent> entityAndProperties in calculationParameters.EntitySystem.GetEntitiesAndComponent<GameplayPropertiesComponent>())
             {
-                if (keyValuePair.Value.CharacterId == sourceCharacterId)
+                if (entityAndProperties.Value.CharacterId == sourceCharacterId)
                 {
-                    sourceEntity = keyValuePair.Key;
+                    sourceEntity = entityAndProperties.Key;
                 }
 
-                if (keyValuePair.Value.CharacterId == targetCharacterId)
+                if (entityAndProperties.Value.CharacterId == targetCharacterId)
                 {
-                    targetEntity = keyValuePair.Key;
+                    targetEntity = entityAndProperties.Key;
                 }
             }
 

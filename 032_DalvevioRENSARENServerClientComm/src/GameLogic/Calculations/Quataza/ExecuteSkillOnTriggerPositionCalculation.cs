@@ -44,18 +44,17 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 return null;
             }
 
-            global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity targetEntity = null;
-            // Named targetEntity but used as the source of the skill; on duplicate ids the last
-            // match wins.
-            foreach (KeyValuePair<global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity, GameplayPropertiesComponent> keyValuePair in calculationParameters.EntitySystem.GetEntitiesAndComponent<GameplayPropertiesComponent>())
+            global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity sourceEntity = null;
+            // On duplicate character ids the last match wins.
+            foreach (KeyValuePair<global::Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities.Entity, GameplayPropertiesComponent> entityAndProperties in calculationParameters.EntitySystem.GetEntitiesAndComponent<GameplayPropertiesComponent>())
             {
-                if (keyValuePair.Value.CharacterId == sourceCharacterId)
+                if (entityAndProperties.Value.CharacterId == sourceCharacterId)
                 {
-                    targetEntity = keyValuePair.Key;
+                    sourceEntity = entityAndProperties.Key;
                 }
             }
 
-            if (targetEntity == null)
+            if (sourceEntity == null)
             {
                 if (!SkipIfSourceDoesntExist)
                 {
@@ -82,13 +81,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 SerializableActivityContext activityContext = skillDefinition.Configurations[targetConfiguration].ActivityContext;
 
                 // No target entity and area 0: the skill is aimed at the cell only.
-                return new ExecuteSkillCalculationResult(skillId, targetEntity, activityContext, cellCoordinates, null, 0, executingEntitySelection);
+                return new ExecuteSkillCalculationResult(skillId, sourceEntity, activityContext, cellCoordinates, null, 0, executingEntitySelection);
             }
 
             // Global activities have no configurations, so they run with an empty context.
             if (calculationParameters.GameworldInstance.StaticData.Globals.Activities.DoesContain((ulong)skillId))
             {
-                return new ExecuteSkillCalculationResult(skillId, targetEntity, new NullTriggerActivityContext(), cellCoordinates, null, 0, executingEntitySelection);
+                return new ExecuteSkillCalculationResult(skillId, sourceEntity, new NullTriggerActivityContext(), cellCoordinates, null, 0, executingEntitySelection);
             }
 
             global::RENSAREN.Core.Compatibility.Logging.Logger.Default.Error($"{nameof(Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.ExecuteSkillOnTriggerPositionCalculation)}.{nameof(GenerateCalculationResult)}(): Didn't find skill definition or activity for {Gameworld.GameLogicIDs.GetShortPropertyName(skillId)}");
