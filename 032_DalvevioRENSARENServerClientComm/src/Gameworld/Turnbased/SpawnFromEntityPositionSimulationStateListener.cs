@@ -17,26 +17,26 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
     {
         public void OnStart(IGameworldInstance gameworldInstance, ISimulation simulation)
         {
-            foreach (KeyValuePair<Entity, IPositionComponent> keyValuePair in gameworldInstance.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<IPositionComponent>())
+            foreach (KeyValuePair<Entity, IPositionComponent> entityAndPosition in gameworldInstance.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<IPositionComponent>())
             {
                 // IsExistingEntity marks these as pre-existing entities rather than fresh spawns.
                 Publish(new EntitySpawnedEvent
                 {
-                    Entity = keyValuePair.Key,
+                    Entity = entityAndPosition.Key,
                     IsExistingEntity = true
                 });
                 Publish(new EntitySpawnVisualizationEvent
                 {
-                    Entity = keyValuePair.Key,
+                    Entity = entityAndPosition.Key,
                     SpawnInventoryItemAsWorldObject = true
                 });
             }
 
             // TryRunActivity is used because an area of effect may have nothing to apply. A
             // failure here does not abort the start.
-            foreach (KeyValuePair<Entity, AreaOfEffectComponent> keyValuePair in gameworldInstance.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<AreaOfEffectComponent>())
+            foreach (KeyValuePair<Entity, AreaOfEffectComponent> entityAndAreaOfEffect in gameworldInstance.MetaSystemsContext.EntitySystem.GetEntitiesAndComponent<AreaOfEffectComponent>())
             {
-                gameworldInstance.ActivitySystem.TryRunActivity(GameLogicIDs.Activities.LoadAreaOfEffect, new NullTriggerActivityContext(), keyValuePair.Key, keyValuePair.Key.GetAgentGridPosition(), null, null, 0);
+                gameworldInstance.ActivitySystem.TryRunActivity(GameLogicIDs.Activities.LoadAreaOfEffect, new NullTriggerActivityContext(), entityAndAreaOfEffect.Key, entityAndAreaOfEffect.Key.GetAgentGridPosition(), null, null, 0);
             }
 
             // Detection runs after all spawn events, so the first perception result covers every
