@@ -37,14 +37,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         {
             // Collects every matching effect, so duplicates with the same id all get reset
             // together.
-            var list = Target.GetComponents<StatusEffectComponent>().Where(a => a.Id == mId).ToList();
-            if (list.Any())
+            var matchingEffects = Target.GetComponents<StatusEffectComponent>().Where(a => a.Id == mId).ToList();
+            if (matchingEffects.Any())
             {
                 if (mResetExisting)
                 {
                     // Setting the count back to zero restarts the effect's duration; the effect
                     // itself stays, so nothing is stacked.
-                    list.ForEach(a => a.CurrentDurationCount = 0);
+                    matchingEffects.ForEach(a => a.CurrentDurationCount = 0);
                 }
             }
             else

@@ -39,9 +39,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
       // Excluding the source removes only its own cell, and does so even when the sphere is
       // centred elsewhere.
       if (!AffectsSource) {
-        var list = area.ToList();
-        list.Remove(activityParameters.Source.GetAgentGridPosition());
-        area = list;
+        var areaWithoutSource = area.ToList();
+        areaWithoutSource.Remove(activityParameters.Source.GetAgentGridPosition());
+        area = areaWithoutSource;
       }
 
 
