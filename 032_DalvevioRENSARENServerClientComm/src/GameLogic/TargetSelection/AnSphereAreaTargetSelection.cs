@@ -50,10 +50,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
 
             if (!AffectsSource)
             {
-                var list = new List<IntVector2D>(targetArea);
+                var areaWithoutSource = new List<IntVector2D>(targetArea);
                 // Removes only the source's own grid cell; the rest of the sphere stays.
-                list.Remove(activityContext.Source.GetAgentGridPosition());
-                targetArea = list;
+                areaWithoutSource.Remove(activityContext.Source.GetAgentGridPosition());
+                targetArea = areaWithoutSource;
             }
             // The radius is stored as the area diameter, so callers reading it get the radius
             // value.

@@ -82,16 +82,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
     /// </summary>
     public static ICollection<IntVector2D> ApplyLineOfSight(IEnumerable<IntVector2D> collection, ILineOfSightEvaluator lineOfSight, LosEntity startEntity, EntityHeight endHeight)
     {
-      var hashSet = new HashSet<IntVector2D>(collection);
+      var visibleCells = new HashSet<IntVector2D>(collection);
 
-      hashSet.RemoveWhere(endposition => !lineOfSight.Evaluate(startEntity, new LosEntity(endposition, endHeight)));
+      visibleCells.RemoveWhere(endposition => !lineOfSight.Evaluate(startEntity, new LosEntity(endposition, endHeight)));
 
-      return hashSet;
+      return visibleCells;
     }
 
     private ICollection<IntVector2D> GetHeightFilteredConeArea(IEnumerable<IntVector2D> area, Vector3D sourcePosition, Vector3D targetDirection, float maxAngle, IRuntimeGrid grid)
     {
-      var hashSet = new HashSet<IntVector2D>();
+      var coneCells = new HashSet<IntVector2D>();
 
       foreach (var position in area)
       {
@@ -103,15 +103,15 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
         // elevation widens or narrows the cone.
         if (System.Math.Abs(angle) <= maxAngle)
         {
-          hashSet.Add(position);
+          coneCells.Add(position);
         }
       }
-      return hashSet;
+      return coneCells;
     }
 
     private IEnumerable<IntVector2D> GetSphereArea(IEnumerable<IntVector2D> area, Vector3D sourcePosition, float range, IRuntimeGrid grid)
     {
-      var hashSet = new HashSet<IntVector2D>();
+      var sphereCells = new HashSet<IntVector2D>();
 
       // Squared comparison avoids a square root. For example, range 3 keeps cells with squared
       // distance up to 9.
@@ -125,11 +125,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TargetSelection
 
         if (squaredAbs <= squaredRange)
         {
-          hashSet.Add(position);
+          sphereCells.Add(position);
         }
       }
 
-      return hashSet;
+      return sphereCells;
     }
   }
 }
