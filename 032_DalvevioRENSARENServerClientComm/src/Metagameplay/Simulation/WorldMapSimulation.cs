@@ -131,7 +131,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
         /// <summary>
         /// Callback for the end of the dialogue. The string argument is not used.
         /// </summary>
-        private void StartBattleAfterDialog(string obj)
+        private void StartBattleAfterDialog(string conversation)
         {
             StartBattle(mWorldMapBattle);
             mWorldMapBattle = null;
