@@ -43,13 +43,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
         /// </summary>
         public void Add(Entity entity, StatusValueModification modification)
         {
-            List<StatusValueModification> list;
-            if (!mStatusValueUpdates.TryGetValue(entity, out list))
+            List<StatusValueModification> entityModifications;
+            if (!mStatusValueUpdates.TryGetValue(entity, out entityModifications))
             {
-                list = new List<StatusValueModification>();
-                mStatusValueUpdates[entity] = list;
+                entityModifications = new List<StatusValueModification>();
+                mStatusValueUpdates[entity] = entityModifications;
             }
-            list.Add(modification);
+            entityModifications.Add(modification);
         }
     }
 }
