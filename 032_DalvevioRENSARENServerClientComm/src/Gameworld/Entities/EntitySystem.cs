@@ -355,9 +355,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
         public IEnumerable<KeyValuePair<Entity, List<T>>> GetEntitiesAndComponents<T>(Func<T, bool> predicate) where T : IComponent {
             var result = new List<KeyValuePair<Entity, List<T>>>();
             foreach(var entity in mIndexDict.Values) {
-                var list = entity.GetComponents<T>().Where(predicate).ToList();
-                if(list.Any()) {
-                    result.Add(new KeyValuePair<Entity, List<T>>(entity, list));
+                var matchingComponents = entity.GetComponents<T>().Where(predicate).ToList();
+                if(matchingComponents.Any()) {
+                    result.Add(new KeyValuePair<Entity, List<T>>(entity, matchingComponents));
                 }
             }
             return result;

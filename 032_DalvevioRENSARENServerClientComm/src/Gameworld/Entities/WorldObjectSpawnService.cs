@@ -86,16 +86,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 
         private EntityTemplate RollTable(int lootTable)
         {
-            List< EntityTemplate > list = mInventorySystem.RollLoot(lootTable);
+            List< EntityTemplate > rolledTemplates = mInventorySystem.RollLoot(lootTable);
             // A table returning several templates is logged, and only the first is spawned.
-            if (list.Count > 1)
+            if (rolledTemplates.Count > 1)
             {
-                Logger.Debug.Error("Loot Table {0} should return only 1 item but returned {1} instead. Using first item only.", lootTable, list.Count);
+                Logger.Debug.Error("Loot Table {0} should return only 1 item but returned {1} instead. Using first item only.", lootTable, rolledTemplates.Count);
             }
 
-            if (list.Any())
+            if (rolledTemplates.Any())
             {
-                return list[0];
+                return rolledTemplates[0];
             }
 
             return null;
