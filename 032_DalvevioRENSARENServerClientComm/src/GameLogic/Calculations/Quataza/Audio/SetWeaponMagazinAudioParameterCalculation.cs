@@ -28,14 +28,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.A
 
             // Evaluated per call from the current parameters, so the same step can yield a
             // different value each time it runs.
-            int Amount = this.Amount.Evaluate(calculationParameters);
-            var entity2 = entity;
+            int amount = Amount.Evaluate(calculationParameters);
             AudioParameterList audioParameterList = new AudioParameterList();
             // The int is cast straight to the WeaponMagazin type with no range check, so any
             // evaluated number is passed on as it is.
             audioParameterList.Add<VisualGameworld.AudioParameters.WeaponMagazin>(VisualGameworld.AudioParameters.weaponmagazine,
-                (VisualGameworld.AudioParameters.WeaponMagazin)Amount);
-            return new SetAudioGameobjectParametersResult(entity2, audioParameterList);
+                (VisualGameworld.AudioParameters.WeaponMagazin)amount);
+            return new SetAudioGameobjectParametersResult(entity, audioParameterList);
         }
     }
 }
