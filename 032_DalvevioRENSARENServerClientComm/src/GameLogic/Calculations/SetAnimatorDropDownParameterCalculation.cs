@@ -54,19 +54,19 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations {
 			var isSamePosition = mTargetPosition == mSource.GetAgentGridPosition();
 
 			// The cast to int truncates toward zero, so an offset of 1.5 becomes 1.
-			var addResult = new ChangeAnimatorParametersCalculationResult(mSource, new VisualGameworld.Animations.IAnimatorChange[]{ 
+			var carrierResult = new ChangeAnimatorParametersCalculationResult(mSource, new VisualGameworld.Animations.IAnimatorChange[]{ 
 			new VisualGameworld.Animations.AnimatorParameterChangeInt(VisualGameworld.Animations.Parameters.AnimatorParameters.DropDownHeight, (int)heightRelativeToSource),
 			new VisualGameworld.Animations.AnimatorParameterChangeInt(VisualGameworld.Animations.Parameters.AnimatorParameters.BodyType, bodyTypeId),
 			new VisualGameworld.Animations.AnimatorParameterChangeBool(VisualGameworld.Animations.Parameters.AnimatorParameters.IsSamePosition, isSamePosition) 
 			});
-			var addResult2 = new ChangeAnimatorParametersCalculationResult(Target, new VisualGameworld.Animations.IAnimatorChange[]{ new VisualGameworld.Animations.AnimatorParameterChangeInt(VisualGameworld.Animations.Parameters.AnimatorParameters.DropDownHeight, (int)heightRelativeToSource),
+			var carriedResult = new ChangeAnimatorParametersCalculationResult(Target, new VisualGameworld.Animations.IAnimatorChange[]{ new VisualGameworld.Animations.AnimatorParameterChangeInt(VisualGameworld.Animations.Parameters.AnimatorParameters.DropDownHeight, (int)heightRelativeToSource),
 			new VisualGameworld.Animations.AnimatorParameterChangeInt(VisualGameworld.Animations.Parameters.AnimatorParameters.BodyType, bodyTypeId),
 			new VisualGameworld.Animations.AnimatorParameterChangeBool(VisualGameworld.Animations.Parameters.AnimatorParameters.IsSamePosition, isSamePosition) 
 			});
 
 			// The carrier's changes are queued first, then those of the carried entity.
-			result.QueuedResults.Add(addResult);
-			result.QueuedResults.Add(addResult2);
+			result.QueuedResults.Add(carrierResult);
+			result.QueuedResults.Add(carriedResult);
 
 			return result;
 		}

@@ -103,15 +103,15 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             // For (2,4) and (5,8) the sum is (7,12), and dividing by 2 gives (3,6) if IntVector2D
             // division truncates. The caller ensures the list is never empty, so the division
             // cannot be by zero.
-            IntVector2D target = IntVector2D.Zero;
-            foreach (Entity target1 in targets)
+            IntVector2D centre = IntVector2D.Zero;
+            foreach (Entity target in targets)
             {
-                target += target1.GetAgentGridPosition();
+                centre += target.GetAgentGridPosition();
             }
 
-            target /= targets.Count;
+            centre /= targets.Count;
 
-            return target;
+            return centre;
         }
     }
 }
