@@ -205,13 +205,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
             {
                 TemplateReferenceComponent ra = a.GetComponent<TemplateReferenceComponent>();
                 TemplateReferenceComponent rb = b.GetComponent<TemplateReferenceComponent>();
-                int ret1 = ra.Reference.CompareTo(rb.Reference);
-                if (ret1 == 0)
+                int comparison = ra.Reference.CompareTo(rb.Reference);
+                if (comparison == 0)
                 {
-                    ret1 = a.Id.CompareTo(b.Id);
+                    comparison = a.Id.CompareTo(b.Id);
                 }
 
-                return ret1;
+                return comparison;
             });
 
             // sUnarmed is appended after sorting so it is always the last stop in the cycle.
