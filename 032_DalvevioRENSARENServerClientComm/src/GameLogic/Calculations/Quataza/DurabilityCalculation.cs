@@ -70,8 +70,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
 
             // Entities without a durability state component are left untouched and the flow
             // continues.
-            var component = mExecutingEntity.HasComponent<DurabilityStateComponent>();
-            if (!component) {
+            var hasDurabilityState = mExecutingEntity.HasComponent<DurabilityStateComponent>();
+            if (!hasDurabilityState) {
                 return result;
             }
 
