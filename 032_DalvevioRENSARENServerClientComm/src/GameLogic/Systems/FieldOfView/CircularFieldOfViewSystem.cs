@@ -215,8 +215,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
                         // The origin tile has length 0, so its offset divides to NaN; the
                         // comparison then is false and the tile is not skipped.
                         float length = (float)Math.Sqrt(squaredLength);
-                        var   vector = new Vector2D(deltaX / length, deltaY / length);
-                        if (Vector2D.DotProduct(normalizedVector, vector) < cosAngleHalf)
+                        var tileDirection = new Vector2D(deltaX / length, deltaY / length);
+                        if (Vector2D.DotProduct(normalizedVector, tileDirection) < cosAngleHalf)
                         {
                             continue;
                         }
