@@ -822,12 +822,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 
             if (entity.TryGetComponent(out slotsComponent))
             {
-                foreach (var item in slotsComponent.Slots)
+                foreach (var slot in slotsComponent.Slots)
                 {
-                    foreach (var inventoryKVP in item.Value.Items)
+                    foreach (var item in slot.Value.Items)
                     {
                         InventorySkillComponent inventorySkillComponent;
-                        if (inventoryKVP.TryGetComponent(out inventorySkillComponent) == false)
+                        if (item.TryGetComponent(out inventorySkillComponent) == false)
                             continue;
                         if (inventorySkillComponent.Skills.Contains(skillID))
                             ++itemCount;
@@ -1393,14 +1393,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 		    if (template.HasComponent<StatusValueContainer>())
 			{
 				StatusValueContainer container = template.GetComponent<StatusValueContainer>();
-				StatusValue temp;
-				if (container.TryGet(MinValueStatusValueId, out temp))
+				StatusValue statusValue;
+				if (container.TryGet(MinValueStatusValueId, out statusValue))
 				{
-					quantity = temp.Value;
+					quantity = statusValue.Value;
 				}
-				else if (container.TryGet(AmountStatusValueId, out temp))
+				else if (container.TryGet(AmountStatusValueId, out statusValue))
 				{
-					quantity = temp.Value;
+					quantity = statusValue.Value;
 				}
 			}
 
