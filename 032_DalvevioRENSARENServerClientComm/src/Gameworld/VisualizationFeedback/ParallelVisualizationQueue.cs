@@ -50,8 +50,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.VisualizationFeedback
 			{
 				try
 				{
-					var item = visualizationItem;
-					VisualizationQueueLogger.Instance?.StartChild(this, item);
+					VisualizationQueueLogger.Instance?.StartChild(this, visualizationItem);
 					visualizationItem.Start();
 
 					if (!visualizationItem.IsFinished())
