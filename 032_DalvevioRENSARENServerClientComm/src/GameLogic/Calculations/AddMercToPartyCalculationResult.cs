@@ -39,7 +39,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                 if (merc.TryGetComponent(out controlState))
                 {
                     // The state change follows the stage move for each entity.
-                    gameworldInstance.MetaSystemsContext.StateSystem.ChangeState(merc, controlState, 1442343);
+                    gameworldInstance.MetaSystemsContext.StateSystem.ChangeState(merc, controlState, GameLogicIDs.States.PCControlled);
                 }
             }
 

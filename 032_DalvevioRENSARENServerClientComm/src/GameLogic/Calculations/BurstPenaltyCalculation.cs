@@ -2,6 +2,7 @@ using System;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Parts;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 {
@@ -19,8 +20,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             int bulletsFired = BulletsFiredExpression.Evaluate(activityContext);
             // Adds the source's and the executing entity's values together. A missing value counts
             // as 0.
-            float burstPenaltyValue = activityContext.Source.GetStatusValueOrDefault(262263, 0f)
-                + activityContext.ExecutingEntity.GetStatusValueOrDefault(262263, 0f);
+            float burstPenaltyValue = activityContext.Source.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.BurstCTHPenaltyFactorPerAdditionalBullet, 0f)
+                + activityContext.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.BurstCTHPenaltyFactorPerAdditionalBullet, 0f);
 
             activityContext.SourceWorkspace.BulletsFired = bulletsFired;
             // The summed value is raised to the bullet count; for example, 0.9 with 3 bullets

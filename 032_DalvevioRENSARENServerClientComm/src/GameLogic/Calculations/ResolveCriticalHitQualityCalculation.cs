@@ -29,7 +29,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 				return null;
 			}
 
-			var critRating = calculationParameters.ExecutingEntity.GetStatusValueOrDefault(262252); // actually, this number is conceptually wrong, because the crit rating should be calculated, whereas there should be e.g. a crit chance
+			var critRating = calculationParameters.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.BaseCriticalChance); // actually, this number is conceptually wrong, because the crit rating should be calculated, whereas there should be e.g. a crit chance
 			StatusValueContainer sourceStatus;
 			if (!calculationParameters.Source.TryGetComponent(out sourceStatus))
 			{
@@ -45,11 +45,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 					break;
 				case AttackTypes.Throwing:
 					critRating += sourceStatus == null ? 0 : sourceStatus
-						.GetByIdOrReturnDefault(458771);
+						.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.ThrowingCriticalChanceModifier);
 					break;
 				case AttackTypes.Melee:
 					critRating += sourceStatus == null ? 0 : sourceStatus
-						.GetByIdOrReturnDefault(458772);
+						.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.MeleeCriticalChanceModifier);
 					break;
 				default:
 					Logger.Debug.Warning("Wrong critical attack type set in ResolveCriticalHitQualityCalculation.cs");
@@ -57,7 +57,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 			}
 
 			// Critical Chance debuffs on a certain difficulty level for the players
-			if ((int) calculationParameters.GameworldInstance.CampaignEntity.GetStatusValueOrDefault(1638400) == 917504 && 
+			if ((int) calculationParameters.GameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty) == GameLogicIDs.DifficultySettingsKeys.Easy && 
 				target.HasComponent<IsPlayerAgentComponent>())
 			{
 				// Cuts the rating by 30 percent for player targets on this difficulty, so a rating
@@ -83,9 +83,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 		private float GetCritChanceFromWeaponClass(StatusValueContainer sourceContainer, Entity weapon, Boolean isSingleShot)
 		{
 			if(sourceContainer == null) { return 0; }
-			if (isSingleShot) { return sourceContainer.GetByIdOrReturnDefault(458909); }
+			if (isSingleShot) { return sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierSingleShotWeapons); }
 
-			var crit = sourceContainer.GetByIdOrReturnDefault(458762);
+			var crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.FirearmCriticalChanceModifier);
 
 			if (weapon != null)
 			{
@@ -94,13 +94,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 				{
 					switch (weaponDefinitionComponents.WeaponType)
 					{
-						case 2818048: crit = sourceContainer.GetByIdOrReturnDefault(458908); break;
-						case 2818049: crit = sourceContainer.GetByIdOrReturnDefault(458907); break;
-						case 2818051: crit = sourceContainer.GetByIdOrReturnDefault(458905); break;
-						case 2818052: crit = sourceContainer.GetByIdOrReturnDefault(458904); break;
-						case 2818054: crit = sourceContainer.GetByIdOrReturnDefault(458906); break;
-						case 2818053: crit = sourceContainer.GetByIdOrReturnDefault(458903); break;
-						case 2818055: crit = sourceContainer.GetByIdOrReturnDefault(458902); break;
+						case GameLogicIDs.WeaponTypes.AssaultRifle: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierAssault); break;
+						case GameLogicIDs.WeaponTypes.HeavyWeapons: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierHeavyWeapon); break;
+						case GameLogicIDs.WeaponTypes.Pistol: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierPistol); break;
+						case GameLogicIDs.WeaponTypes.Rifle: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierSniper); break;
+						case GameLogicIDs.WeaponTypes.SMG: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierSmg); break;
+						case GameLogicIDs.WeaponTypes.Shotgun: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierShotgun); break;
+						case GameLogicIDs.WeaponTypes.Special: crit = sourceContainer.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.CritModifierSpecialWeapon); break;
 					}
 				}
 			} 

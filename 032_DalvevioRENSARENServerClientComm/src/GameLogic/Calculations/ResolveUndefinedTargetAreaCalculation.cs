@@ -26,7 +26,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations {
 				return; // area already defined or target has no target areas
 			}
 
-			var luck = entityCalculationParameters.Source.GetStatusValueOrDefault(458773);
+			var luck = entityCalculationParameters.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.TargetAreaLuck);
 			var weightedTargetAreas = WeightTargetAreas(luck, entityCalculationParameters.Target);
 
 			// If the list is empty, TargetAreaId stays zero.

@@ -18,7 +18,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
         public override ControlFlowResult ApplySingleStateChange(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
         {
             // Sets the modified value directly, rather than applying it as a delta.
-            gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(Target, 458803, mRange);
+            gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(Target, GameLogicIDs.AgentStatusValues.VisualNearDetectionRange, mRange);
             return ControlFlowResult.Continue;
         }
     }

@@ -39,7 +39,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Noise
 
 	        // Only these two noise ids count as room eavesdropping. Their position is moved to the
 	        // target position only when the source is not a player.
-	        var isNoiseForRoomEavesdroping = mNoiseId == 1703937 || mNoiseId == 1703944;
+	        var isNoiseForRoomEavesdroping = mNoiseId == GameLogicIDs.Noise.Gunshot || mNoiseId == GameLogicIDs.Noise.SilencedGunshot;
 	        var isPlayer = mCalculationParameters.Source.IsPlayerAgent();
 	        if (isNoiseForRoomEavesdroping && !isPlayer) {
                 var x = mCalculationParameters.TargetPosition.X;

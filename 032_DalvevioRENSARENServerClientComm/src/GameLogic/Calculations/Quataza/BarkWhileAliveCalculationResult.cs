@@ -29,7 +29,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             if (this.mGlobal)
                 return visualizationItemFactory.CreateGlobalBarkVisualizationItem(this.mTextReference, this.mChance);
 
-            if (Target.IsAgentDeadOrUnconscious() || Target.AgentJustDied() || !(Target.GetStatusValueOrDefault(458753, 0f) > 0)) return null;
+            if (Target.IsAgentDeadOrUnconscious() || Target.AgentJustDied() || !(Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Health, 0f) > 0)) return null;
             return visualizationItemFactory.CreateBarkVisualizationItem(Target, this.mTextReference, this.mChance);
         }
     }

@@ -5,6 +5,7 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using RENSAREN.Core.Compatibility.Math;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {
@@ -67,7 +68,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         protected override float GetAngle(ActivityParameters parameters)
         {
             // The spread cone angle in degrees, read from a status value; 0 if absent.
-            return parameters.ExecutingEntity.GetStatusValueOrDefault(262250, 0.00f);
+            return parameters.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.WeaponDistributionAngle, 0.00f);
         }
 
         protected override List<IWeightedItem<IntVector2D>> WeightBulletDistribution(ActivityParameters parameters, IEnumerable<IntVector2D> area)

@@ -1,4 +1,5 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {
@@ -7,7 +8,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
     /// <summary>
     /// The default area id is used unless set from data.
     /// </summary>
-    public int TargetAreaId { get; set; } = 2621443;
+    public int TargetAreaId { get; set; } = GameLogicIDs.TargetAreas.Legs;
     public override void ApplyTo(ActivityParameters activityParameters)
     {
       activityParameters.TargetAreaId = TargetAreaId;

@@ -18,11 +18,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             StatusValueContainer statusValues;
             // A missing status value counts as 0, which stays below the threshold.
             if (Target.TryGetComponent(out statusValues) &&
-                statusValues.GetByIdOrReturnDefault(458823, 0) > ADDICTION_THRESHOLD)
+                statusValues.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.AddictionLevelAlcohol, 0) > ADDICTION_THRESHOLD)
             {
                 // Queued instead of applied at once, so it takes effect after the current logic
                 // step.
-                ret.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, 1507333, false));
+                ret.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, GameLogicIDs.Afflictions.AddictionAlcohol, false));
             }
 
             return ret;

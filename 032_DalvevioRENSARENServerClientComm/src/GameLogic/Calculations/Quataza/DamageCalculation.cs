@@ -47,8 +47,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 	            var weaponContainer = weapon.GetComponent<StatusValueContainer>();
                 // Min and max come from two separate weapon status values, each scaled by the same
                 // relative modifier, e.g. 10 and 14 at 1.5 give 15 and 21.
-                parameters.MinDamage = GetScaledDamage(262247, sourceContainer, weaponContainer, parameters.ModifiedRelativeDamage);
-                parameters.MaxDamage = GetScaledDamage(262248, sourceContainer, weaponContainer, parameters.ModifiedRelativeDamage);
+                parameters.MinDamage = GetScaledDamage(GameLogicIDs.ItemStatusValues.DamageMinimum, sourceContainer, weaponContainer, parameters.ModifiedRelativeDamage);
+                parameters.MaxDamage = GetScaledDamage(GameLogicIDs.ItemStatusValues.DamageMaximum, sourceContainer, weaponContainer, parameters.ModifiedRelativeDamage);
 	        }
 	    }
 

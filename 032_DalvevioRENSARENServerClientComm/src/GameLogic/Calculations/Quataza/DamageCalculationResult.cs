@@ -126,12 +126,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             // roll.
             if (mExecutingEntity != null && mExecutingEntity.TryGetComponent(out StatusValueContainer executingOwnerStatusValueContainer))
             {
-                minimumDefence += executingOwnerStatusValueContainer[262247].Value;
-                maximumDefence += executingOwnerStatusValueContainer[262248].Value;
+                minimumDefence += executingOwnerStatusValueContainer[GameLogicIDs.ItemStatusValues.DamageMinimum].Value;
+                maximumDefence += executingOwnerStatusValueContainer[GameLogicIDs.ItemStatusValues.DamageMaximum].Value;
 
                 // The multiplier never drops below 1, so it can only increase the armour wear
                 // below.
-                bonusStatus = Math.Max(1f, mExecutingEntity.GetStatusValueOrDefault(262264, 0));
+                bonusStatus = Math.Max(1f, mExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.ArmorShredding, 0));
             }
 
             // Source values are added only when they come from a different entity, so the same
@@ -141,8 +141,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 StatusValueContainer sourceStatusValues = mSource.GetComponent<StatusValueContainer>();
                 if (sourceStatusValues != null)
                 {
-                    minimumDefence += sourceStatusValues.GetByIdOrReturnDefault(262247);
-                    maximumDefence += sourceStatusValues.GetByIdOrReturnDefault(262248);
+                    minimumDefence += sourceStatusValues.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.DamageMinimum);
+                    maximumDefence += sourceStatusValues.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.DamageMaximum);
                 }
             }
 
@@ -180,8 +180,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             // When the campaign holds this status value, damage to player agents is cut to 60%.
             if (gameworldInstance.CampaignEntity != null
-                && (int)gameworldInstance.CampaignEntity.GetStatusValueOrDefault(1638400) 
-                    == 917504
+                && (int)gameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty) 
+                    == GameLogicIDs.DifficultySettingsKeys.Easy
                     && mTarget.HasComponent<IsPlayerAgentComponent>())
             {
                 totalDamage *= .6f;
@@ -195,12 +195,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 {
                     //Status values
                     StatusValueContainer armorStatusValues = armorPiece.GetComponent<StatusValueContainer>();
-                    float armorStat = armorStatusValues.GetByIdOrReturnDefault(262345);
+                    float armorStat = armorStatusValues.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.ArmorProtection);
                     // Durability is read before the wear below is applied, so this hit is judged
                     // on armour as it was before the hit. For example, an armour stat of 10 at
                     // durability 5 of 8 gives ceil(6.25) = 7.
-                    float currentDurability = armorStatusValues.GetByIdOrReturnDefault(262254);
-                    float maxDurability = armorStatusValues.GetById(262254).MaxValue;
+                    float currentDurability = armorStatusValues.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.Durability);
+                    float maxDurability = armorStatusValues.GetById(GameLogicIDs.ItemStatusValues.Durability).MaxValue;
 
                     DurabilityStateComponent durabilityStateComponent;
                     // The durability state is recorded before wear so that a drop in armour level
@@ -215,10 +215,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     // Wear per hit is the piece's own value multiplied by bonusStatus. For
                     // example, 2 * 1.5 removes 3 durability.
                     float armorTotalRemovedDurability = armorStatusValues
-                        .GetByIdOrReturnDefault(262255)
+                        .GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.DurabilityLossPerUse)
                         * bonusStatus;
 
-                    statusValueSystem.ApplyDelta(armorPiece, 262254, -1 * armorTotalRemovedDurability);
+                    statusValueSystem.ApplyDelta(armorPiece, GameLogicIDs.ItemStatusValues.Durability, -1 * armorTotalRemovedDurability);
 
                     // A bark plays only when the wear moved the piece into a different durability
                     // state.
@@ -235,7 +235,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     // The executing entity's value reduces the armour total and also sets a floor
                     // on damage below. For example, with armour 7, this value 2 and damage 12,
                     // armour becomes 5 and damage is max(2, 7) = 7.
-                    bodyArmour = mExecutingEntity.GetStatusValueOrDefault(262245);
+                    bodyArmour = mExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.ArmorPiercing);
 
                     totalArmorValue = Math.Max(0, totalArmorValue - bodyArmour);
                 }
@@ -245,7 +245,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             if (mExecutingEntity != null)
             {
-                damageInt = (int)mExecutingEntity.GetStatusValueOrDefault(262266);
+                damageInt = (int)mExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.IgnoreNaturalArmor);
             }
 
             // The zone multiplier applies after armour, so armour is subtracted from unscaled
@@ -256,7 +256,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             // nonzero 262266. The result never goes below 0.
             if (!mIgnoreArmor && damageInt == 0)
             {
-                finalDamage = Math.Max(0, finalDamage - Target.GetStatusValueOrDefault(262345));
+                finalDamage = Math.Max(0, finalDamage - Target.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.ArmorProtection));
             }
 
             // The value is rounded once, so the floating text and the applied damage match.

@@ -49,12 +49,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
       if (deathCryComponent.DeathCry == DeathCryType.Muffled)
       {
         result.Add(new BarkCalculationResult(Target, "[level]/EnemyGenerics/StateChange/DeathCryMuffled", false, SkillConstants.BarkChances.DeathCry));
-        result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), 1703946, NoiseType.Local, 0, mCalculationParameters, false));
+        result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), GameLogicIDs.Noise.Deathcry, NoiseType.Local, 0, mCalculationParameters, false));
       }
       else
       {
         result.Add(new BarkCalculationResult(Target, "[level]/EnemyGenerics/StateChange/DeathCry", false, SkillConstants.BarkChances.DeathCry));
-        result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), 1703946, NoiseType.Local, 5, mCalculationParameters, false));
+        result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), GameLogicIDs.Noise.Deathcry, NoiseType.Local, 5, mCalculationParameters, false));
       }
 
       // Resets the component and deactivates it after each cry.

@@ -1,5 +1,6 @@
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {
@@ -18,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             {
 			    // The stack count replaces Amount on this instance, so later runs reuse it even
 			    // without FullStack.
-			    Amount = (int)activityContext.ExecutingEntity.GetStatusValueOrDefault(262145, 0f);
+			    Amount = (int)activityContext.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity, 0f);
             }
 			activityContext.ResultBuilder.AddEntityResult(activityContext.Source, new DestroyItemCalculationResult(activityContext.Source, activityContext.ExecutingEntity, Amount));
 		}

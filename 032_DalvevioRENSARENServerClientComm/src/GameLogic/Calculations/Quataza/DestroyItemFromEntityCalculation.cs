@@ -2,6 +2,7 @@ using System.Linq;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 {
@@ -34,7 +35,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             // this instance for later runs.
             if (FullStack)
             {
-			    Amount = (int)itemToRemove.GetStatusValueOrDefault(262145, 0f);
+			    Amount = (int)itemToRemove.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity, 0f);
             }
 			activityContext.ResultBuilder.AddEntityResult(activityContext.Source, new DestroyItemCalculationResult(activityContext.Source, itemToRemove, Amount));
 		}

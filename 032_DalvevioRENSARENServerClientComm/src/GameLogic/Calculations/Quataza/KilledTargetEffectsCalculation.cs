@@ -38,14 +38,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             
             // Only runs when this status value on the target is 0 and the target is not an
             // interactive object.
-            if (Target.GetStatusValueOrDefault(458753, 0f) == 0 && !Target.HasComponent<InteractiveObjectStateComponent>())
+            if (Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Health, 0f) == 0 && !Target.HasComponent<InteractiveObjectStateComponent>())
             {
-                float restoreOnKill = mSource.GetStatusValueOrDefault(458820, 0f);
-                StatusEffectComponent blissAwareness = mSource.GetComponents<StatusEffectComponent>().FirstOrDefault(a => a.Id == 131079);
+                float restoreOnKill = mSource.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.RageChangeThroughKilling, 0f);
+                StatusEffectComponent blissAwareness = mSource.GetComponents<StatusEffectComponent>().FirstOrDefault(a => a.Id == GameLogicIDs.StatusEffects.Enraged);
                 
                 // The source's restore-on-kill amount is queued as a status change, including when
                 // 0.
-                result.AddQueued(new ModifyEntityStatusValueCalculationResult(mSource, 458812, restoreOnKill));
+                result.AddQueued(new ModifyEntityStatusValueCalculationResult(mSource, GameLogicIDs.AgentStatusValues.Rage, restoreOnKill));
                 
                 // Killing oneself gets no voice line.
                 if (Target != mSource)

@@ -143,7 +143,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             }
 
             if (Target.TryGetComponent<StanceStateComponent>(out var stanceState) &&
-                stanceState.CurrentState.Id == 1441992)
+                stanceState.CurrentState.Id == GameLogicIDs.States.StanceCombat)
             {
                 return visualizationItemFactory.CreateLeaveSideSteppingVisualization(Target, mSourcePosition,
                     mCoverType, mForceSideStepUpdate, mAlwaysExecuteLeaveSideStep, !mCharactersOnAdjacentTiles);

@@ -50,7 +50,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 			result.Add(new TargetAnimationSpeedCalculationResult(Target, 1f));
 
 			// This skill id gets no punch or kick sound at all; timeline and noise still follow.
-			if (mSkillId != 1376286)
+			if (mSkillId != GameLogicIDs.Skills.TigerClaw)
 			{
 				// Only unarmed attacks set the sound parameters here; with a weapon definition the
 				// weapon's own audio settings stay in force.
@@ -104,7 +104,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 				Position = Target.GetAgentGridPosition()
 			});
 			result.Add(new BarkCalculationResult(Target, "[level]/MercGenerics/BeingAttacked/BeingHit", false, SkillConstants.BarkChances.BeingHit));
-			result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), 1703940, NoiseType.Local, 5, mParameters, false));
+			result.Add(new NoiseCalculationResult(Target, Target.GetAgentGridPosition(), GameLogicIDs.Noise.Melee, NoiseType.Local, 5, mParameters, false));
 			return result;
 		}
 

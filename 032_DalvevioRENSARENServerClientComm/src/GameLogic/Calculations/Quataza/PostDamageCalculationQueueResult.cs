@@ -44,7 +44,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
         {
             // Read once before any queued changes, so every branch below sees the value from
             // before this hit.
-            var statusValueArmor = mTarget.GetStatusValueOrDefault(458753, 0f);
+            var statusValueArmor = mTarget.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Health, 0f);
             mGameworldInstance = gameworldInstance;
 
             var result = new LogicStateResult();
@@ -58,20 +58,20 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                 // always puts them into combat.
                 if (!reactionSystem.IsAtLeastAlarmed(Target))
                 {
-                    result.AddQueued(new ChangeStateCalculationResult(Target, targetAwarenessStateComponent, 1441795));
+                    result.AddQueued(new ChangeStateCalculationResult(Target, targetAwarenessStateComponent, GameLogicIDs.States.AwarenessAlarmed));
                 }
             }
 
             // Negative damage here means health was taken away; death's door is only checked when
             // this status value is 0 and the health state matches.
-            if (statusValueArmor == 0 && mDamage < 0 && Target.TryGetComponent<HealthStateComponent>(out var healthStateComponent) && healthStateComponent.CurrentState.Id == 1441904)
+            if (statusValueArmor == 0 && mDamage < 0 && Target.TryGetComponent<HealthStateComponent>(out var healthStateComponent) && healthStateComponent.CurrentState.Id == GameLogicIDs.States.Shock)
             {
                 result.AddQueued(new DeathDoorCalculationResult(Target, mRandomNumberGenerator));
             }
 
             // Afflictions and hit-area effects need this status value above 0 and the second
             // status value at 0 (cast to int).
-            if (statusValueArmor > 0f && (int) mTarget.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(458911, 0f) == 0)
+            if (statusValueArmor > 0f && (int) mTarget.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.GetsNoAfflictions, 0f) == 0)
             {
                 if (mDamage < 0)
                 {
@@ -80,10 +80,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     float chanceOfAddingAffliction = 0;
                     if (mExecutingEntity != null)
                     {
-                        chanceOfAddingAffliction += mExecutingEntity.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(262249, 0f);
+                        chanceOfAddingAffliction += mExecutingEntity.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.BleedingChance, 0f);
                         // When the campaign value matches and the target is a player agent, the
                         // chance drops by 0.05, never below 0; 0.08 becomes 0.03, 0.03 becomes 0.
-                        if ((int) gameworldInstance.CampaignEntity.GetStatusValueOrDefault(1638400, 0) == 917504 && mTarget.HasComponent<IsPlayerAgentComponent>())
+                        if ((int) gameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty, 0) == GameLogicIDs.DifficultySettingsKeys.Easy && mTarget.HasComponent<IsPlayerAgentComponent>())
                         {
                             chanceOfAddingAffliction = chanceOfAddingAffliction - 0.05f < 0f ? 0f : chanceOfAddingAffliction - 0.05f;
                         }
@@ -93,7 +93,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                     double randomDouble = mRandomNumberGenerator.GetRandomDouble();
                     if (chanceOfAddingAffliction > randomDouble)
                     {
-                        result.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, 1507330, true));
+                        result.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, GameLogicIDs.Afflictions.Bleeding, true));
                     }
 
                     if (mCriticalHit != null)

@@ -36,7 +36,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             // The chance is compared with a random value in [0, 1), so 0.25 is about a one in four
             // chance. Any value of 1 or more always hits, and a chance of 0 can still hit on a
             // roll of exactly 0.
-            var chanceToStroke = Target.GetStatusValueOrDefault(458768);
+            var chanceToStroke = Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StrokeChance);
             var random = mRng.GetRandomDouble();
 
             if (random <= chanceToStroke)

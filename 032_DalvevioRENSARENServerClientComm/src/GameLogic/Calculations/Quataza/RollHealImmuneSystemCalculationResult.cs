@@ -30,14 +30,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             List<AfflictionStateComponent> afflictions =
                 Target.GetComponents<AfflictionStateComponent>().Where(
                     aff =>
-                        aff.AfflictionId == 1507329).ToList();
+                        aff.AfflictionId == GameLogicIDs.Afflictions.Infection).ToList();
 
             if (!afflictions.Any())
                 return ret;
 
             // Example: status 75 gives (75-50)/50 = 0.5, about a half chance per instance; at 50
             // or below it is zero or negative, so no roll succeeds.
-            float heal = (Target.GetStatusValueOrDefault(458759, 0) - 50.0f) / 50.0f;
+            float heal = (Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystem, 0) - 50.0f) / 50.0f;
 
             foreach (var chk in afflictions)
             {

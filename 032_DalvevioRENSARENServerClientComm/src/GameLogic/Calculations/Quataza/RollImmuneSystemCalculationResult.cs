@@ -26,13 +26,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             var ret = new LogicStateResult() { Result = ControlFlowResult.Continue };
             // Status 50 or more gives a threshold of at least 1, so a draw in [0,1) never exceeds
             // it; status 0 makes nearly every draw add or escalate.
-            float immHeal = Target.GetStatusValueOrDefault(458759, 0) / 50.0f;
+            float immHeal = Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystem, 0) / 50.0f;
 
             if (mRng.GetRandomDouble() > immHeal)
             {
                 // Escalate is true, so an existing instance moves to its next state instead of
                 // being left alone.
-                ret.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, 1507329, true));
+                ret.AddQueued(new AddOrEscalateAfflictionCalculationResult(Target, GameLogicIDs.Afflictions.Infection, true));
             }
             return ret;
         }

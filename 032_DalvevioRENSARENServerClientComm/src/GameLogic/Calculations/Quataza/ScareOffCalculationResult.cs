@@ -76,7 +76,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             activityParameters.SourceWorkspace.MovementPath = path;
             // The status change is queued before the walk, so it is applied first.
-            SetEntityStatusValueCalculationResult setEntityStatusValueCalculationResult = new SetEntityStatusValueCalculationResult(target, 458754, mActionPoints);
+            SetEntityStatusValueCalculationResult setEntityStatusValueCalculationResult = new SetEntityStatusValueCalculationResult(target, GameLogicIDs.AgentStatusValues.StandardActions, mActionPoints);
             result.AddQueued(setEntityStatusValueCalculationResult);
             WalkToPositionResult walkToPositionResult = new WalkToPositionResult(target, path, activityParameters, true);
             result.AddQueued(walkToPositionResult);

@@ -28,7 +28,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
                 List<Entity> allWeapons = new List<Entity>();
                 Slot rightHand;
                 // Only this one slot is searched, so weapons held in other slots are never chosen.
-                if (slotsComponent.Slots.TryGetValue(2293761, out rightHand)) {
+                if (slotsComponent.Slots.TryGetValue(GameLogicIDs.SlotIdentifiers.Hand, out rightHand)) {
                     allWeapons.AddRange(rightHand.Items);
                 }
 
@@ -36,10 +36,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
                     // A candidate must have a weapon definition and must not have status 262244 at
                     // all. Candidates are ranked by status 262248, highest first, with 0 when it
                     // is missing.
-                    var weaponsInBattle = allWeapons.Where(i => i.HasComponent<WeaponDefinitionComponent>() && !i.HasStatusValue(262244)).ToList().OrderByDescending(i => i.GetStatusValueOrDefault(262248, 0f));
+                    var weaponsInBattle = allWeapons.Where(i => i.HasComponent<WeaponDefinitionComponent>() && !i.HasStatusValue(GameLogicIDs.ItemStatusValues.Ammo)).ToList().OrderByDescending(i => i.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.DamageMaximum, 0f));
                     // Items with a positive 262244 count as active, and the highest value wins.
                     // This list is checked first.
-                    var activeWeapon = allWeapons.Where(i => i.GetStatusValueOrDefault(262244, 0f) > 0).ToList().OrderByDescending(i => i.GetStatusValueOrDefault(262244, 0f));
+                    var activeWeapon = allWeapons.Where(i => i.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Ammo, 0f) > 0).ToList().OrderByDescending(i => i.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Ammo, 0f));
                     // When no item is active and none qualifies for battle, nothing is selected
                     // and the hand stays as it was.
                     if (activeWeapon.Any()) {

@@ -22,7 +22,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		{
 			// The status value check defaults to 0 when the value is missing, which suppresses the
 			// alert.
-			if (!Target.IsAgentDeadOrUnconscious() && !Target.AgentJustDied() && Target.GetStatusValueOrDefault(458753, 0f) > 0f)
+			if (!Target.IsAgentDeadOrUnconscious() && !Target.AgentJustDied() && Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Health, 0f) > 0f)
 			{
 				return visualizationItemFactory.CreateAlertVisualizationItem(Target, mTextReference);
 			}

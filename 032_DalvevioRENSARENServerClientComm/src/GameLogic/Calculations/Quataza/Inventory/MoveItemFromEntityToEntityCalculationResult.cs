@@ -40,7 +40,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
                     {
                         // After a merge the moved stack may be used up; an amount of zero or less
                         // on status 262145 means its now-empty stack is removed from the source.
-                        if (mItem.GetStatusValueOrDefault(262145, 0f) <= 0)
+                        if (mItem.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity, 0f) <= 0)
                         {
                             inventorySystem.RemoveEmptyItemStacks(mSource);
                         }

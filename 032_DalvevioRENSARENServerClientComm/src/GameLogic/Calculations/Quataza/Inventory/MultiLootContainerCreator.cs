@@ -49,11 +49,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.I
         {
             // If the creation with the second argument returns null, creation is retried from the
             // same template without it.
-            var container = gameworldInstance.EntityFactory.CreateEntityFromTemplateId(2163400, 99999);
+            var container = gameworldInstance.EntityFactory.CreateEntityFromTemplateId(GameLogicIDs.InteractiveObjects.GenericMultiLoot, 99999);
 
             if (container == null)
             {
-                container = gameworldInstance.EntityFactory.CreateEntityFromTemplateId(2163400);
+                container = gameworldInstance.EntityFactory.CreateEntityFromTemplateId(GameLogicIDs.InteractiveObjects.GenericMultiLoot);
             }
 
             // Every container gets the same fixed name. The display name goes into its own

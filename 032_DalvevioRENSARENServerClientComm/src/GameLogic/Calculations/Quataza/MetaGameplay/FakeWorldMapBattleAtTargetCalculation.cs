@@ -55,7 +55,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
                 var NodeGraph = context.NodeGraphSystem;
                 var graphNode = NodeGraph.GetGraphNodeFromId(graphNodeComponent.Id);
                 // The returned value is discarded, so this line has no effect on the outcome.
-                gameworldInstance.CampaignEntity.GetStatusValueOrDefault(1638403, 0f);
+                gameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.WorldMapTicks, 0f);
                 WorldMapBattle worldMapBattle;
                 // The fake generator and a forced Victory outcome make the battle resolve as a
                 // player win regardless of rolls.

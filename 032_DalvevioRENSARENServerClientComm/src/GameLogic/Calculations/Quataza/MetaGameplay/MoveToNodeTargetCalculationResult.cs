@@ -52,7 +52,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
 
                 var campaignEntity = gameworldInstance.CampaignEntity;
                 // Without a campaign entity the fog-of-war amount defaults to 0.
-                float fogOfWarAmount = campaignEntity != null ? campaignEntity.GetStatusValueOrDefault(1638403, 0f) : 0;
+                float fogOfWarAmount = campaignEntity != null ? campaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.WorldMapTicks, 0f) : 0;
 
                 BreadCrumbComponent breadCrumbComponent;
                 // The breadcrumb is stored on the starting node and records the agent, its

@@ -22,9 +22,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
             LogicStateResult result = new LogicStateResult();
 
             ScoutStateComponent scoutStateComponent;
-            if (Target.TryGetComponent(out scoutStateComponent) && scoutStateComponent.CurrentState.Id != 1442092)
+            if (Target.TryGetComponent(out scoutStateComponent) && scoutStateComponent.CurrentState.Id != GameLogicIDs.States.ScoutStateScouted)
             {
-                result.AddQueued(new ChangeStateCalculationResult(Target, scoutStateComponent, 1442092));
+                result.AddQueued(new ChangeStateCalculationResult(Target, scoutStateComponent, GameLogicIDs.States.ScoutStateScouted));
                 mScoutedEntity = Target;
             }
 

@@ -67,18 +67,18 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
         private void ScoutEntity(Entity entity, bool isGraphNode, ref LogicStateResult result)
         {
             ScoutStateComponent scoutStateComponent;
-            if (entity.TryGetComponent(out scoutStateComponent) && scoutStateComponent.CurrentState.Id != 1442092)
+            if (entity.TryGetComponent(out scoutStateComponent) && scoutStateComponent.CurrentState.Id != GameLogicIDs.States.ScoutStateScouted)
             {
                 // Nodes go through ChangeNodeStateCalculationResult while occupying entities use
                 // the plain ChangeStateCalculationResult; the state changes are queued, not
                 // applied here.
                 if (isGraphNode)
                 {
-                    result.AddQueued(new ChangeNodeStateCalculationResult(entity, scoutStateComponent, 1442092));
+                    result.AddQueued(new ChangeNodeStateCalculationResult(entity, scoutStateComponent, GameLogicIDs.States.ScoutStateScouted));
                 }
                 else
                 {
-                    result.AddQueued(new ChangeStateCalculationResult(entity, scoutStateComponent, 1442092));
+                    result.AddQueued(new ChangeStateCalculationResult(entity, scoutStateComponent, GameLogicIDs.States.ScoutStateScouted));
                 }
 
                 mEntites.Add(entity);
