@@ -1,4 +1,5 @@
 using System.Linq;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
 {
@@ -25,7 +26,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         /// </summary>
         public bool IsUnsconscious ()
         {
-            return CurrentState.Id == 1441907;
+            return CurrentState.Id == GameLogicIDs.States.Unconscious;
         }
     }
 }

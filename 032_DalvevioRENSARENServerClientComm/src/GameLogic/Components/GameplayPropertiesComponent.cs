@@ -2,6 +2,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using RENSAREN.Core.Compatibility;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
 {
@@ -77,7 +78,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         public void ChangeProperty(int id, bool value)
         {
             // Only this property id is handled; any other id leaves the component unchanged.
-            if (id == 851969)
+            if (id == GameLogicIDs.GameplayPropertyIdentifiers.IgnoredInTargetSelection)
             {
                 IgnoredInTargetSelection = value;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
 {
@@ -14,7 +15,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293970, 1},
+                {GameLogicIDs.SlotIdentifiers.Chest, 1},
             };
         }
 
@@ -22,7 +23,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293971, 1},
+                {GameLogicIDs.SlotIdentifiers.Adhesive, 1},
             };
         }
 

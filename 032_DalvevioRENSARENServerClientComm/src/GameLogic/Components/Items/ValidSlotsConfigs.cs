@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
 {
@@ -11,9 +12,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293764, 3},
-                {2293860, 2},
-                {2293761, 1},
+                {GameLogicIDs.SlotIdentifiers.Body, 3},
+                {GameLogicIDs.SlotIdentifiers.BaseInventory, 2},
+                {GameLogicIDs.SlotIdentifiers.Hand, 1},
             };
         }
 
@@ -21,9 +22,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293763, 3},
-                {2293860, 2},
-                {2293761, 1},
+                {GameLogicIDs.SlotIdentifiers.Head, 3},
+                {GameLogicIDs.SlotIdentifiers.BaseInventory, 2},
+                {GameLogicIDs.SlotIdentifiers.Hand, 1},
             };
         }
 
@@ -31,9 +32,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
                    {
-                       {2293765, 3},
-                       {2293860, 2},
-                       {2293761, 1},
+                       {GameLogicIDs.SlotIdentifiers.Leg, 3},
+                       {GameLogicIDs.SlotIdentifiers.BaseInventory, 2},
+                       {GameLogicIDs.SlotIdentifiers.Hand, 1},
                    };
         }
 
@@ -41,9 +42,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
                    {
-                       {2293766, 3},
-                       {2293860, 2},
-                       {2293761, 1}
+                       {GameLogicIDs.SlotIdentifiers.Backpack, 3},
+                       {GameLogicIDs.SlotIdentifiers.BaseInventory, 2},
+                       {GameLogicIDs.SlotIdentifiers.Hand, 1}
                    };
         }
 
@@ -51,7 +52,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293767, 3},
+                {GameLogicIDs.SlotIdentifiers.Unique, 3},
             };
         }
 
@@ -63,8 +64,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293761, 3},
-                {2293860, 1},
+                {GameLogicIDs.SlotIdentifiers.Hand, 3},
+                {GameLogicIDs.SlotIdentifiers.BaseInventory, 1},
             };
         }
     }

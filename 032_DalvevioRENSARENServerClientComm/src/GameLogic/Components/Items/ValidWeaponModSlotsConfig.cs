@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
 {
@@ -14,7 +15,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293960, 1},
+                {GameLogicIDs.SlotIdentifiers.Barrel, 1},
             };
         }
 
@@ -22,7 +23,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293961, 1},
+                {GameLogicIDs.SlotIdentifiers.TopRail, 1},
             };
         }
 
@@ -30,7 +31,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.Items
         {
             return new Dictionary<int, int>()
             {
-                {2293962, 1},
+                {GameLogicIDs.SlotIdentifiers.Magazine, 1},
             };
         }
 
