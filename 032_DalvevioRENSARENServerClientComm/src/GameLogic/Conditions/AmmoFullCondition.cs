@@ -19,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             return context.ExecutingEntity.TryGetComponent(out StatusValueContainer svc) &&
-                   svc.TryGet(262244, out var statusValue) &&
+                   svc.TryGet(GameLogicIDs.ItemStatusValues.Ammo, out var statusValue) &&
                    statusValue.IsAtMaximum;
         }
     }

@@ -8,7 +8,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
         {
             // A strict comparison: points exactly used up by the path fail. The path cost is taken
             // whether or not the target is reachable.
-            return context.Source.GetStatusValueOrDefault(458754, 0f) - context.GameworldInstance.LocomotionSystem.GetCostsForPathTo(context.Source, context.TargetPosition, context.SourceWorkspace.MovementPath).StandardActions > 0f;
+            return context.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions, 0f) - context.GameworldInstance.LocomotionSystem.GetCostsForPathTo(context.Source, context.TargetPosition, context.SourceWorkspace.MovementPath).StandardActions > 0f;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             // A missing status value defaults to 0, which fails the check.
-            return context.Source.GetStatusValueOrDefault(458755, 0f) > 0f;
+            return context.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.MovementActions, 0f) > 0f;
         }
     }
 }

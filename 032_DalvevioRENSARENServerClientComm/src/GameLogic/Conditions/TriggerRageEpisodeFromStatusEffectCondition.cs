@@ -1,6 +1,7 @@
 using System.Linq;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
 {
@@ -9,7 +10,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             // Only an effect that is still within its duration counts.
-            StatusEffectComponent rageComponent = context.Source.GetComponents<StatusEffectComponent>().FirstOrDefault(a => a.Id == 0x20007);
+            StatusEffectComponent rageComponent = context.Source.GetComponents<StatusEffectComponent>().FirstOrDefault(a => a.Id == GameLogicIDs.StatusEffects.Enraged);
 
             if (rageComponent != null && rageComponent.CurrentDurationCount < rageComponent.Duration)
             {

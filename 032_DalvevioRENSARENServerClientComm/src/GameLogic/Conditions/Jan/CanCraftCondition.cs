@@ -73,7 +73,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
                             allocatedItem.Item.GetComponent<TemplateReferenceComponent>()?.Reference)
                         {
                             // Get whether it is a consumable item
-                            if ((int) item.GetStatusValueOrDefault(262145) != 1)
+                            if ((int) item.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity) != 1)
                                 continue;
 
                             // It's a consumable - since we now know that the inventory is full, we can allow it because it will be merged.

@@ -1,6 +1,7 @@
 using RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment;
 using System;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 {
@@ -18,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 
             if (weapon.TryGetComponent(out StatusValueContainer statusValueContainer))
             {
-                var result = statusValueContainer.GetByIdOrReturnDefault(262244) > 0;
+                var result = statusValueContainer.GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.Ammo) > 0;
                 if (!result)
                 {
                     var failedConditionDetail = LocalizationManager.Translate("FailedConditions.SourceWeaponHasAmmoCondition");

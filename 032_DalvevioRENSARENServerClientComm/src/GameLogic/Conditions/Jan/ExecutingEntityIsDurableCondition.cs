@@ -21,7 +21,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan {
 
             DurabilityStateComponent durabilityStateComponent;
             if (context.ExecutingEntity.TryGetComponent(out durabilityStateComponent)) {
-                bool isJammed = (durabilityStateComponent.CurrentState.Id == 1441920);
+                bool isJammed = (durabilityStateComponent.CurrentState.Id == GameLogicIDs.States.DurabilityBroken);
                 if (isJammed) {
                     // The localized reason is recorded on the context, so the user can see why the
                     // action was refused.

@@ -15,7 +15,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
             // when there is no executing entity or it has no template reference.
             return entity != null &&
                    entity.TryGetComponent(out TemplateReferenceComponent templateReferenceComponent) &&
-                   templateReferenceComponent.Reference == 786736;
+                   templateReferenceComponent.Reference == GameLogicIDs.Items.Spoon;
         }
     }
 }

@@ -62,9 +62,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 
                     // Stackable items carry a count. For example, a stack of 2 satisfies the same
                     // id twice, and a third request moves on to the next matching item.
-                    if (slotItem.HasStatusValue(262145))
+                    if (slotItem.HasStatusValue(GameLogicIDs.ItemStatusValues.Quantity))
                     {
-                        var amount = slotItem.GetStatusValueOrDefault(262145);
+                        var amount = slotItem.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity);
                         var allocatedItem = mUsedItems.FirstOrDefault(i => i.Item == slotItem);
                         if (allocatedItem == null)
                         {

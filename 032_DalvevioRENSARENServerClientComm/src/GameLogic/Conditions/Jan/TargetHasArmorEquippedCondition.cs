@@ -12,7 +12,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 		public override bool IsFulfilledBy(ActivityParameters context)
 		{
 			// 2293764 is the armor slot
-			return context.TargetWorkspaces.Any(p => p.Key.TryGetComponent(out SlotsComponent slotsComponent) && slotsComponent.Slots.TryGetValue(2293764, out var slot) && slot.Items.Count > 0);
+			return context.TargetWorkspaces.Any(p => p.Key.TryGetComponent(out SlotsComponent slotsComponent) && slotsComponent.Slots.TryGetValue(GameLogicIDs.SlotIdentifiers.Body, out var slot) && slot.Items.Count > 0);
 		}
 	}
 }

@@ -148,7 +148,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
             if (meleeResult.AttackHeight == MeleeAttackHeight.Down || meleeResult.AttackHeight == MeleeAttackHeight.SameOverCover)
             {
                 // Entity cannot be crouched or lying down
-                if (meleeResult.TargetStance == 1441993 || meleeResult.TargetStance == 1441994)
+                if (meleeResult.TargetStance == GameLogicIDs.States.StanceProne || meleeResult.TargetStance == GameLogicIDs.States.StanceFallen)
                 {
                     return false;
                 }

@@ -127,7 +127,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Quataza
                         continue;
                     }
 
-                    var value = itemFromInventory.GetStatusValueOrDefault(262145, 1);
+                    var value = itemFromInventory.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.Quantity, 1);
                     AllocatedItem usedItem;
                     // Skips items whose reserved count has reached their value.
                     if (mUsedItems.TryGetValue(itemFromInventory, out usedItem) && usedItem.Amount >= value)

@@ -32,7 +32,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan.MetaGam
 
     private bool IsRebel(Entity entity)
     {
-      if (entity.TryGetComponent(out WorldMapAgentComponent agent) && agent.AgentType == 196611)
+      if (entity.TryGetComponent(out WorldMapAgentComponent agent) && agent.AgentType == GameLogicIDs.MetagameplayAgentTypes.Rebels)
       {
         return true;
       }

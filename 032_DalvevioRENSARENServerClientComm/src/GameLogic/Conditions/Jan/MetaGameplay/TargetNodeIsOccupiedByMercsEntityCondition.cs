@@ -36,7 +36,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan.MetaGam
         {
           return false;
         }
-        return faction.ID == 2424832;
+        return faction.ID == GameLogicIDs.Factions.AIM;
       });
     }
   }
