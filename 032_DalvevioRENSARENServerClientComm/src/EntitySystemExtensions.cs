@@ -32,22 +32,22 @@ namespace Dalvevio.RENSAREN.ServerClientCommons
         {
             // True only when the container holds this value and it is above zero; a missing value
             // counts as no actions left.
-            return entity.TryGetComponent<StatusValueContainer>(out var container) && container.DoesContain(458754) && container[458754].Value > 0;
+            return entity.TryGetComponent<StatusValueContainer>(out var container) && container.DoesContain(GameLogicIDs.AgentStatusValues.StandardActions) && container[GameLogicIDs.AgentStatusValues.StandardActions].Value > 0;
         }
 
         public static bool IsAgentFallen(this Entity entity)
         {
-            return entity.TryGetComponent<StanceStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == 1441994;
+            return entity.TryGetComponent<StanceStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == GameLogicIDs.States.StanceFallen;
         }
 
         public static bool IsAgentProne(this Entity entity)
         {
-            return entity.TryGetComponent<StanceStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == 1441993;
+            return entity.TryGetComponent<StanceStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == GameLogicIDs.States.StanceProne;
         }
 
         public static bool HasRemainingMovementActions(this Entity entity)
         {
-            return entity.TryGetComponent<StatusValueContainer>(out var container) && container.DoesContain(458755) && container[458755].Value > 0;
+            return entity.TryGetComponent<StatusValueContainer>(out var container) && container.DoesContain(GameLogicIDs.AgentStatusValues.MovementActions) && container[GameLogicIDs.AgentStatusValues.MovementActions].Value > 0;
         }
 
         public static string GetGraphNodeId(this Entity entity)
@@ -300,25 +300,25 @@ namespace Dalvevio.RENSAREN.ServerClientCommons
 
         public static bool IsAgentDead(this Entity entity)
         {
-            return entity.TryGetComponent<HealthStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == 1441905;
+            return entity.TryGetComponent<HealthStateComponent>(out var component) && component.CurrentState != null && component.CurrentState.Id == GameLogicIDs.States.Dead;
         }
 
         public static bool IsAgentInShock(this Entity entity)
         {
             return entity.TryGetComponent<HealthStateComponent>(out var component) && component.CurrentState != null &&
-                   component.CurrentState.Id == 1441904;
+                   component.CurrentState.Id == GameLogicIDs.States.Shock;
         }
 
         public static bool IsAgentPacified(this Entity entity)
         {
             return entity.TryGetComponent<AwarenessStateComponent>(out var component) && component.CurrentState != null &&
-                   component.CurrentState.Id == 1441800;
+                   component.CurrentState.Id == GameLogicIDs.States.AwarenessPacified;
         }
 
         public static bool IsAgentPanic(this Entity entity)
         {
             return entity.TryGetComponent<VisualStateComponent>(out var component) && component.CurrentState != null &&
-                   component.CurrentState.Id == 1441808;
+                   component.CurrentState.Id == GameLogicIDs.States.VisualStatePanic;
         }
 
         public static bool IsAgentDeadOrInShock(this Entity entity)
@@ -348,7 +348,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons
         {
             return entity.TryGetComponent<ConsciousnessStateComponent>(out var consciousnessStateComponent) &&
                    consciousnessStateComponent.CurrentState != null &&
-                   consciousnessStateComponent.CurrentState.Id == 1441907;
+                   consciousnessStateComponent.CurrentState.Id == GameLogicIDs.States.Unconscious;
         }
 
         public static bool IsAIControlled(this Entity entity)
@@ -434,7 +434,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons
                 return component.Slots.SelectMany(s => s.Value.Items
                     .Where(i => i.HasComponent<TemplateReferenceComponent>())
                     .Where(i => i.GetComponent<TemplateReferenceComponent>().Reference == caliberId))
-                    .OrderBy(i => i.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(262145, 0f)).ToList();
+                    .OrderBy(i => i.GetComponent<StatusValueContainer>().GetByIdOrReturnDefault(GameLogicIDs.ItemStatusValues.Quantity, 0f)).ToList();
             }
             // Null rather than an empty list signals that the entity has no slots at all; callers
             // must distinguish it from a list with no matching stacks.

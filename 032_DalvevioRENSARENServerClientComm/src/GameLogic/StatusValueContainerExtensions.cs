@@ -1,3 +1,4 @@
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
 {
     /// <summary>
@@ -10,7 +11,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         {
             return
                 (int)self.GetByIdOrReturnDefault(
-                    458755, 0f);
+                    GameLogicIDs.AgentStatusValues.MovementActions, 0f);
         }
 
         public static int GetStandardActions(
@@ -18,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic
         {
             return
                 (int)self.GetByIdOrReturnDefault(
-                    458754, 0f);
+                    GameLogicIDs.AgentStatusValues.StandardActions, 0f);
         }
     }
 }

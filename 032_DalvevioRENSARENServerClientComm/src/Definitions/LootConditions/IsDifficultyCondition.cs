@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Definitions.LootConditions
 {
@@ -13,7 +14,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Definitions.LootConditions
     public override bool IsFulfilledBy(ILootTableParameters parameters) {
       // A campaign without this status value counts as difficulty 0.
       var difficultyLevel = (int)parameters.GameworldInstance.CampaignEntity
-        .GetStatusValueOrDefault(1638400, 0f);
+        .GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.Difficulty, 0f);
       // Difficulties must be set; a null list throws here.
       return Difficulties.Contains(difficultyLevel);
     }

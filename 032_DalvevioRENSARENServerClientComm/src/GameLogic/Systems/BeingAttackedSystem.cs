@@ -47,7 +47,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
             }
 
             // Entities carrying status effect 131079 are never queued for a panic roll.
-            if (eventData.Target.HasComponent<CanPanicComponent>() && !eventData.Target.HasStatusEffect(131079))
+            if (eventData.Target.HasComponent<CanPanicComponent>() && !eventData.Target.HasStatusEffect(GameLogicIDs.StatusEffects.Enraged))
             {
                 mPanicRollQueue.Add(eventData.Target);
             }
@@ -116,12 +116,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
         private bool DoesPanic(Entity entity)
         {
             var statusValueContainer = entity.GetComponent<StatusValueContainer>();
-            var statusValue = statusValueContainer.GetById(458812);
+            var statusValue = statusValueContainer.GetById(GameLogicIDs.AgentStatusValues.Rage);
             var isPanicState = statusValue.IsAtMaximum;
 
             if (isPanicState)
             {
-                var panicChance = entity.GetStatusValueOrDefault(458784, 0f);
+                var panicChance = entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.PanicChance, 0f);
                 var random = mRandomNumberGenerator.GetRandomDouble();
 
                 return random < panicChance;
@@ -150,7 +150,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems
         /// </summary>
         public void QueuePanicRoll(Entity target)
         {
-            if (target.HasComponent<CanPanicComponent>() && !target.HasStatusEffect(131079))
+            if (target.HasComponent<CanPanicComponent>() && !target.HasStatusEffect(GameLogicIDs.StatusEffects.Enraged))
             {
                 mPanicRollQueue.Add(target);
             }
