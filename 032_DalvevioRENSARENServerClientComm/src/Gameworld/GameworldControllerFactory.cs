@@ -90,7 +90,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
             {
                 environmentEntity = new Entity(0);
 
-                object templateObject = staticData.GameData.EntityDefinitions[721504].Instantiate();
+                object templateObject = staticData.GameData.EntityDefinitions[GameLogicIDs.TemplateIdentifiers.Gameworld].Instantiate();
 
                 entitySystem.Register(environmentEntity, (Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityTemplate)templateObject);
             }
@@ -133,7 +133,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld
                 .Count();
 
             global::RENSAREN.Core.Compatibility.Logging.Logger.Debug.Info("Setting number of distinct Human players to {0}", numberOfHumans);
-            statusValueSystem.SetModifiedValue(environmentEntity, 524288, numberOfHumans);
+            statusValueSystem.SetModifiedValue(environmentEntity, GameLogicIDs.GameworldStatusValues.HumanPlayers, numberOfHumans);
         }
     }
 

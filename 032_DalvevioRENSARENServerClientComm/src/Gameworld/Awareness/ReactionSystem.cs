@@ -138,17 +138,17 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Awareness
 		/// </summary>
 		public bool IsAtLeastSuspicious(Entity entity)
 		{
-			return IsAtLeast(entity, 1441794);
+			return IsAtLeast(entity, GameLogicIDs.States.AwarenessSuspicious);
 		}
 
 		public bool IsAtLeastAlarmed(Entity entity)
 		{
-			return IsAtLeast(entity, 1441795);
+			return IsAtLeast(entity, GameLogicIDs.States.AwarenessAlarmed);
 		}
 
 		public bool IsAtLeastPacified(Entity entity)
 		{
-			return IsAtLeast(entity, 1441800);
+			return IsAtLeast(entity, GameLogicIDs.States.AwarenessPacified);
 		}
 
 		/// <summary>

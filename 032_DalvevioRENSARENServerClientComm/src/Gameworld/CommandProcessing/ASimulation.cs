@@ -444,7 +444,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
         protected void Trigger(TurnPhase turnPhase)
         {
             // The status value read here is passed to the triggers as the current round.
-            var maxRounds = mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[524291].Value;
+            var maxRounds = mGameworldInstance.EnvironmentEntity.GetComponent<StatusValueContainer>()[GameLogicIDs.GameworldStatusValues.CurrentRound].Value;
             var triggerParameters = CreateTriggerParamterBuilder((int) maxRounds, turnPhase).Build();
 
             using (new VisualizationUnitPublisher(mGameworldInstance))

@@ -20,7 +20,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
             var hasRemainingStandardAction = actionSystem.IsActionAvailable(entity, NeededActions.StandardAction);
             // Worked example: a value of 3 or more counts as one full-round action; 2.9 gives
             // 0.97, which counts as none.
-            var hasRemainingFullRoundActions = entity.GetStatusValueOrDefault(458812, 0f) / 3f >= 1f;
+            var hasRemainingFullRoundActions = entity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.Rage, 0f) / 3f >= 1f;
             var hasRemainingMovementsAction = actionSystem.IsActionAvailable(entity, NeededActions.MovementAction);
 
             return hasRemainingStandardAction || hasRemainingFullRoundActions || hasRemainingMovementsAction;

@@ -127,7 +127,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing
 				foreach (var playerAgent in playerAgents)
 				{
 					mGameworldInstance.ActivitySystem.RunActivity(
-						activityId: 99971,
+						activityId: GameLogicIDs.Activities.BattleCleanup,
 						activityTriggerContext: NullTriggerActivityContext.Instance,
 						sourceEntity: playerAgent,
 						targetPosition: IntVector2D.InvalidVector,

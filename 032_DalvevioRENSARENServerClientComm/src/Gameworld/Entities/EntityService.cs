@@ -360,7 +360,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 				mMetaSystemsContext.EntitySystem.RemoveComponents<DeathActivitiesComponent>(entity);
 			}
 
-			var defaultRespawnReference = new ActivityRef { ActivityId = 99993 };
+			var defaultRespawnReference = new ActivityRef { ActivityId = GameLogicIDs.Activities.TriggerDeathAnimation };
 			// The default respawn reference is always appended last, after both spawn-info and
 			// existing activities.
 			deathActivities.Add(defaultRespawnReference);
@@ -385,7 +385,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 				var entries = new Dictionary<string, float>();
 				entries.Add(GameLogic.TriggerActivity.ContextEntries.StatusEffectId, statusEffectId);
 				var context = new TriggerActivityContext(entries, new Dictionary<string, string>());
-				mActivitySystem.RunActivity(393248, context, entity, IntVector2D.Zero);
+				mActivitySystem.RunActivity(GameLogicIDs.TriggerActivities.ApplyStatusEffectToSource, context, entity, IntVector2D.Zero);
 			}
 		}
 

@@ -46,7 +46,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Health
                 {
                     // Both state ids mark the entity as just died; only 1441905 also publishes a
                     // death.
-                    if ((eventData.NewState.Id == 1441905) || (eventData.NewState.Id == 1441904))
+                    if ((eventData.NewState.Id == GameLogicIDs.States.Dead) || (eventData.NewState.Id == GameLogicIDs.States.Shock))
                     {
                         // The check keeps a second state change from adding a duplicate marker.
                         if (!eventData.Entity.HasComponent<JustDiedComponent>()) {
@@ -56,7 +56,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Health
                     
                     // Only this id raises EntityDiedEvent, so the other marked state is never
                     // counted as a death.
-                    if (eventData.NewState.Id == 1441905)
+                    if (eventData.NewState.Id == GameLogicIDs.States.Dead)
                     {
                         Publish(new EntityDiedEvent { Entity = eventData.Entity });
                     }

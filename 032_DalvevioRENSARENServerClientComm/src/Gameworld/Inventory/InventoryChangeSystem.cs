@@ -93,7 +93,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Inventory
 					{
 				        // The item is passed at the pile's position, which is InvalidVector when
 				        // the pile had no identifier.
-				        mGameworldInstance.ActivitySystem.RunActivity(99973, NullTriggerActivityContext.Instance, eventData.Item, subscriber.Position);
+				        mGameworldInstance.ActivitySystem.RunActivity(GameLogicIDs.Activities.DespawnWorldObject, NullTriggerActivityContext.Instance, eventData.Item, subscriber.Position);
 					} else if ((subscriberContainer = subscriber.GetOwnerOfItem(eventData.Item)) != null)
 					{
                             // Lookup uses the construction-time snapshot, so items moved into a

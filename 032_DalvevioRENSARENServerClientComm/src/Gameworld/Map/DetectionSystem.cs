@@ -210,7 +210,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 				return true;
 			}
 			
-			var angle = sourceEntity.GetStatusValueOrDefault(458824, -1f); 
+			var angle = sourceEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualDetectionActiveAngle, -1f); 
 			if (angle > 0) {
 				bool sourcePositionsInViewAngle = false;
 				foreach (var position in lineOfSightResult.SourcePositions)
@@ -609,9 +609,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 		{
 			var distance =
 				sourceEntity.GetAgentGridPosition().CalculateCustomDistance(targetEntity.GetAgentGridPosition());
-			var viewRange = sourceEntity.GetStatusValueOrDefault(458804, 0f);
+			var viewRange = sourceEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualFarDetectionRange, 0f);
 			var specifierRange =
-				sourceEntity.GetStatusValueOrDefault(458803, 0f);
+				sourceEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.VisualNearDetectionRange, 0f);
 			
 			if (!(specifierRange < viewRange))
 			{

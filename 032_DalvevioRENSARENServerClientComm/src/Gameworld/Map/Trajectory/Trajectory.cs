@@ -17,7 +17,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
         {
             new TrajectoryConfigEntry
             {
-                ThrowStyleID = 3276801,
+                ThrowStyleID = GameLogicIDs.ThrowStyles.Low,
                 StartHeight = 1f,
                 AngleLimits = new Vector2D(-89f, 20f),
                 ForceLimits = new Vector2D(0f, 0.6f),
@@ -25,7 +25,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
             },
             new TrajectoryConfigEntry
             {
-                ThrowStyleID = 3276802,
+                ThrowStyleID = GameLogicIDs.ThrowStyles.Medium,
                 StartHeight = 1.6f,
                 AngleLimits = new Vector2D(-20f, 20f),
                 ForceLimits = new Vector2D(0.05f, 0.75f),
@@ -33,7 +33,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
             },
             new TrajectoryConfigEntry
             {
-                ThrowStyleID = 3276803,
+                ThrowStyleID = GameLogicIDs.ThrowStyles.High,
                 StartHeight = 1.6f,
                 AngleLimits = new Vector2D(-89f, 89f),
                 ForceLimits = new Vector2D(0f, 1f),
@@ -43,7 +43,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory
 
         private static readonly TrajectoryConfigEntry BaseTrajectoryConfig = new TrajectoryConfigEntry
         {
-            ThrowStyleID = 3276803,
+            ThrowStyleID = GameLogicIDs.ThrowStyles.High,
             StartHeight = 1.6f,
             AngleLimits = new Vector2D(-89f, 89f),
             ForceLimits = new Vector2D(0f, 1f),
