@@ -20,7 +20,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
         /// default.
         /// </summary>
         [IgnoreInSavegame] public bool DeactivateAfterBattle { get; set; } = true;
-        [IgnoreInSavegame] public int AgentType { get; set; } = 196609;
+        [IgnoreInSavegame] public int AgentType { get; set; } = GameLogicIDs.MetagameplayAgentTypes.Default;
         [IgnoreInSavegame] public FactionRelationship StoryRelationship { get; set; } = FactionRelationship.Enemy;
 
         public StoryBattleComponent()

@@ -1,6 +1,7 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
 {
@@ -30,7 +31,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components
         ///     0x00030001. Base units or settlements should have 0x00030002
         /// </summary>
         [IgnoreInSavegame]
-        public int AgentType = 196609;
+        public int AgentType = GameLogicIDs.MetagameplayAgentTypes.Default;
 
         /// <summary>
         ///     This determines how many real world seconds it will take for this entity to go from 1 node to another.

@@ -19,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
 			using (new VisualizationUnitPublisher(gameworldInstance))
 			{
 				var context = NullTriggerActivityContext.Instance;
-				gameworldInstance.ActivitySystem.RunTriggerActivity(99978, context, gameworldInstance.EnvironmentEntity);
+				gameworldInstance.ActivitySystem.RunTriggerActivity(GameLogicIDs.Activities.SpawnWorldMapEntities, context, gameworldInstance.EnvironmentEntity);
 			}
 		}
 

@@ -74,7 +74,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
                         foreach (var e in enemies)
                         {
                             var context = NullTriggerActivityContext.Instance;
-                            gameworldInstance.ActivitySystem.RunActivity(99977, context, e, e.GetAgentGridPosition());
+                            gameworldInstance.ActivitySystem.RunActivity(GameLogicIDs.Activities.DespawnAndDestroyWorldMapAgent, context, e, e.GetAgentGridPosition());
                             // This break ends the loop after the first enemy, so at most one enemy
                             // gets the activity.
                             break;

@@ -103,7 +103,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
                 // For this agent type the battle is delayed until a dialogue finishes. The
                 // dialogue runs as a visualization item, so it plays in order with the other
                 // visuals.
-                if (mWorldMapBattle.BattleComponent.AgentType == 196612)
+                if (mWorldMapBattle.BattleComponent.AgentType == GameLogicIDs.MetagameplayAgentTypes.Ambush_01)
                 {
                     using (new VisualizationUnitPublisher(mGameworldInstance))
                     {
@@ -162,7 +162,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Simulation
 			using (new VisualizationUnitPublisher(mGameworldInstance))
 			{
 				var context = NullTriggerActivityContext.Instance;
-				mGameworldInstance.ActivitySystem.RunTriggerActivity(393522, context, mGameworldInstance.EnvironmentEntity);
+				mGameworldInstance.ActivitySystem.RunTriggerActivity(GameLogicIDs.TriggerActivities.WorldMapTick, context, mGameworldInstance.EnvironmentEntity);
 			}
         }
 
