@@ -91,7 +91,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
                 Id = spawnmanagerDefinition.Id,
                 SuspendedOnStart = spawnmanagerDefinition.SuspendedOnStart,
                 SuspendOnReactivate = spawnmanagerDefinition.SuspendOnReactivate,
-                Activity = 99999,
+                Activity = GameLogicIDs.Activities.SpawnAgent,
                 Condition = gameworldStatusValueTriggerCondition,
                 Phases = new[] { spawnmanagerDefinition.TurnPhase },
                 ActivityContext = activityTriggerContext,

@@ -45,7 +45,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
                                                          {
                                                              Id = tickTriggerDefinition.Id,
                                                              SuspendedOnStart = tickTriggerDefinition.SuspendedOnStart,
-                                                             Activity = 393245,
+                                                             Activity = GameLogicIDs.TriggerActivities.TickStatusValue,
                                                              ActivityContext = activityTriggerContext,
                                                              Phases = new[] { TurnPhase.SimulationEndRound },
                                                              OneShotTrigger = tickTriggerDefinition.OneShotTrigger

@@ -124,7 +124,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
                 triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.GUID, placeholderGuid.ToString());
                 triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.PrefabPath, PREFAB_PATH);
                 // Places one preview marker, using the given GUID and prefab, at each spawn point.
-                activitySystem.RunActivity(99995, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, info.SpawnPosition.SpawnPoint);
+                activitySystem.RunActivity(GameLogicIDs.Activities.SpawnPlaceholder, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, info.SpawnPosition.SpawnPoint);
             }
         }
 
@@ -136,10 +136,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Trigger
             {
                 NullTriggerActivityContext triggerActivityContext = NullTriggerActivityContext.Instance;
                 triggerActivityContext.AddString(GameLogic.TriggerActivity.ContextEntries.GUID, placeholderGuidAsString);
-                activitySystem.RunActivity(99994, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, IntVector2D.Zero);
+                activitySystem.RunActivity(GameLogicIDs.Activities.DestroyPlaceholder, triggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, IntVector2D.Zero);
             }
 
-            activitySystem.RunActivity(99999, mSpawnManagerTriggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, IntVector2D.Zero);
+            activitySystem.RunActivity(GameLogicIDs.Activities.SpawnAgent, mSpawnManagerTriggerActivityContext, triggerParameters.GameworldInstance.EnvironmentEntity, IntVector2D.Zero);
         }
 
         /// <summary>
