@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory;
 using Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Parameters;
 using RENSAREN.Core.Compatibility.Logging;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Parameters {
 	[Serializable]
@@ -275,9 +276,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Param
 		/// </summary>
 		public static int GetAnimatorStanceValue(MeleeResult meleeResult) {
 			switch (meleeResult.TargetStance) {
-				case 1441992: return Standing;
-				case 1441993: return Prone;
-				case 1441994: return Fallen;
+				case GameLogicIDs.States.StanceCombat: return Standing;
+				case GameLogicIDs.States.StanceProne: return Prone;
+				case GameLogicIDs.States.StanceFallen: return Fallen;
 
 				// An unknown stance is only warned about and treated as Standing, so animation
 				// still plays.
@@ -302,9 +303,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.VisualGameworld.Animations.Param
 		public static int GetAnimatorStanceValue(TrajectoryResult trajectoryResult) {
 			switch (trajectoryResult.ThrowStyleID)
             {
-                case 3276801: return Low;
-                case 3276802: return Medium;
-                case 3276803: return High;
+                case GameLogicIDs.ThrowStyles.Low: return Low;
+                case GameLogicIDs.ThrowStyles.Medium: return Medium;
+                case GameLogicIDs.ThrowStyles.High: return High;
 
 				// An unknown throw style is warned about and falls back to Low.
 				default:
