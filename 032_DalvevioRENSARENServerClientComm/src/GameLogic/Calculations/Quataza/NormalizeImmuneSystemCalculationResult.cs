@@ -22,16 +22,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         public override LogicStateResult ApplyLogicStateChanges(EntitySystem entitySystem, IGameworldInstance gameworldInstance)
         {
-            float imm = Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystem, 0);
+            float immuneSystem = Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystem, 0);
             // Example: max 80, current 51 gives ceil(14.5) = 15; the cast to int follows the
             // ceiling, so rounding is always upward.
-            int val = (int)Math.Ceiling((Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystemNormale, 0) - imm) / 2);
+            int immuneSystemChange = (int)Math.Ceiling((Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.ImmuneSystemNormale, 0) - immuneSystem) / 2);
             
 
             var ret = new LogicStateResult() { Result = ControlFlowResult.Continue };
 
             // Applied as a queued amount change, not an absolute set.
-            ret.AddQueued(new ModifyStatusValueByAmountCalculationResult(Target, GameLogicIDs.AgentStatusValues.ImmuneSystem, val));
+            ret.AddQueued(new ModifyStatusValueByAmountCalculationResult(Target, GameLogicIDs.AgentStatusValues.ImmuneSystem, immuneSystemChange));
 
             return ret;
         }
