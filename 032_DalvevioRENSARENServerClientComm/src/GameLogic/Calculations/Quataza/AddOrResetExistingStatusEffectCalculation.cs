@@ -21,14 +21,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         protected override ICalculationResult GenerateCalculationResult(ICalculationParameters calculationParameters, Entity entity)
         {
-            var amount = StatusEffectId;
+            var statusEffectId = StatusEffectId;
             // A zero id means none is configured, so the id is read from the trigger activity
             // context, which is why that entry is required.
             if (StatusEffectId == 0)
             {
-                amount = calculationParameters.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(ContextEntries.StatusEffectId);
+                statusEffectId = calculationParameters.SourceWorkspace.TriggerActivityContext.GetNumberAsInt(ContextEntries.StatusEffectId);
             }
-            return new AddOrResetExistingStatusEffectCalculationResult(entity, amount, ResetExisting);
+            return new AddOrResetExistingStatusEffectCalculationResult(entity, statusEffectId, ResetExisting);
         }
     }
 }
