@@ -122,12 +122,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
 
             // Caps the number of dequeued positions so a fully blocked area cannot make the search
             // run unbounded.
-            var cressor = 200;
+            var limiter = 200;
 
             mOpenList.Enqueue((position));
-            while (mOpenList.Count > 0 && cressor > 0)
+            while (mOpenList.Count > 0 && limiter > 0)
             {
-                cressor--;
+                limiter--;
 
                 var currentPosition = mOpenList.Dequeue();
                 // True tests for no entities at all, false tests only for blocking entities, so a
