@@ -297,18 +297,18 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                     var runtimeLinks = GameGridCell.Links
                         .Select(link =>
                         {
-                            IntVector2D intVector2D;
-                            var mGridFrom = mGrid[link.Cell.Position];
-                            IRuntimeGridCell mGridTo = null;
+                            IntVector2D neighborPosition;
+                            var fromCell = mGrid[link.Cell.Position];
+                            IRuntimeGridCell toCell = null;
                             // If the source cell is not in the grid, the link is still created,
                             // with both ends null.
-                            if (mGridFrom != null)
+                            if (fromCell != null)
                             {
-                                intVector2D = OmniNeighborhoodMapping.GetOutsideNeighbor(mGridFrom.Position, link.Direction);
-                                mGridTo = mGrid[intVector2D];
+                                neighborPosition = OmniNeighborhoodMapping.GetOutsideNeighbor(fromCell.Position, link.Direction);
+                                toCell = mGrid[neighborPosition];
                             }
 
-                            return (IRuntimeGridLink)new RuntimeGridLink(mGridFrom, mGridTo, link);
+                            return (IRuntimeGridLink)new RuntimeGridLink(fromCell, toCell, link);
                         })
                         .ToList();
 
