@@ -52,8 +52,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza.M
             {
                 var context = gameworldInstance.MetaSystemsContext;
 
-                var NodeGraph = context.NodeGraphSystem;
-                var graphNode = NodeGraph.GetGraphNodeFromId(graphNodeComponent.Id);
+                var nodeGraphSystem = context.NodeGraphSystem;
+                var graphNode = nodeGraphSystem.GetGraphNodeFromId(graphNodeComponent.Id);
                 // The returned value is discarded, so this line has no effect on the outcome.
                 gameworldInstance.CampaignEntity.GetStatusValueOrDefault(GameLogicIDs.CampaignStatusValues.WorldMapTicks, 0f);
                 WorldMapBattle worldMapBattle;
