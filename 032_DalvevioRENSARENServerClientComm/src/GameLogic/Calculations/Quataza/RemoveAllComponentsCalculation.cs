@@ -37,8 +37,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
             foreach (T component in Target.GetComponents<T>())
             {
-                var RemoveComponentResult = new RemoveComponentCalculationResult(Target, component);
-                result.AddQueued(RemoveComponentResult);
+                var removeComponentResult = new RemoveComponentCalculationResult(Target, component);
+                result.AddQueued(removeComponentResult);
             }
             return result;
         }
@@ -86,8 +86,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             // detached.
             if (mComponent is Components.StateComponent stateComponent)
             {
-                var RemoveCurrentStateResult = new RemoveCurrentStateCalculationResult(Target, stateComponent);
-                result.AddQueued(RemoveCurrentStateResult);
+                var removeCurrentStateResult = new RemoveCurrentStateCalculationResult(Target, stateComponent);
+                result.AddQueued(removeCurrentStateResult);
             }
             return result;
         }

@@ -205,7 +205,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 				UseLineOfSight(gameworldInstance);
 			}
 
-			Vector2D mLookAtPosition2D = new Vector2D(mLookAtPosition.X, mLookAtPosition.Z);
+			Vector2D lookAtPosition2D = new Vector2D(mLookAtPosition.X, mLookAtPosition.Z);
 
 			IPositionComponent positionComponent;
 			if (Target.TryGetComponent(out positionComponent))
@@ -215,7 +215,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 					Logger.Debug.Error("Wrong logical view direction since Target Position is invalid");
 				}
 
-				Vector2D viewDirection = mLookAtPosition2D - gameworldInstance.RuntimeGrid.MapToWorldCoordinates(positionComponent.GridPosition);
+				Vector2D viewDirection = lookAtPosition2D - gameworldInstance.RuntimeGrid.MapToWorldCoordinates(positionComponent.GridPosition);
 				// The direction is scaled before truncating to integers so that short vectors keep
 				// their heading. For example, 0.34 and 0.12 become 3 and 1 instead of 0 and 0.
 				viewDirection *= 10; // increase precision
@@ -238,7 +238,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
 			// The stored target is replaced by the cell under the look-at point, after facing has
 			// been computed from the original target.
-			mTargetPosition = gameworldInstance.RuntimeGrid.MapToCellCoordinates(mLookAtPosition2D);
+			mTargetPosition = gameworldInstance.RuntimeGrid.MapToCellCoordinates(lookAtPosition2D);
 			return LogicStateResult.Continue;
 		}
 
