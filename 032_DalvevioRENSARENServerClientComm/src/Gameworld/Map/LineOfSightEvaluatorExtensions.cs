@@ -63,7 +63,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             // wins.
             List<IntVector2D> visibilityPositions = GetVisibilityPositions(target, entity);
 
-            ILineOfSightResult iLineOfSightResult = null;
+            ILineOfSightResult lineOfSightResult = null;
             foreach (IntVector2D visibilityPosition in visibilityPositions)
             {
                 // Height is worked out per visibility tile, since the target's height can differ
@@ -71,17 +71,17 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                 var LosEntity = new LosEntity(visibilityPosition,
                     EntityHeight.FromEntity(target, visibilityPosition));
 
-                iLineOfSightResult = self.EvaluateWithSideStepping(p.LosEntity, LosEntity, p.ViewDirection, p.ViewRangeFar,
+                lineOfSightResult = self.EvaluateWithSideStepping(p.LosEntity, LosEntity, p.ViewDirection, p.ViewRangeFar,
                     p.ViewAngle, p.SideStepAngle);
 
-                if (iLineOfSightResult.IsSatisfied)
+                if (lineOfSightResult.IsSatisfied)
                 {
-                    return iLineOfSightResult;
+                    return lineOfSightResult;
                 }
             }
             // Returns the last failed result so callers still get its links and side-step data;
             // Invalid only when no tile was tried.
-            return iLineOfSightResult ?? LineOfSightResult.Invalid;
+            return lineOfSightResult ?? LineOfSightResult.Invalid;
         }
 
         private static ILineOfSightResult EntityEvaluate(this ILineOfSightEvaluator self, Entity entity, Entity target,
@@ -94,11 +94,11 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
                 var LosEntity = new LosEntity(visibilityPosition,
                     EntityHeight.FromEntity(target, visibilityPosition));
                 // No side stepping here, and the near view range applies.
-                ILineOfSightResult iLineOfSightResult = self.Evaluate(p.LosEntity, LosEntity, p.ViewDirection, p.ViewRangeNear,
+                ILineOfSightResult lineOfSightResult = self.Evaluate(p.LosEntity, LosEntity, p.ViewDirection, p.ViewRangeNear,
                     p.ViewAngle);
-                if (iLineOfSightResult.IsSatisfied)
+                if (lineOfSightResult.IsSatisfied)
                 {
-                    return iLineOfSightResult;
+                    return lineOfSightResult;
                 }
             }
 
