@@ -83,8 +83,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 
 			// Both the entity and the target position are passed; the Target value decides which
 			// of them the result uses.
-			var floatingTextCalculationResult = new FloatingTextCalculationResult(Target, entity, calculationParameters.TargetPosition, Text, Style, CallbackWaitForFloatingTextFinished);
-			return floatingTextCalculationResult;
+			return new FloatingTextCalculationResult(Target, entity, calculationParameters.TargetPosition, Text, Style, CallbackWaitForFloatingTextFinished);
 		}
 	}
 }

@@ -43,8 +43,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 				return null;
 			}
 
-			var result = new EquipItemInHandCalculationResult(source, target, item);
-			return result;
+			return new EquipItemInHandCalculationResult(source, target, item);
 		}
 	}
 }
