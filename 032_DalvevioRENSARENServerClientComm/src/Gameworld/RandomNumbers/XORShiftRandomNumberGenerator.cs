@@ -126,16 +126,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers
             // index formel mit NichtpositiverZahl % AnzahlElemente ergibt irregulare Zahl
             // durch Zuweisung eines uint in einen long konnte NichtpositiverZahl in eine positive Zahl verwandelt werden und index ist korrekt
             long index = GetRandomUnsignedInt() % candidates.Count;
-            T result = candidates[(int)index];
-            return result;
+            return candidates[(int)index];
         }
 
         public T SelectRandomItem<T>(T[] candidates)
         {
             // Same modulo as the list overload; an empty array throws DivideByZeroException.
             long index = GetRandomUnsignedInt() % candidates.Length;
-            T result = candidates[(int)index];
-            return result;
+            return candidates[(int)index];
         }
 
         public List<T> CreateRandomizedList<T>(List<T> original)
