@@ -103,9 +103,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Turnbased
             // Affordability uses the raw needed actions, while ConsumeActions spends the
             // entity-adjusted cost, so the two can disagree.
             var neededCost = GetCostForAction(neededActions);
-            var result = neededCost.CanBeAffordedBy(activityParameters);
-
-            return result;
+            return neededCost.CanBeAffordedBy(activityParameters);
         }
 
         /// <summary>
