@@ -111,7 +111,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                 LogicSpawnResult logicSpawnResult;
                 // Collects the visuals of the spawn and its on-spawn activities so they play as
                 // one item per character.
-                using (VisualizationItemCollector viic = new VisualizationItemCollector(gameworldInstance))
+                using (VisualizationItemCollector visualizationItemCollector = new VisualizationItemCollector(gameworldInstance))
                 {
                     logicSpawnResult = gameworldInstance.EntityService.SpawnAgent(mSpawnGroup.SpawnGroupId, spawnInfo, mSpawnManagerTag, mTriggerActivityContext);
                     // A failed spawn is skipped, but its collector is still disposed by the using
@@ -122,7 +122,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                     // below can detect whether they moved the unit.
                     spawnPositions.Add(logicSpawnResult.Entity.GetAgentGridPosition());
                     RunActivities(gameworldInstance, logicSpawnResult.Entity, spawnInfo.SpawnPosition.SpawnPoint, spawnInfo.OnSpawnActivities);
-                    visualizationQueue.Enqueue(viic.FetchVisualizationQueue());
+                    visualizationQueue.Enqueue(visualizationItemCollector.FetchVisualizationQueue());
                 }
                 spawnedEntities.Add(logicSpawnResult.Entity);
                 // Each spawned unit gets a queued move into cover, which runs after this result.
