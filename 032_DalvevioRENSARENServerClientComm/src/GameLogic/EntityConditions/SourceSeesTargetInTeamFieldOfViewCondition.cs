@@ -52,8 +52,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityConditions
 
             // Check if any team member has the target entity in their field of view
             foreach (Entity teamMember in tc.Team.Members)
-                if (teamMember.TryGetComponent(out FieldOfViewComponent fovcTeamMember)
-                    && fovcTeamMember.VisibleAgents.Contains(target)
+                if (teamMember.TryGetComponent(out FieldOfViewComponent teamMemberFieldOfView)
+                    && teamMemberFieldOfView.VisibleAgents.Contains(target)
                     && _mDetectionSystem.DetectsEntityWithSideSteppingAndMaxViewRange(source, target))
                     return true;
 

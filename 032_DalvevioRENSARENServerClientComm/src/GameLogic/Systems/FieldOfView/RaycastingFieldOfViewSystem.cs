@@ -62,19 +62,19 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
 
         public void On(MovingEvent eventData)
         {
-            if (!eventData.Entity.TryGetComponent(out FieldOfViewComponent fovc))
+            if (!eventData.Entity.TryGetComponent(out FieldOfViewComponent fieldOfViewComponent))
                 return;
             if (!eventData.Entity.TryGetComponent(out IPositionComponent pc))
                 return;
             // Skips recomputation when the entity has not left the cell its current result was
             // computed for.
-            if (fovc.ComputedPosition == eventData.Position)
+            if (fieldOfViewComponent.ComputedPosition == eventData.Position)
                 return;
 
             FovResult result = this.ComputeFov(eventData.Entity);
             // The position and tiles are stored before publishing so listeners read the new state.
-            fovc.ComputedPosition = eventData.Position;
-            fovc.VisibleTiles = result.TotalResult;
+            fieldOfViewComponent.ComputedPosition = eventData.Position;
+            fieldOfViewComponent.VisibleTiles = result.TotalResult;
             Publish(new FieldOfViewChangedEvent(eventData.Entity, result));
         }
 
