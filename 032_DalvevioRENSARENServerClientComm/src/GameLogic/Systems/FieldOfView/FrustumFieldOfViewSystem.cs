@@ -161,9 +161,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems.FieldOfView
                         // Half of the link direction reaches from the cell centre to its edge;
                         // turning it a quarter gives the edge's half-width, so A and B are the
                         // edge's two ends.
-                        var frustrumDtir = (link.Direction.ToVector()).ToVector2D() / 2f;
-                        var frustrumPointOutside = cellCenter + frustrumDtir;
-                        var frustrumRight = new Vector2D(-frustrumDtir.Y, frustrumDtir.X);
+                        var frustrumDirection = (link.Direction.ToVector()).ToVector2D() / 2f;
+                        var frustrumPointOutside = cellCenter + frustrumDirection;
+                        var frustrumRight = new Vector2D(-frustrumDirection.Y, frustrumDirection.X);
 
                         var frustrumPointA = frustrumPointOutside - frustrumRight;
                         var frustrumPointB = frustrumPointOutside + frustrumRight;
