@@ -280,14 +280,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             if (clampedDirection.X != 0)
             {
                 var wallType = clampedDirection.X < 0 ? DirectionType.West : DirectionType.East;
-                var isValident = IsValidWall(cell, wallType);
+                var isValidWall = IsValidWall(cell, wallType);
 
                 if (results == null)
                 {
                     results = new List<DirectionType>(2);
                 }
 
-                if (isValident)
+                if (isValidWall)
                 {
                     results.Insert(0, wallType);
                 }
@@ -300,13 +300,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map
             if (clampedDirection.Y != 0)
             {
                 var wallType = clampedDirection.Y < 0 ? DirectionType.North : DirectionType.South;
-                var isValident = IsValidWall(cell, wallType);
+                var isValidWall = IsValidWall(cell, wallType);
                 if (results == null)
                 {
                     results = new List<DirectionType>(2);
                 }
 
-                if (isValident)
+                if (isValidWall)
                 {
                     results.Insert(0, wallType);
                 }
