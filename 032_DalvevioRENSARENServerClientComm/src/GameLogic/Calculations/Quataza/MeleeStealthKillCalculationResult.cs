@@ -131,7 +131,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 			var values = new List<IAnimatorChange>
 			{
 				//This sets the falldown state back to normal so it doesn't interfere with our stealth kill
-				new AnimatorParameterChangeInt(AnimatorParameters.FallDownID, 0)
+				new AnimatorParameterChangeInt(AnimatorParameters.FallDownID, AnimatorFallenStateIds.Default)
 			};
 			result.Add(new ChangeAnimatorParametersCalculationResult(Target, values));
 			result.Add(new WaitForAnimationEventCalculationResult(source, "pull", true));
