@@ -114,21 +114,21 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
             {
                 return Relationship.AllyRelationship;
             }
-            Dictionary<int, Relationship> rels;
-            if (!mFriendFoeRelations.TryGetValue(team, out rels))
+            Dictionary<int, Relationship> teamRelationships;
+            if (!mFriendFoeRelations.TryGetValue(team, out teamRelationships))
             {
                 Logger.Default.Error($"{nameof(TeamInfoComponent)}.{nameof(GetRelationship)}(team: {team}, otherTeam: {otherTeam}): missing relationships for {team}");
                 // Missing data falls back to Ignore rather than throwing, so a lookup that was
                 // never configured ends up treating the other team as ignored.
                 return Relationship.IgnoreRelationship;
             }
-            Relationship rel;
-            if (!rels.TryGetValue(otherTeam, out rel))
+            Relationship relationship;
+            if (!teamRelationships.TryGetValue(otherTeam, out relationship))
             {
                 Logger.Default.Error($"{nameof(TeamInfoComponent)}.{nameof(GetRelationship)}(team: {team}, otherTeam: {otherTeam}): missing relationship for {otherTeam}");
                 return Relationship.IgnoreRelationship;
             }
-            return rel;
+            return relationship;
         }
 
         public IEnumerable<int> GetAllFriendlyTeamsFor(int team)
@@ -169,12 +169,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components
         /// </summary>
         public ICollection<int> GetAllTeamSatisfyingRelation(int team, System.Func<Relationship, bool> relation)
         {
-            var nh = new HashSet<int>(new AotCompatibleComparer<int>());
+            var matchingTeams = new HashSet<int>(new AotCompatibleComparer<int>());
             foreach (var relationship in mFriendFoeRelations[team].Where(relationship => relation(relationship.Value)))
             {
-                nh.Add(relationship.Key);
+                matchingTeams.Add(relationship.Key);
             }
-            return nh;
+            return matchingTeams;
         }
 
         public List<Team> GetAllAuthorityTeams()
