@@ -54,9 +54,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             if (parameters.Usage != ActivityUsage.Run)
                 return;
 
-            var sWork = parameters.SourceWorkspace;
+            var sourceWorkspace = parameters.SourceWorkspace;
             // Only a miss is repositioned; hits and other qualities keep their target point.
-            if(sWork.TargetPositionHitQuality != HitQuality.Miss)
+            if(sourceWorkspace.TargetPositionHitQuality != HitQuality.Miss)
                 return;
 
             var source = parameters.Source.GetAgentGridPosition();
@@ -78,7 +78,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
                 Logger.Default.Warning(string.Format("RepositionTargetOnMissCalculation.ApplyTo(): {0} was altered to {1}", parameters.TargetPosition, result));
                 parameters.TargetPosition = result;
                 // Marks the workspace so later steps can tell the point was moved by a miss.
-                sWork.PositionalMiss = true;
+                sourceWorkspace.PositionalMiss = true;
             }
             else
             {

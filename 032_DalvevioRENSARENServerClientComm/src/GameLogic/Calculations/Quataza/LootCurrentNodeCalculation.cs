@@ -18,7 +18,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza {
         /// it.
         /// </summary>
         protected override IEnumerable<ICalculationResult> GenerateMultipleCalculationResults(ICalculationParameters calculationParameters, Entity entity) {
-            var sys = calculationParameters.GameworldInstance.MetaSystemsContext.NodeGraphSystem;
+            var nodeGraphSystem = calculationParameters.GameworldInstance.MetaSystemsContext.NodeGraphSystem;
 
             {
                 yield return new CreateItemInInventoryCalculationResult(entity, 0);

@@ -23,8 +23,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan.MetaGam
       {
         return false;
       }
-      var gwInst = activityParameters.GameworldInstance;
-      var campaignEntity = gwInst.CampaignEntity;
+      var gameworldInstance = activityParameters.GameworldInstance;
+      var campaignEntity = gameworldInstance.CampaignEntity;
       // Without a campaign entity the check fails instead of running the inner condition.
       if (campaignEntity == null)
       {
