@@ -133,8 +133,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 
 			// Both player spawns and template spawns reach this point, so the character id is set
 			// on every agent returned, including the queued player entity.
-			var gpc = mEntitySystem.GetComponent<GameplayPropertiesComponent>(agent);
-			gpc.CharacterId = characterSpawnInfo.CharacterId;
+			var gameplayProperties = mEntitySystem.GetComponent<GameplayPropertiesComponent>(agent);
+			gameplayProperties.CharacterId = characterSpawnInfo.CharacterId;
 
 			ControlComponent control;
 			if (agent.TryGetComponent(out control)) {

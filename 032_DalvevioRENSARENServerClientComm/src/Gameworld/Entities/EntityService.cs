@@ -98,7 +98,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 		public LogicSpawnResult SpawnAgent(SpawnGroupId spawngroupId, CharacterSpawnInfo spawnInfo, string spawnManagerTag, ITriggerActivityContext triggerActivityContext)
 		{
 			var metaSystemsContext = mMetaSystemsContext;
-			var ec = metaSystemsContext.EntitySystem;
+			var entitySystem = metaSystemsContext.EntitySystem;
 
 			IAgentBuilder builder;
 			IntVector2D potentialSpawnPosition;
@@ -135,7 +135,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities
 				// The position is added before the spawned event so listeners see the entity on
 				// its final tile; the view direction comes from the spawn info, not from the free
 				// tile.
-				ec.AddComponent(builder.Entity, new PositionComponent(potentialSpawnPosition, spawnViewDirection));
+				entitySystem.AddComponent(builder.Entity, new PositionComponent(potentialSpawnPosition, spawnViewDirection));
 				
 				
 				AddAdditionalComponents(builder.Entity, spawnInfo.AdditionalComponents);
