@@ -106,9 +106,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Dialogue
         /// </summary>
         public bool AllHostileDead()
         {
-            var tic = mGameWorld.EnvironmentEntity.GetComponent<TeamInfoComponent>();
-            var team = tic.GetAllPlayerControllerTeams().ToList().ElementAt(0);
-            return !tic.GetAllHostileTeamsForTeam(team).Any(t => t.Any(e => !e.IsAgentDeadOrDespawned() && !e.IsAgentPacified()));
+            var teamInfo = mGameWorld.EnvironmentEntity.GetComponent<TeamInfoComponent>();
+            var team = teamInfo.GetAllPlayerControllerTeams().ToList().ElementAt(0);
+            return !teamInfo.GetAllHostileTeamsForTeam(team).Any(t => t.Any(e => !e.IsAgentDeadOrDespawned() && !e.IsAgentPacified()));
         }
 
         /// <summary>
