@@ -23,9 +23,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Formats {
             // Only the last token after splitting on spaces and punctuation is parsed, so "Ammo:
             // 5" parses 5; text ending in a delimiter leaves an empty last token that does not
             // parse.
-            string[] sArray = input.Split(sDelimiterChars);
+            string[] tokens = input.Split(sDelimiterChars);
             int parseResult = -1;
-            bool canParse = Int32.TryParse(sArray[sArray.Length - 1], out parseResult);
+            bool canParse = Int32.TryParse(tokens[tokens.Length - 1], out parseResult);
 
             switch (style) {
                 case Style.DamageTech:
