@@ -51,10 +51,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Definitions.Loot {
             var unprocessedLootItems = LootElement.Resolve(parameters);
             var processedLootItems = new List<T>();
 
-            foreach (var elem in unprocessedLootItems) {
+            foreach (var lootItem in unprocessedLootItems) {
                 // Each item is instantiated before it is randomized, so the definitions returned
                 // by the inner element are never changed.
-                var clonedItem = (T)elem.Instantiate();
+                var clonedItem = (T)lootItem.Instantiate();
                 foreach (var randomizer in Randomizers) {
                     randomizer.Randomize(clonedItem, parameters);
                 }
