@@ -31,10 +31,10 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions
 		public bool IsFulfilledBy(T testee)
 		{
 			IEnumerable<ICondition<T>> conditionsToCheck = mInnerConditions;
-			var execParams = testee as ICalculationParameters;
+			var calculationParameters = testee as ICalculationParameters;
 			// For base-cost checks only children that implement IBaseCondition take part; all
 			// other children are ignored for that call.
-			if (execParams != null && execParams.Usage == ActivityUsage.BaseCostsAndConditions)
+			if (calculationParameters != null && calculationParameters.Usage == ActivityUsage.BaseCostsAndConditions)
 			{
 				conditionsToCheck = conditionsToCheck.Where(c => c is IBaseCondition);	
 			}

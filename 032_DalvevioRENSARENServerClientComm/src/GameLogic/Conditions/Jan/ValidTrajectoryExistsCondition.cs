@@ -16,8 +16,8 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Conditions.Jan
 
     public override bool IsFulfilledBy(ActivityParameters context)
     {
-      TrajectoryResult trajResult = context.SourceWorkspace.TrajectoryResult;
-      return trajResult != null && trajResult.WasSuccessfull;
+      TrajectoryResult trajectoryResult = context.SourceWorkspace.TrajectoryResult;
+      return trajectoryResult != null && trajectoryResult.WasSuccessfull;
     }
   }
 }
