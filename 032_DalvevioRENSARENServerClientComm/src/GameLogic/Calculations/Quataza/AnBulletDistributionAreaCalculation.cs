@@ -70,9 +70,9 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
         Color GetColorByRelativeWeight(float relativeWeight)
         {
-            var col = Lerp3(Color.Blue, Color.Green, Color.Red, relativeWeight);
-            col.A = 0.7f;
-            return col;
+            var color = Lerp3(Color.Blue, Color.Green, Color.Red, relativeWeight);
+            color.A = 0.7f;
+            return color;
         }
         Color Lerp3 (Color a, Color b, Color c, float t)
         {

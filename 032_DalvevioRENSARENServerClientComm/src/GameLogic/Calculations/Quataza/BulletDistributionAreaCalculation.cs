@@ -80,12 +80,12 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
             var angle = GetAngle(parameters) / 2;
             foreach (var position in area)
             {
-                float tempWeight = 0;
+                float positionWeight = 0;
                 //target
                 if (position == targetPosition)
                 {
                     // The aimed cell gets zero weight, because a miss must land somewhere else.
-                    tempWeight = 0; //target is removed if its on the way
+                    positionWeight = 0; //target is removed if its on the way
                 }
                 else
                 {
@@ -127,16 +127,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                         distanceWeight = (float) Math.Sqrt(1-((distanceToCurrent - targetAbsDistance)/(this.MaxRange - targetAbsDistance)));
                     }
 
-                    tempWeight += distanceWeight*DISTANCE_WEIGHT_MULTIPLIER;
+                    positionWeight += distanceWeight*DISTANCE_WEIGHT_MULTIPLIER;
                     // Cells farther off the line of fire lose more weight. At the edge of the cone
                     // the loss is exactly 1.
                     distanceWeight = (float) Math.Sqrt(currentDistToDirection/lengthAtDistance);
-                    tempWeight -= distanceWeight*DISTANCE_WEIGHT_MULTIPLIER;
+                    positionWeight -= distanceWeight*DISTANCE_WEIGHT_MULTIPLIER;
 
                     // Very small weights are cut to zero, so cells on the fringe get no chance.
-                    if (tempWeight < DEFAULT_WEIGHT)
+                    if (positionWeight < DEFAULT_WEIGHT)
                     {
-                        tempWeight = 0;
+                        positionWeight = 0;
                     }
                     var entitiesInFinalPosition = runtimeGrid[position].GetEntitiesWithTargetableOccupation();
                     if (entitiesInFinalPosition.Any())
@@ -153,13 +153,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
                         {
                             continue;
                         }
-                        tempWeight += (1 - distanceWeight) * EntityWeight;
-                        tempWeight *= (float)Math.Max(1, Math.Pow(EntityNearBonus, 1 / position.DistanceTo(parameters.Source.GetAgentGridPosition())));
+                        positionWeight += (1 - distanceWeight) * EntityWeight;
+                        positionWeight *= (float)Math.Max(1, Math.Pow(EntityNearBonus, 1 / position.DistanceTo(parameters.Source.GetAgentGridPosition())));
                     }
                 }
-                if (!float.IsNaN(tempWeight))
+                if (!float.IsNaN(positionWeight))
                 {
-                    listToFill.Add(new WeightedItem<IntVector2D>(position, tempWeight));
+                    listToFill.Add(new WeightedItem<IntVector2D>(position, positionWeight));
                 }
             }
             // With fewer than 10 candidates, six fallback cells are added at DEFAULT_DISTANCE
