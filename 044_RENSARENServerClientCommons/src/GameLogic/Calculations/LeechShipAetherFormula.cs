@@ -36,7 +36,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
             // core's, not the acting unit's.
             EntitySystemToGamelogicBridgeComponent com = entitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(((int)(activityContext.TargetCore.Id)));
             int num = com.CurrentAether.CurrentAether;
-            activityContext.Workspace.Parameters().AddOrReplace(458755UL, ((float)(Math.Min(num, this.LeechAmount))));
+            activityContext.Workspace.Parameters().AddOrReplace(458755UL, Math.Min(num, this.LeechAmount));
         }
         
         /// <summary>

@@ -14,9 +14,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
         public override bool IsFulfilledBy(ActivityParameters context)
         {
             var entitySystem = context.GameworldInstance.EntitySystem;
-            // Source and target must be IIdentifiable; otherwise the cast throws an exception.
-            var sourceTeamId = entitySystem.GetComponent<TeamComponent>((int)((IIdentifiable)context.Source).Id).TeamID;
-            var targetTeamId = entitySystem.GetComponent<TeamComponent>((int)((IIdentifiable)context.Target).Id).TeamID;
+            // Source and target must be set; a null one throws here.
+            var sourceTeamId = entitySystem.GetComponent<TeamComponent>((int)context.Source.Id).TeamID;
+            var targetTeamId = entitySystem.GetComponent<TeamComponent>((int)context.Target.Id).TeamID;
             return sourceTeamId == targetTeamId;
         }
 

@@ -21,8 +21,8 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		{
             // Requires the target to carry exactly one IStatusValueContainer.
             IStatusValueContainer comp = target.SingleComponent<IStatusValueContainer>();
-            comp[(ulong)GameLogicIDs.Gameplay.StatusValueStandardActions].Reset();
-            comp[(ulong)GameLogicIDs.Gameplay.StatusValueMovementActions].Reset();
+            comp[GameLogicIDs.Gameplay.StatusValueStandardActions].Reset();
+            comp[GameLogicIDs.Gameplay.StatusValueMovementActions].Reset();
 
             yield break;
 		}
