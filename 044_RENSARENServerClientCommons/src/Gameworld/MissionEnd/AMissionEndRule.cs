@@ -30,11 +30,11 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     private IMissionOutcome CreateMissionOutcome(ICommandContext context) {
       Agent[] array = this.GetAllCoreEntities().ToArray<Agent>();
       var losingCore = this.GetLosingCoreEntity(array, context);
-      if ((object) losingCore == null)
-        return (IMissionOutcome) null;
+      if (losingCore == null)
+        return null;
       // Single assumes exactly two cores exist. Any other count throws.
-      Agent winningCoreEntity = ((IEnumerable<Agent>) array).Single<Agent>((Func<Agent, bool>) (core => (object) core != (object) losingCore));
-      return (IMissionOutcome) new MissionOutcome() {
+      Agent winningCoreEntity = array.Single<Agent>(core => core != losingCore);
+      return new MissionOutcome() {
         WinningCoreEntity = winningCoreEntity, LosingCoreEntity = losingCore,
         WasMatchCompleted = this.WasMatchCompleted(losingCore, winningCoreEntity), WasMatchSkipped = this.DoesSkipMission
       };

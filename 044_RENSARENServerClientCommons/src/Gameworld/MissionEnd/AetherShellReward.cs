@@ -25,7 +25,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     public void Accept(IAccountMetaDataRewardVisitor accountRewardVisitor) {
-      accountRewardVisitor.Visit((IAetherShellReward) this);
+      accountRewardVisitor.Visit(this);
     }
 
     public string GroupIdentifier {

@@ -32,7 +32,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       int aiEloScore2 = opponentMetagameplayData.AiEloScore;
       int matchScoreValue = this.mAiEloPointRewardData.MatchScoreValue;
       double elo = this.mEloScoreCalculator.CalculateElo(aiEloScore, aiEloScore2, matchScoreValue);
-      return (IAccountMetaDataReward) new AiEloScoreReward() {
+      return new AiEloScoreReward() {
         // The reward is a delta: the new rating truncated toward zero, minus the old one. For
         // example, an old rating of 1200 and a calculated 1215.8 give +15.
         AiEloPointsReward = (int) elo - aiEloScore,
@@ -46,13 +46,13 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     /// </summary>
     private static IEnumerable<IStatisticsMessage> CreateStatisticsMessages(
       double calculatedElo) {
-      return (IEnumerable<IStatisticsMessage>) new List<IStatisticsMessage>() {
-        (IStatisticsMessage) new RENSAREN.Core.Compability.Statistics.StatisticsMessage() {
+      return new List<IStatisticsMessage>() {
+        new RENSAREN.Core.Compability.Statistics.StatisticsMessage() {
           EventName = "UPDATE_AI_ELO_VALUE",
           EventParameters = new Dictionary<string, object>() {
             {
               "updated-value",
-              (object) calculatedElo
+              calculatedElo
             }
           }
         }

@@ -27,7 +27,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     public void Accept(IAccountMetaDataRewardVisitor accountMetaDataRewardVisitor) {
-      accountMetaDataRewardVisitor.Visit((IAiEloScoreReward) this);
+      accountMetaDataRewardVisitor.Visit(this);
     }
 
     public string GroupIdentifier {

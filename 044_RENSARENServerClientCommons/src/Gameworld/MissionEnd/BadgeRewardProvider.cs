@@ -67,7 +67,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     /// unsuccessful entry.
     /// </summary>
     private MatchRewardBadgeData LookupBadge(string group, bool wasSuccessful) {
-      return this.mBadgeData.Single<MatchRewardBadgeData>((Func<MatchRewardBadgeData, bool>) (data => data.Group == group && data.GroupSuccessful == wasSuccessful));
+      return this.mBadgeData.Single<MatchRewardBadgeData>(data => data.Group == group && data.GroupSuccessful == wasSuccessful);
     }
   }
 }

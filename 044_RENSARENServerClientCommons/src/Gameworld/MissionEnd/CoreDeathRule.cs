@@ -27,12 +27,12 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
 
       // No dead core means there is no loser yet.
       if (agentArray.Length == 0)
-        return (Agent) null;
+        return null;
       if (agentArray.Length == 1)
         return agentArray[0];
       // When both cores died, the loser is the one not owned by the player whose turn it is. This
       // throws unless exactly one of them matches.
-      return ((IEnumerable<Agent>) agentArray).Single<Agent>((Func<Agent, bool>) (deadCoreEntity => deadCoreEntity.PlayerID != context.CurrentTurnSlot.PlayerInfo.ID));
+      return agentArray.Single<Agent>(deadCoreEntity => deadCoreEntity.PlayerID != context.CurrentTurnSlot.PlayerInfo.ID);
     }
   }
 }

@@ -34,20 +34,20 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       where T : IAccountMetaDataReward {
       // ToList takes a snapshot first, because removing from mRewards while enumerating it
       // directly would throw.
-      System.Linq.Enumerable.OfType<T>((IEnumerable) this.mRewards).Where<T>((Func<T, bool>) (r => r.GroupIdentifier == groupIdentifier)).ToList<T>().Apply<T>((Action<T>) (c => this.AcceptAndRemoveReward<T>(visitor, c)));
+      System.Linq.Enumerable.OfType<T>(this.mRewards).Where<T>(r => r.GroupIdentifier == groupIdentifier).ToList<T>().Apply<T>(c => this.AcceptAndRemoveReward<T>(visitor, c));
     }
 
     private void AcceptAndRemoveReward<T>(IAccountMetaDataRewardVisitor visitor, T c)
       where T : IAccountMetaDataReward {
       c.Accept(visitor);
-      this.mRewards.Remove((IAccountMetaDataReward) c);
+      this.mRewards.Remove(c);
     }
 
     /// <summary>
     /// Grants and removes every reward of type T, whatever its group.
     /// </summary>
     public void ApplyAndDelete<T>(IAccountMetaDataRewardVisitor visitor) where T : IAccountMetaDataReward {
-      System.Linq.Enumerable.OfType<T>((IEnumerable) this.mRewards).ToList<T>().Apply<T>((Action<T>) (c => this.AcceptAndRemoveReward<T>(visitor, c)));
+      System.Linq.Enumerable.OfType<T>(this.mRewards).ToList<T>().Apply<T>(c => this.AcceptAndRemoveReward<T>(visitor, c));
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     /// visitor throws, nothing is cleared.
     /// </summary>
     public void ApplyAndDeleteAll(IAccountMetaDataRewardVisitor visitor) {
-      ((IEnumerable<IAccountMetaDataReward>) this.mRewards).Apply<IAccountMetaDataReward>((Action<IAccountMetaDataReward>) (c => c.Accept(visitor)));
+      this.mRewards.Apply<IAccountMetaDataReward>(c => c.Accept(visitor));
       this.mRewards.Clear();
     }
 
@@ -64,11 +64,11 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     /// is returned.
     /// </summary>
     public IEnumerable<T> Get<T>() where T : IAccountMetaDataReward {
-      return System.Linq.Enumerable.OfType<T>((IEnumerable) this.mRewards);
+      return System.Linq.Enumerable.OfType<T>(this.mRewards);
     }
 
     public IEnumerable<T> Get<T>(string groupIdentifier) where T : IAccountMetaDataReward {
-      return System.Linq.Enumerable.OfType<T>((IEnumerable) this.mRewards).Where<T>((Func<T, bool>) (r => r.GroupIdentifier == groupIdentifier));
+      return System.Linq.Enumerable.OfType<T>(this.mRewards).Where<T>(r => r.GroupIdentifier == groupIdentifier);
     }
   }
 }

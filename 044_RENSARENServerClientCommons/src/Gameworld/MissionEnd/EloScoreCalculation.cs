@@ -36,7 +36,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       // The delta truncates the new rating toward zero before subtracting. For example, 1500 to
       // 1487.6 gives (int)1487.6 - 1500 = -13, while the rounded value would be -12.
       int num = (int) elo - eloScore;
-      return (IAccountMetaDataReward) new EloScoreReward() {
+      return new EloScoreReward() {
         EloPointsReward = num,
         RewardStatisticsMessages = EloScoreCalculation.CreateStatisticsMessages(elo, accountMetagameplayData)
       };
@@ -49,21 +49,21 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     private static IEnumerable<IStatisticsMessage> CreateStatisticsMessages(
       double calculatedElo,
       IAccountMetagameplayData accountMetagameplayData) {
-      return (IEnumerable<IStatisticsMessage>) new List<IStatisticsMessage>() {
-        (IStatisticsMessage) new RENSAREN.Core.Compability.Statistics.StatisticsMessage() {
+      return new List<IStatisticsMessage>() {
+        new RENSAREN.Core.Compability.Statistics.StatisticsMessage() {
           EventName = "UPDATE_ELO_VALUE",
           EventParameters = new Dictionary<string, object>() {
             {
               "updated-value",
-              (object) calculatedElo
+              calculatedElo
             },
             {
               "current-level",
-              (object) accountMetagameplayData.Level
+              accountMetagameplayData.Level
             },
             {
               "sc-balance",
-              (object) accountMetagameplayData.SoftCurrency
+              accountMetagameplayData.SoftCurrency
             }
           }
         }

@@ -27,7 +27,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     public void Accept(IAccountMetaDataRewardVisitor accountMetaDataRewardVisitor) {
-      accountMetaDataRewardVisitor.Visit((IEloScoreReward) this);
+      accountMetaDataRewardVisitor.Visit(this);
     }
 
     public string GroupIdentifier {

@@ -23,7 +23,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       IAccountMetagameplayData opponentMetagameplayData) {
       // GroupIdentifier is left null, so this reward is only matched by ApplyAndDelete calls that
       // pass a null group.
-      return (IAccountMetaDataReward) new ExperienceReward() {
+      return new ExperienceReward() {
         ExperiencePointsReward = this.mExperienceRewardData.ExperiencePointsValue
       };
     }

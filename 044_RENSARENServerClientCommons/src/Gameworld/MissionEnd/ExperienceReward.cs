@@ -28,7 +28,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     public void Accept(IAccountMetaDataRewardVisitor accountMetaDataRewardVisitor) {
-      accountMetaDataRewardVisitor.Visit((IExperienceReward) this);
+      accountMetaDataRewardVisitor.Visit(this);
     }
 
     public string GroupIdentifier {
