@@ -103,7 +103,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld
         {
             // This dereferences the mission without a null check, so an unknown mission ID in a
             // scripted match throws here.
-            return !IsScripted ? (ulong?)null : ScriptedMissionData.FiredTriggerAfterWinningDebriefing;
+            return !IsScripted ? null : ScriptedMissionData.FiredTriggerAfterWinningDebriefing;
         }
 
         public IEnumerable<ITrigger> GetInitialTriggers(ITriggerFactory triggerFactory)

@@ -44,7 +44,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Map
 
         public IEnumerable<IntVector2D> GetAllCellPositions()
         {
-            return mGameGrid.Select(c => ((IGridCell)c).Position);
+            return mGameGrid.Select(c => c.Position);
         }
 
         public Vector2D MapToWorldCoordinates(IntVector2D position)
