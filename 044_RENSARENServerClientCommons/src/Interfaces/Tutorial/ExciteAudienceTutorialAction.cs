@@ -11,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
       // The string must match the property name, or the excitement level is lost in JSON.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<ExciteAudienceTutorialAction>(this).Property("BaseExcitementLevel").Build();
+      return new MemberMapBuilder<ExciteAudienceTutorialAction>(this).Property("BaseExcitementLevel").Build();
     }
   }
 }

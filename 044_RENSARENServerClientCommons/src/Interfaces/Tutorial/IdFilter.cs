@@ -22,7 +22,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
 
     public override string ToString()
     {
-      return string.Format("Id should be {0}", (object) this.Reference);
+      return string.Format("Id should be {0}", this.Reference);
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     /// </summary>
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<IdFilter>(this).Property("Reference").Build();
+      return new MemberMapBuilder<IdFilter>(this).Property("Reference").Build();
     }
   }
 }

@@ -12,7 +12,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     {
       // The string must match the property name; a rename that misses it drops the value from
       // JSON.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<NameChangeDialogTutorialAction>(this).Property("TriggerCallback").Build();
+      return new MemberMapBuilder<NameChangeDialogTutorialAction>(this).Property("TriggerCallback").Build();
     }
   }
 }

@@ -11,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
       // The string must match the property name, or TriggerId will not be serialized.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<OpenCouponSceneTutorialAction>(this).Property("TriggerId").Build();
+      return new MemberMapBuilder<OpenCouponSceneTutorialAction>(this).Property("TriggerId").Build();
     }
   }
 }

@@ -11,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     /// </summary>
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<PauseGameTutorialAction>(this).Build();
+      return new MemberMapBuilder<PauseGameTutorialAction>(this).Build();
     }
   }
 }

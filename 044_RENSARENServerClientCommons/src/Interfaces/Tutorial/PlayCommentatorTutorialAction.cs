@@ -11,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
       // The string must match the property name, or the clip path is not serialized.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<PlayCommentatorTutorialAction>(this).Property("CommentatorClipPath").Build();
+      return new MemberMapBuilder<PlayCommentatorTutorialAction>(this).Property("CommentatorClipPath").Build();
     }
   }
 }

@@ -16,7 +16,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     {
       // All three properties must be listed here; a name that differs from its property drops that
       // value.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<SetAnimationStateIntTutorialAction>(this).Property("CharacterTemplateId").Property("Parameter").Property("Value").Build();
+      return new MemberMapBuilder<SetAnimationStateIntTutorialAction>(this).Property("CharacterTemplateId").Property("Parameter").Property("Value").Build();
     }
   }
 }

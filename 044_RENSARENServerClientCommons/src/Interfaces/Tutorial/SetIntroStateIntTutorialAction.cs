@@ -13,7 +13,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
       // Both names must match their properties for the values to round-trip.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<SetIntroStateIntTutorialAction>(this).Property("Parameter").Property("Value").Build();
+      return new MemberMapBuilder<SetIntroStateIntTutorialAction>(this).Property("Parameter").Property("Value").Build();
     }
   }
 }

@@ -11,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Tutorial
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
       // The string must match the property name, or the mission id is lost in JSON.
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<StartScriptedMissionTutorialAction>(this).Property("ScriptedMissionId").Build();
+      return new MemberMapBuilder<StartScriptedMissionTutorialAction>(this).Property("ScriptedMissionId").Build();
     }
   }
 }
