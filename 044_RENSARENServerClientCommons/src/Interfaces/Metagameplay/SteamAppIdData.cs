@@ -12,7 +12,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay
     /// </summary>
     public SteamAppIdData()
     {
-      this.AppIds = (IList<int>) new List<int>();
+      this.AppIds = new List<int>();
     }
 
     public IList<int> AppIds { get; set; }
@@ -23,7 +23,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Metagameplay
     /// </summary>
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
-      return (IDictionary<string, SerializableMember>) new MemberMapBuilder<SteamAppIdData>(this).List<int>("AppIds", (System.Func<SteamAppIdData, IList<int>>) (c => c.AppIds)).Build();
+      return new MemberMapBuilder<SteamAppIdData>(this).List<int>("AppIds", c => c.AppIds).Build();
     }
   }
 }

@@ -12,11 +12,11 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Testing
     /// </summary>
     public IDictionary<string, SerializableMember> GetMemberMap()
     {
-      return (IDictionary<string, SerializableMember>) new Dictionary<string, SerializableMember>()
+      return new Dictionary<string, SerializableMember>()
       {
         {
           "DefaultScriptedMissionId",
-          new SerializableMember((object) this, "DefaultScriptedMissionId")
+          new SerializableMember(this, "DefaultScriptedMissionId")
         }
       };
     }

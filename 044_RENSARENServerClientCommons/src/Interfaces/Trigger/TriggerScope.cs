@@ -6,8 +6,8 @@ namespace RENSAREN.ServerClientCommons.Interfaces.Trigger
   /// </summary>
   public static class TriggerScope
   {
-    public static readonly ITriggerScope All = (ITriggerScope) new AllTriggerScope();
-    public static readonly ITriggerScope Gamelogic = (ITriggerScope) new GamelogicTriggerScope();
-    public static readonly ITriggerScope Mission = (ITriggerScope) new MissionTriggerScope();
+    public static readonly ITriggerScope All = new AllTriggerScope();
+    public static readonly ITriggerScope Gamelogic = new GamelogicTriggerScope();
+    public static readonly ITriggerScope Mission = new MissionTriggerScope();
   }
 }
