@@ -16,7 +16,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay
         /// </summary>
         public bool HasShell(ulong aetherShellId)
         {
-            return mLoadout.AetherShellIds.Contains((ulong)aetherShellId);
+            return mLoadout.AetherShellIds.Contains(aetherShellId);
         }
     }
 }
