@@ -34,9 +34,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
             IEntitySystem entitySystem = activityContext.GameworldInstance.EntitySystem;
             // The bridge component is looked up by the target core's id, so the aether read is the
             // core's, not the acting unit's.
-            EntitySystemToGamelogicBridgeComponent com = entitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(((int)(activityContext.TargetCore.Id)));
-            int num = com.CurrentAether.CurrentAether;
-            activityContext.Workspace.Parameters().AddOrReplace(458755UL, Math.Min(num, this.LeechAmount));
+            EntitySystemToGamelogicBridgeComponent targetCoreBridge = entitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(((int)(activityContext.TargetCore.Id)));
+            int currentAether = targetCoreBridge.CurrentAether.CurrentAether;
+            activityContext.Workspace.Parameters().AddOrReplace(458755UL, Math.Min(currentAether, this.LeechAmount));
         }
         
         /// <summary>

@@ -38,10 +38,10 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 			{
 				return;
 			}
-			float num = source.Get(458753UL);
+			float damage = source.Get(458753UL);
 			// The damage is applied as a negative change, so the feedback's ActualDelta is
 			// negative or zero.
-			var statusValueChangedFeedback = (new StatusValueOperation(458952UL, -num)).ApplyAndExtractFeedback(target);
+			var statusValueChangedFeedback = (new StatusValueOperation(458952UL, -damage)).ApplyAndExtractFeedback(target);
 			// Negating ActualDelta reports the health actually lost as a positive amount, which
 			// can be less than the requested damage.
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)target.Id, new DamageEffectFeedback("DirectDamage", -statusValueChangedFeedback.ActualDelta, (int)statusValueChangedFeedback.CurrentValue, StatisticsDamageReason.DirectDamage, this.Context));
