@@ -28,12 +28,12 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     private IMissionOutcome CreateMissionOutcome(ICommandContext context) {
-      Agent[] array = this.GetAllCoreEntities().ToArray<Agent>();
-      var losingCore = this.GetLosingCoreEntity(array, context);
+      Agent[] coreEntities = this.GetAllCoreEntities().ToArray<Agent>();
+      var losingCore = this.GetLosingCoreEntity(coreEntities, context);
       if (losingCore == null)
         return null;
       // Single assumes exactly two cores exist. Any other count throws.
-      Agent winningCoreEntity = array.Single<Agent>(core => core != losingCore);
+      Agent winningCoreEntity = coreEntities.Single<Agent>(core => core != losingCore);
       return new MissionOutcome() {
         WinningCoreEntity = winningCoreEntity, LosingCoreEntity = losingCore,
         WasMatchCompleted = this.WasMatchCompleted(losingCore, winningCoreEntity), WasMatchSkipped = this.DoesSkipMission
@@ -41,13 +41,13 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     }
 
     private bool WasMatchCompleted(Agent losingCore, Agent winningCore) {
-      var component1 = 
+      var winningCoreBridge = 
         this.mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(winningCore);
-      var component2 =
+      var losingCoreBridge =
         this.mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(losingCore);
       // The match counts as completed when the winner's core is also dead or the loser's core
       // health is zero or below.
-      bool flag = component1.CurrentHealth <= 0 || !(component2.CurrentHealth > 0);
+      bool flag = winningCoreBridge.CurrentHealth <= 0 || !(losingCoreBridge.CurrentHealth > 0);
       return flag;
     }
     

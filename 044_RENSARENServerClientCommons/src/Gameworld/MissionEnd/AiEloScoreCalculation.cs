@@ -29,9 +29,9 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       ulong opponentId,
       IAccountMetagameplayData opponentMetagameplayData) {
       int aiEloScore = accountMetagameplayData.AiEloScore;
-      int aiEloScore2 = opponentMetagameplayData.AiEloScore;
+      int opponentAiEloScore = opponentMetagameplayData.AiEloScore;
       int matchScoreValue = this.mAiEloPointRewardData.MatchScoreValue;
-      double elo = this.mEloScoreCalculator.CalculateElo(aiEloScore, aiEloScore2, matchScoreValue);
+      double elo = this.mEloScoreCalculator.CalculateElo(aiEloScore, opponentAiEloScore, matchScoreValue);
       return new AiEloScoreReward() {
         // The reward is a delta: the new rating truncated toward zero, minus the old one. For
         // example, an old rating of 1200 and a calculated 1215.8 give +15.

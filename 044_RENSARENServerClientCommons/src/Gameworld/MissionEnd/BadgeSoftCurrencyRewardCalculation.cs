@@ -28,17 +28,17 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       IAccountMetagameplayData own,
       ulong opponentId,
       IAccountMetagameplayData opponentMetagameplayData) {
-      int num = 0;
+      int badgeSoftCurrency = 0;
       // With badges off, the reward is still created but worth 0.
       if (this.mSoftCurrencyRewardData.UseBadges) {
         // For an unknown group the provider returns null, and reading Sc then throws.
         MatchRewardBadgeData receivedBadge = this.mProvider.CalculateReceivedBadge(playerId, this.mGroupIdentifier);
-        num += receivedBadge.Sc;
+        badgeSoftCurrency += receivedBadge.Sc;
       }
 
       // The product is truncated toward zero. For example, Sc 25 times a modifier of 1.5 gives 37.
       return new SoftCurrencyReward() { SoftCurrencyRewardValue = 
-        (long) (num * this.mSoftCurrencyRewardData.BadgeRewardModifier), GroupIdentifier = this.mGroupIdentifier };
+        (long) (badgeSoftCurrency * this.mSoftCurrencyRewardData.BadgeRewardModifier), GroupIdentifier = this.mGroupIdentifier };
     }
   }
 }

@@ -28,16 +28,16 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
       ulong opponentId,
       IAccountMetagameplayData opponentMetagameplayData) {
       int eloScore = accountMetagameplayData.EloScore;
-      int eloScore2 = opponentMetagameplayData.EloScore;
+      int opponentEloScore = opponentMetagameplayData.EloScore;
       // MatchScoreValue is passed through unchanged from configuration. Its meaning depends on
       // IEloScoreCalculator.
       int matchScoreValue = this.mEloPointRewardData.MatchScoreValue;
-      double elo = this.mEloScoreCalculator.CalculateElo(eloScore, eloScore2, matchScoreValue);
+      double elo = this.mEloScoreCalculator.CalculateElo(eloScore, opponentEloScore, matchScoreValue);
       // The delta truncates the new rating toward zero before subtracting. For example, 1500 to
       // 1487.6 gives (int)1487.6 - 1500 = -13, while the rounded value would be -12.
-      int num = (int) elo - eloScore;
+      int eloPointsReward = (int) elo - eloScore;
       return new EloScoreReward() {
-        EloPointsReward = num,
+        EloPointsReward = eloPointsReward,
         RewardStatisticsMessages = EloScoreCalculation.CreateStatisticsMessages(elo, accountMetagameplayData)
       };
     }
