@@ -58,10 +58,10 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
 
         public bool Remove(ISimulationParticipant agent)
         {
-            bool ret = mPendingAgentCollisions.Contains(agent);
+            bool wasPending = mPendingAgentCollisions.Contains(agent);
             mPendingAgentCollisions.Remove(agent);
             mRemovedAgents.Add(agent);
-            return ret;
+            return wasPending;
         }
     }
 }

@@ -82,11 +82,11 @@ namespace RENSAREN.ServerClientCommons.Gameworld.RandomNumbers
             // Scales a [0, ~1] draw onto the total weight; weights 1, 3 and a draw of 0.5 give
             // 2.0, which falls in the second item's band (1, 4].
             var selectIndex = GetRandomDouble()*candidates.SumAotCompatible(c => c.Weight);
-            var index = 0.0f;
+            var cumulativeWeight = 0.0f;
             foreach (var candidate in candidates)
             {
-                index += candidate.Weight;
-                if (selectIndex <= index)
+                cumulativeWeight += candidate.Weight;
+                if (selectIndex <= cumulativeWeight)
                 {
                     return candidate.Item;
                 }

@@ -52,9 +52,9 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Utilities
 
         private bool IsEnemyCore(int attackerTeam, Agent core)
         {
-            var cc = mEntitySystem.GetComponent<TeamComponent>(core);
+            var teamComponent = mEntitySystem.GetComponent<TeamComponent>(core);
             // A core with no team component is never treated as an enemy.
-            return !(cc == null || cc.TeamID == attackerTeam);
+            return !(teamComponent == null || teamComponent.TeamID == attackerTeam);
         }
     }
 }

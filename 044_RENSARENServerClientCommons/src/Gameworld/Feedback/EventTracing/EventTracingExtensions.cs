@@ -119,11 +119,11 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Feedback.EventTracing {
                                                   IEnumerable<T> enumerable) {
       // Materialized once, so a lazy sequence is enumerated a single time across the emptiness
       // check and the output.
-      var list = enumerable.ToList();
-      if (!list.Any())
+      var items = enumerable.ToList();
+      if (!items.Any())
         return;
 
-      stringBuilder.AppendList(indentationLevel,fieldName,list);
+      stringBuilder.AppendList(indentationLevel,fieldName,items);
     }
   }
 }
