@@ -14,13 +14,13 @@ namespace RENSAREN.ServerClientCommons.Interfaces
             // The corners are normalised so the stored top-left always holds the smaller X and Y,
             // whatever order the caller passes. For example, (5,1) and (2,4) become (2,1)-(5,4),
             // so Contains can rely on min <= max.
-            var x = Math.Min(topLeftCorner.X, bottomRightCorner.X);
-            var y = Math.Min(topLeftCorner.Y, bottomRightCorner.Y);
-            this.mTopLeftCorner = new IntVector2D(x, y);
+            var minX = Math.Min(topLeftCorner.X, bottomRightCorner.X);
+            var minY = Math.Min(topLeftCorner.Y, bottomRightCorner.Y);
+            this.mTopLeftCorner = new IntVector2D(minX, minY);
 
-            var x1 = Math.Max(topLeftCorner.X, bottomRightCorner.X);
-            var y1 = Math.Max(topLeftCorner.Y, bottomRightCorner.Y);
-            this.mBottomRightCorner = new IntVector2D(x1, y1);
+            var maxX = Math.Max(topLeftCorner.X, bottomRightCorner.X);
+            var maxY = Math.Max(topLeftCorner.Y, bottomRightCorner.Y);
+            this.mBottomRightCorner = new IntVector2D(maxX, maxY);
         }
 
         public IntVector2D TopLeftCorner
