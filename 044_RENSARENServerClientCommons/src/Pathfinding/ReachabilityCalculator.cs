@@ -80,8 +80,8 @@ namespace RENSAREN.ServerClientCommons.Pathfinding
                 {
                     continue;
                 }
-                var n = CreateNodeForCell(neighborCell, node);
-                openList.AddOrReplaceWithCheaperNode(n);
+                var neighborNode = CreateNodeForCell(neighborCell, node);
+                openList.AddOrReplaceWithCheaperNode(neighborNode);
             }
         }
 

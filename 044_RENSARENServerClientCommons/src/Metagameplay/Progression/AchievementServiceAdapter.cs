@@ -88,15 +88,15 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
 
             // Throws if the cache already holds two entries with this id; an existing entry is
             // updated in place so held references stay current.
-            var a = mCachedAchievements.SingleOrDefault(p => p.ServiceId == achievement.AchievementType);
-            if(a == null)
+            var cachedAchievement = mCachedAchievements.SingleOrDefault(p => p.ServiceId == achievement.AchievementType);
+            if(cachedAchievement == null)
             {
-                a = achievement.DtoToGameSpecific();
-                mCachedAchievements.Add(a);
+                cachedAchievement = achievement.DtoToGameSpecific();
+                mCachedAchievements.Add(cachedAchievement);
             }    
             else
             {
-                achievement.UpdateGameSpecific(a);
+                achievement.UpdateGameSpecific(cachedAchievement);
             }
 
             // Initial caching raises no events, so listeners only hear about changes after
@@ -105,14 +105,14 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
                 return;
 
             if (mOnAchievementUpdatedDelegate != null)
-                mOnAchievementUpdatedDelegate(a);
+                mOnAchievementUpdatedDelegate(cachedAchievement);
             // Completed and claimed events fire on every update of an already completed or claimed
             // achievement, not only on the transition.
-            if(a.IsComplete && mOnAchievementCompletedDelegate != null)
-                mOnAchievementCompletedDelegate(a);
+            if(cachedAchievement.IsComplete && mOnAchievementCompletedDelegate != null)
+                mOnAchievementCompletedDelegate(cachedAchievement);
 
-            if(a.IsClaimed && mOnAchievementClaimedDelegate != null)
-                mOnAchievementClaimedDelegate(a);
+            if(cachedAchievement.IsClaimed && mOnAchievementClaimedDelegate != null)
+                mOnAchievementClaimedDelegate(cachedAchievement);
 			
             // Reports the time from the received data, raised after the per-achievement events.
             if(mOnLastAchievementTimeUpdatedDelegate != null)
