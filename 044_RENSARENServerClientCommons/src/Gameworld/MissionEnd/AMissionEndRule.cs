@@ -47,8 +47,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
         this.mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(losingCore);
       // The match counts as completed when the winner's core is also dead or the loser's core
       // health is zero or below.
-      bool flag = winningCoreBridge.CurrentHealth <= 0 || !(losingCoreBridge.CurrentHealth > 0);
-      return flag;
+      return winningCoreBridge.CurrentHealth <= 0 || !(losingCoreBridge.CurrentHealth > 0);
     }
     
     protected IEnumerable<Agent> GetAllCoreEntities() {

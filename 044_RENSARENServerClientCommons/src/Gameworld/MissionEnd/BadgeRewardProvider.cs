@@ -31,9 +31,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.MissionEnd
     /// Group names are matched exactly and case-sensitively. A null or unknown group returns null.
     /// </summary>
     public MatchRewardBadgeData CalculateReceivedBadge(ulong playerId, string groupIdentifier) {
-      var group = groupIdentifier;
-      if (@group != null) {
-        switch (group) {
+      if (groupIdentifier != null) {
+        switch (groupIdentifier) {
           case DAMAGE:
             return this.CalculateShipwrecker(playerId);
           case SPEED:
