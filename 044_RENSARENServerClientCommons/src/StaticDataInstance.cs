@@ -21,8 +21,7 @@ namespace RENSAREN.ServerClientCommons
             // The global static game data is set from this load before the instance is returned.
             // Each call to Load replaces it.
             Metagameplay.StaticGameData.InitializeFrom(staticData);
-            var result = new StaticDataInstance(dataDictionary, staticData);
-            return result;
+            return new StaticDataInstance(dataDictionary, staticData);
         }
 
         public IDictionary<string, IComposite> DataDictionary

@@ -79,9 +79,7 @@ namespace RENSAREN.ServerClientCommons.Trigger
             mActiveTriggers.AddMany(currentActiveTriggers.Where(m => m.TriggerState == TriggerState.Active)); //spent triggers should be removed completely
             mTriggerList.AddMany(goingBackToTriggerList);
 
-            var result = resultFeedback.BuildTimeslice();
-
-            return result;
+            return resultFeedback.BuildTimeslice();
         }
 
         public Timeslice UpdateAndConsumeTriggers(ITriggerEvent triggerEvent, ITriggerScope triggerScope)

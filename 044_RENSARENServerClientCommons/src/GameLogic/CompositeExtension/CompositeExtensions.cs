@@ -14,11 +14,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.CompositeExtension
 		{
 			return self.GetComponents<T>()
 				.FirstOrDefaultAotCompatible(
-					a =>
-					{
-						bool returnValue = a.Id == id;
-						return returnValue;
-					})
+					a => a.Id == id)
 				?? new T();
 		}
 	}

@@ -25,8 +25,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
                 }
                 builder.NextStep();
             }
-            var result = builder.Build();
-            return result;
+            return builder.Build();
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
         /// </summary>
         public static IAchievement DtoToGameSpecific(this DataminingAchievement dataminingAchievement)
         {
-            var a = new Achievement()
+            return new Achievement()
             {
                 ServiceId = dataminingAchievement.AchievementType,
                 CurrentValue = dataminingAchievement.ActualValue,
@@ -25,7 +25,6 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.Progression
                 ? new List<long>(dataminingAchievement.ReferencedAchievements) : new List<long>(),
                 Flags = dataminingAchievement.Flags.ToList()
             };
-            return a;
         }
 
         /// <summary>
