@@ -36,7 +36,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
             // Condition must be set; this line dereferences it without a null check.
             var numberOfMetConditions = contexts.Count(Condition.IsFulfilledBy);
             // Overwrites any earlier value under the same key; zero matching agents store 0.
-            activityContext.Workspace.Parameters().AddOrReplace(458756, numberOfMetConditions);
+            activityContext.Workspace.Parameters().AddOrReplace(GameLogicIDs.Gameplay.ParameterBackup, numberOfMetConditions);
         }
 
         #endregion

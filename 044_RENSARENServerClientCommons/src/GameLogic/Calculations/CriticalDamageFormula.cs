@@ -35,7 +35,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
 
             // On a failed roll nothing is written, so any earlier value under this key stays.
             if (randomity.IsSmallerThan(Chance))
-                activityContext.Workspace.Parameters().AddOrReplace(458753, CriticalDamage);
+                activityContext.Workspace.Parameters().AddOrReplace(GameLogicIDs.Gameplay.ParameterCriticalDamage, CriticalDamage);
         }
 
         #endregion

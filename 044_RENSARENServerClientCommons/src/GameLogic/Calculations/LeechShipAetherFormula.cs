@@ -26,7 +26,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
         }
         
         /// <summary>
-        /// Writes the drained amount into the workspace parameters under key 458755, capped by the
+        /// Writes the drained amount into the workspace parameters under ParameterLeechedShipAether, capped by the
         /// target's current aether. For example, with LeechAmount 30 and 12 aether left, 12 is
         /// written; with 50 aether left, 30 is written.
         /// </summary>
@@ -36,7 +36,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
             // core's, not the acting unit's.
             EntitySystemToGamelogicBridgeComponent targetCoreBridge = entitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(((int)(activityContext.TargetCore.Id)));
             int currentAether = targetCoreBridge.CurrentAether.CurrentAether;
-            activityContext.Workspace.Parameters().AddOrReplace(458755UL, Math.Min(currentAether, this.LeechAmount));
+            activityContext.Workspace.Parameters().AddOrReplace(GameLogicIDs.Gameplay.ParameterLeechedShipAether, Math.Min(currentAether, this.LeechAmount));
         }
         
         /// <summary>
