@@ -4,6 +4,7 @@ using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 #pragma warning disable 1591
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
@@ -28,7 +29,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 			IStatusValueContainer statusValueContainer = target.SingleComponent<IStatusValueContainer>();
 			// Returns null when the target has no rage status value, so units without rage are
 			// skipped rather than given one.
-			return statusValueContainer.DoesContain(458955ul) ? statusValueContainer[458955ul] : null;
+			return statusValueContainer.DoesContain(StatusValueDefinitions.Aether) ? statusValueContainer[StatusValueDefinitions.Aether] : null;
 		}
 
 		protected override void ApplyTo(Dalvevio.GameLogic.Framework.IIdentifiableComposite composite, ActivityParameters context)

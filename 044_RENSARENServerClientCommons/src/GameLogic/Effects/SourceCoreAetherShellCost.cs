@@ -8,6 +8,7 @@ using Dalvevio.GameLogic.Operations;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -66,9 +67,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// <param name="composite">The composite to test with.</param>
         private bool CanAffordAether(IComposite composite)
         {
-            // Checks whether subtracting AetherToConsume from status 458955 is allowed, without
+            // Checks whether subtracting AetherToConsume from the aether status value is allowed, without
             // changing anything.
-            return new StatusValueOperationCondition(458955, -AetherToConsume).IsFulfilledBy(composite);
+            return new StatusValueOperationCondition(StatusValueDefinitions.Aether, -AetherToConsume).IsFulfilledBy(composite);
         }
 
         /// <summary>
@@ -88,7 +89,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
             // Direct cast and First assume the first operation feedback is a
             // StatusValueChangedFeedback; otherwise it throws.
-            var feedback = (StatusValueChangedFeedback)new StatusValueOperation(458955, -AetherToConsume).ApplyTo(composite).First();
+            var feedback = (StatusValueChangedFeedback)new StatusValueOperation(StatusValueDefinitions.Aether, -AetherToConsume).ApplyTo(composite).First();
 
             // The delta is negated so the consumed amount is reported as positive.
             context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new ConsumeAetherEffectFeedback(-feedback.ActualDelta, (int)feedback.CurrentValue));

@@ -6,6 +6,7 @@ using Dalvevio.GameLogic.Operations;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -75,7 +76,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         {
             // The feedback carries the actual applied change, which may be less than ConstantPower
             // when the value is clamped.
-            StatusValueChangedFeedback feedback = new StatusValueOperation(458955, ConstantPower).ApplyAndExtractFeedback(composite);
+            StatusValueChangedFeedback feedback = new StatusValueOperation(StatusValueDefinitions.Aether, ConstantPower).ApplyAndExtractFeedback(composite);
 
             // The received-aether feedback is always added before the optional transfer feedback,
             // so consumers see them in that order.

@@ -27,7 +27,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 			var statusValueContainer = composite.SingleComponent<IStatusValueContainer>();
 			// Reading the current value first lets the modification below bring health to exactly
 			// zero, whatever the health was.
-			var hp = statusValueContainer[458952UL];
+			var hp = statusValueContainer[StatusValueDefinitions.Health];
 			float current = hp.Current;
 			hp.Modify(-current);
 			// Single throws unless exactly one such trigger matches this unit, so a dead unit

@@ -4,6 +4,7 @@ using Dalvevio.GameLogic.Operations;
 using Dalvevio.GameLogic.Parameters;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -19,10 +20,10 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         protected override void ApplyTo(IIdentifiableComposite composite, ActivityParameters context )
         {
             //get the value we need to transfer
-            var value = context.Workspace.Parameters().GetOrDefault(458755ul);
+            var value = context.Workspace.Parameters().GetOrDefault(GameLogicIDs.Gameplay.ParameterLeechedShipAether);
 
             // The value is negated, so a positive parameter reduces the status.
-            var applyOffensiveAether = new StatusValueOperation(458955ul, -value);
+            var applyOffensiveAether = new StatusValueOperation(StatusValueDefinitions.Aether, -value);
             StatusValueChangedFeedback statusValueChangedFeedback = applyOffensiveAether.ApplyAndExtractFeedback(composite);
 
             // ActualDelta is negated back, so the consumed amount is reported as positive. For

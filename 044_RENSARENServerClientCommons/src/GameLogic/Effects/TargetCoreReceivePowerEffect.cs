@@ -39,7 +39,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		{
 			// The feedback's actual delta can differ from ConstantPower, and that delta is what
 			// gets reported.
-			var statusValueChangedFeedback = (new StatusValueOperation(458955UL, this.ConstantPower)).ApplyAndExtractFeedback(composite);
+			var statusValueChangedFeedback = (new StatusValueOperation(StatusValueDefinitions.Aether, this.ConstantPower)).ApplyAndExtractFeedback(composite);
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new ReceivedAetherEffectFeedback((int)statusValueChangedFeedback.ActualDelta, (int)statusValueChangedFeedback.CurrentValue, AetherContext.TargetCoreGainAether));
 			// The transfer feedback is optional and added only when a factory is set.
 			if (this.AetherTransferFeedbackFactory != null)

@@ -34,14 +34,14 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 			ParameterReader source = context.Workspace.Parameters();
 			// Without a damage parameter in the workspace, nothing is applied and no feedback is
 			// produced.
-			if (!source.DoesContain(458753UL))
+			if (!source.DoesContain(GameLogicIDs.Gameplay.ParameterCriticalDamage))
 			{
 				return;
 			}
-			float damage = source.Get(458753UL);
+			float damage = source.Get(GameLogicIDs.Gameplay.ParameterCriticalDamage);
 			// The damage is applied as a negative change, so the feedback's ActualDelta is
 			// negative or zero.
-			var statusValueChangedFeedback = (new StatusValueOperation(458952UL, -damage)).ApplyAndExtractFeedback(target);
+			var statusValueChangedFeedback = (new StatusValueOperation(StatusValueDefinitions.Health, -damage)).ApplyAndExtractFeedback(target);
 			// Negating ActualDelta reports the health actually lost as a positive amount, which
 			// can be less than the requested damage.
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)target.Id, new DamageEffectFeedback("DirectDamage", -statusValueChangedFeedback.ActualDelta, (int)statusValueChangedFeedback.CurrentValue, StatisticsDamageReason.DirectDamage, this.Context));
@@ -60,7 +60,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		/// </summary>
 		private static void ApplyCoreAetherChanges(ActivityParameters context, StatusValueChangedFeedback modification)
 		{
-			StatusValueOperation op = new StatusValueOperation(458955UL, -modification.ActualDelta);
+			StatusValueOperation op = new StatusValueOperation(StatusValueDefinitions.Aether, -modification.ActualDelta);
 			var statusValueChangedFeedback = op.ApplyAndExtractFeedback(context.TargetCore);
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)context.TargetCore.Id, new ReceivedAetherEffectFeedback((int)statusValueChangedFeedback.ActualDelta, (int)statusValueChangedFeedback.CurrentValue, AetherContext.None));
 		}

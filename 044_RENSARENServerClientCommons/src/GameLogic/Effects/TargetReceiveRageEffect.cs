@@ -5,6 +5,7 @@ using Dalvevio.GameLogic.Operations;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 #pragma warning disable 1591
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
@@ -56,7 +57,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		{
 			// Adds ConstantRage to the rage value; a negative value takes rage away. Unlike
 			// SetRageEffect, this does not check first whether the target has rage.
-			StatusValueChangedFeedback statusValueChangedFeedback = new Dalvevio.GameLogic.Operations.StatusValueOperation(458955ul, ConstantRage).ApplyAndExtractFeedback(composite);
+			StatusValueChangedFeedback statusValueChangedFeedback = new Dalvevio.GameLogic.Operations.StatusValueOperation(StatusValueDefinitions.Aether, ConstantRage).ApplyAndExtractFeedback(composite);
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback(
 				(int)composite.Id,
 				new ReceivedAetherEffectFeedback((int)statusValueChangedFeedback.ActualDelta,

@@ -8,6 +8,7 @@ using JsonFx.Json;
 using RENSAREN.Core.Compability.Logging;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 #pragma warning disable 1591
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
@@ -78,9 +79,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 				return;
 			}
 
-			// Damage lowers the status value with id 458952 by the amount; for example a value of
+			// Damage lowers the health status value by the amount; for example a value of
 			// 12 gives an operation of -12.
-			IEnumerable<AnOperationFeedback> appliedFeedback = new StatusValueOperation(458952ul, -damage).ApplyTo(composite);
+			IEnumerable<AnOperationFeedback> appliedFeedback = new StatusValueOperation(StatusValueDefinitions.Health, -damage).ApplyTo(composite);
 			StatusValueChangedFeedback feedback = appliedFeedback.OfType<StatusValueChangedFeedback>().First();
 
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback(

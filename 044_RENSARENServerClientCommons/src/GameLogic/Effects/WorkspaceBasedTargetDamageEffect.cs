@@ -6,6 +6,7 @@ using Dalvevio.GameLogic.Parameters;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 #pragma warning disable 1591
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
@@ -41,7 +42,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 			float damage = context.Workspace.Parameters().GetOrDefault(ParameterId);
 			// The amount is not checked first, so a negative parameter raises the value instead of
 			// lowering it, and feedback is still added when the amount is zero.
-			IEnumerable<AnOperationFeedback> appliedFeedback = new StatusValueOperation(458952ul, -damage).ApplyTo(composite);
+			IEnumerable<AnOperationFeedback> appliedFeedback = new StatusValueOperation(StatusValueDefinitions.Health, -damage).ApplyTo(composite);
 			StatusValueChangedFeedback feedback = appliedFeedback.OfType<StatusValueChangedFeedback>().First();
 			context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id,
 				new DamageEffectFeedback("DirectDamage", -feedback.ActualDelta, (int)feedback.CurrentValue, StatisticsDamageReason.DirectDamage, Context));

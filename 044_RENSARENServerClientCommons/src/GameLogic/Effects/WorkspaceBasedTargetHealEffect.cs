@@ -6,6 +6,7 @@ using Dalvevio.GameLogic.Parameters;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -29,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
             // A missing parameter yields the default instead of failing, so an unset ParameterId
             // heals by that default.
             var healAmount = context.Workspace.Parameters().GetOrDefault(ParameterId);
-            var feedbacks = new StatusValueOperation(458952, healAmount).ApplyTo(composite);
+            var feedbacks = new StatusValueOperation(StatusValueDefinitions.Health, healAmount).ApplyTo(composite);
             // First() throws if the operation reports no value change, so the status operation
             // must always emit one.
             var healedValue = feedbacks.OfType<StatusValueChangedFeedback>().First();

@@ -6,6 +6,7 @@ using Dalvevio.GameLogic.Parameters;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 {
@@ -28,7 +29,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         {
             // An absent parameter falls back to the default amount rather than throwing.
             var aetherAmount = context.Workspace.Parameters().GetOrDefault(ParameterId);
-            var feedbacks = new StatusValueOperation(458955, aetherAmount).ApplyTo(composite);
+            var feedbacks = new StatusValueOperation(StatusValueDefinitions.Aether, aetherAmount).ApplyTo(composite);
             // First() throws when no StatusValueChangedFeedback is produced.
             var aetherIncreaseValue = feedbacks.OfType<StatusValueChangedFeedback>().First();
             // Feedback reports the applied delta and resulting value, not the requested amount.
