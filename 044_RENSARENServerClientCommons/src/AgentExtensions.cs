@@ -4,6 +4,7 @@ using Dalvevio.Core.Compatibility;
 using Dalvevio.Core.Compatibility.AoT;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons
 {
@@ -18,9 +19,8 @@ namespace RENSAREN.ServerClientCommons
 			var agentComposite = entitySystem.GetComponent<Dalvevio.Core.Compatibility.IComposite>(agent);
 			var statusValues = agentComposite.SingleComponent<Dalvevio.GameLogic.Framework.IStatusValueContainer>();
 			var attributes = agentComposite.SingleComponent<Dalvevio.GameLogic.Attributes.IAttributeContainer>();
-			// The three numeric keys are used as given; the cast to int truncates toward zero, so
-			// 2.7 becomes 2.
-			var actionScope = new ActionScope((int)statusValues[458953].Current, (int)statusValues[458954].Current, (int)attributes[458853].Value);
+			// The cast to int truncates toward zero, so 2.7 becomes 2.
+			var actionScope = new ActionScope((int)statusValues[StatusValueDefinitions.StandardActions].Current, (int)statusValues[StatusValueDefinitions.MovementActions].Current, (int)attributes[Attributes.Movement.ID].Value);
 
             return actionScope;
 		}

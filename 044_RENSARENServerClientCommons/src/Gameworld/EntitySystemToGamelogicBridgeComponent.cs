@@ -23,17 +23,17 @@ namespace RENSAREN.ServerClientCommons.Gameworld {
     public int CurrentHealth {
       // GetStatusValue returns null when the id is missing, so this getter and setter throw on a
       // composite without that status, unlike CurrentAether's getter.
-      get { return (int)GetStatusValue(458952ul).Current;}
-      set { GetStatusValue(458952ul).Set(value); }
+      get { return (int)GetStatusValue(StatusValueDefinitions.Health).Current;}
+      set { GetStatusValue(StatusValueDefinitions.Health).Set(value); }
     }
 
     public int MovementRange {
-      get { return (int)GetAttributeValue(458853ul).Value ; }
+      get { return (int)GetAttributeValue(Attributes.Movement.ID).Value ; }
     }
 
     public AetherValue CurrentAether {
       get {
-        var statusValue = GetStatusValue(458955ul);
+        var statusValue = GetStatusValue(StatusValueDefinitions.Aether);
         // A composite without the aether status yields a default AetherValue instead of failing.
         if (statusValue == null)
           return new AetherValue();
@@ -44,7 +44,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld {
         return new AetherValue(maximumAether,currentAether);
       }
       // Only the current part is written; the maximum in the value is ignored.
-      set { GetStatusValue(458955ul).Set(value.CurrentAether);  }
+      set { GetStatusValue(StatusValueDefinitions.Aether).Set(value.CurrentAether);  }
     }
 
     private IAttribute GetAttributeValue(UInt64 id) {

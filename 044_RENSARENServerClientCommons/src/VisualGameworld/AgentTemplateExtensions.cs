@@ -5,6 +5,7 @@ using Dalvevio.GameLogic.Framework;
 using RENSAREN.ServerClientCommons.Interfaces;
 using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 using RENSAREN.ServerClientCommons.Interfaces.VisualGameworld;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.VisualGameworld
 {
@@ -25,19 +26,19 @@ namespace RENSAREN.ServerClientCommons.VisualGameworld
         {
             // The fixed attribute ids are read from the template's single AttributeContainer and
             // truncated to int.
-            return template.GetIntAttribute(458852);
+            return template.GetIntAttribute(GameLogicIDs.Gameplay.AttributeHealth);
         }
 
         public static int GetMovementRange(this AgentTemplate template)
         {
-            return template.GetIntAttribute(458853);
+            return template.GetIntAttribute(Attributes.Movement.ID);
         }
 
         public static AetherValue GetInitialAether(this AgentTemplate template)
         {
             // Aether uses the same status value id as GetMaxAether; the cap function must be a
             // CappedIdentityFunction or the cast throws.
-            var statusValue = template.GetStatusValue(458955);
+            var statusValue = template.GetStatusValue(StatusValueDefinitions.Aether);
             var max = (int) ((CappedIdentityFunction) statusValue.CapValueFunction).Maximum;
             // The current value is truncated toward zero, for example 7.9 becomes 7.
             var current = (int) statusValue.Current;
@@ -48,7 +49,7 @@ namespace RENSAREN.ServerClientCommons.VisualGameworld
         public static int GetMaxAether(this AgentTemplate template)
         {
             var container = template.GetContainer<StatusValueContainer>();
-            return (int) ((CappedIdentityFunction) container[458955].CapValueFunction).Maximum;
+            return (int) ((CappedIdentityFunction) container[StatusValueDefinitions.Aether].CapValueFunction).Maximum;
         }
 
         private static int GetIntAttribute(this AgentTemplate template, ulong attributeId)

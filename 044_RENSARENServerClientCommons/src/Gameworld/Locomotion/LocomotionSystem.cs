@@ -12,6 +12,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using RENSAREN.ServerClientCommons.Interfaces.Pathfinding;
 using RENSAREN.ServerClientCommons.Interfaces.Trigger;
 using RENSAREN.ServerClientCommons.Interfaces.Trigger.Events;
+using RENSAREN.ServerClientCommons.Interfaces.GameLogic;
 
 namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
 {
@@ -57,7 +58,7 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Locomotion
             var agentContainer = mEntitySystem.GetComponent<IComposite>(agent);
             var attributeContainer = agentContainer.SingleComponent<IAttributeContainer>();
 	        // The move radius attribute bounds both the path search and the path cost.
-	        var moveRadius = (int) attributeContainer[458853ul].Value;
+	        var moveRadius = (int) attributeContainer[Attributes.Movement.ID].Value;
             var path = mMapRepresentation.GetPath(positionComponent.GridPosition, targetPosition, moveRadius);
 
             var cost = pathCostEvaluation.GetCost(path, moveRadius);
