@@ -67,7 +67,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
         /// <summary>
         /// Every subclass shares this one id.
         /// </summary>
-        protected AMultitargetCalculation() : base(917564)
+        protected AMultitargetCalculation() : base(GameLogicIDs.CombatFormulaIdentifiers.Multitarget)
         {
         }
     }

@@ -24,7 +24,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
         /// <summary>
         /// TargetFilter defaults to affecting everyone unless deserialization sets another filter.
         /// </summary>
-        public AreaEffectCalculation() : base(917535)
+        public AreaEffectCalculation() : base(GameLogicIDs.CombatFormulaIdentifiers.AreaEffect)
         {
             this.TargetFilter = AllFilter.Instance;
         }

@@ -14,7 +14,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
     {
         #region Constructors
 
-        public BackupFormula() : base(917509)
+        public BackupFormula() : base(GameLogicIDs.CombatFormulaIdentifiers.BackupFormula)
         {
         }
 

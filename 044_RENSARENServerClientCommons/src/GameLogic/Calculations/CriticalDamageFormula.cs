@@ -13,7 +13,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
     {
         #region Constructors
 
-        public CriticalDamageFormula() : base(917507)
+        public CriticalDamageFormula() : base(GameLogicIDs.CombatFormulaIdentifiers.CriticalDamageFormula)
         {
         }
 

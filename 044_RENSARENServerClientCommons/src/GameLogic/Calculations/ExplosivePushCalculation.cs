@@ -20,7 +20,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations
 
         #region Constructors
 
-        public ExplosivePushCalculation() : base(917545)
+        public ExplosivePushCalculation() : base(GameLogicIDs.CombatFormulaIdentifiers.ExplosivePush)
         {
         }
 

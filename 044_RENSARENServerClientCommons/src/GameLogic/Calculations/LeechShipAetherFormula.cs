@@ -13,7 +13,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations {
         private int leechAmount;
         
         public LeechShipAetherFormula() : 
-                base(917508UL) {
+                base(GameLogicIDs.CombatFormulaIdentifiers.LeechShipAetherFormula) {
         }
         
         public int LeechAmount {

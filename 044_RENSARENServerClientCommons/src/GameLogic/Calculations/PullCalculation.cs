@@ -14,7 +14,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Locomotion;
         /// Default constructor
         ///</summary>
         public PullCalculation() : 
-                base(917546UL) {
+                base(GameLogicIDs.CombatFormulaIdentifiers.Pull) {
         }
         
         /// <summary>

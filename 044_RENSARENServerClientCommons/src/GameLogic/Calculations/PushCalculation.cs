@@ -17,7 +17,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Calculations  {
         /// Default constructor
         ///</summary>
         public PushCalculation() : 
-                base(917544UL) {
+                base(GameLogicIDs.CombatFormulaIdentifiers.Push) {
         }
         
         /// <summary>

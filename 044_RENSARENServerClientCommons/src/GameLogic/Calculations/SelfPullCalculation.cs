@@ -14,7 +14,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Locomotion;
         /// Default constructor
         ///</summary>
         public SelfPullCalculation() : 
-                base(917547UL) {
+                base(GameLogicIDs.CombatFormulaIdentifiers.SelfPull) {
         }
         
         /// <summary>
