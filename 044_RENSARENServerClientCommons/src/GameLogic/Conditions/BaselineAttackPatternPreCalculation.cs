@@ -8,7 +8,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions {
     public class BaselineAttackPatternPreCalculation : AnAttackPatternPreCalculation<BaselineAttackPattern> {
         
         public BaselineAttackPatternPreCalculation() : 
-                base(917523UL) {
+                base(GameLogicIDs.CombatFormulaIdentifiers.BaselineAttackPattern) {
         }
         /// <summary>
         /// Baseline cells are fixed to the core's spawn positions, so line of sight is not

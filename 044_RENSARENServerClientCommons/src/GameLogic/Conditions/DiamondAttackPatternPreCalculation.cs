@@ -12,7 +12,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 	public class DiamondAttackPatternPreCalculation : AnAttackPatternPreCalculation<DiamondAttackPattern>
 	{
 		public DiamondAttackPatternPreCalculation()
-			: base(917515)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.DiamondAttackPattern)
 		{
 		}
 

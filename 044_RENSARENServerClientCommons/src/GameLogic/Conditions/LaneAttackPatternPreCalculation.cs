@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JsonFx.Json;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 {
@@ -9,7 +10,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
         /// Each pre-calculation type passes its own id to the base class.
         /// </summary>
         public LaneAttackPatternPreCalculation()
-            : base(0xE000D)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.LaneAttackPattern)
         { }
 
         /// <summary>

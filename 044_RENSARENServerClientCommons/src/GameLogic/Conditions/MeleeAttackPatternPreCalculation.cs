@@ -9,7 +9,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 	public class MeleeAttackPatternPreCalculation : AnAttackPatternPreCalculation<MeleeAttackPattern>
 	{
 		public MeleeAttackPatternPreCalculation()
-			: base(917516)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.MeleeAttackPattern)
 		{
 		}
 

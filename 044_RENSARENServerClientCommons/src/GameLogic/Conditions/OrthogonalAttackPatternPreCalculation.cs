@@ -9,7 +9,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 	public class OrthogonalAttackPatternPreCalculation : AnAttackPatternPreCalculation<OrthogonalAttackPattern>
 	{
 		public OrthogonalAttackPatternPreCalculation()
-			: base(917514)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.OrthogonalAttackPattern)
 		{
 		}
 

@@ -76,7 +76,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
     {
 
         public ShipTileAttackPatternPreCalculation()
-            : base(0xE0012)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.ShipTileAttackPattern)
         {
         }
 

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 {
     public class WholeArenaAttackPatternPreCalculation : AnAttackPatternPreCalculation<WholeArenaAttackPattern>
     {
         public WholeArenaAttackPatternPreCalculation()
-            : base(917521L)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.WholeArenaAttackPattern)
         {
         }
 

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using JsonFx.Json;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.AreaOfEffect;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.GameLogic.Conditions
 {
     public class WholeMapAttackPatternPreCalculation : AnAttackPatternPreCalculation<WholeMapAttackPattern>
     {
         public WholeMapAttackPatternPreCalculation()
-            : base(917520L)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.WholeMapAttackPattern)
         {
         }
 
