@@ -20,7 +20,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Costs
         public int MovementActions { get; set; }
 
         public ActionCost()
-            : base(917531)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.ActionCost)
         { }
 
         protected override IEnumerable<KeyValuePair<string, SerializableMember>> AdditionalMembers

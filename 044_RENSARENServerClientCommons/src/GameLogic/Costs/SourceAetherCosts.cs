@@ -18,7 +18,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Costs
     {
         public int RequiredAether { get; set; }
 
-        public SourceAetherCosts() : base(917528) { }
+        public SourceAetherCosts() : base(GameLogicIDs.CombatFormulaIdentifiers.AetherCost) { }
 
         protected override bool CanBeAffordedBy(IIdentifiableComposite composite, ActivityParameters activityParameters)
         {
