@@ -23,7 +23,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         }
 
         public AreaEffect()
-            : base(917535L)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.AreaEffect)
         {
             // Defaults to a NullEffect, so an area effect loaded without an Effect member does
             // nothing instead of failing.

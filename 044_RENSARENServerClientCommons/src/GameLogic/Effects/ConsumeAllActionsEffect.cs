@@ -12,7 +12,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
     public class ConsumeAllActionsEffect : ATargetEffect
     {
         public ConsumeAllActionsEffect()
-            : base(917530)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.ConsumeAllActionsCost)
         {
         }
 

@@ -32,7 +32,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public ForcedMovementEffect():
             // for reflection-free object creation
-            base(917577)
+            base(GameLogicIDs.CombatFormulaIdentifiers.ForcedMovementEffect)
         {
             // Null effects stand in so the evaluator can apply any of the three without null
             // checks.

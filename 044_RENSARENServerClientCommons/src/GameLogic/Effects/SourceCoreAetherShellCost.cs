@@ -30,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public SourceCoreAetherShellCost():
             // for reflection-free object creation
-            base(917574)
+            base(GameLogicIDs.CombatFormulaIdentifiers.SourceAetherShellCost)
         {
         }
 

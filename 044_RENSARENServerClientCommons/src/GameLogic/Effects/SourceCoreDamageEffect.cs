@@ -35,7 +35,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public SourceCoreDamageEffect():
             // for reflection-free object creation
-            base(917525)
+            base(GameLogicIDs.CombatFormulaIdentifiers.DamageEffect)
         {
         }
 

@@ -14,7 +14,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
     /// </summary>
     public class SourceCoreLeechEffect : RENSAREN.ServerClientCommons.Interfaces.Gameworld.ASourceCoreEffect
     {
-        public SourceCoreLeechEffect() : base(917583L)
+        public SourceCoreLeechEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.LeechToSourceEffect)
         {
         }
 

@@ -38,7 +38,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public SourceCoreReceivePowerEffect():
             // for reflection-free object creation
-            base(917527)
+            base(GameLogicIDs.CombatFormulaIdentifiers.ReceiveRageEffect)
         {
             Context = AetherContext.SourceCoreGainAether;
         }

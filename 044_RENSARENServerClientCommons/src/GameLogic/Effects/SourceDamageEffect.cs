@@ -34,7 +34,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public SourceDamageEffect():
             // for reflection-free object creation
-            base(917525)
+            base(GameLogicIDs.CombatFormulaIdentifiers.DamageEffect)
         {
             Context = DamageContext.SkillDamage;
         }

@@ -32,7 +32,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public SourceHealEffect():
             // for reflection-free object creation
-            base(917526)
+            base(GameLogicIDs.CombatFormulaIdentifiers.HealEffect)
         {
             Context = HealingContext.None;
         }

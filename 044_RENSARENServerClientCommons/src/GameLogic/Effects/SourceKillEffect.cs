@@ -17,7 +17,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 	{
 		public DamageContext Context { get; set; }
 
-		public SourceKillEffect() : base(917524UL)
+		public SourceKillEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.KillEffect)
 		{
 			this.Context = DamageContext.SkillDamage;
 		}

@@ -18,7 +18,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         public int ConstantRage { get; set; }
         public AetherContext Context { get; set; }
 
-        public SourceReceiveRageEffect() : base(917527)
+        public SourceReceiveRageEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.ReceiveRageEffect)
         {
             Context = AetherContext.None;
         }

@@ -17,7 +17,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
 		public float Multiply { get; set; }
 
-		public SourceStatusValueModifyEffect() : base(917580UL)
+		public SourceStatusValueModifyEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.SourceStatusValueModifyEffect)
 		{
 			this.Multiply = 1f;
 			this.Add = 0f;

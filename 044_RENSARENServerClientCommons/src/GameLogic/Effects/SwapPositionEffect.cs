@@ -10,7 +10,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 	public class SwapPositionEffect : AnEffect
 	{
 		public SwapPositionEffect()
-			: base(917554ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.SwapPositionEffect)
 		{
 		}
 

@@ -13,7 +13,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
     /// </summary>
     public class TargetCoreLeechEffect : RENSAREN.ServerClientCommons.Interfaces.Gameworld.ATargetCoreEffect
     {
-        public TargetCoreLeechEffect() : base(917582L)
+        public TargetCoreLeechEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.LeechFromTargetEffect)
         {
         }
 

@@ -31,7 +31,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
 		public int ConstantPower { get; set; }
 
-		public TargetCoreReceivePowerEffect() : base(917527UL)
+		public TargetCoreReceivePowerEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.ReceiveRageEffect)
 		{
 		}
 

@@ -14,7 +14,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 	{
 		public DamageContext Context { get; set; }
 
-		public TargetCriticalDamageEffect() : base(917529UL)
+		public TargetCriticalDamageEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.CriticalDamageEffect)
 		{
 			this.Context = DamageContext.SkillDamage;
 		}

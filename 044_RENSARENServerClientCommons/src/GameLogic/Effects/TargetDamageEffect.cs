@@ -18,7 +18,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         public DamageContext Context { get; set; }
 
         public TargetDamageEffect()
-            : base(917525)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.DamageEffect)
         {
             // Damage counts as skill damage unless configured otherwise.
             Context = DamageContext.SkillDamage;

@@ -15,7 +15,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         public HealingContext Context { get; set; }
 
         public TargetHealEffect()
-            : base(917526)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.HealEffect)
         {
             // With no context set, healing is reported with the None context.
             Context = HealingContext.None;

@@ -15,7 +15,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         public DamageContext Context { get; set; }
 
         public TargetKillEffect()
-            : base(917524)
+            : base(GameLogicIDs.CombatFormulaIdentifiers.KillEffect)
         {
             // Kills count as skill damage unless configured otherwise.
             Context = DamageContext.SkillDamage;

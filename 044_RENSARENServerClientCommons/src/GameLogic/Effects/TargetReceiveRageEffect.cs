@@ -47,7 +47,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		}
 
 		public TargetReceiveRageEffect()
-			: base(917527ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.ReceiveRageEffect)
 		{
 			// By default the feedback carries no aether context.
 			Context = AetherContext.None;

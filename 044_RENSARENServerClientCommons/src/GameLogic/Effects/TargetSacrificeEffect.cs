@@ -27,7 +27,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
         /// </summary>
         public TargetSacrificeEffect():
             // for reflection-free object creation
-            base(917524)
+            base(GameLogicIDs.CombatFormulaIdentifiers.KillEffect)
         {
             // Default context for feedback when the serialized data does not set one.
             Context = DamageContext.SkillDamage;

@@ -40,7 +40,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		}
 
 		public TargetStatusValueDamageEffect()
-			: base(917581ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.TargetStatusValueDamageEffect)
 		{
 			// Without configuration the damage is reported as skill damage.
 			Context = DamageContext.SkillDamage;

@@ -47,7 +47,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		}
 
 		public TargetStatusValueModifyEffect()
-			: base(917579ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.TargetStatusValueModifyEffect)
 		{
 		}
 

@@ -9,7 +9,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 	public class TeleportToTileEffect : AnEffect
 	{
 		public TeleportToTileEffect()
-			: base(917555ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.TeleportToTileEffect)
 		{
 		}
 

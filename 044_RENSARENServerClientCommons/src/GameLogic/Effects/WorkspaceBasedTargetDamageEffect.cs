@@ -30,7 +30,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		}
 
 		public WorkspaceBasedTargetDamageEffect()
-			: base(917525ul)
+			: base(GameLogicIDs.CombatFormulaIdentifiers.DamageEffect)
 		{
 			Context = DamageContext.SkillDamage;
 		}

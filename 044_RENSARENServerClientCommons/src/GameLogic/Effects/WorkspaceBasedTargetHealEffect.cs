@@ -20,7 +20,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
         public HealingContext Context { get; set; }
 
-        public WorkspaceBasedTargetHealEffect() : base(917526)
+        public WorkspaceBasedTargetHealEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.HealEffect)
         {
             Context = HealingContext.None;
         }

@@ -20,7 +20,7 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
         public ulong ParameterId { get; set; }
 
-        public WorkspaceBasedTargetReceiveRageEffect() : base(917527)
+        public WorkspaceBasedTargetReceiveRageEffect() : base(GameLogicIDs.CombatFormulaIdentifiers.ReceiveRageEffect)
         {
             Context = AetherContext.None;
         }
