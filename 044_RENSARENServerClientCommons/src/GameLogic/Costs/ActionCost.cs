@@ -82,9 +82,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Costs
             // rather than the cost.
             operation.ApplyTo(composite);
 
-            var securityValues = composite.SingleComponent<StatusValueContainer>();
-            var composed = composite.SingleComponent<AttributeContainer>();
-            context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new ActionEffectFeedback(securityValues[StatusValueProperties.StandardActions.ID].Current, securityValues[StatusValueProperties.MovementActions.ID].Current, composed[Attributes.Movement.ID].Value));
+            var statusValues = composite.SingleComponent<StatusValueContainer>();
+            var attributes = composite.SingleComponent<AttributeContainer>();
+            context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new ActionEffectFeedback(statusValues[StatusValueProperties.StandardActions.ID].Current, statusValues[StatusValueProperties.MovementActions.ID].Current, attributes[Attributes.Movement.ID].Value));
         }
     }
 }

@@ -25,10 +25,10 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
             statusValues[StatusValueProperties.StandardActions.ID].Set(0);
             statusValues[StatusValueProperties.MovementActions.ID].Set(0);
 
-            var composed = composite.SingleComponent<IAttributeContainer>();
+            var attributes = composite.SingleComponent<IAttributeContainer>();
             // Feedback reports the pools after clearing, so both counts are always zero, along
             // with the current Movement attribute.
-            var effectFeedback = new ActionEffectFeedback(statusValues[StatusValueProperties.StandardActions.ID].Current, statusValues[StatusValueProperties.MovementActions.ID].Current, composed[Attributes.Movement.ID].Value);
+            var effectFeedback = new ActionEffectFeedback(statusValues[StatusValueProperties.StandardActions.ID].Current, statusValues[StatusValueProperties.MovementActions.ID].Current, attributes[Attributes.Movement.ID].Value);
             context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, effectFeedback);
         }
     }

@@ -23,19 +23,19 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
         protected override void ApplyTo(IIdentifiableComposite composite, ActivityParameters context)
         {
-            IStatusValueContainer securityValues = composite.SingleComponent<IStatusValueContainer>();
-            IStatusValue healAttribute = securityValues[StatusValueProperties.Health.ID];
+            IStatusValueContainer statusValues = composite.SingleComponent<IStatusValueContainer>();
+            IStatusValue health = statusValues[StatusValueProperties.Health.ID];
 
             // The cast to int truncates, so any health below 1 counts as dead and gets no healing
             // and no feedback.
-            if ((int)healAttribute.Current == 0) //Dead persons cant be healed
+            if ((int)health.Current == 0) //Dead persons cant be healed
             {
                 return;
             }
 
             // The feedback uses the change that was actually applied, so overhealing reports only
             // the part that took effect.
-            var change = healAttribute.Modify(HealAmount);
+            var change = health.Modify(HealAmount);
             context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new HealEffectFeedback((int)change.ActualDelta, (int)change.CurrentValue, Context));
         }
 

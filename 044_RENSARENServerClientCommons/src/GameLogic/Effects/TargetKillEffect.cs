@@ -23,15 +23,15 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 
         protected override void ApplyTo(IIdentifiableComposite composite, ActivityParameters context)
         {
-            var securityValues = composite.SingleComponent<IStatusValueContainer>();
-            var healAttribute = securityValues[StatusValueProperties.Health.ID];
+            var statusValues = composite.SingleComponent<IStatusValueContainer>();
+            var health = statusValues[StatusValueProperties.Health.ID];
 
             // Current health is captured first so the same amount can be removed and reported as
             // damage.
-            float value = healAttribute.Current;
-            healAttribute.Modify(-value);
+            float currentHealth = health.Current;
+            health.Modify(-currentHealth);
             // Remaining health is reported as 0 without reading it back after the change.
-            context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new DamageEffectFeedback("DirectDamage", value, 0, StatisticsDamageReason.DirectDamage, Context));
+            context.EffectFeedbackBuilder.AddLogicEffectFeedback((int)composite.Id, new DamageEffectFeedback("DirectDamage", currentHealth, 0, StatisticsDamageReason.DirectDamage, Context));
         }
 
         protected override IEnumerable<KeyValuePair<string, SerializableMember>> AdditionalMembers
