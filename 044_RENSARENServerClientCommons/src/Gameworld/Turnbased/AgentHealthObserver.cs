@@ -32,8 +32,8 @@ namespace RENSAREN.ServerClientCommons.Gameworld.Turnbased
         {
             var bridge = mEntitySystem.GetComponent<EntitySystemToGamelogicBridgeComponent>(agent);
             // Looks the component up again instead of using the one passed in.
-            var statsComponent = mEntitySystem.GetComponent<LiveStateComponent>(agent);
-            statsComponent.Update(bridge.CurrentHealth);
+            var liveStateComponent = mEntitySystem.GetComponent<LiveStateComponent>(agent);
+            liveStateComponent.Update(bridge.CurrentHealth);
         }
 
         public void UpdateDeathTriggers()
