@@ -20,9 +20,9 @@ namespace RENSAREN.ServerClientCommons.GameLogic.Effects
 		protected override IEnumerable<AnOperationFeedback> DoApplyTo(IComposite target)
 		{
             // Requires the target to carry exactly one IStatusValueContainer.
-            IStatusValueContainer comp = target.SingleComponent<IStatusValueContainer>();
-            comp[GameLogicIDs.Gameplay.StatusValueStandardActions].Reset();
-            comp[GameLogicIDs.Gameplay.StatusValueMovementActions].Reset();
+            IStatusValueContainer statusValues = target.SingleComponent<IStatusValueContainer>();
+            statusValues[GameLogicIDs.Gameplay.StatusValueStandardActions].Reset();
+            statusValues[GameLogicIDs.Gameplay.StatusValueMovementActions].Reset();
 
             yield break;
 		}
