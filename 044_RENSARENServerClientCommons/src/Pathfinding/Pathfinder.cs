@@ -82,9 +82,9 @@ namespace RENSAREN.ServerClientCommons.Pathfinding
                 {
                     continue;
                 }
-                Node n = CreateNodeForCell(neighborCell, node, destination, movementRange);
+                Node neighborNode = CreateNodeForCell(neighborCell, node, destination, movementRange);
                 // If this cell is already open, only the cheaper of the two nodes is kept.
-                openList.AddOrReplaceWithCheaperNode(n);
+                openList.AddOrReplaceWithCheaperNode(neighborNode);
             }
         }
 
