@@ -1,5 +1,6 @@
 using System;
 using Dalvevio.Core.Compatibility.AoT;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData;
 
 namespace RENSAREN.ServerClientCommons.Metagameplay
@@ -10,7 +11,7 @@ namespace RENSAREN.ServerClientCommons.Metagameplay
 		{
 			// If no entry matches, FirstOrDefault yields null and reading UnlockOnAchievement
 			// throws.
-			return staticData.StaticMetagameplayData.AchievementFeatureUnlockRequirementData.FirstOrDefaultAotCompatible(a => a.ID == 1572885).UnlockOnAchievement;
+			return staticData.StaticMetagameplayData.AchievementFeatureUnlockRequirementData.FirstOrDefaultAotCompatible(a => a.ID == GameLogicIDs.FeatureUnlockRequirements.EndTutorialAndStartRotation).UnlockOnAchievement;
 		}
     }
 }

@@ -1,5 +1,6 @@
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 using System.Collections.Generic;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData
@@ -14,7 +15,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData
         public EmptyData()
         {
             // Every new instance gets this same fixed Id unless it is set afterwards.
-            Id = 1310721ul;
+            Id = GameLogicIDs.DynamicWindowDataIds.EmptyData;
         }
 
         #endregion Constructors

@@ -4,6 +4,7 @@ using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Framework;
 using JsonFx.Json;
 using RENSAREN.Core.Compability.Interfaces.Math;
+using RENSAREN.ServerClientCommons.Interfaces.Gameworld;
 
 namespace RENSAREN.ServerClientCommons.Interfaces.GameLogic
 {
@@ -42,7 +43,7 @@ namespace RENSAREN.ServerClientCommons.Interfaces.GameLogic
             DefaultSkill = 30301;
             SuperSkill = 30301;
             UltiSkill = 30301;
-            StartTurnSkill = 2031616;
+            StartTurnSkill = GameLogicIDs.ShipActivities.NullActivity;
         }
 
         /// <summary>
