@@ -17,8 +17,8 @@ namespace RENSAREN.ServerClientCommons.VisualGameworld
         public static ISkillData[] ResolveSkills(this AgentTemplate template, ISkillDataExtractor skillDataExtractor)
         {
             return
-                (from spellId in template.SkillLoadout
-                    select skillDataExtractor.Extract(spellId))
+                (from skillId in template.SkillLoadout
+                    select skillDataExtractor.Extract(skillId))
                     .ToArray();
         }
 
