@@ -30,7 +30,7 @@ namespace RENSAREN.Client.UserInterface
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
             // The nested rage bar view is built once and cached, unlike the flat properties, which
             // resolve on every read.
-            this.mRageBarMax = new CharacterInfoPanelView.RageBarMaxView(((Component) this.mCodeAccess.GetSubAccess("RageBarMax")).gameObject);
+            this.mRageBarMax = new CharacterInfoPanelView.RageBarMaxView(this.mCodeAccess.GetSubAccess("RageBarMax").gameObject);
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace RENSAREN.Client.UserInterface
         /// scene object that the caller owns and must destroy.
         /// </summary>
         public CharacterInfoPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Meta/Inventory/CharacterInfoPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Meta/Inventory/CharacterInfoPanel")))
         {
         }
 
@@ -46,7 +46,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -297,7 +297,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 

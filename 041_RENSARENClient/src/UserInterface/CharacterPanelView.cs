@@ -29,9 +29,9 @@ namespace RENSAREN.Client.UserInterface
         public CharacterPanelView(UnityEngine.GameObject instance)
         {
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
-            this.mAnchor_InventorySlots = new CharacterPanelView.Anchor_InventorySlotsView(((Component) this.mCodeAccess.GetSubAccess("Anchor_InventorySlots")).gameObject);
-            this.mPaperdollGroup = new CharacterPanelView.PaperdollGroupView(((Component) this.mCodeAccess.GetSubAccess("PaperdollGroup")).gameObject);
-            this.mAnchor_CharDetails = new CharacterPanelView.Anchor_CharDetailsView(((Component) this.mCodeAccess.GetSubAccess("Anchor_CharDetails")).gameObject);
+            this.mAnchor_InventorySlots = new CharacterPanelView.Anchor_InventorySlotsView(this.mCodeAccess.GetSubAccess("Anchor_InventorySlots").gameObject);
+            this.mPaperdollGroup = new CharacterPanelView.PaperdollGroupView(this.mCodeAccess.GetSubAccess("PaperdollGroup").gameObject);
+            this.mAnchor_CharDetails = new CharacterPanelView.Anchor_CharDetailsView(this.mCodeAccess.GetSubAccess("Anchor_CharDetails").gameObject);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace RENSAREN.Client.UserInterface
         /// owns its lifetime.
         /// </summary>
         public CharacterPanelView()
-          : this((UnityEngine.GameObject) UnityEngine.Object.Instantiate(Resources.Load<UnityEngine.GameObject>("UI/Meta/Inventory/CharacterPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<UnityEngine.GameObject>("UI/Meta/Inventory/CharacterPanel")))
         {
         }
 
@@ -47,7 +47,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -116,7 +116,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 
@@ -142,14 +142,14 @@ namespace RENSAREN.Client.UserInterface
             {
                 this.mCodeAccess = instance.GetComponent<CodeAccess>();
                 // Cached once; the Paperdoll property always returns this same wrapper.
-                this.mPaperdoll = new CharacterPanelView.PaperdollGroupView.PaperdollView(((Component) this.mCodeAccess.GetSubAccess("Paperdoll")).gameObject);
+                this.mPaperdoll = new CharacterPanelView.PaperdollGroupView.PaperdollView(this.mCodeAccess.GetSubAccess("Paperdoll").gameObject);
             }
 
             public UnityEngine.GameObject gameObject
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 
@@ -242,7 +242,7 @@ namespace RENSAREN.Client.UserInterface
                 {
                     get
                     {
-                        return ((Component)this.mCodeAccess).gameObject;
+                        return this.mCodeAccess.gameObject;
                     }
                 }
 
@@ -281,7 +281,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 

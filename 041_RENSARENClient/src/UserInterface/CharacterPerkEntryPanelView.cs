@@ -25,7 +25,7 @@ namespace RENSAREN.Client.UserInterface
         /// object it gets.
         /// </summary>
         public CharacterPerkEntryPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Items/CharacterPerkEntryPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Items/CharacterPerkEntryPanel")))
         {
         }
 
@@ -33,7 +33,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 

@@ -28,8 +28,8 @@ namespace RENSAREN.Client.UserInterface
         public CharacterSelectionView(UnityEngine.GameObject instance)
         {
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
-            this.mCharacterPanel = new CharacterSelectionView.CharacterPanelView(((Component) this.mCodeAccess.GetSubAccess("CharacterPanel")).gameObject);
-            this.mCharacterDetailsAnchor = new CharacterSelectionView.CharacterDetailsAnchorView(((Component) this.mCodeAccess.GetSubAccess("CharacterDetailsAnchor")).gameObject);
+            this.mCharacterPanel = new CharacterSelectionView.CharacterPanelView(this.mCodeAccess.GetSubAccess("CharacterPanel").gameObject);
+            this.mCharacterDetailsAnchor = new CharacterSelectionView.CharacterDetailsAnchorView(this.mCodeAccess.GetSubAccess("CharacterDetailsAnchor").gameObject);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace RENSAREN.Client.UserInterface
         /// object.
         /// </summary>
         public CharacterSelectionView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection")))
         {
         }
 
@@ -45,7 +45,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -134,7 +134,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 
@@ -195,7 +195,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
         }

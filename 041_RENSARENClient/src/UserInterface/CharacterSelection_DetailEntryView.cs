@@ -20,11 +20,11 @@ namespace RENSAREN.Client.UserInterface
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
             // The prefab must contain a SubentryGroup sub access, otherwise this constructor
             // fails.
-            this.mSubentryGroup = new CharacterSelection_DetailEntryView.SubentryGroupView(((Component) this.mCodeAccess.GetSubAccess("SubentryGroup")).gameObject);
+            this.mSubentryGroup = new CharacterSelection_DetailEntryView.SubentryGroupView(this.mCodeAccess.GetSubAccess("SubentryGroup").gameObject);
         }
 
         public CharacterSelection_DetailEntryView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection_DetailEntry")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection_DetailEntry")))
         {
         }
 
@@ -32,7 +32,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -76,7 +76,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
         }

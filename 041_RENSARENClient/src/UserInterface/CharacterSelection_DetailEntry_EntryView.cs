@@ -23,7 +23,7 @@ namespace RENSAREN.Client.UserInterface
         /// The returned object is a new scene instance that the caller owns.
         /// </summary>
         public CharacterSelection_DetailEntry_EntryView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection_DetailEntry_Entry")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/MainMenu/CharacterSelection_DetailEntry_Entry")))
         {
         }
 
@@ -31,7 +31,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 

@@ -24,7 +24,7 @@ namespace RENSAREN.Client.UserInterface
         /// Instantiates a new copy per call; the caller must destroy it.
         /// </summary>
         public CharacterStatEntryPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Items/CharacterStatEntryPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Items/CharacterStatEntryPanel")))
         {
         }
 
@@ -32,7 +32,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 

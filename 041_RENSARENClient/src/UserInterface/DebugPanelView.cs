@@ -117,7 +117,7 @@ namespace RENSAREN.Client.UserInterface
         /// Loads "UI/DebugMenu/DebugPanel" from Resources and creates a new instance on every call;
         /// each view owns its own copy.
         /// </summary>
-        public DebugPanelView() : this((GameObject) Object.Instantiate(Resources.Load<GameObject>("UI/DebugMenu/DebugPanel")))
+        public DebugPanelView() : this(Object.Instantiate(Resources.Load<GameObject>("UI/DebugMenu/DebugPanel")))
         {
         }
 

@@ -21,14 +21,14 @@ namespace RENSAREN.Client.UserInterface
         public EnemiesPanelView(UnityEngine.GameObject instance)
         {
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
-            this.mEntry = new EnemiesPanelView.EntryView(((Component) this.mCodeAccess.GetSubAccess("Entry")).gameObject);
+            this.mEntry = new EnemiesPanelView.EntryView(this.mCodeAccess.GetSubAccess("Entry").gameObject);
         }
 
         /// <summary>
         /// Each call instantiates a new enemies panel prefab owned by the caller.
         /// </summary>
         public EnemiesPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Combat/EnemiesPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Combat/EnemiesPanel")))
         {
         }
 
@@ -36,7 +36,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -65,7 +65,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
 

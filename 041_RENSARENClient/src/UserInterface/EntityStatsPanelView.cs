@@ -20,11 +20,11 @@ namespace RENSAREN.Client.UserInterface
         {
             this.mCodeAccess = instance.GetComponent<CodeAccess>();
             // The prefab must hold a HealthPoint sub access, or construction fails.
-            this.mHealthPoint = new EntityStatsPanelView.HealthPointView(((Component) this.mCodeAccess.GetSubAccess("HealthPoint")).gameObject);
+            this.mHealthPoint = new EntityStatsPanelView.HealthPointView(this.mCodeAccess.GetSubAccess("HealthPoint").gameObject);
         }
 
         public EntityStatsPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Combat/EntityStatsPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Combat/EntityStatsPanel")))
         {
         }
 
@@ -32,7 +32,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 
@@ -76,7 +76,7 @@ namespace RENSAREN.Client.UserInterface
             {
                 get
                 {
-                    return ((Component) this.mCodeAccess).gameObject;
+                    return this.mCodeAccess.gameObject;
                 }
             }
         }

@@ -23,7 +23,7 @@ namespace RENSAREN.Client.UserInterface
         /// Instantiates a new outro panel per call; the caller owns the object.
         /// </summary>
         public GameOutroPanelView()
-          : this((GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/GameOutroPanel")))
+          : this(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/GameOutroPanel")))
         {
         }
 
@@ -31,7 +31,7 @@ namespace RENSAREN.Client.UserInterface
         {
             get
             {
-                return ((Component) this.mCodeAccess).gameObject;
+                return this.mCodeAccess.gameObject;
             }
         }
 

@@ -84,7 +84,7 @@ namespace RENSAREN.Client.UserInterface
         /// <summary>
         /// Creates a new copy of "UI/DebugMenu/ListTabPanel" from Resources on every call.
         /// </summary>
-        public ListTabPanelView() : this((GameObject) Object.Instantiate(Resources.Load<GameObject>("UI/DebugMenu/ListTabPanel")))
+        public ListTabPanelView() : this(Object.Instantiate(Resources.Load<GameObject>("UI/DebugMenu/ListTabPanel")))
         {
         }
 

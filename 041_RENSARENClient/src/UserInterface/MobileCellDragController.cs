@@ -73,12 +73,12 @@ namespace RENSAREN.Client.UserInterface
 
         private void HandleDragTo(object sender, EventArgs e)
         {
-            IntVector2D gridPos = ((IGridCoordinateMapper)mGrid).MapToCellCoordinates(mDragController.CurrentGroundPlanePoint);
+            IntVector2D gridPos = mGrid.MapToCellCoordinates(mDragController.CurrentGroundPlanePoint);
 
             // Inactive or disabled drags and off-grid points are dropped without touching
             // mLastGridPosition, so the next accepted move compares against the last accepted
             // cell.
-            if (!mActive || !((IGridCoordinateMapper)mGrid).IsPositionOnGrid(gridPos) || !Enabled) return;
+            if (!mActive || !mGrid.IsPositionOnGrid(gridPos) || !Enabled) return;
             // The cell event fires only when the cell changes, while the plane event fires on
             // every accepted move.
             if ((mOnCellPositionChangedDelegate != null) && (gridPos != mLastGridPosition))
@@ -94,7 +94,7 @@ namespace RENSAREN.Client.UserInterface
             // A drag becomes active only if it starts on the last known cell, which starts as zero
             // and is moved by drags and UpdateCellPosition. Scrolling is enabled only for an
             // active drag.
-            mActive = ((IGridCoordinateMapper)mGrid).MapToCellCoordinates(mDragController.CurrentGroundPlanePoint) == mLastGridPosition;
+            mActive = mGrid.MapToCellCoordinates(mDragController.CurrentGroundPlanePoint) == mLastGridPosition;
             mScrollingModule.Enabled = mActive;
         }
 
