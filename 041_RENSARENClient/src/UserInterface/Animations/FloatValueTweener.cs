@@ -43,7 +43,7 @@ namespace RENSAREN.Client.UserInterface.Animations
       }
       else
       {
-        this.mUpdateDispatcher.Register((IUpdatableSystem) this);
+        this.mUpdateDispatcher.Register(this);
         this.mTargetValue = newValue;
         this.mCurrentValue = oldValue;
         this.mIsRunning = true;
@@ -59,7 +59,7 @@ namespace RENSAREN.Client.UserInterface.Animations
       this.mSetter(this.mCurrentValue);
       // Exact equality is reliable here, because MoveTowards returns the target itself once within
       // reach.
-      if ((double) this.mCurrentValue != (double) this.mTargetValue)
+      if (this.mCurrentValue != (double) this.mTargetValue)
         return;
       this.Stop();
     }
@@ -71,7 +71,7 @@ namespace RENSAREN.Client.UserInterface.Animations
     public void Stop()
     {
       this.mIsRunning = false;
-      this.mUpdateDispatcher.Unregister((IUpdatableSystem) this);
+      this.mUpdateDispatcher.Unregister(this);
       if (this.mFinishedCallback == null)
         return;
       this.mFinishedCallback();
