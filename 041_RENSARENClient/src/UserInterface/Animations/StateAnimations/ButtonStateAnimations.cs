@@ -18,7 +18,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 		private bool mCursorOver;
 
 		public ButtonStateAnimations(ILogicCheckbox checkbox, AnimationRepository animations, BindingRepository bindings)
-			: this((ILogicElement) checkbox, animations, bindings, false)
+			: this(checkbox, animations, bindings, false)
 		{
 			// A checkbox shows pressed for the value the click is about to set, before the value
 			// change confirms it.
@@ -27,7 +27,7 @@ namespace RENSAREN.Client.UserInterface.Animations.StateAnimations
 		}
 
 		public ButtonStateAnimations(ILogicRadioButton radioButton, AnimationRepository animations, BindingRepository bindings)
-			: this((ILogicElement) radioButton, animations, bindings, false)
+			: this(radioButton, animations, bindings, false)
 		{
 			mBindings.MouseDown(radioButton, OnPressed);
 			mBindings.ValueChanged(radioButton, OnValueChanged);
