@@ -30,7 +30,7 @@ namespace RENSAREN.Client.UserInterface.Bindings
       set
       {
         // Compares through object.Equals, so an equal colour raises no event.
-        if (object.Equals((object) this.mValue, (object) value))
+        if (object.Equals(this.mValue, value))
           return;
         this.mValue = value;
         if (this.mValueChanged == null)

@@ -15,14 +15,14 @@ namespace RENSAREN.Client.UserInterface.Bindings
 
     public ObservableRelationship(Relationship initialValue) => this.mValue = initialValue;
 
-    public ObservableRelationship() => this.mValue = (Relationship) null;
+    public ObservableRelationship() => this.mValue = null;
 
     public Relationship Value
     {
       get => this.mValue;
       set
       {
-        if (object.Equals((object) this.mValue, (object) value))
+        if (object.Equals(this.mValue, value))
           return;
         this.mValue = value;
         if (this.mValueChanged == null)
