@@ -158,7 +158,7 @@ namespace RENSAREN.Client.UserInterface.CaptainPanel
           c => c.Linear(
             HealthIndicator.FillAmount(),
             VALUE_CHANGE_DURATION,
-            v => Math.Max(Math.Min(v, ship.MaxHealth.Value), 0) / (float)ship.MaxHealth.Value),
+            v => Math.Max(Math.Min(v, ship.MaxHealth.Value), 0) / ship.MaxHealth.Value),
           c => c.Tween(HealthHighlightObjectTween)
         )
         .Do(() => Health.Text = LocalizationManager.Instance.TranslateText("Captain_CurrentHealth", ship.CurrentHealth.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
