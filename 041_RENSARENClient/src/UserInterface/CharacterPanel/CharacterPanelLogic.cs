@@ -119,8 +119,8 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 
 			// Only the z coordinate is replaced, with the configured scene anchor offset; x and y
 			// of the connector are kept.
-			var connectorPosition = ((ILogicElement)this.CharacterPanel).ConnectorComponent.GameObject.transform.position;
-			((ILogicElement)this.CharacterPanel).ConnectorComponent.GameObject.transform.position = new Vector3(connectorPosition.x, connectorPosition.y, uiContext.Config.SceneAnchorZOffset);
+			var connectorPosition = this.CharacterPanel.ConnectorComponent.GameObject.transform.position;
+			this.CharacterPanel.ConnectorComponent.GameObject.transform.position = new Vector3(connectorPosition.x, connectorPosition.y, uiContext.Config.SceneAnchorZOffset);
 
 			// Bindings and animations are initialized only after every binding and trigger has
 			// been registered.
@@ -141,7 +141,7 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 			this.mAnimations.TriggerOn(activeCharacter.CurrentHealth, (o, v) => Math.Max(Math.Min(o, activeCharacter.MaxHealth.Value), 0) != Math.Max(Math.Min(v, activeCharacter.MaxHealth.Value), 0))
 				.Parallel(
 					c => c.Linear(this.Health.Text(), VALUE_CHANGE_DURATION, (int v) => LocalizationManager.Instance.TranslateText("CharacterPanel_Health", Math.Max(Math.Min(v, activeCharacter.MaxHealth.Value), 0))),
-					c => c.Linear(this.HealthIndicator.FillAmount(), VALUE_CHANGE_DURATION, (float v) => Math.Max(Math.Min(v, (float)activeCharacter.MaxHealth.Value), 0f) / activeCharacter.MaxHealth.Value),
+					c => c.Linear(this.HealthIndicator.FillAmount(), VALUE_CHANGE_DURATION, (float v) => Math.Max(Math.Min(v, activeCharacter.MaxHealth.Value), 0f) / activeCharacter.MaxHealth.Value),
 	
 					c => c.Tween(this.HealthHighlightObjectTween)
 				)
@@ -152,7 +152,7 @@ namespace RENSAREN.Client.UserInterface.CharacterPanel
 			this.mAnimations.TriggerOn(activeCharacter.CurrentRage, (o, v) => Math.Max(Math.Min(o, activeCharacter.MaxAether), 0) != Math.Max(Math.Min(v, activeCharacter.MaxAether), 0))
 				.Parallel(
 					c => c.Linear(this.Aether.Text(), VALUE_CHANGE_DURATION, (int v) => LocalizationManager.Instance.TranslateText("CharacterPanel_Aether", Math.Max(Math.Min(v, activeCharacter.MaxAether), 0))),
-					c => c.Linear<int>(this.AetherIndicator.FillAmount(), (o, n) => (float)Math.Max(Math.Min(o, activeCharacter.MaxAether), 0) / (float)(activeCharacter.MaxAether), (o, v) => (float)Math.Max(Math.Min(v, activeCharacter.MaxAether), 0) / (float)activeCharacter.MaxAether, VALUE_CHANGE_DURATION),
+					c => c.Linear<int>(this.AetherIndicator.FillAmount(), (o, n) => Math.Max(Math.Min(o, activeCharacter.MaxAether), 0) / (float)(activeCharacter.MaxAether), (o, v) => Math.Max(Math.Min(v, activeCharacter.MaxAether), 0) / (float)activeCharacter.MaxAether, VALUE_CHANGE_DURATION),
 
 					c => c.Tween(this.AetherHighlightObjectTween)
 				)
