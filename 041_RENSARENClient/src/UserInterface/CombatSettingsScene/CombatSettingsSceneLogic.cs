@@ -65,7 +65,7 @@ namespace RENSAREN.Client.UserInterface.CombatSettingsScene
             #region Create Anchors
             // The backdrop sits at the exact screen centre with no offset and a depth of zero.
             _Anchor_BlackScreen0 =
-                logicRoot.CreateAnchor("_Anchor_BlackScreen0", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,0), (UIWidget)null, 0);
+                logicRoot.CreateAnchor("_Anchor_BlackScreen0", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,0), null, 0);
             InfoOverlayBlackScreenPanel = infooverlayblackscreenpanel;
             logicRoot.AttachPanelToAnchor(InfoOverlayBlackScreenPanel, _Anchor_BlackScreen0);
             // Keeps the attached x and y and only resets z to zero, so the backdrop stays on the
@@ -75,7 +75,7 @@ namespace RENSAREN.Client.UserInterface.CombatSettingsScene
             // The dialog is centred but shifted 140 units on the second offset axis, with a small
             // negative depth so it is not placed in the backdrop's plane.
             _Anchor_CombatSettingsDialog1 =
-                logicRoot.CreateAnchor("_Anchor_CombatSettingsDialog1", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,140), (UIWidget)null, -0.9994812f);
+                logicRoot.CreateAnchor("_Anchor_CombatSettingsDialog1", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,140), null, -0.9994812f);
             CombatSettingsDialogPanel = combatsettingsdialogpanel;
             logicRoot.AttachPanelToAnchor(CombatSettingsDialogPanel, _Anchor_CombatSettingsDialog1);
             // The small negative z pulls the dialog slightly forward of the backdrop without
