@@ -61,7 +61,7 @@ namespace RENSAREN.Client.UserInterface.CombatTutorialScene
             // The window hangs from the top edge, offset by -180 on the second axis, with zero
             // depth.
             _Anchor_CombatTutorialWindow0 =
-                logicRoot.CreateAnchor("_Anchor_CombatTutorialWindow0", UIAnchor.Side.Top, new Vector2(0,0), new Vector2(0,-180), (UIWidget)null, 0);
+                logicRoot.CreateAnchor("_Anchor_CombatTutorialWindow0", UIAnchor.Side.Top, new Vector2(0,0), new Vector2(0,-180), null, 0);
             CombatTutorialWindowPanel = combattutorialwindowpanel;
             logicRoot.AttachPanelToAnchor(CombatTutorialWindowPanel, _Anchor_CombatTutorialWindow0);
             // z is reset to zero while the attached x and y are kept.
@@ -69,7 +69,7 @@ namespace RENSAREN.Client.UserInterface.CombatTutorialScene
             
             // The backdrop is created after the window; both end up with z equal to zero.
             _Anchor_BlackScreen1 =
-                logicRoot.CreateAnchor("_Anchor_BlackScreen1", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,0), (UIWidget)null, 0);
+                logicRoot.CreateAnchor("_Anchor_BlackScreen1", UIAnchor.Side.Center, new Vector2(0,0), new Vector2(0,0), null, 0);
             InfoOverlayBlackScreenPanel = infooverlayblackscreenpanel;
             logicRoot.AttachPanelToAnchor(InfoOverlayBlackScreenPanel, _Anchor_BlackScreen1);
             InfoOverlayBlackScreenPanel.Position = new Vector3(InfoOverlayBlackScreenPanel.Position.x, InfoOverlayBlackScreenPanel.Position.y, 0f); 
