@@ -40,22 +40,22 @@ namespace RENSAREN.Client.UserInterface.CombatTutorialWindowPanel
 
         private void CreateLogicInstances()
         {
-            base.LogicElementList = (System.Collections.Generic.IList<ILogicElement>) new System.Collections.Generic.List<ILogicElement>();
-            this.CombatTutorialWindowPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/CombatTutorialWindowPanel/CombatTutorialWindowPanel");
+            base.LogicElementList = new System.Collections.Generic.List<ILogicElement>();
+            this.CombatTutorialWindowPanel = new LogicPanel(null, "/CombatTutorialWindowPanel/CombatTutorialWindowPanel");
             // Panel must point at the root panel created just above, before any child is
             // constructed against it.
             this.Panel = this.CombatTutorialWindowPanel;
-            this.ContinueButton = (ILogicButton) new LogicButton((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/ContinueButton");
+            this.ContinueButton = new LogicButton(this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/ContinueButton");
             // Each child is added both to the flat element list and to the panel's children, so
             // both collections see all three elements.
-            base.LogicElementList.Add((ILogicElement) this.ContinueButton);
-            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.ContinueButton);
-            this.Icon = (ILogicSimpleTexture) new LogicSimpleTexture((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Icon");
-            base.LogicElementList.Add((ILogicElement) this.Icon);
-            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.Icon);
-            this.Text = (ILogicLabel) new LogicLabel((ILogicElement) this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Text");
-            base.LogicElementList.Add((ILogicElement) this.Text);
-            this.CombatTutorialWindowPanel.Children.Add((ILogicElement) this.Text);
+            base.LogicElementList.Add(this.ContinueButton);
+            this.CombatTutorialWindowPanel.Children.Add(this.ContinueButton);
+            this.Icon = new LogicSimpleTexture(this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Icon");
+            base.LogicElementList.Add(this.Icon);
+            this.CombatTutorialWindowPanel.Children.Add(this.Icon);
+            this.Text = new LogicLabel(this.CombatTutorialWindowPanel, "/CombatTutorialWindowPanel/Text");
+            base.LogicElementList.Add(this.Text);
+            this.CombatTutorialWindowPanel.Children.Add(this.Text);
         }
 
         protected override void InitializeLogicClass()
