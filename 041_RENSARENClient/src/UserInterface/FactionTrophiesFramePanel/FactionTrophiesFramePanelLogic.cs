@@ -214,13 +214,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			FactionBorderGroup.Visible = false;
 			// Pairs each faction id with its border object. Add throws on a repeated id, so each
 			// faction may appear only once.
-			mFactionBorders.Add( (ulong)Factions.FactionAErena , BorderGENGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionAetherJunkies , BorderAEJGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionAirPirates , BorderAPGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionClankers , BorderCLAGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionCOG , BorderCOGGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionESS , BorderESSGroup );
-			mFactionBorders.Add( (ulong)Factions.FactionInquisition , BorderINCGroup );   
+			mFactionBorders.Add( Factions.FactionAErena , BorderGENGroup );
+			mFactionBorders.Add( Factions.FactionAetherJunkies , BorderAEJGroup );
+			mFactionBorders.Add( Factions.FactionAirPirates , BorderAPGroup );
+			mFactionBorders.Add( Factions.FactionClankers , BorderCLAGroup );
+			mFactionBorders.Add( Factions.FactionCOG , BorderCOGGroup );
+			mFactionBorders.Add( Factions.FactionESS , BorderESSGroup );
+			mFactionBorders.Add( Factions.FactionInquisition , BorderINCGroup );   
 		}   
 
 		public void SetData(IAchievementListViewModel achievementListViewModel, IPagingViewModel<IAchievementViewModel> pagingViewModel, ILogicGrid layoutGrid, IUIContext uiContext)
@@ -232,7 +232,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			mPagingViewModel = pagingViewModel;
 			// Two rows per page: the grid wraps after half a page, so a PageSize of 8 gives 4
 			// cards per line.
-			mLayoutGrid.MaxPerLine = (int)mPagingViewModel.PageSize / 2;
+			mLayoutGrid.MaxPerLine = mPagingViewModel.PageSize / 2;
 			mAchievementListViewModel = achievementListViewModel;
 
 			SetupFactionDictionaries();
@@ -276,13 +276,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 		private void SetupOverview( BindingRepository bindings )
 		{
-			BindOverviewSlider( bindings, (ulong)Factions.FactionAErena, SliderGen, LabelGen );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionAetherJunkies, SliderAej, LabelAej );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionAirPirates, SliderAp, LabelAp );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionClankers, SliderCla, LabelCla );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionCOG, SliderCog, LabelCog );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionESS, SliderEss, LabelEss );
-			BindOverviewSlider( bindings, (ulong)Factions.FactionInquisition, SliderInc, LabelInc );
+			BindOverviewSlider( bindings, Factions.FactionAErena, SliderGen, LabelGen );
+			BindOverviewSlider( bindings, Factions.FactionAetherJunkies, SliderAej, LabelAej );
+			BindOverviewSlider( bindings, Factions.FactionAirPirates, SliderAp, LabelAp );
+			BindOverviewSlider( bindings, Factions.FactionClankers, SliderCla, LabelCla );
+			BindOverviewSlider( bindings, Factions.FactionCOG, SliderCog, LabelCog );
+			BindOverviewSlider( bindings, Factions.FactionESS, SliderEss, LabelEss );
+			BindOverviewSlider( bindings, Factions.FactionInquisition, SliderInc, LabelInc );
 
 		}
 
@@ -317,7 +317,7 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			if (total == 0)
 				return 0f;
 
-			return (float)current / (float)total;
+			return current / (float)total;
 		}
 
 		/// <summary>
@@ -402,13 +402,13 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 
 			var faction = "GUI/Textures/Factions/";
 
-			SetupFactionTab( faction + "gen_button", (ulong)Factions.FactionAErena);
-			SetupFactionTab( faction +"aej_button", (ulong)Factions.FactionAetherJunkies );
-			SetupFactionTab( faction +"ap_button", (ulong)Factions.FactionAirPirates);
-			SetupFactionTab( faction +"cla_button", (ulong)Factions.FactionClankers );
-			SetupFactionTab( faction +"cog_button", (ulong)Factions.FactionCOG );
-			SetupFactionTab( faction +"ess_button", (ulong)Factions.FactionESS );
-			SetupFactionTab( faction +"inc_button", (ulong)Factions.FactionInquisition );
+			SetupFactionTab( faction + "gen_button", Factions.FactionAErena);
+			SetupFactionTab( faction +"aej_button", Factions.FactionAetherJunkies );
+			SetupFactionTab( faction +"ap_button", Factions.FactionAirPirates);
+			SetupFactionTab( faction +"cla_button", Factions.FactionClankers );
+			SetupFactionTab( faction +"cog_button", Factions.FactionCOG );
+			SetupFactionTab( faction +"ess_button", Factions.FactionESS );
+			SetupFactionTab( faction +"inc_button", Factions.FactionInquisition );
 
 			// Repositioning once after all eight tabs are added lays out the table in a single
 			// pass.
