@@ -75,35 +75,35 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 				"/FloatingTextPanel/TweenDamageScale"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenDamageScale);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenDamageScale);
+			FloatingTextPanel.Children.Add(TweenDamageScale);
 
 			TweenDamagePosition_0 = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenDamagePosition_0"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenDamagePosition_0);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenDamagePosition_0);
+			FloatingTextPanel.Children.Add(TweenDamagePosition_0);
 
 			TweenDamagePosition_1 = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenDamagePosition_1"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenDamagePosition_1);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenDamagePosition_1);
+			FloatingTextPanel.Children.Add(TweenDamagePosition_1);
 
 			TweenDamagePosition_2 = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenDamagePosition_2"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenDamagePosition_2);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenDamagePosition_2);
+			FloatingTextPanel.Children.Add(TweenDamagePosition_2);
 
 			TextSpriteGroup = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TextSpriteGroup);
-			((ILogicElement)FloatingTextPanel).Children.Add(TextSpriteGroup);
+			FloatingTextPanel.Children.Add(TextSpriteGroup);
 
 			// The path nests this sprite under TextSpriteGroup, but in the logic tree its parent
 			// is still FloatingTextPanel.
@@ -112,28 +112,28 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 				"/FloatingTextPanel/TextSpriteGroup/AetherBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(AetherBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(AetherBg);
+			FloatingTextPanel.Children.Add(AetherBg);
 
 			DamageBg = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup/DamageBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(DamageBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(DamageBg);
+			FloatingTextPanel.Children.Add(DamageBg);
 
 			DefaultBg = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup/DefaultBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(DefaultBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(DefaultBg);
+			FloatingTextPanel.Children.Add(DefaultBg);
 
 			HealBg = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup/HealBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(HealBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(HealBg);
+			FloatingTextPanel.Children.Add(HealBg);
 
 			// Text is the only label in the panel. Everything else is a sprite, a tweener or the
 			// root panel.
@@ -142,70 +142,70 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 				"/FloatingTextPanel/TextSpriteGroup/Text"
 				);
 			((List<ILogicElement>)LogicElementList).Add(Text);
-			((ILogicElement)FloatingTextPanel).Children.Add(Text);
+			FloatingTextPanel.Children.Add(Text);
 
 			DamageTextBg = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup/DamageTextBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(DamageTextBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(DamageTextBg);
+			FloatingTextPanel.Children.Add(DamageTextBg);
 
 			HealSubBg = new LogicSprite(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TextSpriteGroup/HealSubBg"
 				);
 			((List<ILogicElement>)LogicElementList).Add(HealSubBg);
-			((ILogicElement)FloatingTextPanel).Children.Add(HealSubBg);
+			FloatingTextPanel.Children.Add(HealSubBg);
 
 			TweenOutroAlpha = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenOutroAlpha"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenOutroAlpha);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenOutroAlpha);
+			FloatingTextPanel.Children.Add(TweenOutroAlpha);
 
 			TweenAetherScale = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenAetherScale"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenAetherScale);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenAetherScale);
+			FloatingTextPanel.Children.Add(TweenAetherScale);
 
 			TweenAetherPosition = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenAetherPosition"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenAetherPosition);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenAetherPosition);
+			FloatingTextPanel.Children.Add(TweenAetherPosition);
 
 			TweenSquashScale = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenSquashScale"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenSquashScale);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenSquashScale);
+			FloatingTextPanel.Children.Add(TweenSquashScale);
 
 			TweenSquashPosition = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenSquashPosition"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenSquashPosition);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenSquashPosition);
+			FloatingTextPanel.Children.Add(TweenSquashPosition);
 
 			TweenHatredScale = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenHatredScale"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenHatredScale);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenHatredScale);
+			FloatingTextPanel.Children.Add(TweenHatredScale);
 
 			TweenHatredPosition = new LogicTweener(
 				FloatingTextPanel,
 				"/FloatingTextPanel/TweenHatredPosition"
 				);
 			((List<ILogicElement>)LogicElementList).Add(TweenHatredPosition);
-			((ILogicElement)FloatingTextPanel).Children.Add(TweenHatredPosition);
+			FloatingTextPanel.Children.Add(TweenHatredPosition);
 		#endregion
 		}
 
@@ -286,29 +286,29 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 			switch (data.Style)
 			{
 				case FloatingTextStyle.Heal:
-					((ILogicElement)HealBg).Visible = true;
-					((ILogicElement)HealSubBg).Visible = true;
+					HealBg.Visible = true;
+					HealSubBg.Visible = true;
 					break;
 				case FloatingTextStyle.Damage:
-					((ILogicElement)DamageBg).Visible = true;
-					((ILogicElement)DamageTextBg).Visible = true;
+					DamageBg.Visible = true;
+					DamageTextBg.Visible = true;
 					chain.Parallel(c => c.Tween(TweenDamageScale), c => c.Tween(mCombatFloatingTextTweens[Math.Abs(floatingTextSelector) % mCombatFloatingTextTweens.Length]));
 					break;
 				case FloatingTextStyle.AetherGain:
 				case FloatingTextStyle.AetherLoss:
-					((ILogicElement)AetherBg).Visible = true;
+					AetherBg.Visible = true;
 					chain.Parallel(c => c.Tween(TweenAetherScale), c => c.Tween(TweenAetherPosition));
 					break;
 				case FloatingTextStyle.Hatred:
-					((ILogicElement)DefaultBg).Visible = true;
+					DefaultBg.Visible = true;
 					chain.Parallel(c => c.Tween(TweenHatredScale), c => c.Tween(TweenHatredPosition));
 					break;
 				case FloatingTextStyle.Squash:
-					((ILogicElement)DefaultBg).Visible = true;
+					DefaultBg.Visible = true;
 					chain.Parallel(c => c.Tween(TweenSquashScale), c => c.Tween(TweenSquashPosition));
 					break;
 				default:
-					((ILogicElement)DefaultBg).Visible = true;
+					DefaultBg.Visible = true;
 					break;
 			}
 			chain.Tween(TweenOutroAlpha);
@@ -345,12 +345,12 @@ namespace RENSAREN.Client.UserInterface.FloatingTextPanel
 		/// </summary>
 		private void DisableBackgrounds()
 		{
-			((ILogicElement)AetherBg).Visible = false;
-			((ILogicElement)DamageBg).Visible = false;
-			((ILogicElement)DamageTextBg).Visible = false;
-			((ILogicElement)DefaultBg).Visible = false;
-			((ILogicElement)HealBg).Visible = false;
-			((ILogicElement)HealSubBg).Visible = false;
+			AetherBg.Visible = false;
+			DamageBg.Visible = false;
+			DamageTextBg.Visible = false;
+			DefaultBg.Visible = false;
+			HealBg.Visible = false;
+			HealSubBg.Visible = false;
 		}
 	}
 }
