@@ -34,22 +34,22 @@ namespace RENSAREN.Client.UserInterface.InfoIconTextPanel
             this.LogicElementList = new List<ILogicElement>();
             // The root panel has no parent, which is why null is passed; every other element in
             // this panel is parented to it.
-            this.InfoIconTextPanel = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicPanel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoIconTextPanel/InfoIconTextPanel");
+            this.InfoIconTextPanel = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoIconTextPanel/InfoIconTextPanel");
             // The base class works through Panel, so it must point at the root before any child is
             // attached.
             this.Panel = this.InfoIconTextPanel;
             
-			Background = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoIconTextPanel, "/InfoIconTextPanel/Background");
+			Background = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoIconTextPanel, "/InfoIconTextPanel/Background");
             this.LogicElementList.Add(Background);
             // Each element is added both to the flat LogicElementList and to the root's Children;
             // adding it to only one would leave the two out of step.
             this.InfoIconTextPanel.Children.Add(Background);
 			
-			Icon = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSimpleTexture) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSimpleTexture(this.InfoIconTextPanel, "/InfoIconTextPanel/Icon");
+			Icon = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSimpleTexture(this.InfoIconTextPanel, "/InfoIconTextPanel/Icon");
             this.LogicElementList.Add(Icon);
             this.InfoIconTextPanel.Children.Add(Icon);
 			
-			Text = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicLabel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoIconTextPanel, "/InfoIconTextPanel/Text");
+			Text = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoIconTextPanel, "/InfoIconTextPanel/Text");
             this.LogicElementList.Add(Text);
             this.InfoIconTextPanel.Children.Add(Text);
         }

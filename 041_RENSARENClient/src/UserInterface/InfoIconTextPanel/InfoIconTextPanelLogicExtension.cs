@@ -35,7 +35,7 @@ namespace RENSAREN.Client.UserInterface.InfoIconTextPanel
         public void SetShellDescriptionData(IShellContentViewModel viewModel)
         {
             // The cast selects the Icon member that comes from IContentViewModel.
-            mBindings.BindOnce<string, string>(((IContentViewModel)viewModel).Icon, Image.Texture(Icon), IconPathes.Button);
+            mBindings.BindOnce<string, string>(viewModel.Icon, Image.Texture(Icon), IconPathes.Button);
             // The text comes from the shell's skill description, so Skill must be set before this
             // call.
             mBindings.BindOnce<string, string>(viewModel.Skill.Description, Element.Text(Text), v => LocalizationManager.Instance.TranslateText(v));
