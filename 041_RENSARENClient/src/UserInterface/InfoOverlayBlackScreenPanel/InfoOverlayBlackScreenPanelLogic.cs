@@ -32,12 +32,12 @@ namespace RENSAREN.Client.UserInterface.InfoOverlayBlackScreenPanel
             this.LogicElementList = new List<ILogicElement>();
             // The root panel takes a null parent. Its path must match the asset named in the base
             // constructor.
-            this.InfoOverlayBlackScreenPanel = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicPanel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayBlackScreenPanel/InfoOverlayBlackScreenPanel");
+            this.InfoOverlayBlackScreenPanel = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayBlackScreenPanel/InfoOverlayBlackScreenPanel");
             // The base class reaches the root through Panel, so Panel is assigned before the child
             // sprite is created.
             this.Panel = this.InfoOverlayBlackScreenPanel;
             
-			Background = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayBlackScreenPanel, "/InfoOverlayBlackScreenPanel/Background");
+			Background = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayBlackScreenPanel, "/InfoOverlayBlackScreenPanel/Background");
             this.LogicElementList.Add(Background);
             // The background is registered both in the flat element list and as a child of the
             // root panel.
