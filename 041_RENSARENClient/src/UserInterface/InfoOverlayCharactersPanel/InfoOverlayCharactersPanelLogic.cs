@@ -40,32 +40,32 @@ namespace RENSAREN.Client.UserInterface.InfoOverlayCharactersPanel
             this.LogicElementList = new List<ILogicElement>();
             // The root panel takes a null parent. Every child below is created with the root as
             // its parent and a path under the same root name.
-            this.InfoOverlayCharactersPanel = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicPanel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayCharactersPanel/InfoOverlayCharactersPanel");
+            this.InfoOverlayCharactersPanel = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayCharactersPanel/InfoOverlayCharactersPanel");
             // Panel must refer to the root before children are attached, because the base class
             // works through it.
             this.Panel = this.InfoOverlayCharactersPanel;
             
 			// Elements are created in this order: ArrowOverlay, Border, ArrowBackground, Text,
 			// Background. The list and Children receive them in that same order.
-			ArrowOverlay = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/ArrowOverlay");
+			ArrowOverlay = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/ArrowOverlay");
             this.LogicElementList.Add(ArrowOverlay);
             // Each element goes into both LogicElementList and the root's Children; leaving out
             // either one would make the two collections disagree.
             this.InfoOverlayCharactersPanel.Children.Add(ArrowOverlay);
 			
-			Border = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Border");
+			Border = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Border");
             this.LogicElementList.Add(Border);
             this.InfoOverlayCharactersPanel.Children.Add(Border);
 			
-			ArrowBackground = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/ArrowBackground");
+			ArrowBackground = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/ArrowBackground");
             this.LogicElementList.Add(ArrowBackground);
             this.InfoOverlayCharactersPanel.Children.Add(ArrowBackground);
 			
-			Text = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicLabel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Text");
+			Text = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Text");
             this.LogicElementList.Add(Text);
             this.InfoOverlayCharactersPanel.Children.Add(Text);
 			
-			Background = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Background");
+			Background = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayCharactersPanel, "/InfoOverlayCharactersPanel/Background");
             this.LogicElementList.Add(Background);
             this.InfoOverlayCharactersPanel.Children.Add(Background);
         }
