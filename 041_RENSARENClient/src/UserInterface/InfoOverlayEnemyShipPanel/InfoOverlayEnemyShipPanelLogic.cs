@@ -40,32 +40,32 @@ namespace RENSAREN.Client.UserInterface.InfoOverlayEnemyShipPanel
             this.LogicElementList = new List<ILogicElement>();
             // The root has a null parent. Each child path begins with the same root name as the
             // asset.
-            this.InfoOverlayEnemyShipPanel = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicPanel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayEnemyShipPanel/InfoOverlayEnemyShipPanel");
+            this.InfoOverlayEnemyShipPanel = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicPanel(null, "/InfoOverlayEnemyShipPanel/InfoOverlayEnemyShipPanel");
             // Panel is set to the root first, because the base class addresses the panel through
             // it.
             this.Panel = this.InfoOverlayEnemyShipPanel;
             
 			// Elements are created in this order: ArrowOverlay, Border, ArrowBackground, Text,
 			// Background. LogicElementList and Children receive them in that same order.
-			ArrowOverlay = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/ArrowOverlay");
+			ArrowOverlay = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/ArrowOverlay");
             this.LogicElementList.Add(ArrowOverlay);
             // Every element is registered twice, in the flat list and under the root's Children,
             // and the two must stay matched.
             this.InfoOverlayEnemyShipPanel.Children.Add(ArrowOverlay);
 			
-			Border = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Border");
+			Border = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Border");
             this.LogicElementList.Add(Border);
             this.InfoOverlayEnemyShipPanel.Children.Add(Border);
 			
-			ArrowBackground = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/ArrowBackground");
+			ArrowBackground = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/ArrowBackground");
             this.LogicElementList.Add(ArrowBackground);
             this.InfoOverlayEnemyShipPanel.Children.Add(ArrowBackground);
 			
-			Text = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicLabel) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Text");
+			Text = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicLabel(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Text");
             this.LogicElementList.Add(Text);
             this.InfoOverlayEnemyShipPanel.Children.Add(Text);
 			
-			Background = (Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.ILogicSprite) new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Background");
+			Background = new Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElements.LogicSprite(this.InfoOverlayEnemyShipPanel, "/InfoOverlayEnemyShipPanel/Background");
             this.LogicElementList.Add(Background);
             this.InfoOverlayEnemyShipPanel.Children.Add(Background);
         }
