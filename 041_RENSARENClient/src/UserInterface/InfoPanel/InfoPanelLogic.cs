@@ -325,237 +325,237 @@ namespace RENSAREN.Client.UserInterface.InfoPanel {
             Panel = InfoPanel;
 
             // /InfoPanel/IntroLeftTween
-            IntroLeftTween = new LogicTweener((ILogicElement) InfoPanel, "/InfoPanel/IntroLeftTween");
+            IntroLeftTween = new LogicTweener(InfoPanel, "/InfoPanel/IntroLeftTween");
             // Each element is added both to LogicElementList and to the root's Children. Every
             // element is parented to InfoPanel directly, even when its path is nested deeper, so
             // the logic tree stays flat.
             LogicElementList.Add(IntroLeftTween);
-            ((ILogicElement) InfoPanel).Children.Add(IntroLeftTween);
+            InfoPanel.Children.Add(IntroLeftTween);
 
             // /InfoPanel/OutroLeftTween
-            OutroLeftTween = new LogicTweener((ILogicElement) InfoPanel, "/InfoPanel/OutroLeftTween");
+            OutroLeftTween = new LogicTweener(InfoPanel, "/InfoPanel/OutroLeftTween");
             LogicElementList.Add(OutroLeftTween);
-            ((ILogicElement) InfoPanel).Children.Add(OutroLeftTween);
+            InfoPanel.Children.Add(OutroLeftTween);
 
             // /InfoPanel/IntroRightTween
-            IntroRightTween = new LogicTweener((ILogicElement) InfoPanel, "/InfoPanel/IntroRightTween");
+            IntroRightTween = new LogicTweener(InfoPanel, "/InfoPanel/IntroRightTween");
             LogicElementList.Add(IntroRightTween);
-            ((ILogicElement) InfoPanel).Children.Add(IntroRightTween);
+            InfoPanel.Children.Add(IntroRightTween);
 
             // /InfoPanel/OutroRightTween
-            OutroRightTween = new LogicTweener((ILogicElement) InfoPanel, "/InfoPanel/OutroRightTween");
+            OutroRightTween = new LogicTweener(InfoPanel, "/InfoPanel/OutroRightTween");
             LogicElementList.Add(OutroRightTween);
-            ((ILogicElement) InfoPanel).Children.Add(OutroRightTween);
+            InfoPanel.Children.Add(OutroRightTween);
 
             // /InfoPanel/LeftGroup/AchievementLockGroup
-            AchievementLockGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup");
+            AchievementLockGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup");
             LogicElementList.Add(AchievementLockGroup);
-            ((ILogicElement) InfoPanel).Children.Add(AchievementLockGroup);
+            InfoPanel.Children.Add(AchievementLockGroup);
 
             // /InfoPanel/LeftGroup/AchievementLockGroup/AchievementLockIcon
-            AchievementLockIcon = new LogicSimpleTexture((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/AchievementLockIcon");
+            AchievementLockIcon = new LogicSimpleTexture(InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/AchievementLockIcon");
             LogicElementList.Add(AchievementLockIcon);
-            ((ILogicElement) InfoPanel).Children.Add(AchievementLockIcon);
+            InfoPanel.Children.Add(AchievementLockIcon);
 
             // /InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockDescription
-            AchievementLockDescription = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockDescription");
+            AchievementLockDescription = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockDescription");
             LogicElementList.Add(AchievementLockDescription);
-            ((ILogicElement) InfoPanel).Children.Add(AchievementLockDescription);
+            InfoPanel.Children.Add(AchievementLockDescription);
 
             // /InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockText
-            AchievementLockText = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockText");
+            AchievementLockText = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/AchievementLockGroup/ContentGroup/AchievementLockText");
             LogicElementList.Add(AchievementLockText);
-            ((ILogicElement) InfoPanel).Children.Add(AchievementLockText);
+            InfoPanel.Children.Add(AchievementLockText);
 
             // /InfoPanel/LeftGroup/BadgeGroup
-            BadgeGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup");
+            BadgeGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup");
             LogicElementList.Add(BadgeGroup);
-            ((ILogicElement) InfoPanel).Children.Add(BadgeGroup);
+            InfoPanel.Children.Add(BadgeGroup);
 
             // /InfoPanel/LeftGroup/BadgeGroup/BadgeLabel
-            BadgeLabel = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup/BadgeLabel");
+            BadgeLabel = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup/BadgeLabel");
             LogicElementList.Add(BadgeLabel);
-            ((ILogicElement) InfoPanel).Children.Add(BadgeLabel);
+            InfoPanel.Children.Add(BadgeLabel);
 
             // /InfoPanel/LeftGroup/BadgeGroup/BadgeIcon
-            BadgeIcon = new LogicSimpleTexture((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup/BadgeIcon");
+            BadgeIcon = new LogicSimpleTexture(InfoPanel, "/InfoPanel/LeftGroup/BadgeGroup/BadgeIcon");
             LogicElementList.Add(BadgeIcon);
-            ((ILogicElement) InfoPanel).Children.Add(BadgeIcon);
+            InfoPanel.Children.Add(BadgeIcon);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/ButtonHCAnchor
-            ButtonHCAnchor = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/ButtonHCAnchor");
+            ButtonHCAnchor = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/ButtonHCAnchor");
             LogicElementList.Add(ButtonHCAnchor);
-            ((ILogicElement) InfoPanel).Children.Add(ButtonHCAnchor);
+            InfoPanel.Children.Add(ButtonHCAnchor);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup
-            HCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup");
+            HCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup");
             LogicElementList.Add(HCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(HCGroup);
+            InfoPanel.Children.Add(HCGroup);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup
-            OldPriceHCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup");
+            OldPriceHCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup");
             LogicElementList.Add(OldPriceHCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceHCGroup);
+            InfoPanel.Children.Add(OldPriceHCGroup);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCLabel
-            OldPriceHCLabel = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCLabel");
+            OldPriceHCLabel = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCLabel");
             LogicElementList.Add(OldPriceHCLabel);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceHCLabel);
+            InfoPanel.Children.Add(OldPriceHCLabel);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCStrikeThrough
-            OldPriceHCStrikeThrough = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCStrikeThrough");
+            OldPriceHCStrikeThrough = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCStrikeThrough");
             LogicElementList.Add(OldPriceHCStrikeThrough);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceHCStrikeThrough);
+            InfoPanel.Children.Add(OldPriceHCStrikeThrough);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCFrame
-            OldPriceHCFrame = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCFrame");
+            OldPriceHCFrame = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCFrame");
             LogicElementList.Add(OldPriceHCFrame);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceHCFrame);
+            InfoPanel.Children.Add(OldPriceHCFrame);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCBackground
-            OldPriceHCBackground = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCBackground");
+            OldPriceHCBackground = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/OldPriceHCGroup/OldPriceHCBackground");
             LogicElementList.Add(OldPriceHCBackground);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceHCBackground);
+            InfoPanel.Children.Add(OldPriceHCBackground);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup
-            NewPriceHCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup");
+            NewPriceHCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup");
             LogicElementList.Add(NewPriceHCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceHCGroup);
+            InfoPanel.Children.Add(NewPriceHCGroup);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCIcon
-            NewPriceHCIcon = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCIcon");
+            NewPriceHCIcon = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCIcon");
             LogicElementList.Add(NewPriceHCIcon);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceHCIcon);
+            InfoPanel.Children.Add(NewPriceHCIcon);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCLabel
-            NewPriceHCLabel = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCLabel");
+            NewPriceHCLabel = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/Content/NewPriceHCLabel");
             LogicElementList.Add(NewPriceHCLabel);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceHCLabel);
+            InfoPanel.Children.Add(NewPriceHCLabel);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCFrame
-            NewPriceHCFrame = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCFrame");
+            NewPriceHCFrame = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCFrame");
             LogicElementList.Add(NewPriceHCFrame);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceHCFrame);
+            InfoPanel.Children.Add(NewPriceHCFrame);
 
             // /InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCBackground
-            NewPriceHCBackground = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCBackground");
+            NewPriceHCBackground = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonHCGroup/HCGroup/NewPriceHCGroup/NewPriceHCBackground");
             LogicElementList.Add(NewPriceHCBackground);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceHCBackground);
+            InfoPanel.Children.Add(NewPriceHCBackground);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/ButtonSCAnchor
-            ButtonSCAnchor = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/ButtonSCAnchor");
+            ButtonSCAnchor = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/ButtonSCAnchor");
             LogicElementList.Add(ButtonSCAnchor);
-            ((ILogicElement) InfoPanel).Children.Add(ButtonSCAnchor);
+            InfoPanel.Children.Add(ButtonSCAnchor);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup
-            SCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup");
+            SCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup");
             LogicElementList.Add(SCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(SCGroup);
+            InfoPanel.Children.Add(SCGroup);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup
-            OldPriceSCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup");
+            OldPriceSCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup");
             LogicElementList.Add(OldPriceSCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceSCGroup);
+            InfoPanel.Children.Add(OldPriceSCGroup);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCLabel
-            OldPriceSCLabel = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCLabel");
+            OldPriceSCLabel = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCLabel");
             LogicElementList.Add(OldPriceSCLabel);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceSCLabel);
+            InfoPanel.Children.Add(OldPriceSCLabel);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCStrikeThrough
-            OldPriceSCStrikeThrough = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCStrikeThrough");
+            OldPriceSCStrikeThrough = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCStrikeThrough");
             LogicElementList.Add(OldPriceSCStrikeThrough);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceSCStrikeThrough);
+            InfoPanel.Children.Add(OldPriceSCStrikeThrough);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCFrame
-            OldPriceSCFrame = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCFrame");
+            OldPriceSCFrame = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCFrame");
             LogicElementList.Add(OldPriceSCFrame);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceSCFrame);
+            InfoPanel.Children.Add(OldPriceSCFrame);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCBackground
-            OldPriceSCBackground = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCBackground");
+            OldPriceSCBackground = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/OldPriceSCGroup/OldPriceSCBackground");
             LogicElementList.Add(OldPriceSCBackground);
-            ((ILogicElement) InfoPanel).Children.Add(OldPriceSCBackground);
+            InfoPanel.Children.Add(OldPriceSCBackground);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup
-            NewPriceSCGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup");
+            NewPriceSCGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup");
             LogicElementList.Add(NewPriceSCGroup);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceSCGroup);
+            InfoPanel.Children.Add(NewPriceSCGroup);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCIcon
-            NewPriceSCIcon = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCIcon");
+            NewPriceSCIcon = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCIcon");
             LogicElementList.Add(NewPriceSCIcon);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceSCIcon);
+            InfoPanel.Children.Add(NewPriceSCIcon);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCLabel
-            NewPriceSCLabel = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCLabel");
+            NewPriceSCLabel = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/Content/NewPriceSCLabel");
             LogicElementList.Add(NewPriceSCLabel);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceSCLabel);
+            InfoPanel.Children.Add(NewPriceSCLabel);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCFrame
-            NewPriceSCFrame = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCFrame");
+            NewPriceSCFrame = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCFrame");
             LogicElementList.Add(NewPriceSCFrame);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceSCFrame);
+            InfoPanel.Children.Add(NewPriceSCFrame);
 
             // /InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCBackground
-            NewPriceSCBackground = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCBackground");
+            NewPriceSCBackground = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/ButtonSCGroup/SCGroup/NewPriceSCGroup/NewPriceSCBackground");
             LogicElementList.Add(NewPriceSCBackground);
-            ((ILogicElement) InfoPanel).Children.Add(NewPriceSCBackground);
+            InfoPanel.Children.Add(NewPriceSCBackground);
 
             // /InfoPanel/LeftGroup/ContentGroup/Owned
-            Owned = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/ContentGroup/Owned");
+            Owned = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/ContentGroup/Owned");
             LogicElementList.Add(Owned);
-            ((ILogicElement) InfoPanel).Children.Add(Owned);
+            InfoPanel.Children.Add(Owned);
 
             // /InfoPanel/LeftGroup/CountGroup
-            CountGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/CountGroup");
+            CountGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/CountGroup");
             LogicElementList.Add(CountGroup);
-            ((ILogicElement) InfoPanel).Children.Add(CountGroup);
+            InfoPanel.Children.Add(CountGroup);
 
             // /InfoPanel/LeftGroup/CountGroup/Count
-            Count = new LogicLabel((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/CountGroup/Count");
+            Count = new LogicLabel(InfoPanel, "/InfoPanel/LeftGroup/CountGroup/Count");
             LogicElementList.Add(Count);
-            ((ILogicElement) InfoPanel).Children.Add(Count);
+            InfoPanel.Children.Add(Count);
 
             // /InfoPanel/LeftGroup/CountGroup/CountIcon
-            CountIcon = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/CountGroup/CountIcon");
+            CountIcon = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/CountGroup/CountIcon");
             LogicElementList.Add(CountIcon);
-            ((ILogicElement) InfoPanel).Children.Add(CountIcon);
+            InfoPanel.Children.Add(CountIcon);
 
             // /InfoPanel/LeftGroup/Icon
-            Icon = new LogicSimpleTexture((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/Icon");
+            Icon = new LogicSimpleTexture(InfoPanel, "/InfoPanel/LeftGroup/Icon");
             LogicElementList.Add(Icon);
-            ((ILogicElement) InfoPanel).Children.Add(Icon);
+            InfoPanel.Children.Add(Icon);
 
             // /InfoPanel/LeftGroup/TrialGroup
-            TrialGroup = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/TrialGroup");
+            TrialGroup = new LogicGameObject(InfoPanel, "/InfoPanel/LeftGroup/TrialGroup");
             LogicElementList.Add(TrialGroup);
-            ((ILogicElement) InfoPanel).Children.Add(TrialGroup);
+            InfoPanel.Children.Add(TrialGroup);
 
             // /InfoPanel/LeftGroup/TrialGroup/TrialBackground
-            TrialBackground = new LogicSprite((ILogicElement) InfoPanel, "/InfoPanel/LeftGroup/TrialGroup/TrialBackground");
+            TrialBackground = new LogicSprite(InfoPanel, "/InfoPanel/LeftGroup/TrialGroup/TrialBackground");
             LogicElementList.Add(TrialBackground);
-            ((ILogicElement) InfoPanel).Children.Add(TrialBackground);
+            InfoPanel.Children.Add(TrialBackground);
 
             // /InfoPanel/RightGroup/TabsGroup/TabAnchor02
-            TabAnchor02 = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor02");
+            TabAnchor02 = new LogicGameObject(InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor02");
             LogicElementList.Add(TabAnchor02);
-            ((ILogicElement) InfoPanel).Children.Add(TabAnchor02);
+            InfoPanel.Children.Add(TabAnchor02);
 
             // /InfoPanel/RightGroup/TabsGroup/TabAnchor04
-            TabAnchor04 = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor04");
+            TabAnchor04 = new LogicGameObject(InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor04");
             LogicElementList.Add(TabAnchor04);
-            ((ILogicElement) InfoPanel).Children.Add(TabAnchor04);
+            InfoPanel.Children.Add(TabAnchor04);
 
             // /InfoPanel/RightGroup/TabsGroup/TabAnchor01
-            TabAnchor01 = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor01");
+            TabAnchor01 = new LogicGameObject(InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor01");
             LogicElementList.Add(TabAnchor01);
-            ((ILogicElement) InfoPanel).Children.Add(TabAnchor01);
+            InfoPanel.Children.Add(TabAnchor01);
 
             // /InfoPanel/RightGroup/TabsGroup/TabAnchor03
-            TabAnchor03 = new LogicGameObject((ILogicElement) InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor03");
+            TabAnchor03 = new LogicGameObject(InfoPanel, "/InfoPanel/RightGroup/TabsGroup/TabAnchor03");
             LogicElementList.Add(TabAnchor03);
-            ((ILogicElement) InfoPanel).Children.Add(TabAnchor03);
+            InfoPanel.Children.Add(TabAnchor03);
         }
 
         /// <summary>
