@@ -34,23 +34,23 @@ namespace RENSAREN.Client.UserInterface.InfoStatPanel
     {
       // Every element is registered twice: in LogicElementList and as a child of the root panel;
       // an element added to only one of them is left out of whatever walks the other.
-      this.LogicElementList = (IList<ILogicElement>) new List<ILogicElement>();
-      this.InfoStatPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/InfoStatPanel/InfoStatPanel");
+      this.LogicElementList = new List<ILogicElement>();
+      this.InfoStatPanel = new LogicPanel(null, "/InfoStatPanel/InfoStatPanel");
       this.Panel = this.InfoStatPanel;
-      this.ValueSlider = (ILogicProgressbar) new LogicProgressbar((ILogicElement) this.InfoStatPanel, "/InfoStatPanel/ValueSlider");
-      this.LogicElementList.Add((ILogicElement) this.ValueSlider);
-      this.InfoStatPanel.Children.Add((ILogicElement) this.ValueSlider);
+      this.ValueSlider = new LogicProgressbar(this.InfoStatPanel, "/InfoStatPanel/ValueSlider");
+      this.LogicElementList.Add(this.ValueSlider);
+      this.InfoStatPanel.Children.Add(this.ValueSlider);
       // The value label lives under the slider's foreground in the prefab but is parented to the
       // root panel here like its siblings.
-      this.Value = (ILogicLabel) new LogicLabel((ILogicElement) this.InfoStatPanel, "/InfoStatPanel/ValueSlider/Foreground/Value");
-      this.LogicElementList.Add((ILogicElement) this.Value);
-      this.InfoStatPanel.Children.Add((ILogicElement) this.Value);
-      this.Name = (ILogicLabel) new LogicLabel((ILogicElement) this.InfoStatPanel, "/InfoStatPanel/Name");
-      this.LogicElementList.Add((ILogicElement) this.Name);
-      this.InfoStatPanel.Children.Add((ILogicElement) this.Name);
-      this.Icon = (ILogicSprite) new LogicSprite((ILogicElement) this.InfoStatPanel, "/InfoStatPanel/IconScale/Icon");
-      this.LogicElementList.Add((ILogicElement) this.Icon);
-      this.InfoStatPanel.Children.Add((ILogicElement) this.Icon);
+      this.Value = new LogicLabel(this.InfoStatPanel, "/InfoStatPanel/ValueSlider/Foreground/Value");
+      this.LogicElementList.Add(this.Value);
+      this.InfoStatPanel.Children.Add(this.Value);
+      this.Name = new LogicLabel(this.InfoStatPanel, "/InfoStatPanel/Name");
+      this.LogicElementList.Add(this.Name);
+      this.InfoStatPanel.Children.Add(this.Name);
+      this.Icon = new LogicSprite(this.InfoStatPanel, "/InfoStatPanel/IconScale/Icon");
+      this.LogicElementList.Add(this.Icon);
+      this.InfoStatPanel.Children.Add(this.Icon);
     }
 
     protected override void InitializeLogicClass()
