@@ -27,12 +27,12 @@ namespace RENSAREN.Client.UserInterface.InfoTextHeaderPanel
     {
       // The list must exist before elements are added; the root panel has no parent and becomes
       // the base Panel.
-      this.LogicElementList = (IList<ILogicElement>) new List<ILogicElement>();
-      this.InfoTextHeaderPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/InfoTextHeaderPanel/InfoTextHeaderPanel");
+      this.LogicElementList = new List<ILogicElement>();
+      this.InfoTextHeaderPanel = new LogicPanel(null, "/InfoTextHeaderPanel/InfoTextHeaderPanel");
       this.Panel = this.InfoTextHeaderPanel;
-      this.Text = (ILogicLabel) new LogicLabel((ILogicElement) this.InfoTextHeaderPanel, "/InfoTextHeaderPanel/Text");
-      this.LogicElementList.Add((ILogicElement) this.Text);
-      this.InfoTextHeaderPanel.Children.Add((ILogicElement) this.Text);
+      this.Text = new LogicLabel(this.InfoTextHeaderPanel, "/InfoTextHeaderPanel/Text");
+      this.LogicElementList.Add(this.Text);
+      this.InfoTextHeaderPanel.Children.Add(this.Text);
     }
 
     protected override void InitializeLogicClass()
