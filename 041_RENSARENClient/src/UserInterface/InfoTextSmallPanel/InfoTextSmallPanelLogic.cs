@@ -28,12 +28,12 @@ namespace RENSAREN.Client.UserInterface.InfoTextSmallPanel
 
     private void CreateLogicInstances()
     {
-      this.LogicElementList = (IList<ILogicElement>) new List<ILogicElement>();
-      this.InfoTextSmallPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/InfoTextSmallPanel/InfoTextSmallPanel");
+      this.LogicElementList = new List<ILogicElement>();
+      this.InfoTextSmallPanel = new LogicPanel(null, "/InfoTextSmallPanel/InfoTextSmallPanel");
       this.Panel = this.InfoTextSmallPanel;
-      this.Text = (ILogicLabel) new LogicLabel((ILogicElement) this.InfoTextSmallPanel, "/InfoTextSmallPanel/Text");
-      this.LogicElementList.Add((ILogicElement) this.Text);
-      this.InfoTextSmallPanel.Children.Add((ILogicElement) this.Text);
+      this.Text = new LogicLabel(this.InfoTextSmallPanel, "/InfoTextSmallPanel/Text");
+      this.LogicElementList.Add(this.Text);
+      this.InfoTextSmallPanel.Children.Add(this.Text);
     }
 
     protected override void InitializeLogicClass()
