@@ -90,7 +90,7 @@ namespace RENSAREN.Client.UserInterface.LeaderboardEntryPanel
             // For example, 0 gives the missing text and 1500 gives "1500".
             mBindings.BindOnce(entry.EloScore, Element.Text(EloScore),
 	            v => LocalizationManager.Instance.TranslateText("LeaderboardEntryPanel_EloScore", v <= 0
-		            ? (object)LocalizationManager.Instance.TranslateText("LeaderboardEntryPanel_EloScoreMissing")
+		            ? LocalizationManager.Instance.TranslateText("LeaderboardEntryPanel_EloScoreMissing")
 		            : v));
 
             // The player's own row takes its colors from the shared config rather than from the
