@@ -164,11 +164,11 @@ namespace RENSAREN.Client.UserInterface.LeaguePanel
 			mBindings.Bind(
 				playerViewModel.PlayerSeasonViewModel.ObWins,
 				MatchesWon.Text(),
-				v => LocalizationManager.Instance.TranslateText("LeaguePanel_MatchesWon", (int)v));
+				v => LocalizationManager.Instance.TranslateText("LeaguePanel_MatchesWon", v));
 			mBindings.Bind(
 				playerViewModel.PlayerSeasonViewModel.ObLeaguePoints,
 				LeaguePoints.Text(),
-				v => LocalizationManager.Instance.TranslateText("LeaguePanel_LeaguePoints", (int)v));
+				v => LocalizationManager.Instance.TranslateText("LeaguePanel_LeaguePoints", v));
 
 			mBindings.Bind(clientMasterImageViewModel.MasterImagePath, AvatarIcon.Texture());
 
