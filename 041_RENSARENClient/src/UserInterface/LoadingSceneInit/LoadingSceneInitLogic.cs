@@ -62,7 +62,7 @@ namespace RENSAREN.Client.UserInterface.LoadingSceneInit
         /// to inject other panel instances.
         /// </summary>
         public LoadingSceneInitLogic(ILogicRoot logicRoot)
-            : this(logicRoot, new LoadingSceneInitPanelLogic(null) as ILoadingSceneInitPanel, new MetaUiBorderInitPanelLogic(null) as IMetaUiBorderInitPanel)
+            : this(logicRoot, new LoadingSceneInitPanelLogic(null), new MetaUiBorderInitPanelLogic(null))
         {
         }
 
