@@ -256,14 +256,14 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentActivePanel
         /// </summary>
         private void CommonInitialize()
         {
-            ((ILogicElement)ShellGroup).IsEnabled = false;
-            ((ILogicElement)AchievementLockGroup).IsEnabled = false;
-            ((ILogicElement)SCGroup).IsEnabled = false;
-            ((ILogicElement)HCGroup).IsEnabled = false;
-            ((ILogicElement)Trial).IsEnabled = false;
-            ((ILogicElement)SkinsGroup).IsEnabled = false;
-            ((ILogicElement)LoadoutText).Visible = false;
-            ((ILogicElement)FactionIcon).Visible = false;
+            ShellGroup.IsEnabled = false;
+            AchievementLockGroup.IsEnabled = false;
+            SCGroup.IsEnabled = false;
+            HCGroup.IsEnabled = false;
+            Trial.IsEnabled = false;
+            SkinsGroup.IsEnabled = false;
+            LoadoutText.Visible = false;
+            FactionIcon.Visible = false;
         }
 
 
