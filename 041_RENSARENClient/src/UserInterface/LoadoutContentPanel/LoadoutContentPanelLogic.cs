@@ -181,7 +181,7 @@ namespace RENSAREN.Client.UserInterface.LoadoutContentPanel
 
 				// A star panel is created for each non-default skin and added to the table before
 				// its data is set.
-				var skinCounterPanel = new LoadoutContentStarPanelLogic((AssetBundle)null);
+				var skinCounterPanel = new LoadoutContentStarPanelLogic(null);
 				ContentTable.Add(skinCounterPanel);
 				skinCounterPanel.SetData(skin, mUiContext);
 			}
