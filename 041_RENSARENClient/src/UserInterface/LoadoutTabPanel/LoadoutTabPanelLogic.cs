@@ -47,27 +47,27 @@ namespace RENSAREN.Client.UserInterface.LoadoutTabPanel {
             Toggle = new LogicCheckbox(LoadoutTabPanel,
                 "/LoadoutTabPanel/ScaleGroup/Toggle");
             LogicElementList.Add(Toggle);
-            ((ILogicElement) LoadoutTabPanel).Children.Add(Toggle);
+            LoadoutTabPanel.Children.Add(Toggle);
 
             Icon = new LogicSprite(LoadoutTabPanel,
                 "/LoadoutTabPanel/ScaleGroup/Toggle/Icon");
             LogicElementList.Add(Icon);
-            ((ILogicElement) LoadoutTabPanel).Children.Add(Icon);
+            LoadoutTabPanel.Children.Add(Icon);
 
             NotificationGroup = new LogicGameObject(LoadoutTabPanel,
                 "/LoadoutTabPanel/ScaleGroup/NotificationGroup");
             LogicElementList.Add(NotificationGroup);
-            ((ILogicElement) LoadoutTabPanel).Children.Add(NotificationGroup);
+            LoadoutTabPanel.Children.Add(NotificationGroup);
 
             IntroTween = new LogicTweener(LoadoutTabPanel,
                 "/LoadoutTabPanel/IntroTween");
             LogicElementList.Add(IntroTween);
-            ((ILogicElement) LoadoutTabPanel).Children.Add(IntroTween);
+            LoadoutTabPanel.Children.Add(IntroTween);
 
             OutroTween = new LogicTweener(LoadoutTabPanel,
                 "/LoadoutTabPanel/OutroTween");
             LogicElementList.Add(OutroTween);
-            ((ILogicElement) LoadoutTabPanel).Children.Add(OutroTween);
+            LoadoutTabPanel.Children.Add(OutroTween);
 
         }
 
