@@ -114,7 +114,7 @@ namespace RENSAREN.Client.UserInterface.MainMenuScene
 		public MainMenuSceneLogic(ILogicRoot logicRoot, IMainMenuPanel mainmenupanel, IContentParadePanel contentparadepanel)
 			: base(logicRoot)
 		{
-			Anchor_MainMenu0 = logicRoot.CreateAnchor("Anchor_MainMenu0", UIAnchor.Side.Center, new Vector2(0f, 0f), new Vector2(0f, 0f), (UIWidget)null, 0f);
+			Anchor_MainMenu0 = logicRoot.CreateAnchor("Anchor_MainMenu0", UIAnchor.Side.Center, new Vector2(0f, 0f), new Vector2(0f, 0f), null, 0f);
 			MainMenuPanel = mainmenupanel;
 			logicRoot.AttachPanelToAnchor(MainMenuPanel, Anchor_MainMenu0);
 			// Keeps the x and y the attach gave the panel and forces z to 0.
@@ -122,21 +122,21 @@ namespace RENSAREN.Client.UserInterface.MainMenuScene
 			// The side groups are anchored to the top edge with pixel offsets that mirror around
 			// the centre. Campaign sits at +251 and Casual at -251, both at y -648. Loadout shares
 			// Campaign's offset, so the two overlap.
-			CampaignGroup1 = logicRoot.CreateAnchor("CampaignGroup1", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -648f), (UIWidget)null, 0f);
-			CasualGroup2 = logicRoot.CreateAnchor("CasualGroup2", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-251f, -648f), (UIWidget)null, 0f);
-			LeagueGroup3 = logicRoot.CreateAnchor("LeagueGroup3", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-251f, -548f), (UIWidget)null, 0f);
-			MapGroup4 = logicRoot.CreateAnchor("MapGroup4", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(0f, -570f), (UIWidget)null, 0f);
-			PracticeGroup5 = logicRoot.CreateAnchor("PracticeGroup5", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -548f), (UIWidget)null, 0f);
+			CampaignGroup1 = logicRoot.CreateAnchor("CampaignGroup1", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -648f), null, 0f);
+			CasualGroup2 = logicRoot.CreateAnchor("CasualGroup2", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-251f, -648f), null, 0f);
+			LeagueGroup3 = logicRoot.CreateAnchor("LeagueGroup3", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-251f, -548f), null, 0f);
+			MapGroup4 = logicRoot.CreateAnchor("MapGroup4", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(0f, -570f), null, 0f);
+			PracticeGroup5 = logicRoot.CreateAnchor("PracticeGroup5", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -548f), null, 0f);
 			// Shop at +453 and Coupon at -453 share y -377. Badges at +297 and DailyQuest at -297
 			// share y -61.
-			ShopGroup6 = logicRoot.CreateAnchor("ShopGroup6", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(453f, -377f), (UIWidget)null, 0f);
-			BadgesGroup7 = logicRoot.CreateAnchor("BadgesGroup7", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(297f, -61f), (UIWidget)null, 0f);
-			DailyQuestGroup8 = logicRoot.CreateAnchor("DailyQuestGroup8", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-297f, -61f), (UIWidget)null, 0f);
-			LoadoutGroup9 = logicRoot.CreateAnchor("LoadoutGroup9", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -648f), (UIWidget)null, 0f);
-			MainQuestGroup10 = logicRoot.CreateAnchor("MainQuestGroup10", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-433f, -61f), (UIWidget)null, 0f);
-			PlayerProfileGroup11 = logicRoot.CreateAnchor("PlayerProfileGroup11", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(0f, -72f), (UIWidget)null, 0f);
-			CouponGroup12 = logicRoot.CreateAnchor("CouponGroup12", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-453f, -377f), (UIWidget)null, 0f);
-			Anchor_ContentParade13 = logicRoot.CreateAnchor("Anchor_ContentParade13", UIAnchor.Side.Center, new Vector2(0f, 0f), new Vector2(0f, 0f), (UIWidget)null, 0f);
+			ShopGroup6 = logicRoot.CreateAnchor("ShopGroup6", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(453f, -377f), null, 0f);
+			BadgesGroup7 = logicRoot.CreateAnchor("BadgesGroup7", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(297f, -61f), null, 0f);
+			DailyQuestGroup8 = logicRoot.CreateAnchor("DailyQuestGroup8", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-297f, -61f), null, 0f);
+			LoadoutGroup9 = logicRoot.CreateAnchor("LoadoutGroup9", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(251f, -648f), null, 0f);
+			MainQuestGroup10 = logicRoot.CreateAnchor("MainQuestGroup10", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-433f, -61f), null, 0f);
+			PlayerProfileGroup11 = logicRoot.CreateAnchor("PlayerProfileGroup11", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(0f, -72f), null, 0f);
+			CouponGroup12 = logicRoot.CreateAnchor("CouponGroup12", UIAnchor.Side.Top, new Vector2(0f, 0f), new Vector2(-453f, -377f), null, 0f);
+			Anchor_ContentParade13 = logicRoot.CreateAnchor("Anchor_ContentParade13", UIAnchor.Side.Center, new Vector2(0f, 0f), new Vector2(0f, 0f), null, 0f);
 			ContentParadePanel = contentparadepanel;
 			logicRoot.AttachPanelToAnchor(ContentParadePanel, Anchor_ContentParade13);
 			ContentParadePanel.Position = new Vector3(ContentParadePanel.Position.x, ContentParadePanel.Position.y, 0f);
