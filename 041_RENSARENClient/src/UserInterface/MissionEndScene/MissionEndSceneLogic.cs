@@ -75,7 +75,7 @@ namespace RENSAREN.Client.UserInterface.MissionEndScene
         /// them to the full constructor. Only the scene itself receives logicRoot.
         /// </summary>
         public MissionEndSceneLogic(ILogicRoot logicRoot)
-          : this(logicRoot, (IDebriefingBlackScreenPanel) new DebriefingBlackScreenPanelLogic(null), (IShellsGeneratorDialogPanel) new ShellsGeneratorDialogPanelLogic(null), (IStatisticsCenterDialog) new StatisticsCenterDialogLogic(null), (IStatisticsPlayerDialog) new StatisticsPlayerDialogLogic(null), (IRewardDialogPanel) new RewardDialogPanelLogic(null), (IMatchesPlayedDialogPanel) new MatchesPlayedDialogPanelLogic(null), (ISelectMatchRewardDialogPanel) new SelectMatchRewardDialogPanelLogic(null), (IRankedProgressionDialogPanel) new RankedProgressionDialogPanelLogic(null))
+          : this(logicRoot, new DebriefingBlackScreenPanelLogic(null), new ShellsGeneratorDialogPanelLogic(null), new StatisticsCenterDialogLogic(null), new StatisticsPlayerDialogLogic(null), new RewardDialogPanelLogic(null), new MatchesPlayedDialogPanelLogic(null), new SelectMatchRewardDialogPanelLogic(null), new RankedProgressionDialogPanelLogic(null))
         {
         }
 
@@ -98,53 +98,53 @@ namespace RENSAREN.Client.UserInterface.MissionEndScene
             // Each panel follows the same order: create the anchor, store the panel, attach it,
             // then reset its depth. The property must be set before attaching, because the attach
             // call reads it.
-            this._Anchor_BlackScreen0 = logicRoot.CreateAnchor("_Anchor_BlackScreen0", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), (UIWidget) null, 0.0f);
+            this._Anchor_BlackScreen0 = logicRoot.CreateAnchor("_Anchor_BlackScreen0", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), null, 0.0f);
             this.DebriefingBlackScreenPanel = debriefingblackscreenpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.DebriefingBlackScreenPanel, this._Anchor_BlackScreen0);
+            logicRoot.AttachPanelToAnchor(this.DebriefingBlackScreenPanel, this._Anchor_BlackScreen0);
             // Keeps the x and y the panel has after attaching and forces z to 0. Moving this above
             // the attach call would read the position from before attaching.
             this.DebriefingBlackScreenPanel.Position = new Vector3(this.DebriefingBlackScreenPanel.Position.x, this.DebriefingBlackScreenPanel.Position.y, 0.0f);
-            this._Anchor_ShellsGeneratorDialog1 = logicRoot.CreateAnchor("_Anchor_ShellsGeneratorDialog1", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), (UIWidget) null, 0.0f);
+            this._Anchor_ShellsGeneratorDialog1 = logicRoot.CreateAnchor("_Anchor_ShellsGeneratorDialog1", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), null, 0.0f);
             this.ShellsGeneratorDialogPanel = shellsgeneratordialogpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.ShellsGeneratorDialogPanel, this._Anchor_ShellsGeneratorDialog1);
+            logicRoot.AttachPanelToAnchor(this.ShellsGeneratorDialogPanel, this._Anchor_ShellsGeneratorDialog1);
             this.ShellsGeneratorDialogPanel.Position = new Vector3(this.ShellsGeneratorDialogPanel.Position.x, this.ShellsGeneratorDialogPanel.Position.y, 0.0f);
             // Offsets are in the anchor's units relative to the screen centre. This dialog sits 84
             // above centre.
-            this._Anchor_StatisticsDialogCenter2 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogCenter2", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 84f), (UIWidget) null, 0.0f);
+            this._Anchor_StatisticsDialogCenter2 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogCenter2", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 84f), null, 0.0f);
             this.StatisticsCenterDialog = statisticscenterdialog;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.StatisticsCenterDialog, this._Anchor_StatisticsDialogCenter2);
+            logicRoot.AttachPanelToAnchor(this.StatisticsCenterDialog, this._Anchor_StatisticsDialogCenter2);
             this.StatisticsCenterDialog.Position = new Vector3(this.StatisticsCenterDialog.Position.x, this.StatisticsCenterDialog.Position.y, 0.0f);
             // Left and right statistics anchors mirror each other at x = -263 and x = +263, both
             // 36 above centre. Change them together to keep the layout symmetric.
-            this._Anchor_StatisticsDialogLeft3 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogLeft3", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(-263f, 36f), (UIWidget) null, 0.0f);
+            this._Anchor_StatisticsDialogLeft3 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogLeft3", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(-263f, 36f), null, 0.0f);
             this.StatisticsPlayerDialog = statisticsplayerdialog;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.StatisticsPlayerDialog, this._Anchor_StatisticsDialogLeft3);
+            logicRoot.AttachPanelToAnchor(this.StatisticsPlayerDialog, this._Anchor_StatisticsDialogLeft3);
             this.StatisticsPlayerDialog.Position = new Vector3(this.StatisticsPlayerDialog.Position.x, this.StatisticsPlayerDialog.Position.y, 0.0f);
             // No panel is attached to this anchor here. It is exposed through
             // GetAnchorStatisticsDialogRight so a caller can place one with
             // IMissionEndScene.AddPanel.
-            this._Anchor_StatisticsDialogRight4 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogRight4", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(263f, 36f), (UIWidget) null, 0.0f);
+            this._Anchor_StatisticsDialogRight4 = logicRoot.CreateAnchor("_Anchor_StatisticsDialogRight4", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(263f, 36f), null, 0.0f);
             // Shares the offset (0, 30) with the ranked progression anchor, so both panels occupy
             // the same spot.
-            this._Anchor_RewardDialog5 = logicRoot.CreateAnchor("_Anchor_RewardDialog5", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 30f), (UIWidget) null, 0.0f);
+            this._Anchor_RewardDialog5 = logicRoot.CreateAnchor("_Anchor_RewardDialog5", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 30f), null, 0.0f);
             this.RewardDialogPanel = rewarddialogpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.RewardDialogPanel, this._Anchor_RewardDialog5);
+            logicRoot.AttachPanelToAnchor(this.RewardDialogPanel, this._Anchor_RewardDialog5);
             this.RewardDialogPanel.Position = new Vector3(this.RewardDialogPanel.Position.x, this.RewardDialogPanel.Position.y, 0.0f);
-            this._Anchor_MatchesPlayedDialog6 = logicRoot.CreateAnchor("_Anchor_MatchesPlayedDialog6", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, -170f), (UIWidget) null, 0.0f);
+            this._Anchor_MatchesPlayedDialog6 = logicRoot.CreateAnchor("_Anchor_MatchesPlayedDialog6", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, -170f), null, 0.0f);
             this.MatchesPlayedDialogPanel = matchesplayeddialogpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.MatchesPlayedDialogPanel, this._Anchor_MatchesPlayedDialog6);
+            logicRoot.AttachPanelToAnchor(this.MatchesPlayedDialogPanel, this._Anchor_MatchesPlayedDialog6);
             this.MatchesPlayedDialogPanel.Position = new Vector3(this.MatchesPlayedDialogPanel.Position.x, this.MatchesPlayedDialogPanel.Position.y, 0.0f);
             // This is the only anchor tied to the right side instead of the centre, offset 25
             // along x. No panel is attached to it here.
-            this.RewardTextureGroup7 = logicRoot.CreateAnchor("RewardTextureGroup7", UIAnchor.Side.Right, new Vector2(0.0f, 0.0f), new Vector2(25f, 0.0f), (UIWidget) null, 0.0f);
+            this.RewardTextureGroup7 = logicRoot.CreateAnchor("RewardTextureGroup7", UIAnchor.Side.Right, new Vector2(0.0f, 0.0f), new Vector2(25f, 0.0f), null, 0.0f);
             // Centred at (0, 0), the same spot as the black screen and shells generator anchors.
-            this._Anchor_SelectMatchRewardDialog8 = logicRoot.CreateAnchor("_Anchor_SelectMatchRewardDialog8", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), (UIWidget) null, 0.0f);
+            this._Anchor_SelectMatchRewardDialog8 = logicRoot.CreateAnchor("_Anchor_SelectMatchRewardDialog8", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), null, 0.0f);
             this.SelectMatchRewardDialogPanel = selectmatchrewarddialogpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.SelectMatchRewardDialogPanel, this._Anchor_SelectMatchRewardDialog8);
+            logicRoot.AttachPanelToAnchor(this.SelectMatchRewardDialogPanel, this._Anchor_SelectMatchRewardDialog8);
             this.SelectMatchRewardDialogPanel.Position = new Vector3(this.SelectMatchRewardDialogPanel.Position.x, this.SelectMatchRewardDialogPanel.Position.y, 0.0f);
-            this._Anchor_RankedProgressionDialog9 = logicRoot.CreateAnchor("_Anchor_RankedProgressionDialog9", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 30f), (UIWidget) null, 0.0f);
+            this._Anchor_RankedProgressionDialog9 = logicRoot.CreateAnchor("_Anchor_RankedProgressionDialog9", UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 30f), null, 0.0f);
             this.RankedProgressionDialogPanel = rankedprogressiondialogpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase) this.RankedProgressionDialogPanel, this._Anchor_RankedProgressionDialog9);
+            logicRoot.AttachPanelToAnchor(this.RankedProgressionDialogPanel, this._Anchor_RankedProgressionDialog9);
             this.RankedProgressionDialogPanel.Position = new Vector3(this.RankedProgressionDialogPanel.Position.x, this.RankedProgressionDialogPanel.Position.y, 0.0f);
             // Runs only after every anchor and panel is in place.
             this.InitializeLogic();
@@ -181,14 +181,14 @@ namespace RENSAREN.Client.UserInterface.MissionEndScene
         {
             get
             {
-                yield return (IUserInterfaceBase) this.DebriefingBlackScreenPanel;
-                yield return (IUserInterfaceBase) this.ShellsGeneratorDialogPanel;
-                yield return (IUserInterfaceBase) this.StatisticsCenterDialog;
-                yield return (IUserInterfaceBase) this.StatisticsPlayerDialog;
-                yield return (IUserInterfaceBase) this.RewardDialogPanel;
-                yield return (IUserInterfaceBase) this.MatchesPlayedDialogPanel;
-                yield return (IUserInterfaceBase) this.SelectMatchRewardDialogPanel;
-                yield return (IUserInterfaceBase) this.RankedProgressionDialogPanel;
+                yield return this.DebriefingBlackScreenPanel;
+                yield return this.ShellsGeneratorDialogPanel;
+                yield return this.StatisticsCenterDialog;
+                yield return this.StatisticsPlayerDialog;
+                yield return this.RewardDialogPanel;
+                yield return this.MatchesPlayedDialogPanel;
+                yield return this.SelectMatchRewardDialogPanel;
+                yield return this.RankedProgressionDialogPanel;
             }
         }
 
