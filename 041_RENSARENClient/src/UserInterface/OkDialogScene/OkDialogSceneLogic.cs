@@ -57,7 +57,7 @@ namespace RENSAREN.Client.UserInterface.OkDialogScene
 		/// Constructor of the OkDialogSceneLogic.<br />
 		/// Takes all needed panels and ILogicRoot the as parameter.<br />
 		/// </summary>
-		public OkDialogSceneLogic(ILogicRoot logicRoot) : this(logicRoot, (IBlackScreenPanelL5) new global::RENSAREN.Client.UserInterface.BlackScreenPanelL5.BlackScreenPanelL5Logic(null), (IOKDialogPanel) new global::RENSAREN.Client.UserInterface.OKDialogPanel.OKDialogPanelLogic(null))
+		public OkDialogSceneLogic(ILogicRoot logicRoot) : this(logicRoot, new global::RENSAREN.Client.UserInterface.BlackScreenPanelL5.BlackScreenPanelL5Logic(null), new global::RENSAREN.Client.UserInterface.OKDialogPanel.OKDialogPanelLogic(null))
 {
 }
 /// <summary>
