@@ -41,7 +41,7 @@ namespace RENSAREN.Client.UserInterface.PlayerProfileBackgroundDraggerPanel
             LogicElementList = new System.Collections.Generic.List<ILogicElement>();
             // The panel is the root of this UI, so it gets no parent element; its path is resolved
             // inside the loaded prefab.
-            PlayerProfileBackgroundDraggerPanel = new LogicPanel((ILogicElement)null, "/PlayerProfileBackgroundDraggerPanel/PlayerProfileBackgroundDraggerPanel");
+            PlayerProfileBackgroundDraggerPanel = new LogicPanel(null, "/PlayerProfileBackgroundDraggerPanel/PlayerProfileBackgroundDraggerPanel");
             // The base class works through Panel, so it must point at the same root object exposed
             // by the named property.
             Panel = PlayerProfileBackgroundDraggerPanel;
