@@ -74,7 +74,7 @@ namespace RENSAREN.Client.UserInterface.RateTheGameScene
         {
             // Dispose is combined ahead of onFinishedCallback, so the scene is torn down before
             // the caller is told. A null onFinishedCallback leaves Dispose alone in the delegate.
-            RateTheGameDialogPanel.SetData(updateDispatcher,(Action)Dispose+onFinishedCallback,onRateCallback);
+            RateTheGameDialogPanel.SetData(updateDispatcher,Dispose+onFinishedCallback,onRateCallback);
         }
     }
 }
