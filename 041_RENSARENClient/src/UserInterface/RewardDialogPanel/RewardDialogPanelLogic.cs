@@ -311,7 +311,7 @@ namespace RENSAREN.Client.UserInterface.RewardDialogPanel
 				return 1.0f;
 			
 			// Clamped to 0..1, so 300 of 200 XP shows as a full bar instead of overflowing.
-			return Mathf.Clamp01((float)xp / (float)xpRequired);
+			return Mathf.Clamp01(xp / (float)xpRequired);
 		}
 
 		// UNLOADING
