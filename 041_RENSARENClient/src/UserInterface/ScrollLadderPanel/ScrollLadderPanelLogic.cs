@@ -44,7 +44,7 @@ namespace RENSAREN.Client.UserInterface.ScrollLadderPanel
             Panel = ScrollLadderPanel;
             ContentTable = new LogicTable(ScrollLadderPanel, "/ScrollLadderPanel/ContentTable");
             LogicElementList.Add(ContentTable);
-            ((ILogicElement)ScrollLadderPanel).Children.Add(ContentTable);
+            ScrollLadderPanel.Children.Add(ContentTable);
         }
 
         #region region ILogicElement
