@@ -49,7 +49,7 @@ namespace RENSAREN.Client.UserInterface.ScrollLeaguePanel
             Panel = ScrollLeaguePanel;
             ContentTable = new LogicTable(ScrollLeaguePanel, "/ScrollLeaguePanel/ContentTable");
             LogicElementList.Add(ContentTable);
-            ((ILogicElement)ScrollLeaguePanel).Children.Add(ContentTable);
+            ScrollLeaguePanel.Children.Add(ContentTable);
         }
 
         #region region ILogicElement
