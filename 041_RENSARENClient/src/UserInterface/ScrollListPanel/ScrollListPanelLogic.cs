@@ -40,13 +40,13 @@ namespace RENSAREN.Client.UserInterface.ScrollListPanel
             Panel = ScrollListPanel;
             ContentTable = new LogicTable(ScrollListPanel, "/ScrollListPanel/ContentTable");
             LogicElementList.Add(ContentTable);
-            ((ILogicElement)ScrollListPanel).Children.Add(ContentTable);
+            ScrollListPanel.Children.Add(ContentTable);
             IntroTween = new LogicTweener(ScrollListPanel, "/ScrollListPanel/IntroTween");
             LogicElementList.Add(IntroTween);
-            ((ILogicElement)ScrollListPanel).Children.Add(IntroTween);
+            ScrollListPanel.Children.Add(IntroTween);
             OutroTween = new LogicTweener(ScrollListPanel, "/ScrollListPanel/OutroTween");
             LogicElementList.Add(OutroTween);
-            ((ILogicElement)ScrollListPanel).Children.Add(OutroTween);
+            ScrollListPanel.Children.Add(OutroTween);
         }
 
         #region region ILogicElement
