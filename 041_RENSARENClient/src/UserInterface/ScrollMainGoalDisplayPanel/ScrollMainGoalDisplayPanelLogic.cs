@@ -108,7 +108,7 @@ namespace RENSAREN.Client.UserInterface.ScrollMainGoalDisplayPanel
         public override void Dispose()
         {
             // Dispose may run before SetData, when no animation repository was ever created.
-            if((object)mAnimations != null)
+            if(mAnimations != null)
             	mAnimations.Dispose();
             this.mBindings.Dispose();
             base.Dispose();
