@@ -109,7 +109,7 @@ namespace RENSAREN.Client.UserInterface.ScrollMainGoalDisplayScrollBarPanel
         public override void Dispose()
         {
             // Null check covers disposal before SetData, when no animation repository exists yet.
-            if((object)mAnimations != null)
+            if(mAnimations != null)
             	mAnimations.Dispose();
             this.mBindings.Dispose();
             base.Dispose();
