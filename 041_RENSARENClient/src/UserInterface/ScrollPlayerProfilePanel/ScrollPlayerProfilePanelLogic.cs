@@ -122,7 +122,7 @@ namespace RENSAREN.Client.UserInterface.ScrollPlayerProfilePanel
             
             // Each new profile drops the old bindings first so earlier view models stop adding or
             // removing entries.
-            if((object)mBindings != null)
+            if(mBindings != null)
             	mBindings.Dispose();
             mBindings = new BindingRepository();
 
