@@ -94,7 +94,7 @@ namespace RENSAREN.Client.UserInterface.Setup
     /// Only keys added in the constructor appear here; a key field with no matching Add is not
     /// listed.
     /// </summary>
-    public IEnumerable<string> AllKeys => (IEnumerable<string>) this.mColors.Keys;
+    public IEnumerable<string> AllKeys => this.mColors.Keys;
 
     /// <summary>
     /// Dictionary.Add throws on a repeated key, so every key string must be unique or building the

@@ -56,7 +56,7 @@ namespace RENSAREN.Client.UserInterface.Setup
         case SkillButtonState.InactiveHighlight:
           return ColorManager.Get(skillType == SkillType.HeroSkill ? ColorManager.Scheme.SkillButtonHeroInactiveHighlight : ColorManager.Scheme.SkillButtonDefaultInactiveHighlight);
         default:
-          throw new ArgumentOutOfRangeException(nameof (state), (object) state, (string) null);
+          throw new ArgumentOutOfRangeException(nameof (state), state, null);
       }
     }
   }
