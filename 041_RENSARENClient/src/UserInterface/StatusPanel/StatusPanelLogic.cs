@@ -56,26 +56,26 @@ namespace RENSAREN.Client.UserInterface.StatusPanel
         /// </summary>
         private void CreateLogicInstances()
         {
-            LogicElementList = (System.Collections.Generic.IList<ILogicElement>) new System.Collections.Generic.List<ILogicElement>();
+            LogicElementList = new System.Collections.Generic.List<ILogicElement>();
 
-            StatusPanel = (ILogicPanel) new LogicPanel((ILogicElement) null, "/StatusPanel/StatusPanel");
+            StatusPanel = new LogicPanel(null, "/StatusPanel/StatusPanel");
             // The base class reads Panel, so it must point at the root panel.
             Panel = StatusPanel;
-            Button = (ILogicCheckbox) new LogicCheckbox((ILogicElement) StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Button");
-            LogicElementList.Add((ILogicElement) Button);
-            StatusPanel.Children.Add((ILogicElement) Button);
-            Background = (ILogicSprite) new LogicSprite((ILogicElement) StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Button/Background");
-            LogicElementList.Add((ILogicElement) Background);
-            StatusPanel.Children.Add((ILogicElement) Background);
-            SearchingGroup = (ILogicGameObject) new LogicGameObject((ILogicElement) StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/SearchingGroup");
-            LogicElementList.Add((ILogicElement) SearchingGroup);
-            StatusPanel.Children.Add((ILogicElement) SearchingGroup);
-            Time = (ILogicLabel) new LogicLabel((ILogicElement) StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Time");
-            LogicElementList.Add((ILogicElement) Time);
-            StatusPanel.Children.Add((ILogicElement) Time);
-            Text = (ILogicLabel) new LogicLabel((ILogicElement) StatusPanel, "/StatusPanel/Text");
-            LogicElementList.Add((ILogicElement) Text);
-            StatusPanel.Children.Add((ILogicElement) Text);
+            Button = new LogicCheckbox(StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Button");
+            LogicElementList.Add(Button);
+            StatusPanel.Children.Add(Button);
+            Background = new LogicSprite(StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Button/Background");
+            LogicElementList.Add(Background);
+            StatusPanel.Children.Add(Background);
+            SearchingGroup = new LogicGameObject(StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/SearchingGroup");
+            LogicElementList.Add(SearchingGroup);
+            StatusPanel.Children.Add(SearchingGroup);
+            Time = new LogicLabel(StatusPanel, "/StatusPanel/ButtonGroup/ScaleGroup/Time");
+            LogicElementList.Add(Time);
+            StatusPanel.Children.Add(Time);
+            Text = new LogicLabel(StatusPanel, "/StatusPanel/Text");
+            LogicElementList.Add(Text);
+            StatusPanel.Children.Add(Text);
         }
 
         /// <summary>
