@@ -61,7 +61,7 @@ namespace RENSAREN.Client.UserInterface.StatusScene
         /// supply their own panels.
         /// </summary>
         public StatusSceneLogic(ILogicRoot logicRoot)
-            : this(logicRoot, (IBlackScreenPanelL2)new BlackScreenPanelL2Logic((AssetBundle)null), (IStatusPanel)new StatusPanelLogic((AssetBundle)null), (IStatusSubPanel)new StatusSubPanelLogic((AssetBundle)null))
+            : this(logicRoot, new BlackScreenPanelL2Logic(null), new StatusPanelLogic(null), new StatusSubPanelLogic(null))
         {
         }
 
@@ -73,19 +73,19 @@ namespace RENSAREN.Client.UserInterface.StatusScene
         {
             // Each panel is attached to its anchor, then its z is set so panels sort in depth; the
             // status sub panel sits slightly in front at -0.0078125.
-            Anchor_BlackScreen0 = logicRoot.CreateAnchor(nameof(Anchor_BlackScreen0), UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), (UIWidget)null, 3f);
+            Anchor_BlackScreen0 = logicRoot.CreateAnchor(nameof(Anchor_BlackScreen0), UIAnchor.Side.Center, new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), null, 3f);
             BlackScreenPanelL2 = blackscreenpanell2;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase)BlackScreenPanelL2, Anchor_BlackScreen0);
+            logicRoot.AttachPanelToAnchor(BlackScreenPanelL2, Anchor_BlackScreen0);
             BlackScreenPanelL2.Position = new Vector3(BlackScreenPanelL2.Position.x, BlackScreenPanelL2.Position.y, 0.0f);
-            Anchor_Status1 = logicRoot.CreateAnchor(nameof(Anchor_Status1), UIAnchor.Side.Top, new Vector2(0.0f, 0.0f), new Vector2(68f, 0.0f), (UIWidget)null, 3f);
+            Anchor_Status1 = logicRoot.CreateAnchor(nameof(Anchor_Status1), UIAnchor.Side.Top, new Vector2(0.0f, 0.0f), new Vector2(68f, 0.0f), null, 3f);
             this.StatusPanel = statuspanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase)this.StatusPanel, Anchor_Status1);
+            logicRoot.AttachPanelToAnchor(this.StatusPanel, Anchor_Status1);
             this.StatusPanel.Position = new Vector3(this.StatusPanel.Position.x, this.StatusPanel.Position.y, 0.0f);
             // The sub panel is offset 74 right and 60 down from the top edge, placing it below the
             // status panel at 68.
-            Anchor_StatusSub2 = logicRoot.CreateAnchor(nameof(Anchor_StatusSub2), UIAnchor.Side.Top, new Vector2(0.0f, 0.0f), new Vector2(74f, -60f), (UIWidget)null, 0.0f);
+            Anchor_StatusSub2 = logicRoot.CreateAnchor(nameof(Anchor_StatusSub2), UIAnchor.Side.Top, new Vector2(0.0f, 0.0f), new Vector2(74f, -60f), null, 0.0f);
             this.StatusSubPanel = statussubpanel;
-            logicRoot.AttachPanelToAnchor((IUserInterfaceBase)this.StatusSubPanel, Anchor_StatusSub2);
+            logicRoot.AttachPanelToAnchor(this.StatusSubPanel, Anchor_StatusSub2);
             this.StatusSubPanel.Position = new Vector3(this.StatusSubPanel.Position.x, this.StatusSubPanel.Position.y, -0.0078125f);
 
             
