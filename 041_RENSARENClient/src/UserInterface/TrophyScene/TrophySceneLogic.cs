@@ -134,7 +134,7 @@ namespace RENSAREN.Client.UserInterface.TrophyScene
         {
             // Instantiate copies the loaded prefab, so each call yields a separate scene object
             // rather than the shared asset.
-            return (GameObject)GameObject.Instantiate(UnityResources.Instance.Load<GameObject>("GUI/Prefabs/Trophy_04"));
+            return GameObject.Instantiate(UnityResources.Instance.Load<GameObject>("GUI/Prefabs/Trophy_04"));
         }
         #endregion
 
