@@ -59,20 +59,20 @@ namespace RENSAREN.Client.UserInterface.TurnTimerPanel
             // act on this panel.
             Panel = TurnTimerPanel;
             Button = new LogicButton(TurnTimerPanel, "/TurnTimerPanel/ButtonGroup/ScaleGroup/Button");
-            LogicElementList.Add((ILogicElement)Button);
-            TurnTimerPanel.Children.Add((ILogicElement)Button);
+            LogicElementList.Add(Button);
+            TurnTimerPanel.Children.Add(Button);
             Icon = new LogicSprite(TurnTimerPanel, "/TurnTimerPanel/ButtonGroup/ScaleGroup/Icon");
-            LogicElementList.Add((ILogicElement)Icon);
-            TurnTimerPanel.Children.Add((ILogicElement)Icon);
+            LogicElementList.Add(Icon);
+            TurnTimerPanel.Children.Add(Icon);
             TurnLabel = new LogicLabel(TurnTimerPanel, "/TurnTimerPanel/ButtonGroup/ScaleGroup/TurnLabel");
-            LogicElementList.Add((ILogicElement)TurnLabel);
-            TurnTimerPanel.Children.Add((ILogicElement)TurnLabel);
+            LogicElementList.Add(TurnLabel);
+            TurnTimerPanel.Children.Add(TurnLabel);
             Timer = new LogicSprite(TurnTimerPanel, "/TurnTimerPanel/ButtonGroup/ScaleGroup/Timer");
-            LogicElementList.Add((ILogicElement)Timer);
-            TurnTimerPanel.Children.Add((ILogicElement)Timer);
+            LogicElementList.Add(Timer);
+            TurnTimerPanel.Children.Add(Timer);
             Highlight = new LogicSprite(TurnTimerPanel, "/TurnTimerPanel/ButtonGroup/ScaleGroup/Highlight");
-            LogicElementList.Add((ILogicElement)Highlight);
-            TurnTimerPanel.Children.Add((ILogicElement)Highlight);
+            LogicElementList.Add(Highlight);
+            TurnTimerPanel.Children.Add(Highlight);
         }
 
         /// <summary>
