@@ -48,28 +48,28 @@ namespace RENSAREN.Client.UserInterface.TutorialChatBubbleRightPanel
         {
             // Every element created below must be added both to this list and to the root panel's
             // children so the base class can resolve it.
-            this.LogicElementList = (IList<ILogicElement>)new List<ILogicElement>();
-            this.TutorialChatBubbleRightPanel = (ILogicPanel)new LogicPanel((ILogicElement)null, "/TutorialChatBubbleRightPanel/TutorialChatBubbleRightPanel");
+            this.LogicElementList = new List<ILogicElement>();
+            this.TutorialChatBubbleRightPanel = new LogicPanel(null, "/TutorialChatBubbleRightPanel/TutorialChatBubbleRightPanel");
             this.Panel = this.TutorialChatBubbleRightPanel;
             
-            this.Text = (ILogicLabel)new LogicLabel((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/BubbleGroup/ContentGroup/Text");
-            this.LogicElementList.Add((ILogicElement)this.Text);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.Text);
-            this.Button = (ILogicButton)new LogicButton((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/Button");
-            this.LogicElementList.Add((ILogicElement)this.Button);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.Button);
-            this.Gradient = (ILogicSprite)new LogicSprite((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/Gradient");
-            this.LogicElementList.Add((ILogicElement)this.Gradient);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.Gradient);
-            this.AlphaFadeInTween = (ILogicTweener)new LogicTweener((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/AlphaFadeInTween");
-            this.LogicElementList.Add((ILogicElement)this.AlphaFadeInTween);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.AlphaFadeInTween);
-            this.AlphaFadeOutTween = (ILogicTweener)new LogicTweener((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/AlphaFadeOutTween");
-            this.LogicElementList.Add((ILogicElement)this.AlphaFadeOutTween);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.AlphaFadeOutTween);
-            this.Icon = (ILogicSimpleTexture)new LogicSimpleTexture((ILogicElement)this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/PortraitGroup/ContentGroup/Icon");
-            this.LogicElementList.Add((ILogicElement)this.Icon);
-            (( ILogicElement)this.TutorialChatBubbleRightPanel).Children.Add((ILogicElement)this.Icon);
+            this.Text = new LogicLabel(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/BubbleGroup/ContentGroup/Text");
+            this.LogicElementList.Add(this.Text);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.Text);
+            this.Button = new LogicButton(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/Button");
+            this.LogicElementList.Add(this.Button);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.Button);
+            this.Gradient = new LogicSprite(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/Gradient");
+            this.LogicElementList.Add(this.Gradient);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.Gradient);
+            this.AlphaFadeInTween = new LogicTweener(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/AlphaFadeInTween");
+            this.LogicElementList.Add(this.AlphaFadeInTween);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.AlphaFadeInTween);
+            this.AlphaFadeOutTween = new LogicTweener(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/AlphaFadeOutTween");
+            this.LogicElementList.Add(this.AlphaFadeOutTween);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.AlphaFadeOutTween);
+            this.Icon = new LogicSimpleTexture(this.TutorialChatBubbleRightPanel, "/TutorialChatBubbleRightPanel/PortraitGroup/ContentGroup/Icon");
+            this.LogicElementList.Add(this.Icon);
+            this.TutorialChatBubbleRightPanel.Children.Add(this.Icon);
         }
 
         public override void Dispose()
