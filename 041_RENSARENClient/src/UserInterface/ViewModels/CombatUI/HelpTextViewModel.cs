@@ -61,12 +61,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
         /// Translations are resolved once, when the view model is created. A language switch
         /// afterwards is not reflected until a new instance is built.
         /// </summary>
-        private readonly IDictionary<HelpTextContext, string> mPermanentTextLookup = new Dictionary<HelpTextContext, string>((IEqualityComparer<HelpTextContext>) new Dalvevio.Core.Compatibility.AoT.AotCompatibleComparer<HelpTextContext>())
+        private readonly IDictionary<HelpTextContext, string> mPermanentTextLookup = new Dictionary<HelpTextContext, string>(new Dalvevio.Core.Compatibility.AoT.AotCompatibleComparer<HelpTextContext>())
             {
                 {HelpTextContext.EnemyIsSpawning, LocalizationManager.Instance.TranslateText("HelpText_WaitingForSpawn")},
             };
 
-        private readonly IDictionary<HelpTextContext, string> mTemporaryTextLookup = new Dictionary<HelpTextContext, string> ((IEqualityComparer<HelpTextContext>) new Dalvevio.Core.Compatibility.AoT.AotCompatibleComparer<HelpTextContext>())
+        private readonly IDictionary<HelpTextContext, string> mTemporaryTextLookup = new Dictionary<HelpTextContext, string> (new Dalvevio.Core.Compatibility.AoT.AotCompatibleComparer<HelpTextContext>())
             {
                 {HelpTextContext.EnemyTurn, LocalizationManager.Instance.TranslateText("HelpText_OpponentsTurn")},
                 {HelpTextContext.YourTurn, LocalizationManager.Instance.TranslateText("HelpText_YourTurn")},
