@@ -67,14 +67,14 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             {
                 // Magazine size uses the MaxValue policy, so it reads the status value's maximum
                 // and each modifier's ModifierMax. The other stats use the current values.
-                mMagazineSizeObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262244, StatusValueModifierObserverPolicy.MaxValue, (visualWeaponState as WeaponVisualStateComponent).AmmoModifiers);
-                mAimBonusObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262262, StatusValueModifierObserverPolicy.Default, (visualWeaponState as WeaponVisualStateComponent).AimBonusModifiers);
-                mReliabilityObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262255, StatusValueModifierObserverPolicy.Default, (visualWeaponState as WeaponVisualStateComponent).ReliabilityModifiers);
+                mMagazineSizeObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262244, StatusValueModifierObserverPolicy.MaxValue, visualWeaponState.AmmoModifiers);
+                mAimBonusObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262262, StatusValueModifierObserverPolicy.Default, visualWeaponState.AimBonusModifiers);
+                mReliabilityObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262255, StatusValueModifierObserverPolicy.Default, visualWeaponState.ReliabilityModifiers);
                 // Max and min damage watch the same DamageModifiers collection and differ only in
                 // the status value id they read.
-                mDamageMaxObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262248, StatusValueModifierObserverPolicy.Default, (visualWeaponState as WeaponVisualStateComponent).DamageModifiers);
-                mDamageMinObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262247, StatusValueModifierObserverPolicy.Default, (visualWeaponState as WeaponVisualStateComponent).DamageModifiers);
-                mPenetrationObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262245, StatusValueModifierObserverPolicy.Default, (visualWeaponState as WeaponVisualStateComponent).ArmorPiercingModifiers);
+                mDamageMaxObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262248, StatusValueModifierObserverPolicy.Default, visualWeaponState.DamageModifiers);
+                mDamageMinObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262247, StatusValueModifierObserverPolicy.Default, visualWeaponState.DamageModifiers);
+                mPenetrationObserver = new StatusValueModifierObserver(entity, instance.StaticData, 262245, StatusValueModifierObserverPolicy.Default, visualWeaponState.ArmorPiercingModifiers);
             }
 
             // Starts as an empty list, so UpgradeSlots is never null, even for an entity with no
