@@ -115,7 +115,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
 
         public void Dispose()
         {
-            ((IDisposable)mSession).Dispose();
+            mSession.Dispose();
         }
 
         /// <summary>

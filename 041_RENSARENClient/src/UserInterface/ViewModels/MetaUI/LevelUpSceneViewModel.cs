@@ -174,7 +174,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             get
             {
                 return this.mLevelUpContext.OldExperienceRequired != 0 
-                    ? ((float)this.mLevelUpContext.OldExperience / 
+                    ? (this.mLevelUpContext.OldExperience / 
                        (float)this.mLevelUpContext.OldExperienceRequired)
                     : 0;
             }
@@ -186,7 +186,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI
             {
                 // Same ratio for the new level; values above 1 pass through unclamped.
                 return this.mLevelUpContext.NewExperienceRequired != 0
-                    ? ((float) this.mLevelUpContext.NewExperience /
+                    ? (this.mLevelUpContext.NewExperience /
                         (float) this.mLevelUpContext.NewExperienceRequired)
                     : 0;
             }
