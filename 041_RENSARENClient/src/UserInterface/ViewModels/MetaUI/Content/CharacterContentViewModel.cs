@@ -319,7 +319,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
         /// </summary>
         public IContentViewModel DefaultPurchaseableContent
         {
-            get { return CurrentSkin.Value.SkinPresentationData == DefaultSkinData ? (IContentViewModel) this : CurrentSkin.Value; }
+            get { return CurrentSkin.Value.SkinPresentationData == DefaultSkinData ? this : CurrentSkin.Value; }
         }
 
         public IObservableVariable<ISkinContentViewModel> LoadoutSkin

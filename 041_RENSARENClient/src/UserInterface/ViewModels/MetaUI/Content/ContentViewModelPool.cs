@@ -200,13 +200,13 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
         /// Each filtered view gets its own cached manager; the filter is applied once, when that
         /// manager is first built.
         /// </summary>
-        public IContentViewModelManager<IShellContentViewModel> AttackShells => GetShells(ref mAttackShells, s => s.Category.Id == (int) Categories.AetherShellAttack);
+        public IContentViewModelManager<IShellContentViewModel> AttackShells => GetShells(ref mAttackShells, s => s.Category.Id == Categories.AetherShellAttack);
 
-        public IContentViewModelManager<IShellContentViewModel> SupportShells => GetShells(ref mSupportShells, s => s.Category.Id == (int) Categories.AetherShellSupport);
+        public IContentViewModelManager<IShellContentViewModel> SupportShells => GetShells(ref mSupportShells, s => s.Category.Id == Categories.AetherShellSupport);
 
-        public IContentViewModelManager<IShellContentViewModel> AetherShells => GetShells(ref mAetherShells, s => s.Category.Id == (int) Categories.AetherShellAether);
+        public IContentViewModelManager<IShellContentViewModel> AetherShells => GetShells(ref mAetherShells, s => s.Category.Id == Categories.AetherShellAether);
 
-        public IContentViewModelManager<IShellContentViewModel> TrickShells => GetShells(ref mTrickShells, s => s.Category.Id == (int) Categories.AetherShellTrick);
+        public IContentViewModelManager<IShellContentViewModel> TrickShells => GetShells(ref mTrickShells, s => s.Category.Id == Categories.AetherShellTrick);
 
         /// <summary>
         /// shells is passed by ref so the new manager is stored in the caller's field; a later call

@@ -68,7 +68,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             League league = mStaticMetagameplaydata.CurrentLeague;
             // Seasons with a future start date are dropped so a scheduled season is never treated
             // as current.
-            IEnumerable<LeagueSeason> startedLeagueSeasons = ((IEnumerable<LeagueSeason>)league.Seasons)
+            IEnumerable<LeagueSeason> startedLeagueSeasons = league.Seasons
                 .Where(leagueSeason => leagueSeason.StartDate <= mTimeProvider.UtcNow);
             if (!startedLeagueSeasons.Any())
             {
@@ -81,7 +81,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 
             // Tiers are ordered by lower bound so the first match is the lowest tier whose range
             // holds the points.
-            IEnumerable<LeagueTier> tieringTiers = ((IEnumerable<LeagueTier>)leagueTiers)
+            IEnumerable<LeagueTier> tieringTiers = leagueTiers
                 .OrderByAotCompatible(tier => (float)tier.LowerLeaguePointsBound);
             // Bounds are half open: a player with exactly a tier's upper bound belongs to the next
             // tier, and points outside every tier give null.

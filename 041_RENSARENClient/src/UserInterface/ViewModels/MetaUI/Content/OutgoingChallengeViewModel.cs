@@ -50,7 +50,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             mAccountSystemCommunication = accountSystemCommunication;
             mOtherPlayerViewModelFactory = otherPlayerViewModelFactory;
             mActiveChallengeRequest = null;
-            mChallengeeViewModel = new ObservableOtherPlayerViewModel((IOtherPlayerViewModel)null);
+            mChallengeeViewModel = new ObservableOtherPlayerViewModel(null);
             mIsActive = new ObservableBool(false);
             mTimeLeft = new ObservableFloat(0);
             // Registers for challenge callbacks at construction; Dispose must run to unregister.
