@@ -113,7 +113,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 
         private void SetPageEntriesFromWebResult(IEnumerable<Score>                scores, Dictionary<Guid, IPlayerData> profileImages,string entityId)
         {
-            ((ICollection<LeagueBoardEntry>) Entries).Clear();
+            Entries.Clear();
 
             // Set together with the refill so the top index always matches the entries shown.
             mTopEntry.Value = mRequestedTopEntry;
@@ -136,7 +136,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
                     if (!guid.HasValue || !profileImages.TryGetValue(guid.Value, out profileData))
                         return;
                     
-                    ((ICollection<LeagueBoardEntry>) Entries).Add(new LeagueBoardEntry
+                    Entries.Add(new LeagueBoardEntry
                                                                   {
                                                                       AvatarImage   = profileData.MasterImage,
                                                                       IsOwnPlayer   = isOwnPlayer,
