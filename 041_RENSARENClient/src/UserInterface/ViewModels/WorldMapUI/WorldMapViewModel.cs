@@ -240,7 +240,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.WorldMapUI
 
             // The cast assumes the squad view model implements IUpdatableSystem. It matches the
             // Register call in OnRebelSquadAdded.
-            mUpdateDispatcher.Unregister((IUpdatableSystem) viewmodel);
+            mUpdateDispatcher.Unregister(viewmodel);
         }
 
         private IRebelSquadViewModel OnRebelSquadAdded(Entity rebelSquadEntity, BindingRepository squadBindings)
@@ -249,7 +249,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.WorldMapUI
             // the returned view model for the later removal callback.
             var viewmodel = new RebelSquadViewModel(rebelSquadEntity, mVisualEntityRegistry);
 
-            RebelSquadViewModels.Add((IRebelSquadViewModel) viewmodel);
+            RebelSquadViewModels.Add(viewmodel);
 
             mUpdateDispatcher.Register(viewmodel);
 
