@@ -123,11 +123,11 @@ namespace RENSAREN.Client.UserInterface.InitDownloadPanel
       if (!(mUnusedHints.Count > 0))
         mUnusedHints.AddRange(mNonEmptyHints);
       int index = UnityEngine.Random.Range(0, mUnusedHints.Count);
-      string str = mUnusedHints[index];
+      string hint = mUnusedHints[index];
       // Remove drops the first equal string; two hints with identical text are still removed one
       // at a time.
-      mUnusedHints.Remove(str);
-      Hint.Text = str;
+      mUnusedHints.Remove(hint);
+      Hint.Text = hint;
     }
 
     /// <summary>
