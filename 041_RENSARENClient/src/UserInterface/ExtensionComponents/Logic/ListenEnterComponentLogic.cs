@@ -41,7 +41,7 @@ namespace RENSAREN.Client.UserInterface.ExtensionComponents.Logic
             IgnoreNextEnter = false;
         }
 
-        private void EndEdit(object obj, TextSubmittedEventArgs args)
+        private void EndEdit(object sender, TextSubmittedEventArgs args)
         {
             EndEdit(args.SubmittedValue);
         }
