@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UserInterface
         {
             Dictionary<string, CodeAccess> dict = new Dictionary<string, CodeAccess>();
             List<CodeAccess> accesses = new List<CodeAccess>();
-            foreach (GameObject obj in scene.GetRootGameObjects())
+            foreach (GameObject rootObject in scene.GetRootGameObjects())
             {
                 // The list is reused for each root object and cleared first, so only the current
                 // root's accesses are added to the dictionary and none is added twice.
@@ -63,7 +63,7 @@ namespace RENSAREN.Client.UserInterface
                 // ones are reached later through GetSubAccess on their parent view, so a
                 // root-level name must not be repeated at a nested level expecting it to be found
                 // here.
-                Codify.Utilities.FindImmediateCodeAccessComponents(obj.transform, accesses);
+                Codify.Utilities.FindImmediateCodeAccessComponents(rootObject.transform, accesses);
                 foreach(CodeAccess access in accesses)
                 {
                     // Dictionary.Add throws ArgumentException on a repeated key, so every
