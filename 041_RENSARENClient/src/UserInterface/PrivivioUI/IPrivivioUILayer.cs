@@ -11,7 +11,7 @@ namespace RENSAREN.Client.UserInterface.PrivivioUI
 		/// <summary>
 		/// Moves the object into this layer.
 		/// </summary>
-		void TransferObject(GameObject obj);
+		void TransferObject(GameObject gameObject);
 
 		void MoveToFront(GameObject gameObject);
 		void MoveToBack(GameObject gameObject);

@@ -19,10 +19,10 @@ namespace RENSAREN.Client.UserInterface.PrivivioUI
 
     public PrivivioUILayerId Id { get; private set; }
 
-    public void TransferObject(GameObject obj)
+    public void TransferObject(GameObject gameObject)
     {
       // false keeps local position, rotation and scale instead of preserving world placement.
-      obj.transform.SetParent(mLayerObject.transform, false);
+      gameObject.transform.SetParent(mLayerObject.transform, false);
     }
 
     public void MoveToFront(GameObject gameObject)
