@@ -27,15 +27,15 @@ namespace RENSAREN.Client.UserInterface.Utilities
         /// just its own name.
         /// </summary>
         [Obsolete("Use GameObjectExtension GetFullHierarchy instead")]
-        public static string GetNamePath(this GameObject obj)
+        public static string GetNamePath(this GameObject gameObject)
         {
-            string path = obj.name;
-            while (obj.transform.parent != null)
+            string path = gameObject.name;
+            while (gameObject.transform.parent != null)
             {
                 // Only the local parameter is reassigned; the caller's object reference is not
                 // affected.
-                obj = obj.transform.parent.gameObject;
-                path = obj.name + "/" + path;
+                gameObject = gameObject.transform.parent.gameObject;
+                path = gameObject.name + "/" + path;
             }
             return path;
         }
