@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout
             UpdateLoadoutAndInventory();
         }
 
-        private void OnLoadoutFilledUpReceived(IPromise<bool> obj)
+        private void OnLoadoutFilledUpReceived(IPromise<bool> promise)
         {
             mLoadoutFilledUp = true;
             UpdateLoadoutAndInventory();

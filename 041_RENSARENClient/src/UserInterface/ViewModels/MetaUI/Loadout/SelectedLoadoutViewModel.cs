@@ -29,13 +29,13 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout
 
         private static void FillUpSlots<TViewModel>(IEnumerable<TViewModel> values, IEnumerable<ILoadoutSlotViewModel<TViewModel>> slots) where TViewModel : class, IContentViewModel
         {
-            var enumerator1 = values.GetEnumerator();
-            var enumerator2 = slots.GetEnumerator();
+            var valueEnumerator = values.GetEnumerator();
+            var slotEnumerator = slots.GetEnumerator();
             // Stops at whichever sequence ends first, so an empty input leaves every slot as
             // created.
-            while (enumerator1.MoveNext() && enumerator2.MoveNext())
+            while (valueEnumerator.MoveNext() && slotEnumerator.MoveNext())
             {
-                enumerator2.Current.Entry.Value = enumerator1.Current;
+                slotEnumerator.Current.Entry.Value = valueEnumerator.Current;
             }
         }
 
