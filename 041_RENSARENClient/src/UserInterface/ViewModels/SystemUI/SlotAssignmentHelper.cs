@@ -80,14 +80,14 @@ namespace RENSAREN.Client.UserInterface.ViewModels.SystemUI
 
         public int[] ToArray() {
             // Slots of unknown players stay 0 in the result.
-            var array = new int[mMercCount];
+            var playerIds = new int[mMercCount];
             foreach (var assignment in mAssignments) {
                 foreach (int index in assignment.Indices) {
-                    array[index] = assignment.PlayerId;
+                    playerIds[index] = assignment.PlayerId;
                 }
             }
 
-            return array;
+            return playerIds;
         }
 
         public override string ToString() {
