@@ -181,12 +181,12 @@ namespace RENSAREN.Client.UserInterface.ContentParadePanel
             foreach (var item in mDisplayItems)
             {
                 // Per-item local handed to the animation chain below.
-                var iTem = item;
+                var displayItem = item;
 
                 // Waits until this item's start offset, then runs a saturation step and then a
                 // tint toward a warm colour on the same texture. BoolToDirection plays the chain
                 // forward when IsOwned becomes true and back when it becomes false.
-                mAnimations.TriggerOn(iTem.IsOwned, Anim.BoolToDirection()).Wait(startOffset).Linear(Image.Saturation(iTem.Texture), 0.01f, 1f, 1f).Linear(Image.Tinting(iTem.Texture, new Color(1f, 0.8235294f, 0.47058824f, 1f)), 0.55f, 0f, 1f);
+                mAnimations.TriggerOn(displayItem.IsOwned, Anim.BoolToDirection()).Wait(startOffset).Linear(Image.Saturation(displayItem.Texture), 0.01f, 1f, 1f).Linear(Image.Tinting(displayItem.Texture, new Color(1f, 0.8235294f, 0.47058824f, 1f)), 0.55f, 0f, 1f);
 
                 startOffset += phase;
                 // The gap between items shrinks by 0.025 s per item and never drops below 0.05 s.
