@@ -116,13 +116,13 @@ namespace RENSAREN.Client.UserInterface
         public IUserInterfaceScene CreateCombatUserInterface(
             IScene scene, 
             ICombatUserInterfaceData data, 
-            IReactiveTutorialSystem tutorialSystem2,
+            IReactiveTutorialSystem tutorialSystem,
             Interfaces.UserInterface.IMissionUserInterfaceManager missionUserInterfaceManager)
         {
             return mCombatUiFactory.CreateCombatUi(
                 scene,
                 data,
-                tutorialSystem2,
+                tutorialSystem,
                 CreatePlayerDisconnectScene,
                 missionUserInterfaceManager,
                 mUiContext);
