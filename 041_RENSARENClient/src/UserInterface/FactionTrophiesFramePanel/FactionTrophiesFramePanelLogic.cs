@@ -263,9 +263,9 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
 			// The group is made visible first, then every border except the one for this faction
 			// is hidden, so at most one border shows.
 			ShowFactionBorder( true );
-			foreach ( var k in mFactionBorders )
+			foreach ( var factionBorder in mFactionBorders )
 			{
-				k.Value.Visible = (k.Key == factionID);
+				factionBorder.Value.Visible = (factionBorder.Key == factionID);
 			}
 		}
 
@@ -351,11 +351,11 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesFramePanel
             // collection depends only on the faction predicate below.
             var staticObservable = new ObservableBool(true);
 
-			foreach ( var k in mFactionPresentationDatas )
+			foreach ( var factionPresentation in mFactionPresentationDatas )
 			{
 			    // Declared inside the loop body, so each filter lambda captures its own faction id
 			    // rather than a shared loop variable.
-			    var factionID = k.Key;
+			    var factionID = factionPresentation.Key;
 
 				if (!mFactionAchievementListViewModels.ContainsKey( factionID ))
 				{
