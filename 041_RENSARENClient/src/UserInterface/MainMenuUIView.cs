@@ -52,7 +52,7 @@ namespace RENSAREN.Client.UserInterface
         /// </summary>
         public MainMenuUIView(Scene scene)
         {
-            Dictionary<string, CodeAccess> dict = new Dictionary<string, CodeAccess>();
+            Dictionary<string, CodeAccess> codeAccesses = new Dictionary<string, CodeAccess>();
             List<CodeAccess> accesses = new List<CodeAccess>();
             foreach (GameObject rootObject in scene.GetRootGameObjects())
             {
@@ -70,25 +70,25 @@ namespace RENSAREN.Client.UserInterface
                     // CodeAccess name found directly under the scene's root objects must be
                     // unique; two panels with the same name make construction fail instead of one
                     // silently replacing the other.
-                    dict.Add(access.name, access);
+                    codeAccesses.Add(access.name, access);
                 }
             }
             // Each indexer lookup throws KeyNotFoundException if the scene lacks that name, so all
             // fourteen names below must exist in the scene or no view object is created at all.
-            this.mMainMenuBackgroundPanel = new MainMenuBackgroundPanelView(dict["MainMenuBackgroundPanel"].gameObject);
-            this.mBuildRevision = new BuildRevisionView(dict["BuildRevision"].gameObject);
-            this.mCharacterSelection = new CharacterSelectionView(dict["CharacterSelection"].gameObject);
-            this.mMultiplayerPanel = new MultiplayerPanelView(dict["MultiplayerPanel"].gameObject);
-            this.mMainMenuPanel = new MainMenuPanelView(dict["MainMenuPanel"].gameObject);
-            this.mOptionsPanel = new OptionsPanelView(dict["OptionsPanel"].gameObject);
-            this.mSavegamePanel = new SavegamePanelView(dict["SavegamePanel"].gameObject);
-            this.mProfileDisplay = new ProfileDisplayView(dict["ProfileDisplay"].gameObject);
-            this.mMultiplayerLobbyPanel = new MultiplayerLobbyPanelView(dict["MultiplayerLobbyPanel"].gameObject);
-            this.mDifficultySelection = new DifficultySelectionView(dict["DifficultySelection"].gameObject);
-            this.mLoadingScreen = new LoadingScreenView(dict["LoadingScreen"].gameObject);
-            this.mMatchmakingPanel = new MatchmakingPanelView(dict["MatchmakingPanel"].gameObject);
-            this.mGameIntroPanel = new GameIntroPanelView(dict["GameIntroPanel"].gameObject);
-            this.mCredits = new CreditsView(dict["Credits"].gameObject);
+            this.mMainMenuBackgroundPanel = new MainMenuBackgroundPanelView(codeAccesses["MainMenuBackgroundPanel"].gameObject);
+            this.mBuildRevision = new BuildRevisionView(codeAccesses["BuildRevision"].gameObject);
+            this.mCharacterSelection = new CharacterSelectionView(codeAccesses["CharacterSelection"].gameObject);
+            this.mMultiplayerPanel = new MultiplayerPanelView(codeAccesses["MultiplayerPanel"].gameObject);
+            this.mMainMenuPanel = new MainMenuPanelView(codeAccesses["MainMenuPanel"].gameObject);
+            this.mOptionsPanel = new OptionsPanelView(codeAccesses["OptionsPanel"].gameObject);
+            this.mSavegamePanel = new SavegamePanelView(codeAccesses["SavegamePanel"].gameObject);
+            this.mProfileDisplay = new ProfileDisplayView(codeAccesses["ProfileDisplay"].gameObject);
+            this.mMultiplayerLobbyPanel = new MultiplayerLobbyPanelView(codeAccesses["MultiplayerLobbyPanel"].gameObject);
+            this.mDifficultySelection = new DifficultySelectionView(codeAccesses["DifficultySelection"].gameObject);
+            this.mLoadingScreen = new LoadingScreenView(codeAccesses["LoadingScreen"].gameObject);
+            this.mMatchmakingPanel = new MatchmakingPanelView(codeAccesses["MatchmakingPanel"].gameObject);
+            this.mGameIntroPanel = new GameIntroPanelView(codeAccesses["GameIntroPanel"].gameObject);
+            this.mCredits = new CreditsView(codeAccesses["Credits"].gameObject);
         }
         
         public MainMenuBackgroundPanelView MainMenuBackgroundPanel
