@@ -74,13 +74,13 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Common
 
         private void SendFriendStatusChangedStatisticsEvent(Guid friend, string eventName)
         {
-            var dict = new Dictionary<string, object>();
-            dict.Add("friend-accountId", friend);
+            var eventParameters = new Dictionary<string, object>();
+            eventParameters.Add("friend-accountId", friend);
             // Sent after the change, so the total already includes or excludes this friend.
-            dict.Add("total-friends", mFriendsList.AmountOfFriends);
-            dict.Add("current-level", mAccountMetaDataViewModel.Level.Value);
-            dict.Add("sc-balance", mAccountMetaDataViewModel.SoftCurrency.Value);
-            var message = new StatisticsMessage() { EventName = eventName, EventParameters = dict};
+            eventParameters.Add("total-friends", mFriendsList.AmountOfFriends);
+            eventParameters.Add("current-level", mAccountMetaDataViewModel.Level.Value);
+            eventParameters.Add("sc-balance", mAccountMetaDataViewModel.SoftCurrency.Value);
+            var message = new StatisticsMessage() { EventName = eventName, EventParameters = eventParameters};
             mStatisticsLogger.LogEvent(message);
         }
 
