@@ -134,8 +134,7 @@ namespace RENSAREN.Client.UserInterface
 				throw new InvalidOperationException($"Type with ID {windowId.IdToString(typeof(GameLogicIDs.DynamicWindowIds))} is not found in the {nameof(DynamicWindowLookup)}! Make sure to use GameLogicIDs.DynamicWindowIds.xxx to request a dynamic window!");
 			}
 
-			var window = factory(logicRoot);
-			return window;
+			return factory(logicRoot);
 		}
 	}
 }

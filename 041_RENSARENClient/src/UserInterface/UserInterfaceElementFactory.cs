@@ -205,14 +205,12 @@ namespace RENSAREN.Client.UserInterface
         public IRotationJoinScene CreateRotationJoinScene()
         {
             // Join and leave scenes take only the logic root, not the UI context.
-            RotationJoinSceneLogic logic = new RotationJoinSceneLogic(mLogicRoot);
-            return logic;
+            return new RotationJoinSceneLogic(mLogicRoot);
         }
 
         public IRotationLeaveScene CreateRotationLeaveScene()
         {
-            RotationLeaveSceneLogic logic = new RotationLeaveSceneLogic(mLogicRoot);
-            return logic;
+            return new RotationLeaveSceneLogic(mLogicRoot);
         }
 
         public IPlayerDisconnectScene CreatePlayerDisconnectScene()
