@@ -51,8 +51,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
         /// </summary>
         public ICharacterViewModelFactory CreateCharacterViewModelFactory()
         {
-            var result = new CharacterViewModelFactory(mSelection, mOwnTeamId, mMissionInstance.GameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>());
-            return result;
+            return new CharacterViewModelFactory(mSelection, mOwnTeamId, mMissionInstance.GameworldInstance.EnvironmentEntity.GetComponent<TeamInfoComponent>());
         }
 
         #endregion
@@ -73,8 +72,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             var optionsViewModel = new OptionsMenuViewModel(
                 mainMenuViewModel, loadGameViewModel, saveGameViewModel, playerManagementPanelViewModel, mSavegameManager, mMultiplayerManager);
 
-            var result = new CampaignViewModel(campaignEntity, mainMenuViewModel, optionsViewModel);
-            return result;
+            return new CampaignViewModel(campaignEntity, mainMenuViewModel, optionsViewModel);
         }
     }
 }

@@ -34,8 +34,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
         /// </summary>
         public ICharacterViewModel CreateCharacterViewModel(IVisualEntity character, IActiveTeam activeTeam)
         {
-            var result = new global::RENSAREN.Client.ViewModels.CharacterViewModel(character, this.mSelection.ActiveEntity, this.mSelection, this.mTeamInfoComponent, this.mEntityAllianceResolver);
-            return result;
+            return new global::RENSAREN.Client.ViewModels.CharacterViewModel(character, this.mSelection.ActiveEntity, this.mSelection, this.mTeamInfoComponent, this.mEntityAllianceResolver);
         }
     }
 }
