@@ -80,8 +80,7 @@ namespace RENSAREN.Client.UserInterface.VictoryDefeatDialogPanel
         /// </summary>
         public void SetData(string texturePath)
         {
-            var textureKey = texturePath;
-            mBindings.BindOnce(textureKey, Image.Texture(Icon));
+            mBindings.BindOnce(texturePath, Image.Texture(Icon));
             Icon.Transparency = true;
 
             ContinueButton.Text = Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.
