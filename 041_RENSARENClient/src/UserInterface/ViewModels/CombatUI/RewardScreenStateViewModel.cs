@@ -298,8 +298,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             var reward = mDelayedRewardRepository.DelayedRewards.Get<IExperienceReward>().SingleOrDefault();
             if (reward != null)
             {
-                int v = reward.ExperiencePointsReward;
-                mTemporaryExperience.Value += v;
+                mTemporaryExperience.Value += reward.ExperiencePointsReward;
             }
         }
 
