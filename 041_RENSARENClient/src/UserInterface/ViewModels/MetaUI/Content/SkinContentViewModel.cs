@@ -128,10 +128,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
             }
 
 
-            var castId = itemId;
             // True only when the changed id equals the parent's default skin id, so a trial or
             // tutorial parent grants its default skin only on the event for that id.
-            bool hasDefaultSkinUnlocked = mParentItemDefaultSkinId == castId;
+            bool hasDefaultSkinUnlocked = mParentItemDefaultSkinId == itemId;
 
             mOwningEntityIsOwned.Value = mInventory.Items.Contains(mOwningEntity);
             // Example: with a trial parent, an event for id 7 where the default skin id is 7 marks
