@@ -23,7 +23,7 @@ namespace RENSAREN.Client.UserInterface.InitDownloadPanel
   public class InitDownloadPanelLogic : AParsedUserInterfaceBase, IInitDownloadPanel, IUpdatableSystem
   {
     /// <summary>
-    /// Interval in seconds between hints; SetData passes the literal 10f instead of this constant.
+    /// Interval in seconds between hints.
     /// </summary>
     private const float TIME_BETWEEN_HINTS = 10f;
     private static readonly string[] sAvailableHints = new string[10]
@@ -112,7 +112,7 @@ namespace RENSAREN.Client.UserInterface.InitDownloadPanel
       // A single hint is shown once and never rotated, since repeating it would change nothing.
       if (mNonEmptyHints.Length <= 1)
         return;
-      mShowHintTask = new RepeatedTask(10f, ShowNextHint);
+      mShowHintTask = new RepeatedTask(TIME_BETWEEN_HINTS, ShowNextHint);
       mUpdateDispatcher.Schedule(mShowHintTask);
     }
 
