@@ -149,12 +149,10 @@ namespace RENSAREN.Client.UserInterface.LeaderboardScene
             if((player.PlayerSeasonViewModel.CurrentTier.Value != null) && (viewModel.TierName == player.PlayerSeasonViewModel.CurrentTier.Value.Name))
             {
                 int  playerRank = player.PlayerSeasonViewModel.Rank.Value;
-                // The divisor is the literal 20 while the multiplier is ENTRY_COUNT, so changing
-                // ENTRY_COUNT alone changes only the multiplier. The cast truncates toward zero,
-                // snapping the rank to a page start: rank 45 gives 44 / 20 = 2.2, then 2, then 2
-                // * 20 + 1 = 41, so the page covers 41 to 60. Rank 7 or rank 20 gives 0, so the
-                // page starts at 1.
-                start = (int)((double)(playerRank - 1) / 20) * ENTRY_COUNT + 1;
+                // The cast truncates toward zero, snapping the rank to a page start: rank 45 gives
+                // 44 / 20 = 2.2, then 2, then 2 * 20 + 1 = 41, so the page covers 41 to 60. Rank 7
+                // or rank 20 gives 0, so the page starts at 1.
+                start = (int)((double)(playerRank - 1) / ENTRY_COUNT) * ENTRY_COUNT + 1;
             }
             else
             {
