@@ -494,12 +494,12 @@ namespace RENSAREN.Client.UserInterface.Utilities
    // The trigger accepts every change, including decreases, so a negative difference is also shown
    // through numberGainFormat.
    animations.TriggerOn(observable, _ => true).Do(() => Logger.Info("XP value animation")).Do<VariableChangedContext<int>>(v => numberGain.Text = LocalizationManager.Instance.TranslateText(numberGainFormat, v.NewValue - v.OldValue))
-    .Parallel(c => c.Alpha(numberGain, 0, 1, 0.1f),
-     c => c.Linear(Element.Scale(numberGain), 0, 1, 0.1f))
-    .Wait(0.5f)
-    .Parallel(c => c.Linear(Element.Text(numberGain), Anim.Delta, (o, n) => 0, 0.5f, v => LocalizationManager.Instance.TranslateText(numberGainFormat, v)),
-     c => c.Wait(0.4f).Alpha(numberGain, 1, 0, 0.1f),
-     c => c.Linear(Element.Text(numberDisplay), 0.5f, converter),
+    .Parallel(c => c.Alpha(numberGain, 0, 1, DURATION_INTRO),
+     c => c.Linear(Element.Scale(numberGain), 0, 1, DURATION_INTRO))
+    .Wait(DURATION_WAIT)
+    .Parallel(c => c.Linear(Element.Text(numberGain), Anim.Delta, (o, n) => 0, DURATION_OUTRO, v => LocalizationManager.Instance.TranslateText(numberGainFormat, v)),
+     c => c.Wait(0.4f).Alpha(numberGain, 1, 0, DURATION_OUTRO_ALPHA),
+     c => c.Linear(Element.Text(numberDisplay), DURATION_OUTRO, converter),
      c => c.Do(() => handle = Dalvevio.Unity.Audio.SoundManager.PlaySound(sfxName, new AudioMixer(AudioChannel.ChannelType.Effects){ Loop = true})))
     .Do(() => StopSound(handle));
    // Stops a loop that is still playing if the bindings are disposed in the middle of the
