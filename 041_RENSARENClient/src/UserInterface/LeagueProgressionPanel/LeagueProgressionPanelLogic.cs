@@ -312,10 +312,10 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
         {
             mlLeaguePointsNew = leaguePointsNew;
 
-            // Despite its name, this flag tests the old tier; it decides the starting layout,
-            // while the next flag decides the layout after the animation.
-            bool boolIsNewTierAetherMaster = oldTier.Id == AetherMasterTierId;
-            bool boolIsNewTierNewAetherMaster = newTier.Id == AetherMasterTierId;
+            // The old tier decides the starting layout, the new tier the layout after the
+            // animation.
+            bool isOldTierAetherMaster = oldTier.Id == AetherMasterTierId;
+            bool isNewTierAetherMaster = newTier.Id == AetherMasterTierId;
             // The meta UI passes points that are already local to the tier, so only the combat UI
             // subtracts the lower bound. Example: 27 points in a tier starting at 25 lights 2
             // stars.
@@ -328,14 +328,14 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
 
             bindings.BindOnce<string, string>(tierPath, TierTexture.Texture(), IconPathes.Full);
             bindings.BindOnce<string, string>(newTier.TierIconResourcePath, TierTextureNew.Texture(), IconPathes.Full);
-            bindings.BindOnce(boolIsNewTierAetherMaster, AetherMasterRankGroup.Visible());
-            bindings.BindOnce(!boolIsNewTierAetherMaster, TierNumberGroup.Visible());
+            bindings.BindOnce(isOldTierAetherMaster, AetherMasterRankGroup.Visible());
+            bindings.BindOnce(!isOldTierAetherMaster, TierNumberGroup.Visible());
             bindings.BindOnce(LocalizationManager.Instance.TranslateText(oldTier.Name), TierNumber.Text());
 
             mActiveStars.Value = oldLocalLeaguePoints;
 
             ClearStars();
-            if (!boolIsNewTierAetherMaster)
+            if (!isOldTierAetherMaster)
             {
                 SetupStars(oldTier, true);
             }
@@ -352,18 +352,18 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
             {
                 animation = animation.Do(() => mActiveStars.Value = newLocalLeaguePoints);
 
-                if (!boolIsNewTierNewAetherMaster && mIsCombatUI)
+                if (!isNewTierAetherMaster && mIsCombatUI)
                     animation = animation.Do(() =>
                                              ProgressLabel.Text =
                                              LocalizationManager.Instance.TranslateText("LeagueProgressionPanel_ProgressLabel",
                                                  newTier.UpperLeaguePointsBound - mlLeaguePointsNew + 1))
                                          .Tween(IntroTween_ProgressLabel);
-                if (boolIsNewTierNewAetherMaster)
+                if (isNewTierAetherMaster)
                     animation = animation.Do(() => BindAetherMasterRank(AetherMasterRank, newAethermasterRank));
             }
             else
             {
-                SetupTierChangeAnimation(ref animation, newLocalLeaguePoints, oldTier, newTier, boolIsNewTierNewAetherMaster, newAethermasterRank);
+                SetupTierChangeAnimation(ref animation, newLocalLeaguePoints, oldTier, newTier, isNewTierAetherMaster, newAethermasterRank);
             }
         }
 
