@@ -117,10 +117,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 			promise.Then(p =>
 			{
 				RememberTier(p.Value);
-				// Despite the name this holds a tier id derived from the Elo score; its tier-up
-				// points seed the new season.
-				var newEloLeaguePoints = mLeagueTierCalculator.GetLeagueJoinTierIdForEloScore(mEloPoints.Value);
-				var tierUpPoints = mLeagueTierCalculator.GetTierUpPointsForTierId(newEloLeaguePoints);
+				// The join tier is derived from the Elo score; its tier-up points seed the new
+				// season.
+				var joinTierId = mLeagueTierCalculator.GetLeagueJoinTierIdForEloScore(mEloPoints.Value);
+				var tierUpPoints = mLeagueTierCalculator.GetTierUpPointsForTierId(joinTierId);
 				var newLeagueSeason = mLeagueSeasonCalculator.CurrentSeason(mCurrentLeague, ATimeProvider.Current);
 				mMetaGameplayController.StartNewSeason(newLeagueSeason.Id, tierUpPoints);
 				RefreshScore();
