@@ -154,7 +154,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
         }
 
         private IAnchorWrapper[] LeagueProgressionAnchors { get; set; }
-        private int mlLeaguePointsNew;
+        private int mLeaguePointsNew;
 
         public override void Dispose()
         {
@@ -310,7 +310,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                                                       bool IsMetaUI,
                                                       IObservableValue<int> newAethermasterRank)
         {
-            mlLeaguePointsNew = leaguePointsNew;
+            mLeaguePointsNew = leaguePointsNew;
 
             // The old tier decides the starting layout, the new tier the layout after the
             // animation.
@@ -356,7 +356,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                     animation = animation.Do(() =>
                                              ProgressLabel.Text =
                                              LocalizationManager.Instance.TranslateText("LeagueProgressionPanel_ProgressLabel",
-                                                 newTier.UpperLeaguePointsBound - mlLeaguePointsNew + 1))
+                                                 newTier.UpperLeaguePointsBound - mLeaguePointsNew + 1))
                                          .Tween(IntroTween_ProgressLabel);
                 if (isNewTierAetherMaster)
                     animation = animation.Do(() => BindAetherMasterRank(AetherMasterRank, newAethermasterRank));
@@ -435,7 +435,7 @@ namespace RENSAREN.Client.UserInterface.LeagueProgressionPanel
                     animation = animation
                         .Do(() => ProgressLabel.Text =
                             LocalizationManager.Instance.TranslateText("LeagueProgressionPanel_ProgressLabel",
-                                newTier.UpperLeaguePointsBound - mlLeaguePointsNew + 1))
+                                newTier.UpperLeaguePointsBound - mLeaguePointsNew + 1))
                         .Tween(IntroTween_ProgressLabel);
             }
 
