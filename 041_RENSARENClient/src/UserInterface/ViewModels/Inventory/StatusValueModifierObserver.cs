@@ -66,7 +66,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.Inventory
             mBindings.Initialize();
         }
 
-        private void OnModifierAdded(StatusValueModifier statusValue, BindingRepository arg2)
+        private void OnModifierAdded(StatusValueModifier statusValue, BindingRepository bindings)
         {
             // Changes to modifiers with any other tag leave CurrentValue alone, because
             // CalcCurrentValue ignores them.
