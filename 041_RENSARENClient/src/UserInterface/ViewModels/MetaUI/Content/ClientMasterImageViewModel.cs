@@ -55,12 +55,12 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 		public void RefreshMasterImage()
 		{
 			mAccountSystemCommunication.GetIdentity().Then(
-				p1 =>
+				identity =>
 				{
-					mMasterImageRemoteLookupUtility.GetDataFor(p1.Value).Then(
-						p2 =>
+					mMasterImageRemoteLookupUtility.GetDataFor(identity.Value).Then(
+						imageData =>
 						{
-							mMasterImagePathObservableString.Value = p2.Value.MasterImage;
+							mMasterImagePathObservableString.Value = imageData.Value.MasterImage;
 						}).OnError(e => 
 							Logger.Error("Master Image could not be set. error message: {0}", e.Value));
 				}).OnError(e => Logger.Error("Master Image could not be set. error message: {0}", e.Value));
