@@ -79,9 +79,9 @@ namespace RENSAREN.Client.UserInterface.Utilities
         {
             return (p1, p2) =>
             {
-                var r = original(p1, p2);
-                Logger.Info(format, p1, p2, r);
-                return r;
+                var result = original(p1, p2);
+                Logger.Info(format, p1, p2, result);
+                return result;
             };
         }
         /// <summary>
@@ -91,9 +91,9 @@ namespace RENSAREN.Client.UserInterface.Utilities
         {
             return (p1, p2, p3) =>
             {
-                var r = original(p1, p2, p3);
-                Logger.Info(format, p1, p2, p3, r);
-                return r;
+                var result = original(p1, p2, p3);
+                Logger.Info(format, p1, p2, p3, result);
+                return result;
             };
         }
         /// <summary>
@@ -121,9 +121,9 @@ namespace RENSAREN.Client.UserInterface.Utilities
         {
             return p1 =>
             {
-                var r = original(p1);
-                Logger.Info(format, p1, r);
-                return r;
+                var result = original(p1);
+                Logger.Info(format, p1, result);
+                return result;
             };
         }
 
