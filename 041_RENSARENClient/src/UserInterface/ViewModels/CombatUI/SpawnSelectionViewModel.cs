@@ -86,8 +86,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
 
         public void Dispose()
         {
-            foreach (var v in mCandidates)
-                v.Dispose();
+            foreach (var candidate in mCandidates)
+                candidate.Dispose();
         }
     }
 }
