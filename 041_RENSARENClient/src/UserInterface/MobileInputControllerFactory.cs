@@ -47,9 +47,7 @@ namespace RENSAREN.Client.UserInterface {
 
 			var gestureInputController = new GestureInputController(touchMetricsManager, gestureHandlers) {Enabled = true};
 
-			var result = new InputController(mouseInputController, keyboardInputController, gestureInputController);
-			
-			return result;
+			return new InputController(mouseInputController, keyboardInputController, gestureInputController);
 		}
 	}
 }
