@@ -67,8 +67,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 				{
 					// With an empty result, FirstOrDefault gives a default entry whose Value is
 					// cast to int, so the score shown is that default.
-					var value = (int)promise.Value.FirstOrDefaultAotCompatible().Value;
-					ScoreValue.Value = value;
+					ScoreValue.Value = (int)promise.Value.FirstOrDefaultAotCompatible().Value;
 				} )
 				.OnError( promise => Debug.Log( promise.Error.Message ) );
 		}
