@@ -42,10 +42,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Content
 
 		public void SetMasterImage(long imageId)
 		{
-			var res = mMasterImageRemoteLookupUtility.SetMasterImage(imageId);
+			var masterImagePromise = mMasterImageRemoteLookupUtility.SetMasterImage(imageId);
 			// The path is read from the promise returned by SetMasterImage once it resolves.
-			res.Then(p => mMasterImagePathObservableString.Value = res.Value);
-			res.OnError(e => Logger.Error(e.Error.Message));
+			masterImagePromise.Then(p => mMasterImagePathObservableString.Value = masterImagePromise.Value);
+			masterImagePromise.OnError(e => Logger.Error(e.Error.Message));
 		}
 
 		/// <summary>
