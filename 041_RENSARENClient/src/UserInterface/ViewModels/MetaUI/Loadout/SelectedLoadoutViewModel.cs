@@ -42,10 +42,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout
         private static List<ILoadoutSlotViewModel<IContentViewModel>> CreateSlots(int slotCount, Func<IObservableVariable<IContentViewModel>> creator)
         {
             // Each slot gets its own observable from the creator, so slots never share a value.
-            List<ILoadoutSlotViewModel<IContentViewModel>> list = new List<ILoadoutSlotViewModel<IContentViewModel>>(slotCount);
+            List<ILoadoutSlotViewModel<IContentViewModel>> slots = new List<ILoadoutSlotViewModel<IContentViewModel>>(slotCount);
             for (int i = 0; i < slotCount; i++)
-                list.Add(new LoadoutSlotViewModel(creator()));
-            return list;
+                slots.Add(new LoadoutSlotViewModel(creator()));
+            return slots;
         }
 
         public ILoadoutSlotViewModel<IContentViewModel> Ship { get; private set; }
