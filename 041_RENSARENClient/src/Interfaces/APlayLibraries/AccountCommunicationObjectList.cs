@@ -38,13 +38,13 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             return this.impl;
         }
         public int IndexOf(IAccountCommunicationObject item) {
-            // Items must also implement __IAccountCommunicationObjectAPEvents, or this cast throws
-            // InvalidCastException. A null item passes through the cast unchanged. The same rule
-            // applies to every method that takes an item.
-            return this.impl.indexOf((PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)item);
+            // Every IAccountCommunicationObject is also an __IAccountCommunicationObjectAPEvents, so
+            // items go to the internal list as they are; a null item passes through unchanged. The
+            // same holds for every method that takes an item.
+            return this.impl.indexOf(item);
         }
         public void Insert(int index, IAccountCommunicationObject item) {
-            this.impl.insertAt(index, (PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)item);
+            this.impl.insertAt(index, item);
         }
         public void RemoveAt(int index) {
             this.impl.removeAt(index);
@@ -54,18 +54,18 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
                 return (IAccountCommunicationObject)this.impl.get(index);
             } 
             set {
-                IAccountCommunicationObject value_internal = (IAccountCommunicationObject)value; 
-                this.impl.setAt(index, (PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)value_internal); 
+                IAccountCommunicationObject value_internal = value; 
+                this.impl.setAt(index, value_internal); 
                 } 
         }
         public void Add(IAccountCommunicationObject item) {
-            this.impl.add((PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)item);
+            this.impl.add(item);
         }
         public void Clear() {
             this.impl.clear();
         }
         public bool Contains(IAccountCommunicationObject item) {
-            return this.impl.contains((PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)item);
+            return this.impl.contains(item);
         }
         /// <summary>
         /// Writes one slot at a time without checking size first. A short array throws
@@ -90,7 +90,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool Remove(IAccountCommunicationObject item) {
-            return this.impl.remove((PrilaVik.Generated.Intern.Client.__IAccountCommunicationObjectAPEvents)item);
+            return this.impl.remove(item);
         }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
             return GetEnumerator();

@@ -31,7 +31,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else 
                 setAccountCommunicationObjectObject(APlayObjectFactory.CreateAccountCommunicationObjectImpl());
             
-            ((__AccountCommunicationObject) getAccountCommunicationObjectObject()).AccountCommunicationObjectHandler = (__IAccountCommunicationObjectAPEvents) this;
+            ((__AccountCommunicationObject) getAccountCommunicationObjectObject()).AccountCommunicationObjectHandler = this;
         }
 
         public virtual System.String SerializedAccountMetaData {
@@ -81,7 +81,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else 
                 setActionResponseObject(APlayObjectFactory.CreateActionResponseImpl());
             
-            ((__ActionResponse) getActionResponseObject()).ActionResponseHandler = (__IActionResponseAPEvents) this;
+            ((__ActionResponse) getActionResponseObject()).ActionResponseHandler = this;
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else 
                 setLoadoutResponseForServerObject(APlayObjectFactory.CreateLoadoutResponseForServerImpl());
             
-            ((__LoadoutResponseForServer) getLoadoutResponseForServerObject()).LoadoutResponseForServerHandler = (__ILoadoutResponseForServerAPEvents) this;
+            ((__LoadoutResponseForServer) getLoadoutResponseForServerObject()).LoadoutResponseForServerHandler = this;
         }
 
         public virtual ILoadoutResponseForServerEvents LoadoutResponseForServerHandler {
@@ -173,7 +173,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else 
                 setInventoryResponseForServerObject(APlayObjectFactory.CreateInventoryResponseForServerImpl());
             
-            ((__InventoryResponseForServer) getInventoryResponseForServerObject()).InventoryResponseForServerHandler = (__IInventoryResponseForServerAPEvents) this;
+            ((__InventoryResponseForServer) getInventoryResponseForServerObject()).InventoryResponseForServerHandler = this;
         }
 
         public virtual IInventoryResponseForServerEvents InventoryResponseForServerHandler {
@@ -219,7 +219,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
                 else 
                     setAnClientConnectionObject(APlayObjectFactory.CreateGameClientConnectionImpl());
                 
-                ((__AnClientConnection) getAnClientConnectionObject()).AnClientConnectionHandler = (__IAnClientConnectionAPEvents) this;
+                ((__AnClientConnection) getAnClientConnectionObject()).AnClientConnectionHandler = this;
             }
             else {
                 // For this branch the handler is assigned only once, by the shared line after the
@@ -231,7 +231,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
                     setAnClientConnectionObject(APlayObjectFactory.CreateAnClientConnectionImpl());
                 
             }
-            ((__AnClientConnection) getAnClientConnectionObject()).AnClientConnectionHandler = (__IAnClientConnectionAPEvents) this;
+            ((__AnClientConnection) getAnClientConnectionObject()).AnClientConnectionHandler = this;
         }
 
         public virtual bool IsAdmin {
@@ -288,7 +288,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             // of creating a second one. Both the AnClientConnection and the GameClientConnection
             // views must point at the same instance.
             setGameClientConnectionObject((__IGameClientConnectionAPImpl) getAnClientConnectionObject());
-            ((__GameClientConnection) getGameClientConnectionObject()).GameClientConnectionHandler = (__IGameClientConnectionAPEvents) this;
+            ((__GameClientConnection) getGameClientConnectionObject()).GameClientConnectionHandler = this;
         }
 
         public virtual System.String RequiredGameplayVersion {
@@ -414,7 +414,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else 
                 setServerCommunicationObjectObject(APlayObjectFactory.CreateServerCommunicationObjectImpl());
             
-            ((__ServerCommunicationObject) getServerCommunicationObjectObject()).ServerCommunicationObjectHandler = (__IServerCommunicationObjectAPEvents) this;
+            ((__ServerCommunicationObject) getServerCommunicationObjectObject()).ServerCommunicationObjectHandler = this;
         }
 
         public virtual IServerCommunicationObjectEvents ServerCommunicationObjectHandler {

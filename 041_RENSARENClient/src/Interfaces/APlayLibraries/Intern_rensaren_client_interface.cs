@@ -17,9 +17,9 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
         }
         public RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject Current {
             get {
-                // The "as" cast plus "?." yields null rather than throwing when the inner element
+                // The "?." yields null rather than throwing when the inner element
                 // is null, so callers may see null entries while enumerating.
-                return (RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject)(intern.Current as PrilaVik.Generated.Intern.Client.__AccountCommunicationObject)?.__GetExternAccountCommunicationObject();
+                return (RENSAREN.Client.Interfaces.APlayLibraries.IAccountCommunicationObject)intern.Current?.__GetExternAccountCommunicationObject();
             }
         }
         public void Dispose() {

@@ -53,31 +53,30 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     /// </summary>
     public void MissionReady (IGameClientConnection gameClient__)
     {
-      // The connection is cast to the internal events interface; a connection object that does not
-      // implement it throws InvalidCastException. When every client is ready, the server calls
-      // StartMissionForClients.
-      implMissionCommandCommunicationObject.MissionReady((__IGameClientConnectionAPEvents)gameClient__);
+      // The connection goes to the internal object as its internal events interface. When every
+      // client is ready, the server calls StartMissionForClients.
+      implMissionCommandCommunicationObject.MissionReady(gameClient__);
     }
     /// <summary>
     ///   Tells the server that a client wants to leave the mission. This will usually result in that the mission is aborted and the client is dropped.
     /// </summary>
     public void LeaveMission (IGameClientConnection gameClient__)
     {
-      implMissionCommandCommunicationObject.LeaveMission((__IGameClientConnectionAPEvents)gameClient__);
+      implMissionCommandCommunicationObject.LeaveMission(gameClient__);
     }
     /// <summary>
     ///   Tells the server that the client wants to surrender.
     /// </summary>
     public void SurrenderMission (IGameClientConnection gameClient__)
     {
-      implMissionCommandCommunicationObject.SurrenderMission((__IGameClientConnectionAPEvents)gameClient__);
+      implMissionCommandCommunicationObject.SurrenderMission(gameClient__);
     }
     /// <summary>
     ///   Tells the server that the client wants to skip the tutorial mission.
     /// </summary>
     public void SkipTutorialMission (IGameClientConnection gameClient__)
     {
-      implMissionCommandCommunicationObject.SkipTutorialMission((__IGameClientConnectionAPEvents)gameClient__);
+      implMissionCommandCommunicationObject.SkipTutorialMission(gameClient__);
     }
     /// <summary>
     ///   Move agent to the given position.
@@ -86,7 +85,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     {
       // Target coordinates and the turn time used are forwarded unchanged as 32-bit integers; no
       // range check happens on the client side.
-      implMissionCommandCommunicationObject.FollowPath((__IGameClientConnectionAPEvents)gameClient__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
+      implMissionCommandCommunicationObject.FollowPath(gameClient__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
     }
     /// <summary>
     ///   Activate skill with agent as target.
@@ -94,21 +93,21 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     public void ActivateAgentTargetedActiveSkill (IGameClientConnection gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetAgentId__, System.Int32 turnTimeUsed__)
     {
       // agentId is the acting agent and targetAgentId is the agent the skill is aimed at.
-      implMissionCommandCommunicationObject.ActivateAgentTargetedActiveSkill((__IGameClientConnectionAPEvents)gameClient__, skillId__, agentId__, targetAgentId__, turnTimeUsed__);
+      implMissionCommandCommunicationObject.ActivateAgentTargetedActiveSkill(gameClient__, skillId__, agentId__, targetAgentId__, turnTimeUsed__);
     }
     /// <summary>
     ///   Activate skill with position as target.
     /// </summary>
     public void ActivatePositionTargetedActiveSkill (IGameClientConnection gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__)
     {
-      implMissionCommandCommunicationObject.ActivatePositionTargetedActiveSkill((__IGameClientConnectionAPEvents)gameClient__, skillId__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
+      implMissionCommandCommunicationObject.ActivatePositionTargetedActiveSkill(gameClient__, skillId__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
     }
     /// <summary>
     ///   Activate area skill
     /// </summary>
     public void ActivateAreaActiveSkill (IGameClientConnection gameClient__, System.Int32 skillId__, System.Int32 agentId__, System.Int32 targetPositionX__, System.Int32 targetPositionY__, System.Int32 turnTimeUsed__)
     {
-      implMissionCommandCommunicationObject.ActivateAreaActiveSkill((__IGameClientConnectionAPEvents)gameClient__, skillId__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
+      implMissionCommandCommunicationObject.ActivateAreaActiveSkill(gameClient__, skillId__, agentId__, targetPositionX__, targetPositionY__, turnTimeUsed__);
     }
     /// <summary>
     ///   Spawns a new agent by using spawning ability.
@@ -117,7 +116,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     {
       // templateID selects the agent to spawn; skinID is a separate 64-bit value passed through as
       // is.
-      implMissionCommandCommunicationObject.SpawnAgent((__IGameClientConnectionAPEvents)gameClient__, templateID__, targetPositionX__, targetPositionY__, turnTimeUsed__, skinID__);
+      implMissionCommandCommunicationObject.SpawnAgent(gameClient__, templateID__, targetPositionX__, targetPositionY__, turnTimeUsed__, skinID__);
     }
     /// <summary>
     ///   Skips the turn.
@@ -125,7 +124,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     public void EndTurn (IGameClientConnection gameClient__, System.Boolean forcedByTurnTimer__, System.Int32 turnTimeUsed__)
     {
       // forcedByTurnTimer distinguishes an ending caused by the timer from a voluntary end turn.
-      implMissionCommandCommunicationObject.EndTurn((__IGameClientConnectionAPEvents)gameClient__, forcedByTurnTimer__, turnTimeUsed__);
+      implMissionCommandCommunicationObject.EndTurn(gameClient__, forcedByTurnTimer__, turnTimeUsed__);
     }
     /// <summary>
     ///  Internal function to get internal object of Skeleton object.
