@@ -33,7 +33,7 @@ namespace RENSAREN.Client.Visualization.Agents
         {
             // Loader output is passed straight to Instantiate; an unresolved prefab path is not
             // checked here.
-            return (GameObject) GameObject.Instantiate(mResourceLoader.Load<GameObject>(agentSkinData.PrefabPath));
+            return GameObject.Instantiate(mResourceLoader.Load<GameObject>(agentSkinData.PrefabPath));
         }
 
         private void ApplyMaterialSubstitution(GameObject entityPrefab, ISkinData agentSkin)

@@ -426,7 +426,7 @@ namespace RENSAREN.Client.Visualization.Agents
         public void Dispose()
         {
             Visibility = VisualEntityVisibility.Invisible;
-            ((IDisposable)CharacterController).Dispose();
+            CharacterController.Dispose();
             foreach (var loadout in mCharacterWeaponLoadouts)
             {
                 loadout.Dispose();

@@ -169,7 +169,7 @@ namespace RENSAREN.Client.Visualization.Agents
 
 		public float RelativeHealth
 		{
-			get { return (float) Health/(float) MaxHealth; }
+			get { return Health/(float) MaxHealth; }
 		}
 
 		public int Health

@@ -36,7 +36,7 @@ namespace RENSAREN.Client.Visualization.Agents
     /// There is no snapshot state, so this always returns null and ApplySnapshot ignores its
     /// argument.
     /// </summary>
-    public IGenericVisualEntitySnapshot GetSnapshot() => (IGenericVisualEntitySnapshot) null;
+    public IGenericVisualEntitySnapshot GetSnapshot() => null;
 
     public void ApplySnapshot(IGenericVisualEntitySnapshot snapshot)
     {

@@ -99,7 +99,7 @@ namespace RENSAREN.Client.Visualization.Agents
         {
             // Compares references only, skipping any overloaded equality; throws if the agent is
             // in no slot.
-            var slot = mTurnSlots.First(slot1 => (object)slot1.Character == (object)agent);
+            var slot = mTurnSlots.First(slot1 => slot1.Character == agent);
             slot.Character = null;
         }
     }

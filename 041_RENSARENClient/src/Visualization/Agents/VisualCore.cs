@@ -123,7 +123,7 @@ namespace RENSAREN.Client.Visualization.Agents
 		{
 			// Float division, e.g. 30/120 = 0.25. A MaxHealth of 0 yields infinity or NaN, not an
 			// exception.
-			get { return (float) Health/(float) MaxHealth; }
+			get { return Health/(float) MaxHealth; }
 		}
 		
 
@@ -533,7 +533,7 @@ namespace RENSAREN.Client.Visualization.Agents
 		public void OnHealthChanged(int health)
 		{
 			// Blend weight is the health fraction, e.g. 60/120 = 0.5.
-			VisualEntity.AnimationManager["Health"].SetBlending((float) health/(float) VisualEntity.MaxHealth);
+			VisualEntity.AnimationManager["Health"].SetBlending(health/(float) VisualEntity.MaxHealth);
 		}
 
         [Obsolete]
