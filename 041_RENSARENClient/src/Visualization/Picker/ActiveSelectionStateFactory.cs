@@ -64,7 +64,7 @@ namespace RENSAREN.Client.Visualization.Picker
             // selection.
             return skill.IsAreaOfEffectSkill
                 ?
-                    (IActiveSelectionState)new AreaOfEffectSkillNoAgentSelectionState(this, mMissionInstance, mActionVerificator, mAoeController, mVisualEntity, skill)
+                    new AreaOfEffectSkillNoAgentSelectionState(this, mMissionInstance, mActionVerificator, mAoeController, mVisualEntity, skill)
                 :
                     new StandardSkillNoAgentSelectionState(this, mMissionInstance, mVisualEntity, mActionVerificator, skill);
         }

@@ -79,7 +79,7 @@ namespace RENSAREN.Client.Visualization.Picker
             mMaterial.SetVector("_ConePosition", agentWorldPosition);
             mMaterial.SetFloat("_ConeAngle", activityEvaluationResult.TargetArea.ConeAngle * Mathf.Deg2Rad);
 
-            Vector3 directionVector = ((IntVector2D)(activityEvaluationResult.TargetPosition - agentGridPosition)).Normalize().ToVector3();
+            Vector3 directionVector = (activityEvaluationResult.TargetPosition - agentGridPosition).Normalize().ToVector3();
             // The grid direction's x and z go into the shader vector's x and y.
             directionVector.Set(directionVector.x, directionVector.z, 0.0f);
             mMaterial.SetVector("_ConeDirection", directionVector);

@@ -77,7 +77,7 @@ namespace RENSAREN.Client.Visualization.Picker
             }
             else
             {
-                instance = (GameObject)UnityEngine.Object.Instantiate(mPrefab);
+                instance = UnityEngine.Object.Instantiate(mPrefab);
                 mInstances.Add(instance);
             }
             mInstancesUsed++;

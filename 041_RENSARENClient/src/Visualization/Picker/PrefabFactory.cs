@@ -59,7 +59,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
             // Callers always get a fresh clone; the cached prefab itself is never handed out or
             // reparented.
-            GameObject newInstance = (GameObject) Object.Instantiate(mPrefabCache[prefabPath]);
+            GameObject newInstance = Object.Instantiate(mPrefabCache[prefabPath]);
             newInstance.transform.parent = Root;
             return newInstance;
         }

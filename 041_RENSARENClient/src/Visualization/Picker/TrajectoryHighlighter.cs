@@ -85,10 +85,10 @@ namespace RENSAREN.Client.Visualization.Picker
 			// marker.
 			int num2 = 7;
 			int num3 = 0;
-			float step = num / (float)num2;
+			float step = num / num2;
 			while (num3 <= num2)
 			{
-				float num4 = step * (float)num3;
+				float num4 = step * num3;
 				float t = num4 / num;
 				Vector3D pos = Interpolation.BezierPoint(endPosition, intermediatePoint, endCellPosition, t);
 				int index = result + num3;
@@ -119,7 +119,7 @@ namespace RENSAREN.Client.Visualization.Picker
 				Vector3D posAt = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory.TrajectoryUtility.GetPosAt(startPosition, direction, trajectoryResult.Speed, trajectoryResult.Angle, num4);
 				// With the threshold starting at 0, the first marker is only placed once some
 				// length has accumulated, not at the exact start position.
-				if (num5 > (float)num2 * 0.5f * 0.5f)
+				if (num5 > num2 * 0.5f * 0.5f)
 				{
 					SetTrajectoryElement(num2, posAt);
 					num2++;

@@ -20,7 +20,7 @@ namespace RENSAREN.Client.Visualization.Picker
 		{
 			if (!activeEntity.ActiveSkill.IsAoESkill && !activeEntity.ActiveSkill.IsPositionSkill)
 			{
-				return ((ICellArea)activeEntity.ReachableRanges.WalkRange).Contains(tileCoordinate);
+				return activeEntity.ReachableRanges.WalkRange.Contains(tileCoordinate);
 			}
 			return false;
 		}

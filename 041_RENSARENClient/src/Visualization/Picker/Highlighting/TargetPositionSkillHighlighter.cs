@@ -32,7 +32,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 		public override bool Highlight(IRuntimeGrid grid, IntVector2D cellPosition, ActivityEvaluationResult activityEvaluationResult)
 		{
 			// A blocked cell on the grid clears the marker and reports no highlight.
-			if (((IGridCoordinateMapper)grid).IsPositionOnGrid(cellPosition) && grid[cellPosition].IsBlocked)
+			if (grid.IsPositionOnGrid(cellPosition) && grid[cellPosition].IsBlocked)
 			{
 				Clear();
 				return false;

@@ -56,7 +56,7 @@ namespace RENSAREN.Client.Visualization.Picker.MarchingSquares
         /// </summary>
         public void Paint(Vector2D gridPosition, int shapeIndex)
         {
-            var outlineMarker = (GameObject) Object.Instantiate(GetSegmentPrefab(shapeIndex));
+            var outlineMarker = Object.Instantiate(GetSegmentPrefab(shapeIndex));
             mOutlineSegments.Add(outlineMarker);
             outlineMarker.transform.position = gridPosition.ToVector3(1.0f, 0.1f) + sOffset;
         }

@@ -69,7 +69,7 @@ namespace RENSAREN.Client.Visualization.Picker.MetaGameplay
 		/// </summary>
 		private Color GetColor(IVisualMetaAgentEntity visualMetaAgent)
 		{
-			if (ActiveEntity.Entity.TryGetComponent<FactionMemberComponent>(out var component) && ((IGenericVisualEntity)visualMetaAgent).Entity.TryGetComponent<FactionMemberComponent>(out var component2))
+			if (ActiveEntity.Entity.TryGetComponent<FactionMemberComponent>(out var component) && visualMetaAgent.Entity.TryGetComponent<FactionMemberComponent>(out var component2))
 			{
 				switch (component.Faction.GetRelationshipTo(component2.Faction))
 				{
