@@ -72,7 +72,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             // A failed activation still passes through the busy and ready steps around an empty
             // setup, so the selection is always marked busy and then released.
             return @event.SkillWasSuccessful
-                ? (Action<IVisualizationQueue>)(visualizationQueue => SetupQueueForSuccessfulSkill(visualizationQueue, @event))
+                ? (visualizationQueue => SetupQueueForSuccessfulSkill(visualizationQueue, @event))
                 : ((IVisualizationQueue visualizationQueue) => { });
         }
 

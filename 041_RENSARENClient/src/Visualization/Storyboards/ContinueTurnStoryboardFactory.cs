@@ -45,7 +45,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             // its own fallback.
             if (Scene.Selection.ActiveEntity.ActiveSkill.Skill == null)
             {
-                Scene.Selection.SelectSkill((SkillDefinition)null, (Entity)null);
+                Scene.Selection.SelectSkill(null, null);
             }
         }
         

@@ -20,11 +20,11 @@ namespace RENSAREN.Client.Visualization.Storyboards
         }
 
         /// <summary>
-        /// The visual entity must implement ISkillVisualEntity, or the cast throws.
+        /// Updates the available skills first, then the valid skills.
         /// </summary>
         public override void Execute() {
-            ((ISkillVisualEntity)mVisualEntity).SkillsViewModel.UpdateAvailableSkills();
-            ((ISkillVisualEntity)mVisualEntity).SkillsViewModel.UpdateValidSkills();
+            mVisualEntity.SkillsViewModel.UpdateAvailableSkills();
+            mVisualEntity.SkillsViewModel.UpdateValidSkills();
         }
     }
 }

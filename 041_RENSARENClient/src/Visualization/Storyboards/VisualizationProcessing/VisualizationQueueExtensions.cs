@@ -198,7 +198,7 @@ namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
                 IVisualizationQueue timeslicedVisualizationQueue = new ParallelVisualizationQueue()
                     .ThenTimeslice(scene, effectFeedbackToVisualizationItemConverter, timeSlice, feedback.TimeKeysToTimeSlices);
 
-                self.Then((IVisualizationItem)timeslicedVisualizationQueue);
+                self.Then(timeslicedVisualizationQueue);
             }
 
             return self;
@@ -219,7 +219,7 @@ namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
                     callback();
                 }, 10));
 
-            return self.Then((IVisualizationItem)parallelQueue);
+            return self.Then(parallelQueue);
         }
 
         public static IVisualizationQueue ThenResetAgentToIdleState(this IVisualizationQueue self, IScene scene, IUpdateDispatcher updateDispatcher)
@@ -230,7 +230,7 @@ namespace RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing
             // it or 10 elapses.
             scene.VisualEntityManager.Apply(e => parallelQueue.ThenDoSynchronized(updateDispatcher, e.ResetToIdleAnimation, 10));
 
-            return self.Then((IVisualizationItem)parallelQueue);
+            return self.Then(parallelQueue);
         }
     }
 }
