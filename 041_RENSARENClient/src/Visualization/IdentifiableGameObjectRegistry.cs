@@ -53,7 +53,7 @@ namespace RENSAREN.Client.Visualization
             {
                 mGameObjects.Remove(guid);
                 // DestroyImmediate removes the engine object at once rather than at frame end.
-                UnityEngine.Object.DestroyImmediate((UnityEngine.Object)go.EngineObject);
+                UnityEngine.Object.DestroyImmediate(go.EngineObject);
             }
         }
 

@@ -112,7 +112,7 @@ namespace RENSAREN.Client.Visualization
                 return null;
             }
 
-            var go = (GameObject)Object.Instantiate(timelinePrefab);
+            var go = Object.Instantiate(timelinePrefab);
             // All created instances are parented under one "_Timelines" scene object, created on
             // first use.
             var timelines = GameObject.Find("_Timelines") ?? new GameObject("_Timelines");

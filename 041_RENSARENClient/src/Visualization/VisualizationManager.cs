@@ -226,7 +226,7 @@ namespace RENSAREN.Client.Visualization
 			// selection visualization are disposed.
 			mContinuosVisualizationItemQueue.Stop();
 			mSelectionVisualization.Dispose();
-			((IDisposable)mCameraController).Dispose();
+			mCameraController.Dispose();
 			mTutorialSystem2.Cleanup();
 		}
 	}
