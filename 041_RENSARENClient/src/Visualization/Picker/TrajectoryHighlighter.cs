@@ -36,21 +36,21 @@ namespace RENSAREN.Client.Visualization.Picker
 			Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory.TrajectoryResult trajectoryResult = activityEvaluationResult?.SourceWorkspace.TrajectoryResult;
 			if (trajectoryResult != null && trajectoryResult.WasSuccessfull)
 			{
-				int num;
+				int drawnElements;
 				if (trajectoryResult.BounceTrajectory != null && trajectoryResult.BounceTrajectory.WasSuccessfull)
 				{
 					// For a bounce, the first arc runs to the bounce point and the bounce arc is
 					// appended after its elements, so indices continue from the first count.
 					int alreadyAddedElements = DrawCurve(trajectoryResult.BounceTrajectory);
-					num = DrawBounceCurve(trajectoryResult, alreadyAddedElements);
+					drawnElements = DrawBounceCurve(trajectoryResult, alreadyAddedElements);
 				}
 				else
 				{
-					num = DrawCurve(trajectoryResult);
+					drawnElements = DrawCurve(trajectoryResult);
 				}
 				// Element objects are pooled and reused; any left over from a longer earlier curve
 				// are hidden instead of destroyed.
-				for (int i = num; i < mTrajectoryElements.Count; i++)
+				for (int i = drawnElements; i < mTrajectoryElements.Count; i++)
 				{
 					mTrajectoryElements[i].gameObject.SetActive(value: false);
 				}
@@ -70,32 +70,32 @@ namespace RENSAREN.Client.Visualization.Picker
 		{
 			Vector3D endPosition = trajectoryResult.BounceTrajectory.EndPosition;
 			Vector3D endCellPosition = trajectoryResult.EndCellPosition;
-			float num = (new Vector3(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3(endPosition.X, 0f, endPosition.Z)).magnitude;
-			float bounceDistance = num / 2f;
-			Vector3D p2 = new Vector3D(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3D(endPosition.X, 0f, endPosition.Z);
-			Vector3D direction = p2.Normalize();
+			float groundDistance = (new Vector3(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3(endPosition.X, 0f, endPosition.Z)).magnitude;
+			float bounceDistance = groundDistance / 2f;
+			Vector3D groundOffset = new Vector3D(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3D(endPosition.X, 0f, endPosition.Z);
+			Vector3D direction = groundOffset.Normalize();
 			float angleOfImpact = trajectoryResult.BounceTrajectory.AngleOfImpact;
 			// Peak height is twice the half distance times tan(impact angle), clamped to 0..1;
 			// e.g. 2 units apart at 30 degrees gives 1 * 0.577 * 2 = 1.15, clamped to 1.
 			float y = Mathf.Clamp01(bounceDistance * Mathf.Tan(angleOfImpact * ((float)System.Math.PI / 180f)) * 2f);
-			Vector3D p3 = new Vector3D(0f, y, 0f);
-			Vector3D intermediatePoint = endPosition + bounceDistance * direction + p3;
+			Vector3D peakOffset = new Vector3D(0f, y, 0f);
+			Vector3D intermediatePoint = endPosition + bounceDistance * direction + peakOffset;
 			int result = alreadyAddedElements;
 			// Eight points, t = 0, 1/7 ... 1, so both the bounce point and the end cell get a
 			// marker.
-			int num2 = 7;
-			int num3 = 0;
-			float step = num / num2;
-			while (num3 <= num2)
+			int lastStep = 7;
+			int stepIndex = 0;
+			float step = groundDistance / lastStep;
+			while (stepIndex <= lastStep)
 			{
-				float num4 = step * num3;
-				float t = num4 / num;
+				float distanceAlong = step * stepIndex;
+				float t = distanceAlong / groundDistance;
 				Vector3D pos = Interpolation.BezierPoint(endPosition, intermediatePoint, endCellPosition, t);
-				int index = result + num3;
+				int index = result + stepIndex;
 				SetTrajectoryElement(index, pos);
-				num3++;
+				stepIndex++;
 			}
-			return result + num3;
+			return result + stepIndex;
 		}
 
 		/// <summary>
@@ -106,44 +106,44 @@ namespace RENSAREN.Client.Visualization.Picker
 		{
 			Vector3D startPosition = trajectoryResult.StartPosition;
 			Vector3D endCellPosition = trajectoryResult.EndCellPosition;
-			float num = (new Vector3(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3(startPosition.X, 0f, startPosition.Z)).magnitude;
+			float groundDistance = (new Vector3(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3(startPosition.X, 0f, startPosition.Z)).magnitude;
 			Vector3D direction = new Vector3D(endCellPosition.X, 0f, endCellPosition.Z) - new Vector3D(startPosition.X, 0f, startPosition.Z);
 			direction = direction.Normalize();
-			int num2 = 0;
-			float num3 = 1f * 0.05f;
-			float num4 = 0f;
-			float num5 = 0f;
-			Vector3D p2 = startPosition;
-			while (num4 <= num)
+			int markerCount = 0;
+			float sampleStep = 1f * 0.05f;
+			float sampleDistance = 0f;
+			float pathLength = 0f;
+			Vector3D previousPosition = startPosition;
+			while (sampleDistance <= groundDistance)
 			{
-				Vector3D posAt = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory.TrajectoryUtility.GetPosAt(startPosition, direction, trajectoryResult.Speed, trajectoryResult.Angle, num4);
+				Vector3D posAt = Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Map.Trajectory.TrajectoryUtility.GetPosAt(startPosition, direction, trajectoryResult.Speed, trajectoryResult.Angle, sampleDistance);
 				// With the threshold starting at 0, the first marker is only placed once some
 				// length has accumulated, not at the exact start position.
-				if (num5 > num2 * 0.5f * 0.5f)
+				if (pathLength > markerCount * 0.5f * 0.5f)
 				{
-					SetTrajectoryElement(num2, posAt);
-					num2++;
+					SetTrajectoryElement(markerCount, posAt);
+					markerCount++;
 				}
-				num4 += num3;
-				num5 += (posAt - p2).Abs();
-				p2 = posAt;
+				sampleDistance += sampleStep;
+				pathLength += (posAt - previousPosition).Abs();
+				previousPosition = posAt;
 			}
 			mVisualizationObject.SetActive(value: true);
-			return num2;
+			return markerCount;
 		}
 
 		/// <summary>
 		/// NaN positions are skipped without touching the pool, so that index keeps its previous
 		/// state.
 		/// </summary>
-		private void SetTrajectoryElement(int count, Vector3D newPos)
+		private void SetTrajectoryElement(int index, Vector3D newPos)
 		{
 			if (!float.IsNaN(newPos.X))
 			{
 				GameObject gameObject;
-				if (count < mTrajectoryElements.Count)
+				if (index < mTrajectoryElements.Count)
 				{
-					gameObject = mTrajectoryElements[count];
+					gameObject = mTrajectoryElements[index];
 				}
 				else
 				{
