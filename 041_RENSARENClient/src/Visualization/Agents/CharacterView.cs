@@ -513,7 +513,7 @@ namespace RENSAREN.Client.Visualization.Agents
         /// The numeric state id triggers the hidden body and fly effect; every state id is also
         /// forwarded to each loadout's hand pins.
         /// </summary>
-        private void OnHealthStateUpdate(int obj)
+        private void OnHealthStateUpdate(int healthState)
         {
             var healthComponent = default(HealthStateComponent);
             if (Entity.TryGetComponent(out healthComponent))

@@ -233,7 +233,7 @@ namespace RENSAREN.Client.Visualization.Storyboards {
         /// When the trade map becomes active again, focus returns to the looted side while looting,
         /// otherwise to the looter's inventory.
         /// </summary>
-        private void OnActiveInputMapChanged(InputMapObject obj) {
+        private void OnActiveInputMapChanged(InputMapObject activeMap) {
             if (mInputManager.IsInputMapActive(InventoryInputMaps.InventoryTrade)) {
                 if (mInventoryUiManager.IsLooting()) {
                     mInventoryControllerLootedSelectable.SelectFirstSelectableUIElement();
