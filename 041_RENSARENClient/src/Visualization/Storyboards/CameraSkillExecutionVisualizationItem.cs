@@ -61,9 +61,9 @@ namespace RENSAREN.Client.Visualization.Storyboards
                 // Visibility is tested on world coordinates, like the move target above.
                 Vector2D desiredPos = mGrid.MapToWorldCoordinates(mTargetPosition);
                 Vector2D desiredPosSource = mGrid.MapToWorldCoordinates(sourcePosition);
-                var vector3 = mUnityCameraController.ConvertToVector3(target);
+                var midWorldPosition = mUnityCameraController.ConvertToVector3(target);
                 //Only needed for correct Constraints moving mSkill skills target as well to get a good middle position
-                mUnityCameraController.CameraComponent.ProjectToPosition(vector3);
+                mUnityCameraController.CameraComponent.ProjectToPosition(midWorldPosition);
                 // Both ends must lie inside the EDGE border after the projection; otherwise the
                 // camera moves to the target itself, not to the midpoint.
                 if (mVerifyer.IsWorldPositionVisible(desiredPos, ScreenBorder.EDGE)
