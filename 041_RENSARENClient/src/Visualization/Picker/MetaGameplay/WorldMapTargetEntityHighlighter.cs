@@ -69,9 +69,9 @@ namespace RENSAREN.Client.Visualization.Picker.MetaGameplay
 		/// </summary>
 		private Color GetColor(IVisualMetaAgentEntity visualMetaAgent)
 		{
-			if (ActiveEntity.Entity.TryGetComponent<FactionMemberComponent>(out var component) && visualMetaAgent.Entity.TryGetComponent<FactionMemberComponent>(out var component2))
+			if (ActiveEntity.Entity.TryGetComponent<FactionMemberComponent>(out var activeFactionMember) && visualMetaAgent.Entity.TryGetComponent<FactionMemberComponent>(out var targetFactionMember))
 			{
-				switch (component.Faction.GetRelationshipTo(component2.Faction))
+				switch (activeFactionMember.Faction.GetRelationshipTo(targetFactionMember.Faction))
 				{
 				case FactionRelationship.Ally:
 					return FriendEntityColor;
