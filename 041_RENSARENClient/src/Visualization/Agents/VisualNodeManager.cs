@@ -164,20 +164,20 @@ namespace RENSAREN.Client.Visualization.Agents
 			{
 				return;
 			}
-			List<NodeRoad> list = new List<NodeRoad>();
+			List<NodeRoad> roads = new List<NodeRoad>();
 			for (int i = 0; i < mNodeVisualRoadManagerComponent.RoadsTransform.childCount; i++)
 			{
 				GameObject gameObject = mNodeVisualRoadManagerComponent.RoadsTransform.GetChild(i).gameObject;
-				NodeVisualRoadComponent componentInChildren = gameObject.GetComponentInChildren<NodeVisualRoadComponent>();
+				NodeVisualRoadComponent roadComponent = gameObject.GetComponentInChildren<NodeVisualRoadComponent>();
 				// Children without a road component are skipped. Each road needs exactly two node
 				// components, or the NodeRoad constructor throws and stops loading.
-				if (!(componentInChildren == null))
+				if (!(roadComponent == null))
 				{
-					list.Add(new NodeRoad(gameObject, (from a in componentInChildren.NodeComponents
+					roads.Add(new NodeRoad(gameObject, (from a in roadComponent.NodeComponents
 						select mNodeGraphSystem.GetGraphNodeFromId(a.Id)).ToArray()));
 				}
 			}
-			mNodeRoads = list.ToArray();
+			mNodeRoads = roads.ToArray();
 		}
 
 		public Vector3 NodeIdToWorldMapCameraScreenPosition(string nodeId)
@@ -256,7 +256,7 @@ namespace RENSAREN.Client.Visualization.Agents
 			{
 				return;
 			}
-			foreach (var item in (from a in mNodeRouteComponents
+			foreach (var route in (from a in mNodeRouteComponents
 				where a.Nodes.Any() && a.Template != MetaMapRouteIDs.INVALID_ROUTE
 				select new
 				{
@@ -265,8 +265,8 @@ namespace RENSAREN.Client.Visualization.Agents
 				}).ToList())
 			{
 				IGraphNodeRouteBuilder graphNodeRouteBuilder = mNodeGraphSystem.GetGraphNodeRouteBuilder();
-				graphNodeRouteBuilder.WithID(item.Template);
-				item.NodeIDs.Apply(delegate(string a)
+				graphNodeRouteBuilder.WithID(route.Template);
+				route.NodeIDs.Apply(delegate(string a)
 				{
 					graphNodeRouteBuilder.WithNode(a);
 				});
