@@ -67,14 +67,14 @@ namespace RENSAREN.Client.Visualization.Debugging
                 Callback();
                 return;
             }
-            MeshRenderer component = gameObject.GetComponent<MeshRenderer>();
-            if (component != null)
+            MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
+            if (meshRenderer != null)
             {
                 // Reading material creates a per-renderer material instance, so fading one object
                 // leaves others using the same material unchanged.
-                Color color = component.material.color;
+                Color color = meshRenderer.material.color;
                 color.a = alpha;
-                component.material.color = color;
+                meshRenderer.material.color = color;
             }
         }
     }
