@@ -65,7 +65,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
 
                 // Zones are handled in ascending Order, and each one gets its own dry run with
                 // that zone's id.
-                foreach (var item in target.GetComponents<TargetHitAreaComponent>().OrderBy(c => c.Order))
+                foreach (var hitArea in target.GetComponents<TargetHitAreaComponent>().OrderBy(c => c.Order))
                 {
                     var skillConfigContext = mGameworldInstance.SkillSystem.GetSkillConfigurationActivityContext(
                         activeSkill.Skill.Id, activeSkill.SkillConfigurationIndex);
@@ -77,19 +77,19 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
                         target.GetAgentGridPosition(),
                         target,
                         mActiveEntity.ActiveSkill.ExecutingEntity,
-                        item.Id);
+                        hitArea.Id);
 
                     // A zone whose dry run gives no success chance shows 0.
                     float chance = 0;
                     float armor = 0;
-                    List<Entity> armorEntities = mGameworldInstance.MetaSystemsContext.EquipmentSystem.GetArmorForTargetArea(target, item.Id);
-                    foreach (var re in armorEntities)
+                    List<Entity> armorEntities = mGameworldInstance.MetaSystemsContext.EquipmentSystem.GetArmorForTargetArea(target, hitArea.Id);
+                    foreach (var armorEntity in armorEntities)
                     {
-                        StatusValueContainer component = re.GetComponent<StatusValueContainer>();
-                        float ArmorValue = component.GetByIdOrReturnDefault(262254, 0f);
+                        StatusValueContainer statusValues = armorEntity.GetComponent<StatusValueContainer>();
+                        float armorValue = statusValues.GetByIdOrReturnDefault(262254, 0f);
                         // Each armour piece adds the ceiling of the product of its two status
                         // values, so 2.5 times 3 counts as 8.
-                        armor += (float)Math.Ceiling((component.GetByIdOrReturnDefault(262345, 0f) * ArmorValue));
+                        armor += (float)Math.Ceiling((statusValues.GetByIdOrReturnDefault(262345, 0f) * armorValue));
                     }
 
                     if (result.SourceWorkspace.ChanceForSuccess.HasValue)
@@ -98,10 +98,10 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
                     }
 
                     ITargetZoneViewModel targetZoneViewModel;
-                    if (!targetVisualEntity.TargetZonesViewModel.TryGetTargetZones(item, out targetZoneViewModel))
+                    if (!targetVisualEntity.TargetZonesViewModel.TryGetTargetZones(hitArea, out targetZoneViewModel))
                     {
                         targetZoneViewModel = new TargetZoneViewModel();
-                        targetVisualEntity.TargetZonesViewModel.AddTargetZone(item, targetZoneViewModel);
+                        targetVisualEntity.TargetZonesViewModel.AddTargetZone(hitArea, targetZoneViewModel);
                     }
 
                     targetZoneViewModel.SetValues(chance, armor);
