@@ -64,11 +64,11 @@ namespace RENSAREN.Client.Visualization.Effects
 		private void ProcessAgentEvents(ForcedMovementConfiguration result, IEnumerable<AnEffectFeedback> timeStep)
 		{
 			// Materialized once so the two Any checks do not enumerate the source twice.
-			var list = timeStep.ToList();
+			var feedbacks = timeStep.ToList();
 
-			result.IncludesFallDown |= list.Any(val => val is FallDownEffectFeedback);
+			result.IncludesFallDown |= feedbacks.Any(val => val is FallDownEffectFeedback);
 			// Collisions are treated the same as squashes for the visual result.
-			result.IncludesSquash |= list.Any(val => val is SquashEffectFeedback || val is CollisionEffectFeedback);
+			result.IncludesSquash |= feedbacks.Any(val => val is SquashEffectFeedback || val is CollisionEffectFeedback);
 		}
 	}
 }
