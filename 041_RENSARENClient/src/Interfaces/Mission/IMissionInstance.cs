@@ -36,9 +36,9 @@ namespace RENSAREN.Client.Interfaces.Mission
         event EventHandler OnMissionStarted;
         void StopMission();
         /// <summary>
-        /// The meaning of the flag is not fixed by this signature.
+        /// The flag tells whether the turn timer, not the player, ended the turn.
         /// </summary>
-        void EndTurn(bool b);
+        void EndTurn(bool forcedEndTurnByTurnTimer);
         /// <summary>
         /// Reports the turn timer value together with the owning player's id.
         /// </summary>
