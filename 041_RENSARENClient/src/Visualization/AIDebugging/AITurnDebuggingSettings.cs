@@ -37,15 +37,15 @@ namespace RENSAREN.Client.Visualization.AIDebugging
                 return null;
             }
 
-            var m = FindObjectOfType<AITurnDebuggingSettings>();
-            if (m == null)
+            var settings = FindObjectOfType<AITurnDebuggingSettings>();
+            if (settings == null)
             {
                 var go = new GameObject("AITurnDebuggingSettings");
-                m = go.AddComponent<AITurnDebuggingSettings>();
+                settings = go.AddComponent<AITurnDebuggingSettings>();
             }
 
-            m.UpdateLists(aiSystem);
-            return m;
+            settings.UpdateLists(aiSystem);
+            return settings;
         }
 
         /// <summary>
