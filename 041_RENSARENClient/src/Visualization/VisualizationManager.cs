@@ -40,12 +40,12 @@ namespace RENSAREN.Client.Visualization
 		private readonly ISelectionVisualization mSelectionVisualization;
 		private readonly ITimeManager mTimeManager;
 		private readonly ITutorialSystem mTutorialSystem;
-		private readonly IReactiveTutorialSystem mTutorialSystem2;
+		private readonly IReactiveTutorialSystem mReactiveTutorialSystem;
 		private readonly IGameworldPresentationSystem mBattleStateBookKeeper;
 
 		public Interfaces.Visualization.IScene Scene { get; private set; }
 
-		public VisualizationManager(ICameraController cameraController, IVisualEntityFactory visualEntityFactory, IStoryboardFactory storyboardFactory, Interfaces.Visualization.IScene scene, IContinuosVisualizationItemQueue continuosVisualizationItemQueue, IDisposable gridPicker, ISelectionVisualization selectionVisualization, ITimeManager timeManager, ITutorialSystem tutorialSystem, IReactiveTutorialSystem tutorialSystem2, IGameworldPresentationSystem battleStateBookKeeper)
+		public VisualizationManager(ICameraController cameraController, IVisualEntityFactory visualEntityFactory, IStoryboardFactory storyboardFactory, Interfaces.Visualization.IScene scene, IContinuosVisualizationItemQueue continuosVisualizationItemQueue, IDisposable gridPicker, ISelectionVisualization selectionVisualization, ITimeManager timeManager, ITutorialSystem tutorialSystem, IReactiveTutorialSystem reactiveTutorialSystem, IGameworldPresentationSystem battleStateBookKeeper)
 		{
 			mCameraController = cameraController;
 			mVisualEntityFactory = visualEntityFactory;
@@ -55,7 +55,7 @@ namespace RENSAREN.Client.Visualization
 			mSelectionVisualization = selectionVisualization;
 			mTimeManager = timeManager;
 			mTutorialSystem = tutorialSystem;
-			mTutorialSystem2 = tutorialSystem2;
+			mReactiveTutorialSystem = reactiveTutorialSystem;
 
 			Scene = scene;
 			mTutorialSystem.PresentTutorial += OnPresentTutorial;
@@ -82,7 +82,7 @@ namespace RENSAREN.Client.Visualization
 		{
 			// Wraps the event's predefined commands with the reactive tutorial system before the
 			// spawn storyboard is built.
-			var predefinedCommands = new PredefinedCommands(mTutorialSystem2, initiateSpawnEvent.PredefinedCommands);
+			var predefinedCommands = new PredefinedCommands(mReactiveTutorialSystem, initiateSpawnEvent.PredefinedCommands);
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => mStoryboardFactory.CreateInitiateSpawnStoryboard(initiateSpawnEvent.SpawnCandidates, predefinedCommands));
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => new VisualizationQueue().ThenDo(() => mBattleStateBookKeeper.InitiateSpawnAgent(initiateSpawnEvent)));
 		}
@@ -91,7 +91,7 @@ namespace RENSAREN.Client.Visualization
 		{
 			// The agent is created now, so the add-to-scene item, the spawn storyboard and the
 			// state update queued below all share this one instance.
-			var visualAgent = mVisualEntityFactory.CreateCharacterAgent(agentSpawnVisualizationEvent, mTutorialSystem2);
+			var visualAgent = mVisualEntityFactory.CreateCharacterAgent(agentSpawnVisualizationEvent, mReactiveTutorialSystem);
 			// The character is added to the scene before its spawn storyboard plays, so the
 			// storyboard has an agent in the scene to animate.
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => new ActionAsVisualizationItem(() => Scene.VisualEntityManager.AddCharacter(visualAgent, agentSpawnVisualizationEvent.TurnSlot)));
@@ -227,7 +227,7 @@ namespace RENSAREN.Client.Visualization
 			mContinuosVisualizationItemQueue.Stop();
 			mSelectionVisualization.Dispose();
 			mCameraController.Dispose();
-			mTutorialSystem2.Cleanup();
+			mReactiveTutorialSystem.Cleanup();
 		}
 	}
 }
