@@ -384,8 +384,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
             nextPosition3 = (nextPosition3 + pos3) / 2f;
             nextPosition3.y = pos3.y;
         
-            var p0 = path[j + 1];
-            if (p0.Link != null && p0.Link.HeightConquerType == HeightConquerType.Ladder && grid[nextCellPosition].Height > grid[entry.Position].Height) {
+            var nextEntry = path[j + 1];
+            if (nextEntry.Link != null && nextEntry.Link.HeightConquerType == HeightConquerType.Ladder && grid[nextCellPosition].Height > grid[entry.Position].Height) {
                 nextPosition3 += vecToNext * LADDER_OFFSET;
             }
             else {
@@ -419,8 +419,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
                 direction.Normalize();
             }
         
-            var p0 = path[j + 1];
-            if (p0.Link != null && p0.Link.HeightConquerType == HeightConquerType.Ladder) {
+            var nextEntry = path[j + 1];
+            if (nextEntry.Link != null && nextEntry.Link.HeightConquerType == HeightConquerType.Ladder) {
                 nextPosition3 += direction * LADDER_OFFSET;
             }
             else {
@@ -441,14 +441,14 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
             nextPosition3 = new Vector3(nextPosition3.x, grid[nextCellPosition].Height + Y_OFFSET, nextPosition3.z);
             nextPosition3 = (nextPosition3 + pos3) / 2f;
 #region Special 1
-            var p0 = path[j + 1];
-            nextPosition3.y = p0.Link.Height + Y_OFFSET;
+            var nextEntry = path[j + 1];
+            nextPosition3.y = nextEntry.Link.Height + Y_OFFSET;
 
             var vecToNext = pos3 - nextPosition3;
             vecToNext.y = 0;
             vecToNext.Normalize();
             Vector3 marginPoint = nextPosition3 + vecToNext * MARGIN_OFFSET;
-            marginPoint.y = p0.Link.Height + Y_OFFSET;
+            marginPoint.y = nextEntry.Link.Height + Y_OFFSET;
             mLinePoints.Add(marginPoint);
             mLinePoints.Add(nextPosition3);
             // One detection flag per added point, keeping both lists the same length.
@@ -459,7 +459,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
             vecToNext.y = 0;
             vecToNext.Normalize();
             marginPoint = nextPosition3 + vecToNext * MARGIN_OFFSET;
-            marginPoint.y = p0.Link.Height + Y_OFFSET;
+            marginPoint.y = nextEntry.Link.Height + Y_OFFSET;
             mLinePoints.Add(marginPoint);
             mLinePointsWithDetection.Add(mListOfPathIndicesWhereDetected.Contains(j));
 #endregion
