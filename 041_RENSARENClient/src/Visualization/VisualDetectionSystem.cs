@@ -195,7 +195,8 @@ namespace RENSAREN.Client.Visualization
 
         private void UpdateLoS()
         {
-            // Hack, see JAN-59: If there is added / removed character from los and the fov, the symbol appear / disappear incorrectly in the grid
+            // Redraws the whole line-of-sight view, so symbols in the grid also follow characters
+            // added to or removed from the line of sight and the field of view.
             if (mLoSVisualization != null)
             {
                 mLoSVisualization.UpdateAll();
