@@ -28,8 +28,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public static AccountCommunicationObjectList CreateForAPlay(PrilaVik.Generated.Intern.Client.IAccountCommunicationObjectListImpl impl) {
-            AccountCommunicationObjectList ret = new AccountCommunicationObjectList(impl);
-            return ret;
+            return new AccountCommunicationObjectList(impl);
         }
         /// <summary>
         /// Returns the live backing list, so changes made through it show up here.
@@ -54,8 +53,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
                 return (IAccountCommunicationObject)this.impl.get(index);
             } 
             set {
-                IAccountCommunicationObject value_internal = value; 
-                this.impl.setAt(index, value_internal); 
+                this.impl.setAt(index, value); 
                 } 
         }
         public void Add(IAccountCommunicationObject item) {

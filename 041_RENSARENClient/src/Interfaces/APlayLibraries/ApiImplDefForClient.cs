@@ -45,8 +45,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implAccountCommunicationObject.RequiresInit();
-            return ret;
+            return implAccountCommunicationObject.RequiresInit();
         }
         /// <summary>
         /// The string is passed through unchanged; this stub does not check that it is JSON.
@@ -101,8 +100,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implActionResponse.RequiresInit();
-            return ret;
+            return implActionResponse.RequiresInit();
         }
         public __IActionResponseAPImpl getActionResponseObject() {
             return implActionResponse;
@@ -145,8 +143,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implLoadoutResponseForServer.RequiresInit();
-            return ret;
+            return implLoadoutResponseForServer.RequiresInit();
         }
         public __ILoadoutResponseForServerAPImpl getLoadoutResponseForServerObject() {
             return implLoadoutResponseForServer;
@@ -190,8 +187,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implInventoryResponseForServer.RequiresInit();
-            return ret;
+            return implInventoryResponseForServer.RequiresInit();
         }
         public __IInventoryResponseForServerAPImpl getInventoryResponseForServerObject() {
             return implInventoryResponseForServer;
@@ -255,8 +251,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implAnClientConnection.RequiresInit();
-            return ret;
+            return implAnClientConnection.RequiresInit();
         }
         public __IAnClientConnectionAPImpl getAnClientConnectionObject() {
             return implAnClientConnection;
@@ -431,8 +426,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             }
         }
         public bool RequiresInit() {
-            bool ret = implServerCommunicationObject.RequiresInit();
-            return ret;
+            return implServerCommunicationObject.RequiresInit();
         }
         public __IServerCommunicationObjectAPImpl getServerCommunicationObjectObject() {
             return implServerCommunicationObject;

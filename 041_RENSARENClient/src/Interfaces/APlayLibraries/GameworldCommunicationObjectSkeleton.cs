@@ -216,8 +216,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
         /// Only forwards the impl object's answer. This class keeps no setup state of its own.
         /// </summary>
         public bool RequiresInit() {
-            bool ret__ = implGameworldCommunicationObject.RequiresInit();
-            return ret__;
+            return implGameworldCommunicationObject.RequiresInit();
         }
         /// <summary>
         /// This goes out through the impl object. It is not the incoming command: it does not raise

@@ -134,8 +134,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
             else onConnectionRejected(reason);
         }
         public string GetVersionString() {
-            var _exec_result_ = impl.GetVersionString();
-            return _exec_result_;
+            return impl.GetVersionString();
         }
         public void Start(string address) {
             impl.Start(address);
@@ -166,12 +165,10 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries {
         /// Returns the result from impl; callers drain queued events by calling this repeatedly.
         /// </summary>
         public bool FireEvent() {
-            var _exec_result_ = impl.FireEvent();
-            return _exec_result_;
+            return impl.FireEvent();
         }
         public System.DateTime GetSyncedTime() {
-            var _exec_result_ = impl.GetSyncedTime();
-            return _exec_result_;
+            return impl.GetSyncedTime();
         }
         public void SetExternLogger(TormeTo.Logging.IExternLogger logger) {
             impl.SetExternLogger(logger);

@@ -173,8 +173,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     /// </summary>
     public bool RequiresInit ()
     {
-      var returnValue__ = implMetaGameplayCommunicationObject.RequiresInit();
-      return returnValue__;
+      return implMetaGameplayCommunicationObject.RequiresInit();
     }
     /// <summary>
     ///   Sends a message from the gameclient to the server

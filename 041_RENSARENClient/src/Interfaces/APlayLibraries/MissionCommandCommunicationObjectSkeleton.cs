@@ -45,8 +45,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     /// </summary>
     public bool RequiresInit ()
     {
-      var returnValue__ = implMissionCommandCommunicationObject.RequiresInit();
-      return returnValue__;
+      return implMissionCommandCommunicationObject.RequiresInit();
     }
     /// <summary>
     ///   Tells the server that a client is ready for the mission to start. When all clients are ready the server will call StartMissionForClients()

@@ -74,8 +74,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     /// </summary>
     public bool RequiresInit ()
     {
-      var returnValue__ = implMissionInstanceCommunicationObject.RequiresInit();
-      return returnValue__;
+      return implMissionInstanceCommunicationObject.RequiresInit();
     }
     /// <summary>
     ///  Internal function to get internal object of Skeleton object.

@@ -63,8 +63,7 @@ namespace RENSAREN.Client.Interfaces.APlayLibraries
     /// </summary>
     public bool RequiresInit ()
     {
-      var returnValue__ = implSendServerMessageResponse.RequiresInit();
-      return returnValue__;
+      return implSendServerMessageResponse.RequiresInit();
     }
     /// <summary>
     ///  Internal function to get internal object of Skeleton object.
