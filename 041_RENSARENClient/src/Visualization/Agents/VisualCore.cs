@@ -463,8 +463,7 @@ namespace RENSAREN.Client.Visualization.Agents
 				return ErrorNode.transform;
 			}
 
-			var returnValue = mComponent.GetAnchorByName(name);
-			return returnValue;
+			return mComponent.GetAnchorByName(name);
 		}
 
 		public bool Hovered { get; private set; }

@@ -75,8 +75,7 @@ namespace RENSAREN.Client.Visualization.Agents
       }
       // Returns null if the cached object lacks a component of type T, for example when the same
       // skin was first cached as the other agent kind.
-      T entity = prefab.GetComponent<T>();
-      return entity;
+      return prefab.GetComponent<T>();
     }
 
     private GameObject CreateEntityFromSkin<T>(ISkinData agentSkin)
@@ -119,8 +118,7 @@ namespace RENSAREN.Client.Visualization.Agents
         new PredefinedCommands(triggerable, spawnEvent.PredefinedCommands)
         );
 
-      VisualAgent entity = CreateLogic(spawnEvent, visualEntityComponent, scriptedActionVerificator, spawnEvent.FactionID);
-      return entity;
+      return CreateLogic(spawnEvent, visualEntityComponent, scriptedActionVerificator, spawnEvent.FactionID);
     }
 
     /// <summary>
