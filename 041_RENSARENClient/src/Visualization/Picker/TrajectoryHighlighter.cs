@@ -80,7 +80,6 @@ namespace RENSAREN.Client.Visualization.Picker
 			float y = Mathf.Clamp01(bounceDistance * Mathf.Tan(angleOfImpact * ((float)System.Math.PI / 180f)) * 2f);
 			Vector3D peakOffset = new Vector3D(0f, y, 0f);
 			Vector3D intermediatePoint = endPosition + bounceDistance * direction + peakOffset;
-			int result = alreadyAddedElements;
 			// Eight points, t = 0, 1/7 ... 1, so both the bounce point and the end cell get a
 			// marker.
 			int lastStep = 7;
@@ -91,11 +90,11 @@ namespace RENSAREN.Client.Visualization.Picker
 				float distanceAlong = step * stepIndex;
 				float t = distanceAlong / groundDistance;
 				Vector3D pos = Interpolation.BezierPoint(endPosition, intermediatePoint, endCellPosition, t);
-				int index = result + stepIndex;
+				int index = alreadyAddedElements + stepIndex;
 				SetTrajectoryElement(index, pos);
 				stepIndex++;
 			}
-			return result + stepIndex;
+			return alreadyAddedElements + stepIndex;
 		}
 
 		/// <summary>

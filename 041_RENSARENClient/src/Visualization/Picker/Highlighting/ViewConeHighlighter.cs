@@ -53,12 +53,10 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
         {
             mGameworldInstance = gameworldInstance;
 
-            var factory = prefabFactory;
-
-            mNearViewCone = factory.CreateGameObjectFromPrefab(sNearViewConePrefabSetup.Prefab);
+            mNearViewCone = prefabFactory.CreateGameObjectFromPrefab(sNearViewConePrefabSetup.Prefab);
             mNearViewCone.name = "NearConeHighlighter";
 
-            mFarViewCone = factory.CreateGameObjectFromPrefab(sFarViewConePrefabSetup.Prefab);
+            mFarViewCone = prefabFactory.CreateGameObjectFromPrefab(sFarViewConePrefabSetup.Prefab);
             mFarViewCone.name = "FarConeHighlighter";
 
             // Renderer.material hands back a per-object material instance, so setting the shader
