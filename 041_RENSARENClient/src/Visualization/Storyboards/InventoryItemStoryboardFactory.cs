@@ -24,31 +24,30 @@ namespace RENSAREN.Client.Visualization.Storyboards
         {
             // A null entity skips component setup entirely but still yields an item that passes
             // null to the factory when it runs.
-            var e = entity;
-            if (e != null)
+            if (entity != null)
             {
-                var statusValues = e.GetComponent<StatusValueContainer>();
+                var statusValues = entity.GetComponent<StatusValueContainer>();
                 // Only the first matching category gets a visual state: an entity that is both a
                 // weapon and armor receives only the weapon state. The HasComponent checks make
                 // repeat calls for the same entity add nothing twice.
-                if (e.HasComponent<WeaponDefinitionComponent>() && !e.HasComponent<WeaponVisualStateComponent>())
+                if (entity.HasComponent<WeaponDefinitionComponent>() && !entity.HasComponent<WeaponVisualStateComponent>())
                 {
-                    mScene.EntitySystem.AddComponent(e, new WeaponVisualStateComponent(statusValues));
+                    mScene.EntitySystem.AddComponent(entity, new WeaponVisualStateComponent(statusValues));
                 }
-                else if (e.HasComponent<ArmorComponent>() && !e.HasComponent<ArmorVisualStateComponent>())
+                else if (entity.HasComponent<ArmorComponent>() && !entity.HasComponent<ArmorVisualStateComponent>())
                 {
-                    mScene.EntitySystem.AddComponent(e, new ArmorVisualStateComponent(statusValues));
+                    mScene.EntitySystem.AddComponent(entity, new ArmorVisualStateComponent(statusValues));
                 }
-                else if (e.IsInventoryItemOfType(InventoryItemType.Explosives) && !e.HasComponent<ExplosivesVisualStateComponent>())
+                else if (entity.IsInventoryItemOfType(InventoryItemType.Explosives) && !entity.HasComponent<ExplosivesVisualStateComponent>())
                 {
-                    mScene.EntitySystem.AddComponent(e, new ExplosivesVisualStateComponent(statusValues));
+                    mScene.EntitySystem.AddComponent(entity, new ExplosivesVisualStateComponent(statusValues));
                 }
 
                 // Every non-null item gets a generic item visual state, in addition to any
                 // category-specific one added above.
-                if (!e.HasComponent<ItemVisualStateComponent>())
+                if (!entity.HasComponent<ItemVisualStateComponent>())
                 {
-                    mScene.EntitySystem.AddComponent(e, new ItemVisualStateComponent(e, statusValues));
+                    mScene.EntitySystem.AddComponent(entity, new ItemVisualStateComponent(entity, statusValues));
                 }
             }
 
