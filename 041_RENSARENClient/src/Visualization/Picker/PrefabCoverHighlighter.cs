@@ -101,13 +101,13 @@ namespace RENSAREN.Client.Visualization.Picker
             mCreatedPrefabs.Clear();
         }
 
-        private static PrefabInfo SelectPrefab(NeighbouringCover d, Entity entity, ICoverSystem coverSystem, IConcealmentSystem concealmentSystem)
+        private static PrefabInfo SelectPrefab(NeighbouringCover neighbouringCover, Entity entity, ICoverSystem coverSystem, IConcealmentSystem concealmentSystem)
         {
             // Calculate rotation for surrounding cover tiles
-            Vector3 rotation = sRotationMapping[d.CoverRelation];
+            Vector3 rotation = sRotationMapping[neighbouringCover.CoverRelation];
 
             // Select prefab based on highlight case
-            ICellHighlightInfo highlightInfo = d.GetHighlightInfo(entity, coverSystem, concealmentSystem);
+            ICellHighlightInfo highlightInfo = neighbouringCover.GetHighlightInfo(entity, coverSystem, concealmentSystem);
             // Combines flags; a case with neither flag (0) has no entry and yields null, so no
             // marker is shown.
             var highlightCase = (highlightInfo.Cover is FullCover ? HighlightCase.Cover : 0) | (highlightInfo.Concealment != CellConcealmentType.None ? HighlightCase.Concealment : 0);
