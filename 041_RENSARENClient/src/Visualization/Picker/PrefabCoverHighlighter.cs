@@ -110,7 +110,7 @@ namespace RENSAREN.Client.Visualization.Picker
             ICellHighlightInfo highlightInfo = neighbouringCover.GetHighlightInfo(entity, coverSystem, concealmentSystem);
             // Combines flags; a case with neither flag (0) has no entry and yields null, so no
             // marker is shown.
-            var highlightCase = (highlightInfo.Cover is FullCover ? HighlightCase.Cover : 0) | (highlightInfo.Concealment != CellConcealmentType.None ? HighlightCase.Concealment : 0);
+            var highlightCase = (highlightInfo.Cover is FullCover ? HighlightCase.Cover : HighlightCase.None) | (highlightInfo.Concealment != CellConcealmentType.None ? HighlightCase.Concealment : HighlightCase.None);
             List<string> paths;
             if (sPrefabMapping.TryGetValue(highlightCase, out paths))
             {
