@@ -308,13 +308,13 @@ namespace RENSAREN.Client.Visualization
                 }
             }
 
-            foreach (var keyValuePair in mEntityPerceptions)
+            foreach (var agentPerception in mEntityPerceptions)
             {
                 // Only perceptions of currently friendly agents contribute, so stale entries for
                 // others are ignored.
-                if (ownAgentsToUse.Contains(keyValuePair.Key))
+                if (ownAgentsToUse.Contains(agentPerception.Key))
                 {
-                    LookupVisualEntityAndAdd(keyValuePair.Value.SeenAgents, result);
+                    LookupVisualEntityAndAdd(agentPerception.Value.SeenAgents, result);
                 }
             }
 
