@@ -71,7 +71,7 @@ namespace RENSAREN.Client.Visualization.Storyboards
             shipActivityFeedback.EffectFeedback.GetAllInvolvedAgentIDs().
                 Select(id => mScene.VisualEntityManager[id]).Apply(target => activityParameters.WithTarget(target));
 
-            var ret = new VisualizationQueue();
+            var queue = new VisualizationQueue();
 
             var shipActivityPrefabPath = mPresentationData.Activities(shipActivityFeedback.ActivityId).VisualActivity;
             // A missing prefab path is only logged; the timeline is still created with the null
@@ -79,13 +79,13 @@ namespace RENSAREN.Client.Visualization.Storyboards
             if (shipActivityPrefabPath == null) Logger.Warning("ShipActivityPrefabPath not defined for id: {0}",shipActivityFeedback.ActivityId);
             // Waiting on the scope keeps later queue items from running until this activity's
             // timeline has played.
-            ret.Then(
+            queue.Then(
                 source.CreateAndStartTimeline(activityParameters.Build(), shipActivityPrefabPath)
             ).Then(
                 source.WaitToPlay(mUpdateDispatcher)
             );
 
-            return ret;
+            return queue;
         }
         
     }
