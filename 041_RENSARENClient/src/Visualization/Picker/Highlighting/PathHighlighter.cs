@@ -650,7 +650,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
             var walkForwardJumpDownNoiseRadius = GetJumpDownNoiseRadius(path.Parameters.JumpDownActivity);
             var currentEntityHeight = Physique.GetEntityHeightAtRoot(activityEvaluationResult.Source);
             for (var i = 0; i < path.Entries.Length; i++) {
-                var e = path.Entries[i];
+                var entry = path.Entries[i];
                 var triggersVisual = false;
                 var triggersHearing = false;
                 var triggersFieldOfView = false;
@@ -661,7 +661,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
                     foreach (var hostile in mHostileEntities.Values) {
                         if (hostile.HasDetectionComponent) {
                             var targetEntity = new LosEntity(hostile.Entity.GetAgentGridPosition(), hostile.SourceHeight);
-                            var target = new LosEntity(e.Position, hostile.TargetHeight);
+                            var target = new LosEntity(entry.Position, hostile.TargetHeight);
                             var los = lineOfSightEvaluator.EvaluateWithSideStepping(targetEntity, target, hostile.EntitySightParameters.ViewDirection,
                                 hostile.EntitySightParameters.ViewRangeFar, hostile.EntitySightParameters.ViewAngle);
                             if (los.IsSatisfied) {
@@ -673,8 +673,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
                                 // Concealment protects the character only if the path allows it
                                 // and is not lost while changing height between the incoming and
                                 // next links.
-                                if ((!concealmentSystem.IsConcealedAtPosition(mActiveEntity.Entity, e.Position, hostile.Entity) || !path.Parameters.CanBeConcealed) || 
-                                    concealmentSystem.IsConcealmentAbilityLostWhileHeightTraversal(grid, grid[e.Position], e.Link, nextLink)) {
+                                if ((!concealmentSystem.IsConcealedAtPosition(mActiveEntity.Entity, entry.Position, hostile.Entity) || !path.Parameters.CanBeConcealed) || 
+                                    concealmentSystem.IsConcealmentAbilityLostWhileHeightTraversal(grid, grid[entry.Position], entry.Link, nextLink)) {
                                     if (mGameworldInstance.DetectionSystem.IsInActiveDetectionAngle(hostile.Entity, los)) {
                                         triggersVisual = true;
                                         if (!seenEntities.Contains(hostile.Entity)) {
@@ -688,15 +688,15 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
                         // The start cell (i == 0) is never checked for noise. The jump-down radius
                         // applies where a jump down triggers; otherwise the sprint radius applies.
                         if (i > 0 && hostile.HasHearingComponent && HasLocalNoiseReaction(hostile.Entity)) {
-                            var properties = PathEvaluator.EvaluatePositionProperties(e.Link != null ? e.Link.Cell : grid[e.Position],
-                                e.Link, currentEntityHeight);
+                            var properties = PathEvaluator.EvaluatePositionProperties(entry.Link != null ? entry.Link.Cell : grid[entry.Position],
+                                entry.Link, currentEntityHeight);
 
-                            if (PathEvaluator.ShouldTriggerJumpDown(path, e, properties) &&
-                                noiseSystem.DoesEntityHear(hostile.Entity, e.Position, NoiseType.Local, walkForwardJumpDownNoiseRadius)) {
+                            if (PathEvaluator.ShouldTriggerJumpDown(path, entry, properties) &&
+                                noiseSystem.DoesEntityHear(hostile.Entity, entry.Position, NoiseType.Local, walkForwardJumpDownNoiseRadius)) {
                                 triggersHearing = true;
                                 heardEntities.Add(hostile.Entity);
                             }
-                            else if (noiseSystem.DoesEntityHear(hostile.Entity, e.Position, NoiseType.Local, walkForwardNoiseRadius)) {
+                            else if (noiseSystem.DoesEntityHear(hostile.Entity, entry.Position, NoiseType.Local, walkForwardNoiseRadius)) {
                                 triggersHearing = true;
                                 heardEntities.Add(hostile.Entity);
                             }
@@ -704,7 +704,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting {
 
                         // Being beside a hostile marks the entry as threatened, but it does not
                         // add that hostile to the seen or heard set.
-                        if (mGameworldInstance.DetectionSystem.IsLeftOrRightOfPosition(hostile.Entity, e.Position)) {
+                        if (mGameworldInstance.DetectionSystem.IsLeftOrRightOfPosition(hostile.Entity, entry.Position)) {
                             triggersFieldOfView = true;
                         }
                     }
