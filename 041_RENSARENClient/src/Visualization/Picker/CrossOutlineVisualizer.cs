@@ -93,15 +93,15 @@ namespace RENSAREN.Client.Visualization.Picker {
                 return true;
             }
 
-            IntVector2D pos1 = link.FromCell.Position;
-            IntVector2D ptoDirection = link.Cell.Position - pos1; 
-            var p1to = pos1 + new IntVector2D(ptoDirection.X, 0);
-            if (outlinedArea.ReachableCells.Contains(p1to) == false) {
+            IntVector2D fromPosition = link.FromCell.Position;
+            IntVector2D direction = link.Cell.Position - fromPosition; 
+            var cellAlongX = fromPosition + new IntVector2D(direction.X, 0);
+            if (outlinedArea.ReachableCells.Contains(cellAlongX) == false) {
                 return true;
             }
 
-            var pto1 = pos1 + new IntVector2D(0, ptoDirection.Y);
-            if (outlinedArea.ReachableCells.Contains(pto1) == false) {
+            var cellAlongY = fromPosition + new IntVector2D(0, direction.Y);
+            if (outlinedArea.ReachableCells.Contains(cellAlongY) == false) {
                 return true;
             }
 
