@@ -46,8 +46,8 @@ namespace RENSAREN.Client.Visualization.Debugging
             {
                 mDuration -= Time.deltaTime;
                 // Example: FadeDuration 2 and 0.5 seconds left gives alpha 0.25.
-                float a = mDuration/FadeDuration;
-                SetAlpha(a);
+                float alpha = mDuration/FadeDuration;
+                SetAlpha(alpha);
                 if (mDuration <= 0f)
                 {
                     mDuration = 0f;
