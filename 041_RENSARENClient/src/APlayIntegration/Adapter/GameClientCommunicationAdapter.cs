@@ -91,7 +91,7 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
         /// <returns> Void </returns>
         public void Login(string sessionHash)
         {
-            ((Interfaces.APlayLibraries.IGameClientConnectionImpl)ContainedObject).RequestToLogin(sessionHash, UnityEngine.SystemInfo.deviceModel, Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.Language);
+            ContainedObject.RequestToLogin(sessionHash, UnityEngine.SystemInfo.deviceModel, Dalvevio.Unity.LocalizationManagment.LocalizationManager.Instance.Language);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
         /// <returns> Void </returns>
         public void RequestTimeResync()
         {
-            ((Interfaces.APlayLibraries.IGameClientConnectionImpl)ContainedObject).RequestTimeResync();
+            ContainedObject.RequestTimeResync();
         }
         #endregion
     }

@@ -57,7 +57,7 @@ namespace RENSAREN.Client.APlayIntegration.CommunicationObjects {
         "Ranked wins: {7}" + 
         "\nSavePoint: {8}",
 
-       ((IMetaGameplayCommunicationObjectImpl)metaGameplayCommunicationObject).AccountHash,
+       metaGameplayCommunicationObject.AccountHash,
         accountMetagameplayData.AccountName,
         accountMetagameplayData.EloScore,
         accountMetagameplayData.AiEloScore,
