@@ -192,7 +192,7 @@ namespace RENSAREN.Client.Audio
             if (mAwarenessStates.TryGetValue(eventData.Entity, out info))
             {
                 // A reactivated component with no current state also maps to 0.
-                info.CurrentState = ((AwarenessStateComponent) eventData.Component).CurrentState?.Id ?? 0;
+                info.CurrentState = eventData.Component.CurrentState?.Id ?? 0;
                 UpdateLevelState();
             }
         }
