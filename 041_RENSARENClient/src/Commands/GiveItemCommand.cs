@@ -80,7 +80,7 @@ namespace RENSAREN.Client.Commands
             const int skillId = 393289;
             var skillContext = new SerializableActivityContext();
             // The item id goes in as a float while the amount stays an int.
-            skillContext.Add(TriggerActivity.ContextEntries.JanItemId, (float) mItemId);
+            skillContext.Add(TriggerActivity.ContextEntries.JanItemId, mItemId);
             skillContext.Add(TriggerActivity.ContextEntries.JanItemAmount, mAmount);
             commands.ActivateSkill(skillId, skillContext);
         }

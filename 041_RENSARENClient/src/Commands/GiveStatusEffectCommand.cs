@@ -49,7 +49,7 @@ namespace RENSAREN.Client.Commands
 
             var activityContext = new SerializableActivityContext();
             // The id is stored as a float, so very large ids would lose precision.
-            activityContext.Add(TriggerActivity.ContextEntries.StatusEffectId, (float)mStatusEffectId);
+            activityContext.Add(TriggerActivity.ContextEntries.StatusEffectId, mStatusEffectId);
 
             missionCommands.ActivateSkill(skillId, activityContext);
         }

@@ -38,7 +38,7 @@ namespace RENSAREN.Client.Commands
             var activityContext = new SerializableActivityContext();
             // The context names which campaign status value to write and the value it gets.
             activityContext.Add(TriggerActivity.ContextEntries.CampaignStatusValue, 1638404);
-            activityContext.Add(TriggerActivity.ContextEntries.Value, (float) mDayTime);
+            activityContext.Add(TriggerActivity.ContextEntries.Value, mDayTime);
 
             missionCommands.ActivateSkill(skillId, activityContext);
         }

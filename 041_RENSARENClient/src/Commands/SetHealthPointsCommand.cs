@@ -37,7 +37,7 @@ namespace RENSAREN.Client.Commands
                 {
                     // The modified value is set directly, not added as a delta, so the amount is
                     // absolute.
-                    gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(entity, 458753, (float)mHealthPoints);
+                    gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(entity, 458753, mHealthPoints);
                 }
             }
         }
