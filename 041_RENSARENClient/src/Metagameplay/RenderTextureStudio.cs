@@ -42,7 +42,7 @@ namespace RENSAREN.Client.Metagameplay
 		{
 			var prefabPath = renderTextureStudioPath;
 
-			mGameObject = (GameObject) Object.Instantiate(resourceLoader.Load<GameObject>(prefabPath));
+			mGameObject = Object.Instantiate(resourceLoader.Load<GameObject>(prefabPath));
 
 			ValidateGameObject();
 			try
