@@ -30,7 +30,7 @@ namespace RENSAREN.Client.Mission
     public ExpectedCommand Dequeue()
     {
       if (this.mCommands.Count <= 0)
-        return (ExpectedCommand) null;
+        return null;
       // Counts only successful dequeues. On an empty queue, null is returned and Counter stays
       // unchanged.
       ++this.Counter;

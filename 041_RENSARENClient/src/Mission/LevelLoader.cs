@@ -87,7 +87,7 @@ namespace RENSAREN.Client.Mission
                 {
                     // A failed bundle load is reported at once; a later grid result is then
                     // dropped by the invoked flag.
-                    InvokeCallback(LoadResult<ILevel>.CreateFrom(result, assetBundle => (ILevel) null));
+                    InvokeCallback(LoadResult<ILevel>.CreateFrom(result, assetBundle => null));
                     return;
                 }
 
@@ -108,7 +108,7 @@ namespace RENSAREN.Client.Mission
             {
                 if (!result.Succeeded)
                 {
-                    InvokeCallback(LoadResult<ILevel>.CreateFrom(result, gameGrid => (ILevel) null));
+                    InvokeCallback(LoadResult<ILevel>.CreateFrom(result, gameGrid => null));
                     return;
                 }
 

@@ -190,7 +190,7 @@ namespace RENSAREN.Client.Mission {
         public void Dispose() {
             DisposeUserInterface();
             mTutorialSystem.Enabled = true;
-            ((IDisposable)mChildDispatcher).Dispose();
+            mChildDispatcher.Dispose();
             mLevel.Dispose();
             if (World != null) { World.Dispose(); }
             ResetMessaging();

@@ -65,7 +65,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
             // The world map resolves the pointer against node graph entities, while battle maps
             // raycast through the camera onto the runtime grid and respect the over-GUI check.
             IMousePositionConverter mousePositionConverter = levelIsWorldMap
-                ? (IMousePositionConverter)new WorldMapMousePositionConverter(gameworldInstance.MetaSystemsContext.NodeGraphSystem, visualEntityRegistry)
+                ? new WorldMapMousePositionConverter(gameworldInstance.MetaSystemsContext.NodeGraphSystem, visualEntityRegistry)
                 : new MousePositionConverter(RENSAREN.UnityCommons.Visualization.Utilities.Physics.Instance, overGuiCheck, new CameraWrapper(cameraController.Camera), grid);
             // Both the highlighting controllers and the selection managers read this single
             // tracker, so every consumer sees the same pointer position within a frame.
@@ -92,7 +92,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
             // The pointer tracker is passed twice because the managers take it under two separate
             // parameters.
             ISelection selection = levelIsWorldMap
-                ? (ISelection)new WorldMapSelectionManager(playerId,
+                ? new WorldMapSelectionManager(playerId,
                     commands, gameworldInstance, highlightingController, selectionVisualization, activeEntity, selectedTarget, activeTeam,
                     mStaticData, pointerTracker, visualEntityRegistry, pointerTracker, targets)
                 : new BattleSelectionManager(playerId,
@@ -102,7 +102,7 @@ namespace RENSAREN.Client.Mission.ResourceLoading
             // would have no selection to consult.
             highlightingController.Initialize(selection);
             IGridPicker gridPicker = levelIsWorldMap
-                ? (IGridPicker) new WorldMapGridPicker(mousePositionConverter, selection)
+                ? new WorldMapGridPicker(mousePositionConverter, selection)
                 : new GridPicker(mousePositionConverter, selection);
             // The confirmation object is not kept; Init hooks it into the selection, input and
             // event system.

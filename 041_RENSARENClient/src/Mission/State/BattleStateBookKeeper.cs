@@ -85,7 +85,7 @@ namespace RENSAREN.Client.Mission.State
             // spawns, then dropped. Replay does not check which agent spawned.
             if (mMoveAfterButBeforeSpawnEvents.Any())
             {
-                mMoveAfterButBeforeSpawnEvents.Apply((Action<AgentMovementVisualizationEvent>)(e => VisualizeTriggerFeedback(e.ConsumedTriggerFeedback)));
+                mMoveAfterButBeforeSpawnEvents.Apply(e => VisualizeTriggerFeedback(e.ConsumedTriggerFeedback));
                 mMoveAfterButBeforeSpawnEvents.Clear();
             }
         }
@@ -129,7 +129,7 @@ namespace RENSAREN.Client.Mission.State
         {
             // Every timeslice's trigger feedback is applied before the tracker sees the activation
             // itself. Keep this order so effects land before the activity is recorded.
-            @event.EffectFeedback.TimeKeysToTimeSlices.Apply((Action<KeyValuePair<int, Timeslice>>)(t => VisualizeTriggerFeedback(t.Value)));
+            @event.EffectFeedback.TimeKeysToTimeSlices.Apply(t => VisualizeTriggerFeedback(t.Value));
 
             mBattle.VisualizeActivityFeedback(@event);
         }

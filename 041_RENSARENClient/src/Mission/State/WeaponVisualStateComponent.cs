@@ -47,10 +47,10 @@ namespace RENSAREN.Client.Mission.State
 
             // Aim bonus, reliability, damage and armor piercing pass null for current and maximum,
             // so only their modifier lists are exposed here.
-            AddObservable(262262, (IObservableVariable<float>)null, (IObservableVariable<float>)null, mAimBonusModifiers, true);
-            AddObservable(262255, (IObservableVariable<float>)null, (IObservableVariable<float>)null, mReliabilityModifiers, true);
-            AddObservable(262248, (IObservableVariable<float>)null, (IObservableVariable<float>)null, mDamageModifiers, true);
-            AddObservable(262245, (IObservableVariable<float>)null, (IObservableVariable<float>)null, mArmorPiercingModifiers, true);
+            AddObservable(262262, null, (IObservableVariable<float>)null, mAimBonusModifiers, true);
+            AddObservable(262255, null, (IObservableVariable<float>)null, mReliabilityModifiers, true);
+            AddObservable(262248, null, (IObservableVariable<float>)null, mDamageModifiers, true);
+            AddObservable(262245, null, (IObservableVariable<float>)null, mArmorPiercingModifiers, true);
         }
 
         public IObservableValue<int> CurrentAmmo
