@@ -45,7 +45,7 @@ namespace RENSAREN.Client.Multiplayer
       StringBuilder sBuilder = new StringBuilder();
       for (int index = 0; index < hash.Length; ++index)
         sBuilder.Append(hash[index].ToString("x2"));
-      return ((object) sBuilder).ToString();
+      return sBuilder.ToString();
     }
 
     private static string GetMd5Hash(MD5 md5Hash, byte[] input)
@@ -55,7 +55,7 @@ namespace RENSAREN.Client.Multiplayer
       StringBuilder sBuilder = new StringBuilder();
       for (int index = 0; index < hash.Length; ++index)
         sBuilder.Append(hash[index].ToString("x2"));
-      return ((object) sBuilder).ToString();
+      return sBuilder.ToString();
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ namespace RENSAREN.Client.Multiplayer
     {
       if (!this.mEnable)
         return;
-      this.mMultiplayerManager.UnregisterHandler((short) 16);
+      this.mMultiplayerManager.UnregisterHandler(16);
       this.mServerSnapshots.Clear();
       this.mClientSnapshots.Clear();
     }
@@ -109,7 +109,7 @@ namespace RENSAREN.Client.Multiplayer
       
             using (MemoryStream memoryStream = new MemoryStream())
       {
-        Serializer.Serialize<List<SynchronizationValidator.EntityInfo>>((Stream) memoryStream, this.GetEntityInfos());
+        Serializer.Serialize<List<SynchronizationValidator.EntityInfo>>(memoryStream, this.GetEntityInfos());
         using (MD5 md5 = MD5.Create())
           return SynchronizationValidator.GetMd5Hash(md5, memoryStream.GetBuffer());
       }
@@ -133,7 +133,7 @@ namespace RENSAREN.Client.Multiplayer
       {
         using (MemoryStream memoryStream = new MemoryStream())
         {
-                    Serializer.Serialize<SynchronizationValidator.Snapshot>((Stream) memoryStream, snapshot);
+                    Serializer.Serialize<SynchronizationValidator.Snapshot>(memoryStream, snapshot);
                     this.mMultiplayerManager.NetworkTransmitter.SendToAll((short)MessagesID.EntitySnapshot, memoryStream.ToArray());
         }
       }
@@ -147,7 +147,7 @@ namespace RENSAREN.Client.Multiplayer
     {
             using (MemoryStream memoryStream = new MemoryStream(msg.Data))
       {
-        SynchronizationValidator.Snapshot snapshot = Serializer.Deserialize<SynchronizationValidator.Snapshot>((Stream) memoryStream);
+        SynchronizationValidator.Snapshot snapshot = Serializer.Deserialize<SynchronizationValidator.Snapshot>(memoryStream);
         this.mServerSnapshots.Enqueue(snapshot);
         this.Validate();
       }
@@ -155,30 +155,30 @@ namespace RENSAREN.Client.Multiplayer
 
     private bool ValidateSnapshot(SynchronizationValidator.Snapshot clientSnapshot, SynchronizationValidator.Snapshot serverSnapshot)
     {
-      Logger.Default.Info(string.Format("[{0}] Validate Snapshot: {1} {2}", (object) "Synchronization", (object) clientSnapshot.Counter, (object) GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId)));
+      Logger.Default.Info(string.Format("[{0}] Validate Snapshot: {1} {2}", "Synchronization", clientSnapshot.Counter, GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId)));
       // Checked first, because a differing counter means the queues are out of step and the entity
       // lists would describe different moments.
       if (clientSnapshot.Counter != serverSnapshot.Counter)
       {
-        string str = string.Format("[{0}] client server snapshot counter mismatch {1} / {2}!", (object) "Synchronization", (object) clientSnapshot.Counter, (object) serverSnapshot.Counter);
+        string str = string.Format("[{0}] client server snapshot counter mismatch {1} / {2}!", "Synchronization", clientSnapshot.Counter, serverSnapshot.Counter);
         Logger.Default.Error(str);
         MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
         if (mDebugDisplay != null)
-          mDebugDisplay.UpdateStatistics(str, (List<SynchronizationValidator.EntityInfo>) null, (List<SynchronizationValidator.EntityInfo>) null);
+          mDebugDisplay.UpdateStatistics(str, null, null);
         return false;
       }
       if (clientSnapshot.SkillId != serverSnapshot.SkillId)
       {
-        string str = string.Format("[{0}] client server snapshot skillid mismatch {1} / {2}!", (object) "Synchronization", (object) clientSnapshot.SkillId, (object) serverSnapshot.SkillId);
+        string str = string.Format("[{0}] client server snapshot skillid mismatch {1} / {2}!", "Synchronization", clientSnapshot.SkillId, serverSnapshot.SkillId);
         Logger.Default.Error(str);
         MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
         if (mDebugDisplay != null)
-          mDebugDisplay.UpdateStatistics(str, (List<SynchronizationValidator.EntityInfo>) null, (List<SynchronizationValidator.EntityInfo>) null);
+          mDebugDisplay.UpdateStatistics(str, null, null);
         return false;
             }
             if (!this.CompareList(clientSnapshot.Entities, serverSnapshot.Entities))
             {
-                string msg = string.Format("[{0}] Out of synch between {1} -  {2}", (object)"Synchronization", (object)this.mLastSuccessfullSkill, (object)GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId));
+                string msg = string.Format("[{0}] Out of synch between {1} -  {2}", "Synchronization", this.mLastSuccessfullSkill, GameLogicIDs.GetShortPropertyName(clientSnapshot.SkillId));
                 Logger.Default.Error(msg);
                 this.AnalyzeChange(clientSnapshot.Entities, serverSnapshot.Entities);
                 this.mDebugDisplay?.UpdateStatistics(msg, clientSnapshot.Entities, serverSnapshot.Entities);
@@ -209,7 +209,7 @@ namespace RENSAREN.Client.Multiplayer
             // reference are compared as separate fields.
             StringBuilder sb = new StringBuilder();
             List<SynchronizationValidator.EntityInfo> entityInfoList = new List<SynchronizationValidator.EntityInfo>();
-      foreach (Entity allEntity in (IEnumerable<Entity>) this.mSystem.GetAllEntities())
+      foreach (Entity allEntity in this.mSystem.GetAllEntities())
       {
         // Every entity must carry a TemplateReferenceComponent, because the result is dereferenced
         // without a null check.
@@ -222,30 +222,30 @@ namespace RENSAREN.Client.Multiplayer
         StatusValue[] statusValueArray;
         if (component1 == null)
         {
-          statusValueArray = (StatusValue[]) null;
+          statusValueArray = null;
         }
         else
         {
           statusValueArray = component1.ToArray<StatusValue>();
         }
         StatusValue[] statusValues = statusValueArray;
-                sb.Append(fsDefaultSerializer.Serialize(typeof (Dictionary<int, StatusValue>), (object) statusValues));
+                sb.Append(fsDefaultSerializer.Serialize(typeof (Dictionary<int, StatusValue>), statusValues));
         Dictionary<int, Slot> slots = allEntity.GetComponent<SlotsComponent>()?.Slots;
         if (slots != null)
         {
           foreach (KeyValuePair<int, Slot> keyValuePair in slots)
-                        sb.Append(fsDefaultSerializer.Serialize(typeof(string), (object)keyValuePair.ToString()));
+                        sb.Append(fsDefaultSerializer.Serialize(typeof(string), keyValuePair.ToString()));
         }
         foreach (StatusEffectComponent component2 in allEntity.GetComponents<StatusEffectComponent>())
         {
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.Id));
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.CurrentTickCount));
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.CurrentDurationCount));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.Id));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.CurrentTickCount));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.CurrentDurationCount));
         }
         foreach (AfflictionStateComponent component2 in allEntity.GetComponents<AfflictionStateComponent>())
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), (object)component2.AfflictionId));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.AfflictionId));
         using (MD5 md5 = MD5.Create())
-          entityInfoList.Add(new SynchronizationValidator.EntityInfo(allEntity.Id, reference, allEntity.GetName(), gridPosition, SynchronizationValidator.GetMd5Hash(md5, ((object) sb).ToString())));
+          entityInfoList.Add(new SynchronizationValidator.EntityInfo(allEntity.Id, reference, allEntity.GetName(), gridPosition, SynchronizationValidator.GetMd5Hash(md5, sb.ToString())));
       }
       return entityInfoList;
     }
@@ -257,8 +257,8 @@ namespace RENSAREN.Client.Multiplayer
       // Except compares with EntityInfo.Equals and GetHashCode and yields distinct elements.
       // Entity order is therefore ignored and a repeated entry counts once; only the count check
       // above guards list size.
-      List<SynchronizationValidator.EntityInfo> list1 = lhList.Except<SynchronizationValidator.EntityInfo>((IEnumerable<SynchronizationValidator.EntityInfo>) rhList).ToList<SynchronizationValidator.EntityInfo>();
-      List<SynchronizationValidator.EntityInfo> list2 = rhList.Except<SynchronizationValidator.EntityInfo>((IEnumerable<SynchronizationValidator.EntityInfo>) lhList).ToList<SynchronizationValidator.EntityInfo>();
+      List<SynchronizationValidator.EntityInfo> list1 = lhList.Except<SynchronizationValidator.EntityInfo>(rhList).ToList<SynchronizationValidator.EntityInfo>();
+      List<SynchronizationValidator.EntityInfo> list2 = rhList.Except<SynchronizationValidator.EntityInfo>(lhList).ToList<SynchronizationValidator.EntityInfo>();
       if (!list1.Any<SynchronizationValidator.EntityInfo>())
         return !list2.Any<SynchronizationValidator.EntityInfo>();
       return false;
@@ -267,7 +267,7 @@ namespace RENSAREN.Client.Multiplayer
     private void AnalyzeChange(List<SynchronizationValidator.EntityInfo> lhList, List<SynchronizationValidator.EntityInfo> rhList)
     {
       if (lhList.Count != rhList.Count)
-        Logger.Default.Warning(string.Format("[{0}] List mismatch: {1} / {2}", (object) "Synchronization", (object) lhList.Count, (object) rhList.Count));
+        Logger.Default.Warning(string.Format("[{0}] List mismatch: {1} / {2}", "Synchronization", lhList.Count, rhList.Count));
       // Rows are compared by index, not by Id. One entity inserted at position 2 makes every later
       // row log as "!=" even when the rest agree.
       for (int index = 0; index < Math.Max(lhList.Count, rhList.Count); ++index)
@@ -281,39 +281,39 @@ namespace RENSAREN.Client.Multiplayer
         // equal.
         if ((nullable3.HasValue == nullable4.HasValue ? (!nullable3.HasValue ? 0 : (!nullable3.GetValueOrDefault().Equals(nullable4.GetValueOrDefault()) ? 1 : 0)) : 1) != 0)
         {
-          string str1 = nullable1.HasValue ? nullable1.GetValueOrDefault().ToString() : (string) null;
+          string str1 = nullable1.HasValue ? nullable1.GetValueOrDefault().ToString() : null;
           if (str1 == null)
             str1 = "[missing]";
           string str2 = str1;
-          string str3 = nullable2.HasValue ? nullable2.GetValueOrDefault().ToString() : (string) null;
+          string str3 = nullable2.HasValue ? nullable2.GetValueOrDefault().ToString() : null;
           if (str3 == null)
             str3 = "[missing]";
           string str4 = str3;
-          Logger.Default.Warning(string.Format("[{0}] [{1}]: {2} != {3}", (object) "Synchronization", (object) index, (object) str2, (object) str4));
+          Logger.Default.Warning(string.Format("[{0}] [{1}]: {2} != {3}", "Synchronization", index, str2, str4));
         }
         else
         {
-          object[] objArray1 = new object[4]{ (object) "Synchronization", null, null, null};
+          object[] objArray1 = new object[4]{ "Synchronization", null, null, null};
                     int num1 = index;
-                    objArray1[1] = (object) num1;
+                    objArray1[1] = num1;
                     SynchronizationValidator.EntityInfo? nullable5;
                     object obj1;
                     object obj2;
                     if (nullable1.HasValue)
                     {
                         nullable5 = nullable1;
-            obj1 = (object) nullable5.Value;
+            obj1 = nullable5.Value;
           }
           else
-            obj1 = (object) "[missing]";
+            obj1 = "[missing]";
           objArray1[2] = obj1;
           if (nullable2.HasValue)
           {
                         nullable5 = nullable2;
-            obj2 = (object) nullable5.Value;
+            obj2 = nullable5.Value;
           }
           else
-            obj2 = (object) "[missing]";
+            obj2 = "[missing]";
           objArray1[3] = obj2;
           Logger.Default.Info(string.Format("[{0}] [{1}]: {2} == {3}", objArray1));
         }
@@ -348,7 +348,7 @@ namespace RENSAREN.Client.Multiplayer
       {
         if (obj == null)
           return false;
-        if (((object) this).GetType() != obj.GetType())
+        if (this.GetType() != obj.GetType())
           return false;
         return SynchronizationValidator.EntityInfo.Compare(this, (SynchronizationValidator.EntityInfo) obj);
       }
@@ -382,7 +382,7 @@ namespace RENSAREN.Client.Multiplayer
 
       public override string ToString()
       {
-        return string.Format("{0}[{1}] {2} at {3}, {4} hash {5}", (object) this.Id, (object) this.Reference, (object) this.Name, (object) this.GridPositionX, (object) this.GridPositionY, (object) this.DataHash);
+        return string.Format("{0}[{1}] {2} at {3}, {4} hash {5}", this.Id, this.Reference, this.Name, this.GridPositionX, this.GridPositionY, this.DataHash);
       }
     }
 
