@@ -133,7 +133,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
               var loadedAdditional = additional.ToObject();
               var noiseId = loadedAdditional.GetInt("Id");
               IntVector2D noisePosition;
-              LoadIntVector2D((LoadedValue)loadedAdditional.GetObject("Position"), out noisePosition);
+              LoadIntVector2D(loadedAdditional.GetObject("Position"), out noisePosition);
               var noiseType = (Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.NoiseType)LoadEnumValue("NoiseType", typeof(Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.NoiseType), loadedAdditional.GetValue("NoiseType"));
               var noiseUpdateIndex = loadedAdditional.GetInt("NoiseUpdateIndex");
               var noisyEntityValue = loadedAdditional.GetValue("NoisyEntity");
@@ -145,7 +145,7 @@ namespace RENSAREN.Client.Savegames.Encoders {
               });
               break;
             case PointOfInterestType.FarVisibleEnemy:
-              utilities.ResolveReference<Entity>(additional, e => poi.Additional = (Entity)e);
+              utilities.ResolveReference<Entity>(additional, e => poi.Additional = e);
               break;
             case PointOfInterestType.LastKnownPosition:
               var lastKnownPositionPOI = additional.ToObject();
@@ -153,10 +153,10 @@ namespace RENSAREN.Client.Savegames.Encoders {
               // later by the callback.
               var lastKnownPosition = new LastKnownPositionData();
               IntVector2D lastKnownPositionVector;
-              LoadIntVector2D((LoadedValue)lastKnownPositionPOI.GetObject("Position"), out lastKnownPositionVector);
+              LoadIntVector2D(lastKnownPositionPOI.GetObject("Position"), out lastKnownPositionVector);
               lastKnownPosition.Position = lastKnownPositionVector;
               lastKnownPosition.Type = (LastKnownPositionType)LoadEnumValue("Type", typeof(LastKnownPositionType), lastKnownPositionPOI.GetValue("Type"));
-              utilities.ResolveReference<Entity>(lastKnownPositionPOI.GetValue("Entity"), e => lastKnownPosition.Entity = (Entity)e);
+              utilities.ResolveReference<Entity>(lastKnownPositionPOI.GetValue("Entity"), e => lastKnownPosition.Entity = e);
               poi.Additional = lastKnownPosition;
               break;
             default:

@@ -117,15 +117,15 @@ namespace RENSAREN.Client.Savegames.Loading
 			string mapPath;
 			if (data.TryGet("Map", out mapPath))
 				return mapPath;
-			throw new LoadGameException(string.Format("Couldn't read '{0}' from savegame", (object) "Map"));
+			throw new LoadGameException(string.Format("Couldn't read '{0}' from savegame", "Map"));
 		}
 
 		private void ReadDialogueSystem(LoadedObject data, LoadGameContext context)
 		{
 			string loadedDialogueSystem;
 			if (!data.TryGet("DialogueSystem", out loadedDialogueSystem))
-				throw new LoadGameException(string.Format("{0}: Missing '{1}'", (object) "ReadDialogueSystem",
-					(object) "DialogueSystem"));
+				throw new LoadGameException(string.Format("{0}: Missing '{1}'", "ReadDialogueSystem",
+					"DialogueSystem"));
 
 			context.MetaSystemsContext.DialogueSystem.RestoreSaveData(loadedDialogueSystem);
 		}
@@ -135,8 +135,8 @@ namespace RENSAREN.Client.Savegames.Loading
 		{
 			LoadedObject loadedEntityStages;
 			if (!data.TryGet("EntitySystem", out loadedEntityStages))
-				throw new LoadGameException(string.Format("{0}: Missing '{1}'", (object) "ReadEntitySystem",
-					(object) "EntitySystem"));
+				throw new LoadGameException(string.Format("{0}: Missing '{1}'", "ReadEntitySystem",
+					"EntitySystem"));
 
 			// Loading and loaded events bracket registration. Listeners are told about the bulk
 			// load, and entities are registered without their own events.
@@ -181,7 +181,7 @@ namespace RENSAREN.Client.Savegames.Loading
 			if (entityProvider == null)
 			{
 				throw new LoadGameException(string.Format("{0}: Couldn't find template provider for {1}",
-					(object) "ReadEntitySystem", (object) "EntityTemplate"));
+					"ReadEntitySystem", "EntityTemplate"));
 			}
 
 			List<LoadedObject> componentsToCreate = new List<LoadedObject>();
@@ -192,37 +192,37 @@ namespace RENSAREN.Client.Savegames.Loading
 				LoadedArray entities;
 				if (!current.Value.TryCast(out entities))
 					throw new LoadGameException(string.Format("{0}: Entities for stage '{1}' are not of type {2}",
-						(object) "ReadEntitySystem", (object) index, (object) "LoadedArray"));
+						"ReadEntitySystem", index, "LoadedArray"));
 				entitySystem.PushStage(index);
 				foreach (LoadedValue entityValue in entities)
 				{
 					LoadedObject entityLoadedObject;
 					if (!entityValue.TryCast(out entityLoadedObject))
 						throw new LoadGameException(string.Format("{0}: Entity data is not an object",
-							(object) "ReadEntitySystem"));
+							"ReadEntitySystem"));
 					int referenceId;
 					if (!entityLoadedObject.TryGet("__id__", out referenceId))
 						throw new LoadGameException(string.Format("{0}: Entity doesn't have a field {1}",
-							(object) "ReadEntitySystem", (object) "__id__"));
+							"ReadEntitySystem", "__id__"));
 					int templateReferenceId;
 					if (!entityLoadedObject.TryGet("__componentid__", out templateReferenceId))
 						throw new LoadGameException(string.Format("{0}: Entity doesn't have a field {1}",
-							(object) "ReadEntitySystem", (object) "__componentid__"));
+							"ReadEntitySystem", "__componentid__"));
 					EntityTemplate template;
 					if (!entityProvider.TryGet(templateReferenceId, out template))
 						throw new LoadGameException(string.Format("{0}: Couldn't find template for {1}",
-							(object) "ReadEntitySystem", (object) templateReferenceId));
+							"ReadEntitySystem", templateReferenceId));
 					int entityId;
 					if (!entityLoadedObject.TryGet("Id", out entityId))
 						throw new LoadGameException(string.Format("{0}: {1} reference: {2}: Couldn't retrieve '{3}'",
-							(object) "ReadEntitySystem", (object) "Entity", (object) referenceId, (object) "Id"));
+							"ReadEntitySystem", "Entity", referenceId, "Id"));
 					Entity entity = new Entity(entityId);
 
 					// The entity starts from its template's components. The saved data then
 					// overrides values on them, adds extra components or leaves some for later.
 					foreach (IInstantiableComponent instantiableComponent in (EntityTemplate) template.Instantiate())
 					{
-						entity.AddComponent((RENSAREN.Core.Compatibility.Components.IComponent) instantiableComponent);
+						entity.AddComponent(instantiableComponent);
 					}
 					entitySystem.RegisterWithoutEvents(entity);
 					mEntityLoadedObjects.Add(entity, entityLoadedObject);
@@ -230,7 +230,7 @@ namespace RENSAREN.Client.Savegames.Loading
 					LoadedArray loadedComponents;
 					if (!entityLoadedObject.TryGet("Components", out loadedComponents))
 						throw new LoadGameException(string.Format("{0}: Couldn't find property {1} for {2}",
-							(object) "ReadEntitySystem", (object) "Components", (object) referenceId));
+							"ReadEntitySystem", "Components", referenceId));
 					// Reused buffer for this entity's components saved without templates; clearing
 					// it stops the previous entity's entries from carrying over.
 					componentsToCreate.Clear();
@@ -532,8 +532,8 @@ namespace RENSAREN.Client.Savegames.Loading
 				LoadedObject loadedComponentObject;
 				if (!loadedValue.TryCast(out loadedComponentObject))
 					throw new LoadGameException(string.Format("{0}.{1}: Entity {2}: {3} entry {4} isn't an object",
-						(object) "ReadEntitySystem", (object) nameof(PrepareLoadedComponents), (object) referenceId,
-						(object) "Components", (object) index));
+						"ReadEntitySystem", nameof(PrepareLoadedComponents), referenceId,
+						"Components", index));
 				bool isWithoutTemplate;
 				// The non-short-circuit & is harmless here because the out value is assigned
 				// either way. A missing flag means the component has a template.
@@ -547,14 +547,14 @@ namespace RENSAREN.Client.Savegames.Loading
 					if (!loadedComponentObject.TryGet("__type__", out typeName))
 						throw new LoadGameException(
 							string.Format("{0}.{1}: Entity {2}: {3} entry {4} doesn't have a field {5}",
-								(object) "ReadEntitySystem", (object) nameof(PrepareLoadedComponents),
-								(object) referenceId, (object) "Components", (object) index, (object) "__type__"));
+								"ReadEntitySystem", nameof(PrepareLoadedComponents),
+								referenceId, "Components", index, "__type__"));
 					Type componentType = resolveUtilities.LookupComponentType(typeName);
 					if (componentType == null)
 						throw new LoadGameException(string.Format(
 							"{0}.{1}: Entity {2}: {3} entry {4}: Couldn't find type '{5}'",
-							(object) "ReadEntitySystem", (object) nameof(PrepareLoadedComponents), (object) referenceId,
-							(object) "Components", (object) index, (object) typeName));
+							"ReadEntitySystem", nameof(PrepareLoadedComponents), referenceId,
+							"Components", index, typeName));
 					List<LoadedObject> loadedObjectsForType;
 					if (!typesToLoadedObjects.TryGetValue(componentType, out loadedObjectsForType))
 					{
