@@ -206,7 +206,7 @@ namespace RENSAREN.Client.Selection
 			{
 				// Empty until a team is set. This set is what IsMyTurn relies on.
 				return mActiveEntityGroup == null
-							   ? (IEnumerable<Entity>)new Entity[0]
+							   ? new Entity[0]
 							   : mActiveEntityGroup.Where(entity => entity.TryGetComponent<ControlComponent>(out var playerId) && playerId.PlayerId == mActiveEntity.PlayerId);
 			}
 		}
@@ -1571,7 +1571,7 @@ namespace RENSAREN.Client.Selection
 
 		Entity GetControllableAndSelectableTeamMemberAtPosition(int currentSelectedCharacter)
 		{
-			ITeamEntity[] activeTeamEntities = mActiveTeam.TeamEntities.Where(m => ((ITeamEntity)m).IsControlledByMyPlayer.Value).ToArray();
+			ITeamEntity[] activeTeamEntities = mActiveTeam.TeamEntities.Where(m => m.IsControlledByMyPlayer.Value).ToArray();
 			ITeamEntity teamEntity = activeTeamEntities.ElementAtOrDefault(currentSelectedCharacter - 1);
 			if (teamEntity == null)
 			{

@@ -154,7 +154,7 @@ namespace RENSAREN.Client.Selection
                     skillConfig = skillDefinition.Configurations[currentlyActiveConfigIndex];
                 }
 
-                var activityContext = (skillConfig == null ? (ITriggerActivityContext)NullTriggerActivityContext.Instance : skillConfig.ActivityContext) as ITriggerActivityContext;
+                var activityContext = skillConfig == null ? (ITriggerActivityContext)NullTriggerActivityContext.Instance : skillConfig.ActivityContext;
                 var activityEvaluationResult = mGameworldInstance.ActivitySystem.DryRunActivity(skillDefinition.Activity.Id, activityContext, entity, mTargetPosition, target, item);
                 var activityCosts = activityEvaluationResult.FailedConditions.OfType<IActivityCost<ActivityParameters>>();
                 // Cost failures are tolerated, so a skill that cannot be afforded right now stays

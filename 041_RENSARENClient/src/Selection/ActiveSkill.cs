@@ -757,7 +757,7 @@ namespace RENSAREN.Client.Selection
         private List<int> GetInteractionSkills(IntVector2D targetPosition)
         {
             // Off-grid positions yield an empty list rather than indexing the grid.
-            if (!((IGridCoordinateMapper)mRuntimeGrid).IsPositionOnGrid(targetPosition))
+            if (!mRuntimeGrid.IsPositionOnGrid(targetPosition))
             {
                 return new List<int>(0);
             }
