@@ -69,7 +69,7 @@ namespace RENSAREN.Client.Transitioning {
 
 		private void DisposeCurrentStep() {
 			if (this.mCurrentStep != null) {
-				((IDisposable)this.mCurrentStep).Dispose();
+				this.mCurrentStep.Dispose();
 				this.mCurrentStep = null;
 			}
 		}
