@@ -197,7 +197,7 @@ namespace RENSAREN.Client.UIController
             BindingRepository.MultiValue(mCharacterViewModel.MaximumRage, mCharacterViewModel.CurrentRage, UpdateRage);
             // This sets an initial fill on the prefab bar only; the cloned segments are filled by
             // UpdateRage.
-            View.RageBarMax.CurrentRage.fillAmount = (float)mCharacterViewModel.CurrentRage.Value / (float)mCharacterViewModel.MaximumRage.Value; 
+            View.RageBarMax.CurrentRage.fillAmount = mCharacterViewModel.CurrentRage.Value / (float)mCharacterViewModel.MaximumRage.Value;
 
             BindingRepository.Bind(mCharacterViewModel.HealthState, UpdateHealthState);
             BindingRepository.BindOnce(mCharacterViewModel.CharacterName, name =>
@@ -486,12 +486,12 @@ namespace RENSAREN.Client.UIController
             // gets fill 2.33 and segment 1 gets 1.33; Image.fillAmount clamps both to full, and
             // both are highlighted. Segment 2 gets 0.33, a partial fill with no highlight. Any
             // segment whose index is past currRage gets a negative fill, which shows as empty.
-            float currRage = (float)currentRage / 3f;
+            float currRage = currentRage / 3f;
 
             for(int i = 0; i < RageBar.Count; i++)
             {
-                RageBar[i].CurrentRage.fillAmount = (currRage - (float)i);
-                RageBar[i].Highlight.gameObject.SetActive((currRage - (float)i) >= 1);
+                RageBar[i].CurrentRage.fillAmount = (currRage - i);
+                RageBar[i].Highlight.gameObject.SetActive((currRage - i) >= 1);
             }
             View.Separator.gameObject.SetActive(true);
             // Integer division shows whole segments only, so 7 shows "2".

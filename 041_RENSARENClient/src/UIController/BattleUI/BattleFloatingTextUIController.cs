@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 
         private void TriggerFloatingText(FloatingTextParameters floatingText)
         {
-            GameObject floatingTextPanelInstance = GameObject.Instantiate(mFloatingTextPanelPrefab.gameObject) as GameObject;
+            GameObject floatingTextPanelInstance = GameObject.Instantiate(mFloatingTextPanelPrefab.gameObject);
             floatingTextPanelInstance.transform.SetParent(mFloatingTextPanelPrefab.gameObject.transform.parent, false);
 
             FloatingTextPanelView floatingTextPanel = new FloatingTextPanelView(floatingTextPanelInstance);

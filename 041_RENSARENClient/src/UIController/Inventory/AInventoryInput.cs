@@ -139,7 +139,7 @@ namespace RENSAREN.Client.UIController.Inventory
         protected void AbortAction()
         {
             // Selects skill null and target null.
-            mSelection.SelectSkill((SkillDefinition)null, (Entity)null, false);
+            mSelection.SelectSkill(null, null, false);
             mInventoryManager.DragAndDropController.SetDefaultText();
             mInventoryManager.AbortAction();
         }

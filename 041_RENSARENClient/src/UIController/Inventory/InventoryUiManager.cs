@@ -419,7 +419,7 @@ namespace RENSAREN.Client.UIController.Inventory
                 ClearHoveredItem();
                 DisplayToolTip(null);
 
-                UnityEventSystem.Instance.SetSelectedUIElement((GameObject)null);
+                UnityEventSystem.Instance.SetSelectedUIElement(null);
             }
             else
             {

@@ -48,25 +48,25 @@ public class MainMenuPanelController : AnUIController
 		mView.ExitButton.Text.Text = LocalizationManager.Translate("MainMenu.Exit");
 		// Exit is shown only where the runtime allows quitting.
 		mView.ExitButton.gameObject.SetActive(runtime.CanQuitGame);
-		BindingRepository.Click((Button)mView.StartCampaignButton.JANButton, openCharacterSelection);
+		BindingRepository.Click(mView.StartCampaignButton.JANButton, openCharacterSelection);
 		BindingRepository.Bind(mViewModel.LoadGameViewModel.IsEnabled, delegate(bool value)
 		{
-			((Selectable)mView.LoadCampaignButton.JANButton).interactable = value;
+			mView.LoadCampaignButton.JANButton.interactable = value;
 			UpdateSelectedButton(mView.StartCampaignButton.gameObject);
 		});
 		BindingRepository.Bind(viewModel.MultiplayerPanel.ShowPlayMultiplayer, delegate(bool value)
 		{
-			((Component)mView.MultiplayerButton.JANButton).gameObject.SetActive(value);
-			((Selectable)mView.MultiplayerButton.JANButton).interactable = value;
+			mView.MultiplayerButton.JANButton.gameObject.SetActive(value);
+			mView.MultiplayerButton.JANButton.interactable = value;
 			// Hiding the multiplayer button may drop the current focus, so focus falls back to the
 			// new-campaign button.
 			UpdateSelectedButton(mView.StartCampaignButton.gameObject);
 		});
-		BindingRepository.Click((Button)mView.LoadCampaignButton.JANButton, openLoadGame);
-		BindingRepository.Click((Button)mView.ExitButton.JANButton, ExitGame);
-		BindingRepository.Click((Button)mView.MultiplayerButton.JANButton, openMultiplayer);
-		BindingRepository.Click((Button)mView.OptionsButton.JANButton, openSettings);
-		BindingRepository.Click((Button)mView.CreditsButton.JANButton, showCredits);
+		BindingRepository.Click(mView.LoadCampaignButton.JANButton, openLoadGame);
+		BindingRepository.Click(mView.ExitButton.JANButton, ExitGame);
+		BindingRepository.Click(mView.MultiplayerButton.JANButton, openMultiplayer);
+		BindingRepository.Click(mView.OptionsButton.JANButton, openSettings);
+		BindingRepository.Click(mView.CreditsButton.JANButton, showCredits);
 		BindingRepository.Initialize();
 	}
 

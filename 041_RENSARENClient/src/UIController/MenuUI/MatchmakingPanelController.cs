@@ -41,10 +41,10 @@ public class MatchmakingPanelController : AnUIController
 		mView.CancelButton.gameObject.SetActive(true);
 		BindingRepository.Bind(mViewModel.IsMatchmaking, delegate(bool value)
 		{
-			((Selectable)mView.CancelButton.JANButton).interactable = value;
+			mView.CancelButton.JANButton.interactable = value;
 			mMenuGlyphBarUiController.UpdateGlyphVisibility(348);
 		});
-		BindingRepository.Click((Button)mView.CancelButton.JANButton, viewModel.StopMatchmaking);
+		BindingRepository.Click(mView.CancelButton.JANButton, viewModel.StopMatchmaking);
 		List<GlyphBinding> bindings = new List<GlyphBinding>
 		{
 			new GlyphBinding(348, "MainMenu.MatchmakingPanel.Cancel", () => mViewModel.IsMatchmaking.Value)
@@ -101,12 +101,12 @@ public class MatchmakingPanelController : AnUIController
 			// Gamepad players cancel through the glyph, so the on-screen button is hidden in
 			// favour of the glyph bar.
 			mView.CancelButton.gameObject.SetActive(false);
-			((Component)mView.GlyphsAnchor).gameObject.SetActive(true);
+			mView.GlyphsAnchor.gameObject.SetActive(true);
 			break;
 		case InputType.Mouse:
 		case InputType.Keyboard:
 			mView.CancelButton.gameObject.SetActive(true);
-			((Component)mView.GlyphsAnchor).gameObject.SetActive(false);
+			mView.GlyphsAnchor.gameObject.SetActive(false);
 			break;
 		}
 	}

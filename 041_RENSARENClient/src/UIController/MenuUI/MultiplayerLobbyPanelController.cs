@@ -67,7 +67,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 		mShowMatchmaking = showMatchmaking;
 		// Same start path as the glyph action in OnStartGame, but without the CanStart check,
 		// since the button is non-interactable when it cannot start.
-		BindingRepository.Click((Button)mView.StartGameButton.JANButton, delegate
+		BindingRepository.Click(mView.StartGameButton.JANButton, delegate
 		{
 			mShowLoading(arg1: true, arg2: "StartGameButton");
 			mViewModel.StartGame(delegate
@@ -75,7 +75,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 				mShowLoading(arg1: false, arg2: "StartGame");
 			});
 		});
-		BindingRepository.Click((Button)mView.LeaveGameButton.JANButton, delegate
+		BindingRepository.Click(mView.LeaveGameButton.JANButton, delegate
 		{
 			mBackToMainMenu?.Invoke();
 		});
@@ -110,7 +110,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 		});
 		BindingRepository.Bind(mViewModel.CanStart, delegate(bool value)
 		{
-			((Selectable)mView.StartGameButton.JANButton).interactable = value;
+			mView.StartGameButton.JANButton.interactable = value;
 			// The start glyph's visibility predicate reads CanStart, so it must be re-evaluated
 			// whenever CanStart changes.
 			mMenuGlyphBarUiController.UpdateGlyphVisibility(360);
@@ -138,14 +138,14 @@ public class MultiplayerLobbyPanelController : AnUIController
 			bool flag = lobby != null;
 			if (hasData)
 			{
-				((Component)mView.WaitForOtherPlayer).gameObject.SetActive(value: false);
-				((Component)mView.NoSessionData).gameObject.SetActive(value: false);
+				mView.WaitForOtherPlayer.gameObject.SetActive(value: false);
+				mView.NoSessionData.gameObject.SetActive(value: false);
 				mView.PlayerManagementPanel.gameObject.SetActive(value: true);
 			}
 			else
 			{
-				((Component)mView.NoSessionData).gameObject.SetActive(!flag);
-				((Component)mView.WaitForOtherPlayer).gameObject.SetActive(flag);
+				mView.NoSessionData.gameObject.SetActive(!flag);
+				mView.WaitForOtherPlayer.gameObject.SetActive(flag);
 				mView.PlayerManagementPanel.gameObject.SetActive(value: false);
 			}
 			mMenuGlyphBarUiController.UpdateGlyphVisibility(359);
@@ -182,18 +182,18 @@ public class MultiplayerLobbyPanelController : AnUIController
 		switch (inputType)
 		{
 		case InputType.Joystick:
-			((Component)mView.MainButtonGroup).gameObject.SetActive(false);
-			((Component)mView.GlyphsAnchor).gameObject.SetActive(true);
+			mView.MainButtonGroup.gameObject.SetActive(false);
+			mView.GlyphsAnchor.gameObject.SetActive(true);
 			UpdateSelectedButton();
 			break;
 		case InputType.Mouse:
-			((Component)mView.MainButtonGroup).gameObject.SetActive(true);
-			((Component)mView.GlyphsAnchor).gameObject.SetActive(false);
+			mView.MainButtonGroup.gameObject.SetActive(true);
+			mView.GlyphsAnchor.gameObject.SetActive(false);
 			UnityEventSystem.Instance.SetSelectedUIElement(null);
 			break;
 		case InputType.Keyboard:
-			((Component)mView.MainButtonGroup).gameObject.SetActive(true);
-			((Component)mView.GlyphsAnchor).gameObject.SetActive(false);
+			mView.MainButtonGroup.gameObject.SetActive(true);
+			mView.GlyphsAnchor.gameObject.SetActive(false);
 			UpdateSelectedButton();
 			break;
 		}
@@ -247,9 +247,9 @@ public class MultiplayerLobbyPanelController : AnUIController
 		for (int i = 0; i < 10; i++)
 		{
 			RectTransform playerManagementGroup = mView.PlayerManagementPanel.PlayerManagementGroup;
-			for (int j = 0; j < ((Transform)playerManagementGroup).childCount; j++)
+			for (int j = 0; j < playerManagementGroup.childCount; j++)
 			{
-				LayoutRebuilder.ForceRebuildLayoutImmediate(((Component)((Transform)playerManagementGroup).GetChild(j)).GetComponent<RectTransform>());
+				LayoutRebuilder.ForceRebuildLayoutImmediate(playerManagementGroup.GetChild(j).GetComponent<RectTransform>());
 			}
 			LayoutRebuilder.ForceRebuildLayoutImmediate(playerManagementGroup);
 			LayoutRebuilder.ForceRebuildLayoutImmediate(mView.gameObject.GetComponent<RectTransform>());

@@ -429,7 +429,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int val = 0;
                             foreach (var bonus2 in comp.HitChanceBonus)
                             {
-                                if ((int)bonus2.Key == hitBonus)
+                                if (bonus2.Key == hitBonus)
                                 {
                                     val += bonus2.Value;
                                 }
@@ -454,7 +454,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int val = 0;
                             foreach (var bonus2 in comp.CritChanceBonus)
                             {
-                                if ((int)bonus2.Key == iconCritBonus)
+                                if (bonus2.Key == iconCritBonus)
                                 {
                                     val += bonus2.Value;
                                 }
@@ -472,7 +472,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int val = 0;
                             foreach (var bonus2 in comp.RecoilBonus)
                             {
-                                if ((int)bonus2.Key == 262263)
+                                if (bonus2.Key == 262263)
                                 {
                                     val += bonus2.Value;
                                 }
@@ -533,7 +533,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int val = 0;
                             foreach (var bonus in comp.HitChanceBonus)
                             {
-                                if ((int)bonus.Key == 458761)
+                                if (bonus.Key == 458761)
                                 {
                                     val += bonus.Value;
                                 }
@@ -556,7 +556,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int val = 0;
                             foreach (var bonus in comp.CritChanceBonus)
                             {
-                                if ((int)bonus.Key == 458771)
+                                if (bonus.Key == 458771)
                                 {
                                     val += bonus.Value;
                                 }

@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UIController.Tooltip
 
 
             // The view model must also be an INavigableViewModel, otherwise this cast throws.
-            INavigableViewModel navVm = (INavigableViewModel)viewModel;
+            INavigableViewModel navVm = viewModel;
 
             WeaponDefinitionComponent weaponDefinition;
             navVm.Entity.TryGetComponent<WeaponDefinitionComponent>(out weaponDefinition);
@@ -218,7 +218,7 @@ namespace RENSAREN.Client.UIController.Tooltip
             SkillDefinition skill;
             if (mGameworldInstance.StaticData.GameData.Skills.TryGet(skillId, out skill))
             {
-                var owner = ((INavigableViewModel)mViewModel).Entity;
+                var owner = mViewModel.Entity;
 
                 // AP costs are evaluated for the selected entity, or else the first team member;
                 // with neither, the skill gets no view.
@@ -299,7 +299,7 @@ namespace RENSAREN.Client.UIController.Tooltip
             var durabilityColor = ColorManager.Get(ColorManager.Scheme.ItemInfoDurabilityOk_Inventory);
 
             DurabilityStateComponent durabilityStateC;
-            if (((INavigableViewModel)mViewModel).Entity.TryGetComponent<DurabilityStateComponent>(out durabilityStateC))
+            if (mViewModel.Entity.TryGetComponent<DurabilityStateComponent>(out durabilityStateC))
             {
                 var durabilityStateDef = durabilityStateC.States.FirstOrDefault(p => p.Id == durabilityState);
 

@@ -19,7 +19,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             mViewModel = worldMapViewModel;
             // The view model must also implement IMissionViewModel, otherwise the as-cast yields
             // null and this line throws.
-            mSelection = (worldMapViewModel as IMissionViewModel).Selection;
+            mSelection = worldMapViewModel.Selection;
         }
     }
 }

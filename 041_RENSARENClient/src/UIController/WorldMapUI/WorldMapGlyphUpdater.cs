@@ -25,19 +25,19 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 
         private void OnActiveEntityChanged(object sender, EventArgs e)
         {
-            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.RestingTargetSelection_Confirm3);
+            UpdateGlyphLocalizationFromActiveSkill(RewiredConsts.Action.RestingTargetSelection_Confirm3);
         }
 
         private void OnSkillResultChanged(object sender, EventArgs e)
         {
-            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.RestingTargetSelection_Confirm3);
+            UpdateGlyphLocalizationFromActiveSkill(RewiredConsts.Action.RestingTargetSelection_Confirm3);
         }
 
         private void OnActiveSkillChanged(object sender, EventArgs e)
         {
             // A skill change updates the label immediately, without waiting for a mouse-position
             // result.
-            UpdateGlyphLocalizationFromActiveSkill((int) RewiredConsts.Action.RestingTargetSelection_Confirm3, false);
+            UpdateGlyphLocalizationFromActiveSkill(RewiredConsts.Action.RestingTargetSelection_Confirm3, false);
         }
 
         public void Dispose()

@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         void CheckForAutomaticEndTurn()
         {
             // A missing status counts as 0, so the turn ends.
-            var actionPoints = mPlayerEntity.GetStatusValueOrDefault((int) GameLogicIDs.AgentStatusValues.StandardActions, 0f);
+            var actionPoints = mPlayerEntity.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions, 0f);
 
             // The value is truncated, so 0.9 remaining points still counts as none and ends the
             // turn.
@@ -69,7 +69,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             // null callback does nothing.
             if (!mMultiplayerManager.IsMultiplayerGame)
             {
-                mMissionCommands.EndTurn((int) GameLogicIDs.Activities.EndTeamTurn, mPlayerEntity);
+                mMissionCommands.EndTurn(GameLogicIDs.Activities.EndTeamTurn, mPlayerEntity);
                 return;
             }
 

@@ -41,7 +41,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             mMultiplayerManager = multiplayerManager;
             mButton = new ButtonControl(mViewModel, parent);
             // The resting glyph is shown only while this side has multiplayer authority.
-            mGlyphBarUiController.SetVisibilityPredicate((int) RewiredConsts.Action.WorldMap_SwitchToResting, HasAuthority);
+            mGlyphBarUiController.SetVisibilityPredicate(RewiredConsts.Action.WorldMap_SwitchToResting, HasAuthority);
         }
 
         private bool HasAuthority() => mMultiplayerManager.HasAuthority;
@@ -54,7 +54,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
             }
             
             // Authority can change, so glyph visibility is checked again on each input change.
-            mGlyphBarUiController.UpdateGlyphVisibility((int) RewiredConsts.Action.WorldMap_SwitchToResting);
+            mGlyphBarUiController.UpdateGlyphVisibility(RewiredConsts.Action.WorldMap_SwitchToResting);
             // Hidden for players without authority.
             mButton.SetVisible(mMultiplayerManager.HasAuthority);
         }

@@ -422,13 +422,13 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 			var endRestingViewModel = new UIElementViewModel("Meta.EndResting.Name", "Meta.EndResting.Description",
 				"UI/Textures/Menu/Menu_Finish_01");
 			mEndRestingUiController = new EndRestingUIController(mWorldMapUI.EndRestingActionPanel.RectTransform, mWorldMapViewModel.Selection,
-				mInputManager, endRestingViewModel, (int) GameLogicIDs.Activities.EndResting, mGameworldInstance.SkillSystem, mGameworldInstance);
+				mInputManager, endRestingViewModel, GameLogicIDs.Activities.EndResting, mGameworldInstance.SkillSystem, mGameworldInstance);
 			mEndRestingUiController.Init(mWorldMapTooltipUIController);
 
 			var endTurnViewModel = new UIElementViewModel("Meta.Wait.Name", "Meta.Wait.Description",
 				"UI/Textures/Skills/Icon_EndTurn_01");
 			mEndTurnUiController = new EndTurnUIController(mWorldMapUI.WorldMapActionPanel.RectTransform, mWorldMapViewModel.Selection, mInputManager,
-				endTurnViewModel, (int) GameLogicIDs.Activities.EndTeamTurn, mGameworldInstance.SkillSystem, mMultiplayerManager, mGlyphBarUiController);
+				endTurnViewModel, GameLogicIDs.Activities.EndTeamTurn, mGameworldInstance.SkillSystem, mMultiplayerManager, mGlyphBarUiController);
 			mEndTurnUiController.Init(mWorldMapTooltipUIController);
 
 			LayoutRebuilder.ForceRebuildLayoutImmediate(mWorldMapUI.WorldMapActionPanel.RectTransform);
@@ -624,7 +624,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 			GoBackToDefault();
 			// Once resting is over, the turn is ended with the meta end-turn skill, after the UI
 			// has already gone back to the map.
-			mSelection.EndTurn((int) GameLogicIDs.Activities.EndTeamTurn);
+			mSelection.EndTurn(GameLogicIDs.Activities.EndTeamTurn);
 		}
 
 		private void Bind()
