@@ -126,7 +126,7 @@ namespace RENSAREN.Client
             SetupConsole(baseConfiguration, uiFactory, commandContextFactory);
 
             mInfoStorage = baseConfiguration.DebugMode && !string.IsNullOrEmpty(baseConfiguration.DebugInfoStorageAddress)
-                ? (IInfoStorage)new CouchDbInfoStorage(baseConfiguration.DebugInfoStorageAddress, new WebClient(new WebClientImpl(WebRequestFactory), synchronizationContext))
+                ? new CouchDbInfoStorage(baseConfiguration.DebugInfoStorageAddress, new WebClient(new WebClientImpl(WebRequestFactory), synchronizationContext))
                 : new NullInfoStorage();
 
             IAccountSystemService accountSystemService = CreateAccountSystemService(baseConfiguration, WebRequestFactory, synchronizationContext);
@@ -178,7 +178,7 @@ namespace RENSAREN.Client
 
             CreateGui(uiFactory);
             IMetaController metaController = MetaController.Create(mClientConnectionStateDispatcher, mLoginAndRegisterScene, aPlayContainment, missionController,
-                mAccountSystemCommunication, chatService, (IDisplayNameResolver)mAccountSystemCommunication,
+                mAccountSystemCommunication, chatService, mAccountSystemCommunication,
                 coroutineService, userInterfaceRootHolder.LogicRoot, mUpdateDispatcher, baseConfiguration,
                 gamingPlatformDataProvider, serviceFactory, tutorialSystem, loadingScreenManager, mErrorView,
                 staticData, runtimePlatform.StreamingAssetLoader, uiFactory,
@@ -387,7 +387,7 @@ namespace RENSAREN.Client
             mGameClientController.Stop();
 			
 			mSteamController.Dispose();
-            ((IDisposable)mUpdateDispatcher).Dispose();
+            mUpdateDispatcher.Dispose();
         }
 
         private UserInterfaceElementFactory CreateUiFactory(BaseConfiguration baseConfiguration, IDynamicWindowDataCollection dynamicWindowData, IUserInterfaceRootHolder userInterfaceRootHolder, IUserInputHistory userInputHistory, RENSAREN.ServerClientCommons.Interfaces.Gameworld.StaticGameData.IStaticData staticData)

@@ -65,7 +65,7 @@ namespace RENSAREN.Client
         public void PrepareCombatLoadingScreen()
         {
             Dispose();
-            SetCurrentLoadingScreen((ILoadingScreen)mUiFactory.CreateCombatLoadingScene());
+            SetCurrentLoadingScreen(mUiFactory.CreateCombatLoadingScene());
         }
 
         public void ShowCurrentLoadingScreen()
