@@ -76,10 +76,9 @@ namespace RENSAREN.Client.Multiplayer
       // The debug panel is optional. Every use below is null-guarded, so without one, mismatches
       // are only logged.
       this.mDebugDisplay = UnityEngine.Object.FindObjectOfType<MultiplayerDebugDisplay>();
-      MultiplayerDebugDisplay debugDisplay = this.mDebugDisplay;
-      if (debugDisplay == null)
+      if (this.mDebugDisplay == null)
         return;
-      debugDisplay.SetMultiplayerManager(multiplayerManager);
+      this.mDebugDisplay.SetMultiplayerManager(multiplayerManager);
     }
 
     public void Start()
@@ -160,20 +159,18 @@ namespace RENSAREN.Client.Multiplayer
       // lists would describe different moments.
       if (clientSnapshot.Counter != serverSnapshot.Counter)
       {
-        string str = string.Format("[{0}] client server snapshot counter mismatch {1} / {2}!", "Synchronization", clientSnapshot.Counter, serverSnapshot.Counter);
-        Logger.Default.Error(str);
-        MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
-        if (mDebugDisplay != null)
-          mDebugDisplay.UpdateStatistics(str, null, null);
+        string message = string.Format("[{0}] client server snapshot counter mismatch {1} / {2}!", "Synchronization", clientSnapshot.Counter, serverSnapshot.Counter);
+        Logger.Default.Error(message);
+        if (this.mDebugDisplay != null)
+          this.mDebugDisplay.UpdateStatistics(message, null, null);
         return false;
       }
       if (clientSnapshot.SkillId != serverSnapshot.SkillId)
       {
-        string str = string.Format("[{0}] client server snapshot skillid mismatch {1} / {2}!", "Synchronization", clientSnapshot.SkillId, serverSnapshot.SkillId);
-        Logger.Default.Error(str);
-        MultiplayerDebugDisplay mDebugDisplay = this.mDebugDisplay;
-        if (mDebugDisplay != null)
-          mDebugDisplay.UpdateStatistics(str, null, null);
+        string message = string.Format("[{0}] client server snapshot skillid mismatch {1} / {2}!", "Synchronization", clientSnapshot.SkillId, serverSnapshot.SkillId);
+        Logger.Default.Error(message);
+        if (this.mDebugDisplay != null)
+          this.mDebugDisplay.UpdateStatistics(message, null, null);
         return false;
             }
             if (!this.CompareList(clientSnapshot.Entities, serverSnapshot.Entities))
@@ -209,43 +206,42 @@ namespace RENSAREN.Client.Multiplayer
             // reference are compared as separate fields.
             StringBuilder sb = new StringBuilder();
             List<SynchronizationValidator.EntityInfo> entityInfoList = new List<SynchronizationValidator.EntityInfo>();
-      foreach (Entity allEntity in this.mSystem.GetAllEntities())
+      foreach (Entity entity in this.mSystem.GetAllEntities())
       {
         // Every entity must carry a TemplateReferenceComponent, because the result is dereferenced
         // without a null check.
-        int reference = allEntity.GetComponent<TemplateReferenceComponent>().Reference;
+        int reference = entity.GetComponent<TemplateReferenceComponent>().Reference;
         // Entities without a position all get InvalidPosition, so they still compare equal on
         // position between peers.
-        IntVector2D gridPosition = allEntity.GetComponent<IPositionComponent>()?.GridPosition ?? SynchronizationValidator.EntityInfo.InvalidPosition;
+        IntVector2D gridPosition = entity.GetComponent<IPositionComponent>()?.GridPosition ?? SynchronizationValidator.EntityInfo.InvalidPosition;
         sb.Length = 0;
-        StatusValueContainer component1 = allEntity.GetComponent<StatusValueContainer>();
-        StatusValue[] statusValueArray;
-        if (component1 == null)
+        StatusValueContainer statusValueContainer = entity.GetComponent<StatusValueContainer>();
+        StatusValue[] statusValues;
+        if (statusValueContainer == null)
         {
-          statusValueArray = null;
+          statusValues = null;
         }
         else
         {
-          statusValueArray = component1.ToArray<StatusValue>();
+          statusValues = statusValueContainer.ToArray<StatusValue>();
         }
-        StatusValue[] statusValues = statusValueArray;
                 sb.Append(fsDefaultSerializer.Serialize(typeof (Dictionary<int, StatusValue>), statusValues));
-        Dictionary<int, Slot> slots = allEntity.GetComponent<SlotsComponent>()?.Slots;
+        Dictionary<int, Slot> slots = entity.GetComponent<SlotsComponent>()?.Slots;
         if (slots != null)
         {
           foreach (KeyValuePair<int, Slot> keyValuePair in slots)
                         sb.Append(fsDefaultSerializer.Serialize(typeof(string), keyValuePair.ToString()));
         }
-        foreach (StatusEffectComponent component2 in allEntity.GetComponents<StatusEffectComponent>())
+        foreach (StatusEffectComponent statusEffect in entity.GetComponents<StatusEffectComponent>())
         {
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.Id));
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.CurrentTickCount));
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.CurrentDurationCount));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), statusEffect.Id));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), statusEffect.CurrentTickCount));
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), statusEffect.CurrentDurationCount));
         }
-        foreach (AfflictionStateComponent component2 in allEntity.GetComponents<AfflictionStateComponent>())
-                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), component2.AfflictionId));
+        foreach (AfflictionStateComponent afflictionState in entity.GetComponents<AfflictionStateComponent>())
+                    sb.Append(fsDefaultSerializer.Serialize(typeof(int), afflictionState.AfflictionId));
         using (MD5 md5 = MD5.Create())
-          entityInfoList.Add(new SynchronizationValidator.EntityInfo(allEntity.Id, reference, allEntity.GetName(), gridPosition, SynchronizationValidator.GetMd5Hash(md5, sb.ToString())));
+          entityInfoList.Add(new SynchronizationValidator.EntityInfo(entity.Id, reference, entity.GetName(), gridPosition, SynchronizationValidator.GetMd5Hash(md5, sb.ToString())));
       }
       return entityInfoList;
     }
@@ -257,10 +253,10 @@ namespace RENSAREN.Client.Multiplayer
       // Except compares with EntityInfo.Equals and GetHashCode and yields distinct elements.
       // Entity order is therefore ignored and a repeated entry counts once; only the count check
       // above guards list size.
-      List<SynchronizationValidator.EntityInfo> list1 = lhList.Except<SynchronizationValidator.EntityInfo>(rhList).ToList<SynchronizationValidator.EntityInfo>();
-      List<SynchronizationValidator.EntityInfo> list2 = rhList.Except<SynchronizationValidator.EntityInfo>(lhList).ToList<SynchronizationValidator.EntityInfo>();
-      if (!list1.Any<SynchronizationValidator.EntityInfo>())
-        return !list2.Any<SynchronizationValidator.EntityInfo>();
+      List<SynchronizationValidator.EntityInfo> onlyInLhList = lhList.Except<SynchronizationValidator.EntityInfo>(rhList).ToList<SynchronizationValidator.EntityInfo>();
+      List<SynchronizationValidator.EntityInfo> onlyInRhList = rhList.Except<SynchronizationValidator.EntityInfo>(lhList).ToList<SynchronizationValidator.EntityInfo>();
+      if (!onlyInLhList.Any<SynchronizationValidator.EntityInfo>())
+        return !onlyInRhList.Any<SynchronizationValidator.EntityInfo>();
       return false;
     }
 
@@ -273,49 +269,41 @@ namespace RENSAREN.Client.Multiplayer
       for (int index = 0; index < Math.Max(lhList.Count, rhList.Count); ++index)
       {
         
-                SynchronizationValidator.EntityInfo? nullable1 = index >= lhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(lhList[index]);
-        SynchronizationValidator.EntityInfo? nullable2 = index >= rhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(rhList[index]);
-        SynchronizationValidator.EntityInfo? nullable3 = nullable1;
-        SynchronizationValidator.EntityInfo? nullable4 = nullable2;
+                SynchronizationValidator.EntityInfo? lhEntry = index >= lhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(lhList[index]);
+        SynchronizationValidator.EntityInfo? rhEntry = index >= rhList.Count ? new SynchronizationValidator.EntityInfo?() : new SynchronizationValidator.EntityInfo?(rhList[index]);
         // A row differs when only one side has an entry, or when both have one and they are not
         // equal.
-        if ((nullable3.HasValue == nullable4.HasValue ? (!nullable3.HasValue ? 0 : (!nullable3.GetValueOrDefault().Equals(nullable4.GetValueOrDefault()) ? 1 : 0)) : 1) != 0)
+        if ((lhEntry.HasValue == rhEntry.HasValue ? (!lhEntry.HasValue ? 0 : (!lhEntry.GetValueOrDefault().Equals(rhEntry.GetValueOrDefault()) ? 1 : 0)) : 1) != 0)
         {
-          string str1 = nullable1.HasValue ? nullable1.GetValueOrDefault().ToString() : null;
-          if (str1 == null)
-            str1 = "[missing]";
-          string str2 = str1;
-          string str3 = nullable2.HasValue ? nullable2.GetValueOrDefault().ToString() : null;
-          if (str3 == null)
-            str3 = "[missing]";
-          string str4 = str3;
-          Logger.Default.Warning(string.Format("[{0}] [{1}]: {2} != {3}", "Synchronization", index, str2, str4));
+          string lhText = lhEntry.HasValue ? lhEntry.GetValueOrDefault().ToString() : null;
+          if (lhText == null)
+            lhText = "[missing]";
+          string rhText = rhEntry.HasValue ? rhEntry.GetValueOrDefault().ToString() : null;
+          if (rhText == null)
+            rhText = "[missing]";
+          Logger.Default.Warning(string.Format("[{0}] [{1}]: {2} != {3}", "Synchronization", index, lhText, rhText));
         }
         else
         {
-          object[] objArray1 = new object[4]{ "Synchronization", null, null, null};
-                    int num1 = index;
-                    objArray1[1] = num1;
-                    SynchronizationValidator.EntityInfo? nullable5;
-                    object obj1;
-                    object obj2;
-                    if (nullable1.HasValue)
+          object[] formatArgs = new object[4]{ "Synchronization", null, null, null};
+                    formatArgs[1] = index;
+                    object lhValue;
+                    object rhValue;
+                    if (lhEntry.HasValue)
                     {
-                        nullable5 = nullable1;
-            obj1 = nullable5.Value;
+            lhValue = lhEntry.Value;
           }
           else
-            obj1 = "[missing]";
-          objArray1[2] = obj1;
-          if (nullable2.HasValue)
+            lhValue = "[missing]";
+          formatArgs[2] = lhValue;
+          if (rhEntry.HasValue)
           {
-                        nullable5 = nullable2;
-            obj2 = nullable5.Value;
+            rhValue = rhEntry.Value;
           }
           else
-            obj2 = "[missing]";
-          objArray1[3] = obj2;
-          Logger.Default.Info(string.Format("[{0}] [{1}]: {2} == {3}", objArray1));
+            rhValue = "[missing]";
+          formatArgs[3] = rhValue;
+          Logger.Default.Info(string.Format("[{0}] [{1}]: {2} == {3}", formatArgs));
         }
       }
     }
