@@ -98,7 +98,7 @@ namespace RENSAREN.Client.Multiplayer
     {
       if (!this.mEnable)
         return;
-      this.mMultiplayerManager.UnregisterHandler(16);
+      this.mMultiplayerManager.UnregisterHandler((short) MessagesID.EntitySnapshot);
       this.mServerSnapshots.Clear();
       this.mClientSnapshots.Clear();
     }
