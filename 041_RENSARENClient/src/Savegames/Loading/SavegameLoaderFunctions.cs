@@ -326,15 +326,15 @@ namespace RENSAREN.Client.Savegames.Loading
         {
             if (this.mComponentsWithoutTemplates.Count <= 0)
                 return;
-            var num = 0;
+            var reportedCount = 0;
             var groups = from c in this.mComponentsWithoutTemplates.Values
                 group c by c.TargetEntity;
             var stringBuilder = new StringBuilder();
             stringBuilder.AppendLine("Remaining ComponentsWithOutTemplate");
-            foreach (var keypair in groups)
+            foreach (var entityGroup in groups)
             {
-                var flag = false;
-                foreach (var withoutTemplateInformation in keypair)
+                var isHeaderWritten = false;
+                foreach (var withoutTemplateInformation in entityGroup)
                 {
                     string typeName;
                     if (!withoutTemplateInformation.LoadedObject.TryGet("__type__", out typeName))
@@ -348,21 +348,21 @@ namespace RENSAREN.Client.Savegames.Loading
                     {
                         // The entity header is written only once and only if at least one of its
                         // components is reported.
-                        if (!flag)
+                        if (!isHeaderWritten)
                         {
-                            flag = true;
+                            isHeaderWritten = true;
                             stringBuilder.AppendLine();
-                            stringBuilder.AppendLine(keypair.Key.ToString());
+                            stringBuilder.AppendLine(entityGroup.Key.ToString());
                         }
 
                         stringBuilder.AppendLine(string.Format("\t{0}", typeName));
-                        ++num;
+                        ++reportedCount;
                     }
                 }
             }
 
             // Nothing is logged if every remaining component was excluded by the attribute.
-            if (num <= 0)
+            if (reportedCount <= 0)
                 return;
             Logger.Default.Error(stringBuilder.ToString());
         }
