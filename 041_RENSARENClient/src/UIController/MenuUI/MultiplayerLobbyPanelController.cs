@@ -135,7 +135,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 		{
 			// Without lobby data, an existing lobby means the other player has not sent settings
 			// yet, while no lobby means there is no session at all.
-			bool flag = lobby != null;
+			bool hasLobby = lobby != null;
 			if (hasData)
 			{
 				mView.WaitForOtherPlayer.gameObject.SetActive(value: false);
@@ -144,8 +144,8 @@ public class MultiplayerLobbyPanelController : AnUIController
 			}
 			else
 			{
-				mView.NoSessionData.gameObject.SetActive(!flag);
-				mView.WaitForOtherPlayer.gameObject.SetActive(flag);
+				mView.NoSessionData.gameObject.SetActive(!hasLobby);
+				mView.WaitForOtherPlayer.gameObject.SetActive(hasLobby);
 				mView.PlayerManagementPanel.gameObject.SetActive(value: false);
 			}
 			mMenuGlyphBarUiController.UpdateGlyphVisibility(359);
