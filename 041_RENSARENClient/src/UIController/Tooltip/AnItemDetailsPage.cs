@@ -46,18 +46,18 @@ namespace RENSAREN.Client.UIController.Tooltip
         /// Only objects this page created and still tracks are destroyed. Null or untracked objects
         /// are ignored.
         /// </summary>
-        protected void DestroyStat(GameObject obj)
+        protected void DestroyStat(GameObject stat)
         {
-            if (obj == null)
+            if (stat == null)
             {
                 return;
             }
 
-            var obj2 = mGameObjects.FirstOrDefault(p => p == obj);
-            if (obj2 != null)
+            var trackedStat = mGameObjects.FirstOrDefault(p => p == stat);
+            if (trackedStat != null)
             {
-                mGameObjects.Remove(obj2);
-                GameObject.Destroy(obj2);
+                mGameObjects.Remove(trackedStat);
+                GameObject.Destroy(trackedStat);
             }
         }
 
