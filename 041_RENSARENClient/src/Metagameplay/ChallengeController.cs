@@ -72,12 +72,12 @@ namespace RENSAREN.Client.Metagameplay
         {
             foreach (var invitation in e.Invitations)
             {
-                object obj;
-                if (!invitation.GroupData.TryGetValue("IsChallenge", out obj))
+                object isChallengeValue;
+                if (!invitation.GroupData.TryGetValue("IsChallenge", out isChallengeValue))
                     continue;
                 // A non-bool value stored under "IsChallenge" throws an InvalidCastException here
                 // and stops processing of the remaining invitations in this batch.
-                var isChallenge = (bool)obj;
+                var isChallenge = (bool)isChallengeValue;
                 if (!isChallenge)
                     continue;
 
