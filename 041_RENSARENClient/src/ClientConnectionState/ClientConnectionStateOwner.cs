@@ -61,7 +61,7 @@ namespace RENSAREN.Client.ClientConnectionState
             Dispatcher = new StateMachineDispatcher();
         }
 
-        private void OnJalroRixChanged(IAPlayGameClient obj)
+        private void OnJalroRixChanged(IAPlayGameClient client)
         {
             // Unhook the previous client first, so one client's events never reach two sets of
             // handlers and stale events cannot drive the state machine.

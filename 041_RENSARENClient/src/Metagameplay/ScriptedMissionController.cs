@@ -35,7 +35,7 @@ namespace RENSAREN.Client.Metagameplay
 			metaGameplayCommunicationAdapter.MakeScriptedMission(challengeId, mMasterImageViewModel.MasterImagePath.Value);
 		}
 
-		private void OnMadeMatch(MatchConfiguration obj)
+		private void OnMadeMatch(MatchConfiguration matchConfiguration)
 		{
 			IMetaGameplayCommunicationAdapter communicationEvents = mCommunicationContainment.MetaGameplayCommunicationAdapter;
 			communicationEvents.StartScriptedMission();

@@ -81,15 +81,15 @@ namespace RENSAREN.Client.Mission {
             
         }
 
-        private void OnSurrenderMission(SurrenderMissionMessage obj) {
+        private void OnSurrenderMission(SurrenderMissionMessage message) {
             mMissionCommunicationAdapter.SurrenderMission();
         }
 
-        private void OnSkipTutorialMission(SkipTutorialMissionMessage obj) {
+        private void OnSkipTutorialMission(SkipTutorialMissionMessage message) {
             mMissionCommunicationAdapter.SkipTutorialMission();
         }
         
-        private void OnEndMission(EndMissionMessage obj) {
+        private void OnEndMission(EndMissionMessage message) {
             StopMission();
         }
 
