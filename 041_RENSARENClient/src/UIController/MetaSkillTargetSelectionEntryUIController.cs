@@ -175,7 +175,7 @@ namespace RENSAREN.Client.UIController {
         /// The purpose decides the action. A picked item takes precedence over a selected skill, as
         /// ordered in GetPurpose.
         /// </summary>
-        private void OnClick(PointerEventData obj) {
+        private void OnClick(PointerEventData eventData) {
             switch (GetPurpose()) {
                 case SelectedItemPurpose.DragAndDrop:
                     TransferPickedItem();
@@ -212,7 +212,7 @@ namespace RENSAREN.Client.UIController {
             mInventoryManager.AbortAction();
         }
 
-        private void OnPointerEnter(PointerEventData obj) {
+        private void OnPointerEnter(PointerEventData eventData) {
             mInventoryManager.HoveredSquadPanelEntity = mCharacterViewModel.VisualEntity.Entity;
             // Saves the drag text so OnPointerExit can restore it after this entry overrides it.
             mDragAndDropTextBackup = mInventoryManager.DragAndDropController.GetText();
@@ -250,7 +250,7 @@ namespace RENSAREN.Client.UIController {
             return purpose;
         }
 
-        private void OnPointerExit(PointerEventData obj) {
+        private void OnPointerExit(PointerEventData eventData) {
             mInventoryManager.HoveredSquadPanelEntity = null;
             if (mInventoryManager.DragAndDropController.IsVisible())
                 mInventoryManager.DragAndDropController.SetText(mDragAndDropTextBackup);
@@ -280,7 +280,7 @@ namespace RENSAREN.Client.UIController {
         }
 
 
-        private void ChangeActiveEntity(PointerEventData obj) {
+        private void ChangeActiveEntity(PointerEventData eventData) {
             if (!mAllowDirectToggle) return;
             // Changing the active character is blocked while an item is held or an inventory skill
             // is armed. Otherwise the click would switch characters instead of applying the

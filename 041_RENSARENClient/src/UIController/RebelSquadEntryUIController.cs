@@ -112,12 +112,12 @@ namespace RENSAREN.Client.UIController
             OnNumberOfRebelsChanged();
         }
 
-        private void OnPointerExit(PointerEventData obj)
+        private void OnPointerExit(PointerEventData eventData)
         {
             RebelSquadEntryView.ToolTip.gameObject.SetActive(false);
         }
 
-        private void OnPointerEnter(PointerEventData obj)
+        private void OnPointerEnter(PointerEventData eventData)
         {
 			RebelSquadEntryView.ToolTipText.Text = LocalizationManager.Translate("Meta.ContactRebels.Name");
             RebelSquadEntryView.ToolTip.gameObject.SetActive(true);
@@ -141,7 +141,7 @@ namespace RENSAREN.Client.UIController
             }
         }
 
-        private void OnPointerClick(PointerEventData obj)
+        private void OnPointerClick(PointerEventData eventData)
         {
             // Clicking the squad that is already selected does nothing, which avoids another state
             // change and reselection.

@@ -239,7 +239,7 @@ namespace RENSAREN.Client.UIController
 
         #endregion
 
-        private void RebelRemoved(IRebelViewModel obj)
+        private void RebelRemoved(IRebelViewModel rebel)
         {
         }
 

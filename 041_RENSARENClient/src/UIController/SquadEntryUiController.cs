@@ -250,7 +250,7 @@ namespace RENSAREN.Client.UIController
             }
         }
 
-        private void OnClick(PointerEventData obj)
+        private void OnClick(PointerEventData eventData)
         {
             switch (GetPurpose())
             {
@@ -258,7 +258,7 @@ namespace RENSAREN.Client.UIController
                     TransferPickedItem();
                     break;
                 case SelectedItemPurpose.SkillExecution:
-                    if (ExecuteSkill(obj))
+                    if (ExecuteSkill(eventData))
                     {
                         AbortAction();
                     }
@@ -300,7 +300,7 @@ namespace RENSAREN.Client.UIController
             mInventoryManager.AbortAction();
         }
 
-        private void OnPointerEnter(PointerEventData obj)
+        private void OnPointerEnter(PointerEventData eventData)
         {
             mInventoryManager.HoveredSquadPanelEntity = mCharacterViewModel.VisualEntity.Entity;
             // The current drag text is saved here so OnPointerExit can restore it when the pointer
@@ -361,7 +361,7 @@ namespace RENSAREN.Client.UIController
             return purpose;
         }
 
-        private void OnPointerExit(PointerEventData obj)
+        private void OnPointerExit(PointerEventData eventData)
         {
             mInventoryManager.HoveredSquadPanelEntity = null;
 
@@ -400,7 +400,7 @@ namespace RENSAREN.Client.UIController
             return result.SkillWasSuccessful;
         }
 
-        private bool ExecuteSkill(PointerEventData obj)
+        private bool ExecuteSkill(PointerEventData eventData)
         {
             if (IsActiveSkillExecutable())
             {
@@ -417,7 +417,7 @@ namespace RENSAREN.Client.UIController
         /// in the Game to be the character this entry controller belongs to
         /// </summary>
         /// <param name="obj">The PointerEvent, unused in this case.</param>
-        private void ChangeActiveEntity(PointerEventData obj)
+        private void ChangeActiveEntity(PointerEventData eventData)
         {
             // Changes are prevented, sadge. :(
             if (mAllowDirectToggle == false)

@@ -42,7 +42,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             BindingRepository.Initialize();
         }
 
-        private void OnHoveredRemoved(IVisualEntity obj)
+        private void OnHoveredRemoved(IVisualEntity hoveredEntity)
         {
             Update();
         }

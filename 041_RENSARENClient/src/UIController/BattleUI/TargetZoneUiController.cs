@@ -120,7 +120,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             navigation.Initialize(mInputManager, OnGamepadEntrySelected);
         }
 
-        private void OnGamepadEntrySelected(GameObject obj)
+        private void OnGamepadEntrySelected(GameObject selectedObject)
         {
             if (mInUseContextMenuButtonViews == null)
             {
@@ -128,7 +128,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             }
             var button =
                 mInUseContextMenuButtonViews.FirstOrDefault(
-                    p => p.ContextButtonView != null && p.ContextButtonView.gameObject == obj);
+                    p => p.ContextButtonView != null && p.ContextButtonView.gameObject == selectedObject);
             if (button != null)
             {
                 SelectTargetZone(button);

@@ -41,7 +41,7 @@ namespace RENSAREN.Client.UIController.Inventory
             }
         }
 
-        private void ShowTooltip(PointerEventData obj)
+        private void ShowTooltip(PointerEventData eventData)
         {
             // Hovering does nothing while the inventory is closed, so no highlight or tooltip
             // appears then.
@@ -55,7 +55,7 @@ namespace RENSAREN.Client.UIController.Inventory
             }
         }
 
-        private void HideTooltip(PointerEventData obj)
+        private void HideTooltip(PointerEventData eventData)
         {
             // Leaving the entry clears the highlight even if it was set by Select rather than by
             // hovering.

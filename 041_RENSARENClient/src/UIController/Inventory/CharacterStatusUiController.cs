@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mPanel.SetActive(viewModel.IsVisibleInUi);
         }
 
-        private void ShowToolTip(PointerEventData obj)
+        private void ShowToolTip(PointerEventData eventData)
         {
             // Other stat highlights are cleared before this one is lit so only the hovered entry
             // shows as highlighted.
@@ -65,7 +65,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mUiManager.DisplayToolTip(this);
         }
 
-        private void HideToolTip(PointerEventData obj)
+        private void HideToolTip(PointerEventData eventData)
         {
             DeSelect();
             mUiManager.DisplayToolTip(null);

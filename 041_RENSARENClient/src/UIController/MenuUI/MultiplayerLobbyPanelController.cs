@@ -351,7 +351,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 		};
 	}
 
-	private void OnPlayerRemoved(IPlayerGroupViewModel obj, PlayerGroupController controller)
+	private void OnPlayerRemoved(IPlayerGroupViewModel viewModel, PlayerGroupController controller)
 	{
 		controller.Dispose();
 	}
@@ -361,7 +361,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 		return new MercAssignmentGroupController(new MultiplayerLobbyPanelView.PlayerManagementPanelView.MercAssignmentGroupEntryView(CodifiedGameObjectExtensions.CloneAndActivate(mView.PlayerManagementPanel.MercAssignmentGroupEntry)), viewModel, mViewModel);
 	}
 
-	private void OnMercRemoved(IMercAssignmentGroupViewModel obj, MercAssignmentGroupController controller)
+	private void OnMercRemoved(IMercAssignmentGroupViewModel viewModel, MercAssignmentGroupController controller)
 	{
 		controller.Dispose();
 	}

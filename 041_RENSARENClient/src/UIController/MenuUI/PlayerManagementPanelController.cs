@@ -178,7 +178,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             return controller;
         }
 
-        private void OnPlayerRemoved(IPlayerGroupViewModel obj, PlayerGroupController controller)
+        private void OnPlayerRemoved(IPlayerGroupViewModel viewModel, PlayerGroupController controller)
         {
             controller.Buttons.ForEach(button => mButtons.Remove(button));
             controller.Dispose();
@@ -192,7 +192,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             return controller;
         }
 
-        private void OnMercRemoved(IMercAssignmentGroupViewModel obj, MercAssignmentGroupController controller)
+        private void OnMercRemoved(IMercAssignmentGroupViewModel viewModel, MercAssignmentGroupController controller)
         {
             controller.Buttons.ForEach(button => mButtons.Remove(button));
             controller.Dispose();

@@ -12,6 +12,6 @@ namespace RENSAREN.Client.UIController.Misc
 		void Clear();
 		void Enqueue(PlatformError error, Action confirm, Action cancel);
 
-		void SetNewInputHandle(InputMapObject obj);
+		void SetNewInputHandle(InputMapObject inputMapObject);
 	}
 }

@@ -63,11 +63,11 @@ namespace RENSAREN.Client.UIController.Misc
 			mCurrentNotification = null;
 		}
 
-		public void SetNewInputHandle(InputMapObject obj)
+		public void SetNewInputHandle(InputMapObject inputMapObject)
 		{
 			// Throws if no notification is currently shown, because mCurrentNotification is then
 			// null.
-			mCurrentNotification.SetNewInputHandle(obj);
+			mCurrentNotification.SetNewInputHandle(inputMapObject);
 		}
 
 		private struct Notification
