@@ -54,16 +54,16 @@ namespace RENSAREN.Client.Commands
             Type t = obj.GetType();
             // GetType() gives the runtime type, and with these flags a private field declared only
             // on a base class is not found.
-            FieldInfo pololo = t.GetField(fieldName, BindingFlags.GetField | BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo field = t.GetField(fieldName, BindingFlags.GetField | BindingFlags.NonPublic | BindingFlags.Instance);
 
-            return (T)pololo.GetValue(obj);
+            return (T)field.GetValue(obj);
         }
         private T GetValueOfPrivateProperty<T>(object obj, string propertyName)
         {
             Type t = obj.GetType();
-            PropertyInfo pololo = t.GetProperty(propertyName, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            PropertyInfo property = t.GetProperty(propertyName, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
-            return (T)pololo.GetValueAotCompatible(obj, new object[0]);
+            return (T)property.GetValueAotCompatible(obj, new object[0]);
         }
         private void InvokeMethodByName(object obj, string methodName)
         {
