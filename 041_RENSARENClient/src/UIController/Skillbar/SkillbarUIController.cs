@@ -252,10 +252,10 @@ namespace RENSAREN.Client.UIController.Skillbar
                 return;
 
             var perks = result.Source.GetComponents<PerkComponent>();
-            StatusValueContainer sVC = null;
+            StatusValueContainer executingEntityStatusValues = null;
             // Without a status container on the executing entity, no bonuses are shown for this
             // skill.
-            if (result.ExecutingEntity == null || !result.ExecutingEntity.TryGetComponent(out sVC))
+            if (result.ExecutingEntity == null || !result.ExecutingEntity.TryGetComponent(out executingEntityStatusValues))
                 return;
 
             var type = AttackTypes.None;
@@ -305,35 +305,35 @@ namespace RENSAREN.Client.UIController.Skillbar
                     canBeStealthKilled = Dalvevio.RENSAREN.ServerClientCommons.GameLogic.EntityExtensions.CanBeStealthKilledBy(result.Target, result.Source);
                 }
 
-                foreach (var comp in perks)
+                foreach (var perk in perks)
                 {
-                    if (comp.DamageBonus != null)
+                    if (perk.DamageBonus != null)
                     {
-                        foreach (var bonus in comp.DamageBonus)
+                        foreach (var bonus in perk.DamageBonus)
                         {
-                            PassiveBonusController c = new PassiveBonusController(PassiveBonusType.Damage, comp.IconPath, bonus.Value, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                            PassiveBonusController c = new PassiveBonusController(PassiveBonusType.Damage, perk.IconPath, bonus.Value, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                             mPassiveBonusControllers.Add(c);
                         }
                     }
 
                     // Crit bonuses are hidden when a stealth kill is possible, because the stealth
                     // kill panel added below is shown instead.
-                    if (comp.CritChanceBonus != null && !canBeStealthKilled)
+                    if (perk.CritChanceBonus != null && !canBeStealthKilled)
                     {
-                        int val = 0;
-                        foreach (var bonus in comp.CritChanceBonus)
+                        int bonusSum = 0;
+                        foreach (var bonus in perk.CritChanceBonus)
                         {
                             // Only entries under this one key are summed. Other crit keys on the
                             // same perk are ignored, and a sum of zero adds no panel.
                             if (bonus.Key == 458772)
                             {
-                                val += bonus.Value;
+                                bonusSum += bonus.Value;
                             }
                         }
 
-                        if (val != 0)
+                        if (bonusSum != 0)
                         {
-                            PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, comp.IconPath, val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                            PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, perk.IconPath, bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                             mPassiveBonusControllers.Add(c);
                         }
                     }
@@ -348,35 +348,35 @@ namespace RENSAREN.Client.UIController.Skillbar
             }
             else
             {
-                bool onAroused = false;
+                bool isInPanicAttack = false;
                 // Hit bonuses filed under the affliction id also count, but only while the source
                 // has that affliction in the one listed state.
-                var affli = result.Source.GetComponents<AfflictionStateComponent>().FirstOrDefault(afl => afl.AfflictionId == 1507344);
-                if (affli != null && affli.CurrentState.Id == 1441943)
+                var claustrophobia = result.Source.GetComponents<AfflictionStateComponent>().FirstOrDefault(afl => afl.AfflictionId == 1507344);
+                if (claustrophobia != null && claustrophobia.CurrentState.Id == 1441943)
                 {
-                    onAroused = true;
+                    isInPanicAttack = true;
                 }
 
                 if (type == AttackTypes.Firearm)
                 {
                     var weaponDef = result.ExecutingEntity.GetComponent<WeaponDefinitionComponent>();
 
-                    int bonus = 0;
+                    int weaponType = 0;
                     int hitBonus = 0;
                     int iconCritBonus = 0;
 
                     if (weaponDef != null)
                     {
-                        bonus = weaponDef.WeaponType;
+                        weaponType = weaponDef.WeaponType;
                     }
 
                     // The night range is read from the source, not the executing entity. A source
                     // without a status container gets no firearm bonuses at all, including stealth
                     // kill.
-                    if (!result.Source.TryGetComponent(out StatusValueContainer sVC2))
+                    if (!result.Source.TryGetComponent(out StatusValueContainer sourceStatusValues))
                         return;
 
-                    float nightRange = sVC2.GetByIdOrReturnDefault(458880, -1f);
+                    float nightRange = sourceStatusValues.GetByIdOrReturnDefault(458880, -1f);
                     // Pistol skills use their own hit and crit keys whenever the night range value
                     // is positive. Otherwise the keys follow the weapon type. An unknown type
                     // leaves both keys at 0, so only entries keyed 0 would match.
@@ -387,7 +387,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                     }
                     else
                     {
-                        switch (bonus)
+                        switch (weaponType)
                         {
                             case 2818048:
                                 hitBonus = 458873;
@@ -422,67 +422,67 @@ namespace RENSAREN.Client.UIController.Skillbar
                         }
                     }
 
-                    foreach (var comp in perks)
+                    foreach (var perk in perks)
                     {
-                        if (comp.HitChanceBonus != null)
+                        if (perk.HitChanceBonus != null)
                         {
-                            int val = 0;
-                            foreach (var bonus2 in comp.HitChanceBonus)
+                            int bonusSum = 0;
+                            foreach (var bonus in perk.HitChanceBonus)
                             {
-                                if (bonus2.Key == hitBonus)
+                                if (bonus.Key == hitBonus)
                                 {
-                                    val += bonus2.Value;
+                                    bonusSum += bonus.Value;
                                 }
 
                                 // This is not an else branch, so an entry whose key equals both
                                 // checks is counted twice.
-                                if (bonus2.Key == 1507344 && onAroused)
+                                if (bonus.Key == 1507344 && isInPanicAttack)
                                 {
-                                    val += bonus2.Value;
+                                    bonusSum += bonus.Value;
                                 }
                             }
 
-                            if (val != 0)
+                            if (bonusSum != 0)
                             {
-                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.HitChance, comp.IconPath, val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.HitChance, perk.IconPath, bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                                 mPassiveBonusControllers.Add(c);
                             }
                         }
 
-                        if (comp.CritChanceBonus != null)
+                        if (perk.CritChanceBonus != null)
                         {
-                            int val = 0;
-                            foreach (var bonus2 in comp.CritChanceBonus)
+                            int bonusSum = 0;
+                            foreach (var bonus in perk.CritChanceBonus)
                             {
-                                if (bonus2.Key == iconCritBonus)
+                                if (bonus.Key == iconCritBonus)
                                 {
-                                    val += bonus2.Value;
+                                    bonusSum += bonus.Value;
                                 }
                             }
 
-                            if (val != 0)
+                            if (bonusSum != 0)
                             {
-                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, comp.IconPath, val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, perk.IconPath, bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                                 mPassiveBonusControllers.Add(c);
                             }
                         }
 
-                        if (comp.RecoilBonus != null && !isPistolSkill)
+                        if (perk.RecoilBonus != null && !isPistolSkill)
                         {
-                            int val = 0;
-                            foreach (var bonus2 in comp.RecoilBonus)
+                            int bonusSum = 0;
+                            foreach (var bonus in perk.RecoilBonus)
                             {
-                                if (bonus2.Key == 262263)
+                                if (bonus.Key == 262263)
                                 {
-                                    val += bonus2.Value;
+                                    bonusSum += bonus.Value;
                                 }
                             }
 
-                            if (val != 0)
+                            if (bonusSum != 0)
                             {
                                 // The recoil sum is negated before it is shown. Example: a perk
                                 // value of 10 shows as -10.
-                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.Recoil, comp.IconPath, -1 * val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.Recoil, perk.IconPath, -1 * bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                                 mPassiveBonusControllers.Add(c);
                             }
                         }
@@ -526,45 +526,45 @@ namespace RENSAREN.Client.UIController.Skillbar
                         canBeStealthKilled = result.Target.CanBeStealthKilledBy(result.Source);
                     }
 
-                    foreach (var comp in perks)
+                    foreach (var perk in perks)
                     {
-                        if (comp.HitChanceBonus != null)
+                        if (perk.HitChanceBonus != null)
                         {
-                            int val = 0;
-                            foreach (var bonus in comp.HitChanceBonus)
+                            int bonusSum = 0;
+                            foreach (var bonus in perk.HitChanceBonus)
                             {
                                 if (bonus.Key == 458761)
                                 {
-                                    val += bonus.Value;
+                                    bonusSum += bonus.Value;
                                 }
 
-                                if (bonus.Key == 1507344 && onAroused)
+                                if (bonus.Key == 1507344 && isInPanicAttack)
                                 {
-                                    val += bonus.Value;
+                                    bonusSum += bonus.Value;
                                 }
                             }
 
-                            if (val != 0)
+                            if (bonusSum != 0)
                             {
-                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.HitChance, comp.IconPath, val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.HitChance, perk.IconPath, bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                                 mPassiveBonusControllers.Add(c);
                             }
                         }
 
-                        if (comp.CritChanceBonus != null)
+                        if (perk.CritChanceBonus != null)
                         {
-                            int val = 0;
-                            foreach (var bonus in comp.CritChanceBonus)
+                            int bonusSum = 0;
+                            foreach (var bonus in perk.CritChanceBonus)
                             {
                                 if (bonus.Key == 458771)
                                 {
-                                    val += bonus.Value;
+                                    bonusSum += bonus.Value;
                                 }
                             }
 
-                            if (val != 0)
+                            if (bonusSum != 0)
                             {
-                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, comp.IconPath, val, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
+                                PassiveBonusController c = new PassiveBonusController(PassiveBonusType.CritChance, perk.IconPath, bonusSum, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                                 mPassiveBonusControllers.Add(c);
                             }
                         }
