@@ -351,8 +351,8 @@ namespace RENSAREN.Client.UIController.Skillbar
                 bool isInPanicAttack = false;
                 // Hit bonuses filed under the affliction id also count, but only while the source
                 // has that affliction in the one listed state.
-                var claustrophobia = result.Source.GetComponents<AfflictionStateComponent>().FirstOrDefault(afl => afl.AfflictionId == 1507344);
-                if (claustrophobia != null && claustrophobia.CurrentState.Id == 1441943)
+                var claustrophobia = result.Source.GetComponents<AfflictionStateComponent>().FirstOrDefault(afl => afl.AfflictionId == GameLogicIDs.Afflictions.Claustrophobia);
+                if (claustrophobia != null && claustrophobia.CurrentState.Id == GameLogicIDs.States.PanicAttack)
                 {
                     isInPanicAttack = true;
                 }
@@ -436,7 +436,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 
                                 // This is not an else branch, so an entry whose key equals both
                                 // checks is counted twice.
-                                if (bonus.Key == 1507344 && isInPanicAttack)
+                                if (bonus.Key == GameLogicIDs.Afflictions.Claustrophobia && isInPanicAttack)
                                 {
                                     bonusSum += bonus.Value;
                                 }
@@ -538,7 +538,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                                     bonusSum += bonus.Value;
                                 }
 
-                                if (bonus.Key == 1507344 && isInPanicAttack)
+                                if (bonus.Key == GameLogicIDs.Afflictions.Claustrophobia && isInPanicAttack)
                                 {
                                     bonusSum += bonus.Value;
                                 }
