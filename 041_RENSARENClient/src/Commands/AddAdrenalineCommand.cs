@@ -1,5 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.Commands.Contexts;
 using RENSAREN.Core.Compatibility.Coverage;
@@ -26,14 +27,13 @@ namespace RENSAREN.Client.Commands
             if (values == null)
                 return;
 
-            const int defluxHealth = 458812;
             // Entities without this status value are skipped, so the command never creates it.
-            if (values.DoesContain(defluxHealth))
+            if (values.DoesContain(GameLogicIDs.AgentStatusValues.Rage))
             {
                 var gameworld = unityClientCommandContext.Mission.GameworldInstance;
                 // The delta is applied inside a publisher scope on the gameworld.
                 using (new VisualizationUnitPublisher(gameworld))
-                    gameworld.MetaSystemsContext.StatusValueSystem.ApplyDelta(player, defluxHealth, mAdrenaline);
+                    gameworld.MetaSystemsContext.StatusValueSystem.ApplyDelta(player, GameLogicIDs.AgentStatusValues.Rage, mAdrenaline);
             }
         }
 

@@ -1,5 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.Commands.Contexts;
@@ -29,7 +30,7 @@ namespace RENSAREN.Client.Commands
 
             // The same status value id is read here and passed to ApplyDelta; a null value means
             // the entity lacks it.
-            var value = container[458812];
+            var value = container[GameLogicIDs.AgentStatusValues.Rage];
             if (value != null)
             {
                 var gameworldInstance = unityClientCommandContext.Mission.GameworldInstance;
@@ -39,7 +40,7 @@ namespace RENSAREN.Client.Commands
                     // Adding MaxValue as a delta may exceed the maximum unless the status value
                     // system clamps it.
                     gameworldInstance.MetaSystemsContext.StatusValueSystem.ApplyDelta(entity,
-                        458812, value.MaxValue);
+                        GameLogicIDs.AgentStatusValues.Rage, value.MaxValue);
                 }
 
                 // Reachable ranges depend on this value, so the cached ranges are dropped after

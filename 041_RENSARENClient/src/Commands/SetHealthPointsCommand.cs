@@ -1,5 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using RENSAREN.Client.Commands.Contexts;
 using RENSAREN.Core.Compatibility.Coverage;
@@ -29,7 +30,7 @@ namespace RENSAREN.Client.Commands
             }
 
             // Entities without this status value are skipped silently.
-            if (container.DoesContain(458753))
+            if (container.DoesContain(GameLogicIDs.AgentStatusValues.Health))
             {
                 var gameworldInstance = unityClientCommandContext.Mission.GameworldInstance;
 
@@ -37,7 +38,7 @@ namespace RENSAREN.Client.Commands
                 {
                     // The modified value is set directly, not added as a delta, so the amount is
                     // absolute.
-                    gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(entity, 458753, mHealthPoints);
+                    gameworldInstance.MetaSystemsContext.StatusValueSystem.SetModifiedValue(entity, GameLogicIDs.AgentStatusValues.Health, mHealthPoints);
                 }
             }
         }
