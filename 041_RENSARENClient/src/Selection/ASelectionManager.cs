@@ -1180,10 +1180,10 @@ namespace RENSAREN.Client.Selection
 				return;
 			}
 
-			IGenericVisualEntity tget;
-			if (this.mVisualEntityRegistry.TryGet(entity.Id, out tget))
+			IGenericVisualEntity visualEntity;
+			if (this.mVisualEntityRegistry.TryGet(entity.Id, out visualEntity))
 			{
-				this.InteractWith(tget);
+				this.InteractWith(visualEntity);
 				return;
 			}
 
