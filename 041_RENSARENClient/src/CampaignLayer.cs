@@ -1078,9 +1078,9 @@ namespace RENSAREN.Client
 		{
 			// The publisher is disposed right after one event, so each event is sent through its
 			// own short-lived publisher.
-			using (var ep = new EventPublisher(mEventSystem))
+			using (var publisher = new EventPublisher(mEventSystem))
 			{
-				ep.PublishEvent(@event);
+				publisher.PublishEvent(@event);
 			}
 		}
 

@@ -44,15 +44,15 @@ namespace RENSAREN.Client
                     foreach (var assemblyType in assembly.GetTypes().Where(p => interfaceType.IsAssignableFrom(p)).ToList())
                     {
                         var interfaceTypes = assemblyType.GetInterfaces();
-                        foreach (var ifcType in interfaceTypes)
+                        foreach (var implementedInterface in interfaceTypes)
                         {
-                            var iface1 = ifcType.GetGenericArguments().FirstOrDefault();
-                            if (iface1 != null && iface1.IsGenericType)
+                            var typeArgument = implementedInterface.GetGenericArguments().FirstOrDefault();
+                            if (typeArgument != null && typeArgument.IsGenericType)
                             {
-                                var iface2 = iface1.GetGenericTypeDefinition();
-                                if (customEventTypes.Contains(iface2))
+                                var typeArgumentDefinition = typeArgument.GetGenericTypeDefinition();
+                                if (customEventTypes.Contains(typeArgumentDefinition))
                                 {
-                                    var eventArg = iface1.GetGenericArguments().FirstOrDefault();
+                                    var eventArg = typeArgument.GetGenericArguments().FirstOrDefault();
                                     if (eventArg != null)
                                     {
                                         // The list is static and never cleared, so this check
