@@ -48,10 +48,10 @@ namespace RENSAREN.Client.Instrumentations {
         public IDisposable StartTimeScope(string context)
         {
             if (!this.mRunningTimescopes.ContainsKey(context)) {
-                var ts = new TimeScopeInstrumentation(context, (v) => this.Log(v), this);
-                this.mRunningTimescopes.Add(context, ts);
+                var timeScope = new TimeScopeInstrumentation(context, (v) => this.Log(v), this);
+                this.mRunningTimescopes.Add(context, timeScope);
                 if (this.mTimescopeAddedDelegate != null) this.mTimescopeAddedDelegate();
-                return ts;
+                return timeScope;
             } else {
                 Logger.Error("Instrumentation.StartTimeScope(): Duplicate timescope {0}", context);
                 return new NullDisposable();
@@ -64,8 +64,8 @@ namespace RENSAREN.Client.Instrumentations {
         /// </summary>
         public void RemoveTimeScope(string context)
         {
-            TimeScopeInstrumentation ts;
-            if (this.mRunningTimescopes.TryGetValue(context, out ts)) {
+            TimeScopeInstrumentation timeScope;
+            if (this.mRunningTimescopes.TryGetValue(context, out timeScope)) {
                 this.mRunningTimescopes.Remove(context);
                 if (this.mTimescopeRemovedDelegate != null) this.mTimescopeRemovedDelegate();
             } else {
@@ -88,12 +88,12 @@ namespace RENSAREN.Client.Instrumentations {
         
         private void StopTimeScope(string context, bool gracefully)
         {
-            TimeScopeInstrumentation ts;
-            if (this.mRunningTimescopes.TryGetValue(context, out ts))
+            TimeScopeInstrumentation timeScope;
+            if (this.mRunningTimescopes.TryGetValue(context, out timeScope))
             {
                 // Disposing the scope is expected to call back RemoveTimeScope, which removes it
                 // from the set.
-                ts.Dispose();
+                timeScope.Dispose();
             }
             else if (!gracefully)
             {
