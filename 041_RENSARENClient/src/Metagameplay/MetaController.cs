@@ -622,8 +622,8 @@ namespace RENSAREN.Client.Metagameplay
         {
             mInstrumentation.StartTimeScope("SingleSignOn.LoginDataReceive");
             // If the promise fails, the error is shown and the application closes.
-            IPromise<ExternalLoginParameters> prom = new SingleSignOnUtility(new SingleSignOnProxy()).RetrieveSingleSignOnData();
-            prom.Then(p => HandleSingleSignOnResult(p.Value))
+            IPromise<ExternalLoginParameters> promise = new SingleSignOnUtility(new SingleSignOnProxy()).RetrieveSingleSignOnData();
+            promise.Then(p => HandleSingleSignOnResult(p.Value))
                 .OnError(p =>
                 {
                     mInstrumentation.StopTimeScope("SingleSignOn.LoginDataReceive");
@@ -668,8 +668,8 @@ namespace RENSAREN.Client.Metagameplay
         private void OnSteamAuthenticationTicketReceived(string steamAuthenticationTicket)
         {
             mInstrumentation.StopTimeScope("Steam.GetAuthenticationToken");
-            IPromise<bool> prom = mAccountSystemCommunication.AuthenticateAndLoginSteam(steamAuthenticationTicket);
-            prom.Then(p =>Logger.Info("MetaController.OnSteamAuthenticationTicketReceived(): Authentication success: {0}", p.Value))
+            IPromise<bool> promise = mAccountSystemCommunication.AuthenticateAndLoginSteam(steamAuthenticationTicket);
+            promise.Then(p =>Logger.Info("MetaController.OnSteamAuthenticationTicketReceived(): Authentication success: {0}", p.Value))
                 .OnError(OnSteamAuthenticationError);
         }
 
