@@ -238,16 +238,16 @@ namespace RENSAREN.Client.Savegames.Loading
 						PrepareLoadedComponents(referenceId, loadedComponents, componentsToCreate,
 							resolveUtilities);
 
-					Dictionary<Type, int> cmpNumbers = new Dictionary<Type, int>();
+					Dictionary<Type, int> componentCounts = new Dictionary<Type, int>();
 					List<KeyValuePair<RENSAREN.Core.Compatibility.Components.IComponent, LoadedObject>> componentToLoadedObjects = new List<KeyValuePair<RENSAREN.Core.Compatibility.Components.IComponent, LoadedObject>>();
 					// Template components are grouped by concrete type so saved entries of the
 					// same type can be paired with them.
-					foreach (var kv in entity
+					foreach (var typeAndComponents in entity
 						.GetComponents<RENSAREN.Core.Compatibility.Components.IComponent>()
 						.GroupBy(c => c.GetType())
 						.ToDictionary(c => c.Key, c => c.ToArray()))
 					{
-						Type componentType = kv.Key;
+						Type componentType = typeAndComponents.Key;
 
 						SavegameTypeInformation.Information typeInformation =
 							SavegameTypeInformation.Get(componentType);
@@ -263,7 +263,7 @@ namespace RENSAREN.Client.Savegames.Loading
 						{
 							var loadedIdToLoadedObjects = loadedObjects.Select(o =>
 								new KeyValuePair<object, LoadedObject>(ExtractComponentId(o), o)).ToList();
-							foreach (RENSAREN.Core.Compatibility.Components.IComponent referenceComponent in kv.Value)
+							foreach (RENSAREN.Core.Compatibility.Components.IComponent referenceComponent in typeAndComponents.Value)
 							{
 								object id = typeInformation.ComponentIdGetter(referenceComponent);
 								LoadedObject loadedComponent;
@@ -278,32 +278,32 @@ namespace RENSAREN.Client.Savegames.Loading
 							// Without ids, pairing is by position, up to the shorter of the two
 							// lists. For example, 3 template components and 2 saved entries pair
 							// indices 0 and 1, and the third keeps its template values.
-							for (int i = Math.Min(kv.Value.Length, loadedObjects.Count) - 1; i >= 0; i--)
+							for (int i = Math.Min(typeAndComponents.Value.Length, loadedObjects.Count) - 1; i >= 0; i--)
 							{
-								RENSAREN.Core.Compatibility.Components.IComponent cmp = kv.Value[i];
-								LoadedObject cmpLoadereObject = loadedObjects[i];
-								componentToLoadedObjects.Add(new KeyValuePair<RENSAREN.Core.Compatibility.Components.IComponent, LoadedObject>(cmp, cmpLoadereObject));
+								RENSAREN.Core.Compatibility.Components.IComponent component = typeAndComponents.Value[i];
+								LoadedObject loadedObject = loadedObjects[i];
+								componentToLoadedObjects.Add(new KeyValuePair<RENSAREN.Core.Compatibility.Components.IComponent, LoadedObject>(component, loadedObject));
 							}
 
 							// Counts every pair gathered so far for this entity, not only this
 							// type's pairs, because componentToLoadedObjects is cleared only after
 							// this assignment.
-							cmpNumbers[componentType] = componentToLoadedObjects.Count;
+							componentCounts[componentType] = componentToLoadedObjects.Count;
 						}
 
 						foreach (var keyValue in componentToLoadedObjects)
 						{
-							RENSAREN.Core.Compatibility.Components.IComponent cmp = keyValue.Key;
-							LoadedObject cmpLoadereObject = keyValue.Value;
+							RENSAREN.Core.Compatibility.Components.IComponent component = keyValue.Key;
+							LoadedObject loadedObject = keyValue.Value;
 
-							resolveUtilities.ApplyProperties(entity, cmp, cmpLoadereObject);
-							resolveUtilities.ApplyDeactivatedComponentAttribute(entity, cmp,
-								cmpLoadereObject);
+							resolveUtilities.ApplyProperties(entity, component, loadedObject);
+							resolveUtilities.ApplyDeactivatedComponentAttribute(entity, component,
+								loadedObject);
 
 							// Consumed entries are removed, so whatever remains in
 							// typesToLoadedObjects afterwards is a saved component with no
 							// template counterpart.
-							loadedObjects.Remove(cmpLoadereObject);
+							loadedObjects.Remove(loadedObject);
 							if (loadedObjects.Count == 0)
 							{
 								typesToLoadedObjects.Remove(componentType);
@@ -352,7 +352,7 @@ namespace RENSAREN.Client.Savegames.Loading
 								resolveUtilities.ApplyDeactivatedComponentAttribute(entity, newComponent,
 									loadedComponentObject);
 
-								cmpNumbers.ApplyDelta(type, 1);
+								componentCounts.ApplyDelta(type, 1);
 							}
 							else
 								Logger.Default.Error(string.Format(
@@ -382,7 +382,7 @@ namespace RENSAREN.Client.Savegames.Loading
 							resolveUtilities.ApplyDeactivatedComponentAttribute(entity, newComponent,
 								uncreatedComponent);
 
-							cmpNumbers.ApplyDelta(type, 1);
+							componentCounts.ApplyDelta(type, 1);
 						}
 						else
 						{
@@ -413,7 +413,7 @@ namespace RENSAREN.Client.Savegames.Loading
 						}
 					}
 
-					entityIdToTypeToNumberOfComponents.Add(entityId, cmpNumbers);
+					entityIdToTypeToNumberOfComponents.Add(entityId, componentCounts);
 				}
 			}
 
