@@ -63,11 +63,11 @@ namespace RENSAREN.Client.Savegames.Encoders {
             // Unlike the Noise case there is no null check here, so a LastKnownPosition point must
             // always carry its LastKnownPositionData.
             var lastKnownPosition = (LastKnownPositionData)poi.Additional;
-            var lkpAdditional = valueFactory.CreateObject();
-            lkpAdditional.Store("Position", CreateSavedIntVector2D(valueFactory, lastKnownPosition.Position));
-            lkpAdditional.Store("Type", CreateSavedValue(valueFactory, utilities, typeof(LastKnownPositionType), lastKnownPosition.Type));
-            lkpAdditional.Store("Entity", CreateSavedValue(valueFactory, utilities, typeof(Entity), lastKnownPosition.Entity));
-            savedAdditional = lkpAdditional;
+            var savedLastKnownPosition = valueFactory.CreateObject();
+            savedLastKnownPosition.Store("Position", CreateSavedIntVector2D(valueFactory, lastKnownPosition.Position));
+            savedLastKnownPosition.Store("Type", CreateSavedValue(valueFactory, utilities, typeof(LastKnownPositionType), lastKnownPosition.Type));
+            savedLastKnownPosition.Store("Entity", CreateSavedValue(valueFactory, utilities, typeof(Entity), lastKnownPosition.Entity));
+            savedAdditional = savedLastKnownPosition;
             break;
           case PointOfInterestType.NONE:
             break;

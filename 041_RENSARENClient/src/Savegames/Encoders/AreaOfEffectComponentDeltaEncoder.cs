@@ -29,10 +29,10 @@ namespace RENSAREN.Client.Savegames.Encoders
                     // The key is encoded by its runtime type, which on load is read back as an
                     // IntVector2D.
                     tile.Store("key", CreateSavedValue(valueFactory, utilities, pair.Key.GetType(), pair.Key));
-                    var val = valueFactory.CreateObject();
-                    val.Store(nameof(TileEffect.CurrentLifeTime), valueFactory.CreateInt(pair.Value.CurrentLifeTime));
-                    val.Store(nameof(TileEffect.LifeTime), valueFactory.CreateInt(pair.Value.LifeTime));
-                    tile.Store("value", val);
+                    var savedTileEffect = valueFactory.CreateObject();
+                    savedTileEffect.Store(nameof(TileEffect.CurrentLifeTime), valueFactory.CreateInt(pair.Value.CurrentLifeTime));
+                    savedTileEffect.Store(nameof(TileEffect.LifeTime), valueFactory.CreateInt(pair.Value.LifeTime));
+                    tile.Store("value", savedTileEffect);
                     tiles.Add(tile);
                 }
 
@@ -54,24 +54,24 @@ namespace RENSAREN.Client.Savegames.Encoders
         {
             if (fieldName == "ActiveEffectTiles")
             {
-                foreach (var loadedVal in loadedValue.ToArray())
+                foreach (var loadedTile in loadedValue.ToArray())
                 {
-                    var loadedObj = loadedVal.ToObject();
-                    LoadedObject loadedKeyV = loadedObj.GetObject("key");
-                    LoadedObject loadedValO = loadedObj.GetObject("value");
+                    var loadedTileObject = loadedTile.ToObject();
+                    LoadedObject loadedKey = loadedTileObject.GetObject("key");
+                    LoadedObject loadedTileEffect = loadedTileObject.GetObject("value");
 
-                    var val = new TileEffect
+                    var tileEffect = new TileEffect
                     {
-                        CurrentLifeTime = loadedValO.GetInt(nameof(TileEffect.CurrentLifeTime)),
-                        LifeTime = loadedValO.GetInt(nameof(TileEffect.LifeTime))
+                        CurrentLifeTime = loadedTileEffect.GetInt(nameof(TileEffect.CurrentLifeTime)),
+                        LifeTime = loadedTileEffect.GetInt(nameof(TileEffect.LifeTime))
                     };
 
-                    IntVector2D pos;
-                    LoadIntVector2D(loadedKeyV, out pos);
+                    IntVector2D position;
+                    LoadIntVector2D(loadedKey, out position);
 
                     // Add throws if the position is already present, either from a duplicate entry
                     // in the save or a tile already in the dictionary.
-                    instance.ActiveEffectTiles.Add(pos, val);
+                    instance.ActiveEffectTiles.Add(position, tileEffect);
                 }
 
                 return true;
