@@ -123,12 +123,12 @@ namespace RENSAREN.Client.Dialogue
 
 		public void Bark(string conversation, object transform, string speaker, string speakerArea)
 		{
-			var con = DialogueManager.MasterDatabase.GetConversation(conversation);
-			if (con != null)
+			var foundConversation = DialogueManager.MasterDatabase.GetConversation(conversation);
+			if (foundConversation != null)
 			{
 				// Conversations not flagged as barks still play, as a non-interactive
 				// conversation.
-				if (con.showAsBark)
+				if (foundConversation.showAsBark)
 				{
 					DialogueLua.SetVariable("Speaker", speaker);
 					DialogueLua.SetVariable("AreaName", speakerArea);
@@ -144,15 +144,15 @@ namespace RENSAREN.Client.Dialogue
 
 		void StartBarkAsConversation(string conversation, string speaker, string speakerarea)
 		{
-			var dial = CreateConversation(conversation, speaker, speakerarea, "", false, null);
-			StartConversation(dial);
+			var dialogue = CreateConversation(conversation, speaker, speakerarea, "", false, null);
+			StartConversation(dialogue);
 		}
 
 		void StartBarkAsConversation(string conversation)
 		{
 
-			var dial = CreateConversation(conversation, false, null);
-			StartConversation(dial);
+			var dialogue = CreateConversation(conversation, false, null);
+			StartConversation(dialogue);
 		}
 
 		public bool HasConversation(string conversation)
