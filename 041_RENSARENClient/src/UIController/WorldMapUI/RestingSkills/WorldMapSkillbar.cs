@@ -95,9 +95,9 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
                 }
                 // The single result is wrapped in a one-entry target result so the same conversion
                 // as multi-target skills can be reused.
-                var olds = new Selection.SkillTargetResults<ISkillViewModel>();
-                olds.Set(new Dictionary<ISkillViewModel, ActivityEvaluationResult> { { skillViewModel, result } });
-                return SkillEvalResult.FromSkillTargetResult(olds);
+                var targetResults = new Selection.SkillTargetResults<ISkillViewModel>();
+                targetResults.Set(new Dictionary<ISkillViewModel, ActivityEvaluationResult> { { skillViewModel, result } });
+                return SkillEvalResult.FromSkillTargetResult(targetResults);
             }
             var activity = skillViewModel.SkillDefinition.Activity;
             // Other activities are checked only by base costs and conditions, with configuration
