@@ -57,8 +57,8 @@ namespace RENSAREN.Client.Achievements
 		{
 			// Subclass snapshots derive from AnAchievementSnapshot, so this cast works for them
 			// too; any other type gives null and throws.
-			var casted = snapshot as AnAchievementSnapshot;
-			CurrentCount = casted.CurrentCount;
+			var achievementSnapshot = snapshot as AnAchievementSnapshot;
+			CurrentCount = achievementSnapshot.CurrentCount;
 		}
 	}
 }

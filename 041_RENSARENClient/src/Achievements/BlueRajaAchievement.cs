@@ -68,23 +68,23 @@ namespace RENSAREN.Client.Achievements
 
         public void On(EntityDiedEvent eventData)
         {
-            LastAttackedByComponent componentLab;
+            LastAttackedByComponent lastAttackedBy;
 
-            if (eventData.Entity != null && eventData.Entity.TryGetComponent(out componentLab) 
-                && componentLab.LastAttackersWeapon != null)
+            if (eventData.Entity != null && eventData.Entity.TryGetComponent(out lastAttackedBy)
+                && lastAttackedBy.LastAttackersWeapon != null)
             {
-                TemplateReferenceComponent tempRef;
+                TemplateReferenceComponent templateReference;
 
                 // Each utensil counts once; repeat kills with a used one or kills with a
                 // non-utensil weapon stop here.
-                if (componentLab.LastAttackersWeapon.TryGetComponent(out tempRef) 
-                    && componentLab.LastAttacker != null
-                    && !mUsedKitchenUtensils.Contains(tempRef.Reference)
-                    && mAllKitchenUtensils.Contains(tempRef.Reference))
+                if (lastAttackedBy.LastAttackersWeapon.TryGetComponent(out templateReference)
+                    && lastAttackedBy.LastAttacker != null
+                    && !mUsedKitchenUtensils.Contains(templateReference.Reference)
+                    && mAllKitchenUtensils.Contains(templateReference.Reference))
                 {
                     ControlComponent componentControl;
 
-                    if (componentLab.LastAttacker.TryGetComponent(out componentControl)
+                    if (lastAttackedBy.LastAttacker.TryGetComponent(out componentControl)
                         && componentControl.IsAIControlled == false)
                     {
                         ControlComponent componentVictimControl;
@@ -94,7 +94,7 @@ namespace RENSAREN.Client.Achievements
                         {
                             // Recorded before the completeness check, so progress persists even
                             // when the achievement is not yet earned.
-                            mUsedKitchenUtensils.Add(tempRef.Reference);
+                            mUsedKitchenUtensils.Add(templateReference.Reference);
 
                             // Any utensil still unused ends the handler without unlocking; with
                             // zero utensil templates nothing is ever recorded, so it never

@@ -49,23 +49,23 @@ namespace RENSAREN.Client.Achievements
 
         public void On(EntityDiedEvent eventData)
         {
-            LastAttackedByComponent componentLab;
+            LastAttackedByComponent lastAttackedBy;
 
             if (eventData.Entity != null 
-                && eventData.Entity.TryGetComponent(out componentLab) 
-                && componentLab.LastAttackersWeapon != null)
+                && eventData.Entity.TryGetComponent(out lastAttackedBy)
+                && lastAttackedBy.LastAttackersWeapon != null)
             {
-                TemplateReferenceComponent tempRef;
+                TemplateReferenceComponent templateReference;
 
-                if (componentLab.LastAttackersWeapon.TryGetComponent(out tempRef))
+                if (lastAttackedBy.LastAttackersWeapon.TryGetComponent(out templateReference))
                 {
                     ControlComponent componentControl;
 
                     // The attacker must be non-AI and the victim must be AI; player-on-player
                     // kills or AI kills do not count.
-                    if (componentLab.LastAttacker != null
-                        && tempRef.Reference == 786736
-                        && componentLab.LastAttacker.TryGetComponent(out componentControl)
+                    if (lastAttackedBy.LastAttacker != null
+                        && templateReference.Reference == 786736
+                        && lastAttackedBy.LastAttacker.TryGetComponent(out componentControl)
                         && componentControl.IsAIControlled == false)
                     {
                         ControlComponent componentVictimControl;
