@@ -63,11 +63,11 @@ namespace RENSAREN.Client.Savegames.Encoders
                 throw new LoadGameException(string.Format("{0}.{1}: couldn't find '{2}' property", nameof(BreadCrumbComponentDeltaEncoder), "Load", BREADCRUMBS_FIELD));
             }
 
-            foreach (var cr in loadedArray)
+            foreach (var loadedCrumb in loadedArray)
             {
                 LoadedObject jsonCrumb;
 
-                if (!cr.TryCast(out jsonCrumb))
+                if (!loadedCrumb.TryCast(out jsonCrumb))
                 {
                     throw new LoadGameException(string.Format("{0}.{1}: Can't cast member of '{2}' fields", nameof(BreadCrumbComponentDeltaEncoder), "Load", BREADCRUMBS_FIELD));
                 }
