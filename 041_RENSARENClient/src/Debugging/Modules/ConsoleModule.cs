@@ -90,9 +90,9 @@ namespace RENSAREN.Client.Debugging.Modules
             {
                 if (GUILayout.Button("Copy log to clipboard"))
                 {
-                    var te = new TextEditor {text = GetFilteredLogText()};
-                    te.SelectAll();
-                    te.Copy();
+                    var textEditor = new TextEditor {text = GetFilteredLogText()};
+                    textEditor.SelectAll();
+                    textEditor.Copy();
                 }
 
                 DrawLogFilters();
@@ -175,18 +175,18 @@ namespace RENSAREN.Client.Debugging.Modules
         void DrawFilteredMessages()
         {
             var labelStyle = new GUIStyle { normal = { textColor = Color.white } };
-            foreach (var col in mMessages)
+            foreach (var entry in mMessages)
             {
-                if ((col.MessageType & mMessageTypeMask) != 0)
+                if ((entry.MessageType & mMessageTypeMask) != 0)
                 {
-                    labelStyle.normal.textColor = ColorLookup(col.MessageType);
-                    if (col.Occurences < 2)
+                    labelStyle.normal.textColor = ColorLookup(entry.MessageType);
+                    if (entry.Occurences < 2)
                     {
-                        GUILayout.Label(col.Message, labelStyle);
+                        GUILayout.Label(entry.Message, labelStyle);
                     }
                     else
                     {
-                        GUILayout.Label(string.Format("[x{0}] {1}", col.Occurences, col.Message), labelStyle);
+                        GUILayout.Label(string.Format("[x{0}] {1}", entry.Occurences, entry.Message), labelStyle);
                     }
                 }
             }
@@ -195,14 +195,14 @@ namespace RENSAREN.Client.Debugging.Modules
         string GetFilteredLogText()
         {
             var builder = new StringBuilder();
-            foreach (var col in mMessages)
+            foreach (var entry in mMessages)
             {
-                if ((col.MessageType & mMessageTypeMask) != 0)
+                if ((entry.MessageType & mMessageTypeMask) != 0)
                 {
                     builder.Append('[');
-                    builder.Append(col.MessageType);
+                    builder.Append(entry.MessageType);
                     builder.Append(']');
-                    builder.AppendLine(col.Message);
+                    builder.AppendLine(entry.Message);
                 }
             }
             return builder.ToString();
@@ -353,15 +353,15 @@ namespace RENSAREN.Client.Debugging.Modules
             if (string.IsNullOrEmpty(cmdString))
                 return;
 
-            var res = mCommandFinder.AutoComplete(cmdString);
-            if (!res.Any())
+            var completions = mCommandFinder.AutoComplete(cmdString);
+            if (!completions.Any())
                 return;
 
             if (mTabCompletions.Count == 0)
             {
-                mTabCompletions = res;
+                mTabCompletions = completions;
                 // A trailing space is appended so arguments can be typed straight away.
-                mCommand = res.FirstOrDefault() + " ";
+                mCommand = completions.FirstOrDefault() + " ";
                 mTabCompletionIndex = 0;
             }
             else if (mTabCompletions.Count > 1)
