@@ -171,11 +171,11 @@ namespace RENSAREN.Client.ResourceLoading
         {
             IList<XElement> elements = child.Elements() as IList<XElement> ?? child.Elements().ToList();
 
-            int cnt = elements.Count();
-            if (cnt > 1)
+            int elementCount = elements.Count();
+            if (elementCount > 1)
             {
                 XElement firstChildElement = elements.First();
-                if (elements.Count(c => c.Name == firstChildElement.Name) == cnt)
+                if (elements.Count(c => c.Name == firstChildElement.Name) == elementCount)
                 {
                     return true;
                 }
