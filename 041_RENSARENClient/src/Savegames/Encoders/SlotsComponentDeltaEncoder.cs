@@ -72,14 +72,14 @@ namespace RENSAREN.Client.Savegames.Encoders
         {
             if (fieldName == "Slots")
             {
-                LoadedArray arr;
+                LoadedArray loadedSlots;
 
-                if (!loadedValue.TryCast(out arr))
+                if (!loadedValue.TryCast(out loadedSlots))
                 {
                     throw new LoadGameException($"{nameof(SlotsComponentDeltaEncoder)}.{nameof(ApplyLoadedMember)}: {fieldName}: Couldn't cast value to array");
                 }
 
-                foreach (var loadedSlotValue in arr)
+                foreach (var loadedSlotValue in loadedSlots)
                 {
                     LoadedObject loadedSlotObject;
 
