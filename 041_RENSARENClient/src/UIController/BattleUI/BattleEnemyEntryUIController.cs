@@ -102,11 +102,11 @@ namespace RENSAREN.Client.UIController.BattleUI
                 ? ColorManager.Scheme.EnemyPanelBackgroundNormal
                 : ColorManager.Scheme.EnemyPanelBackgroundCostsFailed;
 
-            var twDarkBlue = ColorManager.Get(healthbarColor);
-            var twLightBlue = ColorManager.Get(backgroundColor);
+            var healthbarTint = ColorManager.Get(healthbarColor);
+            var backgroundTint = ColorManager.Get(backgroundColor);
 
-            mView.Healthpoints.Color = twDarkBlue;
-            mView.Button.targetGraphic.color = twLightBlue;
+            mView.Healthpoints.Color = healthbarTint;
+            mView.Button.targetGraphic.color = backgroundTint;
         }
 
         private void Blink()

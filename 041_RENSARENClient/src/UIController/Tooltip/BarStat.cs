@@ -29,8 +29,8 @@ namespace RENSAREN.Client.UIController.Tooltip
 
             // Any difference from the template counts, including a decrease; the buff color is
             // still used.
-            bool buf = currentValue > templateValue || currentValue < templateValue;
-            if(buf)
+            bool differsFromTemplate = currentValue > templateValue || currentValue < templateValue;
+            if(differsFromTemplate)
             {
                 mView.Title.Color = color;
             }
@@ -50,7 +50,7 @@ namespace RENSAREN.Client.UIController.Tooltip
                         pointEntryClone.Fill.gameObject.SetActive(false);
                     }
 
-                    if (buf)
+                    if (differsFromTemplate)
                     {
                         // Colors the points gained above the template stage, or, when both values
                         // share a stage, that one shared point. This dereferences the template
