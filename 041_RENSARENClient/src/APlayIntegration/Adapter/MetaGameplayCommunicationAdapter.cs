@@ -357,27 +357,28 @@ namespace RENSAREN.Client.APlayIntegration.Adapter
 
         public void StartMatch(MissionSpecification missionSpecification)
         {
-            string arg1 = null;
-            string arg2 = null;
+            string firstPlayer = null;
+            string secondPlayer = null;
 
             // By default a mission starts as PvE, and the second player argument is ignored. The
             // default changes to PvP only when a second player exists.
-            Action<string, string, string, string> startAction = (p1, p2, map, loadout) => CommunicationObject.StartPvEMission(p1, map, loadout);
+            Action<string, string, string, string> startAction = (player1, player2, map, loadout) => CommunicationObject.StartPvEMission(player1, map, loadout);
 
-            // An empty player list leaves arg1 null, and the PvE start is still attempted with it.
+            // An empty player list leaves firstPlayer null, and the PvE start is still attempted
+            // with it.
             if (missionSpecification.Players.Count > 0)
-                arg1 = missionSpecification.Players[0];
+                firstPlayer = missionSpecification.Players[0];
 
             if (missionSpecification.Players.Count > 1)
             {
-                arg2 = missionSpecification.Players[1];
+                secondPlayer = missionSpecification.Players[1];
                 startAction = CommunicationObject.StartPvPMission;
             }
 
         	// The ready time is stamped before the start call. StartMissionAccepted later measures
         	// "waiting for other player" from this value.
         	mReadyTime = mTimeProvider.UtcNow;
-            startAction(arg1, arg2, missionSpecification.Map, mJsonFxSerializer.Serialize(missionSpecification.Loadout));
+            startAction(firstPlayer, secondPlayer, missionSpecification.Map, mJsonFxSerializer.Serialize(missionSpecification.Loadout));
         }
 
         public void StartScriptedMission()
