@@ -47,7 +47,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             Update();
         }
 
-        private void OnHoveredAdded(IVisualEntity hoveredEntity, Dalvevio.Unity.NGUI.DataBinding.BindingRepository arg2)
+        private void OnHoveredAdded(IVisualEntity hoveredEntity, Dalvevio.Unity.NGUI.DataBinding.BindingRepository bindingRepository)
         {
             Update();
         }

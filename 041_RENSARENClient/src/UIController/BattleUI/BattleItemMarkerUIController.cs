@@ -42,7 +42,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             BindingRepository.Initialize();
         }
 
-        private ItemMarkerController CreateLootMarker(WorldObjectView view, BindingRepository arg2)
+        private ItemMarkerController CreateLootMarker(WorldObjectView view, BindingRepository bindingRepository)
         {
             // GetComponentsInChildren includes the object's own Transform first, so this anchors
             // to the root transform.

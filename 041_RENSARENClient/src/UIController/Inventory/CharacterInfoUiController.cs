@@ -352,18 +352,18 @@ namespace RENSAREN.Client.UIController.Inventory
         /// Shared teardown for perks, afflictions and status effects: it unregisters navigation
         /// before disposing.
         /// </summary>
-        private void DisposeCharacterStatus(ICharacterStatusViewModel arg1, CharacterStatusUiController perkController)
+        private void DisposeCharacterStatus(ICharacterStatusViewModel viewModel, CharacterStatusUiController perkController)
         {
             mInventoryUiManager.RemoveNavigable(perkController);
             perkController.Dispose();
         }
 
 
-        private CharacterStatusUiController CreatePerks(ICharacterStatusViewModel viewModel, BindingRepository arg2)
+        private CharacterStatusUiController CreatePerks(ICharacterStatusViewModel viewModel, BindingRepository bindingRepository)
         {
             return CreateCharacterStatus(viewModel, mView.Percs, new CharacterPerkPanel());
         }
-        private CharacterStatusUiController CreateAffliction(ICharacterStatusViewModel viewModel, BindingRepository arg2)
+        private CharacterStatusUiController CreateAffliction(ICharacterStatusViewModel viewModel, BindingRepository bindingRepository)
         {
             CharacterAfflictionPanel controller = new CharacterAfflictionPanel();
             // Only affliction view models carry the blink flag; other types get a panel that does
@@ -377,7 +377,7 @@ namespace RENSAREN.Client.UIController.Inventory
 
             return CreateCharacterStatus(viewModel, mView.Afflictions, controller);
         }
-        private CharacterStatusUiController CreateStatusEffect(ICharacterStatusViewModel viewModel, BindingRepository arg2)
+        private CharacterStatusUiController CreateStatusEffect(ICharacterStatusViewModel viewModel, BindingRepository bindingRepository)
         {
             CharacterAfflictionPanel controller = new CharacterAfflictionPanel();
             var statusEffect = viewModel as StatusEffectViewModel;

@@ -129,7 +129,7 @@ namespace RENSAREN.Client.UIController.Inventory
             }
         }
 
-        private void OnItemAdded(IInventoryItemViewModel itemViewModel, BindingRepository arg2)
+        private void OnItemAdded(IInventoryItemViewModel itemViewModel, BindingRepository bindingRepository)
         {
             var item = itemViewModel.Entity;
 

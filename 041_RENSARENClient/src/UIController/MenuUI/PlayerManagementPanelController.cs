@@ -168,7 +168,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             }
         }
 
-        private PlayerGroupController OnPlayerAdded(IPlayerGroupViewModel viewModel, BindingRepository arg2)
+        private PlayerGroupController OnPlayerAdded(IPlayerGroupViewModel viewModel, BindingRepository bindingRepository)
         {
             var view = new PlayerGroupView(mView.MultiplayerLobbyPanel.PlayerManagementPanel.PlayerGroup.CloneAndActivate());
             var controller = new PlayerGroupController(view, viewModel, mViewModel, mPlatform);
@@ -184,7 +184,7 @@ namespace RENSAREN.Client.UIController.MenuUI
             controller.Dispose();
         }
         
-        private MercAssignmentGroupController OnMercAdded(IMercAssignmentGroupViewModel viewModel, BindingRepository arg2)
+        private MercAssignmentGroupController OnMercAdded(IMercAssignmentGroupViewModel viewModel, BindingRepository bindingRepository)
         {
             var view = new MercAssignmentGroupEntryView(mView.MultiplayerLobbyPanel.PlayerManagementPanel.MercAssignmentGroupEntry.CloneAndActivate());
             var controller = new MercAssignmentGroupController(view, viewModel, mViewModel);

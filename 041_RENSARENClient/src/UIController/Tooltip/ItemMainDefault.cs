@@ -143,7 +143,7 @@ namespace RENSAREN.Client.UIController.Tooltip
         /// Cost modifications only recolor skills that already have views; a modification bound
         /// before its skill gets no color.
         /// </summary>
-        private void OnSkillCostModificationAdded(SkillCostModification modification, BindingRepository arg2)
+        private void OnSkillCostModificationAdded(SkillCostModification modification, BindingRepository bindingRepository)
         {
             UpdateSkillColor(modification);
         }
@@ -164,7 +164,7 @@ namespace RENSAREN.Client.UIController.Tooltip
             }
         }
 
-        private List<ItemInfoModificationEntryView> OnModificationTextAdded(ModificationTextComponent component, BindingRepository arg2)
+        private List<ItemInfoModificationEntryView> OnModificationTextAdded(ModificationTextComponent component, BindingRepository bindingRepository)
         {
             var returnObject = new List<ItemInfoModificationEntryView>();
 

@@ -652,7 +652,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI
 			UpdateGamePlayActive();
 		}
 
-		private void OnVisualNodeAdded(IVisualWorldMapNodeEntity visualNode, BindingRepository arg2)
+		private void OnVisualNodeAdded(IVisualWorldMapNodeEntity visualNode, BindingRepository bindingRepository)
 		{
 			// Finds the node the player entity currently stands on; only that node's visual is
 			// kept as mPlayerVisualNode.

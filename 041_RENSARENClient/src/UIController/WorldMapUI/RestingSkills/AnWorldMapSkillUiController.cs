@@ -416,7 +416,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
             mCharacterBindingRepository.Initialize();
         }
 
-        private void UpdateCostsOnlyFailedSkill(SkillDefinition definition, BindingRepository arg2)
+        private void UpdateCostsOnlyFailedSkill(SkillDefinition definition, BindingRepository bindingRepository)
         {
             WorldMapSkill worldMapSkill = mSkillbar.GetSkillByDefinition(definition);
             if (worldMapSkill != null)
@@ -425,7 +425,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
             }
         }
 
-        private void UpdateLogicFailedSkill(SkillDefinition definition, BindingRepository arg2)
+        private void UpdateLogicFailedSkill(SkillDefinition definition, BindingRepository bindingRepository)
         {
             WorldMapSkill worldMapSkill = mSkillbar.GetSkillByDefinition(definition);
             if (worldMapSkill != null)
