@@ -53,7 +53,7 @@ namespace RENSAREN.Client.UIController
 			mButton.OnClick += ExecuteEndTurnSkill;
 
 			// The glyph with id 299 shows only while this client has authority.
-			mGlyphBarUiController?.SetVisibilityPredicate(299, HasAuthority);
+			mGlyphBarUiController?.SetVisibilityPredicate(RewiredConsts.Action.WorldMap_SwitchToResting, HasAuthority);
 
 			mSkillId = skillId;
 			mViewModel = viewModel;

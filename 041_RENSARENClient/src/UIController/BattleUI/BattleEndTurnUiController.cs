@@ -21,7 +21,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             mInputManager.ActiveControllerChanged += OnActiveControllerChanged;
 
             mGlyphBinding = inputManager.Glyphs.Bind(
-                UIExtensions.CreateDefaultButtonGlyph(254, mButton.View.Anchor_Right));
+                UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.BattleModeInteraction_EndTurn, mButton.View.Anchor_Right));
         }
 
         private void OnActiveControllerChanged(InputType inputType)

@@ -177,32 +177,32 @@ namespace RENSAREN.Client.UIController.BattleUI
 
 			mGlyphInfoBarEntries = new List<GlyphBinding>()
 			{
-				new GlyphBinding(251, "InputActions.BattleModeInteraction.Confirm"), // Confirm
-				new GlyphBinding(250, "InputActions.BattleModeInteraction.Interact"), // Interact
-				new GlyphBinding(259, "InputActions.BattleModeInteraction.EnterSkillMode", delegate
+				new GlyphBinding(RewiredConsts.Action.BattleModeInteraction_Confirm0, "InputActions.BattleModeInteraction.Confirm"), // Confirm
+				new GlyphBinding(RewiredConsts.Action.BattleModeInteraction_Interact, "InputActions.BattleModeInteraction.Interact"), // Interact
+				new GlyphBinding(RewiredConsts.Action.BattleModeInteraction_EnterSkillMode, "InputActions.BattleModeInteraction.EnterSkillMode", delegate
 				{
 					return mSelection.ActiveEntity.VisualEntity != null && mSelection.ActiveEntity.IsControlledByMyPlayer &&
 					       !mSelection.ActiveEntity.Entity.IsAgentDeadOrUnconscious();
 				})
 				, // Aim
-				new GlyphBinding(233, "InputActions.BattleModeInteraction.CycleMovement"), // CycleMovementModel
-				new GlyphBinding(264, "InputActions.BattleModeInteraction.EndTurn"),
-				new GlyphBinding(236, "InputActions.BattleAllSkillModes.Confirm"), // ConfirmAiming
-				new GlyphBinding(235, "InputActions.BattleAllSkillModes.CycleSkillConfig"), // CycleTargetZone
-				new GlyphBinding(248, "InputActions.AimSelection.ChangeTargetZone"), // ChangeHitLocation,
-				new GlyphBinding(237, "InputActions.BattleAllSkillModes.ExitSkillMode"), // ExitSkillMode
-				new GlyphBinding(132, "InputActions.Inventory.Interact"), // Interact
-				new GlyphBinding(130, "InputActions.Inventory.PickItem"), // PickItem
-				new GlyphBinding(138, "InputActions.Inventory.TakeSendItem"), // TakeSend
-				new GlyphBinding(131, "InputActions.Inventory.CloseInventory"), // CloseInventory
-				new GlyphBinding(142, "InputActions.SplitItem.Confirm"), // Confirm
-				new GlyphBinding(143, "InputActions.SplitItem.Cancel"), // Cancel
-				new GlyphBinding(144, "InputActions.SplitItem.ChangeAmount"), // ChangeAmount
-				new GlyphBinding(139, "InputActions.SelectedItem.DropItem"), // Drop
-				new GlyphBinding(140, "InputActions.SelectedItem.Cancel"), // Cancel
-				new GlyphBinding(177, "InputActions.BattleDefaultState.ConfirmSkill"),  // ConfirmSkill
-				new GlyphBinding(115, "InputActions.SplitItem.Cancel"), // Cancel
-				new GlyphBinding(355, "Misc.Confirm") // ConfirmAction
+				new GlyphBinding(RewiredConsts.Action.BattleAll_CycleMovementMode, "InputActions.BattleModeInteraction.CycleMovement"), // CycleMovementModel
+				new GlyphBinding(RewiredConsts.Action.BattleModeInteraction_EndTurnHold, "InputActions.BattleModeInteraction.EndTurn"),
+				new GlyphBinding(RewiredConsts.Action.BattleAllSkillModes_Confirm, "InputActions.BattleAllSkillModes.Confirm"), // ConfirmAiming
+				new GlyphBinding(RewiredConsts.Action.BattleAllSkillModes_CycleSkillConfig, "InputActions.BattleAllSkillModes.CycleSkillConfig"), // CycleTargetZone
+				new GlyphBinding(RewiredConsts.Action.BattleSkillModeAttack_TargetZoneVertical, "InputActions.AimSelection.ChangeTargetZone"), // ChangeHitLocation,
+				new GlyphBinding(RewiredConsts.Action.BattleAllSkillModes_ExitSkillMode, "InputActions.BattleAllSkillModes.ExitSkillMode"), // ExitSkillMode
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_InteractWithItem, "InputActions.Inventory.Interact"), // Interact
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_PickItem, "InputActions.Inventory.PickItem"), // PickItem
+				new GlyphBinding(RewiredConsts.Action.InventoryTrade_TransferItem, "InputActions.Inventory.TakeSendItem"), // TakeSend
+				new GlyphBinding(RewiredConsts.Action.InventoryGeneral_CloseInventory, "InputActions.Inventory.CloseInventory"), // CloseInventory
+				new GlyphBinding(RewiredConsts.Action.InventorySplitItem_ConfirmSplit, "InputActions.SplitItem.Confirm"), // Confirm
+				new GlyphBinding(RewiredConsts.Action.InventorySplitItem_CloseSplit, "InputActions.SplitItem.Cancel"), // Cancel
+				new GlyphBinding(RewiredConsts.Action.InventorySplitItem_ChangeSplitAmount, "InputActions.SplitItem.ChangeAmount"), // ChangeAmount
+				new GlyphBinding(RewiredConsts.Action.InventoryPickedItem_DropItem, "InputActions.SelectedItem.DropItem"), // Drop
+				new GlyphBinding(RewiredConsts.Action.InventoryPickedItem_Cancel, "InputActions.SelectedItem.Cancel"), // Cancel
+				new GlyphBinding(RewiredConsts.Action.ContextMenu_ContextMenuConfirm, "InputActions.BattleDefaultState.ConfirmSkill"),  // ConfirmSkill
+				new GlyphBinding(RewiredConsts.Action.ContextMenu_ContextMenuClose, "InputActions.SplitItem.Cancel"), // Cancel
+				new GlyphBinding(RewiredConsts.Action.DialogueSelection_ConfirmDialogSelection, "Misc.Confirm") // ConfirmAction
 			};
 
 			// The view must exist before SetupInputActions and InitUiAndStates, since both read
@@ -301,61 +301,61 @@ namespace RENSAREN.Client.UIController.BattleUI
 			// Kept in mShortcuts so the busy states can receive the same collection; the second
 			// registration goes into the base input action list instead.
 			mShortcuts = mInputManager.Register(
-				new InputActionDelegate(226, data => mSkillbarUIController.SelectSkillByIndex(9)),
-				new InputActionDelegate(285, data => mSkillbarUIController.SelectSkillByIndex(0)),
-				new InputActionDelegate(286, data => mSkillbarUIController.SelectSkillByIndex(1)),
-				new InputActionDelegate(287, data => mSkillbarUIController.SelectSkillByIndex(2)),
-				new InputActionDelegate(288, data => mSkillbarUIController.SelectSkillByIndex(3)),
-				new InputActionDelegate(289, data => mSkillbarUIController.SelectSkillByIndex(4)),
-				new InputActionDelegate(290, data => mSkillbarUIController.SelectSkillByIndex(5)),
-				new InputActionDelegate(291, data => mSkillbarUIController.SelectSkillByIndex(6)),
-				new InputActionDelegate(292, data => mSkillbarUIController.SelectSkillByIndex(7)),
-				new InputActionDelegate(293, data => mSkillbarUIController.SelectSkillByIndex(8)),
-				new InputActionDelegate(231, data => mSkillbarUIController.SelectSkillById(69)),
-				new InputActionDelegate(230, data => mSkillbarUIController.SelectSkillById(68)),
-				new InputActionDelegate(223, data => mSkillbarUIController.SelectSkillByTag("Reload")),
-				new InputActionDelegate(224, data => mSkillbarUIController.SelectSkillByTag("OverwatchSkill")),
-				new InputActionDelegate(225, data => mSkillbarUIController.SelectSkillByTag("Whistle")),
-				new InputActionDelegate(232, data => mSkillbarUIController.SelectSkillByTag("BurstSkill")),
-				new InputActionDelegate(227, data => mSkillbarUIController.SelectSkillByTag("FullAuto")),
-				new InputActionDelegate(228, data => mSkillbarUIController.SelectSkillByTag("Stance")),
-				new InputActionDelegate(239, data => mSelection.NextEquippableItem()),
-				new InputActionDelegate(237, data => mSelection.ExitSkillMode()),
-				new InputActionDelegate(243, data => {}),
-				new InputActionDelegate(331, ConfirmIfHovered),
-				new InputActionDelegate(236, data => mSelection.ConfirmSkillMode()),
-				new InputActionDelegate(235, data => mSelection.CycleSkillConfiguration()),
-				new InputActionDelegate(244, data => {}),
-				new InputActionDelegate(241, data => mSkillbarUIController.ChangeSkill(+1)),
-				new InputActionDelegate(242, data => mSkillbarUIController.ChangeSkill(-1)),
-				new InputActionDelegate(240, data => SwitchWeaponToMelee()),
-				new InputActionDelegate(250, data => Interact()),
-				new InputActionDelegate(264, data => mEndTurnUIController.EndTurn()),
-				new InputActionDelegate(254, data => mEndTurnUIController.EndTurn()),
-				new InputActionDelegate(257, data => mSelection.NextEquippableItem()),
-				new InputActionDelegate(259, data => mSkillbarUIController.SelectSkillByIndex(0)),
-				new InputActionDelegate(252, data =>
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill0, data => mSkillbarUIController.SelectSkillByIndex(9)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill1, data => mSkillbarUIController.SelectSkillByIndex(0)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill2, data => mSkillbarUIController.SelectSkillByIndex(1)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill3, data => mSkillbarUIController.SelectSkillByIndex(2)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill4, data => mSkillbarUIController.SelectSkillByIndex(3)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill5, data => mSkillbarUIController.SelectSkillByIndex(4)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill6, data => mSkillbarUIController.SelectSkillByIndex(5)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill7, data => mSkillbarUIController.SelectSkillByIndex(6)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill8, data => mSkillbarUIController.SelectSkillByIndex(7)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SelectSkill9, data => mSkillbarUIController.SelectSkillByIndex(8)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToStanceProne, data => mSkillbarUIController.SelectSkillById(69)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToStanceCombat, data => mSkillbarUIController.SelectSkillById(68)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToReload, data => mSkillbarUIController.SelectSkillByTag("Reload")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToOverwatch, data => mSkillbarUIController.SelectSkillByTag("OverwatchSkill")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToWhistle, data => mSkillbarUIController.SelectSkillByTag("Whistle")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToBurst, data => mSkillbarUIController.SelectSkillByTag("BurstSkill")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToFullAuto, data => mSkillbarUIController.SelectSkillByTag("FullAuto")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_SwitchToToggleStance, data => mSkillbarUIController.SelectSkillByTag("Stance")),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_CycleWeapons, data => mSelection.NextEquippableItem()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_ExitSkillMode, data => mSelection.ExitSkillMode()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_NextSkillConfig, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_ConfirmIfHovered, ConfirmIfHovered),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_Confirm, data => mSelection.ConfirmSkillMode()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_CycleSkillConfig, data => mSelection.CycleSkillConfiguration()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_PreviousSkillConfig, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_SwitchToNextSkill, data => mSkillbarUIController.ChangeSkill(+1)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_SwitchToPreviousSkill, data => mSkillbarUIController.ChangeSkill(-1)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_SwitchWeaponToMelee, data => SwitchWeaponToMelee()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_Interact, data => Interact()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_EndTurnHold, data => mEndTurnUIController.EndTurn()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_EndTurn, data => mEndTurnUIController.EndTurn()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_CycleWeapons0, data => mSelection.NextEquippableItem()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_EnterSkillMode, data => mSkillbarUIController.SelectSkillByIndex(0)),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_NextMerc, data =>
 					{
 						// Whether the camera follows the newly selected agent depends on the auto
 						// focus gameplay setting.
 						mSelection.SelectNextControllableAgent(mSettingsViewModel.GameplaySettingsViewModel.AutoFocusCharacterOnSelect.Value.Type == SettingsEnabledDefinition.DefinitionType.Enabled);
 					}),
-				new InputActionDelegate(253, data =>
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_PreviousMerc, data =>
 					{
 						mSelection.SelectPreviousControllableAgent(mSettingsViewModel.GameplaySettingsViewModel.AutoFocusCharacterOnSelect.Value.Type == SettingsEnabledDefinition.DefinitionType.Enabled);
 					}),
-				new InputActionDelegate(266, data => {}),
-				new InputActionDelegate(265, data => {}),
-				new InputActionDelegate(258, data => SwitchWeaponToMelee()),
-				new InputActionDelegate(210, data => mSelection.SelectNextTarget()),
-				new InputActionDelegate(211, data => mSelection.SelectPreviousTarget()),
-				new InputActionDelegate(233, data => mSelection.CycleMovementMode()),
-				new InputActionDelegate(367, data =>
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_OpenCoopPingMenu, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_OpenWeaponList, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_SwitchWeaponToMelee0, data => SwitchWeaponToMelee()),
+				new InputActionDelegate(RewiredConsts.Action.BattleCycleTargets_BattleNextTarget, data => mSelection.SelectNextTarget()),
+				new InputActionDelegate(RewiredConsts.Action.BattleCycleTargets_BattlePreviousTarget, data => mSelection.SelectPreviousTarget()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_CycleMovementMode, data => mSelection.CycleMovementMode()),
+				new InputActionDelegate(RewiredConsts.Action.BattleOpenMenu_QuickSave, data =>
 				{
 					mBattleViewModel.CampaignViewModel.SaveQuick();
 					mGameworldInstance.MetaSystemsContext.DialogueSystem.ShowAlert(mGameworldInstance, LocalizationManager.Translate("Alerts.GameSaved"));
 				}),
-				new InputActionDelegate(368, data =>
+				new InputActionDelegate(RewiredConsts.Action.BattleOpenMenu_QuickLoad, data =>
 				{
 					var latestSavegame = mCampaignLayer.ProfileLayer.SavegameManager.GetLatestSavegame(); 
 
@@ -377,17 +377,17 @@ namespace RENSAREN.Client.UIController.BattleUI
 			)) as InputActionCollection;
 			
 			mInputActionList.Add(mInputManager.Register(
-				new InputActionDelegate(220, data => mSelection.MoveCameraToEntity(mSelection.ActiveEntity.Entity, mSelection.ActiveEntity.Entity, CameraMovementType.MoveTo)),
-				new InputActionDelegate(238, data => ExitSkillModeAndOpenInventory()),
-				new InputActionDelegate(245, data => ExitSkillModeAndOpenMenu()),
-				new InputActionDelegate(263, data => {}),
-				new InputActionDelegate(261, data=> {}),
-				new InputActionDelegate(262, data => {}),
-				new InputActionDelegate(260, data => {}),
-				new InputActionDelegate(339, data => OpenOptionsMenu()),
-				new InputActionDelegate(349, data => FastForward()),
-				new InputActionDelegate(272, data => CloseInventoryAndOpenMenu()),
-				new InputActionDelegate(332, data => {
+				new InputActionDelegate(RewiredConsts.Action.BattleCameraAdvanced_CenterOnMerc, data => mSelection.MoveCameraToEntity(mSelection.ActiveEntity.Entity, mSelection.ActiveEntity.Entity, CameraMovementType.MoveTo)),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_ExitSkillModeAndOpenInventory, data => ExitSkillModeAndOpenInventory()),
+				new InputActionDelegate(RewiredConsts.Action.BattleAllSkillModes_ExitSkillModeAndOpenMenu, data => ExitSkillModeAndOpenMenu()),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_CameraDown, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_CameraLeft, data=> {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_CameraUp, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleModeInteraction_CameraRight, data => {}),
+				new InputActionDelegate(RewiredConsts.Action.BattleOpenMenu_OpenMenu, data => OpenOptionsMenu()),
+				new InputActionDelegate(RewiredConsts.Action.BattleCinemaScope_FastForwardDialogue, data => FastForward()),
+				new InputActionDelegate(RewiredConsts.Action.InventoryGeneral_CloseInventoryAndOpenMenu, data => CloseInventoryAndOpenMenu()),
+				new InputActionDelegate(RewiredConsts.Action.Debug_AIDebugSelection, data => {
 					// Picks the grid under the mouse only while the active entity is not
 					// controlled by this player.
 					if (!mSelection.ActiveEntity.IsControlledByMyPlayer)
@@ -396,7 +396,7 @@ namespace RENSAREN.Client.UIController.BattleUI
 						mInteractionServices.GridPicker.PickAt(pos);
 					}
 				}),
-				new InputActionDelegate(333, data => mSelection.CycleSkillConfiguration())
+				new InputActionDelegate(RewiredConsts.Action.BattleAll_DebugSkillConfigCycle, data => mSelection.CycleSkillConfiguration())
 			));
 		}
 
