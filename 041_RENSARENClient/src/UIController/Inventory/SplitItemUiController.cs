@@ -83,15 +83,15 @@ namespace RENSAREN.Client.UIController.Inventory
 
             // Registered once for the controller's lifetime, yet Deactivate disposes this list, so
             // after the first Hide these actions stay unregistered.
-            mInputActionList = mInputManager.Register(new InputActionDelegate(143, data => Cancel()),
-                                                      new InputActionDelegate(142, data =>
+            mInputActionList = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.InventorySplitItem_CloseSplit, data => Cancel()),
+                                                      new InputActionDelegate(RewiredConsts.Action.InventorySplitItem_ConfirmSplit, data =>
                                                       {
                                                           ConfirmSplitStack();
                                                           Hide();
                                                       }),
-                                                      new InputActionDelegate(279,data => AddSliderValue(1)),
-                                                      new InputActionDelegate(280,data => AddSliderValue(-1)),
-                                                      new InputActionDelegate(144, ChangeSplitAmount));
+                                                      new InputActionDelegate(RewiredConsts.Action.InventorySplitItem_IncreaseSplitAmount,data => AddSliderValue(1)),
+                                                      new InputActionDelegate(RewiredConsts.Action.InventorySplitItem_DecreaseSplitAmount,data => AddSliderValue(-1)),
+                                                      new InputActionDelegate(RewiredConsts.Action.InventorySplitItem_ChangeSplitAmount, ChangeSplitAmount));
             // Starts hidden; only Show activates the view.
             splitItemScreen.gameObject.SetActive(false);
         }
