@@ -94,7 +94,7 @@ namespace RENSAREN.Client.UIController.MenuUI
 				// binding; showing twice without hiding would replace the handle and leave the
 				// first registration live.
 				mInputDelegates = mInputManager.Register(
-					new InputActionDelegate(149, data => Back())
+					new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, data => Back())
 				);
 				
 				mInputManager.ActiveControllerChanged += OnActiveControllerChanged;

@@ -61,7 +61,7 @@ namespace RENSAREN.Client.UIController.MenuUI
                 name = "VisualizationItemVideoRenderTexture"
             };
 
-            mInputAction = new InputActionDelegate(41, data => OnAnyKeyPressed());
+            mInputAction = new InputActionDelegate(RewiredConsts.Action.Default_AnyKey, data => OnAnyKeyPressed());
             mInputActionList = mInputManager.Register(mInputAction);
                         
             // The clip length in seconds becomes the upper bound on how long the intro runs;

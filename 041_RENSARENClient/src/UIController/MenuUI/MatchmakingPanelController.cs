@@ -42,12 +42,12 @@ public class MatchmakingPanelController : AnUIController
 		BindingRepository.Bind(mViewModel.IsMatchmaking, delegate(bool value)
 		{
 			mView.CancelButton.JANButton.interactable = value;
-			mMenuGlyphBarUiController.UpdateGlyphVisibility(348);
+			mMenuGlyphBarUiController.UpdateGlyphVisibility(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialog);
 		});
 		BindingRepository.Click(mView.CancelButton.JANButton, viewModel.StopMatchmaking);
 		List<GlyphBinding> bindings = new List<GlyphBinding>
 		{
-			new GlyphBinding(348, "MainMenu.MatchmakingPanel.Cancel", () => mViewModel.IsMatchmaking.Value)
+			new GlyphBinding(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialog, "MainMenu.MatchmakingPanel.Cancel", () => mViewModel.IsMatchmaking.Value)
 		};
 		mMenuGlyphBarUiController = new MenuGlyphBarUiController(mView.GlyphsAnchor, mInputManager, bindings);
 		BindingRepository.Initialize();
@@ -55,7 +55,7 @@ public class MatchmakingPanelController : AnUIController
 		// only while shown; released in Dispose.
 		mInputActionList = mInputManager.Register(new InputActionDelegate[1]
 		{
-			new InputActionDelegate(353, delegate
+			new InputActionDelegate(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialogReleased, delegate
 			{
 				viewModel.StopMatchmaking();
 			})

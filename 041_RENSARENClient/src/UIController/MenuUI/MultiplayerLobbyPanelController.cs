@@ -113,7 +113,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 			mView.StartGameButton.JANButton.interactable = value;
 			// The start glyph's visibility predicate reads CanStart, so it must be re-evaluated
 			// whenever CanStart changes.
-			mMenuGlyphBarUiController.UpdateGlyphVisibility(360);
+			mMenuGlyphBarUiController.UpdateGlyphVisibility(RewiredConsts.Action.OptionsMenu_StartGame);
 			UpdateSelectedButton();
 		});
 		BindingRepository.Bind(mViewModel.MemberCount, delegate
@@ -148,7 +148,7 @@ public class MultiplayerLobbyPanelController : AnUIController
 				mView.WaitForOtherPlayer.gameObject.SetActive(hasLobby);
 				mView.PlayerManagementPanel.gameObject.SetActive(value: false);
 			}
-			mMenuGlyphBarUiController.UpdateGlyphVisibility(359);
+			mMenuGlyphBarUiController.UpdateGlyphVisibility(RewiredConsts.Action.OptionsMenu_ApplySettings);
 		});
 		// The player group and merc entry are templates cloned per item, so the originals stay
 		// hidden.
@@ -158,9 +158,9 @@ public class MultiplayerLobbyPanelController : AnUIController
 		BindingRepository.BindHierarchical(mViewModel.MercAssignments, OnMercAdded, OnMercRemoved);
 		List<GlyphBinding> bindings = new List<GlyphBinding>
 		{
-			new GlyphBinding(359, "Settings.Apply", () => mViewModel.HasLobbyData.Value),
-			new GlyphBinding(149, "MainMenu.MultiplayerCoopPanel.LeaveGame"),
-			new GlyphBinding(360, "MainMenu.MultiplayerCoopPanel.StartGame", () => mViewModel.CanStart.Value)
+			new GlyphBinding(RewiredConsts.Action.OptionsMenu_ApplySettings, "Settings.Apply", () => mViewModel.HasLobbyData.Value),
+			new GlyphBinding(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, "MainMenu.MultiplayerCoopPanel.LeaveGame"),
+			new GlyphBinding(RewiredConsts.Action.OptionsMenu_StartGame, "MainMenu.MultiplayerCoopPanel.StartGame", () => mViewModel.CanStart.Value)
 		};
 		// Created after the bindings above, whose callbacks use it; this relies on those callbacks
 		// not firing before Initialize below.
@@ -278,11 +278,11 @@ public class MultiplayerLobbyPanelController : AnUIController
 			// a hide would overwrite the earlier registration without disposing it.
 			mInputActionDelegates = mInputManager.Register(new InputActionDelegate[2]
 			{
-				new InputActionDelegate(360, delegate
+				new InputActionDelegate(RewiredConsts.Action.OptionsMenu_StartGame, delegate
 				{
 					OnStartGame();
 				}),
-				new InputActionDelegate(149, delegate
+				new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, delegate
 				{
 					mBackToMainMenu?.Invoke();
 				})
