@@ -52,17 +52,17 @@ namespace RENSAREN.Client.UIController.Misc
 			});
 			mInputHandle = mInputManager.PushMap(InputMaps.ConfirmOrCancelDialog);
 			// Cancel listens on 353 and confirm on 352, matching the glyphs below.
-			mInputActionList = mInputManager.Register(new InputActionDelegate(353, delegate
+			mInputActionList = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialogReleased, delegate
 			{
 				onCancel?.Invoke();
 				Dispose();
-			}), new InputActionDelegate(352, delegate
+			}), new InputActionDelegate(RewiredConsts.Action.ConfirmOrCancelDialog_ConfirmDialogReleased, delegate
 			{
 				onConfirm?.Invoke();
 				Dispose();
 			}));
 
-			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(352, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(353, mView.CancelGlyphAnchor));
+			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.ConfirmOrCancelDialog_ConfirmDialogReleased, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialogReleased, mView.CancelGlyphAnchor));
 		}
 
 		public void Dispose()

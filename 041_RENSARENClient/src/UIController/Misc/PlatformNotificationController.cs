@@ -89,15 +89,15 @@ namespace RENSAREN.Client.UIController.Misc
 			// dialog opened is ignored.
 			mInputActionList = mInputManager.Register(new InputActionDelegate[4]
 			{
-				new InputActionDelegate(365, delegate
+				new InputActionDelegate(RewiredConsts.Action.PlatformNotification_PlatformCancel, delegate
 				{
 					mCancelDown = true;
 				}),
-				new InputActionDelegate(363, delegate
+				new InputActionDelegate(RewiredConsts.Action.PlatformNotification_PlatformConfirm, delegate
 				{
 					mConfirmDown = true;
 				}),
-				new InputActionDelegate(366, delegate
+				new InputActionDelegate(RewiredConsts.Action.PlatformNotification_PlatformCancelRelease, delegate
 				{
 					if (mCancelDown)
 					{
@@ -118,7 +118,7 @@ namespace RENSAREN.Client.UIController.Misc
 						Dispose();
 					}
 				}),
-				new InputActionDelegate(364, delegate
+				new InputActionDelegate(RewiredConsts.Action.PlatformNotification_PlatformConfirmRelease, delegate
 				{
 					if (mConfirmDown)
 					{
@@ -133,7 +133,7 @@ namespace RENSAREN.Client.UIController.Misc
 				})
 			});
 
-			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(364, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(366, mView.CancelGlyphAnchor));
+			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.PlatformNotification_PlatformConfirmRelease, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.PlatformNotification_PlatformCancelRelease, mView.CancelGlyphAnchor));
 		}
 
 		public void Close()

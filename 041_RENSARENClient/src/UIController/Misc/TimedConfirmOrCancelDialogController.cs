@@ -53,18 +53,18 @@ namespace RENSAREN.Client.UIController.Misc
 				Dispose();
 			});
 			mInputHandle = mInputManager.PushMap(InputMaps.ConfirmOrCancelDialog);
-			mInputActionList = mInputManager.Register(new InputActionDelegate(353, delegate
+			mInputActionList = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialogReleased, delegate
 			{
 				DisposeInput();
 				onCancel?.Invoke();
 				Dispose();
-			}), new InputActionDelegate(352, delegate
+			}), new InputActionDelegate(RewiredConsts.Action.ConfirmOrCancelDialog_ConfirmDialogReleased, delegate
 			{
 				DisposeInput();
 				onConfirm?.Invoke();
 				Dispose();
 			}));
-			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(352, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(353, mView.CancelGlyphAnchor));
+			mGlyphBindings = mInputManager.Glyphs.Bind(UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.ConfirmOrCancelDialog_ConfirmDialogReleased, mView.ConfirmGlyphAnchor), UIExtensions.CreateDefaultButtonGlyph(RewiredConsts.Action.ConfirmOrCancelDialog_CancelDialogReleased, mView.CancelGlyphAnchor));
 		}
 
 		/// <summary>

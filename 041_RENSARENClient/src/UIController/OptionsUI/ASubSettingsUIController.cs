@@ -79,9 +79,9 @@ namespace RENSAREN.Client.UIController.OptionsUI
 
             List<GlyphBinding> glyphBindings = new List<GlyphBinding>
             {
-                new GlyphBinding(359, "Settings.Apply"),
-                new GlyphBinding(358, "Settings.RevertToDefault"),
-                new GlyphBinding(149, "Settings.Cancel")
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_ApplySettings, "Settings.Apply"),
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_RevertSettings, "Settings.RevertToDefault"),
+                new GlyphBinding(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, "Settings.Cancel")
             };
 
             mMenuGlyphBarUiController = new MenuGlyphBarUiController(mView.GlyphsAnchor, mInputManager, glyphBindings);
@@ -227,10 +227,10 @@ namespace RENSAREN.Client.UIController.OptionsUI
                 // The returned handle is kept so that exactly this map is popped on hide.
                 mInputMapObject = mInputManager.PushMap(new[] { InputMaps.DetailOptionsMenu });
                 mInputManager.ActiveControllerChanged += OnActiveControllerChanged;
-                mInputActionDelegates = mInputManager.Register(new InputActionDelegate(201, CycleSettings),
-                                                               new InputActionDelegate(149, args => Cancel()),
-                                                               new InputActionDelegate(358, args => RestoreDefault()),
-                                                               new InputActionDelegate(359, args => Apply()));
+                mInputActionDelegates = mInputManager.Register(new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsHorizontal, CycleSettings),
+                                                               new InputActionDelegate(RewiredConsts.Action.OptionsMenu_OptionsMenuClose, args => Cancel()),
+                                                               new InputActionDelegate(RewiredConsts.Action.OptionsMenu_RevertSettings, args => RestoreDefault()),
+                                                               new InputActionDelegate(RewiredConsts.Action.OptionsMenu_ApplySettings, args => Apply()));
                 // Selection is set before OnActiveControllerChanged runs, so it keeps it for touch
                 // and gamepad and clears it for mouse.
                 if (mSettingsInfoDictionary.Count > 0)
