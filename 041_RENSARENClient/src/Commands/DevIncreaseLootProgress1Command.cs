@@ -1,5 +1,6 @@
 using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using RENSAREN.Core.Compatibility.Coverage;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Commands
 {
@@ -17,7 +18,7 @@ namespace RENSAREN.Client.Commands
         /// </summary>
         protected override int Actvity
         {
-            get { return 1377269; }
+            get { return GameLogicIDs.Skills.DevIncreaseLootProgress1; }
         }
     }
 }

@@ -45,7 +45,7 @@ namespace RENSAREN.Client.Commands
         protected override void Execute(CampaignCommandContext unityClientCommandContext)
         {
             var missionCommands = unityClientCommandContext.Mission.InteractionServices.MissionCommands;
-            var skillId = 1377266;
+            var skillId = GameLogicIDs.Skills.DevGiveAffliction;
 
             var activityContext = new SerializableActivityContext();
             activityContext.Add(TriggerActivity.ContextEntries.AfflictionId, mAfflictionId);

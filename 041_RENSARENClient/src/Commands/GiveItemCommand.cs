@@ -77,7 +77,7 @@ namespace RENSAREN.Client.Commands
 
             var commands = unityClientCommandContext.Mission.InteractionServices.MissionCommands;
 
-            const int skillId = 393289;
+            const int skillId = GameLogicIDs.TriggerActivities.GiveItem;
             var skillContext = new SerializableActivityContext();
             // The item id goes in as a float while the amount stays an int.
             skillContext.Add(TriggerActivity.ContextEntries.JanItemId, mItemId);

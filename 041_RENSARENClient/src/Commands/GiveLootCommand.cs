@@ -55,7 +55,7 @@ namespace RENSAREN.Client.Commands
             var missionCommands = unityClientCommandContext.Mission.InteractionServices.MissionCommands;
             // The skill id is a fixed value; the loot table travels in the activity context, not
             // in the skill id.
-            var skillId = 393519;
+            var skillId = GameLogicIDs.TriggerActivities.GiveLoot;
 
             var activityContext = new SerializableActivityContext();
             activityContext.Add(TriggerActivity.ContextEntries.LootTableId, mLootTableId);

@@ -45,7 +45,7 @@ namespace RENSAREN.Client.Commands
         protected override void Execute(CampaignCommandContext unityClientCommandContext)
         {
             var missionCommands = unityClientCommandContext.Mission.InteractionServices.MissionCommands;
-            var skillId = 393716;
+            var skillId = GameLogicIDs.TriggerActivities.AddStatusEffect;
 
             var activityContext = new SerializableActivityContext();
             // The id is stored as a float, so very large ids would lose precision.

@@ -1,3 +1,5 @@
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+
 namespace RENSAREN.Client.Commands
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace RENSAREN.Client.Commands
     /// </summary>
     public class HealCommand : ActivityCheat
     {
-        protected override int Actvity => 1377267;
+        protected override int Actvity => GameLogicIDs.Skills.DevHeal;
 
         public override string GetUsage()
         {

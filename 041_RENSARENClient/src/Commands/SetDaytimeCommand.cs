@@ -3,6 +3,7 @@ using Dalvevio.Core.Compatibility.Annotations.ReSharper;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using RENSAREN.Client.Commands.Contexts;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Commands
 {
@@ -33,11 +34,11 @@ namespace RENSAREN.Client.Commands
         protected override void Execute(CampaignCommandContext unityClientCommandContext)
         {
             var missionCommands = unityClientCommandContext.Mission.InteractionServices.MissionCommands;
-            var skillId = 393290;
+            var skillId = GameLogicIDs.TriggerActivities.SetCampaignStatusValue;
 
             var activityContext = new SerializableActivityContext();
             // The context names which campaign status value to write and the value it gets.
-            activityContext.Add(TriggerActivity.ContextEntries.CampaignStatusValue, 1638404);
+            activityContext.Add(TriggerActivity.ContextEntries.CampaignStatusValue, GameLogicIDs.CampaignStatusValues.TimeOfDay);
             activityContext.Add(TriggerActivity.ContextEntries.Value, mDayTime);
 
             missionCommands.ActivateSkill(skillId, activityContext);
