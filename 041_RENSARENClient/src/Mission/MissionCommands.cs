@@ -242,7 +242,7 @@ namespace RENSAREN.Client.Mission
         {
             if (!string.IsNullOrEmpty(executedCommand?.GoalomatEventCommandExecuted))
             {
-                mGameworldCommunicationTarget.ActivateActiveSkill(393268,
+                mGameworldCommunicationTarget.ActivateActiveSkill(GameLogicIDs.TriggerActivities.ExecuteTriggerScriptItem,
                     new SerializableActivityContext { { TriggerActivity.ContextEntries.TriggerScriptItemId, executedCommand.GoalomatEventCommandExecuted } },
                     mGameworldInstance.EnvironmentEntity.Id, 0, 0, null, null, 0, seed, mExpectedCommands.Counter);
             }
@@ -256,7 +256,7 @@ namespace RENSAREN.Client.Mission
                 // through the communication target.
                 using (new VisualizationUnitPublisher(mGameworldInstance))
                 {
-                    mGameworldInstance.ActivitySystem.RunActivity(393268,
+                    mGameworldInstance.ActivitySystem.RunActivity(GameLogicIDs.TriggerActivities.ExecuteTriggerScriptItem,
                         new SerializableActivityContext { { TriggerActivity.ContextEntries.TriggerScriptItemId, mExpectedCommands.Peek().GoalomatEventWrongCommand } },
                         mGameworldInstance.EnvironmentEntity, IntVector2D.Zero, null, null, 0);
                 }
@@ -383,9 +383,9 @@ namespace RENSAREN.Client.Mission
 
         private static readonly HashSet<int> sIgnoreCommandVerification = new HashSet<int>
         {
-            350,
-            99962,
-            99963
+            GameLogicIDs.Activities.ChangeEntityControllComponentPlayerId,
+            GameLogicIDs.Activities.OpenOptionsMenu,
+            GameLogicIDs.Activities.CloseOptionsMenu
         };
     }
 }
