@@ -1004,7 +1004,7 @@ namespace RENSAREN.Client.Selection
 
 		public void PushCameraSnapshop()
 		{
-			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393527, new NullTriggerActivityContext(), this.ActiveEntity.Entity, this.ActiveEntity.Entity, new[] { this.ActiveEntity.Entity });
+			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(GameLogicIDs.TriggerActivities.PushCameraSnapshot, new NullTriggerActivityContext(), this.ActiveEntity.Entity, this.ActiveEntity.Entity, new[] { this.ActiveEntity.Entity });
 
 			if (visItem != null)
 			{
@@ -1047,7 +1047,7 @@ namespace RENSAREN.Client.Selection
 			contextData.AddNumber(ContextEntries.SnapshotZoom, executeZoom.ToInt());
 			contextData.AddNumber(ContextEntries.SnapshotRotate, executeRotate.ToInt());
 
-			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(393528, contextData, entity, entity, new[] { entity });
+			IVisualizationItem visItem = mActivitySystem.RunTriggerActivityClientSide(GameLogicIDs.TriggerActivities.PopCameraSnapshot, contextData, entity, entity, new[] { entity });
 
 			if (visItem != null)
 			{
