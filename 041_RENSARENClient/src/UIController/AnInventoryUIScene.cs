@@ -493,7 +493,7 @@ namespace RENSAREN.Client.UIController
                 {
                     // Opening and closing the options menu are done by activating fixed skill ids
                     // for the first owned member; with no owned member nothing happens.
-                    mSelection.MissionCommands.ActivateSkill(99962,
+                    mSelection.MissionCommands.ActivateSkill(GameLogicIDs.Activities.OpenOptionsMenu,
                         user,
                         user.GetAgentGridPosition(),
                         targetEntity: null,
@@ -513,7 +513,7 @@ namespace RENSAREN.Client.UIController
                 var user = mSelection.FirstOwnedMember;
                 if (user != null)
                 {
-                    mSelection.MissionCommands.ActivateSkill(99963,
+                    mSelection.MissionCommands.ActivateSkill(GameLogicIDs.Activities.CloseOptionsMenu,
                         user,
                         user.GetAgentGridPosition(),
                         targetEntity: null,
