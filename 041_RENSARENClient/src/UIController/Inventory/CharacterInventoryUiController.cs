@@ -247,7 +247,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mController.Add(buildUiButton);
             // This slot id marks the general inventory slot, which
             // GetFirstSelectableItemController uses.
-            if (viewModel.Slot.Id == 2293860)
+            if (viewModel.Slot.Id == GameLogicIDs.SlotIdentifiers.BaseInventory)
             {
                 mBaseInventoryController = buildUiButton;
             }
@@ -262,17 +262,17 @@ namespace RENSAREN.Client.UIController.Inventory
         {
             switch (viewModel.Slot.Id)
             {
-                case 2293763:
+                case GameLogicIDs.SlotIdentifiers.Head:
                     return mCharacterPanelView.PaperdollGroup.Anchor_HeadSlot;
-                case 2293764:
+                case GameLogicIDs.SlotIdentifiers.Body:
                     return mCharacterPanelView.PaperdollGroup.Anchor_BodySlot;
-                case 2293765:
+                case GameLogicIDs.SlotIdentifiers.Leg:
                     return mCharacterPanelView.PaperdollGroup.Anchor_LegSlot;
-                case 2293767:
+                case GameLogicIDs.SlotIdentifiers.Unique:
                     return mCharacterPanelView.PaperdollGroup.Anchor_UniqueSlot;
-                case 2293761:
+                case GameLogicIDs.SlotIdentifiers.Hand:
                     return mCharacterPanelView.PaperdollGroup.Anchor_WeaponSlot_01;
-                case 2293766:
+                case GameLogicIDs.SlotIdentifiers.Backpack:
                     return mCharacterPanelView.PaperdollGroup.Anchor_BackpackSlot;
                 default:
                     return mCharacterPanelView.Anchor_InventorySlots.RectTransform;

@@ -127,7 +127,7 @@ namespace RENSAREN.Client.UIController.Inventory
             // Only the slot with this fixed id is shown; with no such slot there is no slot
             // controller, layout or manager participant.
             var playerInventory = mVisualEntity.InventoryViewModel.Slots
-                .FirstOrDefault(p => p.Slot.Id == 2293860);
+                .FirstOrDefault(p => p.Slot.Id == GameLogicIDs.SlotIdentifiers.BaseInventory);
 
             if (playerInventory != null)
             {

@@ -351,7 +351,7 @@ namespace RENSAREN.Client.UIController.Inventory
             // Only these two skill ids get an alternate icon: the icon of the ammo template named
             // by the weapon's caliber. Every other case, or any missing component or template,
             // yields an empty string.
-            if (skill.Id == 1376381 || skill.Id == 2686994)
+            if (skill.Id == GameLogicIDs.Skills.UnloadAmmoBattle || skill.Id == GameLogicIDs.RestingSkills.UnloadAmmo)
             {
                 if (selectedItem.Entity.TryGetComponent(out Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components.WeaponDefinitionComponent weaponDefinition))
                 {

@@ -8,6 +8,7 @@ using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using UnityEngine.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.UIController.Inventory
 {
@@ -207,7 +208,7 @@ namespace RENSAREN.Client.UIController.Inventory
             mSplitItemScreenView.CancelButton.onClick.AddListener(Cancel);
 
             // Reads the status value with this id as the count of movable items in the stack.
-            var stack = mItemOfSlot.GetComponent<Dalvevio.RENSAREN.ServerClientCommons.GameLogic.StatusValueContainer>().GetById(262145);
+            var stack = mItemOfSlot.GetComponent<Dalvevio.RENSAREN.ServerClientCommons.GameLogic.StatusValueContainer>().GetById(GameLogicIDs.ItemStatusValues.Quantity);
             float numberOfMovableStackItems = stack.Value;
 
             
