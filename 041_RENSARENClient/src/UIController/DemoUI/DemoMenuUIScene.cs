@@ -107,7 +107,7 @@ namespace RENSAREN.Client.UIController.DemoUI
             if (!difficultyLookup.TryGetValue(startLevelConfig.Difficulty, out difficultyId))
             {
                 Logger.Default.Warning($"{nameof(DemoMenuUIScene)}.{nameof(OnLevelStartButtonClicked)}(): Couldn't parse {startLevelConfig.Difficulty} -> set to Normal");
-                difficultyId = 917505;
+                difficultyId = GameLogicIDs.DifficultySettingsKeys.Normal;
             }
 
             if (successfullyParsed)

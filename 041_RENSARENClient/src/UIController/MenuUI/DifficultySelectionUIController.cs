@@ -8,6 +8,7 @@ using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Visualization.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.UIController.MenuUI
 {
@@ -27,7 +28,7 @@ namespace RENSAREN.Client.UIController.MenuUI
 		/// Defaults to the value the Normal toggle sets, so starting without touching a toggle
 		/// gives Normal.
 		/// </summary>
-		private int mSelectedDifficulty = 917505;
+		private int mSelectedDifficulty = GameLogicIDs.DifficultySettingsKeys.Normal;
 		private bool mSkipTutorial;
 
 		public DifficultySelectionUIController(DifficultySelectionView view, ICampaignStartCharacterSelectionViewModel characterSelectionViewModel, IInputManager inputManager, Action backAction, Action<int, int[], bool> confirmAction) : base(view.gameObject)
@@ -40,9 +41,9 @@ namespace RENSAREN.Client.UIController.MenuUI
 
 			BindingRepository.Click(view.BackButton.JANButton, Back);
 			BindingRepository.Click(view.StartButton.JANButton, Start);
-			BindingRepository.Toggle(view.Easy.JANToggle, enabled => ToggleDifficulty(enabled, 917504));
-			BindingRepository.Toggle(view.Normal.JANToggle, enabled => ToggleDifficulty(enabled, 917505));
-			BindingRepository.Toggle(view.Hard.JANToggle, enabled => ToggleDifficulty(enabled, 917506));
+			BindingRepository.Toggle(view.Easy.JANToggle, enabled => ToggleDifficulty(enabled, GameLogicIDs.DifficultySettingsKeys.Easy));
+			BindingRepository.Toggle(view.Normal.JANToggle, enabled => ToggleDifficulty(enabled, GameLogicIDs.DifficultySettingsKeys.Normal));
+			BindingRepository.Toggle(view.Hard.JANToggle, enabled => ToggleDifficulty(enabled, GameLogicIDs.DifficultySettingsKeys.Hard));
 			BindingRepository.Toggle(view.SkipTutorial.JANToggle, b => mSkipTutorial = b);
 
 			mView.Title.Text = LocalizationManager.Translate("Difficulty.Caption");
