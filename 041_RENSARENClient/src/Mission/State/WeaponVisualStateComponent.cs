@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Core.Compatibility;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Mission.State
 {
@@ -43,14 +44,14 @@ namespace RENSAREN.Client.Mission.State
         {
             // Ammo is the only weapon value with current and maximum observables; both start at 0
             // until the base class fills them from the container.
-            AddObservable(262244, mCurrentAmmo, mMaxAmmo, mAmmoModifiers, true);
+            AddObservable(GameLogicIDs.ItemStatusValues.Ammo, mCurrentAmmo, mMaxAmmo, mAmmoModifiers, true);
 
             // Aim bonus, reliability, damage and armor piercing pass null for current and maximum,
             // so only their modifier lists are exposed here.
-            AddObservable(262262, null, (IObservableVariable<float>)null, mAimBonusModifiers, true);
+            AddObservable(GameLogicIDs.ItemStatusValues.AimBonusCTHModifier, null, (IObservableVariable<float>)null, mAimBonusModifiers, true);
             AddObservable(262255, null, (IObservableVariable<float>)null, mReliabilityModifiers, true);
             AddObservable(262248, null, (IObservableVariable<float>)null, mDamageModifiers, true);
-            AddObservable(262245, null, (IObservableVariable<float>)null, mArmorPiercingModifiers, true);
+            AddObservable(GameLogicIDs.ItemStatusValues.ArmorPiercing, null, (IObservableVariable<float>)null, mArmorPiercingModifiers, true);
         }
 
         public IObservableValue<int> CurrentAmmo

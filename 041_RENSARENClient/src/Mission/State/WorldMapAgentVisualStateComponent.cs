@@ -3,6 +3,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.Savegames;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Core.Compatibility;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Mission.State
 {
@@ -47,9 +48,9 @@ namespace RENSAREN.Client.Mission.State
          base(statusValueContainer)
         {
 
-            AddObservable(458754, mStandardActions, mMaxStandardActions, null, false);
-            AddObservable(458755, mMovementActions, mMaxMovementActions, null, false);
-            AddObservable(458756, mRestingActions, mMaxRestingActions, null, false);
+            AddObservable(GameLogicIDs.AgentStatusValues.StandardActions, mStandardActions, mMaxStandardActions, null, false);
+            AddObservable(GameLogicIDs.AgentStatusValues.MovementActions, mMovementActions, mMaxMovementActions, null, false);
+            AddObservable(GameLogicIDs.AgentStatusValues.RestingActions, mRestingActions, mMaxRestingActions, null, false);
         }
 
         public IObservableValue<int> CurrentHealth
