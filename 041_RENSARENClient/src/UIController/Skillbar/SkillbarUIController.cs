@@ -265,31 +265,31 @@ namespace RENSAREN.Client.UIController.Skillbar
             // recoil.
             switch (skillDefinition.Id)
             {
-                case 1376260:
-                case 1376286:
+                case GameLogicIDs.Skills.StandardMelee:
+                case GameLogicIDs.Skills.TigerClaw:
                     type = AttackTypes.Melee;
                     break;
 
-                case 1376259:
-                case 1376280:
-                case 1376288:
-                case 1376373:
-                case 1376377:
-                case 1376378:
-                case 1376507:
+                case GameLogicIDs.Skills.Grenade:
+                case GameLogicIDs.Skills.ThrowKnife:
+                case GameLogicIDs.Skills.ShadowThrowKnife:
+                case GameLogicIDs.Skills.ThrowSmokeGrenade:
+                case GameLogicIDs.Skills.ThrowIED:
+                case GameLogicIDs.Skills.ThrowBlissGasGrenade:
+                case GameLogicIDs.Skills.ThrowItem:
                     type = AttackTypes.Throwing;
                     break;
 
-                case 1376257:
-                case 1376270:
+                case GameLogicIDs.Skills.ShootWeapon:
+                case GameLogicIDs.Skills.ShootShotgun:
                     type = AttackTypes.Firearm;
                     isPistolSkill = true;
                     break;
 
-                case 1376262:
-                case 1376267:
-                case 1376278:
-                case 1376284:
+                case GameLogicIDs.Skills.Overwatch:
+                case GameLogicIDs.Skills.Burst:
+                case GameLogicIDs.Skills.ShotgunBurst:
+                case GameLogicIDs.Skills.FullAuto:
                     type = AttackTypes.Firearm;
                     break;
             }
@@ -325,7 +325,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                         {
                             // Only entries under this one key are summed. Other crit keys on the
                             // same perk are ignored, and a sum of zero adds no panel.
-                            if (bonus.Key == 458772)
+                            if (bonus.Key == GameLogicIDs.AgentStatusValues.MeleeCriticalChanceModifier)
                             {
                                 bonusSum += bonus.Value;
                             }
@@ -382,40 +382,40 @@ namespace RENSAREN.Client.UIController.Skillbar
                     // leaves both keys at 0, so only entries keyed 0 would match.
                     if (isPistolSkill && nightRange > 0f)
                     {
-                        hitBonus = 458880;
-                        iconCritBonus = 458909;
+                        hitBonus = GameLogicIDs.AgentStatusValues.BaseSingleShotChanceToHit;
+                        iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierSingleShotWeapons;
                     }
                     else
                     {
                         switch (weaponType)
                         {
-                            case 2818048:
-                                hitBonus = 458873;
-                                iconCritBonus = 458908;
+                            case GameLogicIDs.WeaponTypes.AssaultRifle:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseAssaultRifleChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierAssault;
                                 break;
-                            case 2818049:
-                                hitBonus = 458874;
-                                iconCritBonus = 458907;
+                            case GameLogicIDs.WeaponTypes.HeavyWeapons:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseHeavyWeaponChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierHeavyWeapon;
                                 break;
-                            case 2818051:
-                                hitBonus = 458876;
-                                iconCritBonus = 458905;
+                            case GameLogicIDs.WeaponTypes.Pistol:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BasePistolChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierPistol;
                                 break;
-                            case 2818052:
-                                hitBonus = 458877;
-                                iconCritBonus = 458904;
+                            case GameLogicIDs.WeaponTypes.Rifle:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseSniperRifleChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierSniper;
                                 break;
-                            case 2818054:
-                                hitBonus = 458872;
-                                iconCritBonus = 458906;
+                            case GameLogicIDs.WeaponTypes.SMG:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseSMGChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierSmg;
                                 break;
-                            case 2818053:
-                                hitBonus = 458878;
-                                iconCritBonus = 458903;
+                            case GameLogicIDs.WeaponTypes.Shotgun:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseShotgunChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierShotgun;
                                 break;
-                            case 2818055:
-                                hitBonus = 458879;
-                                iconCritBonus = 458902;
+                            case GameLogicIDs.WeaponTypes.Special:
+                                hitBonus = GameLogicIDs.AgentStatusValues.BaseSpecialWeaponsChanceToHit;
+                                iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierSpecialWeapon;
                                 break;
                             default:
                                 break;
@@ -472,7 +472,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int bonusSum = 0;
                             foreach (var bonus in perk.RecoilBonus)
                             {
-                                if (bonus.Key == 262263)
+                                if (bonus.Key == GameLogicIDs.ItemStatusValues.BurstCTHPenaltyFactorPerAdditionalBullet)
                                 {
                                     bonusSum += bonus.Value;
                                 }
@@ -533,7 +533,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int bonusSum = 0;
                             foreach (var bonus in perk.HitChanceBonus)
                             {
-                                if (bonus.Key == 458761)
+                                if (bonus.Key == GameLogicIDs.AgentStatusValues.BaseThrowingChanceToHit)
                                 {
                                     bonusSum += bonus.Value;
                                 }
@@ -556,7 +556,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             int bonusSum = 0;
                             foreach (var bonus in perk.CritChanceBonus)
                             {
-                                if (bonus.Key == 458771)
+                                if (bonus.Key == GameLogicIDs.AgentStatusValues.ThrowingCriticalChanceModifier)
                                 {
                                     bonusSum += bonus.Value;
                                 }
@@ -580,9 +580,9 @@ namespace RENSAREN.Client.UIController.Skillbar
                 // A flat -20 night penalty is shown when the target has the status effect, the
                 // source lacks night ops and the target's listed status value is not positive.
                 // This runs for firearm and throwing alike.
-                if (result.Target != null && result.Target.HasStatusEffect(131077)
+                if (result.Target != null && result.Target.HasStatusEffect(GameLogicIDs.StatusEffects.Night)
                     && !result.Source.HasComponent<NightOpsComponent>()
-                    && !(result.Target.GetStatusValueOrDefault(458792, 0f) > 0f))
+                    && !(result.Target.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.LightVisibilityIntensity, 0f) > 0f))
                 {
                     PassiveBonusController c = new PassiveBonusController(PassiveBonusType.NightPenalty, "ui/textures/perks/Perk_NightOps_01", -20, new PassiveBonusPanel(), mSkillsView.PassiveBoniAnchor.GetComponent<RectTransform>());
                     mPassiveBonusControllers.Add(c);
@@ -786,7 +786,7 @@ namespace RENSAREN.Client.UIController.Skillbar
 
         private void UpdateOverwatchAngles(ActivityEvaluationResult lastResult, SkillDefinition skillDefinition)
         {
-            float wpAngle = lastResult.ExecutingEntity.GetStatusValueOrDefault(262261, -1f);
+            float wpAngle = lastResult.ExecutingEntity.GetStatusValueOrDefault(GameLogicIDs.ItemStatusValues.OverwatchAngle, -1f);
 
             mSkillsView.OverwatchName.Text = LocalizationManager.Translate("ItemInfo.Stats.Angle");
 
@@ -803,7 +803,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                 return;
             }
 
-            float baseAP = lastResult.Source.GetStatusValueOrDefault(458754, 0f);
+            float baseAP = lastResult.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions, 0f);
             // Remove the current configuration's surcharge so each button can be costed from the
             // same base. Example: a cost of 5 with 1 additional point gives 4.
             int baseCost = lastResult.ActivityCost.StandardActions;
@@ -870,7 +870,7 @@ namespace RENSAREN.Client.UIController.Skillbar
             // Shift the index by one so that icons 0 to the stored index inclusive show as already
             // chosen. Example: stored index 1 fills icons 0 and 1.
             int currentSkillConfigurationIndex = this.GetCurrentSkillConfigurationIndex() + 1;
-            float baseAP = lastResult.Source.GetStatusValueOrDefault(458754, 0f);
+            float baseAP = lastResult.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions, 0f);
             int baseCost = lastResult.ActivityCost.StandardActions;
             if (skillConfiguration.ActivityContext.HasNumber(SkillParameters.AdditionalActionPoints))
             {
@@ -913,7 +913,7 @@ namespace RENSAREN.Client.UIController.Skillbar
         private bool UpdateBulletBar(ActivityEvaluationResult lastResult, SkillDefinition skillDefinition)
         {
             if (!(lastResult.ExecutingEntity != null
-                && lastResult.ExecutingEntity.HasStatusValue(262244)))
+                && lastResult.ExecutingEntity.HasStatusValue(GameLogicIDs.ItemStatusValues.Ammo)))
             {
                 return false;
             }
@@ -959,7 +959,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                     baseLineCost -= additionalCost;
                 }
 
-                float baseAP = lastResult.Source.GetStatusValueOrDefault(458754, 0f);
+                float baseAP = lastResult.Source.GetStatusValueOrDefault(GameLogicIDs.AgentStatusValues.StandardActions, 0f);
 
                 int maxAddBonus = 0;
                 // Walk every configuration of this skill. The largest bullet bonus sets how many
