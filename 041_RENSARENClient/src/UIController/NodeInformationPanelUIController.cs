@@ -127,13 +127,13 @@ namespace RENSAREN.Client.UIController
 
 			switch (scoutStateID)
 			{
-				case 1442092:
+				case GameLogicIDs.States.ScoutStateScouted:
 					nameText.Text = string.Format("{0}: {1}", scoutTargetType, visualEntity.DisplayName);
 					break;
-				case 1442094:
+				case GameLogicIDs.States.ScoutStateKnown:
 					nameText.Text = string.Format("{0}: {1}", scoutTargetType, visualEntity.DisplayName);
 					break;
-				case 1442093:
+				case GameLogicIDs.States.ScoutStateUnknown:
 					nameText.Text = string.Format("{0}: Unknown", scoutTargetType);
 
 					if (scoutTargetEntity == GetIslandInfoNode().Entity)
@@ -202,7 +202,7 @@ namespace RENSAREN.Client.UIController
 				{
 					TemplateReferenceComponent templateReferenceComponent;
 					return a.GraphNode.Entity.TryGetComponent(out templateReferenceComponent) &&
-						templateReferenceComponent.Reference == 2490377;
+						templateReferenceComponent.Reference == GameLogicIDs.NodeTemplates.IslandInfo;
 				}));
 		}
 
