@@ -322,8 +322,8 @@ namespace RENSAREN.Client.Audio
                 switch (characterAwareness.Value.CurrentState)
                 {
                     case 0:
-                    case 1441793:
-                    case 1441800:
+                    case GameLogicIDs.States.AwarenessUnaware:
+                    case GameLogicIDs.States.AwarenessPacified:
                         // Any tracked entity of a hostile team in one of these states clears the
                         // Combat flag.
                         if (mHostileTeams.Contains(characterAwareness.Value.Team))
@@ -331,14 +331,14 @@ namespace RENSAREN.Client.Audio
                             battleGoesOn = false;
                         }
                         break;
-                    case 1441794:
+                    case GameLogicIDs.States.AwarenessSuspicious:
                         numberCombatants++;
                         if (mHostileTeams.Contains(characterAwareness.Value.Team))
                         {
                             battleGoesOn = false;
                         }
                         break;
-                    case 1441795:
+                    case GameLogicIDs.States.AwarenessAlarmed:
                         numberGroups++;
                         break;
                     // Unknown ids are logged and otherwise ignored, adding to neither count.
