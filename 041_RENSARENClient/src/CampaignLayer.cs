@@ -807,14 +807,14 @@ namespace RENSAREN.Client
 
 			// Entity definition 720898 is the campaign template; it is instantiated as a copy
 			// before being registered on the new entity.
-			var campaignTemplate = (EntityTemplate)this.mSystemLayer.StaticData.GameData.EntityDefinitions[720898].Instantiate();
+			var campaignTemplate = (EntityTemplate)this.mSystemLayer.StaticData.GameData.EntityDefinitions[GameLogicIDs.TemplateIdentifiers.Campaign].Instantiate();
 			this.mEntitySystem.Register(this.mCampaignEntity, campaignTemplate);
 
 			StatusValueContainer statusValueContainer;
 			if (this.mCampaignEntity.TryGetComponent(out statusValueContainer))
 			{
 				// The chosen difficulty is written to status value 1638400 of the campaign entity.
-				statusValueContainer.SetModifiedValue(1638400, difficulty);
+				statusValueContainer.SetModifiedValue(GameLogicIDs.CampaignStatusValues.Difficulty, difficulty);
 			}
 
 			var campaignDataComponent = mCampaignEntity.GetComponent<CampaignDataComponent>();
