@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
 {
@@ -464,7 +465,7 @@ namespace RENSAREN.Client.UIController.WorldMapUI.RestingSkills
         {
             // Skills outside group 2949125 get no button. A null is returned, which
             // DeleteSkillButton ignores.
-            if (skillViewModel.SkillDefinition.SkillGroupId != 2949125)
+            if (skillViewModel.SkillDefinition.SkillGroupId != GameLogicIDs.SkillGroups.MetaSkillGroup)
                 return null;
 
             WorldMapSkill lWorldMapSkill = new WorldMapSkill(mSelection, skillViewModel, this);
