@@ -6,6 +6,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -25,7 +26,7 @@ namespace RENSAREN.Client.Achievements
 
 		public AlienAchievement(IAchievementStorage achievementStorage, IMissionController missionController, IMultiplayerManager multiplayerManager, IGameData gameData) : base(achievementStorage, missionController, multiplayerManager, gameData)
 		{
-			mAlienWeapons = new List<int>{ 786494 };
+			mAlienWeapons = new List<int>{ GameLogicIDs.Items.AlienPistol };
 		}
 		
 		public override void Dispose()

@@ -4,6 +4,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Events;
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -56,7 +57,7 @@ namespace RENSAREN.Client.Achievements
             {
                 // Node.Entity is not null-checked; the template reference picks out one node type,
                 // not a group.
-                if(eventData.Node.Entity.TryGetComponent(out templateReferenceComponent) && templateReferenceComponent.Reference == 2490404)
+                if(eventData.Node.Entity.TryGetComponent(out templateReferenceComponent) && templateReferenceComponent.Reference == GameLogicIDs.NodeTemplates.ElliotsPalace)
                     mAchievementStorage.IncrementAchievement(this); 
             }
 

@@ -4,6 +4,7 @@ using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using RENSAREN.Client.Mission;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -51,7 +52,7 @@ namespace RENSAREN.Client.Achievements
             if (eventData.StateComponent != null){
                 // Both the state id and the objective's internal name must match; either alone is
                 // not enough.
-                if (eventData.StateComponent.CurrentState.Id == 3211267 && eventData.StateComponent.InternalName == "Main_StopBlackMercs")
+                if (eventData.StateComponent.CurrentState.Id == GameLogicIDs.BattleObjectiveStates.Complete && eventData.StateComponent.InternalName == "Main_StopBlackMercs")
                 {
                     mAchievementStorage.IncrementAchievement(this);
                 }

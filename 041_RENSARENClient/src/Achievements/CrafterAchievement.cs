@@ -6,6 +6,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -24,7 +25,7 @@ namespace RENSAREN.Client.Achievements
 
 		public CrafterAchievement(IAchievementStorage achievementStorage, IMissionController missionController, IMultiplayerManager multiplayerManager, IGameData gameData) : base(achievementStorage, missionController, multiplayerManager, gameData)
 		{
-			mCraftingSkills = new List<int>{ 2686984, 2686993, 2686996, 2687004 };
+			mCraftingSkills = new List<int>{ GameLogicIDs.RestingSkills.CraftIED, GameLogicIDs.RestingSkills.CraftArmorImprovement, GameLogicIDs.RestingSkills.CraftSilencer, GameLogicIDs.RestingSkills.CraftWeaponMod };
 		}
 		
 		public override void Dispose()

@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using RENSAREN.Client.Mission;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -64,7 +65,7 @@ namespace RENSAREN.Client.Achievements
                     // The attacker must be non-AI and the victim must be AI; player-on-player
                     // kills or AI kills do not count.
                     if (lastAttackedBy.LastAttacker != null
-                        && templateReference.Reference == 786736
+                        && templateReference.Reference == GameLogicIDs.Items.Spoon
                         && lastAttackedBy.LastAttacker.TryGetComponent(out componentControl)
                         && componentControl.IsAIControlled == false)
                     {

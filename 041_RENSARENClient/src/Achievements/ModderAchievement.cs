@@ -5,6 +5,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
 
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.Achievements
 {
@@ -57,7 +58,7 @@ namespace RENSAREN.Client.Achievements
                 if (!sourceControlComponent.IsAIControlled)
                 {
                     // Only this skill template id counts; any other skill is ignored.
-                    if (eventData.Skill.Id == 2686987)
+                    if (eventData.Skill.Id == GameLogicIDs.RestingSkills.ApplyItemModification)
                     {
                         // MaxCount is 1, so one qualifying cast fills the achievement.
                         this.mAchievementStorage.IncrementAchievement(this);

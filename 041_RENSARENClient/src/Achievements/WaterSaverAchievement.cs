@@ -3,6 +3,7 @@ using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 /// <summary>
 /// Prevented the poisoning of the reservoir of drinking water (Quest: Stop Poisoning)
@@ -54,7 +55,7 @@ namespace RENSAREN.Client.Achievements
             // Both the state id and the internal name must match; the null check skips events that
             // have no state component.
             if (eventData.StateComponent != null &&
-                eventData.StateComponent.CurrentState.Id == 3211267 &&
+                eventData.StateComponent.CurrentState.Id == GameLogicIDs.BattleObjectiveStates.Complete &&
                 eventData.StateComponent.InternalName == @"Sub_StopPoisoning")
             {
                 // Other state changes of the same objective do not count, because only this state

@@ -3,6 +3,7 @@ using Dalvevio.Platform;
 using Dalvevio.RENSAREN.ServerClientCommons.Events;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.Client.Mission;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 /// <summary>
 /// Placed the rubber duck to finish the objective "Place Rubber Duck"
@@ -54,7 +55,7 @@ namespace RENSAREN.Client.Achievements
             // Uses the same state id as the other objective achievements, so only the objective
             // name tells them apart.
             if (eventData.StateComponent != null &&
-                eventData.StateComponent.CurrentState.Id == 3211267 &&
+                eventData.StateComponent.CurrentState.Id == GameLogicIDs.BattleObjectiveStates.Complete &&
                 eventData.StateComponent.InternalName == @"Main_PlaceRubberDuck")
             {
                 // This fires on every matching change; with MaxCount 1 a single match is enough.
