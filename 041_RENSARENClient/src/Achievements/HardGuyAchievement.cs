@@ -53,9 +53,9 @@ namespace RENSAREN.Client.Achievements
         {
             // Status values are stored as floats and truncated to int for the comparison; a
             // missing status reads as 0.
-            var missionType = (int)EntitySystemExtensions.GetStatusValueOrDefault(mMissionController.Mission.GameworldInstance.CampaignEntity, GameLogicIDs.CampaignStatusValues.Difficulty, 0f);
+            var difficulty = (int)EntitySystemExtensions.GetStatusValueOrDefault(mMissionController.Mission.GameworldInstance.CampaignEntity, GameLogicIDs.CampaignStatusValues.Difficulty, 0f);
 
-            if (mMissionController.Mission.Level.Name == "04-02_CastleIndoor" && missionType == GameLogicIDs.DifficultySettingsKeys.Hard)
+            if (mMissionController.Mission.Level.Name == "04-02_CastleIndoor" && difficulty == GameLogicIDs.DifficultySettingsKeys.Hard)
             {
                 mAchievementStorage.IncrementAchievement(this);
             }
