@@ -52,11 +52,8 @@ namespace RENSAREN.Client.UIController.Tooltip
             mLocalResourceLoader = new LocalResourceLoader();
 
 
-            // The view model must also be an INavigableViewModel, otherwise this cast throws.
-            INavigableViewModel navVm = viewModel;
-
             WeaponDefinitionComponent weaponDefinition;
-            navVm.Entity.TryGetComponent<WeaponDefinitionComponent>(out weaponDefinition);
+            viewModel.Entity.TryGetComponent<WeaponDefinitionComponent>(out weaponDefinition);
 
             if (weaponDefinition != null)
             {
