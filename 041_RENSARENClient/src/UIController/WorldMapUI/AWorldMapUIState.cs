@@ -17,8 +17,6 @@ namespace RENSAREN.Client.UIController.WorldMapUI
         public AWorldMapUIState(IWorldMapViewModel worldMapViewModel, String name) : base(name)
         {
             mViewModel = worldMapViewModel;
-            // The view model must also implement IMissionViewModel, otherwise the as-cast yields
-            // null and this line throws.
             mSelection = worldMapViewModel.Selection;
         }
     }
