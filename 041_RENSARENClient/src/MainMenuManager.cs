@@ -139,7 +139,7 @@ namespace RENSAREN.Client
         {
             yield return null;
             // Fixed difficulty and mercenary IDs used only by the automated test start.
-            StartNewCampaign(1, new[] { 720999, 720997 }, false);
+            StartNewCampaign(1, new[] { GameLogicIDs.TemplateIdentifiers.DrQ, GameLogicIDs.TemplateIdentifiers.Ivan }, false);
         }
 
         public void StartNewCampaign(int difficulty, int[] mercenaryIds, bool skipTutorial, Action customStartCallback = null)
