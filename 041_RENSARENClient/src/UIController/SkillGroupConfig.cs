@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 
 namespace RENSAREN.Client.UIController
 {
@@ -32,7 +33,7 @@ namespace RENSAREN.Client.UIController
         {
             new SkillGroupConfig
             {
-                GroupId = 2949121,
+                GroupId = GameLogicIDs.SkillGroups.WeaponSkillsGroup,
                 NumberOfSlots = 0,
                 SortBy = SortMode.ByOrder,
                 Spacing = 1,
@@ -40,7 +41,7 @@ namespace RENSAREN.Client.UIController
             },
             new SkillGroupConfig
             {
-                GroupId = 2949122,
+                GroupId = GameLogicIDs.SkillGroups.FixWeaponSkillsGroup,
                 NumberOfSlots = 0,
                 SortBy = SortMode.ByOrder,
                 Spacing = 1,
@@ -48,7 +49,7 @@ namespace RENSAREN.Client.UIController
             },
             new SkillGroupConfig
             {
-                GroupId = 2949123,
+                GroupId = GameLogicIDs.SkillGroups.MiscSkillGroup,
                 NumberOfSlots = 0,
                 SortBy = SortMode.ByOrder,
                 Spacing = 1,
@@ -56,7 +57,7 @@ namespace RENSAREN.Client.UIController
             },
             new SkillGroupConfig
             {
-                GroupId = 2949124,
+                GroupId = GameLogicIDs.SkillGroups.HeroSkillGroup,
                 NumberOfSlots = 0,
                 SortBy = SortMode.ByOrder,
                 Spacing = 1,

@@ -1371,7 +1371,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                 int groupId = skillGroupConfig.GroupId;
                 // This group id goes under the rage group's parent with rage spacing. Every other
                 // group goes under the AP group's parent.
-                if (groupId == 2949124)
+                if (groupId == GameLogicIDs.SkillGroups.HeroSkillGroup)
                 {
                     skillGroup.Init(this.mSkillsView.RageSkillGroup.RectTransform.parent, this.mToggleGroupHandler, this.mSkillsView.RageSpacing);
                 }
