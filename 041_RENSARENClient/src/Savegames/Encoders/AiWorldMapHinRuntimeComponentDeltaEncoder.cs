@@ -22,13 +22,13 @@ namespace RENSAREN.Client.Savegames.Encoders
             {
                 var battleHints = new List<AIWorldMapHintRuntimeComponent.BattleHint>();
                 var loadedHints = loadedValue.ToArray();
-                foreach (var loadedVal in loadedHints)
+                foreach (var loadedHint in loadedHints)
                 {
-                    var loadedObj = loadedVal.ToObject();
+                    var loadedHintObject = loadedHint.ToObject();
                     var hint = new AIWorldMapHintRuntimeComponent.BattleHint
                     {
-                        Map = loadedObj.GetString("Map"),
-                        NodeId = loadedObj.GetString("NodeId")
+                        Map = loadedHintObject.GetString("Map"),
+                        NodeId = loadedHintObject.GetString("NodeId")
                     };
                     battleHints.Add(hint);
                 }
