@@ -153,9 +153,9 @@ namespace RENSAREN.Client.UIController.BattleUI.Glyphs
         private void UpdateVisibility()
         {
 
-            foreach(var keyConstVal in mGlyphController)
+            foreach(var idAndController in mGlyphController)
             {
-                keyConstVal.Value.UpdateVisibility();
+                idAndController.Value.UpdateVisibility();
             }
         }
 
