@@ -52,10 +52,10 @@ namespace RENSAREN.Client.Savegames.Encoders
                 var hints = valueFactory.CreateArray();
                 foreach (var hint in instance.BattleHints)
                 {
-                    var obj = valueFactory.CreateObject();
-                    obj.Store("Map", valueFactory.CreateString(hint.Map));
-                    obj.Store("NodeId", valueFactory.CreateString(hint.NodeId));
-                    hints.Add(obj);
+                    var savedHint = valueFactory.CreateObject();
+                    savedHint.Store("Map", valueFactory.CreateString(hint.Map));
+                    savedHint.Store("NodeId", valueFactory.CreateString(hint.NodeId));
+                    hints.Add(savedHint);
                 }
                 return hints;
             }

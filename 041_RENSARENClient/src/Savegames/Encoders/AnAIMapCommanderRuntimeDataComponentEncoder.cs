@@ -31,10 +31,10 @@ namespace RENSAREN.Client.Savegames.Encoders
                     var array = valueFactory.CreateArray();
                     foreach (var turnEvent in instance.TurnEvents)
                     {
-                        var obj = valueFactory.CreateObject();
-                        obj.Store(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.Function), valueFactory.CreateString(turnEvent.Function));
-                        obj.Store(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.TargetRound), valueFactory.CreateInt(turnEvent.TargetRound));
-                        array.Add(obj);
+                        var savedTurnEvent = valueFactory.CreateObject();
+                        savedTurnEvent.Store(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.Function), valueFactory.CreateString(turnEvent.Function));
+                        savedTurnEvent.Store(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.TargetRound), valueFactory.CreateInt(turnEvent.TargetRound));
+                        array.Add(savedTurnEvent);
                     }
                     return array;
                 // The tracker is stored as an object with its two collections; the key names must
@@ -63,10 +63,10 @@ namespace RENSAREN.Client.Savegames.Encoders
                     var loadTurnEvents = loadedValue.ToArray();
                     foreach (var turnEvent in loadTurnEvents)
                     {
-                        var obj = turnEvent.ToObject();
-                        var Function = obj.GetString(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.Function));
-                        var TargetRound = obj.GetInt(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.TargetRound));
-                        turnEvents.Add(new AnAIMapCommanderRuntimeDataComponent.TurnEventData() { Function = Function, TargetRound = TargetRound });
+                        var loadedTurnEvent = turnEvent.ToObject();
+                        var function = loadedTurnEvent.GetString(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.Function));
+                        var targetRound = loadedTurnEvent.GetInt(nameof(AnAIMapCommanderRuntimeDataComponent.TurnEventData.TargetRound));
+                        turnEvents.Add(new AnAIMapCommanderRuntimeDataComponent.TurnEventData() { Function = function, TargetRound = targetRound });
                     }
                     setValue(turnEvents);
                     return true;

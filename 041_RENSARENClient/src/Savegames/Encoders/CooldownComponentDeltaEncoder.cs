@@ -58,10 +58,10 @@ namespace RENSAREN.Client.Savegames.Encoders
                 throw new LoadGameException(string.Format("{0}.{1}: couldn't get field {2}", nameof(CooldownComponentDeltaEncoder), "Load", COOLDOWNS_FIELD));
             }
 
-            foreach (var val in loadedArray)
+            foreach (var loadedCooldown in loadedArray)
             {
                 LoadedObject jsonCooldown;
-                if (!val.TryCast(out jsonCooldown))
+                if (!loadedCooldown.TryCast(out jsonCooldown))
                 {
                     throw new LoadGameException(string.Format("{0}.{1}: couldn't cast member of {2} to object", nameof(CooldownComponentDeltaEncoder), "Load", COOLDOWNS_FIELD));
                 }
