@@ -11,9 +11,9 @@ namespace RENSAREN.Client.Savegames.Saving
 		public SavedObject CreateObject<T>(T value) where T : class
 		{
 			var id = GetOrCreateReferenceId(value);
-			var obj = new SavedObject();
-			obj.Store("__id__", CreateInt(id));
-			return obj;
+			var savedObject = new SavedObject();
+			savedObject.Store("__id__", CreateInt(id));
+			return savedObject;
 		}
 
 		public SavedObject CreateObject()
