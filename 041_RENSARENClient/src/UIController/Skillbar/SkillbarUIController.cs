@@ -259,10 +259,10 @@ namespace RENSAREN.Client.UIController.Skillbar
                 return;
 
             var type = AttackTypes.None;
-            bool isPistolSkill = false;
+            bool isSingleShotSkill = false;
             // Only the listed skill ids get passive bonuses. Any other id leaves type as None and
-            // returns below. The pistol flag picks a separate hit and crit key path and suppresses
-            // recoil.
+            // returns below. The single-shot flag picks a separate hit and crit key path and
+            // suppresses recoil.
             switch (skillDefinition.Id)
             {
                 case GameLogicIDs.Skills.StandardMelee:
@@ -283,7 +283,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                 case GameLogicIDs.Skills.ShootWeapon:
                 case GameLogicIDs.Skills.ShootShotgun:
                     type = AttackTypes.Firearm;
-                    isPistolSkill = true;
+                    isSingleShotSkill = true;
                     break;
 
                 case GameLogicIDs.Skills.Overwatch:
@@ -370,17 +370,17 @@ namespace RENSAREN.Client.UIController.Skillbar
                         weaponType = weaponDef.WeaponType;
                     }
 
-                    // The night range is read from the source, not the executing entity. A source
-                    // without a status container gets no firearm bonuses at all, including stealth
-                    // kill.
+                    // The single-shot chance to hit is read from the source, not the executing
+                    // entity. A source without a status container gets no firearm bonuses at all,
+                    // including stealth kill.
                     if (!result.Source.TryGetComponent(out StatusValueContainer sourceStatusValues))
                         return;
 
-                    float nightRange = sourceStatusValues.GetByIdOrReturnDefault(458880, -1f);
-                    // Pistol skills use their own hit and crit keys whenever the night range value
+                    float singleShotChanceToHit = sourceStatusValues.GetByIdOrReturnDefault(GameLogicIDs.AgentStatusValues.BaseSingleShotChanceToHit, -1f);
+                    // Single-shot skills use their own hit and crit keys whenever that chance to hit
                     // is positive. Otherwise the keys follow the weapon type. An unknown type
                     // leaves both keys at 0, so only entries keyed 0 would match.
-                    if (isPistolSkill && nightRange > 0f)
+                    if (isSingleShotSkill && singleShotChanceToHit > 0f)
                     {
                         hitBonus = GameLogicIDs.AgentStatusValues.BaseSingleShotChanceToHit;
                         iconCritBonus = GameLogicIDs.AgentStatusValues.CritModifierSingleShotWeapons;
@@ -467,7 +467,7 @@ namespace RENSAREN.Client.UIController.Skillbar
                             }
                         }
 
-                        if (perk.RecoilBonus != null && !isPistolSkill)
+                        if (perk.RecoilBonus != null && !isSingleShotSkill)
                         {
                             int bonusSum = 0;
                             foreach (var bonus in perk.RecoilBonus)
