@@ -28,7 +28,7 @@ namespace RENSAREN.Client.UIController.BattleUI
     /// </summary>
     public class BattleTargetInfoUIController : AnUIController
     {
-        private const int HasGunFrenzyAbilityStatusValue = 262244;
+        private const int AmmoStatusValueId = 262244;
 
         private readonly GameObject mCellObject;
         private readonly IRuntimeGrid mRuntimeGrid;
@@ -288,7 +288,7 @@ namespace RENSAREN.Client.UIController.BattleUI
             // The group is hidden first, so every early return leaves it hidden.
             mTargetSkillCostPanel.SkillConfigurationGroup.gameObject.SetActive(false);
 
-            if (lastResult.ExecutingEntity == null || !lastResult.ExecutingEntity.HasStatusValue(HasGunFrenzyAbilityStatusValue))
+            if (lastResult.ExecutingEntity == null || !lastResult.ExecutingEntity.HasStatusValue(AmmoStatusValueId))
                 return false;
 
             if (GetCurrentSkillConfiguration() == null)
