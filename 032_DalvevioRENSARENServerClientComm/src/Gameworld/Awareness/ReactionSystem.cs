@@ -90,7 +90,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Awareness
 				return;
 			}
 
-			// Yes, we need entities Enumerated in the beginning (see: WG-2231)
+			// The entities are enumerated up front: the reactions below may change the queried set.
 			foreach (var reactingEntity in mEntitySystem.Query(e => e != mGameworldInstance.EnvironmentEntity && e.HasComponent<IPositionComponent>() && e.HasComponent<VisualReactionComponent>()
 			                                                        && e.HasComponent<DetectionComponent>() && e.GetComponent<DetectionComponent>().VisibleAgentsNear.Contains(eventData.Entity)).ToArray())
 			{
