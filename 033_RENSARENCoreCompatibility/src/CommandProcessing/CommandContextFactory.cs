@@ -17,7 +17,7 @@ namespace RENSAREN.Core.Compatibility.CommandProcessing
 
     public ICommandContext Create(ICommandProcessor commandProcessor)
     {
-      return (ICommandContext) new CommandContext(this.mPresentationLayer, commandProcessor, this.mCommandFinder);
+      return new CommandContext(this.mPresentationLayer, commandProcessor, this.mCommandFinder);
     }
   }
 }

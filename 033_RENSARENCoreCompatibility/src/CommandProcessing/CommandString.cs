@@ -49,7 +49,7 @@ namespace RENSAREN.Core.Compatibility.CommandProcessing
         throw new ArgumentException("Invalid NewLine in Commandstring detected!", "line");
       // Splits on spaces and tabs and drops empty tokens, so runs of whitespace collapse: "say
       // hi\tthere" gives name "say" and arguments ["hi", "there"].
-      List<string> list = ((IEnumerable<string>) str.Split(' ', '\t')).Where<string>((Func<string, bool>) (s => s != string.Empty)).ToList<string>();
+      List<string> list = str.Split(' ', '\t').Where<string>(s => s != string.Empty).ToList<string>();
       // The original untrimmed line is kept for ToString.
       return new CommandString(line, list[0], list.Skip<string>(1).ToArray<string>());
     }

@@ -63,7 +63,7 @@ namespace RENSAREN.Core.Compatibility.Logging
       // Loglevel enum values rising from Debug up to Fatal.
       if (!this.IsEnabled || this.LogLevel > Loglevel.Fatal)
         return;
-      this.Fatal(new LogMessage((object) null, message, parameters));
+      this.Fatal(new LogMessage(null, message, parameters));
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ namespace RENSAREN.Core.Compatibility.Logging
         return;
       // No parameters are supplied here. Any braces are left as they are because the format
       // fallback in LogMessage catches the failure.
-      this.Fatal(new LogMessage((object) null, message));
+      this.Fatal(new LogMessage(null, message));
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Error)
         return;
-      this.Error(new LogMessage((object) null, message, parameters));
+      this.Error(new LogMessage(null, message, parameters));
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Error)
         return;
-      this.Error(new LogMessage((object) null, message));
+      this.Error(new LogMessage(null, message));
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Warning)
         return;
-      this.Warning(new LogMessage((object) null, message, parameters));
+      this.Warning(new LogMessage(null, message, parameters));
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Warning)
         return;
-      this.Warning(new LogMessage((object) null, message));
+      this.Warning(new LogMessage(null, message));
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Info)
         return;
-      this.Info(new LogMessage((object) null, message, parameters));
+      this.Info(new LogMessage(null, message, parameters));
     }
 
     /// <summary>
@@ -152,7 +152,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Info)
         return;
-      this.Info(new LogMessage((object) null, message));
+      this.Info(new LogMessage(null, message));
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Debug)
         return;
-      this.Debug(new LogMessage((object) null, message, parameters));
+      this.Debug(new LogMessage(null, message, parameters));
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     {
       if (!this.IsEnabled || this.LogLevel > Loglevel.Debug)
         return;
-      this.Debug(new LogMessage((object) null, message));
+      this.Debug(new LogMessage(null, message));
     }
   }
 }

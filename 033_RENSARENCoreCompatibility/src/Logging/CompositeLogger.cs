@@ -18,11 +18,11 @@ namespace RENSAREN.Core.Compatibility.Logging
       get
       {
         // Reports true if at least one child logger is enabled.
-        return ((IEnumerable<ILogger>) this.mRegisteredLoggers).Any<ILogger>((Func<ILogger, bool>) (l => l.IsEnabled));
+        return this.mRegisteredLoggers.Any<ILogger>(l => l.IsEnabled);
       }
       set
       {
-        ((IEnumerable<ILogger>) this.mRegisteredLoggers).Apply<ILogger>((Action<ILogger>) (l => l.IsEnabled = value));
+        this.mRegisteredLoggers.Apply<ILogger>(l => l.IsEnabled = value);
       }
     }
 

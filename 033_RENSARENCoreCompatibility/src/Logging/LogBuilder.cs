@@ -16,7 +16,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     /// </summary>
     public void Dispose()
     {
-      Logger.Default.Info("{0}", new object[1] { (object) this.mText });
+      Logger.Default.Info("{0}", new object[1] { this.mText });
     }
 
     public void Log(string format, params object[] parameters)

@@ -17,7 +17,7 @@ namespace RENSAREN.Core.Compatibility.Logging
         return;
       if (this.mStringBuilder.Length > 0)
         this.mStringBuilder.Append(Environment.NewLine);
-      this.mStringBuilder.AppendFormat("{0}: {1}", (object) key, (object) value);
+      this.mStringBuilder.AppendFormat("{0}: {1}", key, value);
     }
 
     public override string ToString()

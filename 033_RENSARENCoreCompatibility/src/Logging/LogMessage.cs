@@ -46,7 +46,7 @@ namespace RENSAREN.Core.Compatibility.Logging
 
     public static explicit operator LogMessage(string message)
     {
-      return new LogMessage((object) null, message);
+      return new LogMessage(null, message);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     /// </summary>
     public static LogMessage CreateFromException(object logContext, string message, Exception exception)
     {
-      return new LogMessage(logContext, "{0}\n{1}", new object[2] { (object) message, (object) exception });
+      return new LogMessage(logContext, "{0}\n{1}", new object[2] { message, exception });
     }
 
     /// <summary>
@@ -63,17 +63,17 @@ namespace RENSAREN.Core.Compatibility.Logging
     /// </summary>
     public static LogMessage CreateFromException(Exception exception)
     {
-      return new LogMessage((object) null, "{0}", new object[1] { (object) exception });
+      return new LogMessage(null, "{0}", new object[1] { exception });
     }
 
     public static LogMessage Create(string message, params object[] parameters)
     {
-      return new LogMessage((object) null, message, parameters);
+      return new LogMessage(null, message, parameters);
     }
 
     public static LogMessage Create(string message)
     {
-      return new LogMessage((object) null, message, LogMessage.sEmptyParameters);
+      return new LogMessage(null, message, LogMessage.sEmptyParameters);
     }
 
     public static implicit operator string(LogMessage message)
@@ -99,7 +99,7 @@ namespace RENSAREN.Core.Compatibility.Logging
       if (this.mLogContext == null)
         return str;
       // A context, when present, is appended in square brackets after the text.
-      return string.Format("{0} [{1}]", (object) str, (object) this.mLogContext);
+      return string.Format("{0} [{1}]", str, this.mLogContext);
     }
   }
 }

@@ -41,7 +41,7 @@ namespace RENSAREN.Core.Compatibility.Math
 
 		public int SquaredAbs()
 		{
-			return (int)((this.X * this.X) + (this.Y * this.Y));
+			return (this.X * this.X) + (this.Y * this.Y);
 		}
 
 		public override string ToString()

@@ -8,12 +8,12 @@ namespace RENSAREN.Core.Compatibility.Math
   {
     public static Vector2D ToVector2D(this IntVector2D intVector2D)
     {
-      return new Vector2D((float) intVector2D.X, (float) intVector2D.Y);
+      return new Vector2D(intVector2D.X, intVector2D.Y);
     }
 
     public static Vector3D ToVector3D(this IntVector2D intVector2D)
     {
-      return new Vector3D((float) intVector2D.X, 0.0f, (float) intVector2D.Y);
+      return new Vector3D(intVector2D.X, 0.0f, intVector2D.Y);
     }
 
     /// <summary>
@@ -56,8 +56,8 @@ namespace RENSAREN.Core.Compatibility.Math
       int num1 = System.Math.Abs(intVector2D.X);
       int num2 = System.Math.Abs(intVector2D.Y);
       if (num1 >= num2)
-        return (float) num1 + 0.5f * (float) num2;
-      return (float) num2 + 0.5f * (float) num1;
+        return num1 + 0.5f * num2;
+      return num2 + 0.5f * num1;
     }
 
     /// <summary>
@@ -70,11 +70,11 @@ namespace RENSAREN.Core.Compatibility.Math
       Vector2D vector2D = Vector2D.Zero;
       foreach (IntVector2D intVector2D in positions)
       {
-        vector2D += new Vector2D((float) intVector2D.X, (float) intVector2D.Y);
+        vector2D += new Vector2D(intVector2D.X, intVector2D.Y);
         ++num1;
       }
       if (num1 > 0)
-        return vector2D / (float) num1;
+        return vector2D / num1;
       throw new DivideByZeroException("No positions in array!");
     }
 

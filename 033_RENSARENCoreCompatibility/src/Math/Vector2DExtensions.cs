@@ -71,8 +71,8 @@ namespace RENSAREN.Core.Compatibility.Math
     {
       // A bounding-box rejection on X comes first, then on Y, before the cross products are
       // computed.
-      float num1 = (float) ((double) p2.X - (double) p1.X);
-      float num2 = (float) ((double) p3.X - (double) p4.X);
+      float num1 = (float) (p2.X - (double) p1.X);
+      float num2 = (float) (p3.X - (double) p4.X);
       float num3;
       float num4;
       if ((double) num1 < 0.0)
@@ -87,13 +87,13 @@ namespace RENSAREN.Core.Compatibility.Math
       }
       if ((double) num2 > 0.0)
       {
-        if ((double) num4 < (double) p4.X || (double) p3.X < (double) num3)
+        if ((double) num4 < p4.X || p3.X < (double) num3)
           return false;
       }
-      else if ((double) num4 < (double) p3.X || (double) p4.X < (double) num3)
+      else if ((double) num4 < p3.X || p4.X < (double) num3)
         return false;
-      float num5 = (float) ((double) p2.Y - (double) p1.Y);
-      float num6 = (float) ((double) p3.Y - (double) p4.Y);
+      float num5 = (float) (p2.Y - (double) p1.Y);
+      float num6 = (float) (p3.Y - (double) p4.Y);
       float num7;
       float num8;
       if ((double) num5 < 0.0)
@@ -108,10 +108,10 @@ namespace RENSAREN.Core.Compatibility.Math
       }
       if ((double) num6 > 0.0)
       {
-        if ((double) num8 < (double) p4.Y || (double) p3.Y < (double) num7)
+        if ((double) num8 < p4.Y || p3.Y < (double) num7)
           return false;
       }
-      else if ((double) num8 < (double) p3.Y || (double) p4.Y < (double) num7)
+      else if ((double) num8 < p3.Y || p4.Y < (double) num7)
         return false;
       float num9 = p1.X - p3.X;
       float num10 = p1.Y - p3.Y;

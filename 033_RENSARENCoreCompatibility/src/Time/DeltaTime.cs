@@ -65,7 +65,7 @@ namespace RENSAREN.Core.Compatibility.Time
             {
                 return false;
             }
-            return Equals((IDeltaTime) (DeltaTime) obj);
+            return Equals((DeltaTime) obj);
         }
 
         public override int GetHashCode()

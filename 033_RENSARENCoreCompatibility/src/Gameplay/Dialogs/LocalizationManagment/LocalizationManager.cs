@@ -25,7 +25,7 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
       get
       {
         if (sInstance == null)
-          sInstance = (ILocalizationManager) CreateLocalizationManager();
+          sInstance = CreateLocalizationManager();
         return sInstance;
       }
       set
@@ -89,15 +89,15 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
         if (key == null)
           return "<color=#FF00FF>null</color>";
         if (!this.HasTranslationFor(key))
-          return this.ShowDebugString ? string.Format("<color=#FF00FF>{0}</color>", (object) key) : key;
+          return this.ShowDebugString ? string.Format("<color=#FF00FF>{0}</color>", key) : key;
         return string.Format(this.mTranslations[key], parameters);
       }
       catch (Exception ex)
       {
         // This log line calls ToString on each non-null parameter and writes "null" for a null
         // parameter or a null parameter array.
-        Logger.Default.Error(string.Format("Error translating '{0}' with {1} parameters '{2}':\n{3}", (object) key, (object) (parameters == null ? 0 : parameters.Length), (object) string.Join("','", ((IEnumerable<object>) (parameters ?? new object[0])).Select<object, string>((Func<object, string>) (p => p == null ? "null" : p.ToString())).ToArray<string>()), (object) ex));
-        return string.Format("<color=#FF00FF>{0}</color>", (object) key);
+        Logger.Default.Error(string.Format("Error translating '{0}' with {1} parameters '{2}':\n{3}", key, parameters == null ? 0 : parameters.Length, string.Join("','", (parameters ?? new object[0]).Select<object, string>(p => p == null ? "null" : p.ToString()).ToArray<string>()), ex));
+        return string.Format("<color=#FF00FF>{0}</color>", key);
       }
     }
 
@@ -153,14 +153,14 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
       {
         if (platform == "Steam") // Windows uses Steam platform id programmatically, so reassign Steam identifier to Windows.
           platform = "Windows";
-        string assetBundleName = string.Format("LipSync_{0}", (object) this.VoiceLanguage);
-        string assetBundlePath = Application.streamingAssetsPath + string.Format("/LipSync/{0}/{1}", (object) platform, (object) assetBundleName);
+        string assetBundleName = string.Format("LipSync_{0}", this.VoiceLanguage);
+        string assetBundlePath = Application.streamingAssetsPath + string.Format("/LipSync/{0}/{1}", platform, assetBundleName);
         AssetBundleCreateRequest bundleLoadRequest = AssetBundle.LoadFromFileAsync(assetBundlePath);
-        yield return (object) bundleLoadRequest;
+        yield return bundleLoadRequest;
         // Set to null when loading fails. The failure is only logged and no exception is thrown.
         this.LipSyncFiles = bundleLoadRequest.assetBundle;
-        if ((UnityEngine.Object) this.LipSyncFiles == (UnityEngine.Object) null)
-          Logger.Default.Error(string.Format("Lipsync asset bundle couldn't be found at {0}.", (object) assetBundlePath));
+        if (this.LipSyncFiles == null)
+          Logger.Default.Error(string.Format("Lipsync asset bundle couldn't be found at {0}.", assetBundlePath));
       }
     }
 
@@ -183,7 +183,7 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
 
     public static void SetDefault()
     {
-      LocalizationManager.sInstance = (ILocalizationManager) LocalizationManager.CreateLocalizationManager();
+      LocalizationManager.sInstance = LocalizationManager.CreateLocalizationManager();
     }
 
     public static string Translate(string key, params object[] parameters)
