@@ -98,7 +98,7 @@ namespace RENSAREN.UnityCommons.Data
             var loader = new ParallelStaticDataLoader( p => ReadFrom(basePath, p) );
             // StaticData wraps the loader's dictionary, which the parallel load fills in
             // afterwards.
-            d.mStaticData = new StaticData( (IDictionary<string, IComposite>) loader.LoadedData );
+            d.mStaticData = new StaticData( loader.LoadedData );
             loader.BeginLoading(callback);
             sInstance = d;
         }

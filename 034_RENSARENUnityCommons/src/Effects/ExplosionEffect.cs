@@ -108,7 +108,7 @@ namespace RENSAREN.UnityCommons.Effects {
 
 
 			if (this.mMeshRenderer != null) {
-				this.mMeshRenderer.sharedMaterial.SetFloat("_ExpansionDistancesCount",(float)this.mHitDirections.Count);
+				this.mMeshRenderer.sharedMaterial.SetFloat("_ExpansionDistancesCount",this.mHitDirections.Count);
 
 				// Unused slots get w = -1 so the shader can skip them; _ExpansionDistancesCount
 				// holds the real number of hits.
@@ -304,7 +304,7 @@ namespace RENSAREN.UnityCommons.Effects {
 		public void SetShaderParameter() {
 			if (this.mMeshRenderer != null) {
 				
-				this.mMeshRenderer.sharedMaterial.SetFloat("_DirectionalDisplacementParameterCount",(float) this.DirectionalDisplacementParameters.Count);
+				this.mMeshRenderer.sharedMaterial.SetFloat("_DirectionalDisplacementParameterCount",this.DirectionalDisplacementParameters.Count);
 
 				List<Vector4> directions = new List<Vector4>();
 				

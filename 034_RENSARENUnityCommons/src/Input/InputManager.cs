@@ -274,7 +274,7 @@ namespace RENSAREN.UnityCommons.Input
 		private static Controller GetDefaultController(int playerId)
 		{
 			var player = ReInput.players.GetPlayer(playerId);
-			return GetNumberOfJoysticksForPlayer(playerId) > 0 ? player.controllers.Joysticks[0] : (Controller) player.controllers.Keyboard;
+			return GetNumberOfJoysticksForPlayer(playerId) > 0 ? player.controllers.Joysticks[0] : player.controllers.Keyboard;
 		}
 
 		private static Controller GetControllerFromType(ControllerType type, int playerId)

@@ -66,7 +66,7 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
 
         void InstantiateTarget()
         {
-            mInstance = Instantiate(TargetObject) as GameObject;
+            mInstance = Instantiate(TargetObject);
 
             if (mInstance != null)
             {

@@ -9,7 +9,7 @@ namespace RENSAREN.UnityCommons.Utilities
     [Flags]
     public enum BlendType
     {
-        Diffuse = (int)TextureType.Diffuse,
-        Normal = (int)TextureType.Normal,
+        Diffuse = TextureType.Diffuse,
+        Normal = TextureType.Normal,
     }
 }

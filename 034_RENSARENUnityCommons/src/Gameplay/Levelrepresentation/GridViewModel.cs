@@ -47,7 +47,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation {
             get {
                 if ( mNeighbourhood == null ) {
                     mNeighbourhood = NeighbourhoodType == NeighbourhoodType.OmniGrid
-                        ? (ANeighborhood)new OmniNeighborhood()
+                        ? new OmniNeighborhood()
                         : new OrthoNeighborhood();
                 }
                 return mNeighbourhood;

@@ -45,8 +45,8 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             Cursor.lockState = CursorLockMode.Locked;
 
             mInputActionCollection = inputManager.Register(
-                new InputActionDelegate((int)RewiredConsts.Action.BattleMoveCursor_MoveCursorVertical, MouseCursorVerticalActive),
-                new InputActionDelegate((int)RewiredConsts.Action.BattleMoveCursor_MoveCursorHorizontal, MouseCursorHorizontalActive));
+                new InputActionDelegate(RewiredConsts.Action.BattleMoveCursor_MoveCursorVertical, MouseCursorVerticalActive),
+                new InputActionDelegate(RewiredConsts.Action.BattleMoveCursor_MoveCursorHorizontal, MouseCursorHorizontalActive));
 
             mCameraConfiguration = Resources.Load<CameraConfigurationScriptableObject>("CameraConfiguration");
         }

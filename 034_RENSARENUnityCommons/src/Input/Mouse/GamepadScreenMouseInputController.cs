@@ -37,9 +37,9 @@ namespace RENSAREN.UnityCommons.Input.Mouse
             unityFunctionWrapper.MouseCursor = mEmulatedWorldMouseCursor;
             Cursor.lockState = CursorLockMode.Locked;
             mInputActionCollection = inputManager.Register(
-                new InputActionDelegate((int) RewiredConsts.Action.Default_MouseVertical,
+                new InputActionDelegate(RewiredConsts.Action.Default_MouseVertical,
                     MouseCursorVerticalActive),
-                new InputActionDelegate((int) RewiredConsts.Action.Default_MouseHorizontal,
+                new InputActionDelegate(RewiredConsts.Action.Default_MouseHorizontal,
                     MouseCursorHorizontalActive));
         }
 

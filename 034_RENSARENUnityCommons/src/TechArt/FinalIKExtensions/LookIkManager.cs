@@ -214,7 +214,7 @@ namespace RENSAREN.UnityCommons.TechArt.FinalIKExtensions
 
         private static LookIkBehaviour PrepareBehaviour(LookIkBehaviour behaviour)
         {
-            return behaviour.NeedsInstantiation ? Instantiate(behaviour) as LookIkBehaviour : behaviour;
+            return behaviour.NeedsInstantiation ? Instantiate(behaviour) : behaviour;
         }
 
         /// <summary>

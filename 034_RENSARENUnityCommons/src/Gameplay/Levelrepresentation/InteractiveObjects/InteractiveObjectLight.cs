@@ -195,10 +195,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
 
             // Floor on min and ceil on max with exclusive upper loops; e.g. x from 2.3 to 5.7
             // scans columns 2 to 5.
-            var lBoundsMinX = (int)(Mathf.FloorToInt(LightBounds.min.x));
-            var lBoundsMinZ = (int)(Mathf.FloorToInt(LightBounds.min.z));
-            var lBoundsMaxX = (int)(Mathf.CeilToInt(LightBounds.max.x));
-            var lBoundsMaxZ = (int)(Mathf.CeilToInt(LightBounds.max.z));
+            var lBoundsMinX = Mathf.FloorToInt(LightBounds.min.x);
+            var lBoundsMinZ = Mathf.FloorToInt(LightBounds.min.z);
+            var lBoundsMaxX = Mathf.CeilToInt(LightBounds.max.x);
+            var lBoundsMaxZ = Mathf.CeilToInt(LightBounds.max.z);
 
             for (int x = lBoundsMinX; x < lBoundsMaxX; x++)
             {
