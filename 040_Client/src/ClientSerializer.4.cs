@@ -288,7 +288,7 @@ public sealed partial class ClientSerializer : TypeModel {
                 ProtoWriter.WriteFieldHeader(6, WireType.String, dest);
                 // The member is written through the ISerializableMessage overload, and the reader
                 // casts it back to User. Both sides must agree on that path.
-                var token = ProtoWriter.StartSubItem((ISerializableMessage)current, dest);
+                var token = ProtoWriter.StartSubItem(current, dest);
                 Write((ISerializableMessage)current, dest);
                 ProtoWriter.EndSubItem(token, dest);
             }

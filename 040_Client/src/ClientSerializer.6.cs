@@ -66,7 +66,7 @@ public sealed partial class ClientSerializer : TypeModel
                     // items were appended to it in place and no assignment is made. Only a newly
                     // created list is stored back. A second run of field 1 later in the stream
                     // then appends to that list rather than replacing it.
-                    list = ((object)list == (object)_allValues) ? null : _allValues;
+                    list = (list == _allValues) ? null : _allValues;
                     if (list != null){
                         obj.Groups = list;
                     }
@@ -240,7 +240,7 @@ public sealed partial class ClientSerializer : TypeModel
                     };
                     // This follows the same rule as for Groups. A GroupData list that was already
                     // present is extended in place, and a newly created one is assigned.
-                    list = ((object)list == (object)_allValues) ? null : _allValues;
+                    list = (list == _allValues) ? null : _allValues;
                     if (list != null){
                         obj.GroupData = list;
                     }
@@ -315,7 +315,7 @@ public sealed partial class ClientSerializer : TypeModel
                     ProtoReader.EndSubItem(_sit, reader);
                     global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry val = newVal;
                     // A null result leaves the previous Data in place rather than clearing it.
-                    if(((object)val) != null){
+                    if(val != null){
                         obj.Data = val;
                     }
                     break;

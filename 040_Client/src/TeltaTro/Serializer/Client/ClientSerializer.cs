@@ -22,12 +22,12 @@ using TeltaTro.Common.ServiceCommunication;
                     break;
                 case 2:
                     if (obj == null) { obj = new CreateGroupRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xCapacity = (Int32)reader.ReadInt32();
+                    Int32 xCapacity = reader.ReadInt32();
                     obj.Capacity = xCapacity;
                     break;
                 case 3:
                     if (obj == null) { obj = new CreateGroupRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Boolean xIsPersistent = (Boolean)reader.ReadBoolean();
+                    Boolean xIsPersistent = reader.ReadBoolean();
                     obj.IsPersistent = xIsPersistent;
                     break;
                 default:
@@ -104,7 +104,7 @@ using TeltaTro.Common.ServiceCommunication;
                 {
                 case 1:
                     if (obj == null) { obj = new RemoveGroupMemberRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xGroupId = (Int32)reader.ReadInt32();
+                    Int32 xGroupId = reader.ReadInt32();
                     obj.GroupId = xGroupId;
                     break;
                 case 2:
@@ -114,7 +114,7 @@ using TeltaTro.Common.ServiceCommunication;
                     break;
                 case 3:
                     if (obj == null) { obj = new RemoveGroupMemberRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Guid xMemberId = (Guid)BclHelpers.ReadGuid(reader);
+                    Guid xMemberId = BclHelpers.ReadGuid(reader);
                     obj.MemberId = xMemberId;
                     break;
                 default:
@@ -177,7 +177,7 @@ using TeltaTro.Common.ServiceCommunication;
                 {
                 case 1:
                     if (obj == null) { obj = new ListGroupMembersRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xGroupId = (Int32)reader.ReadInt32();
+                    Int32 xGroupId = reader.ReadInt32();
                     obj.GroupId = xGroupId;
                     break;
                 default:
@@ -228,7 +228,7 @@ using TeltaTro.Common.ServiceCommunication;
                         ProtoReader.EndSubItem(xTokenParamxMembersSeqLoopItem, reader);
                         xMembersSeqLoopResult.Add(xMembersSeqLoopItem);
                     } while (reader.TryReadFieldHeader(xMembersSeqFieldNumber));
-                    xMembersSeq = (object)xMembersSeq == (object)xMembersResult ? null : xMembersResult;
+                    xMembersSeq = xMembersSeq == xMembersResult ? null : xMembersResult;
                     if (xMembersSeq != null) { obj.Members = xMembersSeq; }
                     break;
                 default:
@@ -261,12 +261,12 @@ using TeltaTro.Common.ServiceCommunication;
                 {
                 case 1:
                     if (obj == null) { obj = new InviteToGroupRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xGroupId = (Int32)reader.ReadInt32();
+                    Int32 xGroupId = reader.ReadInt32();
                     obj.GroupId = xGroupId;
                     break;
                 case 2:
                     if (obj == null) { obj = new InviteToGroupRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Guid xInviteeId = (Guid)BclHelpers.ReadGuid(reader);
+                    Guid xInviteeId = BclHelpers.ReadGuid(reader);
                     obj.InviteeId = xInviteeId;
                     break;
                 default:
@@ -329,7 +329,7 @@ using TeltaTro.Common.ServiceCommunication;
                 {
                 case 1:
                     if (obj == null) { obj = new AcceptInvitationRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xInvitationId = (Int32)reader.ReadInt32();
+                    Int32 xInvitationId = reader.ReadInt32();
                     obj.InvitationId = xInvitationId;
                     break;
                 default:
@@ -414,7 +414,7 @@ using TeltaTro.Common.ServiceCommunication;
                 {
                 case 1:
                     if (obj == null) { obj = new DeclineInvitationRequest(); ProtoReader.NoteObject(obj, reader); }
-                    Int32 xInvitationId = (Int32)reader.ReadInt32();
+                    Int32 xInvitationId = reader.ReadInt32();
                     obj.InvitationId = xInvitationId;
                     break;
                 case 2:
