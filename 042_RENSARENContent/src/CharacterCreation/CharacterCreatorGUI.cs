@@ -137,7 +137,7 @@ namespace RENSAREN.Content.CharacterCreation
             {
                 mBase = (GameObject)Resources.Load("CharacterCreation/Prefabs/human_male_01", typeof(GameObject));
 
-                return Instantiate(mBase) as GameObject;
+                return Instantiate(mBase);
             }
         }
 
@@ -487,7 +487,7 @@ namespace RENSAREN.Content.CharacterCreation
         private void UpdateVisualItemConfiguration(int size)
         {
             // Every rebuild starts from a fresh clone of the base prefab.
-            IVisualItemCombinationElement lRootCombinationElement = new DynamicCombinationElement(new Attachable(Instantiate(mBase) as GameObject, ""));
+            IVisualItemCombinationElement lRootCombinationElement = new DynamicCombinationElement(new Attachable(Instantiate(mBase), ""));
 
             // Counts the texture regions packed into the atlas: the base plus one for each gear
             // mesh in use; the texture items below don't add to it.

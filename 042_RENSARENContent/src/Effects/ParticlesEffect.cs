@@ -43,7 +43,7 @@ namespace RENSAREN.Content.Effects
 				Cam.transform.localPosition = startPosition;
 				bActive = false;
 				
-				OwningTimeline.EffectFinished((IVisualEffect)this);
+				OwningTimeline.EffectFinished(this);
 			}
 		}
 	}

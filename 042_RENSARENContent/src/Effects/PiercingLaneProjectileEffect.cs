@@ -41,7 +41,7 @@ namespace RENSAREN.Content.Effects
             // from the origin ends at (0,0,10).
             mEndPoint = mStartPoint + forward * Distance;
 
-            mProjectile = Instantiate(ProjectileBlueprint, mStartPoint, Quaternion.identity) as GameObject;
+            mProjectile = Instantiate(ProjectileBlueprint, mStartPoint, Quaternion.identity);
             mProjectile.SetActive(true);
             mProjectile.transform.forward = forward;
 

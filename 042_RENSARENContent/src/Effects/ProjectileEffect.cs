@@ -115,7 +115,7 @@ namespace RENSAREN.Content.Effects
             mEndPosition = GetPosition(TargetAgent, parameters, TargetAnchor) + EndPositionOffset;
             if (!mIsActive)
                 return;
-            mProjectile = Instantiate(ProjectileBlueprint, mStartPosition, Quaternion.identity) as GameObject;
+            mProjectile = Instantiate(ProjectileBlueprint, mStartPosition, Quaternion.identity);
 
             mProjectile.SetActive(true);
             mProjectile.transform.LookAt(mEndPosition);

@@ -78,7 +78,7 @@ namespace RENSAREN.Content.Effects
 			this.mProjectile = UnityEngine.Object.Instantiate(
 				original: this.ProjectileBlueprint,
 				position: this.mStartPoint,
-				rotation: Quaternion.identity) as GameObject;
+				rotation: Quaternion.identity);
 
 			this.mProjectile.SetActive(value: true);
 			// The projectile faces its end point once at spawn; it is not turned again while it

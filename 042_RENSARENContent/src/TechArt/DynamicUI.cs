@@ -36,7 +36,7 @@ namespace RENSAREN.Content.TechArt
             mScreenHeight = Screen.height;
             // Ratio of the UIRoot manual height to the real screen height; with 1080 and 720 it is
             // 1.5.
-            mHeightModifier = (float) mManualHeight / (float) mScreenHeight;
+            mHeightModifier = mManualHeight / (float) mScreenHeight;
         }
         
         Vector2 GetScreenRes() {

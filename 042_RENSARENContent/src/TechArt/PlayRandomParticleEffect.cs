@@ -61,8 +61,7 @@ namespace RENSAREN.Content.TechArt
             for (int i = 0; i < mParticleSpawnCount; ++i)
             {
                 int select = Random.Range(0, mAnchorPoints.Length);
-                ParticleSystem particle = Instantiate(BaseParticle, mAnchorPoints[select].position, mAnchorPoints[select].rotation)
-                    as ParticleSystem;
+                ParticleSystem particle = Instantiate(BaseParticle, mAnchorPoints[select].position, mAnchorPoints[select].rotation);
                 particle.transform.parent = transform;
                 particle.Play();
 

@@ -111,7 +111,7 @@ namespace RENSAREN.Content.TechArt
             if (root == null)
                 return;
 
-            mCurrentlyActive = (GameObject)Instantiate(root);
+            mCurrentlyActive = Instantiate(root);
             mCurrentlyActive.transform.parent = transform;
             mCurrentlyActive.transform.localPosition = Vector3.zero;
         }

@@ -169,7 +169,7 @@ namespace RENSAREN.Content.TechArt.GameGUI
             if (ShowDebugMessages)
                 Debug.Log("SpawnWorldMapPopulation | Spawn");
 
-            GameObject obj = Instantiate(GetSpawnElement(), Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(GetSpawnElement(), Vector3.zero, Quaternion.identity);
             obj.transform.parent = transform;
 
             WorldMapPopulation pop = obj.GetComponent<WorldMapPopulation>();
