@@ -59,7 +59,7 @@ namespace RENSAREN.UnityCommons.Animation
 					// AnimationParameters lists only names used so far.
 					if (!mParameters.ContainsKey (name))
 						mParameters[name] =
-							(IAnimationParameter)mParameterFactory.Create (name);
+							mParameterFactory.Create (name);
 					return mParameters[name];
 				}
 			}

@@ -25,7 +25,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 
 			var mesh = this.mBundle.Load( item.Mesh.Name, typeof( GameObject ) ) as GameObject;
 			// An instance is made, so the bundle's asset stays unmodified.
-			var stageHandle = Object.Instantiate( mesh ) as GameObject;
+			var stageHandle = Object.Instantiate( mesh );
 
 			return new Attachable( stageHandle, item.Mesh.Anchor );
 		}

@@ -59,7 +59,7 @@ namespace RENSAREN.UnityCommons.Input.Gesture
 
         public void Dispose()
         {
-            ((IDisposable)mMetricsManager).Dispose();
+            mMetricsManager.Dispose();
         }
     }
 }

@@ -68,9 +68,9 @@ namespace RENSAREN.UnityCommons.Visualization.Camera
         {
             // While locked, the animation is not advanced.
             if (!CheckLock(t)) return null;
-            ((IUpdateable)mAnimationManager).Update(t);
+            mAnimationManager.Update(t);
             // Returns 0 while playing and null when idle or finished.
-            return mAnimationManager.IsPlaying? 0f : (float?) null;
+            return mAnimationManager.IsPlaying? 0f : null;
         }
 
         public void Cancel(float t)
