@@ -41,9 +41,9 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static bool IsAdjacent(this IntVector2D self, IntVector2D other)
     {
-      int num1 = other.X - self.X;
-      int num2 = other.Y - self.Y;
-      return num1 * num1 + num2 * num2 <= 2;
+      int deltaX = other.X - self.X;
+      int deltaY = other.Y - self.Y;
+      return deltaX * deltaX + deltaY * deltaY <= 2;
     }
 
     /// <summary>
@@ -52,12 +52,12 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static float CalculateCustomDistance(this IntVector2D self, IntVector2D other)
     {
-      IntVector2D intVector2D = other - self;
-      int num1 = System.Math.Abs(intVector2D.X);
-      int num2 = System.Math.Abs(intVector2D.Y);
-      if (num1 >= num2)
-        return num1 + 0.5f * num2;
-      return num2 + 0.5f * num1;
+      IntVector2D delta = other - self;
+      int distanceX = System.Math.Abs(delta.X);
+      int distanceY = System.Math.Abs(delta.Y);
+      if (distanceX >= distanceY)
+        return distanceX + 0.5f * distanceY;
+      return distanceY + 0.5f * distanceX;
     }
 
     /// <summary>
@@ -66,15 +66,15 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static Vector2D CenterOfGravity(this IEnumerable<IntVector2D> positions)
     {
-      int num1 = 0;
-      Vector2D vector2D = Vector2D.Zero;
-      foreach (IntVector2D intVector2D in positions)
+      int count = 0;
+      Vector2D sum = Vector2D.Zero;
+      foreach (IntVector2D position in positions)
       {
-        vector2D += new Vector2D(intVector2D.X, intVector2D.Y);
-        ++num1;
+        sum += new Vector2D(position.X, position.Y);
+        ++count;
       }
-      if (num1 > 0)
-        return vector2D / num1;
+      if (count > 0)
+        return sum / count;
       throw new DivideByZeroException("No positions in array!");
     }
 
@@ -84,8 +84,8 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static IntVector2D HalfwayTo(this IntVector2D self, IntVector2D other)
     {
-      IntVector2D other1 = (other - self) / 2;
-      return self + other1;
+      IntVector2D halfOffset = (other - self) / 2;
+      return self + halfOffset;
     }
 
     public static IntVector2D Towards(this IntVector2D self, IntVector2D other)

@@ -35,8 +35,8 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static Vector2D Normalize(this Vector2D self)
     {
-      float num = self.Abs();
-      return new Vector2D(self.X / num, self.Y / num);
+      float length = self.Abs();
+      return new Vector2D(self.X / length, self.Y / length);
     }
 
     /// <summary>
@@ -58,9 +58,9 @@ namespace RENSAREN.Core.Compatibility.Math
     /// </summary>
     public static Vector2D ProjectOnto(this Vector2D self, Vector2D projectTo)
     {
-      float num1 = Vector2D.DotProduct(projectTo, self);
-      float num2 = projectTo.SquaredAbs();
-      return num1 / num2 * projectTo;
+      float dotProduct = Vector2D.DotProduct(projectTo, self);
+      float squaredLength = projectTo.SquaredAbs();
+      return dotProduct / squaredLength * projectTo;
     }
 
     /// <summary>
@@ -71,76 +71,76 @@ namespace RENSAREN.Core.Compatibility.Math
     {
       // A bounding-box rejection on X comes first, then on Y, before the cross products are
       // computed.
-      float num1 = (float) (p2.X - (double) p1.X);
-      float num2 = (float) (p3.X - (double) p4.X);
-      float num3;
-      float num4;
-      if ((double) num1 < 0.0)
+      float deltaX1 = (float) (p2.X - (double) p1.X);
+      float deltaX2 = (float) (p3.X - (double) p4.X);
+      float minX1;
+      float maxX1;
+      if ((double) deltaX1 < 0.0)
       {
-        num3 = p2.X;
-        num4 = p1.X;
+        minX1 = p2.X;
+        maxX1 = p1.X;
       }
       else
       {
-        num4 = p2.X;
-        num3 = p1.X;
+        maxX1 = p2.X;
+        minX1 = p1.X;
       }
-      if ((double) num2 > 0.0)
+      if ((double) deltaX2 > 0.0)
       {
-        if ((double) num4 < p4.X || p3.X < (double) num3)
+        if ((double) maxX1 < p4.X || p3.X < (double) minX1)
           return false;
       }
-      else if ((double) num4 < p3.X || p4.X < (double) num3)
+      else if ((double) maxX1 < p3.X || p4.X < (double) minX1)
         return false;
-      float num5 = (float) (p2.Y - (double) p1.Y);
-      float num6 = (float) (p3.Y - (double) p4.Y);
-      float num7;
-      float num8;
-      if ((double) num5 < 0.0)
+      float deltaY1 = (float) (p2.Y - (double) p1.Y);
+      float deltaY2 = (float) (p3.Y - (double) p4.Y);
+      float minY1;
+      float maxY1;
+      if ((double) deltaY1 < 0.0)
       {
-        num7 = p2.Y;
-        num8 = p1.Y;
+        minY1 = p2.Y;
+        maxY1 = p1.Y;
       }
       else
       {
-        num8 = p2.Y;
-        num7 = p1.Y;
+        maxY1 = p2.Y;
+        minY1 = p1.Y;
       }
-      if ((double) num6 > 0.0)
+      if ((double) deltaY2 > 0.0)
       {
-        if ((double) num8 < p4.Y || p3.Y < (double) num7)
+        if ((double) maxY1 < p4.Y || p3.Y < (double) minY1)
           return false;
       }
-      else if ((double) num8 < p3.Y || p4.Y < (double) num7)
+      else if ((double) maxY1 < p3.Y || p4.Y < (double) minY1)
         return false;
-      float num9 = p1.X - p3.X;
-      float num10 = p1.Y - p3.Y;
-      // num11 and num13 are the parametric numerators along each segment. Both must lie between 0
-      // and the denominator num12, whatever the sign of num12.
-      float num11 = num6 * num9 - num2 * num10;
-      float num12 = num5 * num2 - num1 * num6;
-      if ((double) num12 > 0.0)
+      float offsetX = p1.X - p3.X;
+      float offsetY = p1.Y - p3.Y;
+      // numerator1 and numerator2 are the parametric numerators along each segment. Both must lie
+      // between 0 and the denominator, whatever the sign of the denominator.
+      float numerator1 = deltaY2 * offsetX - deltaX2 * offsetY;
+      float denominator = deltaY1 * deltaX2 - deltaX1 * deltaY2;
+      if ((double) denominator > 0.0)
       {
-        if ((double) num11 < 0.0 || (double) num11 > (double) num12)
+        if ((double) numerator1 < 0.0 || (double) numerator1 > (double) denominator)
           return false;
       }
-      else if ((double) num11 > 0.0 || (double) num11 < (double) num12)
+      else if ((double) numerator1 > 0.0 || (double) numerator1 < (double) denominator)
         return false;
-      float num13 = num1 * num10 - num5 * num9;
-      if ((double) num12 > 0.0)
+      float numerator2 = deltaX1 * offsetY - deltaY1 * offsetX;
+      if ((double) denominator > 0.0)
       {
-        if ((double) num13 < 0.0 || (double) num13 > (double) num12)
+        if ((double) numerator2 < 0.0 || (double) numerator2 > (double) denominator)
           return false;
       }
-      else if ((double) num13 > 0.0 || (double) num13 < (double) num12)
+      else if ((double) numerator2 > 0.0 || (double) numerator2 < (double) denominator)
         return false;
       // Parallel or collinear segments are reported as not intersecting, even when they overlap.
-      if ((double) num12 == 0.0)
+      if ((double) denominator == 0.0)
         return false;
-      float num14 = num11 * num1;
-      float x = p1.X + num14 / num12;
-      float num15 = num11 * num5;
-      float y = p1.Y + num15 / num12;
+      float stepX = numerator1 * deltaX1;
+      float x = p1.X + stepX / denominator;
+      float stepY = numerator1 * deltaY1;
+      float y = p1.Y + stepY / denominator;
       intersection = new Vector2D(x, y);
       return true;
     }

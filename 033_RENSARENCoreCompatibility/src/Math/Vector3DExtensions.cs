@@ -7,8 +7,8 @@ namespace RENSAREN.Core.Compatibility.Math
 		public static Vector3D Normalize(this Vector3D self)
 		{
 		    // A zero vector divides by zero and gives NaN components.
-		    var num = self.Abs();
-			return new Vector3D(self.X / num, self.Y / num, self.Z / num);
+		    var length = self.Abs();
+			return new Vector3D(self.X / length, self.Y / length, self.Z / length);
 		}
 
         public static Vector3D ProjectOnto(this Vector3D self, Vector3D projectTo)
