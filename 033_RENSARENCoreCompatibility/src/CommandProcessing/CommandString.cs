@@ -42,16 +42,16 @@ namespace RENSAREN.Core.Compatibility.CommandProcessing
     {
       if (line == null || line.Trim() == string.Empty)
         return CommandString.Empty;
-      string str = line.Trim();
+      string trimmedLine = line.Trim();
       // Only a newline inside the text throws, since Trim has already removed the outer ones. A
       // carriage return alone is allowed.
-      if (str.Contains("\n"))
+      if (trimmedLine.Contains("\n"))
         throw new ArgumentException("Invalid NewLine in Commandstring detected!", "line");
       // Splits on spaces and tabs and drops empty tokens, so runs of whitespace collapse: "say
       // hi\tthere" gives name "say" and arguments ["hi", "there"].
-      List<string> list = str.Split(' ', '\t').Where<string>(s => s != string.Empty).ToList<string>();
+      List<string> tokens = trimmedLine.Split(' ', '\t').Where<string>(s => s != string.Empty).ToList<string>();
       // The original untrimmed line is kept for ToString.
-      return new CommandString(line, list[0], list.Skip<string>(1).ToArray<string>());
+      return new CommandString(line, tokens[0], tokens.Skip<string>(1).ToArray<string>());
     }
 
     public override string ToString()

@@ -87,19 +87,19 @@ namespace RENSAREN.Core.Compatibility.Logging
     /// </summary>
     public override string ToString()
     {
-      string str;
+      string text;
       try
       {
-        str = string.Format(this.mMessage, this.mParameters);
+        text = string.Format(this.mMessage, this.mParameters);
       }
       catch (FormatException ex)
       {
-        str = this.mMessage.Replace("{", "{{").Replace("}", "}}");
+        text = this.mMessage.Replace("{", "{{").Replace("}", "}}");
       }
       if (this.mLogContext == null)
-        return str;
+        return text;
       // A context, when present, is appended in square brackets after the text.
-      return string.Format("{0} [{1}]", str, this.mLogContext);
+      return string.Format("{0} [{1}]", text, this.mLogContext);
     }
   }
 }
