@@ -10,29 +10,29 @@ namespace RENSAREN.UnityCommons.CharacterControls {
 
         protected override void ApplyChange(Animator animator)
         {
-            var str = string.Empty;
+            var value = string.Empty;
 
             switch(ParameterType)
             {
                 case AnimatorControllerParameterType.Float:
-                    str = $"{animator.GetFloat(ParameterName)}";
+                    value = $"{animator.GetFloat(ParameterName)}";
                     break;
 
                 case AnimatorControllerParameterType.Int:
-                    str = $"{animator.GetInteger(ParameterName)}";
+                    value = $"{animator.GetInteger(ParameterName)}";
                     break;
 
                 case AnimatorControllerParameterType.Bool:
-                    str = $"{animator.GetBool(ParameterName)}";
+                    value = $"{animator.GetBool(ParameterName)}";
                     break;
 
                 case AnimatorControllerParameterType.Trigger:
                     // Triggers can't be read back, so only a note is logged.
-                    str = "Trigger parameters don't have a value!";
+                    value = "Trigger parameters don't have a value!";
                     break;
             }
 
-            Debug.Log($"{ParameterName}: {str}");
+            Debug.Log($"{ParameterName}: {value}");
         }
     }
 }

@@ -698,9 +698,9 @@ namespace RENSAREN.UnityCommons.CharacterControls
         [ContextMenu("SetRagdoll")]
         public override void SetRagdoll(bool active)
         {
-            foreach (var obj in DeactivateOnDeath)
+            foreach (var behaviour in DeactivateOnDeath)
             {
-                obj.enabled = !active;
+                behaviour.enabled = !active;
             }
 
             foreach (var collider in Components.Rigidbodies)
