@@ -64,12 +64,12 @@ namespace RENSAREN.UnityCommons.Gameplay
 			var listOfLists = new List<List<TeamStanding>>();
 			for (var row = 0; row < count; row++)
 			{
-				var list = new List<TeamStanding>();
+				var rowStandings = new List<TeamStanding>();
 				for (var column = 0; column < count; column++)
 				{
-					list.Add(row == column ? TeamStanding.Friend : TeamStanding.Hostile);
+					rowStandings.Add(row == column ? TeamStanding.Friend : TeamStanding.Hostile);
 				}
-				listOfLists.Add(list);
+				listOfLists.Add(rowStandings);
 			}
 
 			return CreateFromList(listOfLists);

@@ -42,7 +42,7 @@ namespace RENSAREN.UnityCommons.Input
         /// </summary>
         InputMapObject PushMap(params KeyValuePair<InputType, InputMap[]>[] maps);
 
-        void PopMap(InputMapObject obj);
+        void PopMap(InputMapObject inputMapObject);
 
         /// <summary>
         /// Disposing the returned handle is the counterpart to Unregister for the delegates passed

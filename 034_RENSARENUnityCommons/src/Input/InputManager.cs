@@ -187,18 +187,18 @@ namespace RENSAREN.UnityCommons.Input
 			mCoroutineService.StartCoroutine(SwapInputMaps(inputMapObject));
 		}
 
-		public void PopMap(InputMapObject obj)
+		public void PopMap(InputMapObject inputMapObject)
 		{
-			if(obj == null)
+			if(inputMapObject == null)
 				return;
 			var currentObject = mInputMapStack.Count > 0 ? mInputMapStack.Peek() : null;
-			if (currentObject == obj)
+			if (currentObject == inputMapObject)
 			{
 				mCoroutineService.StartCoroutine(PopMap());
 			}
 			else
 			{
-				Logger.Debug.Warning($"InputManager: can't remove input map {obj} because the object does not equal the current one on top {currentObject} of the stack");
+				Logger.Debug.Warning($"InputManager: can't remove input map {inputMapObject} because the object does not equal the current one on top {currentObject} of the stack");
 			}
 		}
 
@@ -220,13 +220,13 @@ namespace RENSAREN.UnityCommons.Input
 			}
 		}
 
-		private IEnumerator SwapInputMaps(InputMapObject obj)
+		private IEnumerator SwapInputMaps(InputMapObject inputMapObject)
 		{
 			if (!mIsLocked)
 			{
 				DisableAllMapsForAllPlayers();
 			}
-			mInputMapStack.Push(obj);
+			mInputMapStack.Push(inputMapObject);
 
 			yield return null;
 			
@@ -344,7 +344,7 @@ namespace RENSAREN.UnityCommons.Input
 			Glyphs.Update();
 		}
 
-		private void ControllerDisConnectedEvent(ControllerStatusChangedEventArgs obj)
+		private void ControllerDisConnectedEvent(ControllerStatusChangedEventArgs args)
 		{
 			if (ControllerDisconnected != null)
 				ControllerDisconnected();
@@ -352,7 +352,7 @@ namespace RENSAREN.UnityCommons.Input
 			UpdateGlyphs();
 		}
 
-		private void ControllerConnectedEvent(ControllerStatusChangedEventArgs obj)
+		private void ControllerConnectedEvent(ControllerStatusChangedEventArgs args)
 		{
 			if (ControllerConnected != null)
 				ControllerConnected();

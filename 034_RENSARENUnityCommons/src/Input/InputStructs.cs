@@ -68,15 +68,15 @@ namespace RENSAREN.UnityCommons.Input
 
 		public override string ToString()
 		{
-			string str = "";
+			string description = "";
 			foreach (var entry in Maps)
 			{
 				foreach (var item in entry.Value)
 				{
-					str += "map: " + item.Name + "\n";
+					description += "map: " + item.Name + "\n";
 				}
 			}
-			return str;
+			return description;
 		}
 	}
 	

@@ -37,7 +37,7 @@ namespace RENSAREN.UnityCommons.TechArt
             }
         }
 
-        private void ToggleUI(InputActionEventData obj)
+        private void ToggleUI(InputActionEventData data)
         {
             Execute();
         }

@@ -332,7 +332,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
         public List<Vector3> SampleHeightGrid(float samplingDistance)
         {
             HitColliderMatcher hitColliderMatcher = new HitColliderMatcher();
-            List<Vector3> list = new List<Vector3>();
+            List<Vector3> vertices = new List<Vector3>();
 
             foreach (CellViewModel cellViewModel in mGridViewModel.Cells)
             {
@@ -361,11 +361,11 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                     Vector3 pos = sDirections[directionOffset.Key] + position;
                     pos.y = height;
 
-                    list.Add(pos);
+                    vertices.Add(pos);
                 }
             }
 
-            return list;
+            return vertices;
         }
 
         /// <summary>

@@ -16,10 +16,10 @@ namespace RENSAREN.UnityCommons.Input.UINavigation
         public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
         {
             RectTransform rt = (RectTransform)this.transform;
-            Vector2 local;
-            RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)this.transform, sp, eventCamera, out local);
+            Vector2 localPoint;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)this.transform, sp, eventCamera, out localPoint);
             // Maps the local point into 0 to 1 over the rect, taking the pivot into account.
-            Vector2 normalized = new Vector2((local.x + rt.pivot.x * rt.rect.width) / rt.rect.width, (local.y + rt.pivot.y * rt.rect.height) / rt.rect.height);
+            Vector2 normalized = new Vector2((localPoint.x + rt.pivot.x * rt.rect.width) / rt.rect.width, (localPoint.y + rt.pivot.y * rt.rect.height) / rt.rect.height);
 
             Rect textureRect = mSprite.textureRect;
             // Maps into the sprite's area of the texture, which matters for atlas sprites.
