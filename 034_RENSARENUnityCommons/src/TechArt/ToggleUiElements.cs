@@ -16,11 +16,11 @@ namespace RENSAREN.UnityCommons.TechArt
 
         public void Awake()
         {
-            // Registers with every Rewired player for action 350. Each press toggles, just like
-            // F2.
+            // Registers with every Rewired player for the Debug_Toggle_UI action. Each press
+            // toggles, just like F2.
             foreach (var player in ReInput.players.AllPlayers)
             {
-                player.AddInputEventDelegate(ToggleUI, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, 350);
+                player.AddInputEventDelegate(ToggleUI, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, RewiredConsts.Action.Debug_Toggle_UI);
             }
         }
 
