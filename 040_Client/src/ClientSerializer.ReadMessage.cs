@@ -44,15 +44,15 @@ public sealed partial class ClientSerializer : TypeModel
                 // StartSubItem must be matched by EndSubItem with the same token, after the nested
                 // Read has consumed the whole sub-message. If the pair is broken or reordered, the
                 // outer loop continues at the wrong byte offset.
-                ProtoBuf.SubItemToken serrtok = ProtoBuf.ProtoReader.StartSubItem(source);
+                ProtoBuf.SubItemToken serviceErrorToken = ProtoBuf.ProtoReader.StartSubItem(source);
                 // The typed overload fills the fields of the ServiceError sub-message. It returns
                 // the instance to keep, which may differ from the one passed in, for example when
                 // null was passed.
-                ServiceError serrval = ClientSerializer.Read(serviceError, source);
-                ProtoBuf.ProtoReader.EndSubItem(serrtok, source);
+                ServiceError serviceErrorResult = ClientSerializer.Read(serviceError, source);
+                ProtoBuf.ProtoReader.EndSubItem(serviceErrorToken, source);
                 // Taking the returned instance, and not the local cast, keeps obj correct whenever
                 // the typed Read creates or swaps the instance.
-                obj = serrval;
+                obj = serviceErrorResult;
                 break;
             case 2:
                 // Same pattern as field 1. A previously built message of another type is merged
@@ -64,10 +64,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ServiceResponse serviceResponse = (ServiceResponse)obj;
-                ProtoBuf.SubItemToken serptok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ServiceResponse serpval = ClientSerializer.Read(serviceResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(serptok, source);
-                obj = serpval;
+                ProtoBuf.SubItemToken serviceResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ServiceResponse serviceResponseResult = ClientSerializer.Read(serviceResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(serviceResponseToken, source);
+                obj = serviceResponseResult;
                 break;
             // Field numbers 25906 to 25908 and 25955 select the User, Group, GroupDataEntry and
             // MessageEventParameters payloads. They go through the same create-merge-read steps as
@@ -82,10 +82,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 User user = (User)obj;
-                ProtoBuf.SubItemToken usertok = ProtoBuf.ProtoReader.StartSubItem(source);
-                User userval = ClientSerializer.Read(user, source);
-                ProtoBuf.ProtoReader.EndSubItem(usertok, source);
-                obj = userval;
+                ProtoBuf.SubItemToken userToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                User userResult = ClientSerializer.Read(user, source);
+                ProtoBuf.ProtoReader.EndSubItem(userToken, source);
+                obj = userResult;
                 break;
             // Group data uses the same steps as the other payloads. A prior obj of another type is
             // merged into a new Group before its sub-message is read.
@@ -97,10 +97,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 Group group = (Group)obj;
-                ProtoBuf.SubItemToken grouptok = ProtoBuf.ProtoReader.StartSubItem(source);
-                Group groupval = ClientSerializer.Read(group, source);
-                ProtoBuf.ProtoReader.EndSubItem(grouptok, source);
-                obj = groupval;
+                ProtoBuf.SubItemToken groupToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                Group groupResult = ClientSerializer.Read(group, source);
+                ProtoBuf.ProtoReader.EndSubItem(groupToken, source);
+                obj = groupResult;
                 break;
             case 25908:
                 if (obj != null && !(obj is GroupDataEntry))
@@ -110,10 +110,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 GroupDataEntry groupDataEntry = (GroupDataEntry)obj;
-                ProtoBuf.SubItemToken groupdeNtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                GroupDataEntry groupdataeNtval = ClientSerializer.Read(groupDataEntry, source);
-                ProtoBuf.ProtoReader.EndSubItem(groupdeNtok, source);
-                obj = groupdataeNtval;
+                ProtoBuf.SubItemToken groupDataEntryToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                GroupDataEntry groupDataEntryResult = ClientSerializer.Read(groupDataEntry, source);
+                ProtoBuf.ProtoReader.EndSubItem(groupDataEntryToken, source);
+                obj = groupDataEntryResult;
                 break;
             case 25955:
                 if (obj != null && !(obj is MessageEventParameters))
@@ -123,10 +123,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 MessageEventParameters messageEventParameters = (MessageEventParameters)obj;
-                ProtoBuf.SubItemToken mesparamstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                MessageEventParameters mesparamsval = ClientSerializer.Read(messageEventParameters, source);
-                ProtoBuf.ProtoReader.EndSubItem(mesparamstok, source);
-                obj = mesparamsval;
+                ProtoBuf.SubItemToken messageEventParametersToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                MessageEventParameters messageEventParametersResult = ClientSerializer.Read(messageEventParameters, source);
+                ProtoBuf.ProtoReader.EndSubItem(messageEventParametersToken, source);
+                obj = messageEventParametersResult;
                 break;
             // Request field numbers and response field numbers are paired by a fixed offset of
             // 65536. For example, 91237 + 65536 = 156773 links LoginWithCredentialsRequest to
@@ -140,10 +140,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 LoginWithCredentialsRequest loginWithCredentialsRequest = (LoginWithCredentialsRequest)obj;
-                ProtoBuf.SubItemToken lwcrtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                LoginWithCredentialsRequest lwcrval = ClientSerializer.Read(loginWithCredentialsRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(lwcrtok, source);
-                obj = lwcrval;
+                ProtoBuf.SubItemToken loginWithCredentialsRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                LoginWithCredentialsRequest loginWithCredentialsRequestResult = ClientSerializer.Read(loginWithCredentialsRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(loginWithCredentialsRequestToken, source);
+                obj = loginWithCredentialsRequestResult;
                 break;
             // From 91493 onward the requests are numbered consecutively with one gap. Keep each
             // number matched to its type, because the number on the wire is the only thing that
@@ -156,10 +156,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ConnectRequest connectRequest = (ConnectRequest)obj;
-                ProtoBuf.SubItemToken conrtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ConnectRequest conrval = ClientSerializer.Read(connectRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(conrtok, source);
-                obj = conrval;
+                ProtoBuf.SubItemToken connectRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ConnectRequest connectRequestResult = ClientSerializer.Read(connectRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(connectRequestToken, source);
+                obj = connectRequestResult;
                 break;
             case 91494:
                 if (obj != null && !(obj is JoinChannelRequest))
@@ -169,10 +169,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 JoinChannelRequest joinChannelRequest = (JoinChannelRequest)obj;
-                ProtoBuf.SubItemToken jcRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                JoinChannelRequest jcRval = ClientSerializer.Read(joinChannelRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(jcRtok, source);
-                obj = jcRval;
+                ProtoBuf.SubItemToken joinChannelRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                JoinChannelRequest joinChannelRequestResult = ClientSerializer.Read(joinChannelRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(joinChannelRequestToken, source);
+                obj = joinChannelRequestResult;
                 break;
             case 91495:
                 if (obj != null && !(obj is SendMessageToChannelRequest))
@@ -182,10 +182,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 SendMessageToChannelRequest sendMessageToChannelRequest = (SendMessageToChannelRequest)obj;
-                ProtoBuf.SubItemToken smtcRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                SendMessageToChannelRequest smtcRval = ClientSerializer.Read(sendMessageToChannelRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(smtcRtok, source);
-                obj = smtcRval;
+                ProtoBuf.SubItemToken sendMessageToChannelRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                SendMessageToChannelRequest sendMessageToChannelRequestResult = ClientSerializer.Read(sendMessageToChannelRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(sendMessageToChannelRequestToken, source);
+                obj = sendMessageToChannelRequestResult;
                 break;
             case 91496:
                 if (obj != null && !(obj is GetChannelParticipantsRequest))
@@ -195,10 +195,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 GetChannelParticipantsRequest getChannelParticipantsRequest = (GetChannelParticipantsRequest)obj;
-                ProtoBuf.SubItemToken gcRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                GetChannelParticipantsRequest gcRval = ClientSerializer.Read(getChannelParticipantsRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(gcRtok, source);
-                obj = gcRval;
+                ProtoBuf.SubItemToken getChannelParticipantsRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                GetChannelParticipantsRequest getChannelParticipantsRequestResult = ClientSerializer.Read(getChannelParticipantsRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(getChannelParticipantsRequestToken, source);
+                obj = getChannelParticipantsRequestResult;
                 break;
             // The number 91496 is followed by 91498, so 91497 has no case here. A field 91497 goes
             // to the default branch and is skipped like any unknown field. The same holds for
@@ -211,10 +211,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DisconnectRequest disconnectRequest = (DisconnectRequest)obj;
-                ProtoBuf.SubItemToken dRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DisconnectRequest dRval = ClientSerializer.Read(disconnectRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(dRtok, source);
-                obj = dRval;
+                ProtoBuf.SubItemToken disconnectRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DisconnectRequest disconnectRequestResult = ClientSerializer.Read(disconnectRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(disconnectRequestToken, source);
+                obj = disconnectRequestResult;
                 break;
             case 91499:
                 if (obj != null && !(obj is LeaveChannelRequest))
@@ -224,10 +224,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 LeaveChannelRequest leaveChannelRequest = (LeaveChannelRequest)obj;
-                ProtoBuf.SubItemToken lvcRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                LeaveChannelRequest lvcRval = ClientSerializer.Read(leaveChannelRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(lvcRtok, source);
-                obj = lvcRval;
+                ProtoBuf.SubItemToken leaveChannelRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                LeaveChannelRequest leaveChannelRequestResult = ClientSerializer.Read(leaveChannelRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(leaveChannelRequestToken, source);
+                obj = leaveChannelRequestResult;
                 break;
             case 91500:
                 if (obj != null && !(obj is ListFriendsRequest))
@@ -237,10 +237,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListFriendsRequest listFriendsRequest = (ListFriendsRequest)obj;
-                ProtoBuf.SubItemToken lflrtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListFriendsRequest lflrval = ClientSerializer.Read(listFriendsRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(lflrtok, source);
-                obj = lflrval;
+                ProtoBuf.SubItemToken listFriendsRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListFriendsRequest listFriendsRequestResult = ClientSerializer.Read(listFriendsRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(listFriendsRequestToken, source);
+                obj = listFriendsRequestResult;
                 break;
             case 91501:
                 if (obj != null && !(obj is AddFriendRequest))
@@ -250,10 +250,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 AddFriendRequest addFriendRequest = (AddFriendRequest)obj;
-                ProtoBuf.SubItemToken afrtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                AddFriendRequest afrval = ClientSerializer.Read(addFriendRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(afrtok, source);
-                obj = afrval;
+                ProtoBuf.SubItemToken addFriendRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                AddFriendRequest addFriendRequestResult = ClientSerializer.Read(addFriendRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(addFriendRequestToken, source);
+                obj = addFriendRequestResult;
                 break;
             case 91502:
                 if (obj != null && !(obj is RemoveFriendRequest))
@@ -263,10 +263,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 RemoveFriendRequest removeFriendRequest = (RemoveFriendRequest)obj;
-                ProtoBuf.SubItemToken rftok = ProtoBuf.ProtoReader.StartSubItem(source);
-                RemoveFriendRequest rfval = ClientSerializer.Read(removeFriendRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(rftok, source);
-                obj = rfval;
+                ProtoBuf.SubItemToken removeFriendRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                RemoveFriendRequest removeFriendRequestResult = ClientSerializer.Read(removeFriendRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(removeFriendRequestToken, source);
+                obj = removeFriendRequestResult;
                 break;
             case 91503:
                 if (obj != null && !(obj is CreateGroupRequest))
@@ -276,10 +276,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 CreateGroupRequest createGroupRequest = (CreateGroupRequest)obj;
-                ProtoBuf.SubItemToken cgRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                CreateGroupRequest cgRval = ClientSerializer.Read(createGroupRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(cgRtok, source);
-                obj = cgRval;
+                ProtoBuf.SubItemToken createGroupRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                CreateGroupRequest createGroupRequestResult = ClientSerializer.Read(createGroupRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(createGroupRequestToken, source);
+                obj = createGroupRequestResult;
                 break;
             case 91504:
                 if (obj != null && !(obj is RemoveGroupMemberRequest))
@@ -289,10 +289,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 RemoveGroupMemberRequest removeGroupMemberRequest = (RemoveGroupMemberRequest)obj;
-                ProtoBuf.SubItemToken rgmRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                RemoveGroupMemberRequest rgmRval = ClientSerializer.Read(removeGroupMemberRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(rgmRtok, source);
-                obj = rgmRval;
+                ProtoBuf.SubItemToken removeGroupMemberRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                RemoveGroupMemberRequest removeGroupMemberRequestResult = ClientSerializer.Read(removeGroupMemberRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(removeGroupMemberRequestToken, source);
+                obj = removeGroupMemberRequestResult;
                 break;
             case 91505:
                 if (obj != null && !(obj is ListGroupMembersRequest))
@@ -302,10 +302,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListGroupMembersRequest listGroupMembersRequest = (ListGroupMembersRequest)obj;
-                ProtoBuf.SubItemToken lgmRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListGroupMembersRequest lgmRval = ClientSerializer.Read(listGroupMembersRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(lgmRtok, source);
-                obj = lgmRval;
+                ProtoBuf.SubItemToken listGroupMembersRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListGroupMembersRequest listGroupMembersRequestResult = ClientSerializer.Read(listGroupMembersRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(listGroupMembersRequestToken, source);
+                obj = listGroupMembersRequestResult;
                 break;
             case 91506:
                 if (obj != null && !(obj is InviteToGroupRequest))
@@ -315,10 +315,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 InviteToGroupRequest inviteToGroupRequest = (InviteToGroupRequest)obj;
-                ProtoBuf.SubItemToken iTGRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                InviteToGroupRequest iTGRval = ClientSerializer.Read(inviteToGroupRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(iTGRtok, source);
-                obj = iTGRval;
+                ProtoBuf.SubItemToken inviteToGroupRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                InviteToGroupRequest inviteToGroupRequestResult = ClientSerializer.Read(inviteToGroupRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(inviteToGroupRequestToken, source);
+                obj = inviteToGroupRequestResult;
                 break;
             case 91507:
                 if (obj != null && !(obj is AcceptInvitationRequest))
@@ -328,10 +328,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 AcceptInvitationRequest acceptInvitationRequest = (AcceptInvitationRequest)obj;
-                ProtoBuf.SubItemToken aTRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                AcceptInvitationRequest aTRval = ClientSerializer.Read(acceptInvitationRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(aTRtok, source);
-                obj = aTRval;
+                ProtoBuf.SubItemToken acceptInvitationRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                AcceptInvitationRequest acceptInvitationRequestResult = ClientSerializer.Read(acceptInvitationRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(acceptInvitationRequestToken, source);
+                obj = acceptInvitationRequestResult;
                 break;
             case 91508:
                 if (obj != null && !(obj is DeclineInvitationRequest))
@@ -341,10 +341,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DeclineInvitationRequest declineInvitationRequest = (DeclineInvitationRequest)obj;
-                ProtoBuf.SubItemToken dTRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DeclineInvitationRequest dTRval = ClientSerializer.Read(declineInvitationRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(dTRtok, source);
-                obj = dTRval;
+                ProtoBuf.SubItemToken declineInvitationRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DeclineInvitationRequest declineInvitationRequestResult = ClientSerializer.Read(declineInvitationRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(declineInvitationRequestToken, source);
+                obj = declineInvitationRequestResult;
                 break;
             case 91509:
                 if (obj != null && !(obj is ListGroupsRequest))
@@ -354,10 +354,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListGroupsRequest listGroupsRequest = (ListGroupsRequest)obj;
-                ProtoBuf.SubItemToken lgRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListGroupsRequest lgRval = ClientSerializer.Read(listGroupsRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(lgRtok, source);
-                obj = lgRval;
+                ProtoBuf.SubItemToken listGroupsRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListGroupsRequest listGroupsRequestResult = ClientSerializer.Read(listGroupsRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(listGroupsRequestToken, source);
+                obj = listGroupsRequestResult;
                 break;
             case 91510:
                 if (obj != null && !(obj is PushInvitationsRequest))
@@ -367,10 +367,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 PushInvitationsRequest pushInvitationsRequest = (PushInvitationsRequest)obj;
-                ProtoBuf.SubItemToken pirtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                PushInvitationsRequest pirval = ClientSerializer.Read(pushInvitationsRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(pirtok, source);
-                obj = pirval;
+                ProtoBuf.SubItemToken pushInvitationsRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                PushInvitationsRequest pushInvitationsRequestResult = ClientSerializer.Read(pushInvitationsRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(pushInvitationsRequestToken, source);
+                obj = pushInvitationsRequestResult;
                 break;
             case 91511:
                 if (obj != null && !(obj is GetGroupDataRequest))
@@ -380,10 +380,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 GetGroupDataRequest getGroupDataRequest = (GetGroupDataRequest)obj;
-                ProtoBuf.SubItemToken ggDRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                GetGroupDataRequest ggDRval = ClientSerializer.Read(getGroupDataRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(ggDRtok, source);
-                obj = ggDRval;
+                ProtoBuf.SubItemToken getGroupDataRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                GetGroupDataRequest getGroupDataRequestResult = ClientSerializer.Read(getGroupDataRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(getGroupDataRequestToken, source);
+                obj = getGroupDataRequestResult;
                 break;
             case 91512:
                 if (obj != null && !(obj is SetGroupDataRequest))
@@ -393,10 +393,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 SetGroupDataRequest setGroupDataRequest = (SetGroupDataRequest)obj;
-                ProtoBuf.SubItemToken sgdRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                SetGroupDataRequest sgdRval = ClientSerializer.Read(setGroupDataRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(sgdRtok, source);
-                obj = sgdRval;
+                ProtoBuf.SubItemToken setGroupDataRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                SetGroupDataRequest setGroupDataRequestResult = ClientSerializer.Read(setGroupDataRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(setGroupDataRequestToken, source);
+                obj = setGroupDataRequestResult;
                 break;
             case 91513:
                 if (obj != null && !(obj is DeleteGroupDataRequest))
@@ -406,10 +406,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DeleteGroupDataRequest deleteGroupDataRequest = (DeleteGroupDataRequest)obj;
-                ProtoBuf.SubItemToken dgdRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DeleteGroupDataRequest dgdRval = ClientSerializer.Read(deleteGroupDataRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(dgdRtok, source);
-                obj = dgdRval;
+                ProtoBuf.SubItemToken deleteGroupDataRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DeleteGroupDataRequest deleteGroupDataRequestResult = ClientSerializer.Read(deleteGroupDataRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(deleteGroupDataRequestToken, source);
+                obj = deleteGroupDataRequestResult;
                 break;
             case 91514:
                 if (obj != null && !(obj is BroadcastToGroupRequest))
@@ -419,10 +419,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 BroadcastToGroupRequest broadcastToGroupRequest = (BroadcastToGroupRequest)obj;
-                ProtoBuf.SubItemToken btgRtok = ProtoBuf.ProtoReader.StartSubItem(source);
-                BroadcastToGroupRequest btgRval = ClientSerializer.Read(broadcastToGroupRequest, source);
-                ProtoBuf.ProtoReader.EndSubItem(btgRtok, source);
-                obj = btgRval;
+                ProtoBuf.SubItemToken broadcastToGroupRequestToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                BroadcastToGroupRequest broadcastToGroupRequestResult = ClientSerializer.Read(broadcastToGroupRequest, source);
+                ProtoBuf.ProtoReader.EndSubItem(broadcastToGroupRequestToken, source);
+                obj = broadcastToGroupRequestResult;
                 break;
             // This is the first response number, 156773 = 91237 + 65536. The responses from 157029
             // upward mirror the requests from 91493 upward, one to one, with the same gaps.
@@ -434,10 +434,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 LoginWithCredentialsResponse loginWithCredentialsResponse = (LoginWithCredentialsResponse)obj;
-                ProtoBuf.SubItemToken lwcrstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                LoginWithCredentialsResponse lwcrsval = ClientSerializer.Read(loginWithCredentialsResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(lwcrstok, source);
-                obj = lwcrsval;
+                ProtoBuf.SubItemToken loginWithCredentialsResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                LoginWithCredentialsResponse loginWithCredentialsResponseResult = ClientSerializer.Read(loginWithCredentialsResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(loginWithCredentialsResponseToken, source);
+                obj = loginWithCredentialsResponseResult;
                 break;
             // ConnectResponse is 157029, the partner of ConnectRequest at 91493. The response
             // block continues from here in the same order as the requests.
@@ -449,10 +449,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ConnectResponse connectResponse = (ConnectResponse)obj;
-                ProtoBuf.SubItemToken consptok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ConnectResponse consptval = ClientSerializer.Read(connectResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(consptok, source);
-                obj = consptval;
+                ProtoBuf.SubItemToken connectResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ConnectResponse connectResponseResult = ClientSerializer.Read(connectResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(connectResponseToken, source);
+                obj = connectResponseResult;
                 break;
             case 157030:
                 if (obj != null && !(obj is JoinChannelResponse))
@@ -462,10 +462,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 JoinChannelResponse joinChannelResponse = (JoinChannelResponse)obj;
-                ProtoBuf.SubItemToken jcRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                JoinChannelResponse jcRsval = ClientSerializer.Read(joinChannelResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(jcRstok, source);
-                obj = jcRsval;
+                ProtoBuf.SubItemToken joinChannelResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                JoinChannelResponse joinChannelResponseResult = ClientSerializer.Read(joinChannelResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(joinChannelResponseToken, source);
+                obj = joinChannelResponseResult;
                 break;
             case 157031:
                 if (obj != null && !(obj is SendMessageToChannelResponse))
@@ -475,10 +475,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 SendMessageToChannelResponse sendMessageToChannelResponse = (SendMessageToChannelResponse)obj;
-                ProtoBuf.SubItemToken smtcRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                SendMessageToChannelResponse smtcRsval = ClientSerializer.Read(sendMessageToChannelResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(smtcRstok, source);
-                obj = smtcRsval;
+                ProtoBuf.SubItemToken sendMessageToChannelResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                SendMessageToChannelResponse sendMessageToChannelResponseResult = ClientSerializer.Read(sendMessageToChannelResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(sendMessageToChannelResponseToken, source);
+                obj = sendMessageToChannelResponseResult;
                 break;
             case 157032:
                 if (obj != null && !(obj is GetChannelParticipantsResponse))
@@ -488,10 +488,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 GetChannelParticipantsResponse getChannelParticipantsResponse = (GetChannelParticipantsResponse)obj;
-                ProtoBuf.SubItemToken gcRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                GetChannelParticipantsResponse gcRsval = ClientSerializer.Read(getChannelParticipantsResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(gcRstok, source);
-                obj = gcRsval;
+                ProtoBuf.SubItemToken getChannelParticipantsResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                GetChannelParticipantsResponse getChannelParticipantsResponseResult = ClientSerializer.Read(getChannelParticipantsResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(getChannelParticipantsResponseToken, source);
+                obj = getChannelParticipantsResponseResult;
                 break;
             // The number 157032 is followed by 157034, matching the 91496 to 91498 jump among the
             // requests. A field 157033 is skipped by the default branch.
@@ -503,10 +503,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DisconnectResponse disconnectResponse = (DisconnectResponse)obj;
-                ProtoBuf.SubItemToken dRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DisconnectResponse dRsval = ClientSerializer.Read(disconnectResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(dRstok, source);
-                obj = dRsval;
+                ProtoBuf.SubItemToken disconnectResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DisconnectResponse disconnectResponseResult = ClientSerializer.Read(disconnectResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(disconnectResponseToken, source);
+                obj = disconnectResponseResult;
                 break;
             case 157035:
                 if (obj != null && !(obj is LeaveChannelResponse))
@@ -516,10 +516,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 LeaveChannelResponse leaveChannelResponse = (LeaveChannelResponse)obj;
-                ProtoBuf.SubItemToken lvcRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                LeaveChannelResponse lvcRsval = ClientSerializer.Read(leaveChannelResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(lvcRstok, source);
-                obj = lvcRsval;
+                ProtoBuf.SubItemToken leaveChannelResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                LeaveChannelResponse leaveChannelResponseResult = ClientSerializer.Read(leaveChannelResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(leaveChannelResponseToken, source);
+                obj = leaveChannelResponseResult;
                 break;
             case 157036:
                 if (obj != null && !(obj is ListFriendsResponse))
@@ -529,10 +529,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListFriendsResponse listFriendsResponse = (ListFriendsResponse)obj;
-                ProtoBuf.SubItemToken lflrstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListFriendsResponse lflrsval = ClientSerializer.Read(listFriendsResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(lflrstok, source);
-                obj = lflrsval;
+                ProtoBuf.SubItemToken listFriendsResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListFriendsResponse listFriendsResponseResult = ClientSerializer.Read(listFriendsResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(listFriendsResponseToken, source);
+                obj = listFriendsResponseResult;
                 break;
             case 157037:
                 if (obj != null && !(obj is AddFriendResponse))
@@ -542,10 +542,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 AddFriendResponse addFriendResponse = (AddFriendResponse)obj;
-                ProtoBuf.SubItemToken afrstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                AddFriendResponse afrsval = ClientSerializer.Read(addFriendResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(afrstok, source);
-                obj = afrsval;
+                ProtoBuf.SubItemToken addFriendResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                AddFriendResponse addFriendResponseResult = ClientSerializer.Read(addFriendResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(addFriendResponseToken, source);
+                obj = addFriendResponseResult;
                 break;
             case 157038:
                 if (obj != null && !(obj is RemoveFriendResponse))
@@ -555,10 +555,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 RemoveFriendResponse removeFriendResponse = (RemoveFriendResponse)obj;
-                ProtoBuf.SubItemToken rfstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                RemoveFriendResponse rfsval = ClientSerializer.Read(removeFriendResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(rfstok, source);
-                obj = rfsval;
+                ProtoBuf.SubItemToken removeFriendResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                RemoveFriendResponse removeFriendResponseResult = ClientSerializer.Read(removeFriendResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(removeFriendResponseToken, source);
+                obj = removeFriendResponseResult;
                 break;
             case 157039:
                 if (obj != null && !(obj is CreateGroupResponse))
@@ -568,10 +568,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 CreateGroupResponse createGroupResponse = (CreateGroupResponse)obj;
-                ProtoBuf.SubItemToken cgRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                CreateGroupResponse cgRsval = ClientSerializer.Read(createGroupResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(cgRstok, source);
-                obj = cgRsval;
+                ProtoBuf.SubItemToken createGroupResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                CreateGroupResponse createGroupResponseResult = ClientSerializer.Read(createGroupResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(createGroupResponseToken, source);
+                obj = createGroupResponseResult;
                 break;
             case 157040:
                 if (obj != null && !(obj is RemoveGroupMemberResponse))
@@ -581,10 +581,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 RemoveGroupMemberResponse removeGroupMemberResponse = (RemoveGroupMemberResponse)obj;
-                ProtoBuf.SubItemToken rgmRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                RemoveGroupMemberResponse rgmRsval = ClientSerializer.Read(removeGroupMemberResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(rgmRstok, source);
-                obj = rgmRsval;
+                ProtoBuf.SubItemToken removeGroupMemberResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                RemoveGroupMemberResponse removeGroupMemberResponseResult = ClientSerializer.Read(removeGroupMemberResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(removeGroupMemberResponseToken, source);
+                obj = removeGroupMemberResponseResult;
                 break;
             case 157041:
                 if (obj != null && !(obj is ListGroupMembersResponse))
@@ -594,10 +594,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListGroupMembersResponse listGroupMembersResponse = (ListGroupMembersResponse)obj;
-                ProtoBuf.SubItemToken lgMRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListGroupMembersResponse lgMRsval = ClientSerializer.Read(listGroupMembersResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(lgMRstok, source);
-                obj = lgMRsval;
+                ProtoBuf.SubItemToken listGroupMembersResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListGroupMembersResponse listGroupMembersResponseResult = ClientSerializer.Read(listGroupMembersResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(listGroupMembersResponseToken, source);
+                obj = listGroupMembersResponseResult;
                 break;
             case 157042:
                 if (obj != null && !(obj is InviteToGroupResponse))
@@ -607,10 +607,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 InviteToGroupResponse inviteToGroupResponse = (InviteToGroupResponse)obj;
-                ProtoBuf.SubItemToken iTGRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                InviteToGroupResponse iTGRsval = ClientSerializer.Read(inviteToGroupResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(iTGRstok, source);
-                obj = iTGRsval;
+                ProtoBuf.SubItemToken inviteToGroupResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                InviteToGroupResponse inviteToGroupResponseResult = ClientSerializer.Read(inviteToGroupResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(inviteToGroupResponseToken, source);
+                obj = inviteToGroupResponseResult;
                 break;
             case 157043:
                 if (obj != null && !(obj is AcceptInvitationResponse))
@@ -620,10 +620,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 AcceptInvitationResponse acceptInvitationResponse = (AcceptInvitationResponse)obj;
-                ProtoBuf.SubItemToken aTRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                AcceptInvitationResponse aTRsval = ClientSerializer.Read(acceptInvitationResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(aTRstok, source);
-                obj = aTRsval;
+                ProtoBuf.SubItemToken acceptInvitationResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                AcceptInvitationResponse acceptInvitationResponseResult = ClientSerializer.Read(acceptInvitationResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(acceptInvitationResponseToken, source);
+                obj = acceptInvitationResponseResult;
                 break;
             case 157044:
                 if (obj != null && !(obj is DeclineInvitationResponse))
@@ -633,10 +633,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DeclineInvitationResponse declineInvitationResponse = (DeclineInvitationResponse)obj;
-                ProtoBuf.SubItemToken dTRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DeclineInvitationResponse dTRsval = ClientSerializer.Read(declineInvitationResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(dTRstok, source);
-                obj = dTRsval;
+                ProtoBuf.SubItemToken declineInvitationResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DeclineInvitationResponse declineInvitationResponseResult = ClientSerializer.Read(declineInvitationResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(declineInvitationResponseToken, source);
+                obj = declineInvitationResponseResult;
                 break;
             case 157045:
                 if (obj != null && !(obj is ListGroupsResponse))
@@ -646,10 +646,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 ListGroupsResponse listGroupsResponse = (ListGroupsResponse)obj;
-                ProtoBuf.SubItemToken lgRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                ListGroupsResponse lgRsval = ClientSerializer.Read(listGroupsResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(lgRstok, source);
-                obj = lgRsval;
+                ProtoBuf.SubItemToken listGroupsResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                ListGroupsResponse listGroupsResponseResult = ClientSerializer.Read(listGroupsResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(listGroupsResponseToken, source);
+                obj = listGroupsResponseResult;
                 break;
             case 157046:
                 if (obj != null && !(obj is PushInvitationsResponse))
@@ -659,10 +659,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 PushInvitationsResponse pushInvitationsResponse = (PushInvitationsResponse)obj;
-                ProtoBuf.SubItemToken pirstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                PushInvitationsResponse pirsval = ClientSerializer.Read(pushInvitationsResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(pirstok, source);
-                obj = pirsval;
+                ProtoBuf.SubItemToken pushInvitationsResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                PushInvitationsResponse pushInvitationsResponseResult = ClientSerializer.Read(pushInvitationsResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(pushInvitationsResponseToken, source);
+                obj = pushInvitationsResponseResult;
                 break;
             case 157047:
                 if (obj != null && !(obj is GetGroupDataResponse))
@@ -672,10 +672,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 GetGroupDataResponse getGroupDataResponse = (GetGroupDataResponse)obj;
-                ProtoBuf.SubItemToken ggDRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                GetGroupDataResponse ggDRsval = ClientSerializer.Read(getGroupDataResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(ggDRstok, source);
-                obj = ggDRsval;
+                ProtoBuf.SubItemToken getGroupDataResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                GetGroupDataResponse getGroupDataResponseResult = ClientSerializer.Read(getGroupDataResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(getGroupDataResponseToken, source);
+                obj = getGroupDataResponseResult;
                 break;
             case 157048:
                 if (obj != null && !(obj is SetGroupDataResponse))
@@ -685,10 +685,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 SetGroupDataResponse setGroupDataResponse = (SetGroupDataResponse)obj;
-                ProtoBuf.SubItemToken sgdRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                SetGroupDataResponse sgdRsval = ClientSerializer.Read(setGroupDataResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(sgdRstok, source);
-                obj = sgdRsval;
+                ProtoBuf.SubItemToken setGroupDataResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                SetGroupDataResponse setGroupDataResponseResult = ClientSerializer.Read(setGroupDataResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(setGroupDataResponseToken, source);
+                obj = setGroupDataResponseResult;
                 break;
             case 157049:
                 if (obj != null && !(obj is DeleteGroupDataResponse))
@@ -698,10 +698,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 DeleteGroupDataResponse deleteGroupDataResponse = (DeleteGroupDataResponse)obj;
-                ProtoBuf.SubItemToken dgdRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                DeleteGroupDataResponse dgdRsval = ClientSerializer.Read(deleteGroupDataResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(dgdRstok, source);
-                obj = dgdRsval;
+                ProtoBuf.SubItemToken deleteGroupDataResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                DeleteGroupDataResponse deleteGroupDataResponseResult = ClientSerializer.Read(deleteGroupDataResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(deleteGroupDataResponseToken, source);
+                obj = deleteGroupDataResponseResult;
                 break;
             // 157050 is the last known number, paired with 91514 for BroadcastToGroupRequest. Any
             // higher number is skipped as unknown.
@@ -713,10 +713,10 @@ public sealed partial class ClientSerializer : TypeModel
                     obj = (ISerializableMessage)ProtoBuf.ProtoReader.Merge(source, obj, created);
                 }
                 BroadcastToGroupResponse broadcastToGroupResponse = (BroadcastToGroupResponse)obj;
-                ProtoBuf.SubItemToken btgRstok = ProtoBuf.ProtoReader.StartSubItem(source);
-                BroadcastToGroupResponse btgRsval = ClientSerializer.Read(broadcastToGroupResponse, source);
-                ProtoBuf.ProtoReader.EndSubItem(btgRstok, source);
-                obj = btgRsval;
+                ProtoBuf.SubItemToken broadcastToGroupResponseToken = ProtoBuf.ProtoReader.StartSubItem(source);
+                BroadcastToGroupResponse broadcastToGroupResponseResult = ClientSerializer.Read(broadcastToGroupResponse, source);
+                ProtoBuf.ProtoReader.EndSubItem(broadcastToGroupResponseToken, source);
+                obj = broadcastToGroupResponseResult;
                 break;
             // Any field number not listed above lands here, including numbers added by a newer
             // peer. Its payload is skipped and reading goes on with the next field.
