@@ -14,10 +14,10 @@ public sealed partial class ClientSerializer : TypeModel {
     /// the constructor left it, so null and absent look the same after a round trip.
     /// </summary>
     static void Write(ServiceError val, ProtoWriter dest) {
-        var item = val.ErrorMessage;
-        if (item != null) {
+        var errorMessage = val.ErrorMessage;
+        if (errorMessage != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(item, dest);
+            ProtoWriter.WriteString(errorMessage, dest);
         }
     }
 
@@ -35,8 +35,8 @@ public sealed partial class ClientSerializer : TypeModel {
                 // into it. Each branch repeats this so the object exists no matter which field
                 // comes first.
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceError(), source);
-                var tmp  = source.ReadString();
-                if (tmp != null) obj.ErrorMessage = tmp;
+                var errorMessage  = source.ReadString();
+                if (errorMessage != null) obj.ErrorMessage = errorMessage;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceError(), source);
                 // Unknown field numbers are skipped rather than rejected, so messages carrying
@@ -54,23 +54,23 @@ public sealed partial class ClientSerializer : TypeModel {
     /// decoding of existing peers.
     /// </summary>
     static void Write(ServiceResponse val, ProtoWriter dest) {
-        var item = val.ErrorDescription;
-        if (item != null) {
+        var errorDescription = val.ErrorDescription;
+        if (errorDescription != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(item, dest);
+            ProtoWriter.WriteString(errorDescription, dest);
         }
         // OperationId is written even when it is zero, unlike the reference-typed fields, which
         // are omitted when null.
-        int num = val.OperationId;
+        int operationId = val.OperationId;
         ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-        ProtoWriter.WriteInt32(num, dest);
+        ProtoWriter.WriteInt32(operationId, dest);
         // The payload is nested as a length-prefixed sub-message. StartSubItem and EndSubItem must
         // stay paired around the inner Write, or the length prefix is wrong.
-        var item0 = val.Payload;
-        if (item0 != null) {
+        var payload = val.Payload;
+        if (payload != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
-            var token = ProtoWriter.StartSubItem(item0, dest);
-            Write(item0, dest);
+            var token = ProtoWriter.StartSubItem(payload, dest);
+            Write(payload, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
     }
@@ -80,24 +80,23 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceResponse(), source);
-                var tmp  = source.ReadString();
-                if (tmp != null) obj.ErrorDescription = tmp;
+                var errorDescription  = source.ReadString();
+                if (errorDescription != null) obj.ErrorDescription = errorDescription;
             } else if (field == 2) {
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceResponse(), source);
-                int tmp0 = source.ReadInt32();
-                obj.OperationId = tmp0;
+                int operationId = source.ReadInt32();
+                obj.OperationId = operationId;
             } else if (field == 3) {
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceResponse(), source);
                 // The existing payload, if any, is passed in so the nested read merges into it
                 // instead of replacing it.
-                var obj2 = obj.Payload;
-                var tmp2 = ProtoReader.StartSubItem(source);
-                var obj1 = Read(obj2, source);
-                ProtoReader.EndSubItem(tmp2, source);
-                var tmp1 = obj1;
+                var existingPayload = obj.Payload;
+                var token = ProtoReader.StartSubItem(source);
+                var payload = Read(existingPayload, source);
+                ProtoReader.EndSubItem(token, source);
                 // The nested Read never returns null, so after a field 3 Payload always holds a
                 // value.
-                if (tmp1 != null) obj.Payload = tmp1;
+                if (payload != null) obj.Payload = payload;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new ServiceResponse(), source);
                 source.SkipField();
@@ -110,11 +109,11 @@ public sealed partial class ClientSerializer : TypeModel {
     /// Only field 3 is used for this message. Fields 1 and 2 are not written here.
     /// </summary>
     static void Write(PhotonClientMessage val, ProtoWriter dest) {
-        var item = val.Payload;
-        if (item != null) {
+        var payload = val.Payload;
+        if (payload != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
-            var token = ProtoWriter.StartSubItem(item, dest);
-            Write(item, dest);
+            var token = ProtoWriter.StartSubItem(payload, dest);
+            Write(payload, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
     }
@@ -128,12 +127,11 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 3) {
                 if (obj == null) ProtoReader.NoteObject(obj = new PhotonClientMessage(), source);
-                var obj1 = obj.Payload;
-                var tmp  = ProtoReader.StartSubItem(source);
-                var obj0 = Read(obj1, source);
-                ProtoReader.EndSubItem(tmp, source);
-                var tmp0 = obj0;
-                if (tmp0 != null) obj.Payload = tmp0;
+                var existingPayload = obj.Payload;
+                var token = ProtoReader.StartSubItem(source);
+                var payload = Read(existingPayload, source);
+                ProtoReader.EndSubItem(token, source);
+                if (payload != null) obj.Payload = payload;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new PhotonClientMessage(), source);
                 source.SkipField();
@@ -147,21 +145,21 @@ public sealed partial class ClientSerializer : TypeModel {
     /// when it is Guid.Empty.
     /// </summary>
     static void Write(LoginWithCredentialsRequest val, ProtoWriter dest) {
-        var item = val.AppKey;
+        var appKey = val.AppKey;
         ProtoWriter.WriteFieldHeader(5, WireType.String, dest);
         // protobuf-net writes a Guid as a small length-delimited sub-message, which is why the
         // header uses WireType.String rather than a fixed-width type.
-        BclHelpers.WriteGuid(item, dest);
-        var item0 = val.Email;
-        if (item0 != null) {
+        BclHelpers.WriteGuid(appKey, dest);
+        var email = val.Email;
+        if (email != null) {
             ProtoWriter.WriteFieldHeader(6, WireType.String, dest);
-            ProtoWriter.WriteString(item0, dest);
+            ProtoWriter.WriteString(email, dest);
         }
         // A null Password is simply omitted, and the reader then leaves the property untouched.
-        var item1 = val.Password;
-        if (item1 != null) {
+        var password = val.Password;
+        if (password != null) {
             ProtoWriter.WriteFieldHeader(7, WireType.String, dest);
-            ProtoWriter.WriteString(item1, dest);
+            ProtoWriter.WriteString(password, dest);
         }
     }
 
@@ -170,16 +168,16 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 5) {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsRequest(), source);
-                Guid tmp = BclHelpers.ReadGuid(source);
-                obj.AppKey = tmp;
+                Guid appKey = BclHelpers.ReadGuid(source);
+                obj.AppKey = appKey;
             } else if (field == 6) {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsRequest(), source);
-                var tmp0 = source.ReadString();
-                if (tmp0 != null) obj.Email = tmp0;
+                var email = source.ReadString();
+                if (email != null) obj.Email = email;
             } else if (field == 7) {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsRequest(), source);
-                var tmp1 = source.ReadString();
-                if (tmp1 != null) obj.Password = tmp1;
+                var password = source.ReadString();
+                if (password != null) obj.Password = password;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsRequest(), source);
                 source.SkipField();
@@ -193,9 +191,9 @@ public sealed partial class ClientSerializer : TypeModel {
     /// field on the wire.
     /// </summary>
     static void Write(LoginWithCredentialsResponse val, ProtoWriter dest) {
-        var item = val.SessionHash;
+        var sessionHash = val.SessionHash;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(item, dest);
+        BclHelpers.WriteGuid(sessionHash, dest);
     }
 
     static LoginWithCredentialsResponse Read(LoginWithCredentialsResponse obj, ProtoReader source) {
@@ -203,8 +201,8 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsResponse(), source);
-                Guid tmp = BclHelpers.ReadGuid(source);
-                obj.SessionHash = tmp;
+                Guid sessionHash = BclHelpers.ReadGuid(source);
+                obj.SessionHash = sessionHash;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new LoginWithCredentialsResponse(), source);
                 source.SkipField();
@@ -217,16 +215,16 @@ public sealed partial class ClientSerializer : TypeModel {
     /// AccountId and IsOnline are always written. FriendshipOrigin appears only when non-null.
     /// </summary>
     static void Write(User val, ProtoWriter dest) {
-        var item = val.AccountId;
+        var accountId = val.AccountId;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(item, dest);
-        bool item0 = val.IsOnline;
+        BclHelpers.WriteGuid(accountId, dest);
+        bool isOnline = val.IsOnline;
         ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-        ProtoWriter.WriteBoolean(item0, dest);
-        var item1 = val.FriendshipOrigin;
-        if (item1 != null) {
+        ProtoWriter.WriteBoolean(isOnline, dest);
+        var friendshipOrigin = val.FriendshipOrigin;
+        if (friendshipOrigin != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
-            ProtoWriter.WriteString(item1, dest);
+            ProtoWriter.WriteString(friendshipOrigin, dest);
         }
     }
 
@@ -235,16 +233,16 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new User(), source);
-                Guid tmp = BclHelpers.ReadGuid(source);
-                obj.AccountId = tmp;
+                Guid accountId = BclHelpers.ReadGuid(source);
+                obj.AccountId = accountId;
             } else if (field == 2) {
                 if (obj == null) ProtoReader.NoteObject(obj = new User(), source);
-                bool tmp0 = source.ReadBoolean();
-                obj.IsOnline = tmp0;
+                bool isOnline = source.ReadBoolean();
+                obj.IsOnline = isOnline;
             } else if (field == 3) {
                 if (obj == null) ProtoReader.NoteObject(obj = new User(), source);
-                var tmp1 = source.ReadString();
-                if (tmp1 != null) obj.FriendshipOrigin = tmp1;
+                var friendshipOrigin = source.ReadString();
+                if (friendshipOrigin != null) obj.FriendshipOrigin = friendshipOrigin;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new User(), source);
                 source.SkipField();
@@ -258,33 +256,32 @@ public sealed partial class ClientSerializer : TypeModel {
     /// optional.
     /// </summary>
     static void Write(Group val, ProtoWriter dest) {
-        int item = val.Id;
+        int id = val.Id;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-        ProtoWriter.WriteInt32(item, dest);
-        var item0 = val.GroupName;
-        if (item0 != null) {
+        ProtoWriter.WriteInt32(id, dest);
+        var groupName = val.GroupName;
+        if (groupName != null) {
             ProtoWriter.WriteFieldHeader(2, WireType.String, dest);
-            ProtoWriter.WriteString(item0, dest);
+            ProtoWriter.WriteString(groupName, dest);
         }
-        var item1 = val.ChannelName;
-        if (item1 != null) {
+        var channelName = val.ChannelName;
+        if (channelName != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
-            ProtoWriter.WriteString(item1, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
-        bool item2 = val.IsPersistent;
+        bool isPersistent = val.IsPersistent;
         ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
-        ProtoWriter.WriteBoolean(item2, dest);
-        int num = val.Capacity;
+        ProtoWriter.WriteBoolean(isPersistent, dest);
+        int capacity = val.Capacity;
         ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
-        ProtoWriter.WriteInt32(num, dest);
+        ProtoWriter.WriteInt32(capacity, dest);
         // A null Members list writes nothing, and so does an empty one. The reader cannot tell
         // these apart: it leaves Members as it was.
-        var item3 = val.Members;
-        if (item3 != null) {
-            var list = item3;
+        var members = val.Members;
+        if (members != null) {
             // Each member is a separate field 6 entry with its own length prefix (not packed).
             // Three members produce three field 6 headers in a row.
-            foreach (User current in list) {
+            foreach (User current in members) {
                 ProtoWriter.WriteFieldHeader(6, WireType.String, dest);
                 // The member is written through the ISerializableMessage overload, and the reader
                 // casts it back to User. Both sides must agree on that path.
@@ -300,36 +297,36 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
-                int tmp = source.ReadInt32();
-                obj.Id = tmp;
+                int id = source.ReadInt32();
+                obj.Id = id;
             } else if (field == 2) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
-                var tmp0 = source.ReadString();
-                if (tmp0 != null) obj.GroupName = tmp0;
+                var groupName = source.ReadString();
+                if (groupName != null) obj.GroupName = groupName;
             } else if (field == 3) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
-                var tmp1 = source.ReadString();
-                if (tmp1 != null) obj.ChannelName = tmp1;
+                var channelName = source.ReadString();
+                if (channelName != null) obj.ChannelName = channelName;
             } else if (field == 4) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
-                bool tmp2 = source.ReadBoolean();
-                obj.IsPersistent = tmp2;
+                bool isPersistent = source.ReadBoolean();
+                obj.IsPersistent = isPersistent;
             } else if (field == 5) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
-                int tmp3 = source.ReadInt32();
-                obj.Capacity = tmp3;
+                int capacity = source.ReadInt32();
+                obj.Capacity = capacity;
             } else if (field == 6) {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
                 // Repeated field 6 appends to the existing list when there is one. Merging into a
                 // Group that already has members therefore adds to them rather than replacing
                 // them.
                 var list = obj.Members;
-                var tmp5 = list;
+                var original = list;
                 if (list == null) list = new List<User>();
                 // The current field number is kept so TryReadFieldHeader keeps consuming only
                 // directly following field 6 entries. A later, non-adjacent field 6 re-enters this
                 // branch and appends again.
-                int tmp4 = source.FieldNumber;
+                int memberFieldNumber = source.FieldNumber;
                 do {
                     var token = ProtoReader.StartSubItem(source);
                     // Reading with null always creates a fresh instance, so no null entry is added
@@ -337,11 +334,11 @@ public sealed partial class ClientSerializer : TypeModel {
                     var member = (User)Read((ISerializableMessage)null, source);
                     ProtoReader.EndSubItem(token, source);
                     list.Add(member);
-                } while (source.TryReadFieldHeader(tmp4));
+                } while (source.TryReadFieldHeader(memberFieldNumber));
                 // The property is assigned only when a new list was created here. An existing list
                 // was changed in place and needs no reassignment.
-                tmp5 = list == tmp5 ? null : list;
-                if (tmp5 != null) obj.Members = tmp5;
+                original = list == original ? null : list;
+                if (original != null) obj.Members = original;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new Group(), source);
                 source.SkipField();
@@ -355,15 +352,15 @@ public sealed partial class ClientSerializer : TypeModel {
     /// when read.
     /// </summary>
     static void Write(GroupDataEntry val, ProtoWriter dest) {
-        var item = val.Key;
-        if (item != null) {
+        var key = val.Key;
+        if (key != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(item, dest);
+            ProtoWriter.WriteString(key, dest);
         }
-        var item0 = val.Value;
-        if (item0 != null) {
+        var value = val.Value;
+        if (value != null) {
             ProtoWriter.WriteFieldHeader(2, WireType.String, dest);
-            ProtoWriter.WriteString(item0, dest);
+            ProtoWriter.WriteString(value, dest);
         }
     }
 
@@ -372,12 +369,12 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new GroupDataEntry(), source);
-                var tmp  = source.ReadString();
-                if (tmp != null) obj.Key = tmp;
+                var key  = source.ReadString();
+                if (key != null) obj.Key = key;
             } else if (field == 2) {
                 if (obj == null) ProtoReader.NoteObject(obj = new GroupDataEntry(), source);
-                var tmp0 = source.ReadString();
-                if (tmp0 != null) obj.Value = tmp0;
+                var value = source.ReadString();
+                if (value != null) obj.Value = value;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new GroupDataEntry(), source);
                 source.SkipField();
@@ -390,9 +387,9 @@ public sealed partial class ClientSerializer : TypeModel {
     /// The session Guid is always sent as field 1, even when it is empty.
     /// </summary>
     static void Write(ConnectRequest val, ProtoWriter dest) {
-        var item = val.AccountSystemSession;
+        var accountSystemSession = val.AccountSystemSession;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(item, dest);
+        BclHelpers.WriteGuid(accountSystemSession, dest);
     }
 
     static ConnectRequest Read(ConnectRequest obj, ProtoReader source) {
@@ -400,8 +397,8 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new ConnectRequest(), source);
-                Guid tmp = BclHelpers.ReadGuid(source);
-                obj.AccountSystemSession = tmp;
+                Guid accountSystemSession = BclHelpers.ReadGuid(source);
+                obj.AccountSystemSession = accountSystemSession;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new ConnectRequest(), source);
                 source.SkipField();
@@ -414,9 +411,9 @@ public sealed partial class ClientSerializer : TypeModel {
     /// Same layout as ConnectRequest: one Guid in field 1, always written.
     /// </summary>
     static void Write(ConnectResponse val, ProtoWriter dest) {
-        var item = val.IdentityHash;
+        var identityHash = val.IdentityHash;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(item, dest);
+        BclHelpers.WriteGuid(identityHash, dest);
     }
 
     static ConnectResponse Read(ConnectResponse obj, ProtoReader source) {
@@ -424,8 +421,8 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new ConnectResponse(), source);
-                Guid tmp = BclHelpers.ReadGuid(source);
-                obj.IdentityHash = tmp;
+                Guid identityHash = BclHelpers.ReadGuid(source);
+                obj.IdentityHash = identityHash;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new ConnectResponse(), source);
                 source.SkipField();
@@ -439,10 +436,10 @@ public sealed partial class ClientSerializer : TypeModel {
     /// with ChannelName unset.
     /// </summary>
     static void Write(JoinChannelRequest val, ProtoWriter dest) {
-        var item = val.ChannelName;
-        if (item != null) {
+        var channelName = val.ChannelName;
+        if (channelName != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(item, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
     }
 
@@ -451,8 +448,8 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new JoinChannelRequest(), source);
-                var tmp  = source.ReadString();
-                if (tmp != null) obj.ChannelName = tmp;
+                var channelName  = source.ReadString();
+                if (channelName != null) obj.ChannelName = channelName;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new JoinChannelRequest(), source);
                 source.SkipField();
@@ -466,10 +463,10 @@ public sealed partial class ClientSerializer : TypeModel {
     /// the target type differs.
     /// </summary>
     static void Write(JoinChannelResponse val, ProtoWriter dest) {
-        var item = val.ChannelName;
-        if (item != null) {
+        var channelName = val.ChannelName;
+        if (channelName != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(item, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
     }
 
@@ -478,8 +475,8 @@ public sealed partial class ClientSerializer : TypeModel {
         while ((field = source.ReadFieldHeader()) > 0)
             if (field == 1) {
                 if (obj == null) ProtoReader.NoteObject(obj = new JoinChannelResponse(), source);
-                var tmp  = source.ReadString();
-                if (tmp != null) obj.ChannelName = tmp;
+                var channelName  = source.ReadString();
+                if (channelName != null) obj.ChannelName = channelName;
             } else {
                 if (obj == null) ProtoReader.NoteObject(obj = new JoinChannelResponse(), source);
                 source.SkipField();
