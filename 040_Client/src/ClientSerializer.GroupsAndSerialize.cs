@@ -43,13 +43,12 @@ public sealed partial class ClientSerializer : TypeModel
                         // The field number is captured before the loop because reading the nested
                         // Group moves the reader on, and FieldNumber would then describe a
                         // different header.
-                        int num = reader.FieldNumber;
+                        int itemFieldNumber = reader.FieldNumber;
                         // Consecutive field-1 records are read in one pass. TryReadFieldHeader
-                        // consumes the next header only when its number equals num. Field-1
-                        // records that come after some other field re-enter case 1 and append to
-                        // the same list.
+                        // consumes the next header only when its number equals itemFieldNumber.
+                        // Field-1 records that come after some other field re-enter case 1 and
+                        // append to the same list.
                         do {
-                            List<global::TeltaTro.ChatAndFriends.Client.DTOs.Group> addTo = _allValues;
                             // StartSubItem limits reading to the nested message's length prefix,
                             // and EndSubItem returns to the enclosing message. The two calls must
                             // stay paired around exactly one nested Read.
@@ -57,10 +56,10 @@ public sealed partial class ClientSerializer : TypeModel
                             // The nested item is read through the shared ISerializableMessage
                             // reader with no existing instance and cast back to Group. A result of
                             // any other type makes the cast throw InvalidCastException.
-                            global::TeltaTro.ChatAndFriends.Client.DTOs.Group local = (global::TeltaTro.ChatAndFriends.Client.DTOs.Group)Read((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)null, reader);
+                            global::TeltaTro.ChatAndFriends.Client.DTOs.Group group = (global::TeltaTro.ChatAndFriends.Client.DTOs.Group)Read((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)null, reader);
                             ProtoReader.EndSubItem(_sit, reader);
-                            addTo.Add(local);
-                        } while (reader.TryReadFieldHeader(num));
+                            _allValues.Add(group);
+                        } while (reader.TryReadFieldHeader(itemFieldNumber));
                     };
                     // The existing list is compared by reference. If Groups already held a list,
                     // items were appended to it in place and no assignment is made. Only a newly
@@ -178,22 +177,21 @@ public sealed partial class ClientSerializer : TypeModel
     /// This writes each GroupDataEntry as field 1, nested and length-prefixed.
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.GetGroupDataResponse obj, ProtoWriter writer){
-        List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry> gdl = obj.GroupData;
+        List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry> groupData = obj.GroupData;
         {
-            List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry> list2 = gdl;
             // A null list writes nothing, and so does an empty one. The reader cannot tell the two
             // apart, and after a fresh read GroupData stays null in both cases.
-            if(gdl != null){
-                using(List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry>.Enumerator enumerator2 = list2.GetEnumerator()) {
-                    while(enumerator2.MoveNext()) {
-                        global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry gdl_item = enumerator2.Current;
+            if(groupData != null){
+                using(List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry>.Enumerator enumerator = groupData.GetEnumerator()) {
+                    while(enumerator.MoveNext()) {
+                        global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry entry = enumerator.Current;
                         // Each entry becomes its own length-delimited field-1 record rather than a
                         // packed block. This matches the reader's repeated do/while loop.
                         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                         // The token returned here must be closed by EndSubItem on the same writer,
                         // after the item body, so that the length prefix is completed.
-                        SubItemToken _sit = ProtoWriter.StartSubItem(gdl_item, writer);
-                        Write((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)gdl_item, writer);
+                        SubItemToken _sit = ProtoWriter.StartSubItem(entry, writer);
+                        Write((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)entry, writer);
                         ProtoWriter.EndSubItem(_sit, writer);
                     }
                 }
@@ -229,14 +227,13 @@ public sealed partial class ClientSerializer : TypeModel
                         _allValues = new List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry>();
                     };
                     {
-                        int num = reader.FieldNumber;
+                        int itemFieldNumber = reader.FieldNumber;
                         do {
-                            List<global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry> addTo = _allValues;
                             SubItemToken _sit = ProtoReader.StartSubItem(reader);
-                            global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry local = (global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry)Read((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)null, reader);
+                            global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry entry = (global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry)Read((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)null, reader);
                             ProtoReader.EndSubItem(_sit, reader);
-                            addTo.Add(local);
-                        } while (reader.TryReadFieldHeader(num));
+                            _allValues.Add(entry);
+                        } while (reader.TryReadFieldHeader(itemFieldNumber));
                     };
                     // This follows the same rule as for Groups. A GroupData list that was already
                     // present is extended in place, and a newly created one is assigned.
@@ -264,15 +261,15 @@ public sealed partial class ClientSerializer : TypeModel
         ProtoWriter.WriteInt32(writeValue, writer);
         // This early return skips every write placed after it. Any field added below field 2 would
         // be missing from the output whenever Data is null.
-        global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry val = obj.Data;
+        global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry data = obj.Data;
         // With Data null only GroupId is sent. On read, Data is then left at whatever the target
         // object already held.
-        if(val == null){
+        if(data == null){
             return;
         }
         ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
-        SubItemToken _sit = ProtoWriter.StartSubItem(val, writer);
-        Write((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)val, writer);
+        SubItemToken _sit = ProtoWriter.StartSubItem(data, writer);
+        Write((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)data, writer);
         ProtoWriter.EndSubItem(_sit, writer);
     }
     /// <summary>
@@ -313,10 +310,9 @@ public sealed partial class ClientSerializer : TypeModel
                     SubItemToken _sit = ProtoReader.StartSubItem(reader);
                     global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry newVal = (global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry)Read((global::TeltaTro.Common.ServiceCommunication.ISerializableMessage)oldVal, reader);
                     ProtoReader.EndSubItem(_sit, reader);
-                    global::TeltaTro.ChatAndFriends.Client.DTOs.GroupDataEntry val = newVal;
                     // A null result leaves the previous Data in place rather than clearing it.
-                    if(val != null){
-                        obj.Data = val;
+                    if(newVal != null){
+                        obj.Data = newVal;
                     }
                     break;
                 }
