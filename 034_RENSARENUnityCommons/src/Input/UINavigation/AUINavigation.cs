@@ -100,9 +100,9 @@ namespace RENSAREN.UnityCommons.Input.UINavigation
         public void Initialize(IInputManager inputManager, Action<GameObject> onEntrySelected = null)
         {
             mOnEntrySelected = onEntrySelected;
-            var input = new InputActionDelegate(VerticalInputAxisId, InputHandling);
-            var input1 = new InputActionDelegate(HorizontalInputAxisId, InputHandling);
-            mInputDelegates = inputManager.Register(input, input1);
+            var verticalInput = new InputActionDelegate(VerticalInputAxisId, InputHandling);
+            var horizontalInput = new InputActionDelegate(HorizontalInputAxisId, InputHandling);
+            mInputDelegates = inputManager.Register(verticalInput, horizontalInput);
         }
 
         /// <summary>
