@@ -29,19 +29,19 @@ namespace RENSAREN.UnityCommons.Utilities
             return new Vector3(vector.x, 0f, vector.z);
         }
 
-        public static Vector2D ToVector2D(this Vector3 vector3)
+        public static Vector2D ToVector2D(this Vector3 vector)
         {
-            return new Vector2D(vector3.x, vector3.z);
+            return new Vector2D(vector.x, vector.z);
         }
 
-        public static Vector2D ToVector2D(this Vector4 vector4)
+        public static Vector2D ToVector2D(this Vector4 vector)
         {
-            return new Vector2D(vector4.x, vector4.z);
+            return new Vector2D(vector.x, vector.z);
         }
 
-        public static Vector3D ToVector3D(this Vector3 vector3)
+        public static Vector3D ToVector3D(this Vector3 vector)
         {
-            return new Vector3D(vector3.x, vector3.y, vector3.z);
+            return new Vector3D(vector.x, vector.y, vector.z);
         }
 
         /// <summary>
