@@ -49,7 +49,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
         public abstract Vector3 GetPosition();
         public abstract IUnityEntityController GetFollowTarget();
         public abstract void Update(float deltaTime);
-        public abstract void ContinuousMoveInDirection(Vector3 vector3);
+        public abstract void ContinuousMoveInDirection(Vector3 direction);
         public abstract void FollowTarget(IUnityEntityController target, Action callback);
         public abstract void Stop();
         public abstract Vector3 GetOriginalRotation();

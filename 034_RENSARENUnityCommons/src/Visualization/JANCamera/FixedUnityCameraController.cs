@@ -180,7 +180,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
             
         }
 
-        public override void ContinuousMoveInDirection(Vector3 vector3)
+        public override void ContinuousMoveInDirection(Vector3 direction)
         {
             
         }

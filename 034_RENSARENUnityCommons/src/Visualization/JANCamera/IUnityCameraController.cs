@@ -107,7 +107,7 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
 
         void Update(float deltaTime);
 
-        void ContinuousMoveInDirection(Vector3 vector3);
+        void ContinuousMoveInDirection(Vector3 direction);
 
         void FollowTarget(IUnityEntityController target, Action callback);
 

@@ -567,9 +567,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
             return true;
         }
 
-        public override void ContinuousMoveInDirection(Vector3 vector3)
+        public override void ContinuousMoveInDirection(Vector3 direction)
         {
-            mContinuousMove = vector3;
+            mContinuousMove = direction;
         }
 
         public override void ShakeCamera(CameraShakeParameters parameters)
