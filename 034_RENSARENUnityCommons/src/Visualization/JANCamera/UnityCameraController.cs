@@ -768,10 +768,10 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
             if (mMoveToTargetYPosition)
             {
                 mCurrentYPositionTransitionTime += deltaTime;
-                var deltaTime2 = Mathf.Abs(mSourceYPosition - mTargetYPosition);
+                var heightDifference = Mathf.Abs(mSourceYPosition - mTargetYPosition);
                 // Duration grows with the height difference, at HeightAdjustmentTime per unit. A
                 // zero difference ends at once and avoids dividing by zero.
-                var totalTime = deltaTime2 * CameraConfiguration.HeightAdjustmentTime;
+                var totalTime = heightDifference * CameraConfiguration.HeightAdjustmentTime;
                 if (totalTime <= 0)
                 {
                     mMoveToTargetYPosition = false;
