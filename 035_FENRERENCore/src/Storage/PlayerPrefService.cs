@@ -112,20 +112,20 @@ namespace FENREREN.Core.Storage
                 throw new ArgumentException(KEY_NOT_FOUND);
 
             byte[] data;
-            string val = GetStringHelper(key + OBJECT_KEY);
-            data = Convert.FromBase64String(val);
+            string base64 = GetStringHelper(key + OBJECT_KEY);
+            data = Convert.FromBase64String(base64);
 
-            object obj;
+            object deserialized;
             using (var memoryStream = new MemoryStream(data, 0, data.Length)
             )
             {
                 memoryStream.Write(data, 0, data.Length);
                 memoryStream.Position = 0;
                 var binaryFormatter = new BinaryFormatter();
-                obj = binaryFormatter.Deserialize(memoryStream);
+                deserialized = binaryFormatter.Deserialize(memoryStream);
             }
 
-            return obj;
+            return deserialized;
         }
 
         public void DeleteKey(string key)
