@@ -255,12 +255,12 @@ namespace RENSAREN.Content.CharacterCreation
                     lRenderer.material = new Material(Shader.Find("Specular"));
 
                 // Falls back to 512 until a rebuild has recorded a size.
-                int text = 512;
+                int textureSize = 512;
 
                 if (mLastTextureSize != 0)
-                    text = mLastTextureSize;
+                    textureSize = mLastTextureSize;
 
-                UpdateVisualItemConfiguration(text);
+                UpdateVisualItemConfiguration(textureSize);
             }
         }
 
