@@ -77,9 +77,9 @@ namespace RENSAREN.Content.Effects
 					result.Add(item: parameters.EnemyTargets.SingleOrDefault(predicate: t => t.IsCore));
 					break;
 				case TargetType.AllFriendlyAirPirates:
-					var ids2 = parameters.VisualActivityParameterSource.GetSourceTeamAgentIds();
+					var teamAgentIds = parameters.VisualActivityParameterSource.GetSourceTeamAgentIds();
 
-					result.AddRange(collection: parameters.GetAgentsById(ids: ids2).Where(predicate: entity =>
+					result.AddRange(collection: parameters.GetAgentsById(ids: teamAgentIds).Where(predicate: entity =>
 						FilteredAgent.IsFactionAirPirate(t: entity) && entity != parameters.Source));
 					break;
 				case TargetType.AllFriendlyAirPiratesNoShip:

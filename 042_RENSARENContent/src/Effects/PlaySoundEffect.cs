@@ -35,9 +35,9 @@ namespace RENSAREN.Content.Effects {
         private IPromise<bool> mFinishedPlaying;
 
         [Conditional("VERBOSE")]
-        private void LogWarning(string str)
+        private void LogWarning(string message)
         {
-            UnityEngine.Debug.LogWarning(string.Format("PlaySoundEffect.cs:{0}", str));
+            UnityEngine.Debug.LogWarning(string.Format("PlaySoundEffect.cs:{0}", message));
         }
 
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
@@ -82,8 +82,8 @@ namespace RENSAREN.Content.Effects {
         {
             // Duplicate targets are removed first, so each object receives the clip only once per
             // Execute.
-            var list = mTargets.Distinct(new AotCompatibleComparer<GameObject>()).ToList();
-            foreach (var target in list)
+            var distinctTargets = mTargets.Distinct(new AotCompatibleComparer<GameObject>()).ToList();
+            foreach (var target in distinctTargets)
             {
                 var existingEntry = mAudioClipsByGameObject.SingleOrDefault(o => o.Key.Equals(target));
                 if (existingEntry.Key != null)

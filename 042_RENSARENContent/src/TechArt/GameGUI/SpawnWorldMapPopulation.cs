@@ -103,10 +103,10 @@ namespace RENSAREN.Content.TechArt.GameGUI
 
             foreach(SpawnElement element in elements)
             {
-                GameObject obj = element.Element;
+                GameObject prefab = element.Element;
                 for(int i = 0; i < element.Amount; i++)
                 {
-                    ret[cnt] = obj;
+                    ret[cnt] = prefab;
                     cnt++;
                 }
             }
@@ -169,10 +169,10 @@ namespace RENSAREN.Content.TechArt.GameGUI
             if (ShowDebugMessages)
                 Debug.Log("SpawnWorldMapPopulation | Spawn");
 
-            GameObject obj = Instantiate(GetSpawnElement(), Vector3.zero, Quaternion.identity);
-            obj.transform.parent = transform;
+            GameObject instance = Instantiate(GetSpawnElement(), Vector3.zero, Quaternion.identity);
+            instance.transform.parent = transform;
 
-            WorldMapPopulation pop = obj.GetComponent<WorldMapPopulation>();
+            WorldMapPopulation pop = instance.GetComponent<WorldMapPopulation>();
 
             // The far-off value only serves as an exclusion no real point matches. The end then
             // excludes the chosen start.
