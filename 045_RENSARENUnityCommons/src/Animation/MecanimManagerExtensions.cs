@@ -36,18 +36,18 @@ namespace RENSAREN.UnityCommons.Animation
 			{
 				self.Utilities.AnimationSpeed = 1;
 				// Every known parameter except the ignored ones is set persistently to 0.
-				var list =
+				var setters =
 					self.AnimationParameters.Where (p => !sIgnoredOnReset.Contains (p))
 					    .Select (p => self[p])
 					    .Select (p => p.GetPersistentSetter (0))
 					    .ToList ();
 				// Interrupt is pulsed to 1 and cleared to 0 once the transition ends, forcing the
 				// animator out of its current state.
-				list.Add (self[INTERRUPT_VARIABLE_NAME].GetMomentarySetter (1));
+				setters.Add (self[INTERRUPT_VARIABLE_NAME].GetMomentarySetter (1));
 				self.SetNewTransition (
 				                       self.TransitionFactory.CreateDefaultStateTransition (
 				                                                                            new MultipleAnimationParameterSetter (
-				                                                                                                                  list.
+				                                                                                                                  setters.
 				                                                                                                                  ToArray ()),
 				                                                                            action, false));
 			}
