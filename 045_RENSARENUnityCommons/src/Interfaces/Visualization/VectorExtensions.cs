@@ -21,14 +21,14 @@ namespace RENSAREN.UnityCommons.Interfaces.Visualization
             return new UnityEngine.Vector3(vector2D.X * scale, offset, vector2D.Y * scale);
         }
 
-        public static Vector2D ToVector2D(this UnityEngine.Vector3 vector3)
+        public static Vector2D ToVector2D(this UnityEngine.Vector3 vector)
         {
-            return new Vector2D(vector3.x, vector3.z);
+            return new Vector2D(vector.x, vector.z);
         }
 
-        public static Vector2D ToVector2D(this UnityEngine.Vector2 vector2)
+        public static Vector2D ToVector2D(this UnityEngine.Vector2 vector)
         {
-            return new Vector2D(vector2.x, vector2.y);
+            return new Vector2D(vector.x, vector.y);
         }
     }
 }
