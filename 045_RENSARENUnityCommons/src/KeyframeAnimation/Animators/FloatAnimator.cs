@@ -30,28 +30,28 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         {
             // set the animation value
             if (mOrderedKeyframes == null) return;
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
-            var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
+            var previousKey = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
+            var nextKey = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
             // At or after the last key, that key's value is set.
-            if (m1.Value != null && m2.Value == null)
+            if (previousKey.Value != null && nextKey.Value == null)
             {
-                mSetter(m1.Value.Value);
+                mSetter(previousKey.Value.Value);
                 return;
             }
 
             // Nothing is set before the first key, or when both neighbours hold the same Key object.
-            if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
+            if (previousKey.Value == null || nextKey.Value == null || previousKey.Value == nextKey.Value)
                 return;
             
-            var t1 = (m2.Key - m1.Key) / 1000.0f;
+            var keySpan = (nextKey.Key - previousKey.Key) / 1000.0f;
             // The float divisor keeps milliseconds from truncating. With keys at 500 and 1500 ms
-            // and time 1.0 s, t1 = 1.0 and t2 = 0.5.
-            var t2 = ((time) - m1.Key / 1000.0f) / t1;
+            // and time 1.0 s, keySpan = 1.0 and progress = 0.5.
+            var progress = ((time) - previousKey.Key / 1000.0f) / keySpan;
 
-            // The final key's easing is never read, because m2 must lie after m1.
-            var easingFunction = m1.Value.EasingFunction;
-            mSetter(Interpolate(m1.Value.Value, m2.Value.Value, easingFunction.Ease(t2)));
+            // The final key's easing is never read, because nextKey must lie after previousKey.
+            var easingFunction = previousKey.Value.EasingFunction;
+            mSetter(Interpolate(previousKey.Value.Value, nextKey.Value.Value, easingFunction.Ease(progress)));
         }
 
         private float Interpolate(float from, float to, float t)

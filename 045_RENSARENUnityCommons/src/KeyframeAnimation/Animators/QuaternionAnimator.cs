@@ -29,29 +29,29 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         {
             // set the animation value
             if (mOrderedKeyframes == null) return;
-            var m1 = mOrderedKeyframes.NextKeyFrame(f => f.Key < (time * 1000));
-            var m2 = mOrderedKeyframes.PrevKeyFrame(f => f.Key >= (time * 1000));
+            var previousKey = mOrderedKeyframes.LastKeyFrameMatching(f => f.Key < (time * 1000));
+            var nextKey = mOrderedKeyframes.FirstKeyFrameMatching(f => f.Key >= (time * 1000));
 
 
             // Past the final key, that key's value is set.
-            // Before the first key, m1 is default and nothing is set.
-            if (m1.Value != null && m2.Value == null)
+            // Before the first key, previousKey is default and nothing is set.
+            if (previousKey.Value != null && nextKey.Value == null)
             {
-                mSetter(m1.Value.Value);
+                mSetter(previousKey.Value.Value);
                 return;
             }
 
-            if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
+            if (previousKey.Value == null || nextKey.Value == null || previousKey.Value == nextKey.Value)
                 return;
 
 
             // The float divisor keeps milliseconds from truncating. With keys at 500 and 1500 ms
-            // and time 1.0 s, t1 = 1.0 and t2 = 0.5.
-            var t1 = (m2.Key - m1.Key) / 1000.0f;
-            var t2 = ((time) - m1.Key / 1000.0f) / t1;
+            // and time 1.0 s, keySpan = 1.0 and progress = 0.5.
+            var keySpan = (nextKey.Key - previousKey.Key) / 1000.0f;
+            var progress = ((time) - previousKey.Key / 1000.0f) / keySpan;
 
 
-            mSetter(Interpolate(m1.Value.Value, m2.Value.Value, t2));
+            mSetter(Interpolate(previousKey.Value.Value, nextKey.Value.Value, progress));
         }
 
         private Quaternion Interpolate(Quaternion from, Quaternion to, float t)
@@ -88,7 +88,7 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         /// Returns the last matching element, or default when none match. On the sorted list that
         /// is the latest key before the time.
         /// </summary>
-        public static T NextKeyFrame<T>(this IEnumerable<T> collection, Func<T, Boolean> criterium)
+        public static T LastKeyFrameMatching<T>(this IEnumerable<T> collection, Func<T, Boolean> criterium)
         {
             var result = default(T);
             foreach (var pair in collection)
@@ -102,7 +102,7 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         /// <summary>
         /// Returns the first matching element, or default when none match.
         /// </summary>
-        public static T PrevKeyFrame<T>(this IEnumerable<T> collection, Func<T, Boolean> criterium)
+        public static T FirstKeyFrameMatching<T>(this IEnumerable<T> collection, Func<T, Boolean> criterium)
         {
             foreach (var pair in collection)
             {

@@ -31,26 +31,26 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
         {
             // set the animation value
             if (mOrderedKeyframes == null) return;
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
-            var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
+            var previousKey = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
+            var nextKey = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
             // At or after the last key, that key's value is set.
-            if (m1.Value != null && m2.Value == null)
+            if (previousKey.Value != null && nextKey.Value == null)
             {
-                mSetter(m1.Value.Value);
+                mSetter(previousKey.Value.Value);
                 return;
             }
 
             // Nothing is set before the first key.
-            if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
+            if (previousKey.Value == null || nextKey.Value == null || previousKey.Value == nextKey.Value)
                 return;
-            var t1 = (m2.Key - m1.Key) / 1000.0f;
-            // With keys at 0 and 2000 ms and time 0.5 s, t1 = 2.0 and t2 = 0.25.
-            var t2 = ((time) - m1.Key / 1000.0f) / t1;
+            var keySpan = (nextKey.Key - previousKey.Key) / 1000.0f;
+            // With keys at 0 and 2000 ms and time 0.5 s, keySpan = 2.0 and progress = 0.25.
+            var progress = ((time) - previousKey.Key / 1000.0f) / keySpan;
 
 
-            var easingFunction = m1.Value.EasingFunction;
-            mSetter(Interpolate(m1.Value.Value, m2.Value.Value, easingFunction.Ease(t2)));
+            var easingFunction = previousKey.Value.EasingFunction;
+            mSetter(Interpolate(previousKey.Value.Value, nextKey.Value.Value, easingFunction.Ease(progress)));
         }
 
         private Vector2D Interpolate(Vector2D from, Vector2D to, float t)

@@ -31,26 +31,26 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             if (mOrderedKeyframes == null) return;
             // Time is in seconds and key times are in milliseconds, hence the factor 1000 in both
             // searches.
-            var m1 = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
-            var m2 = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
+            var previousKey = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key <= (time * 1000));
+            var nextKey = mOrderedKeyframes.FirstOrDefaultAotCompatible(f => f.Key > (time * 1000));
 
-            if (m1.Value != null && m2.Value == null)
+            if (previousKey.Value != null && nextKey.Value == null)
             {
-                mSetter(m1.Value.Value);
+                mSetter(previousKey.Value.Value);
                 return;
             }
 
-            if (m1.Value == null || m2.Value == null || m1.Value == m2.Value)
+            if (previousKey.Value == null || nextKey.Value == null || previousKey.Value == nextKey.Value)
                 return;
 
-            var t1 = (m2.Key - m1.Key) / 1000.0f;
-            // With keys at 1000 and 1250 ms and time 1.1 s, t1 = 0.25 and t2 = 0.4.
-            var t2 = ((time) - m1.Key / 1000.0f) / t1;
+            var keySpan = (nextKey.Key - previousKey.Key) / 1000.0f;
+            // With keys at 1000 and 1250 ms and time 1.1 s, keySpan = 0.25 and progress = 0.4.
+            var progress = ((time) - previousKey.Key / 1000.0f) / keySpan;
 
             // Only keys followed by another key need an easing function; the last key's easing is
             // never used.
-            var easingFunction = m1.Value.EasingFunction;
-            mSetter(Interpolate(m1.Value.Value, m2.Value.Value, easingFunction.Ease(t2)));
+            var easingFunction = previousKey.Value.EasingFunction;
+            mSetter(Interpolate(previousKey.Value.Value, nextKey.Value.Value, easingFunction.Ease(progress)));
         }
 
         private Vector3 Interpolate(Vector3 from, Vector3 to, float t)
