@@ -36,10 +36,10 @@ namespace RENSAREN.UnityCommons.Effects.Timelines
 				var prefabPath = trajectoryPrefabComponent.PrefabPath;
 				if (!string.IsNullOrEmpty(prefabPath))
 				{
-					var tmp = Resources.Load<GameObject>(prefabPath);
-					if (tmp != null)
+					var prefab = Resources.Load<GameObject>(prefabPath);
+					if (prefab != null)
 					{
-						mItemInstance = Instantiate(tmp);
+						mItemInstance = Instantiate(prefab);
 					}
 				}
 				else
