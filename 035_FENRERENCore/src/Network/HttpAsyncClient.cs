@@ -95,27 +95,27 @@ namespace FENREREN.Core.Network
             // GET requests never carry a body; their parameters go into the query string instead
             // (see JsonURLFormatter).
             if (method != HttpAsyncClient.METHOD_GET) {
-                string tempParams = requestParamsFormatter(contentType, requestParams);
-                byte[] temp = Encoding.UTF8.GetBytes(tempParams);
-                rq.bytes = temp;
+                string formattedParams = requestParamsFormatter(contentType, requestParams);
+                byte[] body = Encoding.UTF8.GetBytes(formattedParams);
+                rq.bytes = body;
             }
 
             return rq;
         }
 
         private string requestParamsFormatter(ContentType contentType, Dictionary<string, object> requestParams) {
-            string tempParams = string.Empty;
+            string formattedParams = string.Empty;
 
             if (contentType == ContentType.APPLICATION_JSON) {
-                tempParams = Json.Serialize(requestParams);
+                formattedParams = Json.Serialize(requestParams);
             } else if (contentType == ContentType.APPLICATION_X_WWW_FORM_URLENCODED) {
-                tempParams = queryStringFormatter(requestParams);
+                formattedParams = queryStringFormatter(requestParams);
             } else {
                 // Any content type other than form-urlencoded is sent as a JSON body.
-                tempParams = Json.Serialize(requestParams);
+                formattedParams = Json.Serialize(requestParams);
             }
 
-            return tempParams;
+            return formattedParams;
         }
 
         private string requestURLFormatter(string method, string path, ContentType contentType, Dictionary<string, object> requestParams) {

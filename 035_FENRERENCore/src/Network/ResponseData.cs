@@ -18,32 +18,32 @@ namespace FENREREN.Core.Network
         {
             if (data != null && data.Length > 0) {
                 // JsonUtil Deserilaize
-                Dictionary<String, object> temp = JsonUtil.Deserialize(data);
+                Dictionary<String, object> fields = JsonUtil.Deserialize(data);
 
-                if (temp != null) {
-                    if (temp.ContainsKey(STATUS_CODE)) {
+                if (fields != null) {
+                    if (fields.ContainsKey(STATUS_CODE)) {
                         // The status code may arrive as a string or a number. The string cast is
                         // tried first, and the long cast is used as a fallback.
                         try {
                             // Primary number for statusCode is long
-                            this.statusCode = (String)temp[STATUS_CODE];
+                            this.statusCode = (String)fields[STATUS_CODE];
                         } catch (System.InvalidCastException) {
                             // A numeric code such as 200 becomes "200". A number of a type other
                             // than long would throw here.
-                            this.statusCode = string.Empty + (long) temp[STATUS_CODE];
+                            this.statusCode = string.Empty + (long) fields[STATUS_CODE];
                         }
                     } else {
                         // A parsed reply with no statusCode field is treated as a server error.
                         this.statusCode = "500"; // Default error code
                     }
 
-                    if (temp.ContainsKey(PAYLOAD)) {
+                    if (fields.ContainsKey(PAYLOAD)) {
                         // A payload that is not a JSON object becomes null.
-                        this.payload = temp[PAYLOAD] as Dictionary<String, object>;
+                        this.payload = fields[PAYLOAD] as Dictionary<String, object>;
                     }
 
-                    if (temp.ContainsKey(ERROR)) {
-                        this.errorMessage = (String)temp[ERROR];
+                    if (fields.ContainsKey(ERROR)) {
+                        this.errorMessage = (String)fields[ERROR];
                     }
                 }
             }
