@@ -23,8 +23,7 @@ namespace RENSAREN.UnityCommons.ResourceLoading
 			{
 				// Resources.Load returns null rather than throwing for a missing path, so null can
 				// reach callers.
-				T texture = UnityEngine.Resources.Load<T>( fixedPath );
-				return texture;
+				return UnityEngine.Resources.Load<T>( fixedPath );
 			}
 			catch ( Exception )
 			{
