@@ -118,8 +118,7 @@ namespace RENSAREN.Content.Effects
 
 		private float LerpedValue(float start, float end, float evaluateValue)
 		{
-			var value = Mathf.Lerp(start, end, evaluateValue);
-			return value;
+			return Mathf.Lerp(start, end, evaluateValue);
 		}
 
 		private void CalculateCurveArea()

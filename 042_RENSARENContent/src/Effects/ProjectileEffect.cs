@@ -99,8 +99,7 @@ namespace RENSAREN.Content.Effects
             var transform = anchors.FindAnchor(anchorName);
             // With UseTargetWorldPosition set, both start and end use the target world position,
             // whichever anchor was asked for.
-            var result = UseTargetWorldPosition ? parameters.TargetWorldPosition.ToVector3() : transform.position;
-            return result;
+            return UseTargetWorldPosition ? parameters.TargetWorldPosition.ToVector3() : transform.position;
         }
 
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)

@@ -212,8 +212,7 @@ namespace RENSAREN.Content.TechArt.GameGUI
             int cnt = mSpawnElements.Length;
             // The integer Range excludes its maximum, so every index is valid. The list must be
             // non-empty, i.e. some Amount above 0.
-            GameObject ret = mSpawnElements[UnityEngine.Random.Range(0, cnt)];
-            return ret;
+            return mSpawnElements[UnityEngine.Random.Range(0, cnt)];
         }
     }
 }
