@@ -33,8 +33,7 @@ namespace RENSAREN.Core.Compability.CommandProcessing.Commands.InternalLogic
 
             // The list is made from a HashSet, whose enumeration order is not guaranteed, so the
             // sorting above may not carry over.
-            List<string> resultArray = resultHash.ToList();
-            return resultArray;
+            return resultHash.ToList();
         }
 
 
