@@ -66,8 +66,8 @@ namespace RENSAREN.Content.TechArt
                 return AnchorPoints[search];
             // Exact name first. Otherwise the first key containing search in dictionary
             // enumeration order, and failing that the root via anchor_empty.
-            var tmp = from key in AnchorPoints.Keys where key.Contains(search) select key;
-            return AnchorPoints[tmp.DefaultIfEmpty("anchor_empty").First()];
+            var matchingKeys = from key in AnchorPoints.Keys where key.Contains(search) select key;
+            return AnchorPoints[matchingKeys.DefaultIfEmpty("anchor_empty").First()];
         }
 
         public Transform FindGlobalAnchorByPosition(Vector3 pos, float range)
