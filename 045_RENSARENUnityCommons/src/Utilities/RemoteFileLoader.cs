@@ -105,8 +105,8 @@ namespace RENSAREN.UnityCommons.Utilities {
                 www.Dispose();
             } else {
                 if (www.isDone && (www.error == null)) {
-                    var temp = converter(www);
-                    callback(new Interfaces.Utilities.LoadResult<T>(temp));
+                    var converted = converter(www);
+                    callback(new Interfaces.Utilities.LoadResult<T>(converted));
                 } else {
                     callback(Interfaces.Utilities.LoadResult<T>.CreateErrorResult(www.error));
                 }
