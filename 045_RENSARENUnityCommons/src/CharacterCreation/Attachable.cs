@@ -20,13 +20,13 @@ namespace RENSAREN.UnityCommons.CharacterCreation
         private bool mDisposed;
         private readonly Dictionary<string, Transform> mAnchorPoints = new Dictionary<string, Transform> ();
         private readonly Dictionary<string, IAttachable> mAttachments = new Dictionary<string, IAttachable> ();
-        private readonly GameObject mObj;
+        private readonly GameObject mGameObject;
         private readonly string mAnchorIdentifier;
         private IAttachable mAttachedTo;
 
-        public Attachable (GameObject obj, string anchorIdentifier)
+        public Attachable (GameObject gameObject, string anchorIdentifier)
         {
-            mObj = obj;
+            mGameObject = gameObject;
             mAnchorIdentifier = anchorIdentifier;
 
             // Scanning runs before the generic container is created, so the container is never
@@ -34,7 +34,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
             ScanAnchors ();
 
             mGenericContainer = new GameObject ("_anchor_generic").transform;
-            mGenericContainer.parent = mObj.transform;
+            mGenericContainer.parent = mGameObject.transform;
             mGenericContainer.localPosition = Vector3.zero;
             mGenericContainer.localRotation = Quaternion.identity;
         }
@@ -70,7 +70,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 
         public GameObject GameObject
         {
-            get { return mObj; }
+            get { return mGameObject; }
         }
 
         public string TargetAnchor
@@ -185,8 +185,8 @@ namespace RENSAREN.UnityCommons.CharacterCreation
             // The new anchor's position and rotation are derived from this object's transform. It
             // is then parented to the target node with the same parent name, or to the target root
             // if none matches.
-            newAnchor.position = mObj.transform.InverseTransformPoint (anchor.position);
-            newAnchor.localRotation = Quaternion.Inverse (mObj.transform.localRotation) * anchor.rotation;
+            newAnchor.position = mGameObject.transform.InverseTransformPoint (anchor.position);
+            newAnchor.localRotation = Quaternion.Inverse (mGameObject.transform.localRotation) * anchor.rotation;
 
             newAnchor.parent = root.GetComponentsInChildren<Transform> ()
                                    .FirstOrDefaultAotCompatible (t => anchor.parent.name == t.name) ?? root;
@@ -195,7 +195,7 @@ namespace RENSAREN.UnityCommons.CharacterCreation
         public void ScanAnchors ()
         {
             mAnchorPoints.Clear ();
-            FindAnchors (mObj.transform);
+            FindAnchors (mGameObject.transform);
         }
 
         public void Dispose ()
@@ -215,9 +215,9 @@ namespace RENSAREN.UnityCommons.CharacterCreation
             mAttachments.Values.ToList ().Apply (a => a.Dispose ());
             mAttachments.Clear ();
 
-            mObj.active = false;
+            mGameObject.active = false;
             // DestroyImmediate with true also allows asset objects to be destroyed.
-            UnityEngine.GameObject.DestroyImmediate(mObj, true);
+            UnityEngine.GameObject.DestroyImmediate(mGameObject, true);
         }
 
         #endregion
