@@ -354,17 +354,17 @@ public sealed partial class ClientSerializer : TypeModel
     /// This writes GroupId as field 1 and the optional Datakey string as field 2.
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.DeleteGroupDataRequest obj, ProtoWriter writer){
-        int writeValue = obj.GroupId;
+        int groupId = obj.GroupId;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        ProtoWriter.WriteInt32(writeValue, writer);
+        ProtoWriter.WriteInt32(groupId, writer);
         // A null Datakey ends the message after GroupId. An empty string is not null and is still
         // written as a zero-length field 2.
-        string writeValue1 = obj.Datakey;
-        if(writeValue1 == null){
+        string datakey = obj.Datakey;
+        if(datakey == null){
             return;
         }
         ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
-        ProtoWriter.WriteString(writeValue1, writer);
+        ProtoWriter.WriteString(datakey, writer);
     }
     private static global::TeltaTro.ChatAndFriends.Client.DTOs.DeleteGroupDataRequest Read(global::TeltaTro.ChatAndFriends.Client.DTOs.DeleteGroupDataRequest obj, ProtoReader reader){
         int fieldNumber;
@@ -441,17 +441,17 @@ public sealed partial class ClientSerializer : TypeModel
     /// This writes GroupId as field 1 and the optional Data string as field 2.
     /// </summary>
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.BroadcastToGroupRequest obj, ProtoWriter writer){
-        int writeValue = obj.GroupId;
+        int groupId = obj.GroupId;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        ProtoWriter.WriteInt32(writeValue, writer);
+        ProtoWriter.WriteInt32(groupId, writer);
         // A null Data ends the message after GroupId. An empty string is still sent as a
         // zero-length field.
-        string writeValue1 = obj.Data;
-        if(writeValue1 == null){
+        string data = obj.Data;
+        if(data == null){
             return;
         }
         ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
-        ProtoWriter.WriteString(writeValue1, writer);
+        ProtoWriter.WriteString(data, writer);
     }
     private static global::TeltaTro.ChatAndFriends.Client.DTOs.BroadcastToGroupRequest Read(global::TeltaTro.ChatAndFriends.Client.DTOs.BroadcastToGroupRequest obj, ProtoReader reader){
         int fieldNumber;
@@ -528,15 +528,15 @@ public sealed partial class ClientSerializer : TypeModel
     private static void Write(global::TeltaTro.ChatAndFriends.Client.DTOs.MessageEventParameters obj, ProtoWriter writer){
         // Each string is checked on its own. A null Type does not suppress Payload, unlike the
         // early-return writers above.
-        string writeValue = obj.Type;
-        if(writeValue != null){
+        string type = obj.Type;
+        if(type != null){
             ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
-            ProtoWriter.WriteString(writeValue, writer);
+            ProtoWriter.WriteString(type, writer);
         };
-        string writeValue1 = obj.Payload;
-        if(writeValue1 != null){
+        string payload = obj.Payload;
+        if(payload != null){
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
-            ProtoWriter.WriteString(writeValue1, writer);
+            ProtoWriter.WriteString(payload, writer);
         };
     }
     /// <summary>
