@@ -298,8 +298,7 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
         {
             // The offset is not allowed below minus the light range, so range plus offset stays at
             // zero or more.
-            var range2 = lightIsNull ? range : Mathf.Max(range - LightComponent.range, -LightComponent.range);
-            RangeOffset = range2;
+            RangeOffset = lightIsNull ? range : Mathf.Max(range - LightComponent.range, -LightComponent.range);
         }
         private void OnDisable()
         {
