@@ -188,20 +188,20 @@ namespace RENSAREN.Content.TechArt.GameGUI
             ResetRuntimeParameters();
         }
 
-        private Vector3 GetPosition(Vector3[] pos, Vector3 exludeVector3)
+        private Vector3 GetPosition(Vector3[] positions, Vector3 excludedPosition)
         {
             if (ShowDebugMessages)
                 Debug.Log("SpawnWorldMapPopulation | GetPosition");
 
-            int cnt = pos.Length;
-            Vector3 ret = exludeVector3;
+            int count = positions.Length;
+            Vector3 position = excludedPosition;
             // Rerolls until the pick differs from the excluded value. The list needs at least one
             // such position or the loop never exits.
             do
             {
-                ret = pos[UnityEngine.Random.Range(0, cnt)];
-            } while (ret == exludeVector3);
-            return ret;
+                position = positions[UnityEngine.Random.Range(0, count)];
+            } while (position == excludedPosition);
+            return position;
         }
 
         private GameObject GetSpawnElement()
