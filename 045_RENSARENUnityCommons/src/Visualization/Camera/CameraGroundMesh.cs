@@ -26,14 +26,14 @@ namespace RENSAREN.UnityCommons.Visualization.Camera {
             // Bisection between the last on-grid point and the off-grid target until their squared
             // distance is at most mMaxDelta; a smaller mMaxDelta means more probes.
             while ((currPos - underGroundPos).SquaredAbs() > this.mMaxDelta) {
-                var delta2 = (currPos + underGroundPos) * 0.5f;
-                var intersection2 = this.mUtility.GetIntersectionAt(delta2);
+                var midpoint = (currPos + underGroundPos) * 0.5f;
+                var midpointIntersection = this.mUtility.GetIntersectionAt(midpoint);
 
-                if (intersection2.WasOnGrid) {
-                    currPos = delta2;
-                    intersection = intersection2;
+                if (midpointIntersection.WasOnGrid) {
+                    currPos = midpoint;
+                    intersection = midpointIntersection;
                 } else {
-                    underGroundPos = delta2;
+                    underGroundPos = midpoint;
                 }
             }
             
