@@ -5,23 +5,23 @@ namespace TeltaTro.Common
 {
     /// <summary>
     /// Serializes using GUID code 200.
-    /// SerializeGuid(object) creates byte array from customobject object.
-    /// DeserializeGuid(byte[]) creates customobject object from serializedcustomobject byte array.
+    /// SerializeGuid(object) creates a byte array from a Guid.
+    /// DeserializeGuid(byte[]) creates a Guid from its byte array.
     /// </summary>
     public static class GuidSerializer
     {
         public static byte TypeCode { get { return 200; } }
 
-        public static byte[] SerializeGuid(object customobject)
+        public static byte[] SerializeGuid(object guid)
         {
             // Throws if the object is not a Guid; ToByteArray always yields 16 bytes.
-            return ((Guid)customobject).ToByteArray();
+            return ((Guid)guid).ToByteArray();
         }
 
-        public static object DeserializeGuid(byte[] serializedcustomobject)
+        public static object DeserializeGuid(byte[] bytes)
         {
             // The Guid constructor throws unless the array is exactly 16 bytes long.
-            return new Guid(serializedcustomobject);
+            return new Guid(bytes);
         }
     }
 }
