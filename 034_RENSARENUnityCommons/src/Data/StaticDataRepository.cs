@@ -94,13 +94,13 @@ namespace RENSAREN.UnityCommons.Data
         {
             Logger.Default.Info("Loading static data from hint-directory: {0}", basePath);
 
-            var d = new StaticDataRepository();
+            var repository = new StaticDataRepository();
             var loader = new ParallelStaticDataLoader( p => ReadFrom(basePath, p) );
             // StaticData wraps the loader's dictionary, which the parallel load fills in
             // afterwards.
-            d.mStaticData = new StaticData( loader.LoadedData );
+            repository.mStaticData = new StaticData( loader.LoadedData );
             loader.BeginLoading(callback);
-            sInstance = d;
+            sInstance = repository;
         }
 
 
@@ -114,7 +114,7 @@ namespace RENSAREN.UnityCommons.Data
 
         private void LoadStaticDataParallel(object sender, string basepath)
         {
-            var bw = sender as BackgroundWorker;
+            var worker = sender as BackgroundWorker;
 
             var stopWatch = new Stopwatch();
             stopWatch.Start();
@@ -127,7 +127,7 @@ namespace RENSAREN.UnityCommons.Data
                         mStaticData.Globals.VersioningInfo.Version);
 
             // ReportProgress throws unless WorkerReportsProgress is enabled on the worker.
-            bw.ReportProgress(100);
+            worker.ReportProgress(100);
         }
 
         private void LoadStaticData( string basepath )
