@@ -39,9 +39,9 @@ namespace RENSAREN.Core.Compatibility
         {
             // Capacity is reserved up front for all values plus the extra room, so these adds do
             // not reallocate. For example, 3 values with additionalCapacity 2 give capacity 5.
-            foreach (var obj in values)
+            foreach (var value in values)
             {
-                this.Add(transform(obj));
+                this.Add(transform(value));
             }
         }
 
