@@ -162,18 +162,18 @@ namespace RENSAREN.UnityCommons.Gameplay.Spawning
 		/// Each provider builds a new component per call. Without includeChildObjects, only this
 		/// object's own providers are used.
 		/// </summary>
-		private static IEnumerable<IInstantiableComponent> GatherAdditionalComponents(GameObject obj, bool includeChildObjects = false)
+		private static IEnumerable<IInstantiableComponent> GatherAdditionalComponents(GameObject owner, bool includeChildObjects = false)
 		{
 			var result = new List<IInstantiableComponent>();
 			IAdditionalComponentProvider[] providers;
 			if (includeChildObjects)
 			{
 				// The true argument also includes inactive children.
-				providers = obj.GetComponentsInChildren<IAdditionalComponentProvider>(true);
+				providers = owner.GetComponentsInChildren<IAdditionalComponentProvider>(true);
 			}
 			else
 			{
-				providers = obj.GetComponents<IAdditionalComponentProvider>();
+				providers = owner.GetComponents<IAdditionalComponentProvider>();
 			}
 			result.AddRange(providers.Select(p => p.CreateComponent()));
 

@@ -92,18 +92,18 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation.InteractiveObjects
         /// When includeChildObjects is false, only providers on the object itself are used. State
         /// objects pass true so that providers nested under a state are also collected.
         /// </summary>
-        private static ExtendedList<IInstantiableComponent> GatherAdditionalComponents(GameObject obj, bool includeChildObjects = false)
+        private static ExtendedList<IInstantiableComponent> GatherAdditionalComponents(GameObject owner, bool includeChildObjects = false)
         {
             var additionalComponents = new ExtendedList<IInstantiableComponent>();
             IAdditionalComponentProvider[] additionalComponentProviders;
 
             if (includeChildObjects)
             {
-                additionalComponentProviders = obj.GetComponentsInChildren<IAdditionalComponentProvider>(true);
+                additionalComponentProviders = owner.GetComponentsInChildren<IAdditionalComponentProvider>(true);
             }
             else
             {
-                additionalComponentProviders = obj.GetComponents<IAdditionalComponentProvider>();
+                additionalComponentProviders = owner.GetComponents<IAdditionalComponentProvider>();
             }
 
             additionalComponents.AddRange(additionalComponentProviders.Select(p => p.CreateComponent()));
