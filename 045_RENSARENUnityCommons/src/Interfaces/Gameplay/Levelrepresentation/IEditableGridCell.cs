@@ -16,10 +16,7 @@ namespace RENSAREN.UnityCommons.Interfaces.Gameplay.Levelrepresentation
 
         IEnumerable<EditableCellNeighbor> ReachableCells { get; }
         IEnumerable<EditableCellNeighbor> NonReachableCells { get; }
-        /// <summary>
-        /// The parameter takes any direction, despite its name.
-        /// </summary>
-        bool IsPathLocked(DirectionType east);
+        bool IsPathLocked(DirectionType direction);
         void SetNeighborReachable(EditableCellNeighbor neighbor);
         void SetNeighborNotReachable(EditableCellNeighbor neighbor);
 
