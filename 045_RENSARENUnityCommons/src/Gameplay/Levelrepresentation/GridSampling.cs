@@ -45,10 +45,10 @@ namespace RENSAREN.UnityCommons.Gameplay.Levelrepresentation
                 // The ray starts samplingDistance above the cell and travels the same distance, so
                 // it reaches down to the cell's own height and no further.
                 Vector3 world = mGrid.MapCellToWorldCoordinates3D(pos.X, pos.Y) + new Vector3(0.0f, samplingDistance, 0.0f);
-                // Despite the name, this mask selects the only layers the ray may hit; geometry on
-                // other layers is never sampled.
-                int ignoreLayer = (1 << LayerMask.NameToLayer("Grid Collider")) | (1 << LayerMask.NameToLayer("Grid Plane"));
-                RaycastHit[] hits = Physics.RaycastAll(world, Vector3.down, samplingDistance, ignoreLayer);
+                // This mask selects the only layers the ray may hit; geometry on other layers is
+                // never sampled.
+                int sampledLayers = (1 << LayerMask.NameToLayer("Grid Collider")) | (1 << LayerMask.NameToLayer("Grid Plane"));
+                RaycastHit[] hits = Physics.RaycastAll(world, Vector3.down, samplingDistance, sampledLayers);
                 Debug.DrawRay(world, Vector3.down * samplingDistance);
                 // RaycastAll returns hits in no guaranteed order, so marker hits are moved to the end
                 // and evaluated last; among other height-setting hits the last one evaluated wins.
