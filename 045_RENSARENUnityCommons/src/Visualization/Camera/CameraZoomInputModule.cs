@@ -39,7 +39,7 @@ namespace RENSAREN.UnityCommons.Visualization.Camera
         {
             // While disabled, a pending zoom is kept and applied after re-enabling.
             if (!Enabled || mZoomFactor.HasValue == false) return false;
-            mCameraController.ZoomBy(mZoomFactor.Value);
+            mCameraController.ZoomBySmoothed(mZoomFactor.Value);
             // Clearing makes each zoom event apply once.
             mZoomFactor = null;
             return true;
@@ -53,7 +53,7 @@ namespace RENSAREN.UnityCommons.Visualization.Camera
         private void HandleZoom(object sender, DragEventArgs e)
         {
             // The latest event overwrites any earlier one instead of adding to it. For example,
-            // delta X 2 with sensitivity 0.5 gives ZoomBy(1).
+            // delta X 2 with sensitivity 0.5 gives ZoomBySmoothed(1).
             mZoomFactor = e.Delta.X*mZoomSensitivity;
         }
 

@@ -80,9 +80,9 @@ namespace RENSAREN.UnityCommons.Visualization.Camera.Unity
 		}
 
 		/// <summary>
-		/// Despite the name, the zoom is smoothed and clamped to 0 through 1.
+		/// The zoom is clamped to 0 through 1.
 		/// </summary>
-		public void ZoomBy(float amount)
+		public void ZoomBySmoothed(float amount)
 		{
 			mZoomModule.ZoomBySmoothed(amount);
 		}

@@ -26,7 +26,7 @@ namespace RENSAREN.UnityCommons.Interfaces.Visualization.Camera.Unity
         void MoveSmoothed(Vector2D direction);
         void MoveToSmoothed(Vector2D position);
 
-        void ZoomBy(float amount);
+        void ZoomBySmoothed(float amount);
         void ZoomToSmoothed(float zoomAmount);
 
         /// <summary>
