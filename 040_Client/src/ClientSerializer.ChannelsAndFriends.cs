@@ -9,29 +9,29 @@ public sealed partial class ClientSerializer : TypeModel
     // ChatAndFriends
     private static void Write(SendMessageToChannelRequest instance, ProtoWriter dest)
     {
-        string tmpChannelName = instance.ChannelName;
-        if (tmpChannelName != null)
+        string channelName = instance.ChannelName;
+        if (channelName != null)
         {
             // Field 1 is written only when ChannelName is non-null. A null name therefore sends no
             // bytes, and the reader leaves ChannelName at its constructor default rather than
             // setting it to null.
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(tmpChannelName, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
-        string tmpTextMessage = instance.TextMessage;
-        if (tmpTextMessage != null)
+        string textMessage = instance.TextMessage;
+        if (textMessage != null)
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, dest);
-            ProtoWriter.WriteString(tmpTextMessage, dest);
+            ProtoWriter.WriteString(textMessage, dest);
         }
-        System.DateTime tmpSenderLocalTime = instance.SenderLocalTime;
+        System.DateTime senderLocalTime = instance.SenderLocalTime;
         // DateTime is declared as length-delimited because BclHelpers encodes it as a nested
         // message, not a scalar. It is always written, even when the value is the default.
         ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
-        BclHelpers.WriteDateTime(tmpSenderLocalTime, dest);
-        System.DateTime tmpSenderUtcTime = instance.SenderUtcTime;
+        BclHelpers.WriteDateTime(senderLocalTime, dest);
+        System.DateTime senderUtcTime = instance.SenderUtcTime;
         ProtoWriter.WriteFieldHeader(4, WireType.String, dest);
-        BclHelpers.WriteDateTime(tmpSenderUtcTime, dest);
+        BclHelpers.WriteDateTime(senderUtcTime, dest);
     }
 
     /// <summary>
@@ -41,11 +41,11 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static SendMessageToChannelRequest Read(SendMessageToChannelRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             string text;
-            switch (num)
+            switch (field)
             {
                 // Unknown field numbers are skipped, not rejected, so a peer that sends newer
                 // fields can still be read. The instance is created here too, so the object exists
@@ -127,19 +127,19 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(SendMessageToChannelResponse instance, ProtoWriter dest)
     {
-        bool tmpSuccess = instance.Success;
+        bool success = instance.Success;
         // Success is always written, including false. A reader seeing no field 1 would also get
         // false, so both cases decode the same way.
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-        ProtoWriter.WriteBoolean(tmpSuccess, dest);
+        ProtoWriter.WriteBoolean(success, dest);
     }
 
     private static SendMessageToChannelResponse Read(SendMessageToChannelResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -173,21 +173,21 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(GetChannelParticipantsRequest instance, ProtoWriter dest)
     {
-        string tmpChannelName = instance.ChannelName;
-        if (tmpChannelName != null)
+        string channelName = instance.ChannelName;
+        if (channelName != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(tmpChannelName, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
     }
 
     private static GetChannelParticipantsRequest Read(GetChannelParticipantsRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             string text;
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -229,13 +229,12 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static void Write(GetChannelParticipantsResponse instance, ProtoWriter dest)
     {
-        System.Collections.Generic.List<User> tmpParticipants = instance.Participants;
-        if (tmpParticipants != null)
+        System.Collections.Generic.List<User> participants = instance.Participants;
+        if (participants != null)
         {
-            System.Collections.Generic.List<User> items = tmpParticipants;
             // List<User>.Enumerator is a struct. It is disposed in the finally block so the
             // iteration is cleaned up even if writing a user throws.
-            System.Collections.Generic.List<User>.Enumerator enumerator = items.GetEnumerator();
+            System.Collections.Generic.List<User>.Enumerator enumerator = participants.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
@@ -261,10 +260,10 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static GetChannelParticipantsResponse Read(GetChannelParticipantsResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -297,13 +296,12 @@ public sealed partial class ClientSerializer : TypeModel
                     int fieldNumber = source.FieldNumber;
                     do
                     {
-                        System.Collections.Generic.List<User> target = list;
                         SubItemToken token = ProtoReader.StartSubItem(source);
                         // Passing null makes the shared reader build a fresh User for every entry,
                         // so list items never share one object.
                         User user = (User) Read((ISerializableMessage) null, source);
                         ProtoReader.EndSubItem(token, source);
-                        target.Add(user);
+                        list.Add(user);
                     } while (source.TryReadFieldHeader(fieldNumber));
                     // The property is only assigned when a new list was created here. An existing
                     // list was already filled in place, so assigning it again is unnecessary.
@@ -337,8 +335,8 @@ public sealed partial class ClientSerializer : TypeModel
     /// </summary>
     private static DisconnectRequest Read(DisconnectRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             if (instance == null)
             {
@@ -363,8 +361,8 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static DisconnectResponse Read(DisconnectResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             if (instance == null)
             {
@@ -385,21 +383,21 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(LeaveChannelRequest instance, ProtoWriter dest)
     {
-        string tmpChannelName = instance.ChannelName;
-        if (tmpChannelName != null)
+        string channelName = instance.ChannelName;
+        if (channelName != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(tmpChannelName, dest);
+            ProtoWriter.WriteString(channelName, dest);
         }
     }
 
     private static LeaveChannelRequest Read(LeaveChannelRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             string text;
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -440,8 +438,8 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static LeaveChannelResponse Read(LeaveChannelResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             if (instance == null)
             {
@@ -464,17 +462,17 @@ public sealed partial class ClientSerializer : TypeModel
     {
         // Guid is length-delimited for the same reason as DateTime: BclHelpers writes it as a
         // nested message. It is always written, with no null check, because Guid is a value type.
-        System.Guid tmpAccountId = instance.AccountId;
+        System.Guid accountId = instance.AccountId;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(tmpAccountId, dest);
+        BclHelpers.WriteGuid(accountId, dest);
     }
 
     private static ListFriendsRequest Read(ListFriendsRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -509,11 +507,10 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(ListFriendsResponse instance, ProtoWriter dest)
     {
-        System.Collections.Generic.List<User> tmpFriends = instance.Friends;
-        if (tmpFriends != null)
+        System.Collections.Generic.List<User> friends = instance.Friends;
+        if (friends != null)
         {
-            System.Collections.Generic.List<User> items = tmpFriends;
-            System.Collections.Generic.List<User>.Enumerator enumerator = items.GetEnumerator();
+            System.Collections.Generic.List<User>.Enumerator enumerator = friends.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
@@ -534,10 +531,10 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static ListFriendsResponse Read(ListFriendsResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -564,11 +561,10 @@ public sealed partial class ClientSerializer : TypeModel
                     int fieldNumber = source.FieldNumber;
                     do
                     {
-                        System.Collections.Generic.List<User> target = list;
                         SubItemToken token = ProtoReader.StartSubItem(source);
                         User user = (User) Read((ISerializableMessage) null, source);
                         ProtoReader.EndSubItem(token, source);
-                        target.Add(user);
+                        list.Add(user);
                     } while (source.TryReadFieldHeader(fieldNumber));
                     System.Collections.Generic.List<User> assigned = (original == list) ? null : list;
                     if (assigned != null)
@@ -589,17 +585,17 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(AddFriendRequest instance, ProtoWriter dest)
     {
-        System.Guid tmpFriendAccountId = instance.FriendAccountId;
+        System.Guid friendAccountId = instance.FriendAccountId;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(tmpFriendAccountId, dest);
+        BclHelpers.WriteGuid(friendAccountId, dest);
     }
 
     private static AddFriendRequest Read(AddFriendRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -634,22 +630,22 @@ public sealed partial class ClientSerializer : TypeModel
     private static void Write(AddFriendResponse instance, ProtoWriter dest)
     {
         // Friend is omitted entirely when null, and the reader then leaves Friend unassigned.
-        User tmpFriend = instance.Friend;
-        if (tmpFriend != null)
+        User friend = instance.Friend;
+        if (friend != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            SubItemToken token = ProtoWriter.StartSubItem(tmpFriend, dest);
-            Write((ISerializableMessage) tmpFriend, dest);
+            SubItemToken token = ProtoWriter.StartSubItem(friend, dest);
+            Write((ISerializableMessage) friend, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
     }
 
     private static AddFriendResponse Read(AddFriendResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -694,17 +690,17 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(RemoveFriendRequest instance, ProtoWriter dest)
     {
-        System.Guid tmpFriendAccountId = instance.FriendAccountId;
+        System.Guid friendAccountId = instance.FriendAccountId;
         ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-        BclHelpers.WriteGuid(tmpFriendAccountId, dest);
+        BclHelpers.WriteGuid(friendAccountId, dest);
     }
 
     private static RemoveFriendRequest Read(RemoveFriendRequest instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
-            switch (num)
+            switch (field)
             {
                 default:
                     if (instance == null)
@@ -746,8 +742,8 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static RemoveFriendResponse Read(RemoveFriendResponse instance, ProtoReader source)
     {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0)
+        int field;
+        while ((field = source.ReadFieldHeader()) > 0)
         {
             if (instance == null)
             {
@@ -768,21 +764,21 @@ public sealed partial class ClientSerializer : TypeModel
 
     private static void Write(CreateGroupRequest instance, ProtoWriter dest)
     {
-        string tmpGroupName = instance.GroupName;
-        if (tmpGroupName != null)
+        string groupName = instance.GroupName;
+        if (groupName != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
-            ProtoWriter.WriteString(tmpGroupName, dest);
+            ProtoWriter.WriteString(groupName, dest);
         }
         // Capacity and IsPersistent are always written, even when they are zero or false.
-        int tmpCapacity = instance.Capacity;
+        int capacity = instance.Capacity;
         ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         // WriteInt32 with a Variant wire type encodes a negative capacity by sign-extending it.
         // For example, -1 takes ten bytes, while 100 takes one.
-        ProtoWriter.WriteInt32(tmpCapacity, dest);
-        bool tmpIsPersistent = instance.IsPersistent;
+        ProtoWriter.WriteInt32(capacity, dest);
+        bool isPersistent = instance.IsPersistent;
         ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
-        ProtoWriter.WriteBoolean(tmpIsPersistent, dest);
+        ProtoWriter.WriteBoolean(isPersistent, dest);
     }
 
 }
