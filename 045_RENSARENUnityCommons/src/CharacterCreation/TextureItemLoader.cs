@@ -50,11 +50,10 @@ namespace RENSAREN.UnityCommons.CharacterCreation
                 // Copied into a local so the lambda captures this iteration's group rather than
                 // the loop variable.
                 var currentGroup = groupInfo;
-                expectedTextureNames.Apply(x =>
+                expectedTextureNames.Apply(textureInfo =>
                     {
-                        var name = x;
-                        var texture = (UnityEngine.Texture2D) mBundle.Load(x.FileName, typeof (UnityEngine.Texture2D));
-                        ResolveTextures(name, texture, currentGroup.CombinationElement);
+                        var texture = (UnityEngine.Texture2D) mBundle.Load(textureInfo.FileName, typeof (UnityEngine.Texture2D));
+                        ResolveTextures(textureInfo, texture, currentGroup.CombinationElement);
                     });
             }
 
