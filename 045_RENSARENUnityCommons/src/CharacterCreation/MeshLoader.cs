@@ -23,9 +23,9 @@ namespace RENSAREN.UnityCommons.CharacterCreation
 				return null;
 			}
 
-			var mesh = this.mBundle.Load( item.Mesh.Name, typeof( GameObject ) ) as GameObject;
+			var meshPrefab = this.mBundle.Load( item.Mesh.Name, typeof( GameObject ) ) as GameObject;
 			// An instance is made, so the bundle's asset stays unmodified.
-			var stageHandle = Object.Instantiate( mesh );
+			var stageHandle = Object.Instantiate( meshPrefab );
 
 			return new Attachable( stageHandle, item.Mesh.Anchor );
 		}
