@@ -64,11 +64,11 @@ namespace RENSAREN.UnityCommons.CharacterControls
 
             // Angles from 15 to 90 degrees either way get a 60 degree counter-turn, larger ones
             // 135, with opposite sign; within 15 degrees none.
-            if (mAngle <= -15 && mAngle >= -90)
+            if (mAngle <= -ANGLE_MIN && mAngle >= -ANGLE_MAX)
             {
                 addAngle = 60f;
             }
-            else if (mAngle < -90)
+            else if (mAngle < -ANGLE_MAX)
             {
                 addAngle = 135f;
             }
@@ -80,7 +80,7 @@ namespace RENSAREN.UnityCommons.CharacterControls
             {
                 addAngle = -135f;
             }
-            else if (mAngle <= ANGLE_MIN && mAngle >= -15)
+            else if (mAngle <= ANGLE_MIN && mAngle >= -ANGLE_MIN)
             {
                 // Both backward cases add nothing; the split only names the first and second
                 // backward dodge.
