@@ -71,50 +71,50 @@ namespace RENSAREN.Content.TechArt.GameGUI
         /// Expands weighted entries into Amount copies each, so a uniform pick respects the
         /// weights. Amounts 2 and 1 give A, A, B, and A is picked 2 of 3 times.
         /// </summary>
-        private Vector3[] InitializePositionArray(TransformElement[] point)
+        private Vector3[] InitializePositionArray(TransformElement[] points)
         {
-            int amount = point.SumAotCompatible(sp => sp.Amount);
-            Vector3[] ret = new Vector3[amount];
-            int cnt = 0;
+            int amount = points.SumAotCompatible(sp => sp.Amount);
+            Vector3[] positions = new Vector3[amount];
+            int index = 0;
 
-            foreach(TransformElement element in point)
+            foreach(TransformElement element in points)
             {
                 // Local positions are used because spawned objects are parented here and moved in
                 // local space.
                 Vector3 pos = element.PositionTransform.localPosition + element.Offset;
                 for(int i = 0; i < element.Amount; i++)
                 {
-                    ret[cnt] = pos;
-                    cnt++;
+                    positions[index] = pos;
+                    index++;
                 }
             }
 
             if (ShowDebugMessages)
-                DebugPositionArray(amount, ret);
+                DebugPositionArray(amount, positions);
 
-            return ret;
+            return positions;
         }
 
         private GameObject[] InitializeSpawnElementArray(SpawnElement[] elements)
         {
             int amount = elements.SumAotCompatible(sp => sp.Amount);
-            GameObject[] ret = new GameObject[amount];
-            int cnt = 0;
+            GameObject[] spawnElements = new GameObject[amount];
+            int index = 0;
 
             foreach(SpawnElement element in elements)
             {
                 GameObject prefab = element.Element;
                 for(int i = 0; i < element.Amount; i++)
                 {
-                    ret[cnt] = prefab;
-                    cnt++;
+                    spawnElements[index] = prefab;
+                    index++;
                 }
             }
 
             if (ShowDebugMessages)
-                DebugSpawnElementArray(amount, ret);
+                DebugSpawnElementArray(amount, spawnElements);
 
-            return ret;
+            return spawnElements;
         }
 
         private void DebugSpawnElementArray(int amount, GameObject[] spawnElements)
@@ -209,10 +209,10 @@ namespace RENSAREN.Content.TechArt.GameGUI
             if (ShowDebugMessages)
                 Debug.Log("SpawnWorldMapPopulation | GetSpawnElement");            
             
-            int cnt = mSpawnElements.Length;
+            int count = mSpawnElements.Length;
             // The integer Range excludes its maximum, so every index is valid. The list must be
             // non-empty, i.e. some Amount above 0.
-            return mSpawnElements[UnityEngine.Random.Range(0, cnt)];
+            return mSpawnElements[UnityEngine.Random.Range(0, count)];
         }
     }
 }
