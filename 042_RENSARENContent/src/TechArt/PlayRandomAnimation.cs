@@ -38,11 +38,11 @@ namespace RENSAREN.Content.TechArt
             // The array is sized from GetClipCount, and the loop fills it by enumerating the same
             // states.
             mAnimationNames = new string[mAnimationCount];
-            int cnt = 0;
+            int index = 0;
             foreach (AnimationState state in anims)
             {
-                mAnimationNames[cnt] = state.name;
-                ++cnt;
+                mAnimationNames[index] = state.name;
+                ++index;
             }
         }
 
