@@ -25,34 +25,34 @@ namespace FENREREN.Core.Utils{
             LoggerLevel = nDebugLevel;
         }
 
-        internal static void C (object message,params object[] list)
+        internal static void C (object message,params object[] args)
         {
-            LogHelper (message.GetType (), message, list, Logger.DebugLevel.DEBUG_CRITICAL, "[CRITICAL]: ");
+            LogHelper (message.GetType (), message, args, Logger.DebugLevel.DEBUG_CRITICAL, "[CRITICAL]: ");
         }
 
-        internal static void E (object message,params object[] list)
+        internal static void E (object message,params object[] args)
         {
-            LogHelper (message.GetType (), message, list, Logger.DebugLevel.DEBUG_WARN, "[ERROR]: ");
+            LogHelper (message.GetType (), message, args, Logger.DebugLevel.DEBUG_WARN, "[ERROR]: ");
         }
 
-        internal static void W (object message,params object[] list)
+        internal static void W (object message,params object[] args)
         {
-            LogHelper (message.GetType (), message, list, Logger.DebugLevel.DEBUG_WARN, "[WARN]: ");
+            LogHelper (message.GetType (), message, args, Logger.DebugLevel.DEBUG_WARN, "[WARN]: ");
         }
 
-        internal static void I (object message, params object[] list)
+        internal static void I (object message, params object[] args)
         {
-            LogHelper (message.GetType (), message, list, Logger.DebugLevel.DEBUG_INFO, "[INFO]: ");
+            LogHelper (message.GetType (), message, args, Logger.DebugLevel.DEBUG_INFO, "[INFO]: ");
         }
 
-        private static void LogHelper (Type type, object message, object[] list, Logger.DebugLevel level, string prefix)
+        private static void LogHelper (Type type, object message, object[] args, Logger.DebugLevel level, string prefix)
         {
 			// A call prints when its level is at or above LoggerLevel. With WARN (3), WARN and
 			// INFO print but CRITICAL does not. NO_LOG (5) silences every call.
 			if (LoggerLevel <= level) {
-				if (list.Length > 0) {
+				if (args.Length > 0) {
 					// With arguments, message.ToString() is used as the format string.
-					UnityEngine.Debug.Log (prefix + string.Format (message.ToString (), list));
+					UnityEngine.Debug.Log (prefix + string.Format (message.ToString (), args));
 				} else {
 					if (type == typeof(String)) {
 						UnityEngine.Debug.Log (prefix + message);
