@@ -107,19 +107,19 @@ namespace RENSAREN.Core.Compatibility.Gameplay.Dialogs.LocalizationManagment
     /// </summary>
     public void LoadData(IEnumerable<KeyValuePair<string, string>> data, string language)
     {
-      Dictionary<string, string> dictionary = new Dictionary<string, string>((IEqualityComparer<string>) new AotCompatibleComparer<string>());
-      foreach (KeyValuePair<string, string> keyValuePair in data)
+      Dictionary<string, string> translations = new Dictionary<string, string>((IEqualityComparer<string>) new AotCompatibleComparer<string>());
+      foreach (KeyValuePair<string, string> entry in data)
       {
-        if (dictionary.ContainsKey(keyValuePair.Key))
+        if (translations.ContainsKey(entry.Key))
         {
-          Logger.Debug.Info("KEY ALREADY PRESENT: " + keyValuePair.Key);
+          Logger.Debug.Info("KEY ALREADY PRESENT: " + entry.Key);
         }
         else
         {
-          dictionary.Add(keyValuePair.Key, keyValuePair.Value);
+          translations.Add(entry.Key, entry.Value);
         }
       }
-      this.mTranslations = dictionary;
+      this.mTranslations = translations;
       this.Language = language;
       // Only the four listed languages have their own voice. Every other language, including
       // "Undefined", falls back to English voice.
