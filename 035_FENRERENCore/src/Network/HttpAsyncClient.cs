@@ -146,18 +146,18 @@ namespace FENREREN.Core.Network
 
         private string queryStringFormatter(Dictionary<string, object> requestParams)
         {
-            string tempParams = string.Empty;
+            string queryString = string.Empty;
             if (requestParams != null && requestParams.Count > 0) {
                 foreach (string key in requestParams.Keys) {
                     // Keys are concatenated as given, and values are converted with ToString and
                     // URL-encoded. For example, {a:1, b:"x y"} gives "a=1&b=x%20y&".
-                    tempParams += key + "=" + Uri.EscapeDataString(Convert.ToString(requestParams[key])) + "&";
+                    queryString += key + "=" + Uri.EscapeDataString(Convert.ToString(requestParams[key])) + "&";
                 }
                 // This drops the trailing "&" from the last pair. The guard above ensures the
                 // string is non-empty here.
-                tempParams = tempParams.Remove(tempParams.Length-1);
+                queryString = queryString.Remove(queryString.Length-1);
             }
-            return tempParams;
+            return queryString;
         }
             
         // Base function that handles all network calls
