@@ -77,8 +77,8 @@ namespace RENSAREN.Core.Compatibility.Utilities
             // The string is encoded as BigEndianUnicode and read back with the same encoding, so
             // the reader sees consistent text; the encoding declared in the XML is then overridden
             // by the StreamReader.
-            using (var memountStream = new MemoryStream(Encoding.BigEndianUnicode.GetBytes(xmlData)))
-            using (var streamReader = new StreamReader(memountStream, Encoding.BigEndianUnicode))
+            using (var memoryStream = new MemoryStream(Encoding.BigEndianUnicode.GetBytes(xmlData)))
+            using (var streamReader = new StreamReader(memoryStream, Encoding.BigEndianUnicode))
             using (var xmlReader = XmlReader.Create(streamReader))
             {
                 var serializer = new XmlSerializer(typeof(T));
