@@ -280,9 +280,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
             // over the timer and source.
             if (mRotationCallback != null)
             {
-                var callb = mRotationCallback;
+                var pendingCallback = mRotationCallback;
                 mRotationCallback = null;
-                callb();
+                pendingCallback();
             }
 
             mTimeForRotation = rotationTime;
@@ -300,9 +300,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
             // not left waiting.
             if (mZoomCallback != null)
             {
-                var callb = mZoomCallback;
+                var pendingCallback = mZoomCallback;
                 mZoomCallback = null;
-                callb();
+                pendingCallback();
             }
 
             mTimeForZoom = zoomTime;
@@ -870,9 +870,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                     // that new callback is kept.
                     if (mRotationCallback != null)
                     {
-                        var callb = mRotationCallback;
+                        var pendingCallback = mRotationCallback;
                         mRotationCallback = null;
-                        callb();
+                        pendingCallback();
                     }
                 }
             }
@@ -921,9 +921,9 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                     mZoomToTarget = false;
                     if (mZoomCallback != null)
                     {
-                        var callb = mZoomCallback;
+                        var pendingCallback = mZoomCallback;
                         mZoomCallback = null;
-                        callb();
+                        pendingCallback();
                     }
                 }
             }
