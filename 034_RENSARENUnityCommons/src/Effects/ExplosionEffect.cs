@@ -255,8 +255,8 @@ namespace RENSAREN.UnityCommons.Effects {
 				// Assumes DirectionalDisplacementParameters has at least as many entries as
 				// DirectionalExpansionCurves.
 				Vector4 parameter = this.DirectionalDisplacementParameters[i];
-				float transvalue = this.DirectionalExpansionCurves[i].Evaluate((this.mElapsedTime - parameter.y) / (this.EffectDuration - parameter.y));
-				parameter.w = transvalue;
+				float expansion = this.DirectionalExpansionCurves[i].Evaluate((this.mElapsedTime - parameter.y) / (this.EffectDuration - parameter.y));
+				parameter.w = expansion;
 				this.DirectionalDisplacementParameters[i] = parameter;
 			}
 

@@ -33,8 +33,8 @@ namespace RENSAREN.UnityCommons.Effects.Timelines {
 
             // The curve value is the lerp factor, not a color; values outside 0..1 are clamped by
             // Color.Lerp.
-            float tpos = FlashEffectCurve.Evaluate(mTimeAccum);
-            Color targetColor = Color.Lerp(OverlayColorStart, OverlayColorEnd, tpos);
+            float lerpFactor = FlashEffectCurve.Evaluate(mTimeAccum);
+            Color targetColor = Color.Lerp(OverlayColorStart, OverlayColorEnd, lerpFactor);
 
             SetColor(targetColor);
 
