@@ -23,17 +23,17 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
         {
             mMaterials = new List<Material>();
             // ReferenceTransform, when set, is searched in place of this object.
-            var tempTrans = ReferenceTransform != null ? ReferenceTransform : transform;
+            var searchRoot = ReferenceTransform != null ? ReferenceTransform : transform;
 
             switch (SearchTarget)
             {
                 case SearchTargets.Self:
-                    FindMaterials(tempTrans.GetComponents<MeshRenderer>());
+                    FindMaterials(searchRoot.GetComponents<MeshRenderer>());
                     break;
                 case SearchTargets.Children:
                     // The children search includes inactive children. The scene search only finds
                     // active renderers.
-                    FindMaterials(tempTrans.GetComponentsInChildren<MeshRenderer>(true));
+                    FindMaterials(searchRoot.GetComponentsInChildren<MeshRenderer>(true));
                     break;
                 case SearchTargets.Scene:
                     FindMaterials(FindObjectsOfType<MeshRenderer>());

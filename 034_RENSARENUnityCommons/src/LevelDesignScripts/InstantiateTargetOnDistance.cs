@@ -119,9 +119,9 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
         {
             if (mInstance != null)
             {
-                var rend = mInstance.GetComponentInChildren<Renderer>();
-                if (rend == null) return;
-                foreach (var m in rend.materials) DestroyImmediate(m);
+                var instanceRenderer = mInstance.GetComponentInChildren<Renderer>();
+                if (instanceRenderer == null) return;
+                foreach (var m in instanceRenderer.materials) DestroyImmediate(m);
                 DestroyImmediate(mInstance);
             }
         }

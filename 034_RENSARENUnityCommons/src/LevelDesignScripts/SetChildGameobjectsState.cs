@@ -12,8 +12,8 @@ namespace RENSAREN.UnityCommons.LevelDesignScripts
         {
             foreach (var child in transform)
             {
-                var ctrans = (UnityEngine.Transform)child;
-                ctrans.gameObject.SetActive(ctrans.name == stateName);
+                var childTransform = (UnityEngine.Transform)child;
+                childTransform.gameObject.SetActive(childTransform.name == stateName);
             }
         }
     }
