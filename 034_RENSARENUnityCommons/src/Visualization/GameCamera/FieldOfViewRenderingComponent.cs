@@ -169,7 +169,7 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
             this.ApplyChanges();
 
             var cam = this.GetComponent<Camera>();
-            var camtr = cam.transform;
+            var cameraTransform = cam.transform;
 
             var camNear = cam.nearClipPlane;
             var camFar = cam.farClipPlane;
@@ -181,10 +181,10 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
             var fovWHalf = camFov * 0.5f;
             var tanFov = Mathf.Tan(fovWHalf * Mathf.Deg2Rad);
 
-            var toRight = camtr.right * camNear * tanFov * camAspect;
-            var toTop = camtr.up * camNear * tanFov;
+            var toRight = cameraTransform.right * camNear * tanFov * camAspect;
+            var toTop = cameraTransform.up * camNear * tanFov;
 
-            var v3T = camtr.forward * camNear;
+            var v3T = cameraTransform.forward * camNear;
 
             var topLeft = (v3T - toRight + toTop);
             // Each corner ray is rescaled so it reaches the far plane: e.g. near 0.3, far 1000 and
@@ -214,7 +214,7 @@ namespace RENSAREN.UnityCommons.Visualization.GameCamera
             frustumCorners.SetRow(3, bottomRight);
 
             this.mFogMaterial.SetMatrix("_FrustumCornersWS", frustumCorners);
-            this.mFogMaterial.SetVector("_CameraWS", camtr.position);
+            this.mFogMaterial.SetVector("_CameraWS", cameraTransform.position);
             this.mFogMaterial.SetTexture("_FogMap", this.InnerTexture);
             this.mFogMaterial.SetVector("_FogUV", this.mGridVector);
             this.mFogMaterial.SetFloat("_MinHeight", this.MinHeight);
