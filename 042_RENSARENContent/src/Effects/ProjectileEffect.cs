@@ -42,11 +42,11 @@ namespace RENSAREN.Content.Effects
             mTimer += Time.deltaTime;
             // SpeedCurve maps normalised time 0..1 to progress, so curve values outside 0..1
             // overshoot the endpoints.
-            float timerEvelope = SpeedCurve.Evaluate(mTimer/mLegth);
-            mProjectile.transform.position = Vector3.Lerp(mStartPosition, mEndPosition, timerEvelope);
+            float progress = SpeedCurve.Evaluate(mTimer/mLegth);
+            mProjectile.transform.position = Vector3.Lerp(mStartPosition, mEndPosition, progress);
             // Aiming a little ahead on the same curve keeps the projectile facing its direction of
             // travel.
-            mProjectile.transform.LookAt(Vector3.Lerp(mStartPosition, mEndPosition, timerEvelope + 0.05f));
+            mProjectile.transform.LookAt(Vector3.Lerp(mStartPosition, mEndPosition, progress + 0.05f));
            
             // Finishing 0.01 seconds early avoids waiting an extra frame for the last sliver of
             // time.
