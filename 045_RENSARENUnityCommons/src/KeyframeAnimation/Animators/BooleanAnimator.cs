@@ -33,13 +33,13 @@ namespace RENSAREN.UnityCommons.KeyframeAnimation.Animators
             if (mOrderedKeyframes == null) return;
             // Time is in seconds and key times are in milliseconds; a key exactly at the current
             // time is not reached yet.
-            var lHit = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
+            var previousKey = mOrderedKeyframes.LastOrDefaultAotCompatible(f => f.Key < (time * 1000));
             // Covers the case of no earlier key, and keys added as another IKey type, which are
             // stored as null.
-            if (lHit.Value == null) return;
-            if (mLastkey == lHit.Key) return;
-            mSetter(lHit.Value.Value);
-            mLastkey = lHit.Key;
+            if (previousKey.Value == null) return;
+            if (mLastkey == previousKey.Key) return;
+            mSetter(previousKey.Value.Value);
+            mLastkey = previousKey.Key;
         }
 
         public void AddKey(int time, IKey key)
