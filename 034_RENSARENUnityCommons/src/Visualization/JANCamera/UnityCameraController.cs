@@ -102,19 +102,19 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                 var upperExtends = OriginalRotation + CameraConfiguration.MaxRotationOffset;
                 var lowerExtends = OriginalRotation - CameraConfiguration.MaxRotationOffset;
 
-                var dLow = Mathf.Abs(OriginalRotation - newRotation);
-                var dHigh360 = Mathf.Abs(OriginalRotation - (newRotation + 360));
-                var dLow360 = Mathf.Abs(OriginalRotation - (newRotation - 360));
+                var distance = Mathf.Abs(OriginalRotation - newRotation);
+                var distancePlus360 = Mathf.Abs(OriginalRotation - (newRotation + 360));
+                var distanceMinus360 = Mathf.Abs(OriginalRotation - (newRotation - 360));
 
                 float nearestRotation;
                 // Picks whichever of newRotation, newRotation + 360 or newRotation - 360 lies
                 // nearest OriginalRotation, so the bounds test is not fooled by the 0/360 wrap.
                 // Example: OriginalRotation 10, newRotation 355 gives nearestRotation -5.
-                if ((dLow > dHigh360 ? dHigh360 : dLow) > dLow360)
+                if ((distance > distancePlus360 ? distancePlus360 : distance) > distanceMinus360)
                 {
                     nearestRotation = newRotation - 360;
                 }
-                else if (dLow > dHigh360)
+                else if (distance > distancePlus360)
                 {
                     nearestRotation = newRotation + 360;
                 }
