@@ -439,15 +439,15 @@ namespace RENSAREN.Client.Metagameplay
 		{
 			// Hiding any launcher closes all three launcher types and then releases memory, so
 			// only one launcher is ever kept alive.
-			var casualLauncherSogic = RegisterUi(new CasualLauncherSceneLogic(mLogicRoot));
-			casualLauncherSogic.SetData(showLoadout, errorView, leaguePlayerSearchViewModel, challengeController, mUiContext);
+			var casualLauncherLogic = RegisterUi(new CasualLauncherSceneLogic(mLogicRoot));
+			casualLauncherLogic.SetData(showLoadout, errorView, leaguePlayerSearchViewModel, challengeController, mUiContext);
 			// Subscribed before DisposeOnHide, so this handler is attached ahead of whatever
 			// DisposeOnHide adds.
-			casualLauncherSogic.Hidden += DisposeLauncherScenes;
+			casualLauncherLogic.Hidden += DisposeLauncherScenes;
 
-			casualLauncherSogic.DisposeOnHide();
+			casualLauncherLogic.DisposeOnHide();
 
-			return casualLauncherSogic;
+			return casualLauncherLogic;
 		}
 
 		public ILeagueLauncherScene CreateLeagueLauncher(ILeagueViewModel leagueViewModel, Func<MatchType, IPromise<Nothing>> showLoadout, IErrorView errorView, IChallengeController challengeController, string entityId, IPlayerViewModel playerViewModel)
