@@ -48,7 +48,7 @@ namespace RENSAREN.Client.Interfaces.UserInterface
         /// Builds the in-combat interface for a scene, wiring the tutorial system and mission
         /// manager in at creation.
         /// </summary>
-        IUserInterfaceScene CreateCombatUserInterface(Visualization.IScene scene, ICombatUserInterfaceData data, Tutorial.IReactiveTutorialSystem tutorialSystem2, IMissionUserInterfaceManager missionUserInterfaceManager);
+        IUserInterfaceScene CreateCombatUserInterface(Visualization.IScene scene, ICombatUserInterfaceData data, Tutorial.IReactiveTutorialSystem tutorialSystem, IMissionUserInterfaceManager missionUserInterfaceManager);
 
         /// <summary>
         /// The camera, input module and grid are passed in, so each controller works on the grid it
