@@ -87,10 +87,10 @@ namespace RENSAREN.Core.Compatibility.Math
       }
       if ((double) deltaX2 > 0.0)
       {
-        if ((double) maxX1 < p4.X || p3.X < (double) minX1)
+        if (maxX1 < p4.X || p3.X < minX1)
           return false;
       }
-      else if ((double) maxX1 < p3.X || p4.X < (double) minX1)
+      else if (maxX1 < p3.X || p4.X < minX1)
         return false;
       float deltaY1 = (float) (p2.Y - (double) p1.Y);
       float deltaY2 = (float) (p3.Y - (double) p4.Y);
@@ -108,10 +108,10 @@ namespace RENSAREN.Core.Compatibility.Math
       }
       if ((double) deltaY2 > 0.0)
       {
-        if ((double) maxY1 < p4.Y || p3.Y < (double) minY1)
+        if (maxY1 < p4.Y || p3.Y < minY1)
           return false;
       }
-      else if ((double) maxY1 < p3.Y || p4.Y < (double) minY1)
+      else if (maxY1 < p3.Y || p4.Y < minY1)
         return false;
       float offsetX = p1.X - p3.X;
       float offsetY = p1.Y - p3.Y;

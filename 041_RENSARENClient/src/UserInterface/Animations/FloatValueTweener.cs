@@ -59,7 +59,7 @@ namespace RENSAREN.Client.UserInterface.Animations
       this.mSetter(this.mCurrentValue);
       // Exact equality is reliable here, because MoveTowards returns the target itself once within
       // reach.
-      if (this.mCurrentValue != (double) this.mTargetValue)
+      if (this.mCurrentValue != this.mTargetValue)
         return;
       this.Stop();
     }
