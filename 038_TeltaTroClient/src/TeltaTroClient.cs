@@ -31,6 +31,7 @@ namespace TeltaTro.Client
         private readonly Dictionary<Type, Delegate> mRegisteredEventHandlers = new Dictionary<Type, Delegate>();
 
         public bool Connected { get; private set; }
+        public bool ConnectFailed { get; private set; }
 
         public TeltaTroClient(IIdProvider idProvider, PhotonPeer peer, TypeModel serializer)
         {
@@ -126,6 +127,9 @@ namespace TeltaTro.Client
                     break;
                 case StatusCode.Disconnect:
                     Connected = false;
+                    break;
+                case StatusCode.ExceptionOnConnect:
+                    ConnectFailed = true;
                     break;
             }
         }

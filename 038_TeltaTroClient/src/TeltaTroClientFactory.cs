@@ -10,7 +10,7 @@ namespace TeltaTro.Client
 {
     /// <summary>
     /// Builds one client per Connect and resolves the promise once the peer reports it is
-    /// connected.
+    /// connected, or fails it once the peer reports the connect attempt failed.
     /// </summary>
     public sealed class TeltaTroClientFactory : IDisposable
     {
@@ -52,7 +52,12 @@ namespace TeltaTro.Client
             }
             mTeltaTroClient.ProcessEvents();
 
-            // The promise is completed only once, on the first pump that sees Connected as true.
+            // The promise is completed only once: failed on the first pump that sees the connect
+            // attempt failed, or resolved on the first that sees Connected as true.
+            if (!mPromiseCompletionSource.Promise.IsCompleted && mTeltaTroClient.ConnectFailed)
+            {
+                mPromiseCompletionSource.SetException(new Exception("Connecting to the TeltaTro server failed."));
+            }
             if (mPromiseCompletionSource.Promise.IsCompleted || !mTeltaTroClient.Connected)
             {
                 return;
@@ -81,7 +86,7 @@ namespace TeltaTro.Client
             listener.PhotonEventHandler = mTeltaTroClient;
 
             // Each call creates a new client, but the promise is shared, so once completed it
-            // keeps the first client.
+            // keeps its first outcome.
             return mPromiseCompletionSource.Promise;
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using JalroRix;
 using JalroRix.Core;
 using JalroRix.Designed;
@@ -10,6 +11,7 @@ using TormeTo.Designed;
 using TormeTo.Networking.LowLevel;
 using TormeTo.Protocol.Core.ServerToClientProtocol;
 using TormeTo.Protocol;
+using TeltaTro.Client;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -185,6 +187,26 @@ namespace RENSAREN.Tests
             client.onReceive(Framed(ServerSender.simplePrepareForceDisconnect("full", 1)));
             client.fireEvents();
             Assert.Equal("connect;rejected:full;", handler.Seen);
+        }
+
+        [Fact]
+        public void ATeltaTroConnectThatTheServerRefusesFailsThePromise()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop(); // nobody listens on the port any more, so connecting is refused
+            using (var factory = new TeltaTroClientFactory())
+            {
+                var connected = factory.Connect("127.0.0.1:" + port, null);
+                for (int pump = 0; pump < 200 && !connected.IsCompleted; pump++)
+                {
+                    Thread.Sleep(10);
+                    factory.Update();
+                }
+                Assert.True(connected.IsCompleted);
+                Assert.NotNull(connected.Exception);
+            }
         }
     }
 }
