@@ -1,4 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Dalvevio.ChatAndFriends.Client;
+using Dalvevio.ChatAndFriends.Client.Api;
+using ConnectResponse = Dalvevio.ChatAndFriends.Interfaces.DTOs.ConnectResponse;
 using Dalvevio.Core.Compatibility.Networking;
+using Dalvevio.Core.Compatibility.Promises;
+using Dalvevio.Core.Compatibility.Threading;
 using TeltaTro.ChatAndFriends.Client.DTOs;
 using TeltaTro.Common;
 using TeltaTro.Common.ServiceCommunication;
@@ -30,6 +39,63 @@ namespace RENSAREN.Tests
             Assert.Equal("Raiders", backGroup.GroupName);
             Assert.Equal(4, backGroup.Capacity);
             Assert.Equal(id, Assert.Single(backGroup.Members).AccountId);
+        }
+
+        [Fact]
+        public void RequestFailedOnADroppedConnectionIsRepeatedOnlyAfterTheChannelsAreRejoined()
+        {
+            var server = new ChatServer();
+            var service = new ChatAndFriendsService(new ChatAndFriendsArgs { WebClient = server,
+                Configuration = new ChatAndFriendsConfiguration { Url = new Uri("http://chat.test/"), PollingInterval = TimeSpan.FromHours(1) } });
+            var session = service.Connect(Guid.NewGuid());
+            server.Reply();
+            session.Value.JoinChannel("c1");
+            server.Reply();
+
+            var joined = session.Value.JoinChannel("c2");
+            server.Fail(new WebException("down", WebExceptionStatus.ConnectFailure));
+            server.Reply(); // the reconnect gets a new server session
+
+            Assert.EndsWith("channels/c1/join", server.Requests.Last());
+            server.Reply();
+            Assert.EndsWith("channels/c2/join", server.Requests.Last());
+            server.Reply();
+            Assert.Equal("c2", joined.Value.Description.Name);
+        }
+
+        /// <summary>Answers each request only when the test says so, oldest first.</summary>
+        private sealed class ChatServer : IWebClient
+        {
+            public readonly List<string> Requests = new List<string>();
+            private readonly Queue<Action<Exception>> mPending = new Queue<Action<Exception>>();
+            private int mSessions;
+
+            public void Reply() { mPending.Dequeue()(null); }
+            public void Fail(Exception error) { mPending.Dequeue()(error); }
+
+            public IPromise<WebResponse<TResponse>> Post<TResponse>(string url, Action<IWebRequestContextBuilder> with) where TResponse : class
+            {
+                Requests.Add(url);
+                var promise = new Promise<WebResponse<TResponse>>(false);
+                mPending.Enqueue(error =>
+                {
+                    if (error != null) { promise.Set(error); return; }
+                    object body = typeof(TResponse) == typeof(ConnectResponse)
+                        ? new ConnectResponse { CreatedAt = new DateTime(2020, 1, 1).AddDays(++mSessions) }
+                        : Activator.CreateInstance(typeof(TResponse));
+                    promise.Set(new WebResponse<TResponse>((TResponse)body, HttpStatusCode.OK, new Uri(url)));
+                });
+                return promise;
+            }
+
+            public void SetDefaultContext(Action<IWebRequestContextBuilder> with) { }
+            public IPromise<WebResponse<TResponse>> Get<TResponse>(string url) where TResponse : class { return Post<TResponse>(url, null); }
+            public IPromise<WebResponse<TResponse>> Get<TResponse>(string url, Action<IWebRequestContextBuilder> with) where TResponse : class { return Post<TResponse>(url, with); }
+            public IPromise<WebResponse<TResponse>> Patch<TResponse>(string url, Action<IWebRequestContextBuilder> with) where TResponse : class { return Post<TResponse>(url, with); }
+            public ISynchronizationContext SynchronizationContext { get { return null; } }
+            public TResponse Get<TRequest, TResponse>(string url, TRequest request, IWebSerializer encoder, IWebSerializer decoder) where TRequest : class where TResponse : class { throw new NotSupportedException(); }
+            public TResponse Post<TRequest, TResponse>(string url, TRequest request, IWebSerializer encoder, IWebSerializer decoder) where TRequest : class where TResponse : class { throw new NotSupportedException(); }
+            public TResponse Patch<TRequest, TResponse>(string url, TRequest request, IWebSerializer encoder, IWebSerializer decoder) where TRequest : class where TResponse : class { throw new NotSupportedException(); }
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
 
             Logger.Debug("Trying to reconnect.");
             // The original request is repeated only after Connect resolves, and
-            // ReactToConnectResult maps the result to the option.
+            // ReactToConnectResult sets the option from the result.
             return SessionContext.Connector.Connect().ForwardTo(promise, ReactToConnectResult);
         }
 
@@ -67,26 +67,30 @@ namespace Dalvevio.ChatAndFriends.Client.Api.Connectivity
         /// Error rethrows the original exception. Every other result, including any value not
         /// listed, repeats the request.
         /// </summary>
-        private ProcessingOption ReactToConnectResult(ConnectResult connect)
+        private void ReactToConnectResult(ConnectResult connect, Promise<ProcessingOption> promise)
         {
             switch (connect)
             {
                 case ConnectResult.Error:
                     Logger.Error("Connect() failed");
-                    return ProcessingOption.RethrowException;
+                    promise.Set(ProcessingOption.RethrowException);
+                    return;
                 // A new session has no channel memberships, so the channels must be joined again
-                // before the repeated request runs.
+                // before the repeated request runs. A failed rejoin still repeats it, as a denied
+                // channel does.
                 case ConnectResult.NewSession:
                     mIsConnectSucceeded = true;
                     Logger.Info("Connect() returns 'NewSession'. Rejoining channels");
-                    SessionContext.ReconnectionManager.RejoinChannels();
-                    break;
+                    SessionContext.ReconnectionManager.RejoinChannels()
+                        .Then(p => promise.Set(ProcessingOption.RepeatRequest))
+                        .OnError(p => promise.Set(ProcessingOption.RepeatRequest));
+                    return;
                 case ConnectResult.ExistingSession:
                     mIsConnectSucceeded = true;
                     Logger.Info("Connect() returns 'ExistingSession'");
                     break;
             }
-            return ProcessingOption.RepeatRequest;
+            promise.Set(ProcessingOption.RepeatRequest);
         }
 
         /// <summary>
