@@ -7,6 +7,7 @@ using Dalvevio.Core.Compatibility.Loading;
 using Dalvevio.Core.Compatibility.Promises;
 using Dalvevio.Core.Compatibility.Serialization;
 using Dalvevio.GameLogic.Parameters;
+using RENSAREN.Core.Compatibility.Logging;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -84,6 +85,27 @@ namespace RENSAREN.Tests
             Assert.Contains("\"Strength\"", json);
             Assert.Equal(parameter, back);
             Assert.Equal("Strength", back.Name);
+        }
+
+        [Fact]
+        public void CompositeLoggerPassesDebugTextToAChildSetToDebug()
+        {
+            var child = new TextLog { LogLevel = Loglevel.Debug };
+            var composite = new CompositeLogger(child);
+
+            composite.Debug("path {0}", 3);
+
+            Assert.Equal(new[] { "path 3" }, child.Lines);
+        }
+
+        private sealed class TextLog : ALogger
+        {
+            public readonly List<string> Lines = new List<string>();
+            public override void Error(LogMessage message) { Lines.Add(message.ToString()); }
+            public override void Warning(LogMessage message) { Lines.Add(message.ToString()); }
+            public override void Info(LogMessage message) { Lines.Add(message.ToString()); }
+            public override void Debug(LogMessage message) { Lines.Add(message.ToString()); }
+            public override void Fatal(LogMessage message) { Lines.Add(message.ToString()); }
         }
     }
 }

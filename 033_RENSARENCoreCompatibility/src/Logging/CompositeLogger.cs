@@ -32,6 +32,7 @@ namespace RENSAREN.Core.Compatibility.Logging
     public CompositeLogger(params ILogger[] loggers)
     {
       this.mRegisteredLoggers = loggers;
+      this.LogLevel = Loglevel.All;
     }
 
     /// <summary>
