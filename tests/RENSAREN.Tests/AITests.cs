@@ -17,11 +17,17 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Hierarchy.Squad.Commands;
+using Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay;
+using Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior;
+using Dalvevio.ArtificalIntelligence.QUATAZA.SkillActions;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Roles;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Levelrepresentation.Serialization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.Metagameplay.NodeGraph;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
+using RENSAREN.Core.Compatibility.Components;
 using RENSAREN.Core.Compatibility.Math;
 using Xunit;
 
@@ -178,6 +184,29 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new[] { AIAgentRuntimeDataHint.SMOKE, AIAgentRuntimeDataHint.COMMANDER },
                 agent.GetMostImportantEventsSinceLastReport().Select(a => a.DataHint));
+        }
+
+        [Fact]
+        public void ARebelsDelayLoadedWhileItCountsDownStillEnds()
+        {
+            var entitySystem = new EntitySystem();
+            entitySystem.Register(entitySystem.CreateEntity(), new GraphNodeComponent { Id = "Camp" });
+            var rebel = entitySystem.CreateEntity();
+            entitySystem.Register(rebel, new NodeGraphPositionComponent { NodeId = "Camp" });
+            // As loaded from a savegame one turn into a two-turn delay.
+            var delay = new AIMetaAgentDelayingRebelBehaviorComponent { TurnDelay = 2, TurnDelayReamining = 1 };
+            entitySystem.AddComponent<IComponent>(rebel, delay);
+            var gameworld = new GameworldInstance { MetaSystemsContext = new MetaSystemsContext { EntitySystem = entitySystem,
+                NodeGraphSystem = new NodeGraphSystem(entitySystem, new NodeGraph(entitySystem)) } };
+            var endTurn = ClientCommandsTests.Fake<IAISkillAction>.Create().Object;
+            var actions = ClientCommandsTests.Fake<IAIMetaSkillActionFactory>.Create();
+            actions.Answers[nameof(IAIMetaSkillActionFactory.CreateMetaEndTurnSkillAction)] = a => endTurn;
+            var agent = new AIMetaGameplayAgent(rebel, actions.Object, gameworld, new XORShiftRandomNumberGenerator());
+
+            agent.ProcessTurn(null);
+            agent.ProcessTurn(null);
+
+            Assert.True(delay.DelayFinished);
         }
     }
 }

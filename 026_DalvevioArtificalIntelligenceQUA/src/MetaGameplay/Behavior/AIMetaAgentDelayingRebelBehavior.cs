@@ -50,14 +50,12 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.MetaGameplay.Behavior
 
 		protected override void OnInit()
 		{
-			// Arms the countdown when it is unarmed. If it was already running, it is reset to -1,
-			// which stops it from ticking in CreateAction and can leave DelayFinished false.
+			// Arms the countdown when it is unarmed. One already running (e.g. loaded from a
+			// savegame) keeps its remaining turns.
 			if (!mAIMetaAgentDelayingRebelBehaviorComponent.DelayFinished)
 			{
 				if (mAIMetaAgentDelayingRebelBehaviorComponent.TurnDelayReamining < 0)
 					mAIMetaAgentDelayingRebelBehaviorComponent.TurnDelayReamining = mAIMetaAgentDelayingRebelBehaviorComponent.TurnDelay;
-				else
-					mAIMetaAgentDelayingRebelBehaviorComponent.TurnDelayReamining = -1;	
 			}
 		}
 
