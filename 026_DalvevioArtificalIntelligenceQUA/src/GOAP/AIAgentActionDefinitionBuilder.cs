@@ -241,10 +241,7 @@ namespace Dalvevio.ArtificalIntelligence.QUATAZA.GOAP
 			return this;
 		}
 
-		/// <summary>
-		/// This overload takes a float entry but stores a string value through AddString.
-		/// </summary>
-		public AIAgentActionDefinitionBuilder WithTriggerContextEntry(ContextEntryFloat entry, string value)
+		public AIAgentActionDefinitionBuilder WithTriggerContextEntry(ContextEntryString entry, string value)
 		{
 			this.mActivityContext.AddString(entry, value);
 			return this;
