@@ -1,6 +1,13 @@
 using System;
 using System.Collections.Generic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Visualization.Effects;
@@ -9,6 +16,7 @@ using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using Xunit;
+using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
 
 namespace RENSAREN.Tests
 {
@@ -128,6 +136,27 @@ namespace RENSAREN.Tests
 
             Assert.True(configuration.IncludesFallDown);
             Assert.True(configuration.IncludesSquash);
+        }
+
+        // The pop runs once with the context's zoom turned off and once with no snapshot numbers:
+        // the second one zooms as configured, and the first one's result keeps its zoom off.
+        [Fact]
+        public void PopCameraSnapshotContextNumbersHoldOnlyForTheirOwnRun()
+        {
+            var calculation = new PopCameraSnapshotCalculation();
+            var source = new Entity(1);
+            var noZoom = new TriggerActivityContext(new Dictionary<string, float>(), new Dictionary<string, string>());
+            noZoom.AddNumber(ContextEntries.SnapshotZoom, 0);
+            var results = new CalculationResultQueueBuilder(source);
+            calculation.ApplyTo(new ActivityParametersBuilder().WithSource(source).WithTriggerActivityContext(noZoom).WithCalculationResultBuilder(results).Build());
+            calculation.ApplyTo(new ActivityParametersBuilder().WithSource(source).WithTriggerActivityContext(NullTriggerActivityContext.Instance).WithCalculationResultBuilder(results).Build());
+
+            var zooms = new List<bool>();
+            var factory = Fake<IVisualizationItemFactory>.New();
+            factory.Handle = (name, args) => { zooms.Add(((PopCameraSnapshotConfig)args[1]).Zoom); return null; };
+            results.Build().CreateVisualizationItem(factory.Obj);
+
+            Assert.Equal(new[] { false, true }, zooms);
         }
     }
 }

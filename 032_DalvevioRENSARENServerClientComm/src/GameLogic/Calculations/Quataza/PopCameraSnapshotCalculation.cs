@@ -25,36 +25,37 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		public PopCameraSnapshotCalculation() {}
 
 		/// <summary>
-		/// Shared by every run of this calculation and changed in place, so a flag set by one
-		/// context stays set for later runs that do not give that number.
+		/// The configured flags. Each run copies them before the context's numbers apply, so a flag
+		/// set by one context does not stay set for later runs that do not give that number.
 		/// </summary>
 		public PopCameraSnapshotConfig SnapshotConfig = new PopCameraSnapshotConfig();
 
 		protected override ICalculationResult GenerateCalculationResult( ICalculationParameters calculationParameters, Entity entity )
 		{
 			ITriggerActivityContext triggerActivityContext = calculationParameters.SourceWorkspace.TriggerActivityContext;
+			PopCameraSnapshotConfig snapshotConfig = new PopCameraSnapshotConfig { Move = SnapshotConfig.Move, Zoom = SnapshotConfig.Zoom, Rotation = SnapshotConfig.Rotation };
 			if ( triggerActivityContext.HasNumber( ContextEntries.SnapshotMove ) )
 			{
 				// Any value above zero turns the flag on; zero or a negative value turns it off.
 				// For example, 2 gives true and 0 gives false.
-				SnapshotConfig.Move = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotMove ) > 0;
+				snapshotConfig.Move = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotMove ) > 0;
 			}
 			
 			if ( triggerActivityContext.HasNumber( ContextEntries.SnapshotZoom ) )
 			{
-				SnapshotConfig.Zoom = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotZoom ) > 0;
+				snapshotConfig.Zoom = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotZoom ) > 0;
 			}
 			
 			if (triggerActivityContext.HasNumber( ContextEntries.SnapshotRotate ))
 			{
-				SnapshotConfig.Rotation = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotRotate ) > 0;
+				snapshotConfig.Rotation = triggerActivityContext.GetNumberAsInt( ContextEntries.SnapshotRotate ) > 0;
 			}
 			// The result goes to the calculation source, not to the entity this shared calculation
 			// is iterating over.
 			return new PopCameraSnapshotCalculationResult(
 				calculationParameters.Source,
 				IgnoreSnapshot,
-				SnapshotConfig,
+				snapshotConfig,
 				IsInterruptable,
 				EarlyExitDistance);
 		}

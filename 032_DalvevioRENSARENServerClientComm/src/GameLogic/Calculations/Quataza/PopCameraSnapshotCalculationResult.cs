@@ -19,7 +19,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 		public PopCameraSnapshotCalculationResult( Entity target, bool ignoreSnapshot, PopCameraSnapshotConfig snapshotConfig, bool isInterruptable, float earlyExitDistance ) : base( target )
 		{
 			mIgnoreSnapshot = ignoreSnapshot;
-			// Holds the same config object the calculation keeps changing, not a copy of it.
+			// Holds the copy the calculation made for this run, which later runs do not change.
 			mSnapshotConfig = snapshotConfig;
 			mIsInterruptable = isInterruptable;
 			mEarlyExitDistance = earlyExitDistance;
