@@ -1,18 +1,21 @@
 using System;
 using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Visualization.Effects;
 using RENSAREN.Client.Visualization.Storyboards;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
+using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
 using Xunit;
@@ -157,6 +160,26 @@ namespace RENSAREN.Tests
             results.Build().CreateVisualizationItem(factory.Obj);
 
             Assert.Equal(new[] { false, true }, zooms);
+        }
+
+        // A trickshot camera move whose context asks to follow, then one with no movement type:
+        // the second one moves as configured.
+        [Fact]
+        public void TrickshotCameraMovementTypeFromTheContextHoldsOnlyForItsOwnActivation()
+        {
+            var calculation = new TrickshotMoveCameraToFitTargetsPositionCalculation { MovementType = CameraMovementType.MoveTo };
+            var source = new Entity(1);
+            var follow = new TriggerActivityContext(new Dictionary<string, float>(), new Dictionary<string, string>());
+            follow.AddNumber(ContextEntries.Value, (int)CameraMovementType.Follow);
+            var results = new CalculationResultQueueBuilder(source);
+            foreach (var context in new ITriggerActivityContext[] { follow, NullTriggerActivityContext.Instance })
+                calculation.ApplyTo(new ActivityParametersBuilder().WithSource(source).WithGameworldInstance(new GameworldInstance())
+                    .WithTargetPosition(IntVector2D.InvalidVector).WithTriggerActivityContext(context).WithCalculationResultBuilder(results).Build());
+
+            var factory = Fake<IVisualizationItemFactory>.New();
+            results.Build().CreateVisualizationItem(factory.Obj);
+
+            Assert.Equal(new[] { "CreateCameraMoveToAndFollowTargetVisualizationItem", "CreateCameraMoveToTargetVisualizationItem" }, factory.Calls);
         }
     }
 }

@@ -52,16 +52,16 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
         public override void ApplyTo(ActivityParameters activityParameters)
         {
             ITriggerActivityContext triggerActivityContext = activityParameters.SourceWorkspace.TriggerActivityContext;
-            // A movement type supplied in the trigger context overrides the configured one.
-            // Because the property itself is overwritten, the override persists on this instance
-            // for later calls.
+            // A movement type supplied in the trigger context overrides the configured one for
+            // this call only; the property keeps the configured type for later calls.
+            CameraMovementType movementType = MovementType;
             if (triggerActivityContext.HasNumber(TriggerActivity.ContextEntries.Value))
             {
-                // Overwrite the MovementType.
+                // Override the MovementType.
                 int cameraMovementTypeNumber = triggerActivityContext.GetNumberAsInt(TriggerActivity.ContextEntries.Value);
                 // The number is cast without range checking, so any integer becomes a
                 // CameraMovementType value.
-                MovementType = (CameraMovementType)cameraMovementTypeNumber;
+                movementType = (CameraMovementType)cameraMovementTypeNumber;
             }
             
             // The wait is queued ahead of the camera move, so it plays first. A zero or negative
@@ -89,7 +89,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             Vector3D sourcePosition = LosWorldPosition.PositionToVector3D(activityParameters.Source.GetAgentGridPosition(), activityParameters.GameworldInstance.RuntimeGrid);
 
             // Move the camera from the source towards the target position.
-            activityParameters.ResultBuilder.AddSourceResult(new MoveCameraToAgentCalculationResult(activityParameters.Source, sourcePosition, targetPosition, MovementType, Border, IsInterruptable, EarlyExitDistance));
+            activityParameters.ResultBuilder.AddSourceResult(new MoveCameraToAgentCalculationResult(activityParameters.Source, sourcePosition, targetPosition, movementType, Border, IsInterruptable, EarlyExitDistance));
         }
 
         /// <summary>
