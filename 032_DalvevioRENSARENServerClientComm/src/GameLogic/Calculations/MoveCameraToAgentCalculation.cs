@@ -39,13 +39,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
         {
             var traits = calculationParameters.SourceWorkspace.TriggerActivityContext;
 
-            // A numeric Value in the trigger context overrides the configured MovementType. The
-            // property itself is overwritten, so the override persists for later calls on this
-            // instance.
+            // A numeric Value in the trigger context overrides the configured MovementType for
+            // this call only; the property keeps the configured type for later calls.
+            var movementType = MovementType;
             if (traits.HasNumber(TriggerActivity.ContextEntries.Value))
             {
                 var value = traits.GetNumberAsInt(TriggerActivity.ContextEntries.Value);
-                MovementType = (CameraMovementType)value;
+                movementType = (CameraMovementType)value;
             }
 
             // Zero or negative waits emit no wait result, so the camera result comes first.
@@ -70,7 +70,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
 
             // Source and target are both converted with the same runtime grid so the two world
             // positions share one space.
-            yield return new MoveCameraToAgentCalculationResult(entity, worldSourcePosition, worldTargetPosition, MovementType, Border, IsInterruptable, EarlyExitDistance);
+            yield return new MoveCameraToAgentCalculationResult(entity, worldSourcePosition, worldTargetPosition, movementType, Border, IsInterruptable, EarlyExitDistance);
         }
     }
 }

@@ -35,12 +35,13 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
         {
             var traits = calculationParameters.SourceWorkspace.TriggerActivityContext;
 
-            // A numeric Value in the trigger context overrides MovementType and stays written on
-            // this instance afterwards.
+            // A numeric Value in the trigger context overrides MovementType for this call only;
+            // the property keeps the configured type.
+            var movementType = MovementType;
             if (traits.HasNumber(TriggerActivity.ContextEntries.Value))
             {
                 var value = traits.GetNumberAsInt(TriggerActivity.ContextEntries.Value);
-                MovementType = (CameraMovementType) value;
+                movementType = (CameraMovementType) value;
             }
 
             // Only a positive wait yields a wait result ahead of the camera move.
@@ -54,7 +55,7 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations
             var worldTargetPosition = LosWorldPosition.PositionToVector3D(UseOriginalTargetPosition ? calculationParameters.OriginalTargetPosition : calculationParameters.TargetPosition, calculationParameters.GameworldInstance.RuntimeGrid);
             var worldSourcePosition = LosWorldPosition.PositionToVector3D(calculationParameters.Source.GetAgentGridPosition(), calculationParameters.GameworldInstance.RuntimeGrid);
 
-            yield return new MoveCameraToAgentCalculationResult(entity, worldSourcePosition, worldTargetPosition, MovementType, Border, IsInterruptable, EarlyExitDistance);
+            yield return new MoveCameraToAgentCalculationResult(entity, worldSourcePosition, worldTargetPosition, movementType, Border, IsInterruptable, EarlyExitDistance);
         }
     }
 }
