@@ -143,6 +143,23 @@ namespace RENSAREN.Tests
             Assert.Equal(new object[] { GameLogicIDs.Activities.DeselectCurrentItem, agent, agent }, new[] { call[0], call[1], call[3] });
         }
 
+        // A click on the skill that is already selected turns its group off and tells the
+        // skill's own deselect listeners (the world map resets to the default skill on it).
+        [Fact]
+        public void ClickingTheSelectedToggleTurnsItsGroupOff()
+        {
+            var handlers = new GameObject("Skill").AddComponent<Dalvevio.Unity.UnityUI.UIEventHandlers>();
+            var toggle = new RENSAREN.Client.UIController.Controls.ToggleControl(new RENSAREN.Client.UIController.Controls.ToggleGroupHandler(), handlers, null);
+            int deselectedSelf = 0;
+            toggle.OnDeselectedSelf += () => deselectedSelf++;
+            toggle.Select();
+
+            handlers.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+
+            Assert.False(toggle.IsSelected);
+            Assert.Equal(1, deselectedSelf);
+        }
+
         // A button greyed out by its panel's logic: the enabled binding (what the button's state
         // animations follow) hears every change, and the element's disable listeners hear it too.
         [Fact]

@@ -117,7 +117,7 @@ namespace RENSAREN.Client.UIController.Controls
 			switch (data.button)
 			{
 				case PointerEventData.InputButton.Left:
-					Invoke(mOnClick);
+					InternalClick();
 					break;
                 case PointerEventData.InputButton.Right:
                     Invoke(mOnRightClick);
@@ -126,8 +126,8 @@ namespace RENSAREN.Client.UIController.Controls
         }
 
 		/// <summary>
-		/// This overload is never wired to pointer input here; subclasses such as ToggleControl
-		/// override it, but pointer clicks reach the PointerEventData overload instead.
+		/// A left click arrives here through the PointerEventData overload, so subclasses such as
+		/// ToggleControl can override it.
 		/// </summary>
 		protected virtual void InternalClick()
 		{
