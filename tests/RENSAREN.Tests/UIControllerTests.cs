@@ -160,6 +160,35 @@ namespace RENSAREN.Tests
             Assert.Equal(1, deselectedSelf);
         }
 
+        // The character selection opened with the keyboard while no character is offered leaves
+        // the focus empty.
+        [Fact]
+        public void TheCharacterSelectionOpensWithTheKeyboardWhenNoCharacterIsOffered()
+        {
+            var prefabs = new[] { "UI/MainMenu/CharacterSelection", "UI/MainMenu/CharacterDetails" }.Select(Resources.Load<GameObject>).ToList();
+            var eventSystem = new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            try
+            {
+                prefabs.ForEach(p => p.AddComponent<Codify.CodeAccess>());
+                var viewModel = Fake<ICharacterSelectionViewModel>.Create();
+                viewModel.Answers["get_CanConfirm"] = a => new ObservableBool();
+                viewModel.Answers["get_AvailableAgents"] = a => new ObservableCollection<ICharacterSelectionAgentViewModel>(new List<ICharacterSelectionAgentViewModel>());
+                viewModel.Answers["get_CurrentSelectedAgent"] = a => new ObservableVariable<ICharacterSelectionAgentViewModel>();
+                var input = Fake<IInputManager>.Create();
+                input.Answers["GetLastActiveControllerType"] = a => InputType.Keyboard;
+                var controller = new CharacterSelectionUIController(new CharacterSelectionView(), viewModel.Object, input.Object, null);
+
+                controller.Show(true);
+
+                Assert.Null(eventSystem.currentSelectedGameObject);
+            }
+            finally
+            {
+                prefabs.ForEach(Resources.UnloadAsset);
+                UnityEngine.Object.DestroyImmediate(eventSystem.gameObject);
+            }
+        }
+
         // A button greyed out by its panel's logic: the enabled binding (what the button's state
         // animations follow) hears every change, and the element's disable listeners hear it too.
         [Fact]

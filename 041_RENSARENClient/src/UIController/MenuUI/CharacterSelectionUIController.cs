@@ -144,11 +144,14 @@ namespace RENSAREN.Client.UIController.MenuUI
 			{
 				case InputType.Keyboard:
 					// Focus moves only when nothing is selected or the selection is hidden. It
-					// then goes to the first agent whose CanSelect is true.
+					// then goes to the first agent whose CanSelect is true, if there is one.
 					if (UnityEventSystem.Instance.CurrentSelectedUIElement == null || !UnityEventSystem.Instance.CurrentSelectedUIElement.activeInHierarchy)
 					{
 						KeyValuePair<ICharacterSelectionAgentViewModel, CharacterSelectionAgentUIController> firstActiveAgent = mAvailableMercenaries.FirstOrDefault(kvp => kvp.Key.CanSelect.Value);
-                        UnityEventSystem.Instance.SetSelectedUIElement(firstActiveAgent.Value.GetToggle().gameObject);
+						if (firstActiveAgent.Key != null)
+						{
+							UnityEventSystem.Instance.SetSelectedUIElement(firstActiveAgent.Value.GetToggle().gameObject);
+						}
 					}
 					break;
 				case InputType.Joystick:
