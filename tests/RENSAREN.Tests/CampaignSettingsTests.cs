@@ -61,6 +61,35 @@ namespace RENSAREN.Tests
         }
 
         /// <summary>
+        /// On Windows the saved window mode is kept on the next start, whatever the screen's state.
+        /// </summary>
+        [Fact]
+        public void TheSavedWindowModeIsKeptOnWindows()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "CampaignSettingsTests-" + Guid.NewGuid().ToString("N"));
+            Application.platform = RuntimePlatform.WindowsPlayer;
+            try
+            {
+                using (var first = new CampaignStart(false, home: home))
+                {
+                    Screen.fullScreen = false;
+                    first.RunUntil(() => first.SystemLayer?.SystemUIViewModel != null);
+                }
+                using (var second = new CampaignStart(false, home: home))
+                {
+                    Screen.fullScreen = true;
+                    second.RunUntil(() => second.SystemLayer?.SystemUIViewModel != null);
+                    Assert.Equal(WindowModeDefinition.DefinitionType.Windowed, second.SystemLayer.SettingsSystem.Settings.VideoSettings.WindowMode.Value);
+                }
+            }
+            finally
+            {
+                Application.platform = RuntimePlatform.LinuxPlayer;
+                if (Directory.Exists(home)) Directory.Delete(home, true);
+            }
+        }
+
+        /// <summary>
         /// A system language with no voice of the game's (Dutch) starts with the default voice,
         /// English.
         /// </summary>

@@ -200,9 +200,7 @@ namespace RENSAREN.Client.Settings
     /// </summary>
     private void SetUsedSettings(bool loadedDefaultSettings)
     {
-      // The platform list comes from WindowMode, but the hardware version comes from
-      // XboxResolution.
-      if (loadedDefaultSettings || !IsValidForPlatform(mSettings.VideoSettings.WindowMode.ValidPlatforms, mSettings.VideoSettings.XboxResolution.ValidHardwareversion))
+      if (loadedDefaultSettings || !IsValidForPlatform(mSettings.VideoSettings.WindowMode.ValidPlatforms, mSettings.VideoSettings.WindowMode.ValidHardwareversion))
       {
         mSettings.VideoSettings.WindowMode.Value = Screen.fullScreen ? WindowModeDefinition.DefinitionType.Fullscreen : WindowModeDefinition.DefinitionType.Windowed;
       }
