@@ -221,13 +221,12 @@ namespace RENSAREN.Client.Selection
 		public override void SelectNextSkill()
 		{
 			var loadout = ActiveEntity.GetCurrentSkillLoadout();
-			if (loadout == null)
+			if (loadout == null || loadout.AvailableSkills.Count == 0)
 			{
 				return;
 			}
 			var skillDefinitions = loadout.AvailableSkills;
 			var index = skillDefinitions.IndexOf(ActiveEntity.ActiveSkill.Skill);
-			// Throws DivideByZeroException if the loadout has no available skills.
 			var next = (index + 1) % skillDefinitions.Count;
 			var runStart = next;
 			while (!ActiveEntity.DryRunSkillSuccessfulForAllVisibleEntities(skillDefinitions[next].Id, 0))

@@ -243,7 +243,7 @@ namespace RENSAREN.Client.Selection
 		public override void SelectNextSkill()
 		{
 			ISkillLoadoutComponent activeSkillSet = ActiveEntity.GetCurrentSkillLoadout();
-			if (activeSkillSet == null)
+			if (activeSkillSet == null || activeSkillSet.AvailableSkills.Count == 0)
 			{
 				return;
 			}
@@ -251,7 +251,7 @@ namespace RENSAREN.Client.Selection
 			List<SkillDefinition> availableSkills = activeSkillSet.AvailableSkills;
 			// The index wraps around: with 3 skills and the last one active, (2 + 1) % 3 = 0 picks
 			// the first. When the active skill is not in the list, IndexOf returns -1, so index 0
-			// is picked. An empty list divides by zero.
+			// is picked.
 			int nextSkillIndex = (availableSkills.IndexOf(ActiveEntity.ActiveSkill.Skill) + 1) % availableSkills.Count;
 			SelectSkill(availableSkills[nextSkillIndex].Id, null);
 			SetDefaultActiveTarget();
