@@ -149,5 +149,41 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new Vector3(4, 0, 0), position);
         }
+
+        /// <summary>
+        /// Two inventories ask for a paperdoll before either has set its model: each gets its own
+        /// pooled scene.
+        /// </summary>
+        [Fact]
+        public void EachPaperdollAskedForGetsItsOwnSceneBeforeAnyModelIsSet()
+        {
+            const string sceneName = "UnityCommonsTestsPaperdoll";
+            System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> furnish = (scene, mode) =>
+            {
+                if (scene.name != sceneName)
+                    return;
+                var root = new GameObject("Root");
+                new GameObject("PaperdollRoot").AddComponent<RENSAREN.UnityCommons.Paperdolls.PaperdollRootComponent>().transform.SetParent(root.transform);
+                new GameObject("_CameraAnchor").transform.SetParent(root.transform);
+                new GameObject("Camera").AddComponent<Camera>().transform.SetParent(root.transform);
+                UnityEngine.SceneManagement.SceneManager.MoveGameObjectToScene(root, scene);
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += furnish;
+            var paperdolls = new RENSAREN.UnityCommons.Paperdolls.PaperdollManager(new RENSAREN.UnityCommons.Paperdolls.PaperdollSceneManager(null, sceneName, 2));
+            try
+            {
+                UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+                UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+
+                var first = paperdolls.SetupPaperdoll();
+                Assert.NotNull(first);
+                Assert.NotSame(first, paperdolls.SetupPaperdoll());
+            }
+            finally
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= furnish;
+                paperdolls.Dispose();
+            }
+        }
     }
 }

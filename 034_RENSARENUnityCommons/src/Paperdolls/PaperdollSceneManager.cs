@@ -21,6 +21,7 @@ namespace RENSAREN.UnityCommons.Paperdolls
         private readonly ICoroutineService mCoroutineService;
 
         private readonly List<PaperdollSceneData> mPaperdolls = new List<PaperdollSceneData>();
+        private readonly HashSet<PaperdollSceneData> mScenesInUse = new HashSet<PaperdollSceneData>();
 
         public PaperdollSceneManager(ICoroutineService coroutineService, string sceneName, int initialSceneCount)
         {
@@ -78,14 +79,16 @@ namespace RENSAREN.UnityCommons.Paperdolls
 
         public IPaperdollSceneData SetNextScene(GameObject model)
         {
-            // First scene with no model wins; there is no growth when the pool is full.
-            PaperdollSceneData freeScene = mPaperdolls.FirstOrDefault(p => !p.IsPaperdollSet);
+            // First scene not handed out since its last reset wins, even one whose model is not
+            // set yet; there is no growth when the pool is full.
+            PaperdollSceneData freeScene = mPaperdolls.FirstOrDefault(p => !mScenesInUse.Contains(p));
             if (freeScene == null)
             {
                 Logger.Default.Error("No free paperdoll");
                 return null;
             }
 
+            mScenesInUse.Add(freeScene);
             freeScene.SetPaperdoll(model);
             return freeScene;
         }
@@ -93,6 +96,7 @@ namespace RENSAREN.UnityCommons.Paperdolls
         public void ResetScene(IPaperdollSceneData sceneData)
         {
             ((PaperdollSceneData) sceneData).SetPaperdoll(null);
+            mScenesInUse.Remove((PaperdollSceneData) sceneData);
         }
 
         public void Dispose()
