@@ -233,6 +233,24 @@ namespace RENSAREN.Tests
             finally { prefabs.ForEach(Resources.UnloadAsset); }
         }
 
+        // A skill of the player's own ship that can be activated shows as usable as soon as the
+        // combat UI builds it, before any turn or input message arrives.
+        [Fact]
+        public void AnOwnActivatableSkillStartsEnabled()
+        {
+            var dryrunner = Fake<RENSAREN.ServerClientCommons.Interfaces.Gameworld.IActivityDryrunner>.Create();
+            dryrunner.Answers["IsSkillActivatable"] = a => true;
+            var staticData = Fake<RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.ISkillData>.Create().Object;
+            var runtimeData = new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.RuntimeSkillData(staticData, new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.ActivityPresentationData(), dryrunner.Object, 0);
+            var skill = new RENSAREN.Client.UserInterface.ViewModels.CombatUI.SkillViewModel(staticData, runtimeData, (r, s) => { }, true, 4,
+                Fake<RENSAREN.Client.Interfaces.Visualization.Agents.ITurnSlots>.Create().Object, new RENSAREN.Client.UserInterface.Observables.ObservableRuntimeSkillData());
+            try
+            {
+                Assert.True(skill.IsEnabled.Value);
+            }
+            finally { skill.Dispose(); }
+        }
+
         private static WorldMapPanelView Panel()
         {
             var root = new GameObject("WorldMapPanel");

@@ -93,9 +93,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.CombatUI
             mDamage = new ObservableInt(staticData.Damage);
             mCriticalDamage = new ObservableInt(staticData.CriticalDamage);
             mAttackRange = new ObservableInt(staticData.AttackRange);
+            mIsInputEnabled = true;
 			mIsEnabled = new ObservableBool(GetSkillEnabled());
             mAreRequirementsFullfilled = new ObservableBool(GetRequirementsFullfilled());
-            mIsInputEnabled = true;
 
             MissionInstance.Messaging.Register<CompletedActionMessage>(OnActivityCompleted);
             MissionInstance.Messaging.Register<CompletedMovementMessage>(OnMovementCompleted);
