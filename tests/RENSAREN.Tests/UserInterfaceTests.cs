@@ -171,5 +171,27 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new[] { "hi", "still there?" }, chat.Messages.Select(m => m.Text));
         }
+
+        // A combat chat bubble goes away by itself once the configured timeout has run out.
+        [Fact]
+        public void AChatBubbleHidesOnceItsTimeoutHasRunOut()
+        {
+            var dispatcher = new RENSAREN.Core.Compability.Timing.UpdateDispatcher();
+            var config = new RENSAREN.Client.Interfaces.Configuration.UiConfiguration
+            {
+                ChatBubbleTimeout = 3f, FriendColor = new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Color(), FoeColor = new RENSAREN.ServerClientCommons.Interfaces.VisualGameworld.Color()
+            };
+            var bubble = new RENSAREN.Client.UserInterface.ChatBubblePanel.ChatBubblePanelLogic(null);
+            bubble.InitializeWithAnchor(null, (s, e) => { });
+            bubble.SetData(new RENSAREN.Client.Interfaces.ViewModels.MetaUI.ChatMessage { Text = "gg", IsOwnMessage = true }, config.ChatBubbleTimeout,
+                new RENSAREN.Client.UserInterface.UiContext(dispatcher, config, OnlineMatchTests.Auto.New<RENSAREN.Client.Interfaces.UserInterface.IErrorView>(), null));
+            bubble.Show();
+
+            dispatcher.Update(new RENSAREN.Core.Compability.Time.DeltaTime(1f, 1f));
+            Assert.True(bubble.Visible);
+            dispatcher.Update(new RENSAREN.Core.Compability.Time.DeltaTime(2.5f, 2.5f));
+
+            Assert.False(bubble.Visible);
+        }
     }
 }

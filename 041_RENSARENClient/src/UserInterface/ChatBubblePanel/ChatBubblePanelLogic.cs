@@ -84,6 +84,9 @@ namespace RENSAREN.Client.UserInterface.ChatBubblePanel
 			// Bindings are not disposed first here, so calling SetData twice on one instance adds
 			// a second set of bindings.
 			this.mBindings.Initialize();
+			// The bubble hides itself once the timeout has passed.
+			this.mDelayTask = new Core.Compability.Timing.DelayTask(this.mChatBubbleTimeout, this.Hide);
+			uiContext.UpdateDispatcher.Schedule(this.mDelayTask);
 		}
 
 		public override void Dispose()
