@@ -172,11 +172,12 @@ namespace RENSAREN.Client
 
         private void OnControllerChanged()
         {
-            // A second disconnect with no reconnect in between replaces the field without closing
-            // the earlier notification.
+            // A second disconnect with no reconnect in between closes the earlier notification
+            // before it replaces the field.
             if (!mPlatform.HasController)
             {
                 Logger.Debug.Info($"[{typeof(ProfileLayer)}] Show missing controller");
+                mMissingController?.Close();
                 mMissingController = new UIController.Misc.ControllerNotificationController("Profile.GamePadPluggedOut");
             }
             else if (mMissingController != null)
