@@ -9,6 +9,7 @@ using Dalvevio.DataMining.Interfaces.Scores;
 using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client;
 using RENSAREN.Client.Interfaces.Metagameplay.MasterImage;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
 using RENSAREN.Client.Metagameplay.MasterImage;
 using RENSAREN.Client.UserInterface.Animations;
 using RENSAREN.Client.UserInterface.Paging;
@@ -192,6 +193,48 @@ namespace RENSAREN.Tests
             dispatcher.Update(new RENSAREN.Core.Compability.Time.DeltaTime(2.5f, 2.5f));
 
             Assert.False(bubble.Visible);
+        }
+
+        // An item picked while it has no current skin still hides the slot's add button once the
+        // player turns to a skin they don't own.
+        [Fact]
+        public void ALoadoutSlotHidesItsAddButtonForAnUnownedSkinOfAnItemPickedWithoutSkin()
+        {
+            // The slot's art, as far as its code reads it: the panel, the add button's group and
+            // the icon.
+            var art = UnityEngine.AssetBundle.LoadFromMemory(new byte[] { 1 });
+            var prefab = (UnityEngine.GameObject)art.LoadAsset("LoadoutSlotPanel");
+            prefab.AddComponent<UIPanel>();
+            prefab.AddComponent<Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.PanelLogicConnectionComponent>().Name = "LoadoutSlotPanel";
+            var scaleGroup = new UnityEngine.GameObject("ScaleGroup");
+            scaleGroup.transform.parent = prefab.transform;
+            var enabledGroup = new UnityEngine.GameObject("EnabledGroup");
+            enabledGroup.transform.parent = scaleGroup.transform;
+            enabledGroup.AddComponent<Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.GameObjectLogicConnectionComponent>().Name = "EnabledGroup";
+            var contentGroup = new UnityEngine.GameObject("ContentGroup");
+            contentGroup.transform.parent = scaleGroup.transform;
+            var icon = new UnityEngine.GameObject("Icon", typeof(UITexture));
+            icon.transform.parent = contentGroup.transform;
+            icon.AddComponent<Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.SimpleTextureLogicConnectionComponent>().Name = "Icon";
+            var slot = new RENSAREN.Client.UserInterface.LoadoutSlotPanel.LoadoutSlotPanelLogic(art);
+            slot.InitializeWithAnchor(null, (s, e) => { });
+            var skin = OnlineMatchTests.Auto.New<ISkinContentViewModel>();
+            ((OnlineMatchTests.Auto)(object)skin).Answers["get_IsOwned"] = args => new ObservableBool(false);
+            var currentSkin = new RENSAREN.Client.UserInterface.Observables.ObservableSkinContentViewModel();
+            var item = OnlineMatchTests.Auto.New<ISkinnableContentViewModel>();
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_CurrentSkin"] = args => currentSkin;
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_IsAvailableForLoadout"] = args => new ObservableBool(true);
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_AllInLoadout"] = args => new ObservableBool(false);
+            var selected = new RENSAREN.Client.UserInterface.Observables.ObservableContentViewModel();
+            slot.SetData(null, new RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout.LoadoutSlotViewModel(new RENSAREN.Client.UserInterface.Observables.ObservableContentViewModel()),
+                selected, typeof(ISkinnableContentViewModel), new RENSAREN.Client.UserInterface.UiContext(new RENSAREN.Core.Compability.Timing.UpdateDispatcher(),
+                    new RENSAREN.Client.Interfaces.Configuration.UiConfiguration(), OnlineMatchTests.Auto.New<RENSAREN.Client.Interfaces.UserInterface.IErrorView>(), null));
+
+            selected.Value = item;
+            Assert.True(slot.EnabledGroup.Visible);
+            currentSkin.Value = skin;
+
+            Assert.False(slot.EnabledGroup.Visible);
         }
     }
 }

@@ -179,8 +179,8 @@ namespace RENSAREN.Client.UserInterface.LoadoutSlotPanel
 			{
 				var skinnableContent = content as ISkinnableContentViewModel;
 				// A skinnable item whose current skin is null counts as owned, the same as an item
-				// without skins.
-				if (skinnableContent != null && skinnableContent.CurrentSkin.Value != null)
+				// without skins, until a skin is chosen.
+				if (skinnableContent != null)
 				{
 					bindings.BindHierarchical(skinnableContent.CurrentSkin, OnCurrentSkinChanged);
 				}
