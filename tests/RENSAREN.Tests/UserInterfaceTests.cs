@@ -236,5 +236,23 @@ namespace RENSAREN.Tests
 
             Assert.False(slot.EnabledGroup.Visible);
         }
+
+        // On a touch device a finished tap toggles the debug console.
+        [Fact]
+        public void AFinishedTapTogglesTheConsoleOnATouchDevice()
+        {
+            var finger = OnlineMatchTests.Auto.New<RENSAREN.UnityCommons.Interfaces.Input.Gesture.IOneFingerGestureMetrics>();
+            ((OnlineMatchTests.Auto)(object)finger).Answers["get_InputEnded"] = args => true;
+            var tap = new RENSAREN.UnityCommons.Input.Gesture.OneFingerTapHandler(finger, 0.5f, 10f);
+            var input = new RENSAREN.UnityCommons.Input.InputController(null, null,
+                new RENSAREN.UnityCommons.Input.Gesture.GestureInputController(null, new RENSAREN.UnityCommons.Interfaces.Input.Gesture.IGestureHandler[] { tap }));
+            int toggles = 0;
+            new RENSAREN.Client.UserInterface.MobileConsoleInputMapping(input).OnToggleConsole += (sender, args) => toggles++;
+
+            tap.Update(0.1f);
+            tap.Cancel();
+
+            Assert.Equal(1, toggles);
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace RENSAREN.Client.UserInterface
         public MobileConsoleInputMapping(IInputController inputController)
         {
             mInputController = inputController;
+            mInputController.GestureInput["Tap"].OnGestureEnd += OnTapGesture;
         }
 
         public event EventHandler OnToggleConsole;
