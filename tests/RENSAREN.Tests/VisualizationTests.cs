@@ -12,6 +12,12 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
 using RENSAREN.Client.Mission;
+using RENSAREN.Client.Selection;
+using RENSAREN.Client.UserInterface;
+using RENSAREN.Client.Visualization;
+using RENSAREN.Client.Visualization.Agents;
+using RENSAREN.Client.Visualization.Picker;
+using RENSAREN.Client.Visualization.Picker.Highlighting;
 using RENSAREN.Client.Visualization.Effects;
 using RENSAREN.Client.Visualization.Storyboards;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
@@ -180,6 +186,41 @@ namespace RENSAREN.Tests
             results.Build().CreateVisualizationItem(factory.Obj);
 
             Assert.Equal(new[] { "CreateCameraMoveToAndFollowTargetVisualizationItem", "CreateCameraMoveToTargetVisualizationItem" }, factory.Calls);
+        }
+
+        // With a target chosen, the pointer moving onto another entity reaches the active target
+        // highlighting, which marks that entity hovered and highlights it.
+        [Fact]
+        public void ActiveTargetHighlightingFollowsThePointerOntoAnEntity()
+        {
+            var hovered = Fake<IVisualEntity>.New();
+            hovered.Handle = (name, args) => name == "get_Entity" ? new Entity(2) : null;
+            var converter = Fake<IMousePositionConverter>.New();
+            converter.Handle = (name, args) => PointerPosition.Create((Vector2D)args[0], null, hovered.Obj, null);
+            var tracker = new PointerTracker(converter.Obj, Fake<IOverGuiCheck>.New().Obj);
+
+            var skill = Fake<IActiveSkill>.New();
+            var activeEntity = Fake<IActiveEntity>.New();
+            activeEntity.Handle = (name, args) => name == "get_IsControlledByMyPlayer" ? true : name == "get_ActiveSkill" ? skill.Obj : null;
+            var target = Fake<ISelectedTarget>.New();
+            target.Handle = (name, args) => name == "get_VisualEntity" ? Fake<IVisualEntity>.New().Obj : null;
+            var hoveredEntities = new List<object>();
+            var selection = Fake<ISelection>.New();
+            selection.Handle = (name, args) =>
+            {
+                if (name == nameof(ISelection.SetHoveredEntity)) hoveredEntities.Add(args[0]);
+                return name == "get_CurrentTarget" ? target.Obj : name == "get_ActiveEntity" ? activeEntity.Obj : null;
+            };
+            var highlighted = new List<object>();
+            var highlighter = Fake<IEntityHighlighter>.New();
+            highlighter.Handle = (name, args) => { if (name == nameof(IEntityHighlighter.Highlight)) highlighted.Add(args[0]); return null; };
+
+            var controller = new ActiveTargetHighlightingController(activeEntity.Obj, tracker, highlighter.Obj);
+            controller.Initialize(selection.Obj);
+            tracker.Update(new Vector2D(3, 4));
+
+            Assert.Equal(new object[] { hovered.Obj }, hoveredEntities);
+            Assert.Equal(new object[] { hovered.Obj }, highlighted);
         }
     }
 }

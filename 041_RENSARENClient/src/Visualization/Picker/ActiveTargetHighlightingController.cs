@@ -22,11 +22,14 @@ namespace RENSAREN.Client.Visualization.Picker
         private bool mPaused;
         private ISelection mSelection;
         private HighlightFreezer mFreezer;
+        private readonly IDisposable mPointerSubscription;
 
         public ActiveTargetHighlightingController(IActiveEntity activeEntity, IPointerTracker pointerTracker, params IEntityHighlighter[] entityHighlighters)
         {
             mActiveEntity = activeEntity;
             mEntityHighlighters = entityHighlighters;
+            // The pointer subscription is removed in Dispose.
+            mPointerSubscription = pointerTracker.PointerPositionChanges.Subscribe(OnPointerPositionChanged);
         }
 
         /// <summary>
@@ -66,6 +69,7 @@ namespace RENSAREN.Client.Visualization.Picker
 
         public void Dispose()
         {
+            mPointerSubscription.Dispose();
             foreach (var entityHighlighter in mEntityHighlighters)
                 entityHighlighter.Dispose();
 
