@@ -29,6 +29,7 @@ using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
 
 namespace RENSAREN.Tests
 {
+    [Collection("Engine")] // VisualizeMissionEnd sends on MissionInstance.Messaging, which is shared
     public class VisualizationTests
     {
         private sealed class StepItem : IVisualizationItem
@@ -221,6 +222,37 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new object[] { hovered.Obj }, hoveredEntities);
             Assert.Equal(new object[] { hovered.Obj }, highlighted);
+        }
+
+        // A mission end plays its storyboard, then hands the end to the battle state, and only then
+        // stops the queue.
+        [Fact]
+        public void MissionEndReachesTheBattleStateBeforeTheQueueStops()
+        {
+            var storyboards = Fake<RENSAREN.Client.Interfaces.Visualization.Storyboards.IStoryboardFactory>.New();
+            storyboards.Handle = (name, args) => new VisualizationQueue();
+            var bookKeeper = Fake<RENSAREN.ServerClientCommons.Interfaces.Gameworld.Feedback.IGameworldPresentationSystem>.New();
+            var queue = new RENSAREN.Client.Visualization.Storyboards.TurnbasedContinuosVisualizationItemQueue();
+            var manager = new VisualizationManager(
+                Fake<RENSAREN.UnityCommons.Interfaces.Visualization.Camera.ICameraController>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.Visualization.Agents.IVisualEntityFactory>.New().Obj,
+                storyboards.Obj,
+                Fake<RENSAREN.Client.Interfaces.Visualization.IScene>.New().Obj,
+                queue,
+                Fake<IDisposable>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.Visualization.Picker.ISelectionVisualization>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.Visualization.ITimeManager>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.Tutorial.ITutorialSystem>.New().Obj,
+                Fake<RENSAREN.Client.Interfaces.Tutorial.IReactiveTutorialSystem>.New().Obj,
+                bookKeeper.Obj);
+
+            manager.Start();
+            manager.VisualizeMissionEnd(new RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationEvents.EndMissionVisualizationEvent(null));
+            manager.ContinueAgentsTurn(null); // queued after the end, so never reached
+            for (int frame = 0; frame < 5; frame++)
+                queue.Update(null);
+
+            Assert.Equal(new[] { "VisualizeMissionEnd" }, bookKeeper.Calls);
         }
     }
 }

@@ -161,10 +161,10 @@ namespace RENSAREN.Client.Visualization
 			// its storyboard reaches the front of the queue.
 			Mission.MissionInstance.Messaging.SendMessage(new Mission.EndMissionMessage());
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => mStoryboardFactory.CreateEndMissionStoryboard(endMissionVisualizationEvent));
-			// Stops the queue once the end-mission storyboard has played, so items enqueued after
-			// this one are not reached while it stays stopped.
-			mContinuosVisualizationItemQueue.EnqueueLazy(() => new ActionAsVisualizationItem(() => mContinuosVisualizationItemQueue.Stop()));
 			mContinuosVisualizationItemQueue.EnqueueLazy(() => new VisualizationQueue().ThenDo(() => mBattleStateBookKeeper.VisualizeMissionEnd(endMissionVisualizationEvent)));
+			// Stops the queue once the end-mission storyboard and its state update have played, so
+			// items enqueued after this one are not reached while it stays stopped.
+			mContinuosVisualizationItemQueue.EnqueueLazy(() => new ActionAsVisualizationItem(() => mContinuosVisualizationItemQueue.Stop()));
 		}
 
 		public void VisualizeTriggerFeedback(Timeslice timeslice)
