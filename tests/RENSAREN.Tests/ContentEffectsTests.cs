@@ -360,5 +360,22 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void ShipValuesUpdateTellsTheTimelineItIsDone()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var parameters = new VisualActivityParameterBuilder(null).WithSource(At(1, 1, UnityEngine.Vector3.zero))
+                    .WithSourceCore(At(2, 1, UnityEngine.Vector3.zero, core: true)).WithStatuesValueChanges(0, 0, 0, 0).Build();
+                var effect = new GameObject("ship").AddComponent<UpdateShipValuesEffect>();
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, parameters);
+
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }

@@ -12,15 +12,13 @@ namespace RENSAREN.Content.Effects
         public bool AetherGain = true;
         public bool AetherLoss = true;
 
-        /// <summary>
-        /// Never calls EffectFinished, so a timeline that waits for this effect never sees it end.
-        /// </summary>
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
             VisualActivityParameters env = EffectHelper.ToParameters(programmingEnvironment);
             // Updates the source's core alone, not the targets.
             UnityCommons.Interfaces.Visualization.ITimelineEntity core = env.SourceCore;
             StatusValueUtilities.UpdateValues(env, core, Damage, Heal, AetherGain, AetherLoss);
+            owningTimeline.EffectFinished(this);
         }
 
         public void ResetAndDeactivate()
