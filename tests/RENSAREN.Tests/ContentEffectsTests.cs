@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using Dalvevio.Unity.AudioController;
 using Dalvevio.Unity.Timelines.Interfaces;
 using Dalvevio.Unity.Timelines.Interfaces.Debugging;
 using RENSAREN.Content.Effects;
@@ -373,6 +375,36 @@ namespace RENSAREN.Tests
                 var timeline = new RecordingTimeline();
                 effect.Execute(timeline, parameters);
 
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
+
+        [Fact]
+        public void SoundPlayerWithTwoClipsOnOneObjectFinishesAfterTheLongerClip()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var controller = (AudioController)DefaultAudioControllerFactory.GetController();
+                var speaker = new GameObject("speaker");
+                var clips = new Dictionary<GameObject, List<AudioClip>>
+                {
+                    { speaker, new List<AudioClip> { AudioClip.Create("short", 4410, 1, 44100, false), AudioClip.Create("long", 22050, 1, 44100, false) } }
+                };
+                var effect = new GameObject("sound").AddComponent<PlayGetDamageSoundEffect>();
+                var timeline = new RecordingTimeline();
+                var player = new SoundEffectPlayer(effect, new AudioMixer(AudioChannel.ChannelType.Effects), clips, timeline);
+                player.Play();
+                player.ResetAndDeactivate();
+
+                // 0.1 s and 0.5 s clips: the short one has ended, the long one still plays.
+                PlayerLoop.RunFrames(12);
+                controller.Update(TimeSpan.Zero);
+                Assert.Empty(timeline.FinishedEffects);
+
+                PlayerLoop.RunFrames(20);
+                controller.Update(TimeSpan.Zero);
                 Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
             }
             finally { PlayerLoop.Reset(); }

@@ -74,12 +74,10 @@ namespace RENSAREN.Content.Effects
 			{
 				foreach (var clip in keyValuePair.Value)
 				{
-					// Finish is called once per clip, but the count below rises once per object,
-					// so an object with several clips decrements more often than it increments.
+					// Finish is called once per clip, so the count rises once per clip.
+					this.mFinishCnt++;
 					SoundManager.PlaySound(audioClip: clip, audioMixer: this.mAudioMixer, gameObject: keyValuePair.Key, callback: this.Finish);
 				}
-
-				this.mFinishCnt++;
 			}
 
 			// A second call to Play finds the dictionary empty, starts nothing and returns a new
