@@ -32,6 +32,7 @@ namespace RENSAREN.ServerClientCommons
         {
             mJsonCompositeAdapter = jsonCompositeAdapter;
             mGameLogicLoader = new GameLogicLoader();
+            TypeRegistry.SetRegistryInstance(includeAssemblyPredicate);
         }
 
         /// <summary>

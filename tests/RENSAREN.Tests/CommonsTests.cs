@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using Dalvevio.Core.Compatibility;
+using Dalvevio.Core.Compatibility.Loading;
 using Dalvevio.GameLogic.Framework;
+using RENSAREN.ServerClientCommons;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.ServerClientCommons.Gameworld.Locomotion;
 using RENSAREN.ServerClientCommons.Gameworld.MissionEnd;
@@ -10,6 +16,7 @@ using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Account;
 using RENSAREN.ServerClientCommons.Metagameplay;
 using RENSAREN.ServerClientCommons.Mission;
+using RENSAREN.ServerClientCommons.VisualGameworld.TargetFilters;
 using Xunit;
 
 namespace RENSAREN.Tests
@@ -93,6 +100,29 @@ namespace RENSAREN.Tests
             capped.ThrowOnMismatch = true;
             Assert.Equal(10f, capped.Execute(10f));
             Assert.Throws<ArgumentException>(() => capped.Execute(12f));
+        }
+
+        /// <summary>
+        /// A target filter with a private constructor is read through its shared instance, which
+        /// the type registry finds only in the assemblies that the client's loader lets in.
+        /// </summary>
+        [Fact]
+        public void TheClientStaticDataLoaderReadsATargetFilterAsItsSharedInstance()
+        {
+            var files = new JsonFiles
+            {
+                { "index", "[ \"presentation\" ]" },
+                { "presentation", "{ \"TypeName\": \"Dalvevio.Core.Compatibility.Composite\", \"Components\": [ { \"TypeName\": \"RENSAREN.ServerClientCommons.VisualGameworld.TargetFilters.AllCoresTargetFilterConfiguration\" } ] }" }
+            };
+
+            IDictionary<string, IComposite> loaded = StaticDataLoader.CreateForClient(files).Load();
+
+            Assert.Same(AllCoresTargetFilterConfiguration.Instance, loaded["presentation"].SingleComponent<AllCoresTargetFilterConfiguration>());
+        }
+
+        private sealed class JsonFiles : Dictionary<string, string>, IJsonCompositeAdapter
+        {
+            public Stream GetJsonStream(string streamName) { return new MemoryStream(Encoding.UTF8.GetBytes(this[streamName])); }
         }
     }
 }
