@@ -36,9 +36,13 @@ namespace RENSAREN.ServerClientCommons.Metagameplay.AetherShell
       // here.
       var filteredShellInformationLookup = mAetherShellFilter.FilterShellByCategories(categoryFilter.ToList());
 
-      // The rarity is rolled from the probability table without regard to the filter, so the
-      // chosen rarity may have no shell within the filtered categories.
-      return mAetherShellRandomizer.GetRandomShellForRarity(mAetherShellRandomizer.GetRandomRarity(probabilityLookup), filteredShellInformationLookup);
+      // The rarity is rolled only among the rarities that have a shell in the filtered set, their
+      // chances scaled so that they again add up to the whole.
+      var rarities = probabilityLookup.Where(r => filteredShellInformationLookup.Any(s => filteredShellInformationLookup.GetRarityForShell(s) == r)).ToList();
+      var total = rarities.Sum(r => probabilityLookup.GetRarityForShell(r));
+      var filteredProbabilityLookup = new TokenAetherShellRarityProbabilityLookup(rarities.ToDictionary(r => r, r => probabilityLookup.GetRarityForShell(r) / total));
+
+      return mAetherShellRandomizer.GetRandomShellForRarity(mAetherShellRandomizer.GetRandomRarity(filteredProbabilityLookup), filteredShellInformationLookup);
     }
     #endregion
   }
