@@ -1,3 +1,5 @@
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComponents.DragAndDrop;
+using Dalvevio.Unity.Interfaces.LogicConnection.LogicConnectors.ExtensionComponents.DragAndDrop;
 using Dalvevio.Unity.Utilities;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -39,6 +41,48 @@ namespace RENSAREN.Tests
                 PlayerLoop.Reset();
             }
         }
+        // Two filled slots: dropping the first slot's item onto the second, with the swap agreed,
+        // puts the displaced item into the first slot, so each slot ends up holding the other's.
+        [Fact]
+        public void SwapDropMovesTheDisplacedItemIntoTheDroppersOldSlot()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                DropTarget Slot(string name)
+                {
+                    var slot = new GameObject(name).AddComponent<DropTarget>();
+                    slot.ComponentLogic = new DropTargetLogic();
+                    slot.ComponentLogic.OnIsValidDropOperation += args => true;
+                    slot.ComponentLogic.OnShouldSwapOperation += args => true;
+                    return slot;
+                }
+                Dragable Item(string name, DropTarget owner)
+                {
+                    var item = new GameObject(name).AddComponent<Dragable>();
+                    item.ComponentLogic = new DragableLogic();
+                    item.Owner = owner;
+                    return item;
+                }
+                DropTarget first = Slot("first"), second = Slot("second");
+                Dragable dropped = Item("dropped", first), displaced = Item("displaced", second);
+
+                second.InvokeOnDragDrop(new DropArguments
+                {
+                    Actors = new DragObjectArguments { Source = dropped.DragAndDropLogic, Target = second.DragAndDropLogic },
+                    Type = DropType.MouseUp
+                });
+
+                Assert.Same(dropped, second.CurrentContainedDragable);
+                Assert.Same(displaced, first.CurrentContainedDragable);
+                Assert.Same(first, displaced.Owner);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+            }
+        }
+
             private sealed class RecordingEffect : MonoBehaviour, Dalvevio.Unity.Timelines.Interfaces.IVisualEffect
         {
             public System.Collections.Generic.List<string> Log;

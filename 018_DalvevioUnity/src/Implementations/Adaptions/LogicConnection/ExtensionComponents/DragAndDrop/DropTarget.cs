@@ -53,7 +53,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.ExtensionComp
 
             var oldSwapArgs = new DragObjectArguments
             {
-                Source = args.Actors.Source,
+                Source = oldContainer != null ? oldContainer.DragAndDropLogic : null,
                 Target = oldOwner != null ? oldOwner.DragAndDropLogic : null
             };
 
