@@ -10,7 +10,12 @@ using Dalvevio.ArtificalIntelligence.QUATAZA.GOAP.StateValueLogic;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Results;
 using Dalvevio.ArtificalIntelligence.QUATAZA.RuntimeDataEvents;
 using Dalvevio.RENSAREN.ServerClientCommons.ArtificialIntelligence;
+using Dalvevio.RENSAREN.ServerClientCommons.Events;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Feedback;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.ArtificalIntelligence.QUATAZA.ActivityAssessments.RoleModifier;
 using Dalvevio.ArtificalIntelligence.QUATAZA.Components;
@@ -184,6 +189,35 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new[] { AIAgentRuntimeDataHint.SMOKE, AIAgentRuntimeDataHint.COMMANDER },
                 agent.GetMostImportantEventsSinceLastReport().Select(a => a.DataHint));
+        }
+
+        private sealed class HearingListener : ASkillExecutionListener
+        {
+            public static readonly List<Entity> Heard = new List<Entity>();
+            public override void OnEntityDied(EntityDiedEvent eventData) { Heard.Add(Entity); }
+        }
+
+        // A skill that adds its listener to two targets: each target keeps a listener of its own,
+        // so a death is heard once for each of them.
+        [Fact]
+        public void EveryTargetOfAnActivityGetsItsOwnSkillExecutionListener()
+        {
+            HearingListener.Heard.Clear();
+            var gameworld = new GameworldInstance { VisualizationPublisher = new VisualizationPublisher() };
+            var listeners = new SkillExecutionSystem(gameworld);
+            gameworld.SkillExecutionSystem = listeners;
+            var calculation = new AddSkillExecutionListenerCalculation { Listener = new HearingListener { Id = 4 } };
+            Entity first = new Entity(1), second = new Entity(2);
+            var results = new CalculationResultQueueBuilder(first);
+            var activity = new ActivityParametersBuilder().WithSource(first).WithCalculationResultBuilder(results).Build();
+            calculation.ApplyTo(new EntityCalculationParameters(first, activity));
+            calculation.ApplyTo(new EntityCalculationParameters(second, activity));
+            results.Build().ApplyLogicStateChanges(null, gameworld);
+
+            listeners.On(new EntityDiedEvent { Entity = first });
+
+            // Listeners are told in reverse order of registration.
+            Assert.Equal(new[] { second, first }, HearingListener.Heard);
         }
 
         [Fact]

@@ -22,9 +22,14 @@ namespace Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza
 
 	    protected override ICalculationResult GenerateCalculationResult(ICalculationParameters calculationParameters, Entity entity)
 	    {
-		    // The same Listener instance is passed for every entity, so each result rebinds that
-		    // one object.
-		    return new AddSkillExecutionListenerCalculationResult(entity, Listener);
+		    // A copy of the configured Listener per entity, so targets never share and rebind one
+		    // listener object.
+		    var serializer = new fsSerializer();
+		    fsData data;
+		    serializer.TrySerialize(Listener, out data).AssertSuccess();
+		    ISkillExecutionListener listener = null;
+		    serializer.TryDeserialize(data, ref listener).AssertSuccess();
+		    return new AddSkillExecutionListenerCalculationResult(entity, listener);
         }
 
     }
