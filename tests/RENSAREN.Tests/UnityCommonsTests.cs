@@ -185,5 +185,17 @@ namespace RENSAREN.Tests
                 paperdolls.Dispose();
             }
         }
+
+        [Fact]
+        public void AStatusValueVictoryConditionIsExportedWithTheComparisonItWasGiven()
+        {
+            var team = ScriptableObject.CreateInstance<RENSAREN.UnityCommons.Gameplay.MissionEnd.TeamConfiguration>();
+            team.Add(typeof(RENSAREN.UnityCommons.Gameplay.MissionEnd.GameworldStatusValueEditorCondition));
+            ((RENSAREN.UnityCommons.Gameplay.MissionEnd.GameworldStatusValueEditorCondition)team.EditorEndMissionConditions[0]).Comparer =
+                Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.StatusValueThresholdComparison.Lesser;
+
+            Assert.Equal(Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger.StatusValueThresholdComparison.Lesser,
+                team.GetVictoryConditions().GameworldStatusValueVictoryConditions[0].Comparer);
+        }
     }
 }

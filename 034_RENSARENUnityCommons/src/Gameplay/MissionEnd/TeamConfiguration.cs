@@ -54,7 +54,7 @@ namespace RENSAREN.UnityCommons.Gameplay.MissionEnd
 			// Each status value condition becomes its own entry, so several can apply to one team.
 			var gameworldStatusValueConditions =
 				EditorEndMissionConditions.OfType<GameworldStatusValueEditorCondition>()
-										  .Select(c => new GameworldStatusValueVictoryCondition() { StatusValueId = c.StatusValue, Threshold = c.Treshold })
+										  .Select(c => new GameworldStatusValueVictoryCondition() { StatusValueId = c.StatusValue, Threshold = c.Treshold, Comparer = c.Comparer })
 									      .ToList();
 
 			return new TeamVictoryConditions()
