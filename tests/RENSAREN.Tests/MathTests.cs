@@ -28,6 +28,13 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AGridCrossProductIsPositiveCounterclockwiseAndNegativeClockwise()
+        {
+            Assert.Equal(1f, IntVector2D.CrossProduct(IntVector2D.Right, IntVector2D.Up));
+            Assert.Equal(-1f, IntVector2D.CrossProduct(IntVector2D.Up, IntVector2D.Right));
+        }
+
+        [Fact]
         public void AWorldPointJustBeforeTheGridOriginMapsToACellOffTheGrid()
         {
             var grid = new GameGrid();

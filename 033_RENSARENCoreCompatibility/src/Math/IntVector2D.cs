@@ -136,8 +136,8 @@ namespace RENSAREN.Core.Compatibility.Math
 
 		public static float CrossProduct(IntVector2D left, IntVector2D right)
 		{
-			// Adds the two products, so this is not the usual 2D cross product X1·Y2 - Y1·X2.
-			return left.Y * right.X + left.X * right.Y;
+			// X1·Y2 - Y1·X2, as for Vector2D: positive when right lies counterclockwise of left.
+			return left.X * right.Y - left.Y * right.X;
 		}
 
 		public static IntVector2D operator *(IntVector2D left, int factor)
