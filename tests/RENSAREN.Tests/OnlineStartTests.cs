@@ -731,6 +731,23 @@ namespace RENSAREN.Tests
             Assert.Equal(new[] { 9000 }, config.FallbackPorts);
         }
 
+        // A remote configuration that arrives cut off is skipped: the local one is still merged and the configuration delivered.
+        [Fact]
+        public void ACutOffRemoteConfigurationStillDeliversTheConfiguration()
+        {
+            string shipped = File.ReadAllText(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData", "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml"))
+                .Replace("<RemoteClientBaseConfigPath></RemoteClientBaseConfigPath>", "<RemoteClientBaseConfigPath>remote</RemoteClientBaseConfigPath>");
+            var files = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IFileLoader>.New();
+            files.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
+                (string)args[0] == "local" ? "<BaseConfiguration><FallbackPorts><Port>9000</Port></FallbackPorts></BaseConfiguration>" : shipped)));
+            var remote = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IRemoteFileLoader>.New();
+            remote.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
+                "<BaseConfiguration><FallbackPorts><Port>8097</Port>")));
+            BaseConfiguration config = null;
+            new RENSAREN.Client.ResourceLoading.DefaultConfigurationLoader("base", files.Obj, remote.Obj, "local", files.Obj).Load(result => config = result.Value);
+            Assert.Equal(new[] { 9000 }, config.FallbackPorts);
+        }
+
         /// <summary>
         /// Points the engine stand-in at a copy of the shipped data (its configuration edited),
         /// initializes the runtime platform as GameClientUnityLauncher.Awake does, loads the

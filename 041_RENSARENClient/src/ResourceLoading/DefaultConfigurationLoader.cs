@@ -129,13 +129,21 @@ namespace RENSAREN.Client.ResourceLoading
 
         /// <summary>
         /// Merges another XML document into the current one with XmlDocumentResolver. Every
-        /// replaced key and value is logged under the given context. Malformed XML throws from
-        /// LoadXml, and the callback chain stops there.
+        /// replaced key and value is logged under the given context. A document that is no XML
+        /// is logged and skipped, and the current one stays.
         /// </summary>
         private void ReplaceBaseConfiguration(string otherBaseConfigurationSerialized, string context)
         {
             var otherBaseConfiguration = new XmlDocument();
-            otherBaseConfiguration.LoadXml(otherBaseConfigurationSerialized);
+            try
+            {
+                otherBaseConfiguration.LoadXml(otherBaseConfigurationSerialized);
+            }
+            catch (XmlException e)
+            {
+                Logger.Error("DefaultConfigurationLoader.ReplaceBaseConfiguration(): Config file at path {0} is no XML: {1}", context, e.Message);
+                return;
+            }
 
             var documentResolver = new XmlDocumentResolver();
             mBaseConfiguration = documentResolver.Replace(mBaseConfiguration, otherBaseConfiguration);
