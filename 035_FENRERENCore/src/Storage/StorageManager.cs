@@ -198,16 +198,20 @@ namespace FENREREN.Core.Storage
 			FileLoadFinishArgs loadArgs = new FileLoadFinishArgs();
 			loadArgs.Success = success;
 			loadArgs.FileName = Path.GetFileName(file);
-			// A handler must be subscribed to OnFileFinish and OnLoadFinish before loading,
-			// because the invoker delegates are called directly.
-			OnFileFinishInvoker(this, loadArgs);
+			if (OnFileFinishInvoker != null)
+			{
+				OnFileFinishInvoker(this, loadArgs);
+			}
 		}
 
 		private void AllFilesLoadFinishArgsEmit(int loadSuccess, int loadFail) {
 			AllFilesLoadFinishArgs allFilesLoadArgs = new AllFilesLoadFinishArgs();
 			allFilesLoadArgs.FileLoadSuccess = loadSuccess;
 			allFilesLoadArgs.FileLoadFail = loadFail;
-			OnLoadFinishInvoker(this, allFilesLoadArgs);
+			if (OnLoadFinishInvoker != null)
+			{
+				OnLoadFinishInvoker(this, allFilesLoadArgs);
+			}
 		}
 
 		private void FileLoadCountReset()
