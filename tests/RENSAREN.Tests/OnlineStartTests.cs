@@ -721,13 +721,7 @@ namespace RENSAREN.Tests
         [Fact]
         public void ALocalConfigurationWithOneFallbackPortReplacesTheShippedList()
         {
-            string shipped = File.ReadAllText(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData", "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml"))
-                .Replace("<Port>8091</Port>", "<Port>8091</Port><Port>8097</Port>");
-            var files = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IFileLoader>.New();
-            files.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
-                (string)args[0] == "local" ? "<BaseConfiguration><FallbackPorts><Port>9000</Port></FallbackPorts></BaseConfiguration>" : shipped)));
-            BaseConfiguration config = null;
-            new RENSAREN.Client.ResourceLoading.DefaultConfigurationLoader("base", files.Obj, null, "local", files.Obj).Load(result => config = result.Value);
+            BaseConfiguration config = LoadConfiguration(shipped => shipped.Replace("<Port>8091</Port>", "<Port>8091</Port><Port>8097</Port>"), null);
             Assert.Equal(new[] { 9000 }, config.FallbackPorts);
         }
 
@@ -735,17 +729,26 @@ namespace RENSAREN.Tests
         [Fact]
         public void ACutOffRemoteConfigurationStillDeliversTheConfiguration()
         {
-            string shipped = File.ReadAllText(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData", "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml"))
-                .Replace("<RemoteClientBaseConfigPath></RemoteClientBaseConfigPath>", "<RemoteClientBaseConfigPath>remote</RemoteClientBaseConfigPath>");
-            var files = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IFileLoader>.New();
-            files.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
-                (string)args[0] == "local" ? "<BaseConfiguration><FallbackPorts><Port>9000</Port></FallbackPorts></BaseConfiguration>" : shipped)));
             var remote = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IRemoteFileLoader>.New();
             remote.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
                 "<BaseConfiguration><FallbackPorts><Port>8097</Port>")));
-            BaseConfiguration config = null;
-            new RENSAREN.Client.ResourceLoading.DefaultConfigurationLoader("base", files.Obj, remote.Obj, "local", files.Obj).Load(result => config = result.Value);
+            BaseConfiguration config = LoadConfiguration(shipped => shipped.Replace("<RemoteClientBaseConfigPath></RemoteClientBaseConfigPath>", "<RemoteClientBaseConfigPath>remote</RemoteClientBaseConfigPath>"), remote.Obj);
             Assert.Equal(new[] { 9000 }, config.FallbackPorts);
+        }
+
+        /// <summary>
+        /// Loads the shipped base configuration, edited, with a local overlay that lists the one
+        /// fallback port 9000, and the given remote loader.
+        /// </summary>
+        private static BaseConfiguration LoadConfiguration(Func<string, string> editShipped, RENSAREN.UnityCommons.Interfaces.Utilities.IRemoteFileLoader remote)
+        {
+            string shipped = editShipped(File.ReadAllText(Path.Combine(RepositoryRoot(), "041_RENSARENClient", "UnityStandInData", "Resources", "Mobile_Access_TMP", "clientBaseConfig.xml")));
+            var files = Fake<RENSAREN.UnityCommons.Interfaces.Utilities.IFileLoader>.New();
+            files.Handle = (name, args) => Call(() => ((Action<RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>>)args[1])(new RENSAREN.UnityCommons.Interfaces.Utilities.LoadResult<string>(
+                (string)args[0] == "local" ? "<BaseConfiguration><FallbackPorts><Port>9000</Port></FallbackPorts></BaseConfiguration>" : shipped)));
+            BaseConfiguration config = null;
+            new RENSAREN.Client.ResourceLoading.DefaultConfigurationLoader("base", files.Obj, remote, "local", files.Obj).Load(result => config = result.Value);
+            return config;
         }
 
         /// <summary>
