@@ -195,10 +195,7 @@ namespace RENSAREN.Tests
             Assert.False(bubble.Visible);
         }
 
-        // An item picked while it has no current skin still hides the slot's add button once the
-        // player turns to a skin they don't own.
-        [Fact]
-        public void ALoadoutSlotHidesItsAddButtonForAnUnownedSkinOfAnItemPickedWithoutSkin()
+        private static RENSAREN.Client.UserInterface.LoadoutSlotPanel.LoadoutSlotPanelLogic LoadoutSlot()
         {
             // The slot's art, as far as its code reads it: the panel, the add button's group and
             // the icon.
@@ -218,6 +215,15 @@ namespace RENSAREN.Tests
             icon.AddComponent<Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors.SimpleTextureLogicConnectionComponent>().Name = "Icon";
             var slot = new RENSAREN.Client.UserInterface.LoadoutSlotPanel.LoadoutSlotPanelLogic(art);
             slot.InitializeWithAnchor(null, (s, e) => { });
+            return slot;
+        }
+
+        // An item picked while it has no current skin still hides the slot's add button once the
+        // player turns to a skin they don't own.
+        [Fact]
+        public void ALoadoutSlotHidesItsAddButtonForAnUnownedSkinOfAnItemPickedWithoutSkin()
+        {
+            var slot = LoadoutSlot();
             var skin = OnlineMatchTests.Auto.New<ISkinContentViewModel>();
             ((OnlineMatchTests.Auto)(object)skin).Answers["get_IsOwned"] = args => new ObservableBool(false);
             var currentSkin = new RENSAREN.Client.UserInterface.Observables.ObservableSkinContentViewModel();
@@ -235,6 +241,33 @@ namespace RENSAREN.Tests
             currentSkin.Value = skin;
 
             Assert.False(slot.EnabledGroup.Visible);
+        }
+
+        // Adding an item that has no current skin puts the item into the loadout and sends no skin.
+        [Fact]
+        public void ALoadoutSlotAddsAnItemWithoutCurrentSkinAndSendsNoSkin()
+        {
+            var slot = LoadoutSlot();
+            var item = OnlineMatchTests.Auto.New<ISkinnableContentViewModel>();
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_GameLogicId"] = args => 7UL;
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_CurrentSkin"] = args => new RENSAREN.Client.UserInterface.Observables.ObservableSkinContentViewModel();
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_IsAvailableForLoadout"] = args => new ObservableBool(true);
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_AllInLoadout"] = args => new ObservableBool(false);
+            ((OnlineMatchTests.Auto)(object)item).Answers["get_HasBeenSeen"] = args => new ObservableBool(true);
+            var meta = OnlineMatchTests.Auto.New<RENSAREN.ServerClientCommons.Interfaces.Metagameplay.IMetaGameplayController>();
+            var selected = new RENSAREN.Client.UserInterface.Observables.ObservableContentViewModel();
+            var entry = new RENSAREN.Client.UserInterface.Observables.ObservableContentViewModel();
+            slot.SetData(new RENSAREN.Client.Metagameplay.LoadoutManagment.CharacterLoadoutManagmentService(meta),
+                new RENSAREN.Client.UserInterface.ViewModels.MetaUI.Loadout.LoadoutSlotViewModel(entry), selected, typeof(ISkinnableContentViewModel),
+                new RENSAREN.Client.UserInterface.UiContext(new RENSAREN.Core.Compability.Timing.UpdateDispatcher(),
+                    new RENSAREN.Client.Interfaces.Configuration.UiConfiguration(), OnlineMatchTests.Auto.New<RENSAREN.Client.Interfaces.UserInterface.IErrorView>(), null));
+            selected.Value = item;
+            Assert.True(slot.EnabledGroup.Visible);
+
+            ((Dalvevio.Unity.Interfaces.LogicConnection.ILogicConnector)slot.Button).InvokeOnMouseClick(UnityEngine.Vector2.zero);
+
+            Assert.Same(item, entry.Value);
+            Assert.Equal(new[] { "AddCharacterToLoadout" }, ((OnlineMatchTests.Auto)(object)meta).Calls.Select(c => c.Item1));
         }
 
         // On a touch device a finished tap toggles the debug console.

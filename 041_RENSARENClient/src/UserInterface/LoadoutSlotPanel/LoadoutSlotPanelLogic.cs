@@ -252,8 +252,8 @@ namespace RENSAREN.Client.UserInterface.LoadoutSlotPanel
 
 			var skinnableContent = addedContent as ISkinnableContentViewModel;
 			// The skin is sent after the item, so the item is already in the loadout when its skin
-			// is set. This assumes CurrentSkin holds a value for skinnable items.
-			if (skinnableContent != null)
+			// is set. A skinnable item without a current skin sends no skin.
+			if (skinnableContent != null && skinnableContent.CurrentSkin.Value != null)
 				mLoadoutManagment.SetSkinForItem(addedContent.GameLogicId, skinnableContent.CurrentSkin.Value.GameLogicId);
 
 			if (!addedContent.HasBeenSeen.Value)
