@@ -7,6 +7,7 @@ using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Systems;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
+using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
 using RENSAREN.Client.Mission.Player;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Mission.Timer;
@@ -16,6 +17,8 @@ using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
 using RENSAREN.Client.Visualization;
 using RENSAREN.Client.Visualization.Agents;
 using RENSAREN.Client.Visualization.Picker;
+using RENSAREN.Core.Compability.Interfaces.Trigger;
+using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
@@ -145,6 +148,50 @@ namespace RENSAREN.Tests
             Assert.Equal(ItemTemplateId + 1, slot.MercenaryId.Value);
             Assert.Null(slot.MercPortrait.Value);
             Assert.Null(slot.Name.Value);
+        }
+
+        // An unlock window whose data has no trigger callback (0) takes the button's click and
+        // does nothing.
+        [Fact]
+        public void AnUnlockWindowWithoutTriggerCallbackDoesNothingOnClick()
+        {
+            // The window's art, as far as its code reads it: the panel and the parts that show the
+            // data.
+            var art = UnityEngine.AssetBundle.LoadFromMemory(new byte[] { 1 });
+            var prefab = (UnityEngine.GameObject)art.LoadAsset("UnlockWindowPanel");
+            prefab.AddComponent<UIPanel>();
+            prefab.AddComponent<PanelLogicConnectionComponent>().Name = "UnlockWindowPanel";
+            Part<UITexture, SimpleTextureLogicConnectionComponent>(prefab, "ContentGroup", "Icon");
+            Part<UILabel, LabelLogicConnectionComponent>(prefab, "ContentGroup", "Text");
+            Part<UISprite, SpriteLogicConnectionComponent>(prefab, "TitleGroup/BackgroundGroup", "TitleBackground");
+            Part<UISprite, SpriteLogicConnectionComponent>(prefab, "TitleGroup/BackgroundGroup", "TitleLineBottom");
+            Part<UISprite, SpriteLogicConnectionComponent>(prefab, "TitleGroup/BackgroundGroup", "TitleLineTop");
+            Part<UILabel, LabelLogicConnectionComponent>(prefab, "TitleGroup", "Title");
+            var window = new RENSAREN.Client.UserInterface.UnlockWindowPanel.UnlockWindowPanelLogic(art);
+            window.InitializeWithAnchor(null, (s, e) => { });
+            var trigger = OnlineMatchTests.Auto.New<ITriggerableElement>();
+            window.SetData(trigger, new UnlockWindowData { Title = "Unlock.Title", Text = "Unlock.Text", TriggerCallback = 0 }, null);
+
+            // What the button's connector does on a click.
+            ((Dalvevio.Unity.Interfaces.LogicConnection.ILogicConnector)window.Button).InvokeOnMouseClick(UnityEngine.Vector2.zero);
+
+            Assert.Empty(((OnlineMatchTests.Auto)(object)trigger).Calls);
+        }
+
+        // A part of a panel's art under the given groups, on its widget, with its connector.
+        private static void Part<TWidget, TConnector>(UnityEngine.GameObject prefab, string groups, string name)
+            where TWidget : UnityEngine.Component where TConnector : AnLogicConnectionComponent
+        {
+            var parent = prefab.transform;
+            foreach (var group in groups.Split('/'))
+            {
+                var child = parent.Find(group) ?? new UnityEngine.GameObject(group).transform;
+                child.parent = parent;
+                parent = child;
+            }
+            var part = new UnityEngine.GameObject(name, typeof(TWidget));
+            part.transform.parent = parent;
+            part.AddComponent<TConnector>().Name = name;
         }
 
         private static ClientPlayerInfo Player(ulong id, ulong localPlayer)

@@ -147,10 +147,9 @@ namespace RENSAREN.Client.UserInterface.UnlockWindowPanel
 		private void OnClick()
 		{
 			// The id is cast to ulong only when positive. A value such as -1 would otherwise
-			// become a huge id. A click with no callback throws instead of doing nothing.
+			// become a huge id. A click with no callback does nothing.
 			if(mTriggerCallback>0)
 				mTriggerableElement.Fire((ulong)mTriggerCallback);
-			else throw new InvalidOperationException("No trigger callback set!");
 		}
 	}
 }
