@@ -8,9 +8,11 @@ using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicConnectors;
+using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Mission.Player;
 using RENSAREN.Client.Mission.State;
 using RENSAREN.Client.Mission.Timer;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Leagues;
 using RENSAREN.Client.UserInterface;
 using RENSAREN.Client.UserInterface.ViewModels.CombatUI;
 using RENSAREN.Client.UserInterface.ViewModels.SystemUI;
@@ -21,6 +23,7 @@ using RENSAREN.Core.Compability.Interfaces.Trigger;
 using RENSAREN.ServerClientCommons.Interfaces.DynamicWindowData;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.Turnbased;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
+using RENSAREN.ServerClientCommons.Interfaces.Metagameplay.Leagues;
 using RENSAREN.Client.UserInterface.ViewModels.Inventory;
 using Xunit;
 
@@ -176,6 +179,32 @@ namespace RENSAREN.Tests
             ((Dalvevio.Unity.Interfaces.LogicConnection.ILogicConnector)window.Button).InvokeOnMouseClick(UnityEngine.Vector2.zero);
 
             Assert.Empty(((OnlineMatchTests.Auto)(object)trigger).Calls);
+        }
+
+        // Between seasons the season start panel counts down to the next season with the
+        // season countdown text, as the league launcher does.
+        [Fact]
+        public void TheSeasonStartPanelCountsDownWithTheSeasonCountdownText()
+        {
+            var art = UnityEngine.AssetBundle.LoadFromMemory(new byte[] { 1 });
+            var prefab = (UnityEngine.GameObject)art.LoadAsset("SeasonStartPanel");
+            prefab.AddComponent<UIPanel>();
+            prefab.AddComponent<PanelLogicConnectionComponent>().Name = "SeasonStartPanel";
+            var text = new UnityEngine.GameObject("Text", typeof(UILabel));
+            text.transform.parent = prefab.transform;
+            text.AddComponent<LabelLogicConnectionComponent>().Name = "Text";
+            var panel = new RENSAREN.Client.UserInterface.SeasonStartPanel.SeasonStartPanelLogic(art);
+            panel.InitializeWithAnchor(null, (s, e) => { });
+            var league = OnlineMatchTests.Auto.New<ILeagueViewModel>();
+            ((OnlineMatchTests.Auto)(object)league).Answers["get_IsValidSeason"] = args => new ObservableBool(false);
+            ((OnlineMatchTests.Auto)(object)league).Answers["get_NextSeason"] = args => new LeagueSeason { Name = "Season.2", StartDate = System.DateTime.UtcNow.AddDays(3) };
+            panel.SetData(league, new RENSAREN.Client.UserInterface.UiContext(new RENSAREN.Core.Compability.Timing.UpdateDispatcher(),
+                new RENSAREN.Client.Interfaces.Configuration.UiConfiguration(), OnlineMatchTests.Auto.New<RENSAREN.Client.Interfaces.UserInterface.IErrorView>(), null));
+
+            panel.Show();
+
+            Assert.True(panel.Visible);
+            Assert.Contains("LeagueLauncherScreen_Header_SeasonInactiveDuration", panel.Text.Text);
         }
 
         // A part of a panel's art under the given groups, on its widget, with its connector.

@@ -133,7 +133,7 @@ namespace RENSAREN.Client.UserInterface.SeasonStartPanel
 
             this.Visible = true;
 
-            this.Text.Text = LocalizationManager.Instance.TranslateText("RewardDialog_ContinueMessage", LocalizationManager.Instance.TranslateText(this.mViewModel.NextSeason.Name), timeDelta);
+            this.Text.Text = LocalizationManager.Instance.TranslateText("LeagueLauncherScreen_Header_SeasonInactiveDuration", LocalizationManager.Instance.TranslateText(this.mViewModel.NextSeason.Name), timeDelta);
         }
 
         public override void Show()
