@@ -229,9 +229,8 @@ namespace RENSAREN.Client.UserInterface.FactionTrophiesScene
             mLeftButton.SetData(mPagingViewModel, isRightButton: false, pagingButtonsEnabled: mPagingButtonsEnabled, changeContentPrevious: mChangeContentPrevious, changeContentNext: mChangeContentNext, uiContext: mUiContext);
             mRightButton.SetData(mPagingViewModel, isRightButton: true, pagingButtonsEnabled: mPagingButtonsEnabled, changeContentPrevious: mChangeContentPrevious, changeContentNext: mChangeContentNext, uiContext: mUiContext);
 
-            // The scroll list receives mPagingViewModel and mUiContext as they are when Show runs;
-            // nothing in this class assigns them, so they are still null unless set elsewhere
-            // before Show.
+            // The scroll list receives mPagingViewModel and mUiContext as SetData stored them, so
+            // SetData must run before Show.
             ScrollItemsPanel.SetData(mPagingViewModel, mPagingButtonsEnabled, mChangeContentPrevious, mChangeContentNext, mUiContext);
         }
 
