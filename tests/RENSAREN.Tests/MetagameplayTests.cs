@@ -1,6 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Dalvevio.Core.Compatibility;
+using Dalvevio.Core.Compatibility.Promises;
+using RENSAREN.Client.Interfaces;
+using RENSAREN.Client.Interfaces.Metagameplay.Friends;
+using RENSAREN.Client.Interfaces.UserInterface;
+using RENSAREN.Client.Interfaces.UserInterface.ViewModels.MetaUI.Content;
+using RENSAREN.Client.Interfaces.ViewModels.MetaUI.Content;
+using RENSAREN.Client.UserInterface.Paging;
+using RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues;
 using RENSAREN.ServerClientCommons.Gameworld.RandomNumbers;
 using RENSAREN.ServerClientCommons.Gameworld.StaticGameData;
 using RENSAREN.ServerClientCommons.Interfaces.Metagameplay;
@@ -9,6 +18,7 @@ using RENSAREN.ServerClientCommons.Metagameplay;
 using RENSAREN.ServerClientCommons.Metagameplay.AetherShell;
 using RENSAREN.ServerClientCommons.Metagameplay.Progression;
 using Xunit;
+using static RENSAREN.Tests.MissionFlowTests; // Fake<T>
 
 namespace RENSAREN.Tests
 {
@@ -51,6 +61,47 @@ namespace RENSAREN.Tests
             ulong shell = dropManager.GetRandomShell(new ulong[0], new TokenAetherShellRarityProbabilityLookup(new Dictionary<ulong, float> { { 1, 0.1f }, { 2, 0.9f } }));
 
             Assert.Equal(30101UL, shell);
+        }
+
+        private static LeaguePlayerSearchViewModel LeagueSearch(Promise<Dictionary<Guid, IPromise<PlayerInfo>>> search, IPromise<Dictionary<Guid, IPromise<PlayerInfo>>> friends)
+        {
+            var account = Fake<IAccountSystemCommunication>.New();
+            account.Handle = (name, args) => name == nameof(IAccountSystemCommunication.SearchForPlayer) ? search : name == nameof(IAccountSystemCommunication.GetPlayerInfos) ? friends : null;
+            var players = Fake<IOtherPlayerViewModelFactory>.New();
+            players.Handle = (name, args) =>
+            {
+                var player = Fake<IOtherPlayerViewModel>.New();
+                player.Handle = (n, a) => n == "get_AccountHash" ? args[0] : null;
+                return player.Obj;
+            };
+            var friendsList = Fake<IFriendsListController>.New();
+            friendsList.Handle = (name, args) => name == "get_Friends" ? new Guid[0] : null;
+            return new LeaguePlayerSearchViewModel(account.Obj, players.Obj, new PagingViewModel<IOtherPlayerViewModel>(10), Fake<IErrorView>.New().Obj, friendsList.Obj);
+        }
+
+        private static Dictionary<Guid, IPromise<PlayerInfo>> Infos(Guid player)
+        {
+            return new Dictionary<Guid, IPromise<PlayerInfo>> { { player, new Promise<PlayerInfo>().Set(new PlayerInfo()) } };
+        }
+
+        // A search still on its way when the player turns to the friends tab: its results wait
+        // under the search tab and leave the friends list on show.
+        [Fact]
+        public void LeagueSearchResultsArrivingUnderTheFriendsTabLeaveTheFriendsListShown()
+        {
+            var search = new Promise<Dictionary<Guid, IPromise<PlayerInfo>>>();
+            var friends = new Promise<Dictionary<Guid, IPromise<PlayerInfo>>>();
+            var viewModel = LeagueSearch(search, friends);
+            Guid friend = Guid.NewGuid(), stranger = Guid.NewGuid();
+
+            viewModel.Search();
+            viewModel.SwitchToFriends();
+            friends.Set(Infos(friend));
+            search.Set(Infos(stranger));
+
+            Assert.Equal(new[] { friend }, viewModel.SuggestedChallengees.Select(p => p.AccountHash));
+            viewModel.SwitchToPlayerSearch();
+            Assert.Equal(new[] { stranger }, viewModel.SuggestedChallengees.Select(p => p.AccountHash));
         }
     }
 }

@@ -15,8 +15,8 @@ using System.Linq;
 namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 {
     /// <summary>
-    /// Runs player-name searches for the league screen and hands each finished result set to the
-    /// owner through the setNewContent callback.
+    /// Runs player-name searches for the league screen. Each search hands the results collection to
+    /// the owner through the setNewContent callback, and the finished result set fills it.
     /// </summary>
     public class LeaguePlayerSearchManagement : ILeaguePlayerSearchManagement
     {
@@ -48,6 +48,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
             // Set before the request so the view shows the busy state while the search is in
             // flight; both the result and error handlers clear it.
             mIsGenerating.Value = true;
+            mSetNewContent(mSearchResults);
             mAccountSystem.SearchForPlayer(searchString)
                           .Then(OnSearchResultsReceived)
                           .OnError(OnSearchError);
@@ -55,10 +56,10 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 
         private void OnSearchResultsReceived(IPromise<Dictionary<Guid, IPromise<PlayerInfo>>> playerInfos)
         {
-            // The field is replaced, not refilled, so CurrentResults returns the latest set when
-            // the player tab is shown again.
-            mSearchResults = ConvertResults(playerInfos);
-            mSetNewContent(mSearchResults);
+            // The collection is refilled, not replaced, so the pager shows the new set only while
+            // it shows the search results, and CurrentResults returns it when the player tab is
+            // shown again.
+            mSearchResults.Collection = ConvertResults(playerInfos);
             mIsGenerating.Value = false;
         }
 
