@@ -103,5 +103,26 @@ namespace RENSAREN.Tests
             viewModel.SwitchToPlayerSearch();
             Assert.Equal(new[] { stranger }, viewModel.SuggestedChallengees.Select(p => p.AccountHash));
         }
+
+        // The friends list still loading when the player goes back to the search tab and searches:
+        // it arrives after the results, waits under the friends tab and leaves the results on show.
+        [Fact]
+        public void LeagueFriendsListArrivingUnderTheSearchTabLeavesTheSearchResultsShown()
+        {
+            var search = new Promise<Dictionary<Guid, IPromise<PlayerInfo>>>();
+            var friends = new Promise<Dictionary<Guid, IPromise<PlayerInfo>>>();
+            var viewModel = LeagueSearch(search, friends);
+            Guid friend = Guid.NewGuid(), stranger = Guid.NewGuid();
+
+            viewModel.SwitchToFriends();
+            viewModel.SwitchToPlayerSearch();
+            viewModel.Search();
+            search.Set(Infos(stranger));
+            friends.Set(Infos(friend));
+
+            Assert.Equal(new[] { stranger }, viewModel.SuggestedChallengees.Select(p => p.AccountHash));
+            viewModel.SwitchToFriends();
+            Assert.Equal(new[] { friend }, viewModel.SuggestedChallengees.Select(p => p.AccountHash));
+        }
     }
 }

@@ -22,9 +22,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
     public class LeagueFriendsSearchManagement : ILeagueFriendsSearchManagement
     {
         /// <summary>
-        /// Not readonly: the initial load replaces this collection with a new instance.
+        /// The initial load refills this collection, so a pager that shows it follows.
         /// </summary>
-        private IObservableCollection<IOtherPlayerViewModel> mCurrentFriends = new ObservableCollection<IOtherPlayerViewModel>(new List<IOtherPlayerViewModel>());
+        private readonly IObservableCollection<IOtherPlayerViewModel> mCurrentFriends = new ObservableCollection<IOtherPlayerViewModel>(new List<IOtherPlayerViewModel>());
 
         private readonly IErrorView mError;
         private readonly IAccountSystemCommunication mAccountSystem;
@@ -52,7 +52,7 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 
         /// <summary>
         /// The first read starts the load and returns the empty placeholder; the loaded list
-        /// reaches the view later through mSetNewContent.
+        /// fills it later.
         /// </summary>
         public IObservableCollection<IOtherPlayerViewModel> CurrentContent
         {
@@ -97,11 +97,9 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
 
         private void OnInitialFriendsListReceived(Dalvevio.Core.Compatibility.Promises.IPromise<Dictionary<Guid, Dalvevio.Core.Compatibility.Promises.IPromise<PlayerInfo>>> playerInfos)
         {
-            // Any friend added to the placeholder before this point is lost when the collection is
+            // Any friend added to the placeholder before this point is lost when its contents are
             // replaced.
-            mCurrentFriends = ConvertResults(playerInfos);
-             
-            mSetNewContent(mCurrentFriends);
+            mCurrentFriends.Collection = ConvertResults(playerInfos);
             mIsGenerating.Value = false;
         }
 

@@ -46,8 +46,8 @@ namespace RENSAREN.Client.UserInterface.ViewModels.MetaUI.Leagues
             // any search or tab switch.
             mPagingViewModel.ObservedCollection = new ObservableCollection<IOtherPlayerViewModel>(new List<IOtherPlayerViewModel>());
 
-            // Both search helpers share mIsGenerating and SetNewContent, so either one finishing
-            // replaces what the pager shows.
+            // Both search helpers share mIsGenerating and SetNewContent; a reply fills its own
+            // collection and changes the pager only while the pager shows that collection.
             mPlayerSearch = new LeaguePlayerSearchManagement(error, accountSystem, otherPlayerViewModelFactory, mIsGenerating, SetNewContent);
             mFriendsSearch = new LeagueFriendsSearchManagement(error, accountSystem, otherPlayerViewModelFactory, mIsGenerating, SetNewContent, friendsList);
         }
