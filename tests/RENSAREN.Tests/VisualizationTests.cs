@@ -3,14 +3,19 @@ using System.Collections.Generic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Calculations.Quataza;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Components;
+using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Definitions;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.TriggerActivity;
 using Dalvevio.RENSAREN.ServerClientCommons.GameLogic.Visualization;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Camera;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Entities;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Noise;
+using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Skills;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Trigger;
 using Dalvevio.RENSAREN.ServerClientCommons.Gameworld.CommandProcessing.Verification;
+using Dalvevio.Unity.NGUI.DataBinding;
 using RENSAREN.Client.Mission;
 using RENSAREN.Client.Selection;
 using RENSAREN.Client.UserInterface;
@@ -21,6 +26,7 @@ using RENSAREN.Client.Visualization.Picker.Highlighting;
 using RENSAREN.Client.Visualization.Effects;
 using RENSAREN.Client.Visualization.Storyboards;
 using RENSAREN.Client.Visualization.Storyboards.VisualizationProcessing;
+using RENSAREN.Client.ViewModels;
 using RENSAREN.Core.Compatibility.Math;
 using RENSAREN.Core.Compatibility.Time;
 using RENSAREN.ServerClientCommons.Interfaces.Gameworld.VisualizationFeedback;
@@ -222,6 +228,66 @@ namespace RENSAREN.Tests
 
             Assert.Equal(new object[] { hovered.Obj }, hoveredEntities);
             Assert.Equal(new object[] { hovered.Obj }, highlighted);
+        }
+
+        // With the pointer on a cell whose noise no enemy hears, the player picks a target whose
+        // skill result is loud next to a seen enemy: that enemy is marked as hearing it.
+        [Fact]
+        public void NoiseMarksOfAPickedTargetComeFromThatTargetsSkillResult()
+        {
+            var near = new IntVector2D(2, 2);
+            var enemy = new Entity(2);
+            enemy.AddComponent(new HearingComponent());
+            enemy.AddComponent(new PositionComponent(near, new IntVector2D(0, 1)));
+            var viewer = new Entity(1);
+            var fieldOfView = new FieldOfViewComponent();
+            fieldOfView.VisibleAgents.Add(enemy);
+            viewer.AddComponent(fieldOfView);
+            viewer.AddComponent(new TeamComponent(new TeamBuilder().WithMembers(viewer).Build()));
+            var environment = new Entity(0);
+            environment.AddComponent(new TeamInfoComponent());
+
+            ActivityEvaluationResult Loud(IntVector2D at) => new ActivityEvaluationResult
+            {
+                SkillWasSuccessful = true,
+                NoiseInformation = new Dictionary<NoiseType, List<NoiseInfo>> { { NoiseType.Local, new List<NoiseInfo> { new NoiseInfo { Position = at, NoiseRange = 1 } } } },
+            };
+            var character = Fake<ICharacterViewModel>.New();
+            var enemyVisual = Fake<IVisualEntity>.New();
+            enemyVisual.Handle = (name, args) => name == "get_Entity" ? enemy : name == "get_CharacterViewModel" ? character.Obj : null;
+            var pickedResult = Loud(near);
+            EventHandler mouseResultChanged = null, targetChanged = null;
+            var skill = Fake<IActiveSkill>.New();
+            skill.Handle = (name, args) =>
+            {
+                if (name == "add_OnMousePositionSkillResultChanged") mouseResultChanged = (EventHandler)args[0];
+                return name == "get_Skill" ? new SkillDefinition() : name == "get_LastMousePositionEvaluatorResult" ? Loud(new IntVector2D(40, 40))
+                    : name == "get_SuccessfullTargets" ? new Dictionary<IGenericVisualEntity, ActivityEvaluationResult> { { enemyVisual.Obj, pickedResult } } : null;
+            };
+            var activeEntity = Fake<IActiveEntity>.New();
+            activeEntity.Handle = (name, args) => name == "get_Entity" ? viewer : name == "get_ActiveSkill" ? skill.Obj : null;
+            var target = Fake<ISelectedTarget>.New();
+            target.Handle = (name, args) =>
+            {
+                if (name == "add_OnTargetChanged") targetChanged = (EventHandler)args[0];
+                return name == "get_VisualEntity" ? enemyVisual.Obj : null;
+            };
+            var selection = Fake<ISelection>.New();
+            selection.Handle = (name, args) => name == "get_IsBusy" ? new ObservableBool(false) : name == "get_CurrentTarget" ? target.Obj : name == "get_ActiveEntity" ? activeEntity.Obj : null;
+            var noise = Fake<INoiseSystem>.New();
+            noise.Handle = (name, args) => name == nameof(INoiseSystem.DoesEntityHear) && ((IntVector2D)args[1]).Equals(near);
+            var gameworld = Fake<IGameworldInstance>.New();
+            gameworld.Handle = (name, args) => name == "get_EnvironmentEntity" ? environment : name == "get_NoiseSystem" ? noise.Obj : null;
+            var registry = Fake<IVisualEntityRegistry>.New();
+            registry.Handle = (name, args) => { if (name == "TryGet") args[1] = enemyVisual.Obj; return name == "TryGet"; };
+
+            var controller = new GridCellHighlightingController(null, new PointerTracker(Fake<IMousePositionConverter>.New().Obj, Fake<IOverGuiCheck>.New().Obj), activeEntity.Obj,
+                new NoiseHighlighter(activeEntity.Obj, registry.Obj, gameworld.Obj));
+            controller.Initialize(selection.Obj);
+            mouseResultChanged(null, EventArgs.Empty); // the pointer's cell: nothing drawn, the team's views read
+            targetChanged(null, EventArgs.Empty);
+
+            Assert.Equal(new[] { "UpdateHearedByActivity(True)" }, character.Calls);
         }
 
         // A mission end plays its storyboard, then hands the end to the battle state, and only then

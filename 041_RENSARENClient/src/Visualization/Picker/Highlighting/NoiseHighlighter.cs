@@ -59,7 +59,7 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
                                                                                                               Relationship.AllyRelationship))
                                                         .Select(a => a.entity);
 
-            var activityResult = mActivityEvaluationResult;
+            var activityResult = activityEvaluationResult ?? mActivityEvaluationResult;
             foreach (var entity in visibleEnemies)
             {
                 var entityHearsActivity = false;
@@ -128,8 +128,8 @@ namespace RENSAREN.Client.Visualization.Picker.Highlighting
         private bool SuppressHighlighting(IntVector2D cellPosition)
         {
             // This stores the result as a side effect, and Highlight reads that stored result
-            // afterwards. The cell is evaluated again only when there is no stored mouse-position
-            // result.
+            // afterwards when it is passed none. The cell is evaluated again only when there is no
+            // stored mouse-position result.
             var highlightEvaluationResult = mActiveEntity.ActiveSkill.LastMousePositionEvaluatorResult ?? mActiveEntity.ActiveSkill.EvaluateTargetPosition(cellPosition, null);
             mActivityEvaluationResult = highlightEvaluationResult;
             if (highlightEvaluationResult == null)
