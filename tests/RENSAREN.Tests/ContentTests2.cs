@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using Dalvevio.Unity.Interfaces.LogicConnection.LogicElements.Eventhandling;
+using Dalvevio.Unity.Timelines.Interfaces;
 using RENSAREN.Content.CameraScripts;
 using RENSAREN.Core.Compatibility.Math;
+using RENSAREN.UnityCommons.Animation;
+using RENSAREN.UnityCommons.Effects;
 using RENSAREN.UnityCommons.Input;
 using RENSAREN.UnityCommons.Input.Gesture;
 using RENSAREN.UnityCommons.Input.Keyboard;
@@ -13,6 +16,7 @@ using Xunit;
 
 namespace RENSAREN.Tests
 {
+    [Collection("Engine")]
     public class ContentTests2
     {
         /// <summary>The device as the online input reads it: what this frame pressed, released and where the pointer is.</summary>
@@ -115,6 +119,33 @@ namespace RENSAREN.Tests
 
             Assert.Equal(1, moves);
             Assert.Equal(0, mouseEvents);
+        }
+
+        [Fact]
+        public void ParticlesEmittedTowardsTheSourceFaceItFromTheTargetPosition()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = new GameObject("source");
+                source.transform.position = new UnityEngine.Vector3(0, 0, 10);
+                var caster = MissionFlowTests.Fake<IUnityEntityController>.New();
+                caster.Handle = (name, args) => name == "get_GameObject" ? source : null;
+                var sparks = new GameObject("sparks").AddComponent<ParticleSystem>();
+                var type = typeof(AVisualEffect).Assembly.GetType("RENSAREN.UnityCommons.Effects.EmitParticleFromTargetPosition");
+                var effect = (AVisualEffect)new GameObject("emit").AddComponent(type);
+                type.GetField("ParticleSystem").SetValue(effect, sparks);
+                type.GetField("TowardsSource").SetValue(effect, true);
+
+                effect.Execute(MissionFlowTests.Fake<ITimeline>.New().Obj, new VisualEffectParametersBuilder().WithSource(caster.Obj)
+                    .WithTargetPosition(new IntVector2D(10, 0), new UnityEngine.Vector3(10, 0, 0)).Build());
+
+                // Placed at the target, it faces the source from there, not from where it stood before.
+                Assert.Equal(new UnityEngine.Vector3(10, 0, 0), sparks.transform.position);
+                Assert.Equal(-0.7071f, sparks.transform.forward.x, 3);
+                Assert.Equal(0.7071f, sparks.transform.forward.z, 3);
+            }
+            finally { PlayerLoop.Reset(); }
         }
     }
 }

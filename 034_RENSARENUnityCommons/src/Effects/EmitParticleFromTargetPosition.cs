@@ -18,6 +18,7 @@ namespace RENSAREN.UnityCommons.Effects
         protected override void Execute()
         {
             mStarted = true;
+            ParticleSystem.transform.position = VisualEffectParameters.TargetWorldPosition + PositionOffset;
             if (TowardsSource)
             {
                 // The offset rotation is applied after LookAt so it is relative to the facing
@@ -25,7 +26,6 @@ namespace RENSAREN.UnityCommons.Effects
                 ParticleSystem.transform.LookAt(VisualEffectParameters.Source.GameObject.transform.position);
                 ParticleSystem.transform.rotation *= Quaternion.Euler(RotationOffset);
             }
-            ParticleSystem.transform.position = VisualEffectParameters.TargetWorldPosition + PositionOffset;
             ParticleSystem.Play();
         }
 
