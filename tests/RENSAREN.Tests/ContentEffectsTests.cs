@@ -409,5 +409,22 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void SpawnCommentForACharacterWithoutSoundsStillTellsTheTimelineItIsDone()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var source = At(1, 1, UnityEngine.Vector3.zero);
+                source.GameObject.AddComponent<RENSAREN.Content.Character.AgentSounds>();
+                var effect = new GameObject("comment").AddComponent<PlaySpawnCommentEffect>();
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(source).Build());
+
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }

@@ -25,8 +25,6 @@ namespace RENSAREN.Content.Effects
             }
             else
             {
-                // Completion is reported only when the line is spoken; in either warning case the
-                // timeline is never told this effect finished.
                 if (!sounds.ContainsKey(CharacterSoundType.SpawnCommentator) || sounds[CharacterSoundType.SpawnCommentator] == null)
                 {
                     Logger.Warning("No 'SpawnCommentator' sound set for character {0}", source.name);
@@ -34,9 +32,11 @@ namespace RENSAREN.Content.Effects
                 else
                 {
                     CommentatorFactory.Instance.Speak(sounds[CharacterSoundType.SpawnCommentator], 0, 0);
-                    owningTimeline.EffectFinished(this);
                 }
             }
+
+            // Reported in the warning cases too, so the timeline is not left waiting on this effect.
+            owningTimeline.EffectFinished(this);
         }
 
         public void ResetAndDeactivate()
