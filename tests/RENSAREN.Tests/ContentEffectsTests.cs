@@ -426,5 +426,27 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void CleanupOfOtherAgentsTimelineStuffTellsTheTimelineItIsDone()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var timelineRoot = new GameObject("timeline");
+                var own = new GameObject("own");
+                own.transform.parent = timelineRoot.transform;
+                new GameObject("other").transform.parent = timelineRoot.transform;
+                var effect = new GameObject("cleanup").AddComponent<CleanupOtherAgentTimelineStuff>();
+                effect.transform.parent = own.transform;
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(At(1, 1, UnityEngine.Vector3.zero)).Build());
+                PlayerLoop.RunFrames(1);
+
+                Assert.Equal(new[] { own.transform }, timelineRoot.transform.Cast<Transform>().ToArray());
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }

@@ -19,6 +19,8 @@ namespace RENSAREN.Content.Effects
             {
                 Object.Destroy(child.gameObject);
             }
+
+            Finish();
         }
     }
 }
