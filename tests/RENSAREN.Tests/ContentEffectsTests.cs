@@ -448,5 +448,25 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void ActionCamTellsTheTimelineItIsDoneOnceItsAnimationIsStarted()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var rig = new GameObject("actioncam");
+                var animator = rig.AddComponent<Animator>();
+                new GameObject("camera").AddComponent<Camera>().transform.parent = rig.transform;
+                var effect = rig.AddComponent<PlayActionCam>();
+                effect.AnimationId = 2;
+                var timeline = new RecordingTimeline();
+                effect.Execute(timeline, new VisualActivityParameterBuilder(null).WithSource(At(1, 1, new UnityEngine.Vector3(3, 0, 0))).Build());
+
+                Assert.Equal(2, animator.GetInteger("Action"));
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace RENSAREN.Content.Effects
 
         public void Execute(ITimeline owningTimeline, object programmingEnvironment)
         {
+            this.mOwningTimeline = owningTimeline;
             this.mAnimator = GetComponent<Animator>();
 
             VisualActivityParameters parameters = programmingEnvironment.ToParameters();
@@ -46,6 +47,7 @@ namespace RENSAREN.Content.Effects
             this.mDefaultCamFoV = this.mCamera.fieldOfView;
 
             this.mIsPlaying = true;
+            this.mOwningTimeline.EffectFinished(this);
         }
 
         public void ResetAndDeactivate()
