@@ -468,5 +468,32 @@ namespace RENSAREN.Tests
             }
             finally { PlayerLoop.Reset(); }
         }
+
+        [Fact]
+        public void SoundPlayerWhoseClipEndedBeforeTheResetFinishesOnTheReset()
+        {
+            PlayerLoop.Reset();
+            try
+            {
+                var controller = (AudioController)DefaultAudioControllerFactory.GetController();
+                var clips = new Dictionary<GameObject, List<AudioClip>>
+                {
+                    { new GameObject("speaker"), new List<AudioClip> { AudioClip.Create("short", 4410, 1, 44100, false) } }
+                };
+                var effect = new GameObject("sound").AddComponent<PlayGetDamageSoundEffect>();
+                var timeline = new RecordingTimeline();
+                var player = new SoundEffectPlayer(effect, new AudioMixer(AudioChannel.ChannelType.Effects), clips, timeline);
+                var finished = player.Play();
+
+                // The 0.1 s clip has ended before the timeline is reset.
+                PlayerLoop.RunFrames(12);
+                controller.Update(TimeSpan.Zero);
+                player.ResetAndDeactivate();
+
+                Assert.True(finished.HasFinished);
+                Assert.Equal(new IVisualEffect[] { effect }, timeline.FinishedEffects);
+            }
+            finally { PlayerLoop.Reset(); }
+        }
     }
 }

@@ -11,8 +11,8 @@ namespace RENSAREN.Content.Effects
 	using GameObject = Dalvevio.Core.Unity.GameObject;
 
 	/// <summary>
-	/// Plays every clip attached to each wrapped object and resolves a promise once the finish
-	/// count has returned to zero after ResetAndDeactivate was called.
+	/// Plays every clip attached to each wrapped object and resolves a promise once
+	/// ResetAndDeactivate was called and the finish count is back at zero, whichever comes last.
 	/// </summary>
 	public class SoundEffectPlayer
 	{
@@ -114,6 +114,13 @@ namespace RENSAREN.Content.Effects
 		public void ResetAndDeactivate()
 		{
 			this.mIsFinished = true;
+
+			// Clips that all ended before the reset only counted down; they are reported here.
+			if (this.mFinishCnt == 0 && this.mFinishedPlaying != null && !this.mFinishedPlaying.HasFinished && this.mTimelineToFinishWhenDone != null)
+			{
+				this.mFinishedPlaying.Set(true);
+				this.mTimelineToFinishWhenDone.EffectFinished(triggeringEffect: this.mVisualEffect);
+			}
 		}
 	}
 }
