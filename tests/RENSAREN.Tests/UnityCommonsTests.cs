@@ -187,6 +187,29 @@ namespace RENSAREN.Tests
         }
 
         [Fact]
+        public void AZoomWithinBoundsEndsAtTheAskedDistanceWhateverTheInterpolationCurve()
+        {
+            var configuration = ScriptableObject.CreateInstance<RENSAREN.UnityCommons.ScriptableObjects.CameraConfigurationScriptableObject>();
+            configuration.ZoomExtends = new Vector2(3f, 15f);
+            configuration.InterpolationCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+            configuration.PitchExtendsInterpolationCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            var distance = new GameObject("Distance").transform;
+            distance.localPosition = new Vector3(0f, 0f, -5f);
+            var camera = new RENSAREN.UnityCommons.Visualization.JANCamera.UnityCameraController
+            {
+                CameraComponent = ClientCommandsTests.Fake<RENSAREN.UnityCommons.Visualization.JANCamera.IGameCameraComponent>.Create().Object,
+                CameraConfiguration = configuration,
+                PitchTransform = new GameObject("Pitch").transform,
+                DistanceTransform = distance
+            };
+
+            camera.ZoomTo(10f, 1f, () => { });
+            camera.Update(1f);
+
+            Assert.Equal(-10f, distance.localPosition.z, 3);
+        }
+
+        [Fact]
         public void AStatusValueVictoryConditionIsExportedWithTheComparisonItWasGiven()
         {
             var team = ScriptableObject.CreateInstance<RENSAREN.UnityCommons.Gameplay.MissionEnd.TeamConfiguration>();

@@ -891,12 +891,12 @@ namespace RENSAREN.UnityCommons.Visualization.JANCamera
                               CameraConfiguration.ZoomExtends.x);
 
                 float zoomedValue;
-                // Unless bounds are ignored, the fraction is mapped through the curve back into
-                // ZoomExtends. ignoreBounds lasts only for this one zoom.
+                // Unless bounds are ignored, the fraction is mapped back into ZoomExtends, which
+                // clamps it there. ignoreBounds lasts only for this one zoom.
                 if (!mIgnoreZoomBounds)
                 {
                     zoomedValue = Mathf.Lerp(CameraConfiguration.ZoomExtends.x, CameraConfiguration.ZoomExtends.y,
-                        CameraConfiguration.InterpolationCurve.Evaluate(mZoomState));
+                        mZoomState);
                 }
                 else
                 {
