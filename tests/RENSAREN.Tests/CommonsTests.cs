@@ -120,6 +120,19 @@ namespace RENSAREN.Tests
             Assert.Same(AllCoresTargetFilterConfiguration.Instance, loaded["presentation"].SingleComponent<AllCoresTargetFilterConfiguration>());
         }
 
+        [Fact]
+        public void AReceiverThatThrowsLeavesTheNextReceiverGettingTheMessage()
+        {
+            var messaging = new RENSAREN.UnityCommons.Messaging.MessagingSystem();
+            var received = new List<string>();
+            messaging.Register<string>(m => { throw new InvalidOperationException("receiver"); });
+            messaging.Register<string>(m => received.Add(m));
+
+            messaging.SendMessage("a");
+
+            Assert.Equal(new[] { "a" }, received);
+        }
+
         private sealed class JsonFiles : Dictionary<string, string>, IJsonCompositeAdapter
         {
             public Stream GetJsonStream(string streamName) { return new MemoryStream(Encoding.UTF8.GetBytes(this[streamName])); }

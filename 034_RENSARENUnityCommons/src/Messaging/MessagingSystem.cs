@@ -64,20 +64,20 @@ namespace RENSAREN.UnityCommons.Messaging
                 Logger.Default.Warning("Message of type {0} is not consumed.", typeof (T));
                 return;
             }
-            // One receiver that throws stops the remaining ones for this message; the error is
-            // logged, not rethrown.
-            try
+            // A receiver that throws has its error logged, not rethrown, and the remaining ones
+            // still get the message.
+            foreach (var receiver in mRegistry[typeof (T)].ToArray())
             {
-                foreach (var receiver in mRegistry[typeof (T)].ToArray())
+                try
                 {
                     // Receivers run in registration order; DynamicInvoke wraps their exceptions in
                     // TargetInvocationException.
                     receiver.DynamicInvoke(message);
                 }
-            }
-            catch (Exception e)
-            {
-                Logger.Default.Error(e.ToString());
+                catch (Exception e)
+                {
+                    Logger.Default.Error(e.ToString());
+                }
             }
         }
 

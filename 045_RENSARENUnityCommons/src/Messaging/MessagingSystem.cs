@@ -62,17 +62,17 @@ namespace RENSAREN.UnityCommons.Messaging
 				return;
 			}
 
-			try
+			var delegates = mRegistry[typeof (T)].ToArray();
+			foreach (var d in delegates)
 			{
-				var delegates = mRegistry[typeof (T)].ToArray();
-				foreach (var d in delegates)
+				try
 				{
 					d.DynamicInvoke(message);
 				}
-			}
-			catch (Exception ex)
-			{
-				Logger.Error(ex.ToString());
+				catch (Exception ex)
+				{
+					Logger.Error(ex.ToString());
+				}
 			}
 		}
 
