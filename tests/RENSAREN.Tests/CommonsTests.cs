@@ -133,6 +133,20 @@ namespace RENSAREN.Tests
             Assert.Equal(new[] { "a" }, received);
         }
 
+        [Fact]
+        public void ResizingAResizedTextureReleasesTheRenderTextureItReplaces()
+        {
+            var wrapper = new RENSAREN.UnityCommons.Wrapper.TextureWrapper(new UnityEngine.Texture2D(256, 256), RENSAREN.UnityCommons.Utilities.TextureType.Diffuse, false);
+            wrapper.Resize(new IntVector2D(128, 128));
+            var firstResize = (UnityEngine.RenderTexture)wrapper.Texture;
+            firstResize.Create();
+
+            wrapper.Resize(new IntVector2D(64, 64));
+
+            Assert.False(firstResize.IsCreated());
+            Assert.Equal(64, wrapper.Texture.width);
+        }
+
         private sealed class JsonFiles : Dictionary<string, string>, IJsonCompositeAdapter
         {
             public Stream GetJsonStream(string streamName) { return new MemoryStream(Encoding.UTF8.GetBytes(this[streamName])); }

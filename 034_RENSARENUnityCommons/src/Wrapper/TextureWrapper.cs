@@ -95,8 +95,12 @@ namespace RENSAREN.UnityCommons.Wrapper
                     name = "TextureWrapperResizeRenderTexutre"
                 };
                 // Blit scales the current texture into the new render texture, which then becomes
-                // the wrapped texture.
+                // the wrapped texture; a render texture it replaces is released.
                 Graphics.Blit(Texture, smallerTexture);
+                if (mIsRenderTexture)
+                {
+                    ((RenderTexture)Texture).Release();
+                }
                 Texture = smallerTexture;
                 mIsRenderTexture = true;
             }

@@ -60,6 +60,10 @@ namespace RENSAREN.UnityCommons.Wrapper
 			{
 				var newTexture = new RenderTexture(dimensions.X, dimensions.Y, 0, RenderTextureFormat.Default);
 				Graphics.Blit(Texture, newTexture);
+				if (mIsRenderTexture)
+				{
+					((RenderTexture) Texture).Release();
+				}
 				Texture = newTexture;
 				mIsRenderTexture = true;
 			}
