@@ -63,6 +63,26 @@ namespace RENSAREN.Tests
             Assert.Equal("c2", joined.Value.Description.Name);
         }
 
+        [Fact]
+        public void TwoThreadsWaitingOnOnePromiseAreBothReleasedWhenItIsSet()
+        {
+            var promise = new Promise<int>();
+            var context = new ThreadSafeSynchronizationContext();
+            bool first = false, second = false;
+            var a = new System.Threading.Thread(() => first = promise.Wait(TimeSpan.FromSeconds(3), context));
+            var b = new System.Threading.Thread(() => second = promise.Wait(TimeSpan.FromSeconds(3), context));
+            a.Start();
+            b.Start();
+            while ((a.ThreadState & b.ThreadState & System.Threading.ThreadState.WaitSleepJoin) == 0) { System.Threading.Thread.Sleep(10); }
+
+            promise.Set(5);
+            a.Join();
+            b.Join();
+
+            Assert.True(first);
+            Assert.True(second);
+        }
+
         /// <summary>Answers each request only when the test says so, oldest first.</summary>
         private sealed class ChatServer : IWebClient
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Dalvevio.Core.Compatibility.Annotations;
 
 namespace Dalvevio.Core.Compatibility.Promises
@@ -179,11 +180,13 @@ namespace Dalvevio.Core.Compatibility.Promises
         }
 
         /// <summary>
-        /// Replaces rather than adds to the single finish action, which runs after either outcome.
+        /// Adds to the finish actions, which run after either outcome, so each waiter that wraps
+        /// this promise is signalled. Synchronized, as waiters add theirs from their own threads.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         internal void SetOnFinishAction(Action action)
         {
-            mOnDidFinishAction = action;
+            mOnDidFinishAction += action;
         }
     }
 }
