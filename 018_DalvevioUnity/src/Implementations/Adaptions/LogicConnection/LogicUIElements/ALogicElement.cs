@@ -101,7 +101,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
                 mDataRef = dataRef;
             }
 
-            IExtensionComponentLogic this[string componentName]
+            public IExtensionComponentLogic this[string componentName]
             {
                 get
                 {
@@ -138,6 +138,7 @@ namespace Dalvevio.Unity.Implementations.Adaptions.LogicConnection.LogicUIElemen
         /// </summary>
         protected ALogicElement(ILogicElement parent, string path)
         {
+            mOptionalComponents = new OptionalComponentAccessor(this);
             Parent = parent;
             Path = path;
             // Each element starts with an empty child list, which Dispose later walks.
